@@ -1,0 +1,46 @@
+using System;
+using Ralbebex.Mobile.Communication.Util;
+using Ralbebex.Mobile.Communication.Sso;
+using Xamarin.Auth;
+using Xamarin.Auth.Presenters;
+using GARVEVEX.Foundation.Core.UnityExt;
+using Ralbebex.Mobile.Core.Interfaces;
+using Ralbebex.Mobile.Communication;
+using Ralbebex.Mobile.Communication.Interfaces;
+
+namespace Ralbebex.Mobile.Android.Sso
+{
+
+    public class AndroidSsoAuthenticator : ISsoAuthenticator
+    {
+        public void Authorize(string authorizeUrl)
+        {
+            var deviceId = Resolver.Resolve<IConfiguration>().DeviceInfo.DeviceId;
+            var initialUrl = new Uri(authorizeUrl);
+            var redirectUrl = new Uri(Ralbebex.Mobile.Communication.Util.BrowserRedirect.SchemeDataPath);
+
+            SsoLogger.Debug($"authenticator authorizeUrl: {authorizeUrl}");
+            SsoLogger.Debug($"authenticator redirectUrl:  {Ralbebex.Mobile.Communication.Util.BrowserRedirect.SchemeDataPath}");
+
+            try
+            {
+                var auth2 = new SsoWebRedirectAuthenticator(initialUrl, redirectUrl);
+                var presenter = new OAuthLoginPresenter();
+                presenter.Login(auth2);
+            }
+            catch (Exception ex)
+            {
+                SsoLogger.Error(ex, "SsoAuthenticator error: " + ex.Message);
+            }
+        }
+
+        public class SsoWebRedirectAuthenticator : WebRedirectAuthenticator
+        {
+            public SsoWebRedirectAuthenticator (Uri initialUrl, Uri redirectUrl) : base(initialUrl, redirectUrl)
+            {
+                is_using_native_ui = true;
+                ClearCookiesBeforeLogin = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralbebex.Mobile.Android.Ui.Services
+{
+    public enum NotificationChannelType
+    {
+        Core,
+        Message
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ralbebex.Mobile.Communication.Enums
+{
+	public enum SupportedMIME
+	{
+		/// <summary>
+		/// ApplicationXml is the default value 0.
+		/// </summary>
+		ApplicationXml,
+		ApplicationJson,
+	}
+}

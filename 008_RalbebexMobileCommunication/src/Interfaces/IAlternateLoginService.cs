@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+
+namespace Ralbebex.Mobile.Communication.Interfaces
+{
+	public interface IAlternateLoginService
+	{
+		bool IsLoggedIn { get; set; }
+		bool IsLoginEnabled { get; }
+		bool IsRouteInServiceForFoodOfflineLogin { get; set; }
+		string LoginFailedAlert { get; }
+		string LogoutFailedAlert { get; }
+		/// <summary>
+		/// Returns a success flag and a message.
+		/// </summary>
+		Task<(bool, string)> Login(string driverId, bool loginFromOutside = false, bool onlyAlternateLogin = false);
+		Task<(bool, string)> Logout(bool logoutFromOutside = false);
+	}
+}

@@ -1,0 +1,12 @@
+using Ralbebex.Mobile.Core.Messages;
+
+namespace Ralbebex.Mobile.Communication.Interfaces
+{
+    public interface IDvscCommunicator : IRestCommunicator
+    {
+        /// <summary>
+        /// Server metadata from a sync response.
+        /// </summary>
+        SyncResponseServerMetaDataBase MetaData { get; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Ralbebex.Mobile.Communication.Perform.Helpers
+
+{
+    using Routing.Model.Lookup;
+    using Routing.Model.Models;
+    using Routing.Model.Models.Payments;
+
+
+
+
+    public class LoggerUtil
+    {
+
+        /// <summary>
+        /// Does nothing, so messages passed here are discarded.
+        /// </summary>
+        public static void ConsoleLog( string msg)
+        {
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Text;
+
+namespace Ralbebex.Mobile.Communication.Perform.Sync
+{
+    /// <summary>
+    /// Build a string defining a sequence of CSV fields
+    ///
+    /// Strings which contain quotes or delimiters will be quoted for inclusion in the sequence.
+    /// Date values will be serialized in a specified format (ISO 8601 or not).
+    /// </summary>
+    class CsvStringBuilder
+    {
+        protected readonly string QUOTE = "\"";
+        protected readonly string QUOTE_PAIR = "\"\"";
+        protected readonly string DELIMITER = ",";
+
+        /// <summary>
+        /// This flag is false and nothing shown sets it, so dates use the US-style format unless a
+        /// subclass changes it.
+        /// </summary>
+        protected bool USE_ISO_8601_FORMAT = false;
+
+        protected StringBuilder sb = new StringBuilder();
+
+        public override string ToString() {
+            return sb.ToString();
+        }
+
+        public void Append( byte val ) {
+            this.AppendDelimiterIfNeeded();
+            sb.Append( val );
+        }
+
+        public void Append( double val ) {
+            this.AppendDelimiterIfNeeded();
+            sb.Append( val );
+        }
+
+        public void Append( short val ) {
+            this.AppendDelimiterIfNeeded();
+            sb.Append( val );
+        }
+
+        public void Append( int val ) {
+            this.AppendDelimiterIfNeeded();
+            sb.Append( val );
+        }
+
+        public void Append( uint val ) {
+            this.AppendDelimiterIfNeeded();
+            sb.Append( val );
+        }
+
+        public void Append( DateTime val ) {
+            this.AppendDelimiterIfNeeded();
+            if (USE_ISO_8601_FORMAT) {
+                sb.Append(val.ToString("s"));
+            }
+            else
+            {
+                // The non-ISO format uses a 12-hour clock with AM/PM and a two-digit year, and it
+                // follows the current culture's designators.
+                sb.Append( val.ToString( "M/d/yy hh:mm:ss tt" ) );
+            }
+        }
+
+        /// <summary>
+        /// A null val throws at Contains.
+        /// </summary>
+        public void Append( string val ) {
+            this.AppendDelimiterIfNeeded();
+
+            // Quotes are doubled before the quoting decision, so a value a"b is written as "a""b".
+            var hasEmbeddedQuote = val.Contains( QUOTE );
+            if ( hasEmbeddedQuote ) {
+                val = val.Replace( QUOTE, QUOTE_PAIR );       // escape quote
+            }
+
+            // A value is wrapped in quotes only when it holds a quote or a comma. Line breaks do
+            // not cause quoting.
+            var needsQuoting = hasEmbeddedQuote || val.Contains( DELIMITER );
+            if ( needsQuoting ) {
+                sb.Append( QUOTE );
+            }
+
+            sb.Append( val );
+
+            if ( needsQuoting ) {
+                sb.Append( QUOTE );
+            }
+        }
+
+        /// <summary>
+        /// A delimiter is written whenever the buffer is not empty. An empty string appended first
+        /// therefore adds no leading comma, which shifts every later field by one.
+        /// </summary>
+        public void AppendDelimiterIfNeeded() {
+            if ( sb.Length > 0 ) {
+                sb.Append( DELIMITER );
+            }
+        }
+    }
+}

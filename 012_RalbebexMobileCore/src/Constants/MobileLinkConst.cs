@@ -1,0 +1,24 @@
+namespace Ralbebex.Mobile.Core.Constants
+{
+    /// <summary>
+    /// Numeric values are explicit; Unknown is 0, so an unset field reads as Unknown.
+    /// </summary>
+    public enum BroadcastServiceActions
+    {
+        Unknown = 0,
+        CUSTOMER_STOP_FINALIZED = 1,
+        CUSTOMER_STOP_FINALIZED_WITH_ROUTE = 2,
+        CUSTOMER_STOP_ARRIVE = 3,
+        CUSTOMER_PAYMENT_COMPLETED = 4,
+        DEPOT_ARRIVE = 5,
+        DEPOT_FINALIZED = 6
+    }
+
+    public static class MobileLinkConst
+    {
+        /// <summary>
+        /// 15728640 bytes is 15 × 1024 × 1024, that is 15 MiB.
+        /// </summary>
+        public const int MaxLogArchiveSizeBytes = 15728640;
+    }
+}

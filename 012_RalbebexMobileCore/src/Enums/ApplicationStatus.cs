@@ -1,0 +1,14 @@
+namespace Ralbebex.Mobile.Core.Enums
+{
+    /// <summary>
+    /// Lifecycle states carried by ApplicationEventArgs.
+    /// </summary>
+    public enum ApplicationStatus
+    {
+        Started,
+        Stopped,
+        Cleanup,
+        Paused,
+        Resumed
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+
+namespace Ralbebex.Mobile.Core.Enums
+{
+    /// <summary>
+    /// TPURP_CLOSE_BY
+    /// </summary>
+    public enum CloseByPurpose
+    {
+        /// <summary>
+        /// Serialized as the XmlEnum digit, separate from the member's int value.
+        /// </summary>
+        [XmlEnum("0")]
+        Disabled,
+        [XmlEnum("1")]
+        Allowed,
+        [XmlEnum("2")]
+        Required
+    }
+}

@@ -1,0 +1,22 @@
+using System.Xml.Serialization;
+
+namespace Ralbebex.Mobile.Core.Enums
+{
+    /// <summary>
+    /// LOAD_CONFIRM2
+    /// </summary>
+    public enum ConfirmLoadMode
+    {
+        /// <summary>
+        /// Serialized values come from XmlEnum; IsEnabled treats 1 and 2 as on.
+        /// </summary>
+        [XmlEnum("0")]
+        Disabled,
+
+        [XmlEnum("1")]
+        Enabled,
+
+        [XmlEnum("2")]
+        EnabledScanCompletes
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+
+namespace Ralbebex.Mobile.Core.Enums
+{
+    /// <summary>
+    /// PURP_PRESELECT
+    /// </summary>
+    public enum PreselectPurposeMode
+    {
+        /// <summary>
+        /// Serialized values are the XmlEnum digits shown.
+        /// </summary>
+        [XmlEnum("0")]
+        Disabled,
+        [XmlEnum("1")]
+        MatchOrWarn,
+        [XmlEnum("2")]
+        RequiredByOrder
+    }
+}

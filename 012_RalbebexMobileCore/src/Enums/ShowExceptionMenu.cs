@@ -1,0 +1,17 @@
+namespace Ralbebex.Mobile.Core.Enums
+{
+	/// <summary>
+	/// JobAndItem (3) is its own value, not a bitwise mix of 1 and 2.
+	/// </summary>
+	public enum ShowExceptionMenu
+	{
+		[System.Xml.Serialization.XmlEnumAttribute("0")]
+		None = 0,
+		[System.Xml.Serialization.XmlEnumAttribute("1")]
+		JobOnly = 1,
+		[System.Xml.Serialization.XmlEnumAttribute("2")]
+		ItemOnly = 2,
+		[System.Xml.Serialization.XmlEnumAttribute("3")]
+		JobAndItem = 3,
+	}
+}

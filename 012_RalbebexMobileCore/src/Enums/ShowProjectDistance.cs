@@ -1,0 +1,15 @@
+namespace Ralbebex.Mobile.Core.Enums
+{
+	/// <summary>
+	/// None means no projected distance; the other two only pick the unit.
+	/// </summary>
+	public enum ShowProjectDistance
+	{
+		[System.Xml.Serialization.XmlEnumAttribute("0")]
+		None = 0,
+		[System.Xml.Serialization.XmlEnumAttribute("1")]
+		InKilometers = 1,
+		[System.Xml.Serialization.XmlEnumAttribute("2")]
+		InMiles = 2,
+	}
+}

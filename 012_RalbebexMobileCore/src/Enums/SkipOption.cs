@@ -1,0 +1,17 @@
+namespace Ralbebex.Mobile.Core.Enums
+{
+	/// <summary>
+	/// StopAndJob is a value of its own, not a flags combination.
+	/// </summary>
+	public enum SkipOption
+	{
+		[System.Xml.Serialization.XmlEnumAttribute("0")]
+		None = 0,
+		[System.Xml.Serialization.XmlEnumAttribute("1")]
+		StopOnly = 1,
+		[System.Xml.Serialization.XmlEnumAttribute("2")]
+		JobOnly = 2,
+		[System.Xml.Serialization.XmlEnumAttribute("3")]
+		StopAndJob = 3,
+	}
+}

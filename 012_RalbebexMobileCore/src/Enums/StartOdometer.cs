@@ -1,0 +1,17 @@
+namespace Ralbebex.Mobile.Core.Enums
+{
+	/// <summary>
+	/// Each non-zero value names the one trip event that prompts for the starting odometer.
+	/// </summary>
+	public enum StartOdometer
+	{
+		[System.Xml.Serialization.XmlEnumAttribute("0")]
+		Disabled = 0,
+		[System.Xml.Serialization.XmlEnumAttribute("1")]
+		StartTrip = 1,
+		[System.Xml.Serialization.XmlEnumAttribute("2")]
+		ArriveStartDepo = 2,
+		[System.Xml.Serialization.XmlEnumAttribute("3")]
+		CompleteStartDepo = 3,
+	}
+}

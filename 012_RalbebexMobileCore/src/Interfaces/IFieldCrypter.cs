@@ -1,0 +1,10 @@
+namespace Ralbebex.Mobile.Core.Interfaces
+{
+	public interface IFieldCrypter
+	{
+		/// <summary>
+		/// Input is base64 text.
+		/// </summary>
+		string Decrypt(string b64data);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Ralbebex.Mobile.GlympseInterfaces
+{
+    /// <summary>
+    /// Registers this device's token with the tracking service.
+    /// </summary>
+    public interface IGlympseDeviceTokenService
+    {
+         void RegisterDevice();
+    }
+}

@@ -1,0 +1,12 @@
+using Glympse.EnRoute;
+
+namespace Ralbebex.Mobile.GlympseInterfaces
+{
+    /// <summary>
+    /// Exposes the shared en-route manager.
+    /// </summary>
+    public interface IGlympseEnrouteService
+    {
+        GEnRouteManager Manager { get; }
+    }
+}

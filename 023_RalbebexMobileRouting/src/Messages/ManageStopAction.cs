@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+namespace Ralbebex.Mobile.Routing.Messages
+{
+    /// <summary>
+    /// Without explicit values, None is 0; inserting a member shifts the numbers of every member
+    /// after it.
+    /// </summary>
+    public enum ManageStopAction
+    {
+        None,
+        Add,
+        Depart,
+        TransferIn,
+        Update
+    }
+}

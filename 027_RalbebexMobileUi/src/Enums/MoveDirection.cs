@@ -1,0 +1,10 @@
+namespace Ralbebex.Mobile.Ui.Enums
+{
+    /// <summary>
+    /// None means no reorder is being requested.
+    /// </summary>
+    public enum MoveDirection
+    {
+        None, Up, Down
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ralbebex.Mobile.Ui.Core.Views
+{
+    /// <summary>
+    /// Visual role of an XButton. Default comes first and has the value 0.
+    /// </summary>
+    public enum XButtonStyle
+    {
+        Default,
+        Primary,
+        Secondary,
+        Destructive
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Globalization;
+using Ralbebex.Mobile.FieldData.Interfaces;
+using Unity;
+using Xamarin.Forms;
+
+namespace Ralbebex.Mobile.Ui.SummaryForms.ValueConverters
+{
+    public partial class SFImageValueConverter : IValueConverter
+    {
+        [Dependency]
+        public IFieldDataSqlService DatabaseService { get; set; }
+
+        /// <summary>
+        /// The conversion only goes one way, from a value to an image.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Ralbebex.Mobile.UiControls.Enums
+{
+    /// <summary>
+    ///     Consists of the specific types of layout.
+    /// </summary>
+    public enum SwipeListCellLayoutType
+    {
+        /// <summary>
+        ///     Represents the common layout type.
+        /// </summary>
+        COMMON = 0,
+
+        /// <summary>
+        ///     Represents the stop tier model for layout type.
+        /// </summary>
+        STOPTIERMODEL,
+
+        /// <summary>
+        ///     Represents the Job tier model for layout type.
+        /// </summary>
+        JOBTIERMODEL,
+
+        /// <summary>
+        ///     Represents the Item tier model for layout type.
+        /// </summary>
+        ITEMTIERMODEL,
+
+        /// <summary>
+        ///     Represents the Route tier model for layout type.
+        /// </summary>
+        ROUTETIERMODEL,
+
+        /// <summary>
+        ///     Represents the DVSC Summary layout type.
+        /// </summary>
+        DVSC_SUMMARYROW
+    }
+}
