@@ -1,0 +1,10 @@
+namespace GARVEVEX.Foundation.Core.Enums
+{
+    public enum DeviceOrientation
+    {
+        Undefined,
+        Portrait,
+        Portrait_Up,
+        Landscape
+    }
+}

@@ -1,0 +1,7 @@
+namespace GARVEVEX.Foundation.Core.Interfaces
+{
+    public interface IEntityBase
+    {
+        string Id { get; set; }
+    }
+}
