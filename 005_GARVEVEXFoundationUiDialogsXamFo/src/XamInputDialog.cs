@@ -70,7 +70,7 @@ namespace GARVEVEX.Foundation.Ui.Dialogs.XamForms
                 return ExtPromptTextType.Number;
             }
 
-            return ExtPromptTextType.Text;
+            return ExtPromptTextType.All;
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 
 using Xamarin.Forms;
-using GARVEVEX.Foundation.Ui.Dialogs.Helpers;
 
 namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
 {

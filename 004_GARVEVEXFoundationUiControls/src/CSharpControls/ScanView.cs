@@ -1,7 +1,6 @@
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Scanning;
 using GARVEVEX.Foundation.Scanning.Enums;
 using GARVEVEX.Foundation.Scanning.Models;
 using System;

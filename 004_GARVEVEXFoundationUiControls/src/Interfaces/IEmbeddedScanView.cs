@@ -1,4 +1,3 @@
-using GARVEVEX.Foundation.Scanning;
 using GARVEVEX.Foundation.Scanning.Enums;
 using System;
 using GARVEVEX.Foundation.Scanning.Models;

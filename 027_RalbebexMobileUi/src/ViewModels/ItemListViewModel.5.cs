@@ -309,7 +309,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 string scanValue = result.Barcode;
                 // QR codes still select items, but they are not reported to ItemScanNotFound as a
                 // scanned barcode.
-                bool isScanned = result.Symbology != Symbology.QRCode;
+                bool isScanned = result.Symbology != Symbology.QrCode;
                 bool found = false;
                 ItemTierModel foundItem = null;
                 ItemTierModel foundNotPending = null;

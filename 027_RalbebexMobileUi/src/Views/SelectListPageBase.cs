@@ -335,7 +335,7 @@ namespace Ralbebex.Mobile.Ui.Views
             };
             textbox.Completed += (object sender, EventArgs e) =>
             {
-                BarcodeResult result = new BarcodeResult(Filter, Symbology.CODE128, null);
+                BarcodeResult result = new BarcodeResult(Filter, Symbology.Code128, null);
                 HandleBarcode(result);
             };
 

@@ -172,7 +172,7 @@ namespace GARVEVEX.Foundation.Scanning.Droid.Services
 				// With no config yet, only Code 93 and QR are switched on; other properties keep
 				// their device values.
 				SetProperty(Symbology.Code93, "DEC_CODE93_ENABLED", true);
-				SetProperty(Symbology.Qr, "DEC_QR_ENABLED", true);
+				SetProperty(Symbology.QrCode, "DEC_QR_ENABLED", true);
 			}
 		}
 

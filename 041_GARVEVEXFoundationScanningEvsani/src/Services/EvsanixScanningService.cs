@@ -404,7 +404,7 @@ namespace GARVEVEX.Foundation.Scanning.Evsanix.Services
 
             OnScanDone?.Invoke(this, new ScanDoneEventArgs() { CloseView = closeView});
 
-            _readBarcodeTask?.TrySetResult(barcodeResult ?? new BarcodeResult(Enums.BarcodeStatus.Cancelled));
+            _readBarcodeTask?.TrySetResult(barcodeResult ?? new BarcodeResult(Enums.BarcodeStatus.Cancel));
             _readBarcodeTask = null;
         }
 
