@@ -1,5 +1,4 @@
 using GARVEVEX.Foundation.Core.UnityExt;
-using SimpleEventBroker = GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Geolocation.Models;
 using System;
