@@ -1,0 +1,42 @@
+using System;
+using System.Globalization;
+
+namespace GARVEVEX.Foundation.Core.Utils
+{
+    /// <summary>
+    /// Money amounts rounded to the configured number of decimals, half away from zero unless
+    /// banker's rounding is switched on.
+    /// </summary>
+    public static class Currency
+    {
+        public static int Precision { get; set; } = 2;
+
+        public static bool BankersRoundingEnabled { get; set; }
+
+        public static decimal RoundCurrency(decimal amount)
+        {
+            return Math.Round(amount, Precision, BankersRoundingEnabled ? MidpointRounding.ToEven : MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// The rounded amount as the user reads it, in the current culture's currency format.
+        /// </summary>
+        public static string ToCurrency(decimal amount)
+        {
+            return RoundCurrency(amount).ToString("C" + Precision, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The rounded amount as the server reads it: invariant digits, e.g. "12.50".
+        /// </summary>
+        public static string ToCurrencyData(decimal amount)
+        {
+            return RoundCurrency(amount).ToString("F" + Precision, CultureInfo.InvariantCulture);
+        }
+
+        public static decimal ToDecimal(string amount)
+        {
+            return StringUtil.ToDecimal(amount, 0m);
+        }
+    }
+}
