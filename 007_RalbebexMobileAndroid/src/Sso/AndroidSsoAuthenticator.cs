@@ -17,10 +17,10 @@ namespace Ralbebex.Mobile.Android.Sso
         {
             var deviceId = Resolver.Resolve<IConfiguration>().DeviceInfo.DeviceId;
             var initialUrl = new Uri(authorizeUrl);
-            var redirectUrl = new Uri(Ralbebex.Mobile.Communication.Util.BrowserRedirect.SchemeDataPath);
+            var redirectUrl = new Uri(GARVEVEX.Foundation.Comms.Helpers.BrowserRedirect.SchemeDataPath);
 
             SsoLogger.Debug($"authenticator authorizeUrl: {authorizeUrl}");
-            SsoLogger.Debug($"authenticator redirectUrl:  {Ralbebex.Mobile.Communication.Util.BrowserRedirect.SchemeDataPath}");
+            SsoLogger.Debug($"authenticator redirectUrl:  {GARVEVEX.Foundation.Comms.Helpers.BrowserRedirect.SchemeDataPath}");
 
             try
             {

@@ -65,7 +65,7 @@ namespace Ralbebex.Mobile.Communication.Sso
 					: "&testIndicator=T");
 			}
 			// The deep link tells the service where to send the browser back after login.
-			url.Append("&" + "deepLink" + "=" + BrowserRedirect.BuildRedirectPath(SsoConst.LoginRedirectTarget));
+			url.Append("&" + "deepLink" + "=" + GARVEVEX.Foundation.Comms.Helpers.BrowserRedirect.BuildRedirectPath(SsoConst.LoginRedirectTarget));
 			return url.ToString();
 		}
 

@@ -32,7 +32,7 @@ namespace Ralbebex.Mobile.Communication.Sso
 		{
 			var url = new System.Text.StringBuilder(GetServiceUrl(SsoConst.AccountRequestHandler));
 			url.Append("?" + SsoConst.AuthTicketKey + "=" + AuthTicket);
-			url.Append("&notifyChange=" + BrowserRedirect.BuildRedirectPath(SsoConst.LogoutRedirectTarget));
+			url.Append("&notifyChange=" + GARVEVEX.Foundation.Comms.Helpers.BrowserRedirect.BuildRedirectPath(SsoConst.LogoutRedirectTarget));
 			return url.ToString();
 		}
 
