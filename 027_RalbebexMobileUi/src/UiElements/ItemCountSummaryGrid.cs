@@ -6,7 +6,6 @@ using Ralbebex.Mobile.Ui.UiElements;
 using Xamarin.Forms;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Core;
-using GARVEVEX.Foundation.Ui.Controls.CSharpControls.MultiSectionDataGrid;
 
 namespace Ralbebex.Mobile.Ui.UiElements
 {

@@ -65,7 +65,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                 if (!_animatedPages.HasValue)
                 {
                     _animatedPages = true;
-                    ExtDevice.OnPlatform(onIos: null, onAndroid: () => _animatedPages = false, onUwp: null);
+                    ExtDevice.OnPlatform(iOS: null, Android: () => _animatedPages = false, Others: null);
                 }
                 return _animatedPages.Value;
             }

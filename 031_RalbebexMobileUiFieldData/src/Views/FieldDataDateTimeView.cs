@@ -72,10 +72,10 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 			return dateTimeWrapper;
 		}
 
-		private ImageButton CreateClearDateButton()
+		private Xamarin.Forms.ImageButton CreateClearDateButton()
 		{
 			// create Clear button
-			var button = new ImageButton
+			var button = new Xamarin.Forms.ImageButton
 			{
 				IsEnabled = true,
 				Padding = 0,

@@ -81,7 +81,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 			form.SetBusy(true, Localization.GetString("FD_Loading"));
 
 			Title = form.Name;
-			var titleBarHeight = ExtDevice.OnPlatform(compare: 20, elseWhat: 0);
+			var titleBarHeight = ExtDevice.OnPlatform(20, 0);
 
 			// Explicit layouts reserve 5 units of bottom padding; stacked layouts reserve none.
 			var buttonBarHeight = form.Data.UseExplicitLayout ? 5 : 0;
