@@ -85,7 +85,7 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
     }
 
     /// <summary>Yes (OnYes, the same as OnOk) and No (OnNo, the same as OnCancel).</summary>
-    public class YesNoDialog : OptionDialog
+    public class YesNoDialog : ConfirmationDialog
     {
         public YesNoDialog()
         {

@@ -42,7 +42,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
         }
 
         /// <summary>The label in that cell, or null.</summary>
-        public Label GetLabelAt(int column, int row)
+        public IndexedLabel GetLabelAt(int column, int row)
         {
             return Children.Select(c => c is StackLayout s && s.Children.Count == 1 ? s.Children[0] : c)
                 .OfType<IndexedLabel>().FirstOrDefault(l => l.Column == column && l.Row == row);
