@@ -4,6 +4,9 @@ namespace GARVEVEX.Foundation.Core.Interfaces
 {
     public interface IAppCenterReporterService
     {
-        void AddEvent(string name, Dictionary<string, string> properties, bool isFeature = false);
+        /// <summary>
+        /// Reports a usage event; a critical one is sent ahead of the others.
+        /// </summary>
+        void AddEvent(string name, Dictionary<string, string> properties, bool critical = false);
     }
 }

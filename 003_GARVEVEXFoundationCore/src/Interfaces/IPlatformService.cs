@@ -16,6 +16,18 @@ namespace GARVEVEX.Foundation.Core.Interfaces
         bool IsGpsEnabled { get; }
         bool IsNetworkConnected { get; }
         bool IsTelephonyAvailable { get; }
+        bool IsAndroid { get; }
+        bool IsIOS { get; }
+        /// <summary>
+        /// Memory in MB.
+        /// </summary>
+        double AvailableMemory { get; }
+        double AppConsumedMemory { get; }
+        IBatteryMonitor BatteryMonitor { get; }
+
+        void CallNumber(string number);
+        void OpenAppByLink(string url);
+        void CloseApp();
 
         void OpenGpsSettings();
         void OpenNFCSettings();

@@ -15,5 +15,13 @@ namespace GARVEVEX.Foundation.Core.UnityExt
 
             return container.Resolve<T>();
         }
+
+        /// <summary>
+        /// The field's object, resolved into the field on first use.
+        /// </summary>
+        public static T CreateIfNull<T>(this IUnityContainer container, ref T field) where T : class
+        {
+            return field ?? (field = container.Resolve<T>());
+        }
     }
 }

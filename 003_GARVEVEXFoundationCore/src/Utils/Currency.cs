@@ -13,7 +13,7 @@ namespace GARVEVEX.Foundation.Core.Utils
 
         public static bool BankersRoundingEnabled { get; set; }
 
-        public static decimal RoundCurrency(decimal amount)
+        public static decimal RoundCurrency(this decimal amount)
         {
             return Math.Round(amount, Precision, BankersRoundingEnabled ? MidpointRounding.ToEven : MidpointRounding.AwayFromZero);
         }
@@ -21,7 +21,7 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// The rounded amount as the user reads it, in the current culture's currency format.
         /// </summary>
-        public static string ToCurrency(decimal amount)
+        public static string ToCurrency(this decimal amount)
         {
             return RoundCurrency(amount).ToString("C" + Precision, CultureInfo.CurrentCulture);
         }
@@ -29,7 +29,7 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// The rounded amount as the server reads it: invariant digits, e.g. "12.50".
         /// </summary>
-        public static string ToCurrencyData(decimal amount)
+        public static string ToCurrencyData(this decimal amount)
         {
             return RoundCurrency(amount).ToString("F" + Precision, CultureInfo.InvariantCulture);
         }

@@ -28,7 +28,7 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// The text of a valid time, else of wGlnMinDateTime; toUtc converts a local time first.
         /// </summary>
-        public static string ToValidwGLNDateTimeStr(DateTime dateTime, bool toUtc = false)
+        public static string ToValidwGLNDateTimeStr(this DateTime dateTime, bool toUtc = false)
         {
             if (!dateTime.IsValidDateTime())
                 return wGlnMinDateTimeStr;
@@ -36,7 +36,7 @@ namespace GARVEVEX.Foundation.Core.Utils
             return ToString(toUtc ? ToUtc(dateTime) : dateTime);
         }
 
-        public static string ToValidwGLNDateTimeStr(string dateTime, bool toUtc = false)
+        public static string ToValidwGLNDateTimeStr(this string dateTime, bool toUtc = false)
         {
             return ToValidwGLNDateTimeStr(ParsewGlnDateTime(dateTime), toUtc);
         }
@@ -69,9 +69,25 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// Times read as "no time" (before the wGLN minimum) become default(DateTime).
         /// </summary>
-        public static DateTime FixWGlnDateTime(DateTime dateTime)
+        public static DateTime FixWGlnDateTime(this DateTime dateTime)
         {
             return dateTime.IsValidDateTime() ? dateTime : default(DateTime);
+        }
+
+        /// <summary>
+        /// The time when valid, else wGlnMinDateTime.
+        /// </summary>
+        public static DateTime ToValidwGLNDateTime(this DateTime dateTime)
+        {
+            return dateTime.IsValidDateTime() ? dateTime : wGlnMinDateTime;
+        }
+
+        /// <summary>
+        /// The time in UTC, ISO 8601 with "Z", e.g. for web queries.
+        /// </summary>
+        public static string UtcString(this DateTime dateTime)
+        {
+            return ToUtc(dateTime).ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
         }
 
         public static DateTime FirstValid(DateTime first, DateTime second)

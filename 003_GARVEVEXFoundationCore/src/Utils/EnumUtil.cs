@@ -10,7 +10,7 @@ namespace GARVEVEX.Foundation.Core.Utils
     /// </summary>
     public static class EnumUtil
     {
-        public static T Parse<T>(string value, T defaultValue = default(T)) where T : struct
+        public static T Parse<T>(this string value, T defaultValue = default(T)) where T : struct
         {
             return Enum.TryParse(value?.Trim(), true, out T result) && Enum.IsDefined(typeof(T), result) ? result : defaultValue;
         }
@@ -20,12 +20,12 @@ namespace GARVEVEX.Foundation.Core.Utils
             return ToEnum(value, defaultValue);
         }
 
-        public static T ToEnum<T>(string value, T defaultValue = default(T)) where T : struct
+        public static T ToEnum<T>(this string value, T defaultValue = default(T)) where T : struct
         {
             return Parse(value, defaultValue);
         }
 
-        public static T ToEnum<T>(int value, T defaultValue = default(T)) where T : struct
+        public static T ToEnum<T>(this int value, T defaultValue = default(T)) where T : struct
         {
             return Enum.IsDefined(typeof(T), value) ? (T)Enum.ToObject(typeof(T), value) : defaultValue;
         }

@@ -13,7 +13,7 @@ namespace GARVEVEX.Foundation.Core.Utils
             return Convert.ToHexString(bytes);
         }
 
-        public static byte[] HexStringToBytes(string hex)
+        public static byte[] HexStringToBytes(this string hex)
         {
             return Convert.FromHexString(hex);
         }

@@ -10,39 +10,39 @@ namespace GARVEVEX.Foundation.Core.Utils
     /// </summary>
     public static class StringUtil
     {
-        public static int ToInt(string value, int defaultValue = 0)
+        public static int ToInt(this string value, int defaultValue = 0)
         {
             return int.TryParse(value?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : defaultValue;
         }
 
-        public static int? ToNullableInt(string value, Func<int, bool> isValid = null)
+        public static int? ToNullableInt(this string value, Func<int, bool> isValid = null)
         {
             return int.TryParse(value?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) && (isValid == null || isValid(result))
                 ? result
                 : (int?)null;
         }
 
-        public static bool ToDouble(string value, out double result)
+        public static bool ToDouble(this string value, out double result)
         {
             return double.TryParse(value?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
         }
 
-        public static double ToDouble(string value, double defaultValue = 0)
+        public static double ToDouble(this string value, double defaultValue = 0)
         {
             return ToDouble(value, out double result) ? result : defaultValue;
         }
 
-        public static bool ToDecimal(string value, out decimal result)
+        public static bool ToDecimal(this string value, out decimal result)
         {
             return decimal.TryParse(value?.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out result);
         }
 
-        public static decimal ToDecimal(string value, decimal defaultValue)
+        public static decimal ToDecimal(this string value, decimal defaultValue)
         {
             return ToDecimal(value, out decimal result) ? result : defaultValue;
         }
 
-        public static decimal? ToNullableDecimal(string value)
+        public static decimal? ToNullableDecimal(this string value)
         {
             return ToDecimal(value, out decimal result) ? result : (decimal?)null;
         }
@@ -50,7 +50,7 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// "true"/"false" in any case, or a number (non-zero is true).
         /// </summary>
-        public static bool ToBool(string value, bool defaultValue = false)
+        public static bool ToBool(this string value, bool defaultValue = false)
         {
             if (bool.TryParse(value?.Trim(), out var result))
                 return result;
@@ -60,37 +60,37 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// <summary>
         /// "true" for true and null for false, so a false flag leaves its XML attribute out.
         /// </summary>
-        public static string BoolToXmlTrueOrNull(bool value)
+        public static string BoolToXmlTrueOrNull(this bool value)
         {
             return value ? "true" : null;
         }
 
-        public static string BoolToIntStr(bool value)
+        public static string BoolToIntStr(this bool value)
         {
             return value ? "1" : "0";
         }
 
-        public static string NullIfEmpty(string value)
+        public static string NullIfEmpty(this string value)
         {
             return string.IsNullOrEmpty(value) ? null : value;
         }
 
-        public static string StringOrDefault(string value, string defaultValue)
+        public static string StringOrDefault(this string value, string defaultValue)
         {
             return string.IsNullOrEmpty(value) ? defaultValue : value;
         }
 
-        public static bool IsEmptyTrimmed(string value)
+        public static bool IsEmptyTrimmed(this string value)
         {
             return string.IsNullOrWhiteSpace(value);
         }
 
-        public static bool EqualsInvariantIgnoreCase(string first, string second)
+        public static bool EqualsInvariantIgnoreCase(this string first, string second)
         {
             return string.Equals(first, second, StringComparison.InvariantCultureIgnoreCase);
         }
 
-        public static int CompareInvariantIgnoreCase(string first, string second)
+        public static int CompareInvariantIgnoreCase(this string first, string second)
         {
             return string.Compare(first, second, StringComparison.InvariantCultureIgnoreCase);
         }
@@ -99,7 +99,20 @@ namespace GARVEVEX.Foundation.Core.Utils
         /// True when the text holds a character outside the 16-bit range (a surrogate pair, such
         /// as an emoji), which the server cannot store.
         /// </summary>
-        public static bool Contains32bitChars(string value)
+        /// <summary>
+        /// The number with a decimal point whatever the culture; null stays null.
+        /// </summary>
+        public static string ToDecimalPtString(this double? value)
+        {
+            return value?.ToString(CultureInfo.InvariantCulture);
+        }
+
+        public static string To2DigitString(this int value)
+        {
+            return value.ToString("00", CultureInfo.InvariantCulture);
+        }
+
+        public static bool Contains32bitChars(this string value)
         {
             return value != null && value.Any(char.IsSurrogate);
         }

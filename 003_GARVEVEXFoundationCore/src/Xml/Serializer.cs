@@ -36,7 +36,7 @@ namespace GARVEVEX.Foundation.Core.Xml
             }
         }
 
-        public static T Deserialize<T>(string xml, XmlAttributeOverrides overrides = null)
+        public static T Deserialize<T>(this string xml, XmlAttributeOverrides overrides = null)
         {
             var serializer = overrides == null ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), overrides);
             using (var reader = new StringReader(xml))
