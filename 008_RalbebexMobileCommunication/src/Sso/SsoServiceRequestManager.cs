@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Core.Xml;
+using GARVEVEX.Foundation.Comms.Models;
 using Ralbebex.Mobile.Communication.Helpers;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Core.Interfaces;

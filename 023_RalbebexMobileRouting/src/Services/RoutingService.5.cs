@@ -6,7 +6,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Logging;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Geolocation.Location;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Core.Enums;

@@ -2,8 +2,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Xml;
-using GARVEVEX.Foundation.Ui.Core.ViewModels;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Events;
 using Ralbebex.Mobile.Communication.Interfaces;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Interfaces;
-using GARVEVEX.Foundation.Ui.Controls.Lists.Events;
 using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces.Sync;

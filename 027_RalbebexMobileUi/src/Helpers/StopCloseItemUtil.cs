@@ -11,7 +11,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Dialogs.Interfaces;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
-using GARVEVEX.Foundation.Ui.Controls.BarcodeScan;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
 
 using Ralbebex.Mobile.Core.Interfaces;

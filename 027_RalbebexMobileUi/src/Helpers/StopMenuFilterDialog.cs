@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using MobileLink.Core.Ui.Enums;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Routing.Model.Models;
-using GARVEVEX.Foundation.Ui.Controls.CollectionItemFilters;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

@@ -8,8 +8,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Interfaces;
-using GARVEVEX.Foundation.Ui.XF.Dialogs;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Models;

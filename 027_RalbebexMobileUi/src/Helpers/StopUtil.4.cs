@@ -31,9 +31,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
     using GARVEVEX.Foundation.Geolocation;
     using GARVEVEX.Foundation.Geolocation.Interfaces;
     using GARVEVEX.Foundation.Scanning;
-    using GARVEVEX.Foundation.Ui.Controls.Enums;
     using GARVEVEX.Foundation.Ui.Dialogs;
-    using GARVEVEX.Foundation.Ui.Views;
     using Routing.Model.Models.Payments;
     using Routing.Payments;
     using Unity.Builder;

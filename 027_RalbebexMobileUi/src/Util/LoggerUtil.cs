@@ -1,6 +1,5 @@
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.ExtDevice;
 using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces.Models;

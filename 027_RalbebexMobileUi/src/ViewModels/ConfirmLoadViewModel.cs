@@ -8,7 +8,6 @@ using Ralbebex.Mobile.Ui.Util;
 using Ralbebex.Mobile.Ui.Views;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using System;
 using System.Collections.Generic;

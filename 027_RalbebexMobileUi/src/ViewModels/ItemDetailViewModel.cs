@@ -5,8 +5,6 @@ using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Enums;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
-using GARVEVEX.Foundation.Ui.Dialogs.CustomDialogs;
-using GARVEVEX.Foundation.Ui.Interfaces;
 using Ralbebex.Mobile.Core.Constants;
 using Ralbebex.Mobile.Core.Utilities;
 using Ralbebex.Mobile.FieldData.Interfaces;
@@ -26,8 +24,6 @@ using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Ui.Filters;
 using GARVEVEX.Foundation.Geolocation;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
-using GARVEVEX.Foundation.Geolocation.Model;
-using GARVEVEX.Foundation.Geolocation.Options;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

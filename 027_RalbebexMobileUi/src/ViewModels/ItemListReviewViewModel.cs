@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using GARVEVEX.Foundation.Core.Extensions;
-using GARVEVEX.Foundation.Ui.Dialogs.Buttons;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.Ui.ViewModels.Helpers;
 using Ralbebex.Mobile.Routing.Model.Enums;

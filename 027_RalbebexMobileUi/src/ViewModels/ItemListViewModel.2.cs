@@ -11,7 +11,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Navigation.Interfaces;
 using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Dates;
 using Ralbebex.Mobile.Core.Enums;

@@ -34,7 +34,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Ui.Controls;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.ViewModels;
 using M = Ralbebex.Mobile.Routing.Model.Models;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.Utils;

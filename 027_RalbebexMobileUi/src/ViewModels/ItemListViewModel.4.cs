@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Models;
-using GARVEVEX.Foundation.Ui.ViewTypes;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Routing.Model.Models;

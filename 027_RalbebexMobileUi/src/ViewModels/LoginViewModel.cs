@@ -11,7 +11,6 @@ using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Core.Enums;
-using GARVEVEX.Foundation.Ui.Core.Utilities;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Core;

@@ -17,7 +17,6 @@ using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Utils.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Interfaces;
 using Ralbebex.Mobile.Communication.Services;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Helpers;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.Controls;
-using GARVEVEX.Foundation.Ui.Core.Helpers;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;

@@ -1,4 +1,3 @@
-using GARVEVEX.Foundation.Ui.Core.Extensions;
 using GARVEVEX.Foundation.Ui.Core.Utils;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;

@@ -5,7 +5,6 @@ using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.UiElements;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.Resource;
 using Unity;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using System;

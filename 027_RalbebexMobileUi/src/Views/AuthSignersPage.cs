@@ -7,7 +7,6 @@ using Ralbebex.Mobile.UiControls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core;
-using GARVEVEX.Foundation.Ui.Core.Controls.Render.XamForms;
 using System;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
@@ -19,10 +18,7 @@ using Unity;
 using Unity.Resolution;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using Ralbebex.Mobile.Ui.Views.Xaml;
-using GARVEVEX.Foundation.Ui.Core.Views;
-using GARVEVEX.Foundation.Ui.Core.Resource;
 using Ralbebex.Mobile.Glympse;
-using GARVEVEX.Foundation.Ui.Controls.Logging;
 using Ralbebex.Mobile.Ui.Core.Models;
 using XImage = Ralbebex.Mobile.Ui.Core.Views.XImage;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.ViewModels;
-using GARVEVEX.Foundation.Ui.Controls.Elements;
 using GARVEVEX.Foundation.Ui.Controls.Pickers;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Unity;

@@ -4,7 +4,6 @@ using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Styles;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
-using GARVEVEX.Foundation.Ui.Controls.Elements;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Xamarin.Forms;
 

@@ -3,7 +3,6 @@ using System;
 using Xamarin.Forms;
 
 using GARVEVEX.Foundation.Ui.Core;
-using GARVEVEX.Foundation.Ui.Core.Utilities;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Dialogs;
@@ -20,7 +19,6 @@ using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.UiControls.Events;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.Models;
-using GARVEVEX.Foundation.Ui.Core.Utilities.Property;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using Ralbebex.Mobile.UiControls.CSharpControls;
@@ -33,7 +31,6 @@ using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Ui.Dvir;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using GARVEVEX.Foundation.Ui.Controls.Managers;
 using Ralbebex.Mobile.Routing.Payments.Models;
 
 namespace Ralbebex.Mobile.Ui.Views

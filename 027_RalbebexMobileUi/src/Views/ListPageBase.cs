@@ -7,7 +7,6 @@ using GARVEVEX.Foundation.Scanning.Enums;
 using GARVEVEX.Foundation.Scanning.Models;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
-using GARVEVEX.Foundation.Ui.Core.Constants;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Client.Views;

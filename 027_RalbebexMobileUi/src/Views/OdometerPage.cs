@@ -9,7 +9,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.Core.Views;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
-using GARVEVEX.Foundation.Ui.ViewsViewLayouts;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

@@ -5,7 +5,6 @@ using Ralbebex.Mobile.UiControls.CSharpControls;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
-using GARVEVEX.Foundation.Ui.Core.Models;
 using GARVEVEX.Foundation.Ui.Dialogs;
 
 namespace Ralbebex.Mobile.Ui.Views

@@ -27,12 +27,10 @@ using Ralbebex.Mobile.Ui.UiElements;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Controls.Events;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 
 using Unity;
 using GARVEVEX.Foundation.Ui.Controls;
-using GARVEVEX.Foundation.Ui.Dialogs.Events;
 using MobileLink.Core.Ui.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Ui.Properties;

@@ -9,8 +9,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Scanning.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.XForms.Dialogs;
-using GARVEVEX.Foundation.Ui.XForms.Interfaces;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Dvir.Events;
 using Ralbebex.Mobile.Dvir.Model.Enums;

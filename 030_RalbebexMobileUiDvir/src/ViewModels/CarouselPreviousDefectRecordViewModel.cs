@@ -1,6 +1,4 @@
 using GARVEVEX.Foundation.Logging.Interfaces;
-using GARVEVEX.Foundation.Ui.Core.Models;
-using GARVEVEX.Foundation.Ui.XForms.Interfaces;
 using Ralbebex.Mobile.Ui.Core.ViewModels;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
 using Ralbebex.Mobile.Ui.Dvir.Utils;

@@ -14,7 +14,6 @@ using Ralbebex.Mobile.Ui.Dvir.Views;
 using Ralbebex.Mobile.Ui.Dvir.Utils;
 using Xamarin.Forms;
 using System.Linq;
-using GARVEVEX.Foundation.Ui.Controls.Utilities.Extensions;
 using Unity;
 using Unity.Resolution;
 

@@ -9,8 +9,6 @@ using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
-using GARVEVEX.Foundation.Ui.Dialogs.Layouts.Interfaces;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 

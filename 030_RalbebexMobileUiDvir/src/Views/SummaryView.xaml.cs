@@ -1,6 +1,5 @@
 using System;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.UIInteractions;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.UiControls.Events;

@@ -6,7 +6,6 @@ using Ralbebex.Mobile.Ui.FieldData.Controls;
 using Ralbebex.Mobile.Ui.FieldData.Interfaces;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.SmartViewModels;
 using Unity;
 using static Ralbebex.Mobile.Ui.FieldData.ViewModels.ComplexListControlFormFieldViewModel;
 

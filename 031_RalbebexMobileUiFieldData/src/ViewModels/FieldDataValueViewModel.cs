@@ -5,7 +5,6 @@ using Ralbebex.Mobile.Ui.FieldData.Extensions;
 using Ralbebex.Mobile.Ui.FieldData.Factories;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Ui.Controls.Localization;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Unity;
 using Unity.Resolution;

@@ -7,8 +7,6 @@ using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs.Interfaces;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
-using GARVEVEX.Foundation.Ui.Dialogs.ViewModels;
 using Unity;
 using Unity.Resolution;
 
@@ -42,9 +40,6 @@ using Color = Xamarin.Forms.Color;
 using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.FieldData.Extensions;
-using GARVEVEX.Foundation.Ui.Controls.Views;
-using GARVEVEX.Foundation.Scanning.Barcode;
-using GARVEVEX.Foundation.Ui.Dialogs.Extensions;
 
 #nullable enable
 

@@ -1,5 +1,4 @@
 using System;
-using GARVEVEX.Foundation.Ui.Controls.Views.Contracts;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Unity;
 using Ralbebex.Mobile.Core.Interfaces;

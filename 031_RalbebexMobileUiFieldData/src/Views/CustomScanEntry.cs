@@ -1,4 +1,3 @@
-using GARVEVEX.Foundation.Ui.Controls.Views.Contracts;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Unity;
 using Ralbebex.Mobile.Core.Interfaces;

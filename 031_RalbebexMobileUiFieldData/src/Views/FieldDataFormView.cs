@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Unity;
 using Unity.Resolution;
 using GARVEVEX.Foundation.Scanning.Models;
-using GARVEVEX.Foundation.Ui.Controls.Controls;
 using Ralbebex.Mobile.Ui.UiElements;
 using GARVEVEX.Foundation.Ui.Controls.Interfaces;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;

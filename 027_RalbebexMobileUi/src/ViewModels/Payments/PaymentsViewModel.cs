@@ -27,7 +27,6 @@ using MLX.Tasking;
 using Xamarin.Forms;
 using Device = Ralbebex.Mobile.Core.Utils.Device;
 using Ralbebex.Mobile.Routing.Enums;
-using GARVEVEX.Foundation.Ui.Controls.Extensions;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using GARVEVEX.Foundation.Core.Utils;
 

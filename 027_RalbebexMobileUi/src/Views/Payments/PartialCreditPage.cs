@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
-using GARVEVEX.Foundation.Ui.NavigationNotifications;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.ViewModels.Payments;
 using Xamarin.Forms;
