@@ -62,7 +62,6 @@ using GARVEVEX.Foundation.Ui.Controls;
 using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Ui.Mappers;
 using Ralbebex.Mobile.Core.Helper;
-using Acr.UserDialogs.Fluent;
 using Ralbebex.Mobile.Ui.Helpers.SecondaryStatuses;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Persistence;

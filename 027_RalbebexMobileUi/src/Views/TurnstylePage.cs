@@ -26,7 +26,6 @@ using Ralbebex.Mobile.Ui.Tabs;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Acr.UserDialogs;
-using Acr.UserDialogs.Interface;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

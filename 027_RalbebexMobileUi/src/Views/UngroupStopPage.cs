@@ -15,7 +15,6 @@ using Ralbebex.Mobile.Ui.Models;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Acr.UserDialogs;
-using Acr.UserDialogs.Interface;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.FieldData.Reasons.Models;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Acr.UserDialogs.Interface;
 using Ralbebex.Mobile.Ui.UiElements;
 using GARVEVEX.Foundation.Core.Interfaces;
 using System.Text;
