@@ -350,7 +350,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 			GetProfileRequest profileRequestMsg = Serializer.Deserialize<GetProfileRequest>( requestBody );
 
 			// Only return demo data for field data
-			if ( profileRequestMsg.Profiles.Any( p => p.Type == ProfileType.FIELD_DATA ) )
+			if ( profileRequestMsg.Profiles.Any( p => p.Type == ProfileType.FieldData ) )
 				{
 				await PublishDemoData( cmd, requestBody, DEMO_FIELDDATA_FILE_NAME );
 				}

@@ -119,7 +119,80 @@ namespace Ralbebex.Mobile.Communication.Enums
         /// <summary>
         /// Returned by Parse for anything unrecognized.
         /// </summary>
-        Unknown = 9999
+        Unknown = 9999,
+
+        // Other names the code uses for the commands above; each is the same wire value, so a
+        // request and its reply meet.
+        Request = 0,
+        Connect = Login, ConnectedLogon = AltLogin, CMD_MSG_LOGIN = Login,
+        INFO = RequestRoute, RouteRequest = RequestRoute, CMD_MSG_REQUESTROUTE = RequestRoute,
+        Routing_ReportRoute = RequestRoute, GetMobileConfigsResponse = RequestRoute,
+        CMD_MSG_POLL = Poll,
+        SENDGPS = Gps, WGlnGPSReq = Gps, SENDGPSON = TrackingGps,
+        TRIP_STATUS = Enroute, En_Route = Enroute,
+        ARRIVED = Arrive, ARRIVESTOP = Arrive, ArriveStop = Arrive, Stop_Arrive = Arrive,
+        MCMD_STOPOPEN = Arrive, STARTWORKTIMERCHANDISER = Arrive,
+        COMPLETE_STOP = Complete, COMPLETESTOP = Complete, MCMD_MDONE = Complete,
+        StopCarrierComplete = Complete, IntentComplete = Complete, BROADCASTSTATUSUPDATE = Complete,
+        Status = Complete,
+        MISS = Missed, MCMD_MSTOP = Missed, MissStop = Missed, MISSSC_RQST = Missed,
+        ARRIVEGEOSTOP = Missed,
+        MCMD_SKIP = Skip, OnSkip = Skip,
+        STARTROUTE = Begin, StartTrip = Begin, BEGIN_EXP_TRACK = Begin,
+        LEAVE_STOP = Leave, LeaveStop = Leave,
+        END_OF_TRIP = EndofTrip, EndOfTrip = EndofTrip, SendEot = EndofTrip, CMD_MSG_ENDOFTRIP = EndofTrip,
+        WGlnTextMessage = TextMessage, CommIncommingTextMesseges = TextMessage, CMD_MSG_TEXT_MESSAGE = TextMessage,
+        CMD_MSG_LOGOUT = Logout,
+        WGlnAck = Acknowledgment,
+        WIRELESS_STOP = WirelessStop, STOPSTATUS = WirelessStop,
+        DelayRouteException = Delay,
+        SyncReq = Sync, CMD_MSG_SYNC = Sync, GetMobileConfigsBeginDayResponse = Sync,
+        RECONCILE = Reconcile,
+        MISS_BY_WILL_PICKUP = MissWithoutAttempt, MCMD_MWA = MissWithoutAttempt,
+        UPDATE_JOB = UpdateJob, UPD_JOB = UpdateJob, UpdateJobStatus = UpdateJob, Goods = UpdateJob,
+        CompleteJob = UpdateJob, JOBCMPL = UpdateJob,
+        ADD_STOP = ManageStop, ADDSTOPONROUTE = ManageStop, UpdateStopStatus = ManageStop,
+        CMD_MSG_GETPROFILE = GetProfile, WglnProfileResponse = GetProfile, GetSummaryForms = GetProfile,
+        DeviceConnectReq = DeviceConnect, CMD_MSG_DEVICE_CONNECT = DeviceConnect,
+        CMD_MSG_VERIFY_PHONE_NUMBER = VerifyPhoneNumber,
+        MISS_DUE_TO_RECONCIILE = MissedDueToReconcile, MCMD_MDR = MissedDueToReconcile,
+        ReconcileStop = MissedDueToReconcile,
+        WGlnImageRequest = Image,
+        SENDROUTEFIELDDATA = FieldData, INCOMPLETEGEOSTOPWITHFIELDDATA = FieldData,
+        LOADLISTSCAN = ScanRouteSubmit, CMD_MSG_SCAN_ROUTE_JOB = ScanRouteSubmit,
+        LOADLISTSCAN_VALIDATE = ScanRouteValidate, CMD_MSG_SCAN_ROUTE_SUBMIT_JOB = ScanRouteValidate,
+        STOP_VOIDED = VoidStop, NOTIFYVOID = VoidStop, Void = VoidStop,
+        DispatchAcceptStop = AcceptStop, INITSC_RQST = AcceptStop,
+        DispatchRejectStop = RejectStop,
+        CHNGVH = VehicleChange,
+        CLRPRERFCAUTH = RouteVerify, CMD_MSG_ROUTE_VERIFY = RouteVerify,
+        AdhocPayment = AdHocPayment,
+        UNGRP = UngroupStop,
+        RESEQUENCE = StopResequence, CMD_MSG_STOP_RESEQUENCE = StopResequence,
+        TRFR = TransferStopsIn, TransferStops = TransferStopsIn, StopAddOnTransfer = TransferStopsIn,
+        TRANSFER_REQUEST = TransferStopsIn,
+        UNDOCOMPLETENOTICE = TransferStopsOut, TRAILER_MOVED = TransferStopsOut,
+        ReceiptDataAvailable = ReceiptDataReady,
+        CT_DVIR_GET_ASSET = RequestInspectionAsset, AssetScanAndLock = RequestInspectionAsset,
+        CT_DVIR_POST_INSPECTION_RECORD = SubmitInspection, SendInspectionRecord = SubmitInspection,
+        CT_DVIR_POST_ASSET_LIFECYCLE = RequestPreviousAssetLifeCycle,
+        AssetGetLifecycleInspectionInfo = RequestPreviousAssetLifeCycle,
+        CT_DVIR_POST_UNSAFE_INSPECTION_RECORD = SubmitUnsafeInspection,
+        LifecycleInspectionRecord = SubmitUnsafeInspection,
+        CT_DVIR_POST_ASSET_REVIEW_LIFECYCLE = RequestAssetReviewInspection,
+        ReviewInspectionRecord = RequestAssetReviewInspection,
+        CT_DVIR_POST_ASSET_REVIEWED_RCD = SubmitReviewInspection,
+        SendReviewedInspectionRecord = SubmitReviewInspection,
+        LoginAlt = AltLogin, DriverLogin = AltLogin, CT_DVSC_ALT_DRIVER_LOGIN = AltLogin,
+        LogoutAlt = AltLogout, DriverLogout = AltLogout, CT_DVSC_ALT_DRIVER_LOGOUT = AltLogout,
+        ImageMedia = UploadImageMedia,
+        None = Unknown, NONE = Unknown, UNKNOWN = Unknown, UnknownCommand = Unknown,
+        CMD_MSG_UNKNOWN = Unknown, All = Unknown,
+
+        /// <summary>
+        /// The device's own alternate logout, answered with nothing.
+        /// </summary>
+        LogoutAlt_Device = 903
     }
 
     public static class CommandsUtil

@@ -7,5 +7,7 @@ namespace Ralbebex.Mobile.Communication.Enums
 		/// </summary>
 		ApplicationXml,
 		ApplicationJson,
+		Xml = ApplicationXml,
+		json = ApplicationJson,
 	}
 }

@@ -48,6 +48,29 @@ namespace Ralbebex.Mobile.Communication.Enums
         REQUEST_TIMEOUT = 904,
         INVALID_DEMO_DATA = 905,
         HTTP_RESPONSE_ERROR = 906,
+
+        // Other names the code uses for the codes above.
+        Success = OK, Ok = OK, WR_OK = OK, Normal = OK, OperationSuccess = OK,
+        GenerallyUndefinedError = NOT_OK, OperationFailed = NOT_OK, NoError = NOT_OK,
+        VehicleAssignedToAnother = ANOTHER_DEVICE_HAVE_ROUTE,
+        InvalidLoginName = DRIVER_NOT_FOUND,
+        InvalidPasswordDriver = INVALID_PASSWORD, InvalidCredentials = INVALID_PASSWORD,
+        InternalError = INTERNAL_ERROR, WLN_RESPONSE_CODE_ERROR = INTERNAL_ERROR,
+        ConfigurationSuccess = MSG_ATTACHED,
+        RES_ERROR_NO_TRUCK_IN_SCAN_ROUTE = PRIMARY_ASSET_NOT_FOUND,
+        InvalidOrg = ORGANIZATION_MISMATCH,
+        RequestError = ROUTE_NOT_FOUND, WLN_RESPONSE_CODE_NO_CHANGE_IN_ROUTE = ROUTE_NOT_FOUND,
+        NoConnection = NO_MESSAGE_BODY, NotConnectedToTheInternet = NO_MESSAGE_BODY,
+        CommunicationDeviceNotAvailable = NO_MESSAGE_BODY, WirelessResponseCodeIsOfflineCantCheckAccount = NO_MESSAGE_BODY,
+        NotActivated = MESSAGE_EXCEPTION, GenericError = MESSAGE_EXCEPTION,
+        AmCanceled = REQUEST_CANCELED, WLN_RESPONSE_CODE_MLX_SYNC_CANCELED = REQUEST_CANCELED,
+        AmTimeout = REQUEST_TIMEOUT, WLN_RESPONSE_CODE_TIMEOUT_WAITING_FOR_RESPONSE = REQUEST_TIMEOUT,
+        HttpError = HTTP_RESPONSE_ERROR, CommsFail = HTTP_RESPONSE_ERROR,
+
+        // Codes that the server sends and no name above stands for.
+        RouteOutOfSync = 25,
+        WR_AUTHENTICATION_TOKEN_COULD_NOT_BE_VALIDATED = 34,
+        WR_NO_ACCOUNT_FROM_OKTA = 35,
 	}
 
     public static class WirelessResponseCodeUtil
@@ -84,6 +107,13 @@ namespace Ralbebex.Mobile.Communication.Enums
         DeviceReadText = 2,
         DriverReadText = 3,
         DeviceReadDirections = 4,
+
+        // Other names the code uses for the codes above.
+        FullPayloadRecieved = DeviceReadRoute,
+        ReadRoute = DriverReadRoute,
+        ReceivedMessage = DeviceReadText,
+        ReadMessage = DriverReadText, OnRead = DriverReadText,
+        NotForDevice = 5,
     }
     
 }

@@ -147,11 +147,11 @@ namespace Ralbebex.Mobile.Communication.Services
         {
             switch (Config.ApplicationInfo.Environment)
             {
-                case Environment.prod:
+                case Environment.Production:
                     return "https://prod.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
-                case Environment.uat:
+                case Environment.PreProduction:
                     return "https://uat.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
-                case Environment.dr:
+                case Environment.DisasterRecovery:
                     return "https://dr.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
                 // Any environment not listed, including dev builds, falls back to the test host.
                 default:

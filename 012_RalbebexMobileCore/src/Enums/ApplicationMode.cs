@@ -12,5 +12,24 @@ namespace Ralbebex.Mobile.Core.Enums
         MERCHANDISER,
         DVSC,
         T2020,
+
+        // Other names the code uses for the modes above.
+        Offline = TRACKER, OFFLINE = TRACKER,
+        Driver = TRACKDRIVER,
+        Routing = DELIVERY, LMD_Delivery = DELIVERY,
+        MultiStopModification = MERCHANDISER,
+        InspectOnly = DVSC,
+
+        // Modes that no name above stands for.
+        TEST = 6,
+        TripBasedMonitoring,
+        TripSnapshotConfigRetrieval,
+        DemoMode,
+        Mobile,
+        TripManifest,
+        LMD_Offload,
+        Themeless,
+        ThinClient,
+        SingleServerWithGroups,
     };
 }

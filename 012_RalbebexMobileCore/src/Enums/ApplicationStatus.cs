@@ -9,6 +9,9 @@ namespace Ralbebex.Mobile.Core.Enums
         Stopped,
         Cleanup,
         Paused,
-        Resumed
+        Resumed,
+        ACTIVATED = Resumed,
+        Minimized,
+        OnConnectivityChange
     }
 }

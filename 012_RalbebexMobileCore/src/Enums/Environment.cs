@@ -9,6 +9,13 @@ namespace Ralbebex.Mobile.Core.Enums
         PreProduction,
         Demo,
         Lab = 4,
-        DisasterRecovery
+        DisasterRecovery,
+
+        // Other names the code uses.
+        Dev = Lab,
+        DESKTOP = Demo,
+        Unknown = 3,
+        Qual = 6,
+        Customer = 7
     }
 }
