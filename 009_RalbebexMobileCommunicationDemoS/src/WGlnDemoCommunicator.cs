@@ -2,7 +2,6 @@
 
 using GARVEVEX.Foundation.Core.Xml;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Exceptions;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;

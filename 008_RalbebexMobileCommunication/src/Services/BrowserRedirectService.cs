@@ -8,7 +8,6 @@ using Ralbebex.Mobile.Communication.Messages;
 using GARVEVEX.Foundation.Core.Xml;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Extensions;
 using Ralbebex.Mobile.Communication.Events;
 using System.Diagnostics;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;

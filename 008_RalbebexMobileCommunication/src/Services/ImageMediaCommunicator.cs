@@ -4,7 +4,6 @@ using Unity;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Core.Interfaces;
 using System.Threading;
-using Ralbebex.Mobile.Communication.Extensions;
 using Unity.Resolution;
 using Ralbebex.Mobile.Communication.Messages;
 

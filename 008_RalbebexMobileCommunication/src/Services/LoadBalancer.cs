@@ -143,7 +143,18 @@ namespace Ralbebex.Mobile.Communication.Services
 			}
 		}
 
+        /// <summary>
+        /// The setting RALBEBEX_ENVIRONMENT_HOST (scheme, host and port, e.g. http://127.0.0.1:8085)
+        /// takes the place of the fixed host of each environment; the path stays.
+        /// </summary>
         private string GetEnvironmentUrl()
+        {
+            var host = System.Environment.GetEnvironmentVariable("RALBEBEX_ENVIRONMENT_HOST");
+            var url = GetFixedEnvironmentUrl();
+            return string.IsNullOrEmpty(host) ? url : host.TrimEnd('/') + new Uri(url).PathAndQuery;
+        }
+
+        private string GetFixedEnvironmentUrl()
         {
             switch (Config.ApplicationInfo.Environment)
             {

@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Communication.Constants;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Exceptions;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
 

@@ -1,7 +1,6 @@
 namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
 {
-    using Routing.Model.Lookup;
     using Routing.Model.Models;
     using Routing.Model.Models.Payments;
 

@@ -6,7 +6,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Communication.Perform.Records;
-using Ralbebex.Mobile.Communication.Perform.Data;
 using Ralbebex.Mobile.Communication.Perform.Sync;
 using Ralbebex.Mobile.Core.Interfaces;
 

@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 
 using Ralbebex.Mobile.Routing.Messages;
-using Ralbebex.Mobile.Routing.Model.Describable;
 using Ralbebex.Mobile.Core.Exceptions;
 using Ralbebex.Mobile.Core.Interfaces;
 

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Text;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Scanning.Infrastructure.Enums;
-using Ralbebex.Mobile.Communication.Models;
 using Ralbebex.Mobile.Communication.Perform.Records;
 using Ralbebex.Mobile.Communication.Perform.Sync;
 using Ralbebex.Mobile.Core.Exceptions;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Persistence.Core;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing.Messages;
 using Ralbebex.Mobile.Routing.Model.Enums;
@@ -19,17 +17,11 @@ using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Unity;
 using Unity.Lifetime;
-using Ralbebex.Mobile.Communication.Model;
 using Ralbebex.Mobile.Communication.Perform.Models;
-using Ralbebex.Mobile.Communication.Perform.Transactions;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Routing.Model.Models.Workflows;
-using Ralbebex.Mobile.Communication.Perform.Records.Workflows;
-using Ralbebex.Mobile.Routing.Model.Interfaces.Workflow;
 
 namespace Ralbebex.Mobile.Communication.Perform.Helpers
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using Ralbebex.Mobile.Communication.Perform.Records;
 

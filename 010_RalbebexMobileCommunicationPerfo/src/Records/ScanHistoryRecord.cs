@@ -1,5 +1,4 @@
 using Ralbebex.Mobile.Communication.Perform.Sync;
-using Ralbebex.Mobile.Core.Communication;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Ralbebex.Mobile.Communication.Perform.Sync;
-using Ralbebex.Mobile.Core.Communication;
 using System.Collections.Generic;
 namespace Ralbebex.Mobile.Communication.Perform.Records
 {

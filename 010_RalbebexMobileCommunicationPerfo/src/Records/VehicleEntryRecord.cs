@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using SQLite;
 using Ralbebex.Mobile.Communication.Perform.Sync;

@@ -1,4 +1,3 @@
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using SQLite;
 using System.Collections.Generic;

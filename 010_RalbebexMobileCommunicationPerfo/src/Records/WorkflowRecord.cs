@@ -1,5 +1,4 @@
 using System.Linq;
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using SQLite;
 using Ralbebex.Mobile.Communication.Perform.Sync;

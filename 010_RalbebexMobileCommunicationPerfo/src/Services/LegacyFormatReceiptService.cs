@@ -19,7 +19,6 @@ using Ralbebex.Mobile.Core.Messages;
 
 using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Model.Services;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 
 using Ralbebex.Mobile.Communication;
@@ -29,7 +28,6 @@ using Ralbebex.Mobile.Communication.Perform.Services;
 using Ralbebex.Mobile.Communication.Perform.Sync;
 
 using Ralbebex.Mobile.Persistence.Routing.Services;
-using Ralbebex.Mobile.Persistence.Routing.AndroidApp;
 
 
 namespace Ralbebex.Mobile.Communication.Perform.Services

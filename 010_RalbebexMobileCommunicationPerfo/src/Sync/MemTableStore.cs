@@ -9,7 +9,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Communication.Perform.Helpers;
 using Ralbebex.Mobile.Communication.Perform.Records;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Persistence.Routing.Data;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 
 
