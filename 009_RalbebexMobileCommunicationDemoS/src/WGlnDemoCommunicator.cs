@@ -37,6 +37,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 		private const string DEMO_ROUTE_FILE_NAME	   = "Route.xml";
 		private const string DEMO_FIELDDATA_FILE_NAME	   = "FD.xml";
 		private const string ORDER_ASSIGNED_RESP		   = "Order already assigned to Route Route-123, Truck Truck-456, Driver Driver-789";
+		private const string ORDER_NOT_FOUND_RESP		   = "Order not found";
 
 		/// <summary>
 		/// A mapping of order number or AssignedDevice ID to scan route status description.  This saves the last used
@@ -604,4 +605,13 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 		}
 
 	#endregion // WGlnDemoCommunicator
+
+	/// <summary>
+	/// Status of one job in a scan-route reply: 0 is OK, anything else is not.
+	/// </summary>
+	internal static class ScanRouteJobStatus
+		{
+		public const int OK = 0;
+		public const int NOT_OK = 1;
+		}
 	}

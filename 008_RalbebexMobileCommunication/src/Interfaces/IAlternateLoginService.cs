@@ -12,7 +12,7 @@ namespace Ralbebex.Mobile.Communication.Interfaces
 		/// <summary>
 		/// Returns a success flag and a message.
 		/// </summary>
-		Task<(bool, string)> Login(string driverId, bool loginFromOutside = false, bool onlyAlternateLogin = false);
-		Task<(bool, string)> Logout(bool logoutFromOutside = false);
+		Task<(bool IsSuccessful, string ErrorDescription)> Login(string driverId, bool loginFromOutside = false, bool onlyAlternateLogin = false);
+		Task<(bool IsSuccessful, string ErrorDescription)> Logout(bool logoutFromOutside = false);
 	}
 }

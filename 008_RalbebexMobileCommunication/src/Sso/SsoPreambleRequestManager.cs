@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using GARVEVEX.Foundation.Comms.Helpers;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Util;
 using Ralbebex.Mobile.Core.Interfaces;

@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
+using GARVEVEX.Foundation.Comms.Models;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Core.Xml;
 using Ralbebex.Mobile.Communication.Helpers;

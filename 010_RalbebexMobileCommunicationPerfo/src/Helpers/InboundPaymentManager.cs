@@ -11,7 +11,6 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
     using Ralbebex.Mobile.Communication.Perform.Records;
     using Ralbebex.Mobile.Routing.Model.Models;
     using Ralbebex.Mobile.Routing.Model.Models.Payments;
-    using Ralbebex.Mobile.Communication.Perform.Utils.Authorization;
     using Ralbebex.Mobile.Routing.Model.Enums.Payments;
 
     /// <summary>

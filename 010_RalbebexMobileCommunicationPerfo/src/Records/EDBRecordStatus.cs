@@ -17,6 +17,11 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         public const short RECSTS_SENT = 6;
 
         /// <summary>
+        /// Given at the end of a local edit: the record stays NEW if it is new, else becomes UPDATE.
+        /// </summary>
+        public const short EndEdit = 0;
+
+        /// <summary>
         /// A record not yet sent stays NEW when edited, so the server still sees an insert; every
         /// other state becomes UPDATE.
         /// </summary>

@@ -20,7 +20,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync {
             this.syncStore = syncStore;
         }
 
-        public bool UpsertRecord(T record, short syncRecordStatus) {
+        public bool UpsertRecord(T record, short syncRecordStatus = EDBRecordStatus.EndEdit) {
             return syncStore.UpsertRecord(record, syncRecordStatus);
         }
 

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace Ralbebex.Mobile.Communication.Rest.Services
 {
-    public abstract class RestDemoCommunicatorBase<T> : DemoBaseCommunicator, IRestCommunicator where T : class, Entities.IMessageQueueEntity, new()
+    public abstract class RestDemoCommunicatorBase<T> : DemoBaseCommunicator, IRestCommunicator where T : class, Communication.Entities.IMessageQueueEntity, new()
     {
         protected const int DEMO_RESP_DELAY_MSECS = 1000;
 
