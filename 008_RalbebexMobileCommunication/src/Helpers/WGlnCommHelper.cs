@@ -10,7 +10,7 @@ using Ralbebex.Mobile.Communication.Interfaces;
 
 namespace Ralbebex.Mobile.Communication.Helpers
 {
-	public class WGlnCommHelper
+	public static class WGlnCommHelper
 	{
 		/// <summary>
 		/// Codes are compared as decimal strings, e.g. OK is "0" and MSG_ATTACHED is "9".
@@ -24,7 +24,7 @@ namespace Ralbebex.Mobile.Communication.Helpers
 			return Serializer.Serialize(type, request);
 		}
 
-		public static string SerializeBody<W>(W request)
+		public static string SerializeBody<W>(this W request)
 		{
 			return Serializer.Serialize<W>(request);
 		}

@@ -635,7 +635,7 @@ namespace Ralbebex.Mobile.Communication.Services
             Container.RegisterInstance<IDeviceInfo>(Config.DeviceInfo);
 
             var processor = Resolver.Resolve<ConfigProcessor>();
-            if (!processor.ProcessResponse(response))
+            if (!processor.ProcessResponse(response, false))
             {
                 // If the response fails processing, only the damaged splash event is raised and
                 // feature logging is skipped. Driver options are still sent.

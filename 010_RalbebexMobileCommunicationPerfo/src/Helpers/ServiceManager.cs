@@ -513,7 +513,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             }
             else
             {
-                SetStartTime(stopRec, date);
+                SetStartTime(stopRec, date, true);
                 SetEndTime(stopRec, date);
             }
             

@@ -50,7 +50,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Services
         /// Construct/initialize a new instance.
         /// </summary>
         public PerformLinkMessenger()
-            : base("PerformLink", suppressLyncErrMsgs: true)
+            : base("PerformLink")
         {
             // Seeds the message id from the position in the week, so ids from a new instance are
             // unlikely to repeat ones sent just before a restart.

@@ -138,7 +138,7 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
                 {
                     return;
                 }
-                HttpResponseMessage response = await Resolver.Resolve<IRestGeotabCommunicator>().SendRestHttpRequest(request);
+                HttpResponseMessage response = await Resolver.Resolve<IRestGeotabCommunicator>().SendRestHttpRequest(request, System.Threading.CancellationToken.None);
                 if (response != null)
                 {
                     await PublishEventResponse(request, response);
