@@ -1,0 +1,206 @@
+// Stand-in for the wGLN dispatch server: answers each <MLW Cmd=..> post with a <wGlnResponse> built from the request and the files in its data folder.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+
+namespace WGlnServer
+{
+    public static class Program
+    {
+        // wGLN command numbers (the app's Commands enum) and result codes.
+        const int Login = 1, RequestRoute = 2, Poll = 3, TextMessage = 25, AuthTicket = 40, Sync = 42,
+            GetProfile = 50, DeviceConnect = 53, VerifyPhoneNumber = 58, ScanRouteSubmit = 200, ScanRouteValidate = 201;
+        const string OK = "0", NOT_OK = "1", ROUTE_NOT_FOUND = "14", MSG_ATTACHED = "9";
+
+        static string dataFolder;
+
+        /// <summary>
+        /// Usage: WGlnServer [--port N] [--data FOLDER]; listens on http://127.0.0.1:N/ until stopped.
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            string port = Arg(args, "--port") ?? "8085";
+            dataFolder = Arg(args, "--data") ?? Path.Combine(AppContext.BaseDirectory, "data");
+            var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            Console.WriteLine($"WGlnServer listening on http://127.0.0.1:{port}/ with data from {dataFolder}");
+            while (true)
+            {
+                var context = listener.GetContext();
+                Task.Run(() => Serve(context));
+            }
+        }
+
+        static string Arg(string[] args, string name)
+        {
+            int i = Array.IndexOf(args, name);
+            return i >= 0 && i + 1 < args.Length ? args[i + 1] : null;
+        }
+
+        static void Serve(HttpListenerContext context)
+        {
+            var request = context.Request;
+            string contentType = "application/xml";
+            string reply;
+            try
+            {
+                if (request.QueryString["tid"] != null)
+                {
+                    reply = UploadImage(request);
+                }
+                else
+                {
+                    string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+                    Console.WriteLine($"{request.HttpMethod} {request.Url.AbsolutePath}: {body}");
+                    reply = Answer(XElement.Parse(body), request.Url.Authority).ToString(SaveOptions.DisableFormatting);
+                }
+                Console.WriteLine($"=> {reply}");
+                Write(context.Response, 200, reply, contentType);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"=> 400 {e.Message}");
+                Write(context.Response, 400, e.Message, "text/plain");
+            }
+        }
+
+        static void Write(HttpListenerResponse response, int status, string text, string contentType)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            response.StatusCode = status;
+            response.ContentType = contentType;
+            response.ContentLength64 = bytes.Length;
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.Close();
+        }
+
+        /// <summary>
+        /// Builds the reply to one MLW request: its type is the request's command and its
+        /// organisation the request's.
+        /// </summary>
+        public static XElement Answer(XElement mlw, string authority)
+        {
+            int cmd = int.Parse((string)mlw.Attribute("Cmd"));
+            var resp = new XElement("wGlnResponse",
+                new XAttribute("Type", cmd),
+                new XAttribute("Res", OK),
+                new XAttribute("OrgId", (string)mlw.Attribute("OrgId") ?? ""),
+                new XAttribute("TStamp", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss")));
+            switch (cmd)
+            {
+                case DeviceConnect:
+                    resp.Add(new XAttribute("DevId", (string)mlw.Attribute("HardwareId") ?? Guid.NewGuid().ToString("N")),
+                        new XAttribute("GroupId", "1"), new XAttribute("GroupName", "Stand-in Group"));
+                    break;
+                case Sync:
+                case Login:
+                    resp.SetAttributeValue("Res", MSG_ATTACHED);
+                    resp.Add(new XAttribute("UTCOffset", "0"));
+                    if (cmd == Login)
+                        resp.Add(new XAttribute("Name", (string)mlw.Attribute("Id") ?? ""), new XAttribute("OrgName", "Stand-in Org"),
+                            new XAttribute("GroupName", "Stand-in Group"));
+                    resp.Add(Config(mlw));
+                    if (cmd == Sync)
+                        resp.Add(ServerMetaData(authority), RestServices(authority));
+                    break;
+                case AuthTicket:
+                    resp.Add(new XAttribute("UTCOffset", "0"), new XElement("AuthTicket",
+                        new XElement("Ticket", Guid.NewGuid().ToString("N")),
+                        new XElement("ExpiryTime", DateTime.UtcNow.AddHours(8).ToString("yyyy-MM-ddTHH:mm:ssZ"))));
+                    break;
+                case RequestRoute:
+                    var route = DataFile("Route.xml");
+                    if (route == null)
+                    {
+                        resp.SetAttributeValue("Res", ROUTE_NOT_FOUND);
+                        resp.Add(new XAttribute("RouteExists", "false"));
+                    }
+                    else
+                    {
+                        resp.Add(new XAttribute("UTCOffset", "0"), new XAttribute("RouteExists", "true"));
+                        resp.Add(route.Elements());
+                    }
+                    break;
+                case GetProfile:
+                    var fieldData = DataFile("FD.xml");
+                    if (fieldData != null && mlw.Descendants("Name").Any(n => n.Value == "FieldData"))
+                        resp.Add(fieldData.Elements());
+                    break;
+                case VerifyPhoneNumber:
+                    // A passcode is asked for first; the one in passcode.txt then verifies the number.
+                    var code = File.Exists(Path.Combine(dataFolder, "passcode.txt"))
+                        ? File.ReadAllText(Path.Combine(dataFolder, "passcode.txt")).Trim() : null;
+                    resp.SetAttributeValue("Res", code != null && (string)mlw.Attribute("SecretCode") == code ? OK : NOT_OK);
+                    break;
+                case ScanRouteSubmit:
+                case ScanRouteValidate:
+                    resp.Add(new XElement("Jobs", mlw.Descendants("Job").Select(j =>
+                        new XElement("Job", new XAttribute("Key", (string)j.Attribute("Key") ?? ""), new XAttribute("Status", 0)))));
+                    break;
+                case TextMessage:
+                    resp.Add(new XElement("MLText", new XAttribute("DriverKey", (string)mlw.Attribute("Id") ?? ""),
+                        new XAttribute("Subject", "Re"), new XAttribute("Body", (string)mlw.Attribute("Text") ?? mlw.Value)));
+                    break;
+            }
+            return resp;
+        }
+
+        /// <summary>
+        /// The Cfg of data/Cfg.xml; the application mode is the one the device asked for when the
+        /// file gives none.
+        /// </summary>
+        static XElement Config(XElement mlw)
+        {
+            var cfg = DataFile("Cfg.xml") ?? new XElement("Cfg");
+            cfg.Name = "Cfg";
+            if (cfg.Attribute("appMode") == null)
+                cfg.Add(new XAttribute("appMode", (string)mlw.Attribute("AppMode") ?? "DELIVERY"));
+            cfg.SetAttributeValue("TStamp", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss"));
+            return cfg;
+        }
+
+        /// <summary>
+        /// Points the operational services at the address the device reached this server on.
+        /// </summary>
+        static XElement ServerMetaData(string authority) =>
+            new XElement("ServerMetaData",
+                new XElement("Servers", new XElement("Server", new XAttribute("Name", "stand-in"),
+                    new XAttribute("FQDN", authority), new XAttribute("SSL", "0"), new XAttribute("Default", "1"))),
+                new XElement("Services",
+                    new XElement("Service", new XAttribute("Name", "MLW Service"), new XAttribute("URL", "MLW/dochandler.aspx")),
+                    new XElement("Service", new XAttribute("Name", "Tracking Service"), new XAttribute("URL", "Tracking/dochandler.aspx"))));
+
+        static XElement RestServices(string authority) =>
+            new XElement("RESTServices", new XElement("REST",
+                new XElement("Name", "ImageStorageService"),
+                new XElement("PrimaryURL", $"http://{authority}/images"),
+                new XElement("BackupURL", $"http://{authority}/images"),
+                new XElement("UseImageStore", "true")));
+
+        static XElement DataFile(string name)
+        {
+            var path = Path.Combine(dataFolder, name);
+            return File.Exists(path) ? XElement.Load(path) : null;
+        }
+
+        /// <summary>
+        /// Keeps the posted image under data/uploads and answers with the URL it can be read at.
+        /// </summary>
+        static string UploadImage(HttpListenerRequest request)
+        {
+            string tid = request.QueryString["tid"];
+            var folder = Directory.CreateDirectory(Path.Combine(dataFolder, "uploads")).FullName;
+            using (var file = File.Create(Path.Combine(folder, Path.GetFileName(tid) + ".jpg")))
+                request.InputStream.CopyTo(file);
+            var url = $"http://{request.Url.Authority}/images/{tid}.jpg";
+            return new XElement("Response", new XElement("host", request.Url.Host), new XElement("service", "images"),
+                new XElement("version", "1"), new XElement("tid", tid), new XElement("url", url),
+                new XElement("pages", new XAttribute("number", 1), new XAttribute("tid", tid), new XElement("url", url))).ToString();
+        }
+    }
+}
