@@ -96,5 +96,27 @@ namespace Evsanix.DataCapture.Core.Additions.Internal
             }
             return false;
         }
+
+        /// <summary>
+        /// Boxes bool, int, float, double and string into their Java types; any other value is
+        /// rejected.
+        /// </summary>
+        public static Java.Lang.Object ConvertToNative(object value)
+        {
+            switch (value)
+            {
+                case bool b:
+                    return new Java.Lang.Boolean(b);
+                case int i:
+                    return new Java.Lang.Integer(i);
+                case float f:
+                    return new Java.Lang.Float(f);
+                case double d:
+                    return new Java.Lang.Double(d);
+                case string s:
+                    return new Java.Lang.String(s);
+            }
+            throw new ArgumentException("Incorrect value type", nameof(value));
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Evsanix.DataCapture.Core.Capture.Serialization
     /// through an optional listener.
     /// </summary>
     [global::Android.Runtime.Register ("com/evsanix/datacapture/core/capture/serialization/DataCaptureContextDeserializer", DoNotGenerateAcw=true)]
-    public sealed class DataCaptureContextDeserializer : global::Java.Lang.Object {
+    public sealed unsafe class DataCaptureContextDeserializer : global::Java.Lang.Object {
         internal static global::System.IntPtr class_ref {
             get {
                 return _members.JniPeerType.PeerReference.Handle;

@@ -7,7 +7,7 @@ namespace Evsanix.DataCapture.Core.Capture.Serialization
     /// Read-only wrapper for what contextFromJson returns: the context, the view and any warnings.
     /// </summary>
     [global::Android.Runtime.Register ("com/evsanix/datacapture/core/capture/serialization/DataCaptureContextDeserializerResult", DoNotGenerateAcw=true)]
-    public sealed class DataCaptureContextDeserializerResult : global::Java.Lang.Object {
+    public sealed unsafe class DataCaptureContextDeserializerResult : global::Java.Lang.Object {
         internal static global::System.IntPtr class_ref {
             get {
                 return _members.JniPeerType.PeerReference.Handle;

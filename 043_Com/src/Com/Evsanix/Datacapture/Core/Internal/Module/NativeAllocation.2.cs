@@ -4,42 +4,6 @@ using Android.Runtime;
 using Java.Interop;
 
 namespace Com.Evsanix.Datacapture.Core.Internal.Module {
-  // Metadata.xml XPath class reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module']/class[@name='NativeAllocation']"
-  [global::Android.Runtime.Register ("com/evsanix/datacapture/core/internal/module/NativeAllocation", DoNotGenerateAcw=true)]
-  internal abstract partial class NativeAllocation : global::Java.Lang.Object {
-    // Metadata.xml XPath method reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module']/class[@name='NativeAllocation']/method[@name='getBuffer' and count(parameter)=0]"
-    [Register ("getBuffer", "()Ljava/nio/ByteBuffer;", "GetGetBufferHandler")]
-    public abstract global::Java.Nio.ByteBuffer Buffer {
-      // Each read crosses into Java and wraps a new local reference, so callers that need the
-      // buffer repeatedly should keep the returned object rather than re-reading the property.
-      get;
-    }
-    // Metadata.xml XPath method reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module']/class[@name='NativeAllocation']/method[@name='release' and count(parameter)=0]"
-    [Register ("release", "()V", "GetReleaseHandler")]
-    public abstract void Release ();
-    
-    /// <summary>
-    /// Maps this type to its Java class; the invoker type is named so that Java objects whose
-    /// concrete type has no managed binding can still be wrapped.
-    /// </summary>
-    internal static new readonly JniPeerMembers _members = new XAPeerMembers ("com/evsanix/datacapture/core/internal/module/NativeAllocation", typeof (NativeAllocationInvoker));
-
-    public override global::Java.Interop.JniPeerMembers JniPeerMembers {
-      get { return _members; }
-    }
-
-    protected override global::System.Type ThresholdType {
-      get { return _members.ManagedPeerType; }
-    }
-
-    /// <summary>
-    /// Used when wrapping an existing Java object; the transfer value decides whether this wrapper
-    /// takes over or copies the incoming JNI reference.
-    /// </summary>
-    protected NativeAllocation (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
-
-  }
-
   [global::Android.Runtime.Register ("com/evsanix/datacapture/core/internal/module/NativeAllocation", DoNotGenerateAcw=true)]
   internal class NativeAllocationInvoker : NativeAllocation {
 

@@ -1,7 +1,6 @@
 using System;
 using Android.Runtime;
 using Java.Interop;
-using Android.Graphics;
 
 namespace Com.Evsanix.Datacapture.Core.Internal.Module.Source {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module.source']/class[@name='NativeAbstractCamera']"

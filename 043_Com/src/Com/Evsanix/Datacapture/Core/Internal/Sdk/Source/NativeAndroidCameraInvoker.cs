@@ -67,7 +67,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Source {
 			}
 		}
 
-		public override bool IsTorchAvailable {
+		public override unsafe bool IsTorchAvailable {
 #pragma warning disable 0169
 			[Register ("isTorchAvailable", "()Z", "GetIsTorchAvailableHandler")]
 			get {

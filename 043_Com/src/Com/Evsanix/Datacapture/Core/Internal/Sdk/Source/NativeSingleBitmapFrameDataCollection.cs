@@ -136,7 +136,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Source {
 		{
 		}
 
-		public override int Size {
+		public override unsafe int Size {
 #pragma warning disable 0169
 			[Register ("getSize", "()I", "GetGetSizeHandler")]
 			get {

@@ -1,0 +1,9 @@
+// Stand-in for the camera barcode SDK binding (Evsanix.DataCapture.Core.UI.Overlay): types the generated bindings name and no part holds; no SDK behind them.
+using Android.Runtime;
+
+namespace Evsanix.DataCapture.Core.UI.Overlay
+{
+	public interface IDataCaptureOverlay : IJavaObject
+	{
+	}
+}

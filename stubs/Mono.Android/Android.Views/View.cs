@@ -1,0 +1,51 @@
+// Stand-in for the Android runtime (Mono.Android): android.view.View, ViewGroup and KeyEvent.
+using System;
+using Android.Content;
+using Android.Runtime;
+
+namespace Android.Views
+{
+	public class View : Java.Lang.Object
+	{
+		public View (Context context)
+		{
+			Context = context;
+		}
+
+		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+		public Context Context { get; }
+
+		protected virtual void OnAttachedToWindow ()
+		{
+		}
+
+		protected virtual void OnDetachedFromWindow ()
+		{
+		}
+
+		protected virtual void OnSizeChanged (int w, int h, int oldw, int oldh)
+		{
+		}
+	}
+
+	public abstract class ViewGroup : View
+	{
+		protected ViewGroup (Context context) : base (context)
+		{
+		}
+
+		protected ViewGroup (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+
+	public class KeyEvent : Java.Lang.Object
+	{
+		protected KeyEvent (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+}

@@ -1,0 +1,41 @@
+// Stand-in for the Android runtime (Mono.Android): android.widget layouts.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.Widget
+{
+	public class FrameLayout : ViewGroup
+	{
+		public FrameLayout (Context context) : base (context)
+		{
+		}
+
+		protected FrameLayout (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+
+	public class LinearLayout : ViewGroup
+	{
+		public LinearLayout (Context context) : base (context)
+		{
+		}
+
+		protected LinearLayout (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+
+	public class RelativeLayout : ViewGroup
+	{
+		public RelativeLayout (Context context) : base (context)
+		{
+		}
+
+		protected RelativeLayout (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+	}
+}
