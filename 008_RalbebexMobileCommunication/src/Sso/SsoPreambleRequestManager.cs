@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using GARVEVEX.Foundation.Comms.Helpers;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Util;
 using Ralbebex.Mobile.Core.Interfaces;

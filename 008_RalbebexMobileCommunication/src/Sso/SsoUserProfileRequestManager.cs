@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using GARVEVEX.Foundation.Comms.Helpers;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Util;
 using GARVEVEX.Foundation.Core;
