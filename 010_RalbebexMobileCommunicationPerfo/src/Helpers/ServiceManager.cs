@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Scanning.Infrastructure.Enums;
 using Ralbebex.Mobile.Communication.Perform.Records;
 using Ralbebex.Mobile.Communication.Perform.Sync;
 using Ralbebex.Mobile.Core.Exceptions;
