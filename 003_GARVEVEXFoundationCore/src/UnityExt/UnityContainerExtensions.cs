@@ -15,5 +15,13 @@ namespace GARVEVEX.Foundation.Core.UnityExt
 
             return container.Resolve<T>();
         }
+
+        /// <summary>
+        /// The named registration, or null when nothing is registered under that name.
+        /// </summary>
+        public static T ResolveOrNull<T>(this IUnityContainer container, string name)
+        {
+            return container.IsRegistered<T>(name) ? container.Resolve<T>(name) : default(T);
+        }
     }
 }

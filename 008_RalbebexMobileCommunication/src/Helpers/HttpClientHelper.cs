@@ -130,12 +130,12 @@ namespace Ralbebex.Mobile.Communication.Helpers
 		}
 	}
 
-	public class HttpHeaderUtil
+	public static class HttpHeaderUtil
 	{
 		/// <summary>
 		/// Encodes "user:pass" as UTF-8 then Base64, e.g. "a:b" becomes "YTpi".
 		/// </summary>
-		public static void AddBasicAuthHeader(HttpRequestMessage request, string username, string password)
+		public static void AddBasicAuthHeader(this HttpRequestMessage request, string username, string password)
 		{
 			string credentials = $"{username}:{password}";
 			string externalId = Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials));
@@ -143,7 +143,7 @@ namespace Ralbebex.Mobile.Communication.Helpers
 			AddAuthHeader(request, "Basic", externalId);
 		}
 
-		public static void AddBearerAuthHeader(HttpRequestMessage request, string token)
+		public static void AddBearerAuthHeader(this HttpRequestMessage request, string token)
 		{
 			AddAuthHeader(request, "Bearer", token);
 		}

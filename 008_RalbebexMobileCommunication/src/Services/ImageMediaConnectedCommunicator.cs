@@ -68,7 +68,7 @@ namespace Ralbebex.Mobile.Communication.Services
             url = url + $"?tid={message.Id}";
             // The ticket is URL-encoded because it travels in the query string rather than in a
             // header.
-            url = url + $"&authTicket={HttpUtility.UrlEncode(UnityExt.Resolver.Resolve<IAuthTicketService>().AuthTicket.Ticket.Value)}";
+            url = url + $"&authTicket={HttpUtility.UrlEncode(Resolver.Resolve<IAuthTicketService>().AuthTicket.Ticket.Value)}";
             url = url + "&detailresponse=true";
             
             var request = new HttpRequestMessage(HttpMethod.Post, url)

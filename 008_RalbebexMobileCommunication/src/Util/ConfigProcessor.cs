@@ -683,7 +683,7 @@ namespace Ralbebex.Mobile.Communication.Util
             // DVSC inspections count only when enabled and Config.IsDVSC is false.
             var featuresByConditionalConfigPropName = new Dictionary<string, (AppFeatures feature, Func<string, object, bool> conditionFunc)>
             {
-                { "TimeBasedAlert", (AppFeatures.TimeBasedAlert, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.Off) },
+                { "TimeBasedAlert", (AppFeatures.TimeBasedAlert, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.None) },
                 { "NumberOfStopsAhead",   (AppFeatures.StopsAheadAlert, (p, cfg) => GetValue<int>(p, cfg) != 0) },
                 { "ConfirmLoad", (AppFeatures.ConfirmLoad, (p, cfg) => GetValue<ConfirmLoadMode>(p, cfg) != ConfirmLoadMode.Off) },
                 { "EnableDVSCInspection", (AppFeatures.DVSCInspections, (p, cfg) => GetValue<bool>(p, cfg) && !Config.IsDVSC) },

@@ -85,7 +85,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 		/// </summary>
 		private static WorkflowItemsMap ExtractWorkflowItems(List<MessageFieldDatasElement> fieldData)
 		{
-			var mfBuilder = new MobileFormsBuilder(UnityExt.Resolver.Resolve<IUnityContainer>());
+			var mfBuilder = new MobileFormsBuilder(Resolver.Resolve<IUnityContainer>());
 			WorkflowItemsMap wfiMap = new WorkflowItemsMap();
 			OrderItemMap oiMap = new OrderItemMap();
 			var expWIStore = MemTableStore.getRecordStore<WorkflowItemExpectedRecord>();

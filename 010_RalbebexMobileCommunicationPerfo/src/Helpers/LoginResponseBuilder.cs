@@ -205,7 +205,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                     Code = oPurpCat.code,
                     AltLanguageInfo = oPurpCat.altLanguageInfo,
                     ServiceSequence = oPurpCat.serviceSequence,
-                    CreditType = (string)oPurpCat.debitOrCredit,
+                    CreditType = oPurpCat.debitOrCredit,
                     CalcFulfilled = oPurpCat.calcFulfilledFl.ToBool(),
                     CalcUnderFulfilled = oPurpCat.calcUnderFulfilledFl.ToBool(),
                     CalcOverFulfilled = oPurpCat.calcOverFulfilledFl.ToBool()

@@ -1,6 +1,6 @@
 namespace Ralbebex.Mobile.Communication.Perform.Helpers
 {
-    public class MapCoord
+    public static class MapCoord
     {
         /// <summary>
         /// One degree is a million units, so 45.123456 degrees becomes 45123456.
@@ -21,7 +21,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             return (int)(degrees * UNITS_PER_DEG);
         }
         
-        public static int To2020Units(double degrees)
+        public static int To2020Units(this double degrees)
         {
             return (int)(degrees * (double)UNITS_PER_DEG);
         }

@@ -130,7 +130,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         /// <returns>System.String.</returns>
         protected string GetVehicleNumber(int assetId)
         {
-            SyncStoreInterface store = MemTableStore.getMemRecordStore(VehicleRecord.TableName);
+            SyncStoreInterface store = MemTableStore.getMemRecordStore(VehicleRecord.tableName);
 
             string number = string.Empty;
 
@@ -189,7 +189,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             };
 
 
-            SyncStoreInterface store = MemTableStore.getMemRecordStore(ScheduleRecord.TableName);
+            SyncStoreInterface store = MemTableStore.getMemRecordStore(ScheduleRecord.tableName);
             if (store.GetCount() > 0)
             {
                 // Only the first schedule record is used. When there is none, the route has no
@@ -229,7 +229,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
         protected string GetRouteNameFromStops()
         {
-            var scheduleEntryRec = MemTableStore.getMemRecordStore(ScheduleEntryRecord.TableName);
+            var scheduleEntryRec = MemTableStore.getMemRecordStore(ScheduleEntryRecord.tableName);
             if (scheduleEntryRec.GetCount() > 0)
             {
                 foreach (var scheduleEntry in scheduleEntryRec)
@@ -279,7 +279,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
             if (!isReceiverOnly)
             {
-                SyncStoreInterface store = MemTableStore.getMemRecordStore(ScheduleEntryRecord.TableName);
+                SyncStoreInterface store = MemTableStore.getMemRecordStore(ScheduleEntryRecord.tableName);
 
                 if (store.GetCount() > 0)
                 {
@@ -367,7 +367,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         /// <param name="stops">The stops.</param>
         protected void AddDepotStops(List<Stop> stops, bool isReceiverOnly)
         {
-            SyncStoreInterface store = MemTableStore.getMemRecordStore(CenterRecord.TableName);
+            SyncStoreInterface store = MemTableStore.getMemRecordStore(CenterRecord.tableName);
             if (store.GetCount() > 0)
             {
                 // Only the first center record is used.
@@ -482,7 +482,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                     recExpItemMap.Add((rec.orderItemId).ToString(), rec);
                 }
 
-                SyncStoreInterface scheduleEntryStore = MemTableStore.getMemRecordStore(ScheduleEntryRecord.TableName);
+                SyncStoreInterface scheduleEntryStore = MemTableStore.getMemRecordStore(ScheduleEntryRecord.tableName);
                 if (scheduleEntryStore.GetCount() > 0)
                 {
                     foreach (var rec in scheduleEntryStore)
@@ -775,7 +775,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         {
             Pallets pallets = null;
 
-            SyncStoreInterface palletStore = MemTableStore.getMemRecordStore(PalletRecord.TableName);
+            SyncStoreInterface palletStore = MemTableStore.getMemRecordStore(PalletRecord.tableName);
             if (palletStore.GetCount() > 0)
             {
                 var existingPallets = RouteInfoManager.GetPalletHashSet();
@@ -841,7 +841,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         /// <param name="palletMap">The pallet map.</param>
         protected void AddPalletItems(Dictionary<string, Pallet> palletMap)
         {
-            SyncStoreInterface palletOrderItemStore = MemTableStore.getMemRecordStore(PalletOrderItemRecord.TableName);
+            SyncStoreInterface palletOrderItemStore = MemTableStore.getMemRecordStore(PalletOrderItemRecord.tableName);
 
             foreach (var rec in palletOrderItemStore)
             {

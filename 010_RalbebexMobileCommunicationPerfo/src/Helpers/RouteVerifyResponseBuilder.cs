@@ -86,7 +86,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             HashSet<string> set = new HashSet<string>();
 
             // Every record in this table is cast to RouteRecord, so each must be of that type.
-            List<EMobileRecord> list = MemTableStore.getMemRecordStore("RouteRecord");
+            var list = MemTableStore.getMemRecordStore("RouteRecord");
             foreach (EMobileRecord record in list)
             {
                 string key = BuildRouteKey(record as RouteRecord);

@@ -1030,7 +1030,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
                 // The image is appended to the existing activity data instead of rebuilding it
                 // from the field data map.
                 var buff = new StringBuilder(rec.activityWorkflowData);
-                buff.AppendMfData(fieldID, base64Image);
+                MobileFormDataMap.AppendMfData(buff, fieldID, base64Image);
                 rec.activityWorkflowData = buff.ToString();
                 SchedEntryStore.UpsertRecord(rec, rec.UpdateOrNew());
             }

@@ -30,6 +30,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         public int GetLuid() { return luid; }
         public void SetLuid(int luid) { this.luid = luid; }
         public short GetSyncStatus() { return syncStatus; }
+        public short UpdateOrNew() { return EDBRecordStatus.UpdateOrNew(this); }
         public void SetSyncStatus(short syncStatus) { this.syncStatus = syncStatus == EDBRecordStatus.EndEdit ? EDBRecordStatus.UpdateOrNew(this) : syncStatus; }
 
         public virtual Dictionary<string, object> GetJsonDictionaryForReceipt()

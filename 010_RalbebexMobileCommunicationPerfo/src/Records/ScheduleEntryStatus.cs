@@ -63,4 +63,12 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
     {
         EOT = (int)Core.Enums.ApplicationMode.T2020
     }
+
+    /// <summary>
+    /// Scan type of a ScanHistoryRecord.
+    /// </summary>
+    public enum ScanCode
+    {
+        OrderServiced = 1
+    }
 }

@@ -81,7 +81,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         {
             var csv = new Sync.CsvStringBuilder();
 
-            csv.Append(EMobileRecord.GetSyncStatusString(syncStatus));
+            csv.Append(GetSyncStatusString(syncStatus));
             csv.Append(luid);
             csv.Append(vehicleClassId);
             csv.Append(name);

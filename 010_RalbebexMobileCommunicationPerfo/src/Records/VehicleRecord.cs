@@ -85,7 +85,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         {
             var csv = new Sync.CsvStringBuilder();
 
-            csv.Append(EMobileRecord.GetSyncStatusString(syncStatus));
+            csv.Append(GetSyncStatusString(syncStatus));
             csv.Append(luid);
             csv.Append(vehicleId);
             csv.Append(centerId);

@@ -6,6 +6,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
 	public enum AefStatusCode
 	{
 		OK = 0,
+		Success = OK,
+		SUCCESS = OK,
 		ERROR_FAIL = 1000,
 		ERROR_INIT_ENGINE_FAILURE = 1001,
 		ERROR_GET_CREDENTIALS_FAILURE = 1002,

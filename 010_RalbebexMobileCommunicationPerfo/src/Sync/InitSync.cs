@@ -76,7 +76,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
 
         private void PostSyncProcessing() {
             
-            RecordStore<ScheduleEntryRecord> scheduleEntryStore = this.MemTableStore.getRecordStore<ScheduleEntryRecord>();
+            RecordStore<ScheduleEntryRecord> scheduleEntryStore = MemTableStore.getRecordStore<ScheduleEntryRecord>();
             foreach( ScheduleEntryRecord entry in scheduleEntryStore ) {
                 entry.availForServiceFl = 1;
                 // The second argument, 1, is the sync status written onto each entry by

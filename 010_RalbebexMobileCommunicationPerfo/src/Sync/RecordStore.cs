@@ -24,7 +24,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync {
             return syncStore.UpsertRecord(record, syncRecordStatus);
         }
 
-        public bool UpsertRecords(List<T> records, short syncRecordStatus) {
+        public bool UpsertRecords(List<T> records, short syncRecordStatus = EDBRecordStatus.EndEdit) {
 
             EMobileRecordList baseRecords = new EMobileRecordList();
             baseRecords.AddRange(records);

@@ -524,7 +524,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
         protected void AddSyncRequestTable(string tableName, SyncStoreInterface recordStore, IList reqList)
         {
             Logger.Debug("LoadSyncRequestTable: " + tableName);
-            foreach (var rec in recordStore)
+            foreach (EMobileRecord rec in recordStore)
             {
                 switch (rec.GetSyncStatus())
                 {
@@ -571,7 +571,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
                         if (recordStore != null)
                         {
                             var recordsToUpdateList = new EMobileRecordList();
-                            foreach (var rec in recordStore)
+                            foreach (EMobileRecord rec in recordStore)
                             {
                                 // Only records still IS_UPLOADED are confirmed; records edited
                                 // since the request keep their newer status.
