@@ -54,7 +54,7 @@ namespace Device.Common
 		protected HiJackServiceStub(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		
 		[global::Android.Runtime.Register(".ctor", "()V", "")]
-		public HiJackServiceStub() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe HiJackServiceStub() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A nonzero handle means the peer already exists, such as when Java created the object
 			// and is activating its managed side. Creating a second Java instance here would

@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): android.os binder and parcel peers.
+// Stand-in for the Android runtime (Mono.Android): android.os binder, handler and parcel peers.
 using System;
 using Android.Runtime;
 
@@ -15,11 +15,14 @@ namespace Android.OS
 
 	public class Binder : Java.Lang.Object, IBinder
 	{
-		public Binder ()
+		protected Binder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
+	}
 
-		protected Binder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+	public class Handler : Java.Lang.Object
+	{
+		protected Handler (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 	}

@@ -7,7 +7,6 @@ namespace Android.Runtime
 	{
 		DoNotTransfer = 0,
 		TransferLocalRef = 1,
-		TransferGlobalRef = 2,
 	}
 
 	public struct JValue
@@ -16,7 +15,6 @@ namespace Android.Runtime
 
 		public JValue (bool value) { this.value = value ? 1 : 0; }
 		public JValue (int value) { this.value = value; }
-		public JValue (long value) { this.value = value; }
 		public JValue (float value) { this.value = BitConverter.SingleToInt32Bits (value); }
 		public JValue (IntPtr value) { this.value = (long) value; }
 		public JValue (IJavaObject value) { this.value = value == null ? 0 : (long) value.Handle; }

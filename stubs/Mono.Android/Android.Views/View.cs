@@ -9,14 +9,11 @@ namespace Android.Views
 	{
 		public View (Context context)
 		{
-			Context = context;
 		}
 
 		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
-
-		public Context Context { get; }
 
 		protected virtual void OnAttachedToWindow ()
 		{

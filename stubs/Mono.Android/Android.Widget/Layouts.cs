@@ -8,10 +8,6 @@ namespace Android.Widget
 {
 	public class FrameLayout : ViewGroup
 	{
-		public FrameLayout (Context context) : base (context)
-		{
-		}
-
 		protected FrameLayout (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
@@ -19,10 +15,6 @@ namespace Android.Widget
 
 	public class LinearLayout : ViewGroup
 	{
-		public LinearLayout (Context context) : base (context)
-		{
-		}
-
 		protected LinearLayout (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}

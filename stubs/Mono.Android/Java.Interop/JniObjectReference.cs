@@ -11,7 +11,6 @@ namespace Java.Interop
 		}
 
 		public IntPtr Handle { get; }
-		public bool IsValid => Handle != IntPtr.Zero;
 	}
 
 	public struct JniArgumentValue
@@ -19,14 +18,9 @@ namespace Java.Interop
 		readonly long value;
 
 		public JniArgumentValue (bool value) { this.value = value ? 1 : 0; }
-		public JniArgumentValue (sbyte value) { this.value = value; }
-		public JniArgumentValue (char value) { this.value = value; }
-		public JniArgumentValue (short value) { this.value = value; }
 		public JniArgumentValue (int value) { this.value = value; }
 		public JniArgumentValue (long value) { this.value = value; }
 		public JniArgumentValue (float value) { this.value = BitConverter.SingleToInt32Bits (value); }
-		public JniArgumentValue (double value) { this.value = BitConverter.DoubleToInt64Bits (value); }
 		public JniArgumentValue (IntPtr value) { this.value = (long) value; }
-		public JniArgumentValue (JniObjectReference value) { this.value = (long) value.Handle; }
 	}
 }

@@ -6,78 +6,46 @@ namespace Java.Lang
 {
 	public abstract class Number : Object
 	{
-		protected Number ()
+		readonly double value;
+
+		protected Number (double value)
 		{
+			this.value = value;
 		}
 
-		protected Number (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
-		{
-		}
-
-		public abstract int IntValue ();
-		public abstract float FloatValue ();
-		public abstract double DoubleValue ();
+		public int IntValue () => (int) value;
+		public float FloatValue () => (float) value;
+		public double DoubleValue () => value;
 	}
 
 	public sealed class Integer : Number
 	{
-		readonly int value;
-
-		public Integer (int value)
+		public Integer (int value) : base (value)
 		{
-			this.value = value;
 		}
-
-		public override int IntValue () => value;
-		public override float FloatValue () => value;
-		public override double DoubleValue () => value;
-		public override string ToString () => value.ToString ();
 	}
 
 	public sealed class Short : Number
 	{
-		readonly short value;
-
-		public Short (short value)
+		public Short (short value) : base (value)
 		{
-			this.value = value;
 		}
 
-		public short ShortValue () => value;
-		public override int IntValue () => value;
-		public override float FloatValue () => value;
-		public override double DoubleValue () => value;
-		public override string ToString () => value.ToString ();
+		public short ShortValue () => (short) DoubleValue ();
 	}
 
 	public sealed class Float : Number
 	{
-		readonly float value;
-
-		public Float (float value)
+		public Float (float value) : base (value)
 		{
-			this.value = value;
 		}
-
-		public override int IntValue () => (int) value;
-		public override float FloatValue () => value;
-		public override double DoubleValue () => value;
-		public override string ToString () => value.ToString ();
 	}
 
 	public sealed class Double : Number
 	{
-		readonly double value;
-
-		public Double (double value)
+		public Double (double value) : base (value)
 		{
-			this.value = value;
 		}
-
-		public override int IntValue () => (int) value;
-		public override float FloatValue () => (float) value;
-		public override double DoubleValue () => value;
-		public override string ToString () => value.ToString ();
 	}
 
 	public sealed class Boolean : Object
@@ -90,7 +58,6 @@ namespace Java.Lang
 		}
 
 		public bool BooleanValue () => value;
-		public override string ToString () => value ? "true" : "false";
 	}
 
 	public sealed class String : Object

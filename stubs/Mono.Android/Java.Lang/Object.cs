@@ -47,8 +47,17 @@ namespace Java.Lang
 	[Register ("java/lang/Enum", DoNotGenerateAcw = true)]
 	public abstract class Enum : Object
 	{
+		readonly string name;
+
+		protected Enum (string name, int ordinal)
+		{
+			this.name = name;
+		}
+
 		protected Enum (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
+
+		public override string ToString () => name;
 	}
 }

@@ -10,9 +10,6 @@ namespace Java.Lang
 		{
 		}
 
-		public Throwable (string message) : base (message)
-		{
-		}
 
 		public IntPtr Handle { get; }
 
@@ -27,8 +24,5 @@ namespace Java.Lang
 		{
 		}
 
-		public Exception (string message) : base (message)
-		{
-		}
 	}
 }

@@ -23,10 +23,6 @@ namespace Java.Util
 
 	public class HashSet : Java.Lang.Object
 	{
-		public HashSet ()
-		{
-		}
-
 		public HashSet (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
