@@ -18,9 +18,9 @@ namespace Com.Evsanix.Datacapture.Barcode.Tracking.Internal.Module.Capture
 		{
 		}
 
-		public abstract void OnObservationStarted (global::Com.Evsanix.Datacapture.Barcode.Tracking.Internal.Module.Capture.NativeBarcodeTracking mode);
-		public abstract void OnObservationStopped (global::Com.Evsanix.Datacapture.Barcode.Tracking.Internal.Module.Capture.NativeBarcodeTracking mode);
-		public abstract void OnSessionUpdated (global::Com.Evsanix.Datacapture.Barcode.Tracking.Internal.Module.Capture.NativeBarcodeTracking mode, global::Com.Evsanix.Datacapture.Barcode.Tracking.Internal.Module.Capture.NativeBarcodeTrackingSession session, global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Data.NativeFrameData data);
+		public abstract void OnObservationStarted (NativeBarcodeTracking mode);
+		public abstract void OnObservationStopped (NativeBarcodeTracking mode);
+		public abstract void OnSessionUpdated (NativeBarcodeTracking mode, NativeBarcodeTrackingSession session, global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Data.NativeFrameData data);
 	}
 
 	public abstract class NativeBarcodeTrackingSession : Java.Lang.Object

@@ -10,7 +10,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Module.Source
 		{
 		}
 
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeFrameSource AsFrameSource ();
+		public abstract NativeFrameSource AsFrameSource ();
 	}
 
 	public abstract class NativeCameraDelegateSettings : Java.Lang.Object

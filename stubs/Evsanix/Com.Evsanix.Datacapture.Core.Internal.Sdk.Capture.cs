@@ -12,20 +12,20 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture
 
 		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Module.Capture.NativeRecognitionContextSettings Settings { get; }
 		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeFrameSource FrameSource { get; }
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeFeatureAvailability GetFeatureAvailability (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeLicensedFeature p0);
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeFrameOfReference FrameOfReference { get; }
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeLicenseInfo LicenseInfo { get; }
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture AddModeAsyncWrapped (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureMode p0);
+		public abstract NativeFeatureAvailability GetFeatureAvailability (NativeLicensedFeature p0);
+		public abstract NativeFrameOfReference FrameOfReference { get; }
+		public abstract NativeLicenseInfo LicenseInfo { get; }
+		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture AddModeAsyncWrapped (NativeDataCaptureMode p0);
 		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture RemoveAllModesAsyncWrapped ();
-		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture RemoveModeAsyncWrapped (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureMode p0);
+		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture RemoveModeAsyncWrapped (NativeDataCaptureMode p0);
 		public abstract global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Async.NativeWrappedFuture SetFrameSourceAsyncWrapped (global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeFrameSource p0);
-		public abstract void AddFrameListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureContextFrameListener p0);
-		public abstract void AddListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureContextListener p0, int p1);
-		public abstract void ApplySettings (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureContextSettings p0);
+		public abstract void AddFrameListenerAsync (NativeDataCaptureContextFrameListener p0);
+		public abstract void AddListenerAsync (NativeDataCaptureContextListener p0, int p1);
+		public abstract void ApplySettings (NativeDataCaptureContextSettings p0);
 		public abstract void DisposeAsync ();
-		public abstract void RemoveFrameListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureContextFrameListener p0);
-		public abstract void RemoveListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Capture.NativeDataCaptureContextListener p0);
-		public abstract void SetCurrentContextStatusCode (global::Java.Util.EnumSet p0);
+		public abstract void RemoveFrameListenerAsync (NativeDataCaptureContextFrameListener p0);
+		public abstract void RemoveListenerAsync (NativeDataCaptureContextListener p0);
+		public abstract void SetCurrentContextStatusCode (Java.Util.EnumSet p0);
 		public abstract void SetFrameOfReferenceViewSizeAndOrientation (global::Evsanix.DataCapture.Core.Common.Geometry.SizeWithUnit p0, float p1, int p2);
 	}
 

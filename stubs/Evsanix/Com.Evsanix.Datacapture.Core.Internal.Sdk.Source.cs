@@ -20,7 +20,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Source
 		public abstract global::Evsanix.DataCapture.Core.Source.FrameSourceState DesiredState { get; }
 		public abstract void AddListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeFrameSourceListener p0);
 		public abstract void ApplyTorchStateAsync (global::Evsanix.DataCapture.Core.Source.TorchState p0);
-		public abstract void OnFrameOutputAndroid (global::Com.Evsanix.Datacapture.Core.Internal.Sdk.Source.NativeCameraFrameData p0);
+		public abstract void OnFrameOutputAndroid (NativeCameraFrameData p0);
 		public abstract void RemoveListenerAsync (global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeFrameSourceListener p0);
 		public abstract void SetDelegate (global::Com.Evsanix.Datacapture.Core.Internal.Module.Source.NativeCameraDelegate p0);
 	}
