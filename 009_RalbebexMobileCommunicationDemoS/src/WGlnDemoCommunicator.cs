@@ -9,8 +9,6 @@ using Ralbebex.Mobile.Communication.Messages;
 using System.Text.RegularExpressions;
 
 using System;
-using GARVEVEX.Foundation.Core.Services.Responding;
-using GARVEVEX.Foundation.Core.Services.Events;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using System;
-using GARVEVEX.Foundation.Core.Messages;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Communication.Interfaces;

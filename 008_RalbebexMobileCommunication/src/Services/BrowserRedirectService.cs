@@ -1,7 +1,6 @@
 using System;
 using Unity;
 using Ralbebex.Mobile.Communication.Interfaces;
-using GARVEVEX.Foundation.Core.Messages;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;

@@ -3,7 +3,6 @@ using Unity;
 using Ralbebex.Mobile.Communication.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Messages;
 using GARVEVEX.Foundation.Core.Xml;
 using GARVEVEX.Foundation.Core.Utils;
 using System.Threading.Tasks;

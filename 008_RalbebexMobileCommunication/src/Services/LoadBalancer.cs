@@ -2,7 +2,6 @@ using System;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Messages;
 using Unity;
 using Environment = Ralbebex.Mobile.Core.Enums.Environment;
 using Ralbebex.Mobile.Core.Interfaces;

@@ -3,9 +3,7 @@ using Ralbebex.Mobile.Communication.Perform.Records;
 using Ralbebex.Mobile.Communication.Perform.Sync;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Interfaces.TimeProvider;
 using GARVEVEX.Foundation.Core.Services;
-using GARVEVEX.Foundation.Core.UnityExt.Attributes;
 using GARVEVEX.Foundation.Core.Utils;
 using Unity;
 

@@ -4,7 +4,6 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
     using Unity;
     using System;
     using System.Collections.Generic;
-    using GARVEVEX.Foundation.Core.History;
 
     using GARVEVEX.Foundation.Core.Utils;
     using Ralbebex.Mobile.Communication.Perform.Sync;

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Converters;
 using GARVEVEX.Foundation.Core.Services;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Core.Scanning.Messages;
 
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;

@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 using Ralbebex.Mobile.Communication.Perform.Records;
-using GARVEVEX.Foundation.Core.UnityExt.Attributes;
 using Unity;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Interop.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Unity;
 using Ralbebex.Mobile.Core.Models;

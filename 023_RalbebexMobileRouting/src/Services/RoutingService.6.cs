@@ -1,4 +1,3 @@
-using GARVEVEX.Foundation.Core.Broker.Payloads;
 using GARVEVEX.Foundation.Core.Enums;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;

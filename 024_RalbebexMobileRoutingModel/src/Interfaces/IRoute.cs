@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using GARVEVEX.Foundation.Core.Domain.Models;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Actions;
 

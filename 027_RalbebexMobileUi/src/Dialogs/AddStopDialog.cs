@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using GARVEVEX.Foundation.Core.ExtensionUtility;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;

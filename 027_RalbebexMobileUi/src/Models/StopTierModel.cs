@@ -20,7 +20,6 @@ using Ralbebex.Mobile.UiControls.Interfaces;
 
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Enums;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;

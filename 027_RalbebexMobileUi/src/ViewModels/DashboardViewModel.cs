@@ -9,6 +9,7 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
+using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Scanning.Interfaces;

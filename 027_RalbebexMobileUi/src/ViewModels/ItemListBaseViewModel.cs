@@ -5,7 +5,6 @@ using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Views.Xaml;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.UnityExt;
 using System;

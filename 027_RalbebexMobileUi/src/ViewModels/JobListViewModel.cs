@@ -1,6 +1,5 @@
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Modules.BarcodeScanner.Events;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Core.Extenstions;

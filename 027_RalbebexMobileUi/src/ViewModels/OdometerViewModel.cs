@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Messages;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Services;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Core.Utils;

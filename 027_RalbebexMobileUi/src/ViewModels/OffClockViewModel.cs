@@ -5,7 +5,6 @@ using GARVEVEX.Foundation.Core.Utils;
 using Xamarin.Forms;
 using Unity;
 using GARVEVEX.Foundation.Ui.Controls.MlxViewModels;
-using GARVEVEX.Foundation.Core.Messages;
 using System;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Services;

@@ -21,7 +21,6 @@ using Ralbebex.Mobile.FieldData.Model.LogMessages;
 using Ralbebex.Mobile.Ui.ViewModels.HeaderViews;
 using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using GARVEVEX.Foundation.Core.Utils.Routing;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Persistence.Routing;
 using Ralbebex.Mobile.Routing.Payments.Models;

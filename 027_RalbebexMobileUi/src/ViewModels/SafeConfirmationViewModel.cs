@@ -1,7 +1,6 @@
 using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Messages;
-using GARVEVEX.Foundation.Core.Accessors;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using System;

@@ -16,7 +16,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using Ralbebex.Mobile.Ui.Views;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using Ralbebex.Mobile.Ui.Interfaces;
-using GARVEVEX.Foundation.Core.Templates;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using GARVEVEX.Foundation.Core.Templates;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Unity;
 using Xamarin.Forms;

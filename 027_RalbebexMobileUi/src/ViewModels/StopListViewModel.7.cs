@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using GARVEVEX.Foundation.Core.Helpers;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Core.Controls;
 using GARVEVEX.Foundation.Ui.Core.Helpers;

@@ -70,7 +70,6 @@ using System.Threading.Tasks;
 using Ralbebex.Mobile.Persistence;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Ui.Core.Page;
-using GARVEVEX.Foundation.Core.Report;
 using Ralbebex.Mobile.Ui.Core.Page.Extensions;
 
 namespace Ralbebex.Mobile.Ui.ViewModels

@@ -8,7 +8,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Core.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
 
 using Ralbebex.Mobile.Core.Extensions;

@@ -6,7 +6,6 @@ using Unity;
 using Xamarin.Forms;
 
 using GARVEVEX.Foundation.Core.Collections;
-using GARVEVEX.Foundation.Core.Events;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;

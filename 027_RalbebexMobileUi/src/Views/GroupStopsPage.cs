@@ -17,7 +17,6 @@ using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Routing.Model.Models;
-using GARVEVEX.Foundation.Core.Models.Dictionaries;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

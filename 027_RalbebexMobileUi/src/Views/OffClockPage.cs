@@ -10,7 +10,6 @@ using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Messages;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.UiElements;
-using GARVEVEX.Foundation.Core.Models.Messages;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;

@@ -22,7 +22,6 @@ using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Ralbebex.Mobile.Ui.Models;
-using GARVEVEX.Foundation.Core.Utilities;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

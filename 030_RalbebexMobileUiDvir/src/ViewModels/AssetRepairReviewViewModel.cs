@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.BrokeredServices;
 using GARVEVEX.Foundation.Core.Collections;
-using GARVEVEX.Foundation.Core.Commands;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Scanning.Interfaces;

@@ -3,7 +3,6 @@ using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using Ralbebex.Mobile.Ui.FieldData.Views;
-using GARVEVEX.Foundation.Core.Utils.Extensions;
 using GARVEVEX.Foundation.Ui.Controls.Behaviors;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Ralbebex.Mobile.Core.Models.System.GPS;

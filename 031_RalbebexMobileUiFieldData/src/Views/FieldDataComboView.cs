@@ -9,7 +9,6 @@ using Ralbebex.Mobile.Ui.Core.Views;
 using System.Linq;
 using Xamarin.Forms;
 using System;
-using GARVEVEX.Foundation.Core.Utils.Extensions;
 
 namespace Ralbebex.Mobile.Ui.FieldData.Views
 {

@@ -8,7 +8,6 @@ using Ralbebex.Mobile.Ui.FieldData.Extensions;
 using Ralbebex.Mobile.Ui.FieldData.ValueConverters;
 using Ralbebex.Mobile.UiControls;
 using Ralbebex.Mobile.UiControls.Controls;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Core.Extensions;
 using IDialogService = Ralbebex.Mobile.Ui.Dialogs.IDialogService;
 using System;
