@@ -24,7 +24,6 @@ using Unity;
 using FieldNames = Ralbebex.Mobile.FieldData.Constants.FieldNames;
 using FormActions = Ralbebex.Mobile.FieldData.Constants.FormActions;
 using Route = Ralbebex.Mobile.Routing.Model.Models.Route;
-using UnexpectedItemsBuilder = Ralbebex.Mobile.Routing.Helpers.UnexpectedItemsBuilder;
 
 #endregion
 
@@ -517,7 +516,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     // If another stop is still kept open for the authorised signer, there are more
                     // signatures to come; otherwise this is the last one.
-                    request.AuthSignersStatus = stop.AuthSignerKeptOpenStop == null ? AuthSignerStatus.last : AuthSignerStatus.more;
+                    request.AuthSignersStatus = stop.AuthSignerKeptOpenStop == null ? AuthSignersStatus.Last : AuthSignersStatus.More;
                 }
             }
             return request;
@@ -1701,7 +1700,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     ret.AddRange(CreateFdForAction(FormActions.CustomerStopDone, stop));
                     ret.AddRange(CreateFdForAction(FormActions.CustomerStopEnd, stop));
-                    AddItemMobileFormData(stop, MobileFormConstants.MobileFormActions.Item.Service, ret);
+                    AddItemMobileFormData(stop, MobileFormActions.Service, ret);
                 }
               
             }
