@@ -566,7 +566,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
             }
         }
 
-        public decimal CalculatePercentage(ExpectedPaymentAdjustment paymentAdj, decimal cProductOnlyTotal, bool bCreateAdjustment)
+        public decimal CalculatePercentage(ExpectedPaymentAdjustment paymentAdj, decimal cProductOnlyTotal, bool bCreateAdjustment = false)
         {
             decimal cAmount = 0;
             decimal cPercentage = paymentAdj.Amount;
@@ -587,7 +587,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
             return cAmount;
         }
 
-        public decimal CalculateChargeTaxes(ExpectedPaymentAdjustment paymentAdj, decimal cTaxableAmount, bool bCreateAdjustment)
+        public decimal CalculateChargeTaxes(ExpectedPaymentAdjustment paymentAdj, decimal cTaxableAmount, bool bCreateAdjustment = false)
         {
             decimal cTax = 0;
             decimal cTaxRate = 0;

@@ -681,7 +681,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                     {
                         // Payment splits are attached to the same payment objects held by the
                         // Payments wrapper, so they are visible through the invoice.
-                        invoice.Payments = new Payments(paymentList);
+                        invoice.Payments = new Model.Models.Payments.Payments(paymentList);
                         foreach (var payment in paymentList)
                         {
                             var paymentSplitList = DbService.SelectListByOwnerId<PaymentSplit>(payment.Id);

@@ -206,7 +206,7 @@ namespace Ralbebex.Mobile.Routing.Interfaces
         /// Takes an explicit RoutingStatus plus an action string instead of having a dedicated
         /// setter per status.
         /// </summary>
-        void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action, bool forced = false, bool reportOdometer = false);
+        void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action = null, bool forced = false, bool reportOdometer = false);
 
         void ChangeDependentDeliveryMeasuresForItem(Item item);
 

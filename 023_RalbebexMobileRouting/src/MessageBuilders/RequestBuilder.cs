@@ -349,7 +349,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if (Config.Is2020Mode && !UseMF)
             {
                 RouteLevel level1 = default;
-                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, ref level1);
+                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, out level1);
                 formAction = MobileFormActions.ConvertToFDAction(formAction, r);
             }
 

@@ -1767,7 +1767,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                            RouteLevel.Stop,
                                            stop.StopType,
                                            stop.Id,
-                                           stop.StopId);
+                                           stop.StopId,
+                                           null);
         }
 
         private List<MessageFieldDatasElement> CreateFdForAction(string action, Job job)

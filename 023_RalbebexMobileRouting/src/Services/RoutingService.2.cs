@@ -625,8 +625,8 @@ namespace Ralbebex.Mobile.Routing.Services
 
                     switch (WirelessResponseCodeUtil.Parse(resp.Res))
                     {
-                        // An out-of-sync code reports failure and skips route handling entirely.
-                        case WirelessResponseCode.RouteOutOfSync:
+                        // Invalid demo data reports a demo failure and skips route handling entirely.
+                        case WirelessResponseCodes.INVALID_DEMO_DATA:
                             PublishRouteRequestFailedEvent(true);
                             break;
 

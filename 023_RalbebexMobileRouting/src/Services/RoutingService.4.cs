@@ -288,7 +288,7 @@ namespace Ralbebex.Mobile.Routing.Services
       if (route.ServicedTrip.FinalDepot != null)
       {
         route.ServicedTrip.FinalDepot.Status = RoutingStatus.COMPLETED;
-        route.ServicedTrip.FinalDepot.DepartTime = new DateTime?(DateTime.Now);
+        route.ServicedTrip.FinalDepot.DepartTime = DateTime.Now;
         this.SetMeasuresToComplete(route.ServicedTrip.FinalDepot.Measures, false);
         if (route.ServicedTrip.FinalDepot.HasJobs)
         {
@@ -311,6 +311,25 @@ namespace Ralbebex.Mobile.Routing.Services
       }
       this.LastUserActionTimeStamp = timeStamp;
       this.EndTrip(route, true, reportOdometer);
+    }
+
+    /// <summary>
+    /// Sends the end of trip (its route forms are the forced ones when forced) and stops polling,
+    /// GPS and Glympse. In 2020 mode the finalize sync follows and its "TripCompleted" completes
+    /// the trip; otherwise the trip completes here.
+    /// </summary>
+    public async void EndTrip(IRoute route, bool forced = false, bool reportOdometer = false)
+    {
+      this.LogInfo("End of trip");
+      this.AcceptRouteUpdates(false);
+      await this.SendStopRequest(route.ServicedTrip.FinalDepot, new MessageConfig(Commands.END_OF_TRIP, null, reportOdometer, forced));
+      this.StopPolling();
+      this.Glympse.Stop();
+      this.EventUtil.PublishEvent(this, this.StopGpsListeningEvent);
+      if (this.Config.Is2020Mode)
+        this.EventUtil.PublishEvent(this, this.FinalizeSyncEvent);
+      else
+        this.TripComplete();
     }
 
     /// <summary>
@@ -378,7 +397,7 @@ namespace Ralbebex.Mobile.Routing.Services
       {
         if (this.Config.Is2020Mode && stop.IsCustomerStop)
         {
-          stop.DepartTime = new DateTime?(DateTime.Now);
+          stop.DepartTime = DateTime.Now;
           this.DbService.Update<Stop>(stop);
           StopUpdateRequestBuilder updateRequestBuilder = this.Container.BuildUp<StopUpdateRequestBuilder>(new StopUpdateRequestBuilder());
           await updateRequestBuilder.SendDepartStopRequest(stop);
@@ -572,7 +591,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
     private void SendUnloacCartFieldData(Stop stop)
     {
-      this.SendOptionalFieldData(stop, "On_UnloadcartComplete");
+      this.SendOptionalFieldData(stop, "On_UnloadcartComplete", null);
     }
 
     /// <summary>

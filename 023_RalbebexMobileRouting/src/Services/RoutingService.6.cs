@@ -446,7 +446,7 @@ namespace Ralbebex.Mobile.Routing.Services
             TimeSpentAtStopUtil.StopTimer(stop, false);
         }
 
-        public void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action, bool forced = false,
+        public void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action = null, bool forced = false,
             bool reportOdometer = false)
         {
             if (stop == null || stop.HasFinalStatus)
