@@ -96,7 +96,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     notificationService.Dismiss(NotificationCategory.RouteUpdate);
                 };
 
-                var routeUpdateManager = Resolver.Resolve<RouteUpdateManager>();
+                var routeUpdateManager = Resolver.Resolve<IRouteUpdateManager>();
                 routeUpdateManager.AddPostDiscardAction(postDiscardActions);
             });
         }

@@ -132,6 +132,8 @@ namespace Ralbebex.Mobile.Ui.App.Container
             Resolver.RegisterSingleton<Persistence.Interfaces.ICustomerSignatureService, Persistence.Services.CustomerSignatureService>();
 
             Resolver.RegisterSingleton<Routing.Interfaces.IRouteUpdateManager, Routing.Helpers.RouteUpdateManager>();
+            // Devices without NFC keep this; the platform registers its own transfer service below.
+            Resolver.RegisterSingleton<Routing.Interfaces.ITransferStopsService, Routing.Interfaces.DefaultTransferStopsService>();
 
             Resolver.RegisterType<Ralbebex.Mobile.FieldData.Entities.IFieldDataField, Persistence.FieldData.Entities.FieldDataField>();
             Resolver.RegisterType<Ralbebex.Mobile.FieldData.Entities.IFieldDataForm, Persistence.FieldData.Entities.FieldDataForm>();

@@ -54,12 +54,12 @@ namespace Ralbebex.Mobile.Ui.Dvir.Views
             // already is.
             if (ViewModel.GPSActionForScreen == ModelEnums.GPSState.StartGPS)
             {
-                Resolver.Resolve<DvscLocationService>().StartGpsListening();
+                Resolver.Resolve<IDvscLocationService>().StartGpsListening();
             }
 
             if (ViewModel.GPSActionForScreen == ModelEnums.GPSState.StopGPS)
             {
-                Resolver.Resolve<DvscLocationService>().StopGPSListening();
+                Resolver.Resolve<IDvscLocationService>().StopGPSListening();
             }
         }
 
