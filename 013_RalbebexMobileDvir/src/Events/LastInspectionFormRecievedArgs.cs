@@ -1,5 +1,4 @@
 using System;
-using Ralbebex.Mobile.Communication.Messages.Base;
 using Ralbebex.Mobile.Dvir.Messages;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Model.Models;

@@ -3,7 +3,6 @@ using Ralbebex.Mobile.Dvir.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
-using GARVEVEX.Foundation.Geolocation.Extensions;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Geolocation.Models;
 using System;

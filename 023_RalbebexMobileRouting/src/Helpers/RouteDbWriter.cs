@@ -10,8 +10,6 @@ using Ralbebex.Mobile.Persistence.Routing.Services;
 using System.Collections.Generic;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Common;
-using Ralbebex.Mobile.FieldData.Models;
 
 namespace Ralbebex.Mobile.Routing.Helpers
 {

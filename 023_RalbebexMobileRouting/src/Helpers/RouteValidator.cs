@@ -1,6 +1,5 @@
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Models;
-using Ralbebex.Mobile.Core.ViewModels.Receivers;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;

@@ -15,7 +15,6 @@ using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing.Messages;
-using Ralbebex.Mobile.Routing.Messages.Util;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;

@@ -6,7 +6,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.FieldData.Entities;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.Generics;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Models.Receipts;

@@ -14,7 +14,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Unity;
 using Ralbebex.Mobile.Persistence.Routing.Services;
-using Ralbebex.Mobile.Core.Persistence;
 using Ralbebex.Mobile.Core.Services;
 
 namespace Ralbebex.Mobile.Routing.Services

@@ -9,9 +9,7 @@ using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Messages;
 using Ralbebex.Mobile.Core.Events;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.FieldData.Helpers;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.Glympse;
 using Ralbebex.Mobile.GlympseInterfaces;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Messages;
@@ -32,7 +30,6 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Messages.Activity;
 
 namespace Ralbebex.Mobile.Routing.Services
 {

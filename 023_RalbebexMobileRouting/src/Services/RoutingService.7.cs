@@ -2,8 +2,6 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Xml;
-using GARVEVEX.Foundation.Ui.Core.ViewModels;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Events;
 using Ralbebex.Mobile.Communication.Interfaces;
@@ -30,8 +28,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Collections;
 using GARVEVEX.Foundation.Core.Services;
-using Ralbebex.Mobile.Routing.Model.JsonModels;
-using Ralbebex.Mobile.Routing.Model.Json;
 using Newtonsoft.Json;
 using Ralbebex.Mobile.Core.Services;
 

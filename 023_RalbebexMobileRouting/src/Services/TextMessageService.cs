@@ -11,7 +11,6 @@ namespace Ralbebex.Mobile.Routing.Services
 	using Ralbebex.Mobile.Communication.Events;
 	using Ralbebex.Mobile.Routing.Model.Interfaces;
 	using Ralbebex.Mobile.Communication.Messages;
-	using Ralbebex.Mobile.Core.Interfaces.Profiles;
 	using Ralbebex.Mobile.Routing.Interfaces;
 	using Core.Extensions;
 	using GARVEVEX.Foundation.Core.Interfaces;
