@@ -10,4 +10,15 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         Job,
         Item
     }
+
+    public static class EntityTypeUtil
+    {
+        /// <summary>
+        /// The entity type's integer value as a string, e.g. "2" for Job.
+        /// </summary>
+        public static string ToIntString(this EntityType entityType)
+        {
+            return ((int)entityType).ToString();
+        }
+    }
 }

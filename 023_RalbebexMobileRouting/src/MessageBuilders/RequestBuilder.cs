@@ -553,7 +553,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if (field.IsType("scan"))
             {
                 // A scanned value is reported as Manual and an unscanned one as Automatic.
-                fld.Mode = fdValue.Scanned ? ServiceMode.Manual : ServiceMode.Automatic;
+                fld.Mode = fdValue.Scanned ? ServiceMode.Manual : ServiceMode.Geosensing;
             }
 
             // Follow-up fields are nested under this element: repeatable ones go into RFields and

@@ -27,7 +27,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             };
             // RouteId is attached only while a trip is in progress, so a submit made between trips
             // carries no route.
-            var route = UnityExt.Resolver.Resolve<IRoute>();
+            var route = Resolver.Resolve<IRoute>();
             if (route != null && route.IsTripInProgress) {
                 result.RouteId = route.RouteId;
             }

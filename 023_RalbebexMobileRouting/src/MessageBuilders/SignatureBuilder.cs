@@ -19,7 +19,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         /// </summary>
         public static string GetSignature(string stopDbId)
         {
-            return UnityExt.Resolver.Resolve<ICustomerSignatureService>().GetScaledBase64Signature(stopDbId);
+            return Resolver.Resolve<ICustomerSignatureService>().GetScaledBase64Signature(stopDbId);
         }
     }
 }

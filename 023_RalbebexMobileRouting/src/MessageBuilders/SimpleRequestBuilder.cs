@@ -54,7 +54,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             var startTripRequest =  new StartTripRequest
             {
                 RouteId = route.RouteId,
-                TrailerId = route.TrailerId.IsNullOrEmpty()? null: route.TrailerId,
+                TrailerId = string.IsNullOrEmpty(route.TrailerId)? null: route.TrailerId,
                 TruckId = route.TruckId,
             };
 
@@ -82,7 +82,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             string vehicleKey = Container.Resolve<IDriverOptionsService>().GetDriverOptions().VehicleKey;
             // With no vehicle key the element is skipped and only a warning is logged, so the trip
             // still starts.
-            if (!vehicleKey.IsNullOrEmpty())
+            if (!string.IsNullOrEmpty(vehicleKey))
             {
                 var formElement = new MessageFieldDatasElement
                 {
@@ -177,7 +177,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     message.RouteId = route.RouteId;
                     message.TruckId = route.TruckId;
-                    message.TrailerId = route.TrailerId.IsNullOrEmpty()? null: route.TrailerId;
+                    message.TrailerId = string.IsNullOrEmpty(route.TrailerId)? null: route.TrailerId;
                 }
             }
             return message;

@@ -44,7 +44,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         {
             // Any missing link in route, serviced trip or stops yields null through the overload
             // above.
-            var stops = UnityExt.Resolver.Resolve<IRoute>()?.ServicedTrip?.Stops;
+            var stops = Resolver.Resolve<IRoute>()?.ServicedTrip?.Stops;
             return Build(stops);
         }
     }

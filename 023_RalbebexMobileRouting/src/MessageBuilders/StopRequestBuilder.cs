@@ -209,7 +209,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if ((stop.IsDepot && config.EnableAutoArriveAtDepots)
                 || (stop.IsCustomerStop && config.EnableAutoArriveAtCustomerStops))
             {
-                request.Mode = stop.IsAutoArrive ? ServiceMode.Auto : ServiceMode.Manual;
+                request.Mode = stop.IsAutoArrive ? ServiceMode.Geosensing : ServiceMode.Manual;
             }
 
             return request;
@@ -319,7 +319,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     || (stop.IsFinalDepot && config.EnableAutoCompleteFinalDepot)
                     || (stop.IsCustomerStop && config.EnableAutoCompleteCustomerStops))
                 {
-                    request.Mode = stop.IsAutoComplete ? ServiceMode.Auto : ServiceMode.Manual;
+                    request.Mode = stop.IsAutoComplete ? ServiceMode.Geosensing : ServiceMode.Manual;
                 }
 
                 if (Config.Is2020Mode && Config.MaxImagesPerStop > 0)
@@ -938,7 +938,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     // Service mode goes on the job only when scanning is job-level; at item level
                     // each item carries its own mode.
-                    msgJobElement.Mode = j.IsScanned ? ServiceMode.Scanned : ServiceMode.Manual;
+                    msgJobElement.Mode = j.IsScanned ? ServiceMode.Scan : ServiceMode.Manual;
                 }
 
                 if (Config.Is2020Mode)
@@ -1078,7 +1078,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             var config = Container.Resolve<IConfiguration>();
             if (config.ScanKey.IsItemLevel)
             {
-                service.Mode = item.IsScanned ? ServiceMode.Scanned : ServiceMode.Manual;
+                service.Mode = item.IsScanned ? ServiceMode.Scan : ServiceMode.Manual;
             }
 
             if (item.IsAdded)
@@ -1257,8 +1257,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
             if (stop.HasJobs)
             {
-                var jobMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Job);
-                var itemMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Item);
+                var jobMeasures = new MessageMeasuresElement(EntityType.Job);
+                var itemMeasures = new MessageMeasuresElement(EntityType.Item);
                 stop.Jobs.ForEach(job =>
                 {
                     if (job.HasMeasures)
@@ -1308,7 +1308,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.HasMeasures)
                 {
-                    var stopMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Stop);
+                    var stopMeasures = new MessageMeasuresElement(EntityType.Stop);
                     AddMeasuresToElement(stopMeasures, stop.Measures, stop.StopId);
                     if (stopMeasures.Measures.Any())
                     {
@@ -1318,8 +1318,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
                 if (stop.HasJobs)
                 {
-                    var jobMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Job);
-                    var itemMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Item);
+                    var jobMeasures = new MessageMeasuresElement(EntityType.Job);
+                    var itemMeasures = new MessageMeasuresElement(EntityType.Item);
 
                     stop.FinishedJobs.ForEach(job =>
                     {

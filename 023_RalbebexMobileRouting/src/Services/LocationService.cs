@@ -81,7 +81,7 @@ namespace Ralbebex.Mobile.Routing.Services
         // When the receiver gives no satellite count, "7" is sent in its place, in both message
         // forms.
         request.NoOfSat = position.NumberOfSatellites == null ? "7" : position.NumberOfSatellites.Value.ToString();
-        request.SatTStamp = DateTimeUtil.ToString(position.Timestamp);
+        request.SatTStamp = DateTimeUtil.ToString(position.Timestamp.GetValueOrDefault());
       }
       else
       {
@@ -100,7 +100,7 @@ namespace Ralbebex.Mobile.Routing.Services
             ? "A"
             : "B", // A - assumed good.  B - assumed bad
           NoOfSat = position.NumberOfSatellites == null ? "7" : position.NumberOfSatellites.Value.ToString(),
-          SatTStamp = DateTimeUtil.ToString(position.Timestamp)
+          SatTStamp = DateTimeUtil.ToString(position.Timestamp.GetValueOrDefault())
         };
       }
       return request;

@@ -212,7 +212,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
                 // Every removed job sets its parent stop back to Arrived before the jobs are
                 // removed.
-                jobsToRemove.ForEach(j => j.ParentStop.SetStatus(RoutingStatus.Arrived));
+                jobsToRemove.ForEach(j => j.ParentStop.Status = RoutingStatus.Arrived);
                 RemoveJobs(jobsToRemove);
                
 
@@ -233,7 +233,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 if (itemsToMerge.Any())
                 {
                     anyMergeEvents = true;
-                    itemsToMerge.ForEach(i => i.ManagePayment());
+                    itemsToMerge.ForEach(i => i.ClearPaymentData());
                 }
 
                 // Each removed item is first detached from its parent job so the job's list does
@@ -253,7 +253,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     oldStopJobMap[i.ParentJob.JobId].AddItem(i);
                 });
 
-                jobsToKeep.ForEach(j => j.ManagePayment());
+                jobsToKeep.ForEach(j => j.ClearPaymentData(false));
 
                 // The alert is published once per merge, however many jobs or items were merged.
                 if (anyMergeEvents)

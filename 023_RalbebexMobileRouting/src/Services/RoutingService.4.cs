@@ -444,7 +444,7 @@ namespace Ralbebex.Mobile.Routing.Services
       // status from going backwards and avoids sending duplicate messages.
       if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.DEPARTED || stop.Status == RoutingStatus.EN_ROUTE)
         return;
-      this.LogInfo("Enroute stop: " + stop?.ToString() + ", mode: " + (isAutoEnroute ? ServiceMode.Automatic : ServiceMode.Manual).ToString());
+      this.LogInfo("Enroute stop: " + stop?.ToString() + ", mode: " + (isAutoEnroute ? ServiceMode.Geosensing : ServiceMode.Manual).ToString());
       if (isAutoEnroute && stop.IsCustomerStop)
         this.AppCenter.TrackFeature(AppFeatures.AUTOENROUTE);
       if (stop.IsWirelessStop)

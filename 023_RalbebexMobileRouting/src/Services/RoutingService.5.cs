@@ -56,7 +56,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return;
             }
 
-            LogInfo($"Arrive stop: {stop}, mode: {(isAutoArrive ? ServiceMode.Delivery : ServiceMode.Driver)}");
+            LogInfo($"Arrive stop: {stop}, mode: {(isAutoArrive ? ServiceMode.Geosensing : ServiceMode.Manual)}");
 
             if (isAutoArrive)
             {
@@ -549,7 +549,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return;
             }
 
-            LogInfo($"Complete stop: {stop}, mode: {(isAutoComplete ? ServiceMode.Delivery : ServiceMode.Driver)}");
+            LogInfo($"Complete stop: {stop}, mode: {(isAutoComplete ? ServiceMode.Geosensing : ServiceMode.Manual)}");
 
             if (stop.StopType == StopTypes.RouteEnd)
             {
