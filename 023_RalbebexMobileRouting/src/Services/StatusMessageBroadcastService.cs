@@ -176,14 +176,14 @@ namespace Ralbebex.Mobile.Routing.Services
                     if (stop.Status == RoutingStatus.Completed)
                     {
                         PlatformSpecificService.BroadcastStatusMessage(
-                            stop.IsDepot ? BroadcastServiceActions.DepotCompleted :
-                            BroadcastServiceActions.StopCompleted, retFiles);
+                            stop.IsDepot ? BroadcastServiceActions.DEPOT_FINALIZED :
+                            BroadcastServiceActions.CUSTOMER_STOP_FINALIZED_WITH_ROUTE, retFiles);
                     }
                     else
                     {
                         PlatformSpecificService.BroadcastArriveStopMessage(
-                            stop.IsDepot ? BroadcastServiceActions.DepotArrived :
-                            BroadcastServiceActions.StopArrived, retFiles);
+                            stop.IsDepot ? BroadcastServiceActions.DEPOT_ARRIVE :
+                            BroadcastServiceActions.CUSTOMER_STOP_ARRIVE, retFiles);
                     }
                 }
             }
