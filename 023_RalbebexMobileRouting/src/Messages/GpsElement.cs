@@ -1,3 +1,4 @@
+using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 
@@ -9,11 +10,19 @@ namespace Ralbebex.Mobile.Routing.Messages
     public class GpsElement
     {
         /// <summary>
-        /// XmlSerializer cannot write a nullable type as an attribute, so this property needs care
-        /// before relying on it.
+        /// Written through AltitudeXml, since XmlSerializer cannot write a nullable type as an
+        /// attribute; an unknown altitude is left out.
         /// </summary>
-        [XmlAttribute("Altitude", DataType = "double")]
+        [XmlIgnore]
         public double? Altitude { get; set; }
+
+        [XmlAttribute("Altitude")]
+        [JsonIgnore]
+        public string AltitudeXml
+        {
+            get { return Altitude == null ? null : XmlConvert.ToString(Altitude.Value); }
+            set { Altitude = string.IsNullOrEmpty(value) ? (double?)null : XmlConvert.ToDouble(value); }
+        }
 
         /// <summary>
         /// Latitude, longitude, speed, direction and satellite count are value types and are always
