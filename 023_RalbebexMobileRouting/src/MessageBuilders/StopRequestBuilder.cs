@@ -24,7 +24,6 @@ using Unity;
 using FieldNames = Ralbebex.Mobile.FieldData.Constants.FieldNames;
 using FormActions = Ralbebex.Mobile.FieldData.Constants.FormActions;
 using Route = Ralbebex.Mobile.Routing.Model.Models.Route;
-using UnexpectedItemsBuilder = Ralbebex.Mobile.Routing.Helpers.UnexpectedItemsBuilder;
 
 #endregion
 
@@ -210,7 +209,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if ((stop.IsDepot && config.EnableAutoArriveAtDepots)
                 || (stop.IsCustomerStop && config.EnableAutoArriveAtCustomerStops))
             {
-                request.Mode = stop.IsAutoArrive ? ServiceMode.Auto : ServiceMode.Manual;
+                request.Mode = stop.IsAutoArrive ? ServiceMode.Geosensing : ServiceMode.Manual;
             }
 
             return request;
@@ -320,7 +319,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     || (stop.IsFinalDepot && config.EnableAutoCompleteFinalDepot)
                     || (stop.IsCustomerStop && config.EnableAutoCompleteCustomerStops))
                 {
-                    request.Mode = stop.IsAutoComplete ? ServiceMode.Auto : ServiceMode.Manual;
+                    request.Mode = stop.IsAutoComplete ? ServiceMode.Geosensing : ServiceMode.Manual;
                 }
 
                 if (Config.Is2020Mode && Config.MaxImagesPerStop > 0)
@@ -517,7 +516,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     // If another stop is still kept open for the authorised signer, there are more
                     // signatures to come; otherwise this is the last one.
-                    request.AuthSignersStatus = stop.AuthSignerKeptOpenStop == null ? AuthSignerStatus.last : AuthSignerStatus.more;
+                    request.AuthSignersStatus = stop.AuthSignerKeptOpenStop == null ? AuthSignersStatus.Last : AuthSignersStatus.More;
                 }
             }
             return request;
@@ -939,7 +938,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     // Service mode goes on the job only when scanning is job-level; at item level
                     // each item carries its own mode.
-                    msgJobElement.Mode = j.IsScanned ? ServiceMode.Scanned : ServiceMode.Manual;
+                    msgJobElement.Mode = j.IsScanned ? ServiceMode.Scan : ServiceMode.Manual;
                 }
 
                 if (Config.Is2020Mode)
@@ -1079,7 +1078,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             var config = Container.Resolve<IConfiguration>();
             if (config.ScanKey.IsItemLevel)
             {
-                service.Mode = item.IsScanned ? ServiceMode.Scanned : ServiceMode.Manual;
+                service.Mode = item.IsScanned ? ServiceMode.Scan : ServiceMode.Manual;
             }
 
             if (item.IsAdded)
@@ -1258,8 +1257,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
             if (stop.HasJobs)
             {
-                var jobMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Job);
-                var itemMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Item);
+                var jobMeasures = new MessageMeasuresElement(EntityType.Job);
+                var itemMeasures = new MessageMeasuresElement(EntityType.Item);
                 stop.Jobs.ForEach(job =>
                 {
                     if (job.HasMeasures)
@@ -1309,7 +1308,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.HasMeasures)
                 {
-                    var stopMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Stop);
+                    var stopMeasures = new MessageMeasuresElement(EntityType.Stop);
                     AddMeasuresToElement(stopMeasures, stop.Measures, stop.StopId);
                     if (stopMeasures.Measures.Any())
                     {
@@ -1319,8 +1318,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
                 if (stop.HasJobs)
                 {
-                    var jobMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Job);
-                    var itemMeasures = new MessageMeasuresElement(FieldData.Enums.EntityType.Item);
+                    var jobMeasures = new MessageMeasuresElement(EntityType.Job);
+                    var itemMeasures = new MessageMeasuresElement(EntityType.Item);
 
                     stop.FinishedJobs.ForEach(job =>
                     {
@@ -1701,7 +1700,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 {
                     ret.AddRange(CreateFdForAction(FormActions.CustomerStopDone, stop));
                     ret.AddRange(CreateFdForAction(FormActions.CustomerStopEnd, stop));
-                    AddItemMobileFormData(stop, MobileFormConstants.MobileFormActions.Item.Service, ret);
+                    AddItemMobileFormData(stop, MobileFormActions.Service, ret);
                 }
               
             }
@@ -1768,7 +1767,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                            RouteLevel.Stop,
                                            stop.StopType,
                                            stop.Id,
-                                           stop.StopId);
+                                           stop.StopId,
+                                           null);
         }
 
         private List<MessageFieldDatasElement> CreateFdForAction(string action, Job job)

@@ -6,29 +6,23 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Logging;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Geolocation.Location;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldDataInterfaces;
 using Ralbebex.Mobile.GlympseInterfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Persistence.Routing.Services;
-using Ralbebex.Mobile.Routing.Communication;
 using Ralbebex.Mobile.Routing.Enums;
 using Ralbebex.Mobile.Routing.Events;
-using Ralbebex.Mobile.Routing.Extensions;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.MessageBuilders;
 using Ralbebex.Mobile.Routing.Messages;
 using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Model.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Unity;
@@ -62,7 +56,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return;
             }
 
-            LogInfo($"Arrive stop: {stop}, mode: {(isAutoArrive ? ServiceMode.Delivery : ServiceMode.Driver)}");
+            LogInfo($"Arrive stop: {stop}, mode: {(isAutoArrive ? ServiceMode.Geosensing : ServiceMode.Manual)}");
 
             if (isAutoArrive)
             {
@@ -555,7 +549,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return;
             }
 
-            LogInfo($"Complete stop: {stop}, mode: {(isAutoComplete ? ServiceMode.Delivery : ServiceMode.Driver)}");
+            LogInfo($"Complete stop: {stop}, mode: {(isAutoComplete ? ServiceMode.Geosensing : ServiceMode.Manual)}");
 
             if (stop.StopType == StopTypes.RouteEnd)
             {

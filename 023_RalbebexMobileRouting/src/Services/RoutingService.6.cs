@@ -10,20 +10,15 @@ using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.GlympseInterfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Entities;
-using Ralbebex.Mobile.Persistence.FieldData.Providers;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Persistence.Interfaces;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Routing.Model.Builders;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
-using Ralbebex.Mobile.Routing.Model.Routes;
-using Ralbebex.Mobile.Routing.Model.Util;
-using Ralbebex.Mobile.Routing.Util;
 using Ralbebex.Mobile.Routing.MessageBuilders;
 using Ralbebex.Mobile.Routing.Messages;
 using SQLite;
@@ -31,7 +26,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.Persistence.FieldData.Entities.Simple;
 using Ralbebex.Mobile.FieldData.Entities;
 using Unity;
 using Task = System.Threading.Tasks.Task;
@@ -445,7 +439,7 @@ namespace Ralbebex.Mobile.Routing.Services
             TimeSpentAtStopUtil.StopTimer(stop, false);
         }
 
-        public void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action, bool forced = false,
+        public void SetStatusForWirelessStop(Stop stop, RoutingStatus status, string action = null, bool forced = false,
             bool reportOdometer = false)
         {
             if (stop == null || stop.HasFinalStatus)
