@@ -23,13 +23,13 @@ namespace Ralbebex.Mobile.Ui.Formatters
     {
         public static Application App => Application.Current;
 
-        [Dependency]
+        [Unity.Dependency]
         public ILocalizationService Localization { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFormatService Formatter { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IConfiguration Config { get; set; }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// <summary>
         /// Localization service.
         /// </summary>
-        [Dependency]
+        [Unity.Dependency]
         public ILocalizationService Localization { get; set; }
 
         /// <summary>

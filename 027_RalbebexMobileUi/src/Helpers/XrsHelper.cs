@@ -12,16 +12,16 @@ namespace Ralbebex.Mobile.Ui.Helpers
 {
   public class XrsHelper
   {
-    [Dependency]
+    [Unity.Dependency]
     public IUnityContainer Container { get; set; }
 
-    [Dependency]
+    [Unity.Dependency]
     public IConfiguration Config { get; set; }
 
-    [Dependency]
+    [Unity.Dependency]
     public ILoggerService Logger { get; set; }
 
-    [Dependency]
+    [Unity.Dependency]
     public IXrsService XrsService { get; set; }
 
     public bool XrsEnabled

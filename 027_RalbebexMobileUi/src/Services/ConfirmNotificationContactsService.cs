@@ -15,7 +15,7 @@ namespace Ralbebex.Mobile.Ui.Services
 {
     public class ConfirmNotificationContactsService : IConfirmNotificationContactsService
     {
-        [Dependency]
+        [Unity.Dependency]
         public IUnityContainer Container { get; set; }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Ralbebex.Mobile.Ui.Services
     /// </summary>
     public class DvscUiService : IDvscUiService
     {
-        [Dependency] public IUnityContainer Container { get; set; }
+        [Unity.Dependency] public IUnityContainer Container { get; set; }
         public IPageNavigation Navigation => Resolver.Resolve<IPageNavigation>();
 
         public async Task NavigateToLogin()

@@ -28,11 +28,11 @@ namespace Ralbebex.Mobile.Ui.Services
         #region .--- Services and Sub Services ---
 
         //SERVICE #1.Unity Container
-        [Dependency] public IUnityContainer Container { get; set; }
-        [Dependency] public ILocalizationService Localization { get; set; }
-        [Dependency] public IStyleService StyleService { get; set; }
-        [Dependency] public IConfiguration Config { get; set; }
-        [Dependency] public IFieldEncryptionService Decrypter { get; set; }
+        [Unity.Dependency] public IUnityContainer Container { get; set; }
+        [Unity.Dependency] public ILocalizationService Localization { get; set; }
+        [Unity.Dependency] public IStyleService StyleService { get; set; }
+        [Unity.Dependency] public IConfiguration Config { get; set; }
+        [Unity.Dependency] public IFieldEncryptionService Decrypter { get; set; }
 
         protected StopArriveDepartFormatter StopArriveDepartFormatter
         {

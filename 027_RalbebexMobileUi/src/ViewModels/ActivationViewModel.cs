@@ -23,7 +23,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     /// </summary>
     public class ActivationViewModel : MlxViewModel
     {
-        [Dependency]
+        [Unity.Dependency]
         public IActivationService ActivationService { get; set; }
 
         #region Developer mode

@@ -39,16 +39,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private List<string> ActiveRoutes;
 
         private XListTierModelCollection _items = new XListTierModelCollection();
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IReconcileService ReconcileService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IPollService PollService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IDriverOptionsService DriverOptionsService { get; set; }
 
         public string TitleRscId

@@ -39,10 +39,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private string _itemKey = string.Empty;
 
         #region Properties
-        [Dependency]
+        [Unity.Dependency]
         public IRoute Route { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
         public Stop ParentStop

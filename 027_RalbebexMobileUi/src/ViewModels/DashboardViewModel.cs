@@ -103,7 +103,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected XrsHelper XrsHelper => xrsHelper ?? (xrsHelper = Container.BuildUp(new XrsHelper()));
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
         public IPhoneNumberService PhoneNumberService => Resolver.Resolve<IPhoneNumberService>();
 

@@ -41,10 +41,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private ItemStatusUtil itemStatusUtil;
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
         protected ItemStatusUtil ItemStatusUtil

@@ -61,13 +61,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private Job _depotAddItemJob;
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IPlatformSpecificService PlatformSpecificService { get; set; }
         public FieldDataUtil FDUtil => Container.Resolve<FieldDataUtil>();
 

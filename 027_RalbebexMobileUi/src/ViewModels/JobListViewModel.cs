@@ -59,16 +59,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private StackLayout _measureLayout;
 
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public FieldData.Interfaces.IFieldDataUiService FieldDataService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public ISummaryFormsUiService SummaryService { get; set; }
 
 

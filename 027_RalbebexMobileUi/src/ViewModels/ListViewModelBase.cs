@@ -39,7 +39,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private bool _isFindLayoutVisible;
         private bool _disableSwipeGesture;
 
-        [Dependency]
+        [Unity.Dependency]
         public PropertyExtractor PropExtractor { get; set; }
 
         #endregion

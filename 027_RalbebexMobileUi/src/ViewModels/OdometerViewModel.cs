@@ -31,7 +31,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public const double ODOMETER_MAX_VALUE = 999999;
         public const double ODOMETER_MIN_VALUE = 1;
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
         public IRoute Route { get; set; }

@@ -60,10 +60,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public int MaxSelectionCount { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IDriverOptionsService DriverOptionsService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
 
         public bool IsAddingRoute { get; set; }

@@ -73,7 +73,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         #region IoC Dependencies
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
         public List<StopSnapshot> OldStopSnapshots { get; set; }
         public List<StopSnapshot> NewStopSnapshots { get; set; }

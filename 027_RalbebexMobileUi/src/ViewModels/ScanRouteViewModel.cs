@@ -47,16 +47,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         #region Dependency Injection
 
-        [Dependency]
+        [Unity.Dependency]
         public IScanRouteService ScanRouteService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingDatabaseService DbService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
 
         #endregion

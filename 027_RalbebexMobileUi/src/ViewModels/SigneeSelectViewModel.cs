@@ -35,13 +35,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         public int MaxSelectionCount => 1;
         
-        [DependencyAttribute]
+        [Unity.DependencyAttribute]
         public IRoute Route { get; set; }
-        [DependencyAttribute]
+        [Unity.DependencyAttribute]
         public IDatabaseService DbService { get; set; }
-        [DependencyAttribute]
+        [Unity.DependencyAttribute]
         public IRoutingService Routing { get; set; }
-        [DependencyAttribute]
+        [Unity.DependencyAttribute]
         public IFieldDataUiService FieldDataService { get; set; }
 
         #region scan complete processing

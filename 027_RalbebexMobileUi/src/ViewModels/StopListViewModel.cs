@@ -93,20 +93,20 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private bool isTripStarting;
         private static StopMenuFilter? _currentStopFilter;
 
-        [Dependency]
+        [Unity.Dependency]
         public IGeosenseService Geosense
         {
             get;
             set;
         }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
 
         public bool IsResequenceMode { get; set; }

@@ -32,7 +32,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 {
     public class TextMessagingViewModel : MlxViewModel
     {
-        [Dependency]
+        [Unity.Dependency]
         public ITextMessageService TextService { get; set; }
         public Action<bool> AfterMessageLoad { get; set; }
 
@@ -180,9 +180,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
     public class MessageItem
     {
-        [Dependency]
+        [Unity.Dependency]
         public ILocalizationService Localization { get; set; }
-        [Dependency]
+        [Unity.Dependency]
         public IFormatService Formatter { get; set; }
 
         public string SubjectFormatted { get { return Localization.GetString(Message.IsDriverMessage ? "Text_Me" : "Text_Subject") + ": " + Message.Subject; } }

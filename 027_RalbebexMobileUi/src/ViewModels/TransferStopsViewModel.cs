@@ -29,7 +29,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 {
     public class TransferStopsViewModel : MlxViewModel, ITransferStopsServiceCallback
     {
-        [Dependency]
+        [Unity.Dependency]
         public ITransferStopsService TransferStopsService { get; set; }
 
         public TransferStopsMode TransferStopsMode { get; set; }

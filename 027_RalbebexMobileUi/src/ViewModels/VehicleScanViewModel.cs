@@ -17,7 +17,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             SubmitButtonCommand = new Command(Submit);
         }
 
-        [Dependency]
+        [Unity.Dependency]
         public IDriverOptionsService DriverOptionsService { get; set; }
 
         #region Bindable Entries

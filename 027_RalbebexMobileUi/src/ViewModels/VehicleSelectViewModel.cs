@@ -16,13 +16,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         public List<SyncResponseAsset> VehicleSelections;
 
-        [Dependency]
+        [Unity.Dependency]
         public IDatabaseService DbService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
 
         protected string VehicleKey { get; set; }

@@ -33,11 +33,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         public string ButtonText => Localization.GetString(WantToPrint ? "Receipt_Print" : "Receipt_Continue");
        
-        [Dependency]
+        [Unity.Dependency]
         public IRoute Route { get; set; }
 
 
-        [Dependency]
+        [Unity.Dependency]
         public IMLFileSystemService MLFileService { get; set; }
 
         /// <summary>

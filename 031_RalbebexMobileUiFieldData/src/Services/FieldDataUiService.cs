@@ -44,12 +44,12 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
     public partial class FieldDataUiService : IFieldDataUiService
     {
         
-        [Dependency] public IUnityContainer Container { get; set; }
-        [Dependency] public IConfiguration Config { get; set; }
-        [Dependency] public ILocalizationService Localization { get; set; }
-        [Dependency] public ILoggerService Logger { get; set; }
-        [Dependency] public IFieldDataSqlService SqlService { get; set; }
-        [Dependency] public ISummaryFormsUiService SummaryService { get; set; }
+        [Unity.Dependency] public IUnityContainer Container { get; set; }
+        [Unity.Dependency] public IConfiguration Config { get; set; }
+        [Unity.Dependency] public ILocalizationService Localization { get; set; }
+        [Unity.Dependency] public ILoggerService Logger { get; set; }
+        [Unity.Dependency] public IFieldDataSqlService SqlService { get; set; }
+        [Unity.Dependency] public ISummaryFormsUiService SummaryService { get; set; }
         public IPageNavigation PageNavigation => Resolver.Resolve<IPageNavigation>();
         public FieldDataUtil FDUtil => Container.Resolve<FieldDataUtil>();
         private IEventUtil EventUtil = Resolver.Resolve<IEventUtil>();

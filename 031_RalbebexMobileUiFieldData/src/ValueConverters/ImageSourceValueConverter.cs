@@ -14,7 +14,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ValueConverters
     /// </summary>
     public class ImageSourceValueConverter : IValueConverter
     {
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataSqlService DatabaseService { get; set; }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

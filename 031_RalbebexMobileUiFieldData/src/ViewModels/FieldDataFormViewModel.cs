@@ -42,7 +42,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
 
         public IFieldDataForm Data { get; private set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoute Route { get; set; }
 
         public override bool ShowTimerForPage

@@ -35,7 +35,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
     /// </summary>
     public class FieldDataScanView : FieldDataViewBase
     {
-        [Dependency]
+        [Unity.Dependency]
         public ILoggerService Logger { get; set; }
 
         /// <summary>

@@ -44,10 +44,10 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
         public Application App => Application.Current;
 
-        [Dependency] public IUnityContainer Container { get; set; }
-        [Dependency] public ILocalizationService Localization { get; set; }
-        [Dependency] public IConfiguration Config { get; set; }
-        [Dependency] public IFormatService Formatter { get; set; }
+        [Unity.Dependency] public IUnityContainer Container { get; set; }
+        [Unity.Dependency] public ILocalizationService Localization { get; set; }
+        [Unity.Dependency] public IConfiguration Config { get; set; }
+        [Unity.Dependency] public IFormatService Formatter { get; set; }
 
         protected View ValueListView { get; set; }
 

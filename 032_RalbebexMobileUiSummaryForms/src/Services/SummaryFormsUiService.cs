@@ -32,11 +32,11 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.Services
 
     public class SummaryFormsUiService : ISummaryFormsUiService
     {
-        [Dependency]
+        [Unity.Dependency]
         public ISummaryFormsSqlService DbService { get; set; }
-        [Dependency]
+        [Unity.Dependency]
         public ILoggerService Logger { get; set; }
-        [Dependency]
+        [Unity.Dependency]
         public IUnityContainer Container { get; set; }
 
         protected INavigation Navigation { get { return Container.Resolve<INavigation>(); } }

@@ -8,7 +8,7 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ValueConverters
 {
     public partial class SFImageValueConverter : IValueConverter
     {
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataSqlService DatabaseService { get; set; }
 
         /// <summary>

@@ -17,16 +17,16 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ViewModels
 {
     public class SummaryFieldViewModel: MlxViewModel
     {
-        [Dependency]
+        [Unity.Dependency]
         public PropertyExtractor Extractor { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public SummaryFormExpressionHelper SFHelper { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IStyleService StyleService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldEncryptionService Decrypter { get; set; }
 
         public ISummaryField Field { get; set; }

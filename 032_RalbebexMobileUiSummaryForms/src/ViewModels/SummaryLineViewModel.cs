@@ -10,7 +10,7 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ViewModels
 {
     public class SummaryLineViewModel : MlxViewModel
     {
-        [Dependency]
+        [Unity.Dependency]
         public IStyleService StyleService { get; set; }
 
         public int LineNumber { get; set; }
