@@ -659,48 +659,6 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			return FieldDataService.ShowFormsForUnloadCart(stop, onSuccess, onCancel, alwaysShow,removeLastItem);
 		}
 
-		/// <summary>
-		/// Driver Count Handler.
-		/// this method will run on main thread.
-		/// </summary>
-		/// <returns>The driver count handler.</returns>
-		/// <param name="stop">Stop.</param>
-		/// <param name="onSuccess">On success.</param>
-		/// <param name="onCancel">On cancel.</param>
-		Task ShowDriverCountPage(Stop stop, Action onSuccess, Action onCancel)
-		{
-			return FieldDataService.ShowDriverCountPage(stop, onSuccess, onCancel);
-		}
-
-		/// <summary>
-		/// Sets the complete success.
-		/// this method will run on background thread. 
-		/// </summary>
-		/// <returns>The complete success.</returns>
-		/// <param name="stop">Stop.</param>
-		/// <param name="previousStatus">Previous status.</param>
-		/// <param name="checkOdC">If set to <c>true</c> check od c.</param>
-		/// <param name="uiAction">User interface action.</param>
-		/// <param name="isAutoComplete">If set to <c>true</c> is auto complete.</param>
-		async Task SetCompleteSuccess(Stop stop, RoutingStatus previousStatus, bool checkOdC, Action uiAction, bool isAutoComplete)
-		{
-			// The indicator is disposed even when reconciliation throws. SetBusy(false) is skipped
-			// in that case.
-			using (IProgressIndicator busyIndicator = Resolver.Resolve<IProgressIndicator>())
-			{
-				busyIndicator.SetBusy(true, TripPlanConstants.COMPLETING_STOP, false);
-
-				// Task.Run keeps .Wait() off the main thread, because the reconciliation marshals
-				// back onto that thread.
-				await Task.Run(() => 
-				{ 
-					DepartStopReconciliationOnMainThread(stop, previousStatus, checkOdC, false,isAutoComplete,new UnloadCartUtil(Container)).Wait(); 
-				});
-
-				busyIndicator.SetBusy(false);
-			}
-		}
-
 		public async Task OnStopGroupComplete(List<Stop> stops, bool checkOdC, bool isAutoComplete, Action uiAction)
 		{
 			// Every stop is completed on a worker thread before uiAction is posted. When uiAction

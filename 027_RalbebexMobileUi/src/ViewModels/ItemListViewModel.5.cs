@@ -42,10 +42,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         readonly bool CanReceive = Resolver.Resolve<Routing.Interfaces.IDriverOptionsService>().GetDriverOptions().CanReceive;
 
-        public IPlatformSpecificService PlatformSpecificService { get; set; }
-        public ItemTierModel ItemToScroll { get; set; } = null;
-        public virtual bool AllowPartialItemCheck { get; }
-
         /// <summary>
         /// The item is removed from its job before AddEmptyItem runs, so that call sees the job
         /// without it. The list is then reloaded from the unfiltered source.
@@ -655,18 +651,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// at a customer stop.
         /// </summary>
         protected bool AllowAutomaticPurposeFilterChange(Stop stop) { return Config.Is2020Mode && ItemFilter.Status == RoutingStatus.Scheduled && stop != null && stop.IsCustomerStop; }
-
-        /// <summary>
-        /// Blocks the calling thread for 500 ms. For example, a tap right after the last item
-        /// completes waits half a second before returning to the stop list.
-        /// </summary>
-        private void OnDoneClicked()
-        {
-            // need to delay a bit to allow any navigations performed by last
-            // item complete to finish before we attempt to navigate back to StopListPage.
-            Task.Delay(500).Wait();
-            Navigation.ReturnToPage<StopListPage>();
-        }
 
         private void OnGoBackClicked()
         {

@@ -677,11 +677,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			});
 		}
 
-		private void RouteChanged()
-		{
-			OnPropertyChanged(nameof(RouteIsDelayed));
-		}
-
 		private void RouteStatusChanged()
 		{
 			OnPropertyChanged(nameof(RouteIsDelayed));

@@ -13,7 +13,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
     public abstract class BaseAppContainer
     {
         protected abstract void RegisterPlatformTypes(IUnityContainer container);
-        protected abstract void AddPlatformInfo(Core.Models.ApplicationInfo applicationInfo, Core.Models.DeviceInfo deviceInfo, Core.Models.SystemInfo systemInfo, IUnityContainer container);
+        protected abstract void AddPlatformInfo(Mobile.Core.Models.ApplicationInfo applicationInfo, Mobile.Core.Models.DeviceInfo deviceInfo, Mobile.Core.Models.SystemInfo systemInfo, IUnityContainer container);
 
         protected virtual void RegisterAppSingleton(IUnityContainer container)
         {
@@ -42,7 +42,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
             // Perform extensions
             Resolver.RegisterSingletonByName<Communication.Interfaces.ICommunicator, Communication.Perform.Services.PerformLinkCommunicator>();
             Resolver.RegisterSingleton<Persistence.Routing.Services.I2020DatabaseService, Persistence.Routing.Services.T2020DatabaseService>();
-            Resolver.RegisterType<Core.Interfaces.ILegacyFormatReceiptService, Communication.Perform.Services.LegacyFormatReceiptService>();
+            Resolver.RegisterType<Mobile.Core.Interfaces.ILegacyFormatReceiptService, Communication.Perform.Services.LegacyFormatReceiptService>();
 
 
             Resolver.RegisterSingleton<Communication.Interfaces.IDemoService, Communication.Demo.Services.DemoService>();
@@ -55,8 +55,8 @@ namespace Ralbebex.Mobile.Ui.App.Container
 
             Resolver.RegisterSingleton<Communication.Interfaces.ILoadBalancer, Communication.Services.LoadBalancer>();
 
-            Resolver.RegisterSingleton<Core.Interfaces.IConfiguration, Core.Models.Configuration>();
-            Resolver.RegisterSingleton<Core.Interfaces.IApplicationService, Core.Services.ApplicationService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IConfiguration, Mobile.Core.Models.Configuration>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IApplicationService, Mobile.Core.Services.ApplicationService>();
             Resolver.RegisterSingleton<Communication.Interfaces.IActivationService, Communication.Services.ActivationService>();
             Resolver.RegisterSingleton<Communication.Interfaces.ILoginService, Communication.Services.LoginService>();
             Resolver.RegisterSingleton<Communication.Interfaces.ISyncService, Communication.Services.SyncService>();
@@ -78,7 +78,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
             Resolver.RegisterSingleton<Communication.Interfaces.ISsoService, Communication.Services.SsoService>();
             Resolver.RegisterSingleton<Communication.Rest.Interfaces.IGeotabVinSyncService, Communication.Rest.Services.GeotabVinSyncService>();
             Resolver.RegisterSingleton<Communication.Interfaces.IBrowserRedirectService, Communication.Services.BrowserRedirectService>();
-            Resolver.RegisterSingleton<Core.Interfaces.ISsoAuthTicketService, Persistence.Services.SsoAuthTicketService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.ISsoAuthTicketService, Persistence.Services.SsoAuthTicketService>();
             Resolver.RegisterSingleton<Communication.Interfaces.IAdditionalInfoService, Communication.Services.AdditionalInfoService>();
 
             Resolver.RegisterSingleton<GARVEVEX.Foundation.Geolocation.Interfaces.ILocationService, Routing.Services.LocationService>();
@@ -97,7 +97,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
             Resolver.RegisterSingleton<Ui.Interfaces.IOdometerService, Ui.Services.OdometerService>();
             Resolver.RegisterSingleton<Routing.Interfaces.IOdometerConfigService, Routing.Services.OdometerConfigService>();
 
-            Resolver.RegisterSingleton<Core.Interfaces.IConfirmNotificationContactsService, Ui.Services.ConfirmNotificationContactsService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IConfirmNotificationContactsService, Ui.Services.ConfirmNotificationContactsService>();
             Resolver.RegisterSingleton<Routing.Interfaces.IDriverOptionsService, Routing.Services.DriverOptionsService>();
 
 
@@ -107,7 +107,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
 
             Resolver.RegisterSingleton<Ui.Interfaces.IFormatService, Ui.Services.FormatService>();
 
-            Resolver.RegisterSingleton<Core.Interfaces.ISettingsService, Ui.Services.SettingsService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.ISettingsService, Ui.Services.SettingsService>();
             Resolver.RegisterSingleton<Ui.Interfaces.IPhoneNumberService, Ui.Services.PhoneNumberService>();
 
             RegisterViewModels();
@@ -126,7 +126,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
             Resolver.RegisterSingleton<Persistence.Interfaces.IImageServerMediaDBService, Persistence.Services.ImageServerMediaDBService>();
 
             // Upload media service
-            Resolver.RegisterSingleton<Core.Interfaces.IUploadMediaService, Ui.Services.UploadMediaService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IUploadMediaService, Ui.Services.UploadMediaService>();
 
             // Service for customer signature image file processing
             Resolver.RegisterSingleton<Persistence.Interfaces.ICustomerSignatureService, Persistence.Services.CustomerSignatureService>();
@@ -151,23 +151,23 @@ namespace Ralbebex.Mobile.Ui.App.Container
             // registered above this line.
             Resolver.RegisterSingleton<GARVEVEX.Foundation.Core.Interfaces.IAppInfoUtil>(Resolver.Resolve<Routing.Helpers.AppInfoUtil>());
 
-            Resolver.RegisterSingleton<Core.Interfaces.IBreakTimer, Core.Util.MandatoryBreakTimer>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IBreakTimer, Mobile.Core.Util.MandatoryBreakTimer>();
 
             // Platform types go in before the key store check so that a platform key store takes
             // precedence over the portable default.
             RegisterPlatformTypes(container);
 
             // Register the default FieldEncryptKeyStore unless a platform specific one was already registered
-            if (!container.IsRegistered<Core.Interfaces.IFieldEncryptKeyStore>())
+            if (!container.IsRegistered<Mobile.Core.Interfaces.IFieldEncryptKeyStore>())
             {
-                container.RegisterSingleton<Core.Interfaces.IFieldEncryptKeyStore, Core.Models.FieldEncryptKeyStorePortable>();
+                container.RegisterSingleton<Mobile.Core.Interfaces.IFieldEncryptKeyStore, Mobile.Core.Models.FieldEncryptKeyStorePortable>();
             }
 
-            Resolver.RegisterSingleton<Core.Interfaces.IFieldEncryptionService, Core.Services.FieldEncryptionService>();
+            Resolver.RegisterSingleton<Mobile.Core.Interfaces.IFieldEncryptionService, Mobile.Core.Services.FieldEncryptionService>();
 
 
             // Needs the platform file system service, so it comes after RegisterPlatformTypes.
-            var mlFileSystemService = Resolver.Resolve<Core.Interfaces.IMLFileSystemService>();
+            var mlFileSystemService = Resolver.Resolve<Mobile.Core.Interfaces.IMLFileSystemService>();
 
             string activationXml = null;
             // Only the loaded activation file sets activationXml, which is then used to fill in
@@ -191,25 +191,25 @@ namespace Ralbebex.Mobile.Ui.App.Container
 
                     activationXml = mlFileSystemService.ReadActivationFile();
                 }
-                catch (Core.Exceptions.FileLoadException)
+                catch (Mobile.Core.Exceptions.FileLoadException)
                 {
                     // A failed load leaves activationXml null, so the app starts as if not
                     // activated and flags the files as corrupt.
-                    Resolver.Resolve<Core.Interfaces.IMLFileSystemService>().ConfigFilesCorrupted = true;
+                    Resolver.Resolve<Mobile.Core.Interfaces.IMLFileSystemService>().ConfigFilesCorrupted = true;
                 }
             }
 
             // Defaults used when there is no activation; ExtractContent may overwrite them.
-            var applicationInfo = new Core.Models.ApplicationInfo
+            var applicationInfo = new Mobile.Core.Models.ApplicationInfo
             {
                 AppName = "MobileLink X",
-                ApplicationMode = Core.Enums.ApplicationMode.SingleServerWithGroups,
-                Environment = Core.Enums.Environment.Production,
+                ApplicationMode = Mobile.Core.Enums.ApplicationMode.SingleServerWithGroups,
+                Environment = Mobile.Core.Enums.Environment.Production,
                 ServiceUrl = string.Empty,
                 OrderUrl = string.Empty
             };
 
-            var deviceInfo = new Core.Models.DeviceInfo
+            var deviceInfo = new Mobile.Core.Models.DeviceInfo
             {
                 OrgId = string.Empty,
                 GroupId = string.Empty,
@@ -230,19 +230,19 @@ namespace Ralbebex.Mobile.Ui.App.Container
                     // The device id is kept in demo mode and updated otherwise.
                     if (!applicationInfo.IsDemoMode)
                     {
-                        Core.Util.DeviceIdUtil.UpdateDeviceId(deviceInfo.DeviceId);
+                        Mobile.Core.Util.DeviceIdUtil.UpdateDeviceId(deviceInfo.DeviceId);
                     }
                 }
             }
 
-            var systemInfo = new Core.Models.SystemInfo();
+            var systemInfo = new Mobile.Core.Models.SystemInfo();
 
             // Platform code may adjust the info objects before they are registered as instances.
             AddPlatformInfo(applicationInfo, deviceInfo, systemInfo, container);
 
-            container.RegisterInstance<Core.Interfaces.Models.IApplicationInfo>(applicationInfo);
-            container.RegisterInstance<Core.Interfaces.Models.IDeviceInfo>(deviceInfo);
-            container.RegisterInstance<Core.Interfaces.Models.ISystemInfo>(systemInfo);
+            container.RegisterInstance<Mobile.Core.Interfaces.Models.IApplicationInfo>(applicationInfo);
+            container.RegisterInstance<Mobile.Core.Interfaces.Models.IDeviceInfo>(deviceInfo);
+            container.RegisterInstance<Mobile.Core.Interfaces.Models.ISystemInfo>(systemInfo);
 
             // Runs after the info instances and platform types are registered, because the version
             // and database services are resolved from them.
@@ -282,7 +282,7 @@ namespace Ralbebex.Mobile.Ui.App.Container
         /// </summary>
         private void DropDBAndReactivateIfNecessary(IUnityContainer container)
         {
-            var components = Resolver.Resolve<Core.Interfaces.IPlatformSpecificService>().MLVersionFull().Split('.');
+            var components = Resolver.Resolve<Mobile.Core.Interfaces.IPlatformSpecificService>().MLVersionFull().Split('.');
             var dataBaseService = Resolver.Resolve<GARVEVEX.Foundation.Core.Interfaces.IDatabaseService>();
             var dbv = dataBaseService.FirstOrDefault<Persistence.Entities.VersionEntity>();
             // Missing parts turn into "-": "5.2" gives major 5, minor 2, build "-".
