@@ -1,4 +1,3 @@
-using Acr.SignaturePad;
 using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Extensions;

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Utils;
 using Newtonsoft.Json;
 using Acr.XamForms.SignaturePad;
-using Acr.XamForms.SignaturePad.Views;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Ui.Controls;

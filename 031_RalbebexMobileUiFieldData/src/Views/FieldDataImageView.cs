@@ -24,7 +24,6 @@ using Ralbebex.Mobile.SummaryForms.ViewModels;
 using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core.Exceptions;
 using Keyboard = Xamarin.Forms.Keyboard;
-using SignaturePadView = Acr.XamForms.SignaturePad.SignaturePadView;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.Views;
 
