@@ -395,11 +395,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             };
         }
 
-        public void SwipeToActionItem(string tierId, SwipeDirection direction, Action callback)
+        public void SwipeToActionItem(string tierId, ClickEventArgs.SwipeDirection direction, Action callback)
         {
             // With ShowSwipeButtons always true this branch is never entered; a left swipe would
             // otherwise complete the job directly.
-            if (direction == SwipeDirection.Left && !ShowSwipeButtons)
+            if (direction == ClickEventArgs.SwipeDirection.Left && !ShowSwipeButtons)
             {
                 var tmb = Items.GetById(tierId) as JobTierModel;
                 if (tmb == null)

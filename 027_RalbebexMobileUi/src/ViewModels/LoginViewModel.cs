@@ -44,16 +44,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         private const char DemoPathDelimiter = '#';
 
-        [Dependency]
+        [Unity.Dependency]
         public ILoginService LoginService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IPollService PollService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService RoutingService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IMLFileSystemService FileSystem { get; set; }
 
         private Command submitButtonCommand;

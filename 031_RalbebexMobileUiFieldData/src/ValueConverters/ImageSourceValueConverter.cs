@@ -26,7 +26,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ValueConverters
         {
             // The database read happens at convert time. The thumbnail stream is created lazily
             // each time the image source asks for it.
-            IFieldDataImage imageData = DatabaseService.ReadImage((string)value);
+            IFieldDataImage imageData = DatabaseService.GetFieldDataImageThumb((string)value);
 
             return ImageSource.FromStream(() =>
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Unity;
 using Xamarin.Forms;
@@ -17,6 +18,15 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Gives the thumbnail of the field-data image whose id is the value.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var imageData = DatabaseService.GetFieldDataImageThumb((string)value);
+            return ImageSource.FromStream(() => new MemoryStream(imageData.ImageThumb));
         }
     }
 }

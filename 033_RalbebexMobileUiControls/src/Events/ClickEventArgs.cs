@@ -11,7 +11,11 @@ namespace Ralbebex.Mobile.UiControls.Events
         public enum SwipeDirection
         {
             LEFTTORIGHT,
-            RIGHTTOLEFT
+            RIGHTTOLEFT,
+            None = -1,
+            LeftToRight = LEFTTORIGHT,
+            RightToLeft = RIGHTTOLEFT,
+            Left = RIGHTTOLEFT
         }
 
         /// <summary>
