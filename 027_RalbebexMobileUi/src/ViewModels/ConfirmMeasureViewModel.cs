@@ -334,7 +334,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             OnCancel?.Invoke();
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await PageNavigation.RemovePagesOfTypeFromStackEnd(typeof(FieldData.Interfaces.ICustomDataPage));
+                await PageNavigation.RemovePagesOfTypeFromStackEnd(typeof(Mobile.FieldData.Interfaces.ICustomDataPage));
             });
         }
     }
