@@ -58,16 +58,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private StackLayout _measureLayout;
 
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public FieldData.Interfaces.IFieldDataUiService FieldDataService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public ISummaryFormsUiService SummaryService { get; set; }
 
 
@@ -394,11 +394,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             };
         }
 
-        public void SwipeToActionItem(string tierId, SwipeDirection direction, Action callback)
+        public void SwipeToActionItem(string tierId, ClickEventArgs.SwipeDirection direction, Action callback)
         {
             // With ShowSwipeButtons always true this branch is never entered; a left swipe would
             // otherwise complete the job directly.
-            if (direction == SwipeDirection.Left && !ShowSwipeButtons)
+            if (direction == ClickEventArgs.SwipeDirection.Left && !ShowSwipeButtons)
             {
                 var tmb = Items.GetById(tierId) as JobTierModel;
                 if (tmb == null)

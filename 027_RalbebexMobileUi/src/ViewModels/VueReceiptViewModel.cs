@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Utils;
 using Newtonsoft.Json;
 using Acr.XamForms.SignaturePad;
-using Acr.XamForms.SignaturePad.Views;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Ui.Controls;
@@ -33,11 +32,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         public string ButtonText => Localization.GetString(WantToPrint ? "Receipt_Print" : "Receipt_Continue");
        
-        [Dependency]
+        [Unity.Dependency]
         public IRoute Route { get; set; }
 
 
-        [Dependency]
+        [Unity.Dependency]
         public IMLFileSystemService MLFileService { get; set; }
 
         /// <summary>

@@ -23,7 +23,6 @@ using System.ComponentModel;
 using Ralbebex.Mobile.SummaryForms.ViewModels;
 using Acr.UserDialogs;
 using Keyboard = Xamarin.Forms.Keyboard;
-using SignaturePadView = Acr.XamForms.SignaturePad.SignaturePadView;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.Views;
 
