@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 
 namespace GARVEVEX.Foundation.Core.Utils
 {
