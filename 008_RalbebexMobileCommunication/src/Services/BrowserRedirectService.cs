@@ -1,14 +1,12 @@
 using System;
 using Unity;
 using Ralbebex.Mobile.Communication.Interfaces;
-using GARVEVEX.Foundation.Core.Messages;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
 using GARVEVEX.Foundation.Core.Xml;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Extensions;
 using Ralbebex.Mobile.Communication.Events;
 using System.Diagnostics;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;

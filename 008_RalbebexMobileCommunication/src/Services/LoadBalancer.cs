@@ -2,7 +2,6 @@ using System;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Messages;
 using Unity;
 using Environment = Ralbebex.Mobile.Core.Enums.Environment;
 using Ralbebex.Mobile.Core.Interfaces;
@@ -143,15 +142,26 @@ namespace Ralbebex.Mobile.Communication.Services
 			}
 		}
 
+        /// <summary>
+        /// The setting RALBEBEX_ENVIRONMENT_HOST (scheme, host and port, e.g. http://127.0.0.1:8085)
+        /// takes the place of the fixed host of each environment; the path stays.
+        /// </summary>
         private string GetEnvironmentUrl()
+        {
+            var host = System.Environment.GetEnvironmentVariable("RALBEBEX_ENVIRONMENT_HOST");
+            var url = GetFixedEnvironmentUrl();
+            return string.IsNullOrEmpty(host) ? url : host.TrimEnd('/') + new Uri(url).PathAndQuery;
+        }
+
+        private string GetFixedEnvironmentUrl()
         {
             switch (Config.ApplicationInfo.Environment)
             {
-                case Environment.prod:
+                case Environment.Production:
                     return "https://prod.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
-                case Environment.uat:
+                case Environment.PreProduction:
                     return "https://uat.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
-                case Environment.dr:
+                case Environment.DisasterRecovery:
                     return "https://dr.mobilehost.example/Enterprise/LocateService/dochandler.aspx";
                 // Any environment not listed, including dev builds, falls back to the test host.
                 default:

@@ -4,14 +4,12 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
     using Unity;
     using System;
     using System.Collections.Generic;
-    using GARVEVEX.Foundation.Core.History;
 
     using GARVEVEX.Foundation.Core.Utils;
     using Ralbebex.Mobile.Communication.Perform.Sync;
     using Ralbebex.Mobile.Communication.Perform.Records;
     using Ralbebex.Mobile.Routing.Model.Models;
     using Ralbebex.Mobile.Routing.Model.Models.Payments;
-    using Ralbebex.Mobile.Communication.Perform.Utils.Authorization;
     using Ralbebex.Mobile.Routing.Model.Enums.Payments;
 
     /// <summary>

@@ -20,11 +20,11 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync {
             this.syncStore = syncStore;
         }
 
-        public bool UpsertRecord(T record, short syncRecordStatus) {
+        public bool UpsertRecord(T record, short syncRecordStatus = EDBRecordStatus.EndEdit) {
             return syncStore.UpsertRecord(record, syncRecordStatus);
         }
 
-        public bool UpsertRecords(List<T> records, short syncRecordStatus) {
+        public bool UpsertRecords(List<T> records, short syncRecordStatus = EDBRecordStatus.EndEdit) {
 
             EMobileRecordList baseRecords = new EMobileRecordList();
             baseRecords.AddRange(records);

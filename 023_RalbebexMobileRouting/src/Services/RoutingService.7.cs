@@ -28,8 +28,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Collections;
 using GARVEVEX.Foundation.Core.Services;
-using Ralbebex.Mobile.Routing.Model.JsonModels;
-using Ralbebex.Mobile.Routing.Model.Json;
 using Newtonsoft.Json;
 using Ralbebex.Mobile.Core.Services;
 

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Messages;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Services;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Core.Utils;
@@ -31,7 +30,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public const double ODOMETER_MAX_VALUE = 999999;
         public const double ODOMETER_MIN_VALUE = 1;
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
         public IRoute Route { get; set; }

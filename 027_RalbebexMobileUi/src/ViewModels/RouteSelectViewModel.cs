@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using GARVEVEX.Foundation.Core.Accessors;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
@@ -55,10 +54,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public int MaxSelectionCount { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IDriverOptionsService DriverOptionsService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
 
         public bool IsAddingRoute { get; set; }

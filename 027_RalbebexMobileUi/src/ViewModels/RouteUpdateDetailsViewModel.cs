@@ -20,7 +20,6 @@ using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.ViewModels.HeaderViews;
 using Ralbebex.Mobile.Ui.Views;
-using GARVEVEX.Foundation.Core.Accessors;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
@@ -30,7 +29,6 @@ using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core.Extensions;
 using Unity;
-using GARVEVEX.Foundation.Core.Utils.Routing;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Dvir.Messages;
 using Xamarin.Forms;
@@ -73,7 +71,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         #region IoC Dependencies
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
         public List<StopSnapshot> OldStopSnapshots { get; set; }
         public List<StopSnapshot> NewStopSnapshots { get; set; }

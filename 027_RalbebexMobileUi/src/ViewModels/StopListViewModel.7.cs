@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using GARVEVEX.Foundation.Core.Helpers;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
@@ -210,8 +209,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             await Navigation.LaunchPageOnMainThreadAsync<ItemListPage>();
         }
 
-
-        public Action<Stop> BeginItemLevelStop { get; set; }
 
         public async void StartDepotComplete(StopTierModel stm)
         {

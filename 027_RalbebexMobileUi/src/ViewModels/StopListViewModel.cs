@@ -67,7 +67,6 @@ using System.Threading.Tasks;
 using Ralbebex.Mobile.Persistence;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Ui.Core.Page;
-using GARVEVEX.Foundation.Core.Report;
 using Ralbebex.Mobile.Ui.Core.Page.Extensions;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -90,20 +89,20 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private bool isTripStarting;
         private static StopMenuFilter? _currentStopFilter;
 
-        [Dependency]
+        [Unity.Dependency]
         public IGeosenseService Geosense
         {
             get;
             set;
         }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
 
         public bool IsResequenceMode { get; set; }

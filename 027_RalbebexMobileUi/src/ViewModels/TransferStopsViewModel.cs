@@ -6,7 +6,6 @@ using Unity;
 using Xamarin.Forms;
 
 using GARVEVEX.Foundation.Core.Collections;
-using GARVEVEX.Foundation.Core.Events;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
@@ -29,7 +28,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 {
     public class TransferStopsViewModel : MlxViewModel, ITransferStopsServiceCallback
     {
-        [Dependency]
+        [Unity.Dependency]
         public ITransferStopsService TransferStopsService { get; set; }
 
         public TransferStopsMode TransferStopsMode { get; set; }

@@ -14,11 +14,9 @@ using System.Threading.Tasks;
 using Unity;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.Interfaces;
-using GARVEVEX.Foundation.Core.Exceptions;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using System.Collections.Generic;
 using Ralbebex.Mobile.Ui.Extensions;
-using GARVEVEX.Foundation.Core.Interfaces.Events.ControlValued;
 using ILoggerService = GARVEVEX.Foundation.Core.Interfaces.ILoggerService;
 using Ralbebex.Mobile.Persistence.FieldData.Repositories;
 using Ralbebex.Mobile.Core.Enums;
@@ -35,7 +33,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
     /// </summary>
     public class FieldDataScanView : FieldDataViewBase
     {
-        [Dependency]
+        [Unity.Dependency]
         public ILoggerService Logger { get; set; }
 
         /// <summary>
