@@ -14,7 +14,6 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.Helpers;
-using Ralbebex.Mobile.Ui.ViewModels.FieldData;
 using Ralbebex.Mobile.Ui.Views;
 
 namespace Ralbebex.Mobile.Ui.Dialogs

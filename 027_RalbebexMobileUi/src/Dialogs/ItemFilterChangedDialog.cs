@@ -27,7 +27,7 @@ namespace Ralbebex.Mobile.Ui.Dialogs
             var config = Resolver.Resolve<IConfiguration>();
             // When sequenced purpose guidance is off, no message is shown and OnOk runs at once,
             // if set.
-            if (config.PurposeGuideBySeq == Core.Enums.PurposeGuideBySeq.Enabled)
+            if (config.PurposeGuideBySeq == Mobile.Core.Enums.PurposeGuideBySeq.Enabled)
             {
                 // The first sentence tells what finished: the pallet when a pallet id is set,
                 // otherwise the old purpose.

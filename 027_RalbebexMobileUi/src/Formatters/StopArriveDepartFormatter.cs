@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.FieldData.Models;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Helpers;

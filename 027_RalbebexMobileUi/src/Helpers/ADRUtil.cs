@@ -8,7 +8,6 @@ using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.UiControls.Models;
-using Ralbebex.Mobile.UiControls.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

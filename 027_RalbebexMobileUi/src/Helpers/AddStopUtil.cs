@@ -16,7 +16,6 @@ using Ralbebex.Mobile.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 using System.Linq;
-using Ralbebex.Mobile.Routing.Model.Extensions;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

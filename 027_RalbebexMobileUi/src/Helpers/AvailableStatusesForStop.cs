@@ -9,6 +9,7 @@ using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.UiControls.Enums;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

@@ -5,15 +5,12 @@ using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Interfaces;
-using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Interfaces.Sync;
 using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.FieldData;
 using Ralbebex.Mobile.FieldData.Constants;
 using Ralbebex.Mobile.FieldData.Entities;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldData.Models;
 using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Unity;
@@ -27,6 +24,7 @@ using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Routing;
 using ServiceUtil = Ralbebex.Mobile.Ui.Helpers.ServiceUtil;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

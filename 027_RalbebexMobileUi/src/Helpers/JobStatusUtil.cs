@@ -19,7 +19,6 @@ using Unity;
 using Xamarin.Forms;
 using System.Collections.Concurrent;
 using Ralbebex.Mobile.Ui.Views;
-using Ralbebex.Mobile.Ui.MessageHandlers;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

@@ -1,6 +1,5 @@
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.UiControls.CSharpControls;
-using Ralbebex.Mobile.UiControls.Services;
 using System;
 using System.Linq;
 using Xamarin.Forms;

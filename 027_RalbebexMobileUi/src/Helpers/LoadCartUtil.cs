@@ -13,6 +13,7 @@ using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using System.Threading.Tasks;
 using Unity;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

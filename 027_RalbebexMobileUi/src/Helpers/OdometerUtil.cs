@@ -3,7 +3,6 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.SummaryForms.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 
 namespace Ralbebex.Mobile.Ui.Helpers

@@ -15,15 +15,12 @@ using GARVEVEX.Foundation.Ui.Core.Interfaces;
 
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Extensions;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.Core.Enums;
 
 using Xamarin.Forms;
 
 using Ralbebex.Mobile.Ui.Views;
-using Ralbebex.Mobile.Ui.ModalForms.Services.Interfaces;
 
-using Ralbebex.Mobile.Ui.Core.Controls;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Models;
 
@@ -36,10 +33,8 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldData.Models;
 using Ralbebex.Mobile.FieldData.Services;
 
-using Ralbebex.Mobile.Ui.Workflow.Base;
 using Ralbebex.Mobile.Communication.Enums;
 
 namespace Ralbebex.Mobile.Ui.Helpers
@@ -298,7 +293,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
 						// Reconciliation only runs for reconcile stops with the default stop type
 						// outside 2020 mode. It runs in the background behind the busy indicator.
-						if (Stop.IsReconcileStop && Stop.StopType == default(StopType) && !Config.Is2020Mode)
+						if (Stop.IsReconcileStop && Stop.StopType == default(StopTypes) && !Config.Is2020Mode)
 						{
 							var reconcileUtil = Resolver.Resolve<IReconcileService>();
 							pI.SetBusy(true, Localization.Images.StopDetail_CompletingStop, false, null);

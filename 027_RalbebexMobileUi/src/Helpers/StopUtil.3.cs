@@ -18,7 +18,6 @@ using Ralbebex.Mobile.Routing.MessageBuilders;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
-using Ralbebex.Mobile.Routing.Util;
 using Ralbebex.Mobile.Ui.Filters;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Util;

@@ -7,16 +7,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Core.Interfaces;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {
     using Communication.Interfaces;
-    using Core.Interfaces;
     using GARVEVEX.Foundation.Core.Extensions;
     using GARVEVEX.Foundation.Geolocation.Models;
     using Dvir;
     using FieldData;
-    using Model.Validation;
     using Routing;
     using Routing.Interfaces;
     using Routing.Model;

@@ -9,6 +9,7 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Ui.Controls;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {

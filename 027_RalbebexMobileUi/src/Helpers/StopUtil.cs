@@ -12,7 +12,6 @@ using GARVEVEX.Foundation.Geolocation.Models;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Resources;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Interfaces;

@@ -1,12 +1,9 @@
 namespace Ralbebex.Mobile.Ui.Models
 {
     using GARVEVEX.Foundation.Core.UnityExt;
-    using Ralbebex.Mobile.Core.ViewModels.Interfaces;
     using Ralbebex.Mobile.Routing.Model.Enums;
     using Ralbebex.Mobile.Routing.Model.Models;
     using Xamarin.Forms;
-    using Sensors.Extensions;
-    using Xrs.Extensions;
     using Ralbebex.Mobile.Routing.Model.Scripts;
 
     /// <summary>

@@ -1,14 +1,12 @@
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.FieldData.Entities;
-using Ralbebex.Mobile.FieldData.ViewModel.Models.Base;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Scripts;
 using Ralbebex.Mobile.Ui.Helpers;
 using System.Linq;
 using GARVEVEX.Foundation.Core.UnityExt;
-using Ralbebex.Mobile.Ui.Controllers;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.UiControls.Interfaces;
 using Ralbebex.Mobile.Ui.Extensions;

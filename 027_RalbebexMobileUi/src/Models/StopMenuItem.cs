@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using GARVEVEX.Foundation.Core.Utils;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.Core.ViewModels;
 using System.Linq;
 using GARVEVEX.Foundation.Core.UnityExt;

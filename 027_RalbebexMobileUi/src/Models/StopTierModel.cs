@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralbebex.Mobile.Core.Constants.Config.Ui;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Interfaces.Models;
 using Ralbebex.Mobile.Core.ViewModels;
@@ -31,7 +30,6 @@ using Xamarin.Forms;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.FieldData.Entities;
-using Ralbebex.Mobile.Routing.Model.Scripts.Operators;
 using System.Text;
 
 namespace Ralbebex.Mobile.Ui.Models

@@ -13,8 +13,6 @@ using GARVEVEX.Foundation.Ui.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Core.Utils;
 using Xamarin.Forms;
-using Ralbebex.Mobile.Dvir.Interfaces.ViewModels;
-using Ralbebex.Mobile.Ui.ViewModels.Xaml;
 using Ralbebex.Mobile.Ui.Views;
 
 namespace Ralbebex.Mobile.Ui.Services

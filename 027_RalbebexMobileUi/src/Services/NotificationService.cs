@@ -1,7 +1,6 @@
 using System;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.Dialogs.Messages;
 using Ralbebex.Mobile.Ui.Enums;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;

@@ -3,7 +3,6 @@ using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Interfaces;
-using Ralbebex.Mobile.Ui.Resources.Themes;
 using System.Linq;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using Xamarin.Forms;

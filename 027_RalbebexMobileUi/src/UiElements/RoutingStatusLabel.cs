@@ -5,7 +5,6 @@ using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.Interfaces;
-using Ralbebex.Mobile.Ui.Resources.Themes;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Unity;

@@ -3,8 +3,6 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces.Models;
-using Ralbebex.Mobile.Core.Interfaces.Constants.Resources;
-using Ralbebex.Mobile.Ui.Core.ExtDevice;
 
 namespace Ralbebex.Mobile.Ui.Util
 {

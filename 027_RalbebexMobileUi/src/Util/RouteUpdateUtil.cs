@@ -9,18 +9,13 @@ using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Communication.Sso;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.Dvir.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Helpers;
-using Ralbebex.Mobile.Ui.Mvx;
 using Ralbebex.Mobile.Ui.ViewModels;
-using Ralbebex.Mobile.Ui.ViewModels.Base;
 using Unity;
-using Unity.Abstractions;
 using Xamarin.Forms;
-using static Ralbebex.Mobile.Core.Interfaces.Constants;
 
 namespace Ralbebex.Mobile.Ui.Util
 {

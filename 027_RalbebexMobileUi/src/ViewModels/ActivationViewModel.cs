@@ -53,13 +53,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // options.
             if (!EnvironmentFilter(Config.ApplicationInfo.Environment))
             {
-                Config.ApplicationInfo.Environment = Core.Enums.Environment.Production;
+                Config.ApplicationInfo.Environment = Mobile.Core.Enums.Environment.Production;
             }
 
             // Captured before any picker change so EnvironmentChanged can tell after a sync
             // whether the user switched environments.
             CurrentEnvironment = Config.ApplicationInfo.Environment;
-            EnvironmentBinder = new EnumBinder<Core.Enums.Environment>(() => Config.ApplicationInfo.Environment,
+            EnvironmentBinder = new EnumBinder<Mobile.Core.Enums.Environment>(() => Config.ApplicationInfo.Environment,
                                                                        env => Config.ApplicationInfo.Environment = env,
                                                                        Localization);
             AppModeBinder = new EnumBinder<ApplicationMode>(() => Config.ApplicationInfo.ApplicationMode,
@@ -88,7 +88,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         #region Environment
 
-        private EnumBinder<Core.Enums.Environment> EnvironmentBinder;
+        private EnumBinder<Mobile.Core.Enums.Environment> EnvironmentBinder;
 
         public string EnvironmentLabel => nameof(Resx.Common_SelectEnvironmentText);
         public string EnvironmentPlaceholder => nameof(Resx.Common_EnvironmentTitle);
@@ -125,17 +125,17 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         /// <param name="env">Supported environment</param>
         /// <returns>Environment available for selection</returns>
-        private bool EnvironmentFilter(Core.Enums.Environment env)
+        private bool EnvironmentFilter(Mobile.Core.Enums.Environment env)
         {
             // && binds tighter than ||, so this reads (not Dev and not Qual) or developer mode:
             // developer mode unlocks every environment.
-            return env != Core.Enums.Environment.Dev && env != Core.Enums.Environment.Qual || IsDeveloperMode;
+            return env != Mobile.Core.Enums.Environment.Dev && env != Mobile.Core.Enums.Environment.Qual || IsDeveloperMode;
         }
 
         /// <summary>
         /// Keeps track of current environment and controls application restartup
         /// </summary>
-        private Core.Enums.Environment CurrentEnvironment { get; set; }
+        private Mobile.Core.Enums.Environment CurrentEnvironment { get; set; }
 
         /// <summary>
         /// True when the environment picked now differs from the one loaded in LoadData.
@@ -313,7 +313,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             return ValidateEnties();
         }
 
-        [SubscribesTo(nameof(Events.DeviceActivationFailed), typeof(System.EventHandler<MessageFailEventArgs>))]
+        [SubscribesTo(Ralbebex.Mobile.Core.Constants.GlobalEventNames.DeviceActivationFailedEvent, typeof(System.EventHandler<MessageFailEventArgs>))]
         public void OnDeviceActivationFailed(object sender, MessageFailEventArgs e)
         {
             // Events are broadcast; only the visible activation page should react, otherwise a
@@ -332,7 +332,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             });
         }
 
-        [SubscribesTo(nameof(Events.SyncSuccessful))]
+        [SubscribesTo(Ralbebex.Mobile.Core.Constants.GlobalEventNames.SyncSuccessfulEvent)]
         public void OnSyncSuccessful(object sender, System.EventArgs e)
         {
             if (IsCurrentPage)

@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using Ralbebex.Mobile.Core.Utils.Settings;
 using Ralbebex.Mobile.Communication.Events;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Communication.Enums;

@@ -16,7 +16,6 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.ViewModels;
-using Ralbebex.Mobile.Core.Util.Configurations;
 using Ralbebex.Mobile.Routing.Model.Actions;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;

@@ -7,6 +7,7 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Core.Models;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {
@@ -53,17 +54,17 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     switch (appInfo.Environment)
                     {
-                        case Core.Enums.Environment.PreProduction:
+                        case Mobile.Core.Enums.Environment.PreProduction:
                             return Localization.GetString("Commumication_PreProduction");
-                        case Core.Enums.Environment.Production:
+                        case Mobile.Core.Enums.Environment.Production:
                             return Localization.GetString("Commumication_Production");
-                        case Core.Enums.Environment.DisasterRecovery:
+                        case Mobile.Core.Enums.Environment.DisasterRecovery:
                             return Localization.GetString("Commumication_DisasterRecovery");
                         // This case takes the enum's localized name where the other cases use
                         // fixed resource keys.
-                        case Core.Enums.Environment.Customer:
+                        case Mobile.Core.Enums.Environment.Customer:
                             return Localization.GetEnumString(appInfo.Environment);
-                        case Core.Enums.Environment.Lab:
+                        case Mobile.Core.Enums.Environment.Lab:
                             return Localization.GetString("Commumication_Lab");
                     }
                 }

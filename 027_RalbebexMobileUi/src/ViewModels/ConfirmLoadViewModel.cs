@@ -57,7 +57,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// The counters are shown only in Count mode, while the Automatic and Manual modes still
         /// update them.
         /// </summary>
-        public bool IsCountVisible => Config.ConfirmLoad == Core.Enums.ConfirmLoadMode.Count;
+        public bool IsCountVisible => Config.ConfirmLoad == Mobile.Core.Enums.ConfirmLoadMode.Count;
 
         /// <summary>
         /// The route object being passed in for the current operation
@@ -132,7 +132,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 SuccesfulScanCount++;
 
                 // Mode is automatic
-                if (Config.ConfirmLoad == Core.Enums.ConfirmLoadMode.Automatic)
+                if (Config.ConfirmLoad == Mobile.Core.Enums.ConfirmLoadMode.Automatic)
                 {
                     OnDone();
                 }

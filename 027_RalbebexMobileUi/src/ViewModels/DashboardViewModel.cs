@@ -44,6 +44,9 @@ using Ralbebex.Mobile.Ui.Views.Xaml;
 using MobileLink.Core.Ui.Enums;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Communication.Rest.Interfaces;
+using Ralbebex.Mobile.Persistence.Entities;
+using Ralbebex.Mobile.UiControls.Models;
 using Stop = Ralbebex.Mobile.Routing.Model.Models.Stop;
 
 namespace Ralbebex.Mobile.Ui.ViewModels

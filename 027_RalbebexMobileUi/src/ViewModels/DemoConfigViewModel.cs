@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralbebex.Mobile.Core.Models;
-using Ralbebex.Mobile.Core.UnityExt;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;

@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Core.Models;
 using Ralbebex.Mobile.Ui.Filters;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using System.Collections.Generic;
-using Ralbebex.Mobile.Ui.CustomControls;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Routing.Model.Interfaces;

@@ -14,9 +14,7 @@ using System.Collections.ObjectModel;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using GARVEVEX.Foundation.Core.Extensions;
 using Ralbebex.Mobile.UiControls.Enums;
-using Ralbebex.Mobile.Ui.ViewModels.Helpers;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Model.Models.AuthorizedSigners;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

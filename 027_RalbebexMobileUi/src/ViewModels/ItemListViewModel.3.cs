@@ -10,21 +10,16 @@ using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Dvir;
 using Ralbebex.Mobile.FieldData;
-using Ralbebex.Mobile.FieldData.Enums;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Routing;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Model.Models.Generated;
-using Ralbebex.Mobile.Routing.Util;
 using Ralbebex.Mobile.UiControls.SwipeElements;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
-using Ralbebex.Mobile.Ui.Edit;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Notifications;
 using Ralbebex.Mobile.Ui.Util;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Views.Xaml;
@@ -37,10 +32,6 @@ using GARVEVEX.Foundation.Ui.Dialogs;
 using M = Ralbebex.Mobile.Routing.Model.Models;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.Utils;
-using Ralbebex.Mobile.Routing.Util.Interfaces;
-using Ralbebex.Mobile.Xrs.Enums;
-using Ralbebex.Mobile.Routing.Payments.Models;
-using Ralbebex.Mobile.Glympse.Interfaces;
 using Ralbebex.Mobile.UiControls;
 using Unity;
 
@@ -250,7 +241,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // When aggressive tones are on and every counted item now has a final status, a second
             // good beep marks the stop as fully scanned; reconcile stops count only items of
             // reconcile-pickup jobs.
-            if (Config.EnableAggressiveTones && (Route.SelectedStop.IsReconcileStop ? Route.SelectedStop.Jobs.Where(j => j.ParentJob.JobType == Ralbebex.Mobile.Routing.Model.Enums.JobTypes.ReconcilePickup) : Route.SelectedStop.Jobs).SelectMany(j => j.Items).All(i => i.HasFinalStatus))
+            if (Config.EnableAggressiveTones && (Route.SelectedStop.IsReconcileStop ? Route.SelectedStop.Jobs.Where(j => j.ParentJob.JobType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.ReconcilePickup) : Route.SelectedStop.Jobs).SelectMany(j => j.Items).All(i => i.HasFinalStatus))
             {
                 // The second beep is posted to the main thread so it sounds after the first
                 // instead of overlapping it on the calling thread.

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.Messengers;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;

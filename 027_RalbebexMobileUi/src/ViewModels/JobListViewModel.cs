@@ -7,9 +7,7 @@ using Newtonsoft.Json;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Exceptions;
 using Ralbebex.Mobile.Core.Extensions;
-using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Modules.Communications;
 using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.FieldData;
 using Ralbebex.Mobile.FieldData.Entities;
@@ -21,13 +19,11 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Models;
 using Ralbebex.Mobile.SummaryForms.Interfaces;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
-using Ralbebex.Mobile.Ui.Messages;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.Util;
@@ -44,6 +40,7 @@ using System.Threading.Tasks;
 using Unity;
 using Unity.Resolution;
 using Xamarin.Forms;
+using Ralbebex.Mobile.UiControls.Events;
 using static Ralbebex.Mobile.UiControls.Events.ClickEventArgs;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -63,7 +60,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public IOdometerService OdometerService { get; set; }
 
         [Unity.Dependency]
-        public FieldData.Interfaces.IFieldDataUiService FieldDataService { get; set; }
+        public Mobile.FieldData.Interfaces.IFieldDataUiService FieldDataService { get; set; }
 
         [Unity.Dependency]
         public ISummaryFormsUiService SummaryService { get; set; }

@@ -4,7 +4,6 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Routing.Model.Messages;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Services;
 using GARVEVEX.Foundation.Core.Models;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using GARVEVEX.Foundation.Core.Collections;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Persistence.Repositories;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Helpers;

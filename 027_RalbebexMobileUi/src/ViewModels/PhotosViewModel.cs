@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Ralbebex.Mobile.FieldData.Dao;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.FieldData.Services;
 using Ralbebex.Mobile.Routing.Model.Interfaces;

@@ -11,20 +11,13 @@ using Ralbebex.Mobile.Ui.Views;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.Core.Global.Interfaces;
-using Ralbebex.Mobile.FieldData.Model;
 using Ralbebex.Mobile.Persistence.FieldData;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Ui.GlobalSettings;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.FieldData.Model.LogMessages;
-using Ralbebex.Mobile.Ui.ViewModels.HeaderViews;
 using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Persistence.Routing;
-using Ralbebex.Mobile.Routing.Payments.Models;
-using Ralbebex.Mobile.Routing.Payments.Service;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Rest;
-using Ralbebex.Mobile.Core.Global.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Persistence.FieldData;
@@ -13,12 +12,9 @@ using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.Core;
-using Ralbebex.Mobile.Ui.Core.ViewModels;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
-using Ralbebex.Mobile.Ui.GlobalSettings;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.ViewModels.HeaderViews;
 using Ralbebex.Mobile.Ui.Views;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
@@ -30,7 +26,6 @@ using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core.Extensions;
 using Unity;
 using Ralbebex.Mobile.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.Dvir.Messages;
 using Xamarin.Forms;
 
 namespace Ralbebex.Mobile.Ui.ViewModels

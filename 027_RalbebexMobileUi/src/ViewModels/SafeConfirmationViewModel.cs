@@ -1,12 +1,10 @@
 using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.Enums;
-using Ralbebex.Mobile.Ui.Messages;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Ralbebex.Mobile.Ui.Core.ViewModels;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Views;
 using Xamarin.Forms;

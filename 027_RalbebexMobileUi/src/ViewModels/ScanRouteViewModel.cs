@@ -13,7 +13,6 @@ using Ralbebex.Mobile.Core.ViewModels;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing;
 using Ralbebex.Mobile.Routing.Enums;
-using Ralbebex.Mobile.Routing.Extensions;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Model.Enums;

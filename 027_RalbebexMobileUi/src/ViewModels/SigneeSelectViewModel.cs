@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralbebex.Mobile.FieldData.Enums;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldData.Message;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Routing.Model.Exceptions;
-using Ralbebex.Mobile.Routing.Model.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
@@ -16,7 +12,7 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Extensions;
 using Xamarin.Forms;
 using Unity;
-using Ralbebex.Mobile.Core.FieldData.Extensions;
+using Unity.Resolution;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

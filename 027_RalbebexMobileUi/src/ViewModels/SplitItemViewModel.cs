@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Model.Models.Views;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Ui.Enums;

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Ui.Messages;
 using Ralbebex.Mobile.Ui.Models;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 

@@ -6,8 +6,6 @@ using GARVEVEX.Foundation.Core.Models;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Ui.Common;
-using Ralbebex.Mobile.Ui.Common.TierList;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
@@ -23,6 +21,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Services;
 using Model = Ralbebex.Mobile.Routing.Model.Models;
 
 namespace Ralbebex.Mobile.Ui.ViewModels

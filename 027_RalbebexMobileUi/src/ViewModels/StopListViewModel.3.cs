@@ -83,7 +83,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          // For example, with NumberOfStopsAhead = 3 and 7 pending or en-route stops, the first 3
          // are kept. If none of those 3 can take a status change, the first one among stops 4 to 7
          // that can is added, so 4 are shown. The rest are removed.
-         if (base.Config.NumberOfStopsAhead > 0 && this.CurrentStopFilter != MobileLink.Core.Ui.Enums.StopMenuFilter.CompletedStops) {
+         if (base.Config.NumberOfStopsAhead > 0 && this.CurrentStopFilter != global::MobileLink.Core.Ui.Enums.StopMenuFilter.CompletedStops) {
             System.Collections.Generic.List <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> all = System.Linq.Enumerable.ToList <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> (System.Linq.Enumerable.Where <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> ((System.Collections.Generic.IEnumerable <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase>)filteredStops, (Ralbebex.Mobile.Ui.Models.SwipeTierModelBase stm) => {
                return stm.Status == RoutingStatus.Enroute || Ralbebex.Mobile.Routing.Model.Enums.RoutingStatusExtensions.IsPending (stm.Status);
             }));
@@ -168,17 +168,17 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                return this.IsValidReseqStop (stop);
             }
             switch (this.CurrentStopFilter) {
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.IncompleteStops:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.IncompleteStops:
                return !stop.HasFinalStatus;
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.AllStops:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.AllStops:
                return true;
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.PendingStops:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.PendingStops:
                return Ralbebex.Mobile.Routing.Model.Enums.RoutingStatusExtensions.IsPending (stop.Status);
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.CompletedStops:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.CompletedStops:
                return stop.HasFinalStatus;
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.UnloadCart:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.UnloadCart:
                return stop.IsUnloadCartMember;
-            case MobileLink.Core.Ui.Enums.StopMenuFilter.PausedStops:
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.PausedStops:
                return 203 == (int)stop.Status;
             }
          }
@@ -369,7 +369,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             this.StopUtil.AddItemsToStop (stm.Stop);
             break;
          case ButtonActionType.AddToUnloadCart:
-            GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Helpers.UnloadCartUtil> ().AddStopToGroup (stm.Stop);
+            GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Services.UnloadCartUtil> ().AddStopToGroup (stm.Stop);
             this.RefreshStopCartProps (stm);
             break;
          case ButtonActionType.AddToLoadCart:
@@ -482,7 +482,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   // A 2020-mode depot with no valid confirmed load time and load confirmation
                   // enabled opens the confirm load page instead of completing. The page is pushed
                   // on the main thread and not awaited.
-                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopType.Depot && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
+                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.Depot && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
                      Xamarin.Forms.Device.BeginInvokeOnMainThread (async delegate {
                         await base.Navigation.PushAsync <Ralbebex.Mobile.Ui.Views.ConfirmLoadPage> ();
                      });

@@ -8,19 +8,16 @@ using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Payments.Enums;
-using Ralbebex.Mobile.Ui.Common.Extensions;
-using Ralbebex.Mobile.Ui.Common.Static;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.Routing.Interfaces;
-using static Ralbebex.Mobile.Communication.Rest.Models.AuthenticationResponse;
 using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core.Interfaces;
 using MobileLink.Core.Ui.Enums;
 using GARVEVEX.Foundation.Ui.Dialogs;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {

@@ -19,7 +19,6 @@ using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
 
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Routing.Model.Extensions;
 using Ralbebex.Mobile.Routing.Model.Models;
 
 using Ralbebex.Mobile.Ui.Dialogs;

@@ -1,7 +1,5 @@
 namespace Ralbebex.Mobile.Ui.Views
 {
-    using Ralbebex.Mobile.Core.MLX;
-    using Ralbebex.Mobile.Ui.Core.MLX;
     using Ralbebex.Mobile.Ui.ViewModels;
     using Ralbebex.Mobile.Ui.UiElements;
     using GARVEVEX.Foundation.Ui.Dialogs;
@@ -10,7 +8,6 @@ namespace Ralbebex.Mobile.Ui.Views
 
 
     using Ralbebex.Mobile.Ui.Core.Extensions;
-    using Ui.Core.Models;
     using UiControls.Models;
     using UiControls.XamlControls;
 

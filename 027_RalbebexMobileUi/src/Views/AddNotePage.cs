@@ -2,7 +2,6 @@ using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.UiElements;
 using Unity;
 using GARVEVEX.Foundation.Core;

@@ -1,7 +1,6 @@
 using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.XamlControls;

@@ -5,7 +5,6 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Core;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.ViewModels.Payments;
@@ -20,7 +19,6 @@ using Xamarin.Forms.Xaml;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using GARVEVEX.Foundation.Scanning.Interfaces;
-using Ralbebex.Mobile.Ui.Controls;
 using Unity;
 using Unity.Resolution;
 

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Ralbebex.Mobile.Ui.Core;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.UiElements;
 using Xamarin.Forms.Xaml;
 using Ralbebex.Mobile.Ui.ViewModels;

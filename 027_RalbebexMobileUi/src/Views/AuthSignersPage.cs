@@ -11,15 +11,12 @@ using System;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Ralbebex.Mobile.Ui.Helpers;
-using Ralbebex.Mobile.Routing.Model.Extensions;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.UiElements;
 using Unity;
 using Unity.Resolution;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using Ralbebex.Mobile.Ui.Views.Xaml;
-using Ralbebex.Mobile.Glympse;
-using Ralbebex.Mobile.Ui.Core.Models;
 using XImage = Ralbebex.Mobile.Ui.Core.Views.XImage;
 
 namespace Ralbebex.Mobile.Ui.Views

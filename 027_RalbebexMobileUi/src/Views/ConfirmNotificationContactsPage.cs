@@ -1,7 +1,5 @@
-using Ralbebex.Mobile.Core.GlobalConstants;
 using Ralbebex.Mobile.Core.Models;
 using Ralbebex.Mobile.Ui.Core.Extensions;
-using Ralbebex.Mobile.Ui.Styles;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;

@@ -13,6 +13,7 @@ using GARVEVEX.Foundation.Ui.Core.Utils;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Unity;
 using Xamarin.Forms;
+using GARVEVEX.Foundation.Core.Interfaces;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

@@ -1,6 +1,5 @@
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Ui.Styles;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.CSharpControls;

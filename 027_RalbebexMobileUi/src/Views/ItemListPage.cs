@@ -23,7 +23,6 @@ using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using System.Collections.Generic;
-using Ralbebex.Mobile.Ui.Models.Dvir;
 using Ralbebex.Mobile.Routing;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Model.Models;
@@ -31,7 +30,6 @@ using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Ui.Dvir;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Routing.Payments.Models;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

@@ -3,7 +3,6 @@ using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Ralbebex.Mobile.Ui.ViewModels;
 using GARVEVEX.Foundation.Scanning.Interfaces;
-using Ralbebex.Mobile.Routing.Stops;
 using Ralbebex.Mobile.Ui.UiElements;
 using GARVEVEX.Foundation.Core;
 using Xamarin.Forms;

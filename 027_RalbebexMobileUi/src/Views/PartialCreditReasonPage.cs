@@ -1,4 +1,3 @@
-using Ralbebex.Mobile.Routing.OrderRules;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using Unity;

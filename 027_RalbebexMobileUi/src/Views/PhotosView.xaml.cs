@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.ViewModels;
-using Ralbebex.Mobile.UiControls.Controllers;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
 using Unity;
 using Unity.Resolution;

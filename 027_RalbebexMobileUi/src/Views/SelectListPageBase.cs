@@ -13,7 +13,6 @@ using Ralbebex.Mobile.UiControls.CSharpControls;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.Core.Views;
-using Ralbebex.Mobile.Ui.Core.XamlConverters;
 using GARVEVEX.Foundation.Scanning.Models;
 using Ralbebex.Mobile.Core.Interfaces;
 

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.ViewModels;
-using Ralbebex.Mobile.Ui.XViewModelExEntities;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.UiElements;

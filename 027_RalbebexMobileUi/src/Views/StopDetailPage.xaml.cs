@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Models;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using Ralbebex.Mobile.UiControls.Models;

@@ -10,7 +10,6 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Persistence.FieldData.Sql;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Ui.Core.Views;
@@ -33,7 +32,6 @@ using Unity;
 using GARVEVEX.Foundation.Ui.Controls;
 using MobileLink.Core.Ui.Enums;
 using Ralbebex.Mobile.Core.Extensions;
-using Ralbebex.Mobile.Ui.Properties;
 using GARVEVEX.Foundation.Ui.Dialogs;
 
 namespace Ralbebex.Mobile.Ui.Views

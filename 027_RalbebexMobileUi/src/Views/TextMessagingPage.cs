@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Interfaces;
-using Ralbebex.Mobile.Ui.Base;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls;

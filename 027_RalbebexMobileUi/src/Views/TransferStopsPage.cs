@@ -2,7 +2,6 @@ using System;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.Views.Helpers;
 using Xamarin.Forms;
-using XButton = Ralbebex.Mobile.UiControls.XamlControls.XButton;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using PageButtonBar = Ralbebex.Mobile.UiControls.CSharpControls.PageButtonBar;

@@ -1,8 +1,5 @@
 using Xamarin.Forms;
-using Ralbebex.Mobile.Ui.Base;
 using Ralbebex.Mobile.Ui.ViewModels;
-using Ralbebex.Mobile.Ui.Resources;
-using XButton = Ralbebex.Mobile.UiControls.XamlControls.XButton;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 
 namespace Ralbebex.Mobile.Ui.Views

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using Unity;
 using Xamarin.Forms;
-using GARVEVEX.Foundation.Logging.Interfaces;
-using Ralbebex.Mobile.Core.Logging;
-using GARVEVEX.Foundation.Localization;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.Dialogs;
@@ -17,9 +14,6 @@ using Ralbebex.Mobile.Communication.Interfaces;
 using Acr.UserDialogs;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.UiControls.Models;
-using Ralbebex.Mobile.FieldData.Reasons.Models;
-using Ralbebex.Mobile.Ui.Core.Forms;
-using Ralbebex.Mobile.Ui.Core.Events;
 using Ralbebex.Mobile.Ui.Core.Views;
 
 namespace Ralbebex.Mobile.Ui.Views

@@ -6,17 +6,12 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using System.Text;
 using Unity;
 using Xamarin.Forms;
-using GARVEVEX.Foundation.Logging.Interfaces;
-using Ralbebex.Mobile.Core.Logging;
-using GARVEVEX.Foundation.Localization;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.UiControls.Models;
-using Ralbebex.Mobile.Dvir.Models;
 using Ralbebex.Mobile.Core.Messages;
-using Ralbebex.Mobile.Communication.Models;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

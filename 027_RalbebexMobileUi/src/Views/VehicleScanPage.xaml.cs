@@ -4,7 +4,6 @@ namespace Ralbebex.Mobile.Ui.Views
     using Unity;
     using Unity.Resolution;
 
-    using Ralbebex.Mobile.Ui.Controls;
     using Ralbebex.Mobile.Ui.ViewModels;
     using Ralbebex.Mobile.Ui.Core.Views;
     using Ralbebex.Mobile.UiControls.CSharpControls;

@@ -1,4 +1,3 @@
-using Ralbebex.Mobile.Ui.Forms;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.Views;
 using System;
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Ralbebex.Mobile.Ui.Managers;
 using Ralbebex.Mobile.Ui.Core;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Core.Messages;

@@ -1,6 +1,5 @@
 using GARVEVEX.Foundation.Ui.Controls.XamlForms;
 using Ralbebex.Mobile.Ui.ViewModels;
-using Ralbebex.Mobile.Ui.Views.UserControlsViews;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

@@ -5,9 +5,7 @@ using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Core;
-using Ralbebex.Mobile.Ui.Configs;
 using Ralbebex.Mobile.Ui.Interfaces;
-using Ralbebex.Mobile.Ui.Interfaces.Services;
 using Unity;
 
 namespace Ralbebex.Mobile.Ui.ViewModels.Payments

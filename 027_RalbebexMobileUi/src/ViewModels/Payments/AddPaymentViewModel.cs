@@ -9,7 +9,6 @@ using Ralbebex.Mobile.Routing.Payments.Processor;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Views.Dialogs;
 using Ralbebex.Mobile.Ui.Views.Payments;
 using Unity;
 using Unity.Resolution;

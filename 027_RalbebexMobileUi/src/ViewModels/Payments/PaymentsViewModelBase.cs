@@ -1,4 +1,3 @@
-using Ralbebex.Mobile.Ui.ViewModels.Routing;
 using GARVEVEX.Foundation.Core.Models;
 using Unity;
 using Ralbebex.Mobile.Routing.Helpers;

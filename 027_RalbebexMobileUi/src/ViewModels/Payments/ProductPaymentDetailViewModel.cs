@@ -3,7 +3,6 @@ using Unity;
 using Ralbebex.Mobile.Routing.Payments.Processor;
 using System.ComponentModel;
 using GARVEVEX.Foundation.Core.Utils;
-using Ralbebex.Mobile.Ui.ViewModels.Base;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 
 namespace Ralbebex.Mobile.Ui.ViewModels.Payments

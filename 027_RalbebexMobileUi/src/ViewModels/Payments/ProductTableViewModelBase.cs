@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Routing.Payments.Processor;
-using Ralbebex.Mobile.Ui.Mvx;
-using Ralbebex.Mobile.Ui.ViewModels.Base;
 
 namespace Ralbebex.Mobile.Ui.ViewModels.Payments
 {

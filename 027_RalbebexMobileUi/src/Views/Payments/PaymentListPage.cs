@@ -2,7 +2,6 @@ using System;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
-using Ralbebex.Mobile.Ui.Controllers;
 using Ralbebex.Mobile.Ui.ViewModels.Payments;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.UiControls.CSharpControls;

@@ -1,6 +1,5 @@
 namespace Ralbebex.Mobile.Ui.Views.Xaml
 {
-    using Core.Enums;
     using Models;
     using Helpers;
     using ViewModels;
@@ -11,7 +10,6 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
     using UiElements;
     using System;
     using System.Linq;
-    using UiElements.Buttons;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public abstract partial class DetailViewBase : XamlViewBase

@@ -11,8 +11,6 @@ using static GARVEVEX.Foundation.Ui.Controls.CSharpControls.MultiSectionDataGrid
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Ui.UI_Pages;
-using Ralbebex.Mobile.Ui.Managers;
 using System.ComponentModel;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Core.Enums;

@@ -13,7 +13,6 @@ using GARVEVEX.Foundation.Scanning.Models;
 using GARVEVEX.Foundation.Ui.Core.Utils;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using static GARVEVEX.Foundation.Ui.Core.Models.Dialogs.EditModels.CellModel;
 
 namespace Ralbebex.Mobile.Ui.Views.Xaml
 {

@@ -12,9 +12,6 @@ using Ralbebex.Mobile.Ui.Helpers;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using static GARVEVEX.Foundation.Ui.Controls.CSharpControls.MultiSectionDataGrid;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.UI_Pages;
-using Ralbebex.Mobile.Ui.Viewers;
-using Ralbebex.Mobile.Ui.Managers;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 
@@ -78,7 +75,7 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             var item = new PageInfoBar
             {
                 LeftLabelText = Localization.Format("JobCarouselPage_JobNumber", job.Sequence + 1, ViewModel.TotalJobs),
-                RightLabelText = Helpers.JobUtil.GetItemsCountInfo(job, Localization)
+                RightLabelText = Ui.Helpers.JobUtil.GetItemsCountInfo(job, Localization)
             };
             return item;
         }

@@ -2,15 +2,8 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
 {
 	using System;
 	using Xamarin.Forms;
-	using CSharpControls;
-	using GARVEVEX.Foundation.Base;
 	using Helpers;
-	using Model.Models;
-	using Service;
-	using Service.Dvir;
-	using Service.Navigation;
 	using UiElements;
-	using Utility;
 	using Core.Extensions;
 	using ViewModels;
     using UiControls.XamlControls;
