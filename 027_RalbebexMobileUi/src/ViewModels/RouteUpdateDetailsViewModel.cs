@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MvvmHelpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Rest;
 using Ralbebex.Mobile.Core.Interfaces;

@@ -174,7 +174,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             });
         }
         
-        public async Task DismissLoadCartAfterButtonActionAndContinue(ItemModel im, Stop stop, ButtonActionType action, Func<Task> onDone)
+        public async Task DismissLoadCartAfterButtonActionAndContinue(ItemTierModel im, Stop stop, ButtonActionType action, Func<Task> onDone)
         {
             var lcUtil = Resolver.Resolve<LoadCartUtil>();
             // At a depot the dismiss prompt appears for Mark Complete, and for En Route only when

@@ -8,7 +8,6 @@ namespace Ralbebex.Mobile.Ui.Views
     /// <summary>
     /// Represents a Communication Status View.
     /// </summary>
-    [XamlFilePathAttribute("Views\\Xaml\\CommStatusView.xaml")]
     public partial class CommStatusView : XamlViewBase
     {
         /// <summary>
