@@ -39,6 +39,17 @@ namespace GARVEVEX.Foundation.Core.Collections
         }
 
         /// <summary>
+        /// Removes the items, telling listeners once.
+        /// </summary>
+        public void Remove(IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                Items.Remove(item);
+
+            NotifyReset();
+        }
+
+        /// <summary>
         /// The items take the place of the current ones, with one notification.
         /// </summary>
         public void Replace(IEnumerable<T> items)

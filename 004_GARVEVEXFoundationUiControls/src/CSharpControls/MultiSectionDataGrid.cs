@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GARVEVEX.Foundation.Ui.Controls.Models;
 using Xamarin.Forms;
@@ -10,7 +11,15 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
     /// </summary>
     public class MultiSectionDataGrid : TwoColumnDataGrid
     {
+        /// <summary>
+        /// Turns the shown values of data rows into text; null shows them as they are.
+        /// </summary>
+        public Func<string, string> DataLocalizationFilter { get; set; }
+
         public int AddHeaderRow(string headerRscId) => AddHeaderRow(true, headerRscId);
+
+        /// <summary>A header over each column.</summary>
+        public int AddHeaderRow(string firstRscId, string secondRscId) => AddSubheaderRow(firstRscId, secondRscId);
 
         public int AddHeaderRow(bool bold, string headerRscId)
         {
@@ -31,7 +40,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
         public int AddDataRow(params string[] values)
         {
             for (int i = 0; i < values.Length; i++)
-                AddChild(CreateLabel(i == 0 ? Localize(values[i]) : values[i]), i, RowCount, true);
+                AddChild(CreateLabel(i == 0 ? Localize(values[i]) : DataLocalizationFilter?.Invoke(values[i]) ?? values[i]), i, RowCount, true);
             return RowCount++;
         }
 

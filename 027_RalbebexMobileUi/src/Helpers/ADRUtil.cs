@@ -233,7 +233,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 .Where(i => HasADRandIsOnTruck(i, reconcileMap, deliveryDependencyMap, pickupDependencyMap, IsStop))
                 .ValidateItems()
                 .SelectMany(i => i.ADR.ADRItems)
-                .Where(adrItem => adrItem.Category != ADRCategory.Null)
+                .Where(adrItem => adrItem.Category != 0)
                 .GroupBy(adrItem => adrItem.Category.ToString())
                 .ToADRCategoryDict();
 

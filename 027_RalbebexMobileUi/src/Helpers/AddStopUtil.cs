@@ -74,7 +74,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // allowed auto-enroute for every choice.
                 if (status == RoutingStatus.Enroute)
                 {
-                    Resolver.Resolve<IGeosenseService>().CancelAutoEnroute();
+                    Resolver.Resolve<IGeosenseService>().CancelAutoEnroute(null);
                 }
 
                 Resolver.Resolve<IGeosenseService>().AllowAutoEnroutePendingStops();

@@ -62,7 +62,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // that has no purpose, goes straight to onSubmit.
                 if (showPurposeForm && !string.IsNullOrEmpty(item.PurposeId) && FieldDataService.IdentifyMobileAction(actionStr) && !item.FieldDataCollected)
                 {
-                    await FieldDataService.ShowFieldDataMobileForms(actionStr, RouteLevel.Item, fdItem, ownerId, fdItem.PurposeId, onSubmit, onBack, ownerInfo: fdItem, keepBusy: keepBusy);
+                    await FieldDataService.ShowFieldDataMobileForms(actionStr, RouteLevel.Item, fdItem, ownerId, fdItem.PurposeId, onSubmit, onBack, item: fdItem, keepBusy: keepBusy);
                 }
                 else
                     onSubmit?.Invoke();
@@ -100,7 +100,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
 
             string ownerInfo2 = string.IsNullOrEmpty(job.JobName) ? job.JobId : Decrypter.Decrypt(job.JobName);
-            await FieldDataService.ShowFieldDataForms(actionStr, RouteLevel.Job, GetStopTypeForJob(job), job, job.Id, onSubmit, onBack, ownerInfo2, readOnly, keepBusy, dependent: false, singleFormWithName: singleFormWithName);
+            await FieldDataService.ShowFieldDataForms(actionStr, RouteLevel.Job, GetStopTypeForJob(job), job, job.Id, onSubmit, onBack, ownerInfo2, readOnly, keepBusy, singleFormWithName: singleFormWithName);
         }
 
         private StopTypes GetStopTypeForJob(Routing.Model.Models.Job job)
@@ -341,7 +341,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Config.Is2020Mode && level == RouteLevel.Route)
             {
                 await FieldDataService.ShowFieldDataMobileForms("Activity", RouteLevel.Route, obj, objId, "0",
-                                                    onSubmit: () => Routing.SendOptionalFieldData(obj, "On_None", formName), onBack: null);
+                                                    onSubmitSuccessful: () => Routing.SendOptionalFieldData(obj, "On_None", formName), onBack: null);
 
                 return;
             }
@@ -355,7 +355,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     FieldDataService.ClearFieldDataForm(action, level, formName, objId);
                 }
                 onSubmit?.Invoke();
-            }, ownerInfo: ownerInfo, readOnly: singleFormOnly, keepBusy: singleFormOnly);
+            }, ownerInfo: ownerInfo, readOnly: singleFormOnly, singleFormOnly: singleFormOnly);
         }
 
         public async Task ShowFinishedOptionalForms(IFieldDataForm form, RouteLevel level, GARVEVEX.Foundation.Core.Models.EntityBase obj,
@@ -389,7 +389,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Config.Is2020Mode && level == RouteLevel.Route)
             {
                 await FieldDataService.ShowFieldDataMobileForms("Activity", RouteLevel.Route, obj, objId, "0",
-                                                    onSubmit: () => Routing.SendOptionalFieldData(obj, "On_None", formName), onBack: null);
+                                                    onSubmitSuccessful: () => Routing.SendOptionalFieldData(obj, "On_None", formName), onBack: null);
                 return;
             }
 
@@ -401,7 +401,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     FieldDataService.ClearFieldDataForm(action, level, formName, objId);
                 }
                 onSubmit?.Invoke();
-            }, ownerInfo: ownerInfo, readOnly: singleFormOnly, keepBusy: singleFormOnly);
+            }, ownerInfo: ownerInfo, readOnly: singleFormOnly, singleFormOnly: singleFormOnly);
         }
 
         public void IdentifyMobileAction(ref String actionStr, ref Type returnPageType, object statusObject)

@@ -117,12 +117,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 }
                 else
                 {
-                    await FieldDataService.ShowFieldDataForms(formAction, RouteLevel.Job, job,
+                    await FieldDataService.ShowFieldDataForms(formAction, RouteLevel.Job, job.JobType, job, job.Id,
                         () =>
                         {
                             StatusChange.Invoke(job);
                             JobStatusChanged?.Invoke();
-                        },null, true);
+                        },null, keepBusy: true);
                 }
             }
         }

@@ -74,7 +74,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             LoadCartGroup?.ForEach((stop) =>
             {
                 SetStopGroupMember(stop, false);
-                restoreUtil.RestoreStop(stop, restorePersistence: true, recursive: true);
+                restoreUtil.RestoreStop(stop);
             });
         }
 
@@ -95,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             this.LoadCartGroup.ForEach(s =>
             {
-                su.RestoreStop(s);
+                su.RestoreStop(s, null);
                 Resolver.Resolve<RestorePointDictionary>().RemovePoint(s.Id);
             });
 

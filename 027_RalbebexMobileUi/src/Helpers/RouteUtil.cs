@@ -344,7 +344,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // therefore not added to the trip start.
                     var preTripStartTime = DateTime.Now;
 
-                    await FdUtil.ShowRouteFD(route, "On_StartOfTrip", done: async () =>
+                    await FdUtil.ShowRouteFD(route, "On_StartOfTrip", onSubmit: async () =>
                     {
                         await ShowSetBusy(setBusy, "RouteDetail_StartingTrip");
 
@@ -356,7 +356,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                             setBusy?.Invoke(false);
                         });
-                    }, cancel: cancelAction);
+                    }, onBack: cancelAction);
                 }, cancelAction);
             });
         }
@@ -461,7 +461,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             await Task.Factory.StartNew(() =>
             {
                 Container.Resolve<IPollService>().AbandonRoute();
-                Container.Resolve<IGeosenseService>().CancelAutoArrive();
+                Container.Resolve<IGeosenseService>().CancelAutoArrive(null);
                 Container.Resolve<IGeosenseService>().CancelAutoCompleteFinalDepot();
             });
         }
@@ -480,7 +480,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// <param name="viewModel"></param>
         /// <param name="navigateToRoot"></param>
         /// <param name="isAddingRoute"></param>
-        public async Task Check2020RouteEntryOption(MlxViewModel viewModel, bool navigateToRoot, bool isAddingRoute = false)
+        public async Task Check2020RouteEntryOption(MlxViewModel viewModel, bool navigateToRoot = false, bool isAddingRoute = false)
         {
             switch (Config.RouteEntryOption)
             {
@@ -525,7 +525,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// </summary>
         /// <param name="viewModel"></param>
         /// <param name="navigateToRoot"></param>
-        public async void RequestRoute(MlxViewModel viewModel, bool navigateToRoot)
+        public async void RequestRoute(MlxViewModel viewModel, bool navigateToRoot = false)
         {
             Filters.ItemFilterManager.Reset();
 

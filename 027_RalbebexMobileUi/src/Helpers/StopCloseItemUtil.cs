@@ -243,7 +243,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 						Stop.Status = previousStatus;
 					};
 					
-					OdometerService.CheckOdometer(OdometerUtil.CheckOnCompleteStop(Stop, Config), Formatter.GetStopOdometerLabel(Stop.ParentTrip.ParentRoute, Localization.Images.Odometer_End), async () =>
+					OdometerService.CheckOdometer(OdometerUtil.CheckOnCompleteStop(Stop, Config), Formatter.GetStopOdometerLabel(Stop.ParentTrip.ParentRoute, (string)Localization.Images.Odometer_End), async () =>
 					  {
 					  	await Task.Run(async () =>
 					  	{

@@ -83,7 +83,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
 
             // Add the new stop to the route.
-            Resolver.Resolve<IRoutingService>().AddStopToRoute(SourceStop.ParentTrip.ParentRoute, newStop, statusToAdd, insertAfter:false, useSequence:true, autoArrive: newStop.AuthSignerRequired, autoRetire:true);
+            Resolver.Resolve<IRoutingService>().AddStopToRoute(SourceStop.ParentTrip.ParentRoute, newStop, statusToAdd, insertStop: false);
 
             return newStop;
         }
@@ -91,7 +91,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         private Stop CloneStop(bool reopenItems = false)
         {
             // Create Stop
-            var newStop = SourceStop.CloneStop(cloneJobs: false);
+            var newStop = SourceStop.CloneStop(includeJobs: false);
             newStop.Status = RoutingStatus.Pending;
             // Every split keeps the first stop's Id, so splitting a split still points back to the
             // original stop.

@@ -39,7 +39,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
     {
       set
       {
-        SetBinding(IsVisibleProperty, value);
+        this.SetBinding(IsVisibleProperty, value);
       }
     }
 
@@ -47,7 +47,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
     {
       set
       {
-        SetBinding(IsEnabledProperty, value);
+        this.SetBinding(IsEnabledProperty, value);
       }
     }
 

@@ -57,7 +57,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
             statusText.SetBinding(Label.TextColorProperty, statusPath, converter: new RoutingStatusToColorConverter(container, true));
             Children.Add(statusText);
 
-            SetBinding(BackgroundColorProperty, statusPath, converter: new RoutingStatusToColorConverter(container, false));
+            this.SetBinding(BackgroundColorProperty, statusPath, converter: new RoutingStatusToColorConverter(container, false));
         }
 
         public RoutingStatusLabel(string isVisiblePath)
@@ -93,7 +93,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
             };
 
             Children.Add(statusLayout);
-            SetBinding(IsVisibleProperty, isVisiblePath);
+            this.SetBinding(IsVisibleProperty, isVisiblePath);
         }
     }
 }

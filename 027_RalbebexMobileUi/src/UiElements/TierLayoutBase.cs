@@ -68,10 +68,10 @@ namespace Ralbebex.Mobile.Ui.UiElements
             Children.Add(BuildRightBlock());
 
             // Set binding on this layout so that Tier ID is accessible
-            SetBinding(TagProperty, "TierId");
+            this.SetBinding(TagProperty, "TierId");
             // Binding IsSelected lets the model drive the selection, and the left-tap toggle
             // writes the new value back through this property.
-            SetBinding(IsSelectedProperty, "IsSelected");
+            this.SetBinding(IsSelectedProperty, "IsSelected");
         }
 
         protected virtual StackLayout BuildLeftBlock()

@@ -454,7 +454,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             NewStopCount = 0;
             Route.ForEachStop(stop =>
             {
-                if (stop.IsCustomerStop && (stop.Status == StopStatus.Created))
+                if (stop.IsCustomerStop && (stop.Status == RoutingStatus.Created))
                 {
                     NewStopCount++;
                 }

@@ -363,7 +363,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			{
 				// Removes the FNC1 indicator from the scan result so the order number is compared
 				// without it.
-				result = Extensions.RemoveFNC1(result); // Handle algorithm for processing FNC1 indicator byte
+				result = Mobile.Core.Extensions.Extensions.RemoveFNC1(result); // Handle algorithm for processing FNC1 indicator byte
 				TryToAddJob(result.Barcode, () => OpenAddItempage(result.Barcode));
 			}
 		}

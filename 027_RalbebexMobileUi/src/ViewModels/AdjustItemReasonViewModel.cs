@@ -69,7 +69,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                     if (Items[0].ParentStop.IsDepot)
                     {
-                        if (Items[0].ParentStop.StopType == StopType.EndOfRoute)
+                        if (Items[0].ParentStop.StopType == StopTypes.EndOfRoute)
                             return reasonUtil.GetItemReconcileReasons(commonPurposeId);
                         return reasonUtil.GetItemArrivalReconcileReasons(commonPurposeId);
                     }

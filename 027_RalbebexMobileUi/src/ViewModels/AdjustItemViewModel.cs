@@ -125,7 +125,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     reasonPage.OnSubmit = () =>
                     {
-                        Resolver.Resolve<GARVEVEX.Foundation.Core.Interfaces.IAppCenterReporterService>().TrackFeature((AppFeatures)AVFeatures.RetroCloseJob);
+                        Resolver.Resolve<GARVEVEX.Foundation.Core.Interfaces.IAppCenterReporterService>().TrackFeature(AppFeatures.FT_ADJUST_ITEM);
                         if (!ItemModel.Item.ParentStop.HasPendingItems)
                         {
                             if (Navigation.NavigationStack.Any(p => p is ItemListReviewPage))

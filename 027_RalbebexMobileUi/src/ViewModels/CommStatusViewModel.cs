@@ -7,7 +7,7 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Xamarin.Forms;
-using Ralbebex.Mobile.Core.Models;
+using Ralbebex.Mobile.Core.Interfaces.Models;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {
@@ -49,7 +49,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // With no config or application info, the screen shows "not activated" rather than
                 // failing.
-                ApplicationInfo appInfo = Config?.ApplicationInfo;
+                IApplicationInfo appInfo = Config?.ApplicationInfo;
                 if (appInfo != null)
                 {
                     switch (appInfo.Environment)

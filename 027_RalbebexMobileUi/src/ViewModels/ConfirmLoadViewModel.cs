@@ -110,7 +110,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // A barcode whose line number cannot be parsed becomes null and counts as an
                 // unsuccessful scan.
-                barcode = barcode.ParseLineNumber()?.LineNumber;
+                barcode = T2020BarcodeParser.ParseLineNumber(barcode)?.LineNumber;
             }
 
             if (barcode == null)

@@ -169,7 +169,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // does.
                 while (mandatoryBreakCancelationToken?.IsCancellationRequested == false)
                 {
-                    SetBusy(true, $"{Localization.GetString("Common_MandatoryBreak")} {Environment.NewLine} " +
+                    SetBusy(true, $"{Localization.GetString("Common_MandatoryBreak")} {System.Environment.NewLine} " +
                                   $"{ TimeSpan.FromMilliseconds(estimated > 0 ? estimated : 0) }");
                     estimated -= refreshInterval;
                     await Task.Delay(refreshInterval);
@@ -1123,7 +1123,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         },
                         () => { },
                         route2.Name,
-                        overwriteBusy: false);
+                        keepBusy: false);
                 });
             });
             // With vehicle validation on, a route without a truck is abandoned after the warning.
@@ -1149,7 +1149,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 }
                 else if (string.IsNullOrEmpty(driverOptions.VehicleId))
                 {
-                    var vehiclePage = VehicleValidationPage.Resolve(Container, onSuccess: (string s) => onSuccess());
+                    var vehiclePage = VehicleValidationPage.Resolve(Container, submit: (string s) => onSuccess());
                     await Navigation.PushAsync(vehiclePage);
                 }
                 else
@@ -1684,7 +1684,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 if (hasLoggedOut)
                 {
                     UpdateItems();
-                    LoginService.ResetDriverData(clearDriverId: !Config.RememberDriverID);
+                    LoginService.ResetDriverData(forceResetDriverID: !Config.RememberDriverID);
                     SetBusy(false);
                 }
                 else

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Communication.Interfaces;
+using Ralbebex.Mobile.Core.Interfaces;
+using Ralbebex.Mobile.Dvir.Interfaces;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.UiControls.Models;
 
@@ -19,6 +22,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private bool isEmbeddedScanLayoutVisible;
 
         public IFormatService Formatter { get; } = Resolver.Resolve<IFormatService>();
+
+        public ISettingsService SettingsService => Resolver.Resolve<ISettingsService>();
+
+        public IInspectionService InspectionService => Resolver.Resolve<IInspectionService>();
 
         public virtual string Title
         {
@@ -130,6 +137,31 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 dialog.AddRawOption(fileName, () => demoService.ScheduleForNextPoll = fileName);
             }
+        }
+
+        /// <summary>
+        /// In demo mode, lets the driver pick the route update file the next poll answers with,
+        /// then runs onDone; with no such file onDone runs at once.
+        /// </summary>
+        public void PerformDemoModeUpdate(Action onDone)
+        {
+            var demoService = Resolver.Resolve<IDemoService>();
+            if (!demoService.RouteUpdateFilenames.Any())
+            {
+                onDone();
+                return;
+            }
+
+            var dialog = new PopupListDialog();
+            foreach (var fileName in demoService.RouteUpdateFilenames)
+            {
+                dialog.AddRawOption(fileName, () =>
+                {
+                    demoService.ScheduleForNextPoll = fileName;
+                    onDone();
+                });
+            }
+            dialog.Show();
         }
     }
 }

@@ -312,7 +312,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             var service = Resolver.Resolve<IGeosenseService>();
             // Auto enroute is cancelled and pending stops re-allowed before the pause ends, so the
             // resumed timer starts from a clean state.
-            service.CancelAutoEnroute();
+            service.CancelAutoEnroute(null);
             service.AllowAutoEnroutePendingStops();
             await StopUtil.EndPause(stm.Stop, () =>
             {

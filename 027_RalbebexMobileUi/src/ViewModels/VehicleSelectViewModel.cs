@@ -74,7 +74,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 var routeUtil = new RouteUtil(this.Container);
                 // This extra route-entry step runs only for a new selection, never for
                 // NoVehicleSelected or SameAsCurrentVehicle.
-                await routeUtil.Check2020RouteEntryOption(this, viaVehicleSelectView: true);
+                await routeUtil.Check2020RouteEntryOption(this, navigateToRoot: true);
             }
 
             return status;
