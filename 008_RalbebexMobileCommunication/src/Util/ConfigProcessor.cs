@@ -668,25 +668,25 @@ namespace Ralbebex.Mobile.Communication.Util
         {
             var featuresByConfigPropName = new Dictionary<string, AppFeatures>
             {
-                {"PasswordRequired", AppFeatures.BasicLogin},
-                {"SsoEnabled", AppFeatures.Sso},
-                {"ValidateVehicle", AppFeatures.EquipmentIdValidation},
-                {"EnableOdometer", AppFeatures.CaptureOdometer},
-                {"GpsEnabled", AppFeatures.Gps},
-                {"NavAutoOnEnroute", AppFeatures.NavAuto},
-                {"GlympseEnabled", AppFeatures.RalbebexView},
-                {"BroadcastCompleteMessageEnabled", AppFeatures.BroadcastCompleteMessageEnabled},
-                {"EnforceStopsOrder", AppFeatures.EnforceStopOrder},
+                {"PasswordRequired", AppFeatures.FT_SECURE_LOGIN},
+                {"SsoEnabled", AppFeatures.FT_SSO},
+                {"ValidateVehicle", AppFeatures.FT_VALIDATE_VEHICLE},
+                {"EnableOdometer", AppFeatures.FT_ODOMETER},
+                {"GpsEnabled", AppFeatures.FT_GPS_REPORTING},
+                {"NavAutoOnEnroute", AppFeatures.FT_AUTO_NAVIGATE},
+                {"GlympseEnabled", AppFeatures.FT_GLYMPSE},
+                {"BroadcastCompleteMessageEnabled", AppFeatures.FT_SHARE_ROUTE_STATUS},
+                {"EnforceStopsOrder", AppFeatures.FT_ENFORCE_STOPS_ORDER},
             };
 
             // These features count as enabled when a condition holds, not when a flag is true;
             // DVSC inspections count only when enabled and Config.IsDVSC is false.
             var featuresByConditionalConfigPropName = new Dictionary<string, (AppFeatures feature, Func<string, object, bool> conditionFunc)>
             {
-                { "TimeBasedAlert", (AppFeatures.TimeBasedAlert, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.Off) },
-                { "NumberOfStopsAhead",   (AppFeatures.StopsAheadAlert, (p, cfg) => GetValue<int>(p, cfg) != 0) },
-                { "ConfirmLoad", (AppFeatures.ConfirmLoad, (p, cfg) => GetValue<ConfirmLoadMode>(p, cfg) != ConfirmLoadMode.Off) },
-                { "EnableDVSCInspection", (AppFeatures.DVSCInspections, (p, cfg) => GetValue<bool>(p, cfg) && !Config.IsDVSC) },
+                { "TimeBasedAlert", (AppFeatures.FT_TBASE_ALERTS, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.Off) },
+                { "NumberOfStopsAhead",   (AppFeatures.FT_STOPS_AHEAD, (p, cfg) => GetValue<int>(p, cfg) != 0) },
+                { "ConfirmLoad", (AppFeatures.FT_CONFIRM_LOAD, (p, cfg) => GetValue<ConfirmLoadMode>(p, cfg) != ConfirmLoadMode.Off) },
+                { "EnableDVSCInspection", (AppFeatures.FT_DVSC_ENABLED, (p, cfg) => GetValue<bool>(p, cfg) && !Config.IsDVSC) },
             };
 
             var appCenter = Resolver.Resolve<IAppCenterReporterService>();
@@ -714,7 +714,7 @@ namespace Ralbebex.Mobile.Communication.Util
                 ("Type", scanningService.HasPhysicalScanner() ? "INTEGRATED" : "CAMERA"),
             };
 
-            appCenter.TrackFeature(AppFeatures.BarcodeScan, properties.ToArray());
+            appCenter.TrackFeature(AppFeatures.FT_SCANNING, properties.ToArray());
         }
 
         /// <summary>

@@ -260,7 +260,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             trips.Add(trip);
             trip.Name = null;
             trip.Sequence = 0;
-            trip.Status = RoutingStatus.New;
+            trip.Status = RoutingStatus.NEW;
             trip.DepartTime = default(DateTime);
             trip.ArriveTime = default(DateTime);
             trip.TripMiles = 0;
@@ -340,8 +340,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 AllowMiss = true,
                 NoMiss = false,
                 LocationType = LocationType.Address,
-                StopType = StopTypes.Delivery,
-                Status = RoutingStatus.New,
+                StopType = StopTypes.DELIVERY,
+                Status = RoutingStatus.NEW,
                 Geofence = 400,
                 GeofenceUnits = DistanceUnits.Feet,
                 Jobs = CreateJobs(src.scheduleEntryId)
@@ -381,9 +381,9 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 {
                     Stop depotStart = new Stop()
                     {
-                        StopId = StopTypes.Depot.ToString(),
-                        StopType = StopTypes.Depot,
-                        Status = RoutingStatus.New,
+                        StopId = StopTypes.STARTDEPOT.ToString(),
+                        StopType = StopTypes.STARTDEPOT,
+                        Status = RoutingStatus.NEW,
                         StopName = rec.centerNumber,
                         CustomerNumber = rec.centerNumber,
                         Address = rec.address,
@@ -399,8 +399,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                     // center's address and coordinates. Only the id and type are changed
                     // afterwards.
                     Stop depotEnd = depotStart.CloneStop(true);
-                    depotEnd.StopId = StopTypes.DepotReturn.ToString();
-                    depotEnd.StopType = StopTypes.DepotReturn;
+                    depotEnd.StopId = StopTypes.FINALDEPOT.ToString();
+                    depotEnd.StopType = StopTypes.FINALDEPOT;
 
                     // Only drivers who deliver get a start depot. A receiver-only user gets only
                     // the return stop, which is already marked Arrived and holds the reconcile
@@ -412,7 +412,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                     else
                     {
                         AddArrivalReconcileItems(depotEnd);
-                        depotEnd.Status = RoutingStatus.Arrived;
+                        depotEnd.Status = RoutingStatus.ARRIVE;
                     }
 
                     stops.Add(depotEnd);
@@ -580,8 +580,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                         Open = ToJobTime(orderRec.serviceWindowStart),
                         Close = ToJobTime(orderRec.serviceWindowEnd),
                         IsEmpty = ByteUtil.ToBool(orderRec.scheduledEmptyFl),
-                        JobType = StopTypes.Delivery,
-                        Status = RoutingStatus.New,
+                        JobType = StopTypes.DELIVERY,
+                        Status = RoutingStatus.NEW,
                         SignatureRequired = ByteUtil.ToBool(orderRec.signatureRequiredFl),
                         SignatureCaptureMode = EnumUtil.Parse(orderRec.signatureCaptureTypeId.ToString(), SignatureCaptureMode.None),
                         PurposeMatchRequired = ByteUtil.ToBool(orderRec.purposeMatchRequiredFl),
@@ -634,7 +634,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                         ItemId = orderItemRec.orderItemId.ToString(),
                         ItemName = orderItemRec.itemName,
                         PurposeId = orderItemRec.purposeId.ToString(),
-                        Status = RoutingStatus.New,
+                        Status = RoutingStatus.NEW,
                         Pcs = (int)Math.Round(orderItemRec.serviceQuantity),
                         Desc = !String.IsNullOrEmpty(orderItemRec.description) ? orderItemRec.description : orderItemRec.itemDescription,
                         Comment = orderItemRec.note,

@@ -336,13 +336,13 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 {
                     foreach (var item in job.Items)
                     {
-                        Ralbebex.Mobile.Routing.Model.Enums.RoutingStatus status = EnumUtil.Parse<RoutingStatus>(item.Status, RoutingStatus.Undefined);
+                        Ralbebex.Mobile.Routing.Model.Enums.RoutingStatus status = EnumUtil.Parse<RoutingStatus>(item.Status, RoutingStatus.UNKNOWN);
                         // Only completed, shipped-on-delivery and workflow-completed items produce
                         // receipts; every other status, including unparseable ones that fall to
                         // Undefined, is skipped.
                         switch (status)
                         {
-                            case RoutingStatus.Complete:
+                            case RoutingStatus.COMPLETE:
                             case RoutingStatus.ShippedOnDelivery:
                             case RoutingStatus.DeliveredWorkflowCompletion:
                                 break;

@@ -89,7 +89,7 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
         public async Task PairGeotabVin(string vin)
         {
             // Reports feature usage before the pairing attempt begins.
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.GeoTab);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_GEOTAB);
             try
             {
                 // This VIN may be replaced by the resolved "@sso.vin" value, or cleared to empty

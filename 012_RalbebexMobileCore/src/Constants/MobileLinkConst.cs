@@ -7,11 +7,18 @@ namespace Ralbebex.Mobile.Core.Constants
     {
         Unknown = 0,
         CUSTOMER_STOP_FINALIZED = 1,
+        StopCompleted = CUSTOMER_STOP_FINALIZED,
         CUSTOMER_STOP_FINALIZED_WITH_ROUTE = 2,
         CUSTOMER_STOP_ARRIVE = 3,
+        StopArrived = CUSTOMER_STOP_ARRIVE,
         CUSTOMER_PAYMENT_COMPLETED = 4,
+        PaymentCustomerCompletedIntentAction = CUSTOMER_PAYMENT_COMPLETED,
         DEPOT_ARRIVE = 5,
-        DEPOT_FINALIZED = 6
+        DepotArrived = DEPOT_ARRIVE,
+        DEPOT_FINALIZED = 6,
+        DepotCompleted = DEPOT_FINALIZED,
+        // Values that only callers name.
+        BroadcastStopIntentAction = 7,
     }
 
     public static class MobileLinkConst

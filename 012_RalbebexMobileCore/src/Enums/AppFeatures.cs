@@ -77,6 +77,13 @@ namespace Ralbebex.Mobile.Core.Enums
         FT_VOID_STOP,
         FT_SCANNING,
         FT_APP_MODE,
-        FT_DVSC_ENABLED
+        FT_DVSC_ENABLED,
+        // Values that only callers name.
+        StopsReceivedWrapup = 64,
+        ForceScanNeeded = 65,
+        ReceiptViewed = 66,
+        ArriveStartDepot = 67,
+        DepartFinalDepot = 68,
+        Reconcile = 69,
     }
 }

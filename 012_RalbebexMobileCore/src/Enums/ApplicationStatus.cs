@@ -9,6 +9,10 @@ namespace Ralbebex.Mobile.Core.Enums
         Stopped,
         Cleanup,
         Paused,
-        Resumed
+        Minimized = Paused,
+        Resumed,
+        ACTIVATED = Resumed,
+        // Values that only callers name.
+        OnConnectivityChange = 5,
     }
 }

@@ -14,7 +14,13 @@ namespace Ralbebex.Mobile.Core.Enums
         NoAction,
         [XmlEnum("1")]
         CompleteJobs,
+        OnlyDrops = CompleteJobs,
+        Arrive = CompleteJobs,
         [XmlEnum("2")]
-        CompleteStop
+        CompleteStop,
+        Auto = CompleteStop,
+        // Values that only callers name.
+        CompleteWithItems = 3,
+        SetTimeClockStatus = 4,
     }
 }

@@ -12,9 +12,13 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        NONE = Disabled,
         [XmlEnum("1")]
         Allowed,
+        Step1 = Allowed,
+        True = Allowed,
         [XmlEnum("2")]
-        Required
+        Required,
+        Step2 = Required,
     }
 }

@@ -12,11 +12,14 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        Off = Disabled,
 
         [XmlEnum("1")]
         Enabled,
+        Count = Enabled,
 
         [XmlEnum("2")]
-        EnabledScanCompletes
+        EnabledScanCompletes,
+        Automatic = EnabledScanCompletes,
     }
 }

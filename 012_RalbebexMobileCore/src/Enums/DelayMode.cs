@@ -15,11 +15,14 @@ namespace Ralbebex.Mobile.Core.Enums
 
         [XmlEnum("1")]
         Route,
+        Before_It_Starts = Route,
 
         [XmlEnum("2")]
         Stop,
+        Upon_Arrival = Stop,
 
         [XmlEnum("3")]
-        Both
+        Both,
+        Delay = Both,
     }
 }

@@ -12,14 +12,18 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        NEVER_REQUEST = Disabled,
 
         [XmlEnum("1")]
         EndTrip,
+        ON_COMPLETE_ROUTE = EndTrip,
 
         [XmlEnum("2")]
         ArriveFinalDepo,
+        ON_ARRIVE_DEPOT = ArriveFinalDepo,
 
         [XmlEnum("3")]
-        CompleteFinalDepo
+        CompleteFinalDepo,
+        ON_COMPLETE_LAST_STOP = CompleteFinalDepo,
     }
 }

@@ -6,9 +6,18 @@ namespace Ralbebex.Mobile.Core.Enums
     public enum Environment
     {
         Production,
+        prod = Production,
         PreProduction,
+        uat = PreProduction,
         Demo,
         Lab = 4,
-        DisasterRecovery
+        DisasterRecovery,
+        dr = DisasterRecovery,
+        // Values that only callers name.
+        Unknown = 6,
+        Dev = 7,
+        Qual = 8,
+        Customer = 9,
+        DESKTOP = 10,
     }
 }

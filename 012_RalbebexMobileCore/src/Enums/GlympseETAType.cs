@@ -13,6 +13,10 @@ namespace Ralbebex.Mobile.Core.Enums
         [XmlEnum("1")]
         UseGlympse = 1,
         [XmlEnum("2")]
-        UseRalbebex
+        UseRalbebex,
+        Off = UseRalbebex,
+        Driving = UseRalbebex,
+        Recalculate = UseRalbebex,
+        Individual = UseRalbebex,
     }
 }

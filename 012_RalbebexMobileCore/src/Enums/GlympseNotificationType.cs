@@ -5,6 +5,7 @@ namespace Ralbebex.Mobile.Core.Enums
     /// <summary>
     /// GLYMPSE_NOTIF
     /// </summary>
+    [System.Flags]
     public enum GlympseNotificationType
     {
         /// <summary>
@@ -14,7 +15,9 @@ namespace Ralbebex.Mobile.Core.Enums
         None,
         [XmlEnum("1")]
         SMS,
+        Sms = SMS,
         [XmlEnum("2")]
-        EMAIL
+        EMAIL,
+        Email = EMAIL,
     }
 }

@@ -12,11 +12,14 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        None = Disabled,
         [XmlEnum("1")]
         Customer,
         [XmlEnum("2")]
         CustomerAndAddress,
+        CustomerAddress = CustomerAndAddress,
         [XmlEnum("3")]
-        Unrestricted
+        Unrestricted,
+        Sequential = Unrestricted,
     }
 }

@@ -12,9 +12,12 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Close,
+        Disabled = Close,
         [XmlEnum("1")]
         KeepOpen,
+        OptionalServiceAll = KeepOpen,
         [XmlEnum("2")]
-        ServiceAll
+        ServiceAll,
+        AlwaysServiceAll = ServiceAll,
     }
 }

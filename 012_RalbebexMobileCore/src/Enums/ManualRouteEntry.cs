@@ -15,8 +15,10 @@ namespace Ralbebex.Mobile.Core.Enums
 
         [XmlEnum("1")]
         Required,
+        TextEntry = Required,
 
         [XmlEnum("2")]
-        Optional
+        Optional,
+        DropdownEntry = Optional,
     }
 }

@@ -14,7 +14,13 @@ namespace Ralbebex.Mobile.Core.Enums
         None,
         [XmlEnum("1")]
         Complete,
+        On = Complete,
+        Finish = Complete,
+        Completed = Complete,
         [XmlEnum("2")]
-        Exception
+        Exception,
+        Short = Exception,
+        // Values that only callers name.
+        Update = 3,
     }
 }

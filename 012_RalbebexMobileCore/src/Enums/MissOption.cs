@@ -16,7 +16,14 @@ namespace Ralbebex.Mobile.Core.Enums
         StopOnly,
         [XmlEnum("2")]
         JobOnly,
+        StopLevel = JobOnly,
         [XmlEnum("3")]
-        StopAndJob
+        StopAndJob,
+        BothLevels = StopAndJob,
+        // Values that only callers name.
+        RemoveFromRoute = 4,
+        FlagForLater = 5,
+        ShowMenu = 6,
+        ShowButton = 7,
     }
 }

@@ -12,9 +12,12 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        NONE = Disabled,
         [XmlEnum("1")]
         MatchOrWarn,
+        AllowPreselect = MatchOrWarn,
         [XmlEnum("2")]
-        RequiredByOrder
+        RequiredByOrder,
+        RequireMatch = RequiredByOrder,
     }
 }

@@ -12,6 +12,7 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         Disabled,
+        Off = Disabled,
         [XmlEnum("1")]
         Enabled,
         [XmlEnum("2")]

@@ -9,11 +9,32 @@ namespace Ralbebex.Mobile.Core.Enums
     {
         [XmlEnum("0")]
 		None = 0,
+		NONE = None,
+		NOTRECONCILESTOP = None,
         [XmlEnum("1")]
 		Arrive = 1,
+		RECONCILEARRIVE = Arrive,
+		ARRIVAL = Arrive,
+		Arrival = Arrive,
+		ReconcileArrive = Arrive,
+		ArrivalReconcile = Arrive,
+		DepotArrive = Arrive,
         [XmlEnum("2")]
 		Depart = 2,
+		RECONCILEDEPART = Depart,
+		DEPARTURE = Depart,
+		Departure = Depart,
+		DepartureReconcile = Depart,
+		DepotDepart = Depart,
         [XmlEnum("3")]
-		Undefined = 3
+		Undefined = 3,
+		UNDEFINED = Undefined,
+		// Values that only callers name.
+		Start = 4,
+		End = 5,
+		Swap = 6,
+		Delivery = 7,
+		Convert = 8,
+		SERECV = 9,
     }
 }

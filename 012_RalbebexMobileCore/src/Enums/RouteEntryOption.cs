@@ -12,11 +12,21 @@ namespace Ralbebex.Mobile.Core.Enums
         /// </summary>
         [XmlEnum("0")]
         None,
+        Disabled = None,
         [XmlEnum("1")]
         Select,
+        SelectRoute = Select,
         [XmlEnum("2")]
         Manual,
+        ByRouteId = Manual,
         [XmlEnum("3")]
-        ManualPlusXfer
+        ManualPlusXfer,
+        // Values that only callers name.
+        Enabled = 4,
+        Auto = 5,
+        Enhanced = 6,
+        ByLocationNumber = 7,
+        RouteTemplate = 8,
+        SendWirelessRequest = 9,
     }
 }

@@ -9,11 +9,13 @@ namespace Ralbebex.Mobile.Core.Enums
 		None = 0,
 		[System.Xml.Serialization.XmlEnumAttribute("1")]
 		Disabled = 1,
+		Never = Disabled,
 		[System.Xml.Serialization.XmlEnumAttribute("2")]
 		Required = 2,
 		[System.Xml.Serialization.XmlEnumAttribute("3")]
 		Optional = 3,
 		[System.Xml.Serialization.XmlEnumAttribute("4")]
 		SetByOrder = 4,
+		JobDependent = SetByOrder,
 	}
 }

@@ -13,5 +13,9 @@ namespace Ralbebex.Mobile.Core.Enums
 		JobOnly = 2,
 		[System.Xml.Serialization.XmlEnumAttribute("3")]
 		StopAndJob = 3,
+		// Values that only callers name.
+		FlagForLater = 4,
+		ShowMenu = 5,
+		ShowButton = 6,
 	}
 }

@@ -7,11 +7,15 @@ namespace Ralbebex.Mobile.Core.Enums
 	{
 		[System.Xml.Serialization.XmlEnumAttribute("0")]
 		Disabled = 0,
+		NEVER_REQUEST = Disabled,
 		[System.Xml.Serialization.XmlEnumAttribute("1")]
 		StartTrip = 1,
+		ON_START_ROUTE = StartTrip,
 		[System.Xml.Serialization.XmlEnumAttribute("2")]
 		ArriveStartDepo = 2,
+		ON_DEPART_DEPOT = ArriveStartDepo,
 		[System.Xml.Serialization.XmlEnumAttribute("3")]
 		CompleteStartDepo = 3,
+		ON_ARRIVE_CUSTOMER_STOP = CompleteStartDepo,
 	}
 }

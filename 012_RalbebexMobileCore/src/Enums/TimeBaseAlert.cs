@@ -8,17 +8,44 @@ namespace Ralbebex.Mobile.Core.Enums
 	{
 		[System.Xml.Serialization.XmlEnumAttribute("0")]
 		None = 0,
+		NONE = None,
+		Disabled = None,
+		Off = None,
 		[System.Xml.Serialization.XmlEnumAttribute("1")]
 		OpenClose = 1,
+		TimeWindow = OpenClose,
 		[System.Xml.Serialization.XmlEnumAttribute("2")]
 		EarliestLatest = 2,
 		[System.Xml.Serialization.XmlEnumAttribute("3")]
 		ProjArrDep = 3,
+		Projected = ProjArrDep,
+		ProjectedStop = ProjArrDep,
 		[System.Xml.Serialization.XmlEnumAttribute("4")]
 		PlanArrDep = 4,
+		Planned = PlanArrDep,
+		PlannedTime = PlanArrDep,
+		PlannedVsActual = PlanArrDep,
 		[System.Xml.Serialization.XmlEnumAttribute("5")]
 		ProjBegComp = 5,
 		[System.Xml.Serialization.XmlEnumAttribute("6")]
 		PlanBegComp = 6,
+		// Values that only callers name.
+		Arrive = 7,
+		Depart = 8,
+		ArriveOrDepart = 9,
+		ConfiguredHoursAfter = 10,
+		ConfiguredHoursBeforeOrAfter = 11,
+		BORDER_CHANGE = 12,
+		BORDER_BOLD_CHANGE = 13,
+		INLINE = 14,
+		INLINE_BOLD = 15,
+		Late = 16,
+		Closed = 17,
+		Early = 18,
+		NoFlexibility = 19,
+		Backwards = 20,
+		NoGeoLocation = 21,
+		FpTime = 22,
+		PpTime = 23,
 	}
 }

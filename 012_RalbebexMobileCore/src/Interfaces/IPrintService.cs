@@ -31,7 +31,12 @@ namespace Ralbebex.Mobile.Core.Interfaces
     public enum PrintServiceStatus
     {
         IsReady = 0,
+        Ready = IsReady,
+        Available = IsReady,
         NotInstalled = 1,
-        NotConfigured = 2
+        PrintAppIsNotInstalled = NotInstalled,
+        NotConfigured = 2,
+        // Values that only callers name.
+        NotSetCompanyCode = 3,
     }
 }

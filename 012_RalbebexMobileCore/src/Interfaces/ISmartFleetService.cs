@@ -14,7 +14,9 @@ namespace Ralbebex.Mobile.Core.Interfaces
     public enum SmartFleetServiceStatus
     {
         IsReady = 0,
-        NotInstalled = 1
+        Installed = IsReady,
+        NotInstalled = 1,
+        Uninstalled = NotInstalled,
     }
 
 }

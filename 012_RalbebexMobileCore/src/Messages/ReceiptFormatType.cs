@@ -12,14 +12,24 @@ namespace Ralbebex.Mobile.Core.Messages
         None = 0,
         [XmlEnum("1")]
         Stop = 1,
+        STOP = Stop,
+        SERVICE = Stop,
 
         [XmlEnum("2")]
         Workflow = 2,
 
         [XmlEnum("3")]
         MidDayReconcile = 3,
+        PICKUP = MidDayReconcile,
 
         [XmlEnum("4")]
-        EndDayReconcile = 4
+        EndDayReconcile = 4,
+        FINAL_PAYMENTS = EndDayReconcile,
+        PAYMENT_RECONCILE = EndDayReconcile,
+        // Values that only callers name.
+        PAYMENT_RECONCILE_BYTE = 5,
+        Bill = 6,
+        Print = 7,
+        Invoice = 8,
     }
 }

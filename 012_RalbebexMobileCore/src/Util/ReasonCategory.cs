@@ -12,16 +12,25 @@ namespace Ralbebex.Mobile.Core.Util
         Transfer = 11,
         AddOrder = 12,
         OffClock = 14,
+        Break = OffClock,
         Unknown = 15,
         DispatchedOrderReject = 16,
         DepartureReconcile = 18,
+        Reconcile = DepartureReconcile,
         ArrivalReconcile = 19,
         ArrivalReconcileAdd = 20,
+        ItemArrival = ArrivalReconcileAdd,
         PartialCredit = 21,
         AdjustItem = 22,
+        Adjust = AdjustItem,
         CloseItem = 23,
+        Close = CloseItem,
         AddItem = 24,
+        ItemAdd = AddItem,
         CloseOrder = 25,
-        ArriveEarly = 27
+        JobClose = CloseOrder,
+        ArriveEarly = 27,
+        // Values that only callers name.
+        LateCancellationStop = 28,
     }
 }

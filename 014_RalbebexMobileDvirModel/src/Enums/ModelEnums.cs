@@ -34,18 +34,45 @@ namespace Ralbebex.Mobile.Dvir.Model.Enums
             /// gets.
             /// </summary>
             UNDETERMINED,
+            UnDefined = UNDETERMINED,
+            Pending = UNDETERMINED,
             AVAILABLE,
+            Available = AVAILABLE,
             SAFE,
+            Safe = SAFE,
+            STANDARD = SAFE,
             UNSAFE,
+            Unsafe = UNSAFE,
+            Failed = UNSAFE,
+            FAILURE = UNSAFE,
+            OutOfService = UNSAFE,
             COMPLETE,
-            REVIEWABLE
+            Done = COMPLETE,
+            REVIEWABLE,
+            // Values that only callers name.
+            Deleted = 6,
+            FAILURE_REPAIR = 7,
+            DriverDefectCorrected = 8,
+            WarningOutOfService = 9,
+            DefectCorrected = 10,
+            DriverOutOfService = 11,
+            Missing = 12,
+            InUse = 13,
+            Approved = 14,
+            NotApproved = 15,
+            PartiallyApproved = 16,
+            Rejected = 17,
         }
 
         public enum AssetTypeEnum
         {
             TRUCK,
+            Truck = TRUCK,
+            Tractor = TRUCK,
             TRAILER,
-            DOLLY
+            Trailer = TRAILER,
+            DOLLY,
+            Dolly = DOLLY,
         }
 
 
@@ -55,16 +82,38 @@ namespace Ralbebex.Mobile.Dvir.Model.Enums
             /// UNSELECTED is the default (0) and the state every reset point gets.
             /// </summary>
             UNSELECTED,
+            Undefined = UNSELECTED,
+            NoValueOrNA = UNSELECTED,
+            NotChecked = UNSELECTED,
+            Uninspected = UNSELECTED,
             NODEFECT,
+            GOOD = NODEFECT,
+            GoodStatus = NODEFECT,
+            OK = NODEFECT,
+            Ok = NODEFECT,
+            NoDefect = NODEFECT,
             DEFECT,
-            CRITICALDEFECT
+            WarningStatus = DEFECT,
+            Repair = DEFECT,
+            CRITICALDEFECT,
+            BadStatus = CRITICALDEFECT,
+            Critical = CRITICALDEFECT,
+            CRITICAL = CRITICALDEFECT,
+            // Values that only callers name.
+            FIXED = 4,
         }
 
         public enum GPSState
         {
             IGNORE,
+            None = IGNORE,
             START,
-            STOP
+            StartGPS = START,
+            STOP,
+            StopGPS = STOP,
+            // Values that only callers name.
+            NewInformal = 3,
+            Required = 4,
         }
 
         public enum InspectionFormality
@@ -76,20 +125,32 @@ namespace Ralbebex.Mobile.Dvir.Model.Enums
         public enum InspectionType
         {
             PRETRIP,
+            PreTrip = PRETRIP,
             MIDTRIPHOOK,
+            MidTripHook = MIDTRIPHOOK,
             POSTTRIP,
+            PostTrip = POSTTRIP,
             MECHANICREPAIR,
             REVIEW,
             COMPLETE,
-            MIDTRIPDROP
+            MIDTRIPDROP,
+            MidTripDrop = MIDTRIPDROP,
+            // Values that only callers name.
+            MIDTRIP = 7,
+            OutOfService = 8,
+            DriverPreTrip = 9,
+            INFORMAL = 10,
+            Inspection = 11,
         }
 
         public enum OrgConfig
         {
             Unknown,
             NoDefects,
+            DefaultZoneToNoDefects = NoDefects,
             FormalInspection,
-            DefectPictureRequired
+            DefectPictureRequired,
+            EnableDefectPics = DefectPictureRequired,
         }
     }
 }

@@ -639,7 +639,7 @@ namespace Ralbebex.Mobile.GlympseServices
                 return false;
             }
 
-            if (stop.HasFinalStatus || stop.Status == RoutingStatus.Arrived) {
+            if (stop.HasFinalStatus || stop.Status == RoutingStatus.ARRIVE) {
                 Logger.Information("Glympse service: Stop has incorrect status[stop: {0}]", stop);
                 return false;
             }

@@ -20,10 +20,12 @@ namespace Ralbebex.Mobile.Persistence.Entities
     {
         None,
         Bad,
+        WrongBarcode = Bad,
         /// <summary>
         /// None as the default value means no problem with the scan.
         /// </summary>
-        Duplicate
+        Duplicate,
+        DuplicateBarcode = Duplicate,
     }
 
 }

@@ -88,7 +88,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Entities
                           PurposeId = parentForm.PurposeId.ToString(),
                           ActivityLabel = parentForm.ActivityLabel,
 						  Level = SetMobileFormLevel(parentForm.Type),
-                          StopType = StopTypes.ST_Unknown,
+                          StopType = StopTypes.NONE,
                           ConditionExpression = string.Empty,
                           IsMFForm = true
                       };

@@ -151,7 +151,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 foreach (PalletSurrogate palletSurrogate in depot.PalletSurrogates)
                 {
                     // If surrogate is completed, mark parent Pallet completed
-                    if (palletSurrogate.Status == RoutingStatus.Completed)
+                    if (palletSurrogate.Status == RoutingStatus.COMPLETE)
                     {
                         // Completed pallet ids are collected first so that all stops' surrogates
                         // for the same pallet can be marked after the loop.

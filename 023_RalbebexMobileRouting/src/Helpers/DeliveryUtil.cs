@@ -27,7 +27,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
 
             // Check expected items list -- if none on the stop then no scanning
             if ( !stop.HasJobs ||
-                  stop.Jobs.All(j => j.Status != RoutingStatus.Pending) )
+                  stop.Jobs.All(j => j.Status != RoutingStatus.PENDING) )
             {
                 return false;
             }

@@ -116,7 +116,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
         /// </summary>
         protected void ReconcileItem(Item item)
         {
-            if (item.Status != RoutingStatus.Refused)
+            if (item.Status != RoutingStatus.REFUSED)
             {
                item.ActualPcs = item.Pcs;
             }

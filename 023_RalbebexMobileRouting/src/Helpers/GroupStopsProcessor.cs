@@ -400,7 +400,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
             CleanPalets(newStop);
 
             RoutingService.AddStopToRoute(sourceStop.ParentTrip.ParentRoute, newStop,
-                RoutingStatus.NOT_STARTED, false, false, false, false);
+                RoutingStatus.PENDING, false, false, false, false);
 
             await Container.BuildUp(new StopUpdateRequestBuilder()).SendUngroupStopRequest(sourceStop, newStop);
         }

@@ -38,7 +38,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                         case RoutingStatus.Closed:
                             map[surrogate.PalletId] = newStatus;
                             break;
-                        case RoutingStatus.Skipped:
+                        case RoutingStatus.SKIP:
                             // Skipped must not overwrite Finished; it may overwrite Skipped or a
                             // missing entry.
                             if (palletStatus != RoutingStatus.Finished)

@@ -51,16 +51,16 @@ namespace Ralbebex.Mobile.Routing.Helpers
         {
             // Final depots never get a delivery reconcile list, and a depot that already has jobs
             // is left untouched so existing work is not overwritten.
-            if (stop.StopType != StopTypes.FinalDepot && Config.BuildReconcileList)
+            if (stop.StopType != StopTypes.FINALDEPOT && Config.BuildReconcileList)
             {
                 if (!stop.HasJobs)
                 {
                     // The list covers stops up to the next depot or final depot after this one;
                     // with no such depot nothing is built and the stop is not saved.
-                    Stop final = stop.ParentTrip.Stops.Where(s => s.Sequence > stop.Sequence).FirstOrDefault(s => s.StopType == StopTypes.FinalDepot || s.StopType == StopTypes.Depot);
+                    Stop final = stop.ParentTrip.Stops.Where(s => s.Sequence > stop.Sequence).FirstOrDefault(s => s.StopType == StopTypes.FINALDEPOT || s.StopType == StopTypes.STARTDEPOT);
                     if (final != null)
                     {
-                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.DeliveryReconcile);
+                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_RECONCILE_DEPARTURE);
                         AddReconcileItems(stop, final.Sequence);
                         return;
                     }
@@ -76,17 +76,17 @@ namespace Ralbebex.Mobile.Routing.Helpers
         {
             switch (stop.StopType)
             {
-                case StopTypes.StartDepot:
+                case StopTypes.STARTDEPOT:
                     // The start depot gets departure items when reconciliation is required or load
                     // confirmation is enabled.
                     if (Config.StartDepotReconciliationRequired || Config.ConfirmLoad.IsEnabled()) Add2020DepartReconcileItems(stop);
                     return;
-                case StopTypes.FinalDepot:
+                case StopTypes.FINALDEPOT:
                     // Arrival items at the final depot need both the config switch and the
                     // driver's receive option.
                     if (Config.CreateReconcileItems && Resolver.Resolve<IDriverOptionsService>().GetDriverOptions().CanReceive)
                     {
-                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.ArrivalReconcile);
+                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_RECONCILE_ARRIVAL);
                         Add2020ArriveReconcileItems(stop);
                     }
                     return;
@@ -331,7 +331,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
             {
                 // Pickup stops count only when they carry at least one delivery-type job; only
                 // those jobs are copied.
-                if (stop.Sequence > reconcileStop.Sequence && stop.Sequence < untilSeq && (stop.StopType == StopTypes.Stop || (stop.StopType == StopTypes.Pickup && stop.Jobs.Any(j => j.JobType == StopTypes.Stop))))
+                if (stop.Sequence > reconcileStop.Sequence && stop.Sequence < untilSeq && (stop.StopType == StopTypes.Stop || (stop.StopType == StopTypes.PICKUP && stop.Jobs.Any(j => j.JobType == StopTypes.Stop))))
                 {
                     if (stop.HasJobs)
                     {

@@ -36,7 +36,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
         {
             switch (stop.StopType)
             {
-                case StopTypes.Start:
+                case StopTypes.STARTDEPOT:
                 {
                     if (!Config.Is2020Mode || Config.StartDepotReconciliationRequired)
                     {

@@ -105,7 +105,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
             trips.Add( trip );
             trip.Name = null;
             trip.Sequence = 0;
-            trip.Status = RoutingStatus.Pending;
+            trip.Status = RoutingStatus.PENDING;
             trip.DepartTime = default(DateTime);
             trip.ArriveTime = default(DateTime);
             trip.TripMiles = default(Decimal);

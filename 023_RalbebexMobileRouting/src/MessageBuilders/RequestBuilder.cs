@@ -225,7 +225,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // only for Completed and Exception.
             switch (job.Status)
             {
-                case RoutingStatus.Completed:
+                case RoutingStatus.COMPLETE:
                     {
                         // On_Complete forms are included only when job service time is captured on
                         // completion. On_ManualComplete forms are always included.
@@ -246,17 +246,17 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
                         break;
                     }
-                case RoutingStatus.Missed:
+                case RoutingStatus.MISSED:
                     {
                         AddJobElements("On_Miss", job, ret);
                         break;
                     }
-                case RoutingStatus.Skipped:
+                case RoutingStatus.SKIP:
                     {
                         AddJobElements("On_Skip", job, ret);
                         break;
                     }
-                case RoutingStatus.Exception:
+                case RoutingStatus.EXCEPTION:
                     {
                         AddJobElements("On_Exception", job, ret);
                         if (job.HasItems)
@@ -296,7 +296,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         {
             return CreateFieldDatasElement(
                 formActions, 
-                RouteLevel.Route, StopTypes.NotSet, route.Id, route.RouteId, null);
+                RouteLevel.Route, StopTypes.NONE, route.Id, route.RouteId, null);
         }
 
         protected void GetItemFd(Item item, List<MessageFieldDatasElement> elemntList)
@@ -312,12 +312,12 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if (item.ParentJob != null)
             {
                 // Only the main action uses the derived job type. The summary action below is
-                // queried with StopTypes.NotSet.
+                // queried with StopTypes.NONE.
                 var jobType = item.ParentJob.IsReconcileJob && !item.ParentJob.HasDependencies ? item.ParentStop.StopType : item.ParentJob.JobType;
                 AddRange(elemntList, CreateFieldDatasElement(action, RouteLevel.Item, jobType, item.Id, item.ItemId, item.ParentJob.JobId));
 
                 AddRange(elemntList, CreateFieldDatasElement(
-                    FormActions.ToSummaryFormAction(action), RouteLevel.Item, StopTypes.NotSet, item.Id, item.ItemId, item.ParentJob.JobId));
+                    FormActions.ToSummaryFormAction(action), RouteLevel.Item, StopTypes.NONE, item.Id, item.ItemId, item.ParentJob.JobId));
             }
         }
 

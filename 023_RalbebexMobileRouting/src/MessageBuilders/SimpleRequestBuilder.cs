@@ -207,7 +207,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             }
             else
             {
-                request.FieldData = CreateFieldDatasElement("On_None", RouteLevel.Route, StopTypes.None, ownerId, ownerId, ownerId, null);
+                request.FieldData = CreateFieldDatasElement("On_None", RouteLevel.Route, StopTypes.NONE, ownerId, ownerId, ownerId, null);
             }
             return request;
         }

@@ -329,7 +329,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 }
             }
 
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 var notifications = CreateNotificationsElement(stop);
                 if (notifications != null)
@@ -348,7 +348,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // this method with the status it came in with; nothing between the two assignments
             // reads it.
             var origStopStatus = stop.Status;
-            stop.Status = RoutingStatus.Completed;
+            stop.Status = RoutingStatus.COMPLETE;
             stop.Status = origStopStatus;
 
             return request;
@@ -415,7 +415,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // next call reports completion. Begin and complete forms and times follow the same
             // choice.
             var status = job.IsBeginMessageAlreadySent
-                ? RoutingStatus.Completed
+                ? RoutingStatus.COMPLETE
                 : RoutingStatus.JobAndItemBegin;
 
             request.Jobs.Add(new MessageJobElement
@@ -471,7 +471,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 request.Odometer = GetLastOdometer();
             }
             
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 /// BreakStop does not have 
                 /// 1) invoice / payments data.
@@ -555,7 +555,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             stopElement.Jobs = stop.IsBreak ? null : CreateManageJobs(stop.Jobs, stopElement.Action, messageConfig);
             request.Stop = stopElement;
 
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 // Stop measures are built even when there are no jobs; break stops never carry
                 // measures.
@@ -844,7 +844,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // items and no dependent stops; every other stop gets its status-based field data.
             bool AttachFD(Stop s)
             {
-                return !(Config.IsDeliveryMode && s.IsStartDepot && s.HasItems && s.Status == RoutingStatus.Completed &&
+                return !(Config.IsDeliveryMode && s.IsStartDepot && s.HasItems && s.Status == RoutingStatus.COMPLETE &&
                     !s.HasDependentStops);
             }
 
@@ -897,7 +897,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.Jobs.All(j => !j.HasItems))
                 {
-                    if (stop.Jobs.All(j => j.Status == RoutingStatus.Completed))
+                    if (stop.Jobs.All(j => j.Status == RoutingStatus.COMPLETE))
                     {
                         if (stop.Jobs.All(j => j.Added == false))
                         {
@@ -908,7 +908,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
                 // A job with no items passes All on its empty Items, so this check also covers
                 // jobs without items as long as none was added.
-                if (stop.Jobs.All(j => j.Items.All(i => i.Status == RoutingStatus.Completed && i.IsAdded == false)))
+                if (stop.Jobs.All(j => j.Items.All(i => i.Status == RoutingStatus.COMPLETE && i.IsAdded == false)))
                 {
                     if (stop.Jobs.All(j => j.Added == false))
                     {
@@ -923,7 +923,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 // MissedWithoutAttempt is reported as Remaining at both job and item level, so the
                 // server never receives that status.
-                var status = j.Status == RoutingStatus.MissedWithoutAttempt ? RoutingStatus.Remaining : j.Status;
+                var status = j.Status == RoutingStatus.MISSWITHOUTATTEMPT ? RoutingStatus.Remaining : j.Status;
 
                 var msgJobElement = new MessageJobElement
                 {
@@ -1008,8 +1008,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             }
 
             if (item.Status != RoutingStatus.MerchAtWork &&
-                item.Status != RoutingStatus.Missed &&
-                item.Status != RoutingStatus.Completed)
+                item.Status != RoutingStatus.MISSED &&
+                item.Status != RoutingStatus.COMPLETE)
             {
                 return false;
             }
@@ -1019,7 +1019,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
         protected MessageItemElement CreateItemElement(Item item, MessageConfig messageConfig)
         {
-            if (item.Status == RoutingStatus.KeptOpen)
+            if (item.Status == RoutingStatus.KEPT_OPEN)
             {
                 // Side effect: this flag is builder state shared across calls and only ever set to
                 // true here; CreateCompleteStopRequest resets it before building jobs, so other
@@ -1027,7 +1027,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 HasKeptOpenItems = true;
             }
 
-            var status = item.Status == RoutingStatus.MissedWithoutAttempt ? RoutingStatus.Remaining : item.Status;
+            var status = item.Status == RoutingStatus.MISSWITHOUTATTEMPT ? RoutingStatus.Remaining : item.Status;
 
             var service = new MessageItemElement
             {
@@ -1338,7 +1338,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                     // On a completed stop, item measures are sent only if actuals
                                     // were recorded, with exception handling for MerchAtWork
                                     // items; on other statuses they are sent as they stand.
-                                    if (stop.Status == RoutingStatus.Completed)
+                                    if (stop.Status == RoutingStatus.COMPLETE)
                                     {
                                         if (i.Measures.HasActualValues)
                                         {
@@ -1536,7 +1536,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             List<MessageFieldDatasElement> result = null;
             switch (stop.Status)
             {
-                case RoutingStatus.Enroute:
+                case RoutingStatus.ENROUTE:
                     result = new List<MessageFieldDatasElement>();
                     AttachFDForAction(FormActions.StopOnEnroute, stop, result);
                     break;
@@ -1547,18 +1547,18 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     result = CreateFdForArriveStop(stop);
                     break;
 
-                case RoutingStatus.Completed:             // completed:
+                case RoutingStatus.COMPLETE:             // completed:
                     result = CreateFdForCompleteStop(stop);
                     break;
 
-                case RoutingStatus.Skipped:             // skipped
+                case RoutingStatus.SKIP:             // skipped
                     result = CreateFdForBypassedStop(stop, FormActions.StopOnSkip);
                     break;
 
-                case RoutingStatus.Missed:             // missed:
+                case RoutingStatus.MISSED:             // missed:
                     result = CreateFdForBypassedStop(stop, FormActions.StopOnMiss);
                     break;
-                case RoutingStatus.MissedWithoutAttempt: // missed without attempt:
+                case RoutingStatus.MISSWITHOUTATTEMPT: // missed without attempt:
                     result = CreateFdForBypassedStop(stop, FormActions.StopOnMissedWithoutAttempt);
                     break;
 
@@ -1569,7 +1569,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     AttachFDForAction(FormActions.StopOnBreak, stop, result);
                     break;
 
-                case RoutingStatus.Delayed:             // delayed:
+                case RoutingStatus.DELAYED:             // delayed:
                     result = new List<MessageFieldDatasElement>();
                     AttachFDForAction(FormActions.StopOnDelay, stop, result);
                     break;
@@ -1634,7 +1634,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 // Geo-complete forms are added on a miss only once every geo stop is final or
                 // skipped.
-                if (stop.GeoStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skipped))
+                if (stop.GeoStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                 {
                     if (formAction.Equals(FormActions.StopOnMiss) || formAction.Equals(FormActions.StopOnMissedWithoutAttempt))
                     {

@@ -39,9 +39,9 @@ namespace Ralbebex.Mobile.Routing.Messages
             // Status goes on the wire as the enum's integer value rather than its name, so
             // reordering or renumbering RoutingStatus changes what the server receives.
             get { return ((int)Status).ToString(); } 
-            // Anything EnumUtil cannot parse falls back to RoutingStatus.None instead of throwing,
+            // Anything EnumUtil cannot parse falls back to RoutingStatus.UNKNOWN instead of throwing,
             // so a bad attribute deserializes quietly.
-            set { Status = EnumUtil.Parse(value, RoutingStatus.None); }
+            set { Status = EnumUtil.Parse(value, RoutingStatus.UNKNOWN); }
         }
         [XmlAttribute]
         public string PalletId { get; set; }

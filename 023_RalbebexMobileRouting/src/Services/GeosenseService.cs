@@ -138,7 +138,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 var stopsToEnroute = GetStopsToEnroute(route);
                 if (stopsToEnroute.Any())
                 {
-                    AutoStatusStops(stopsToEnroute, RoutingStatus.Enroute);
+                    AutoStatusStops(stopsToEnroute, RoutingStatus.ENROUTE);
                 }
             }
 
@@ -195,7 +195,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     // again.
                     if (!newStopsToArrive.Any())
                     {
-                        PublishAutoStatusEvent(null, RoutingStatus.Arrived);
+                        PublishAutoStatusEvent(null, RoutingStatus.ARRIVE);
                         autoStatus = false;
                     }
                     break;
@@ -214,10 +214,10 @@ namespace Ralbebex.Mobile.Routing.Services
                 var msg = string.Empty;
                 switch (toStatus)
                 {
-                    case RoutingStatus.Enroute:
+                    case RoutingStatus.ENROUTE:
                         msg = isDepotStatus ? "StopDetail_EnrouteDepot" : "StopDetail_EnrouteCustomerStop";
                         break;
-                    case RoutingStatus.Arrived:
+                    case RoutingStatus.ARRIVE:
                         msg = isDepotStatus ? "StopDetail_ArriveDepot" : "StopDetail_ArriveCustomerStop";
                         break;
                 }
@@ -341,16 +341,16 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // A final depot is not auto-arrived while any non-final stop still lacks a final
                 // status, unless ForceFinalDepotArrive is set.
-                if (singleStop.StopType == StopTypes.Final && !Config.ForceFinalDepotArrive)
+                if (singleStop.StopType == StopTypes.FINALDEPOT && !Config.ForceFinalDepotArrive)
                 {
-                    if (stops.Any(s => !s.HasFinalStatus && s.StopType != StopTypes.Final))
+                    if (stops.Any(s => !s.HasFinalStatus && s.StopType != StopTypes.FINALDEPOT))
                     {
                         singleStop = null;
                     }
                 }
                 if (singleStop != null)
                 {
-                    AutoStatusStops(stopToArrive, RoutingStatus.Arrived);
+                    AutoStatusStops(stopToArrive, RoutingStatus.ARRIVE);
                 }
             }
             else
@@ -401,17 +401,17 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             // When enroute is captured or required, only Enroute stops qualify; otherwise Planned
             // stops may also be arrived directly.
-            if (stop.Status != RoutingStatus.Enroute && Config.CaptureEnrouteStatus)
+            if (stop.Status != RoutingStatus.ENROUTE && Config.CaptureEnrouteStatus)
             {
                 return false;
             }
 
-            if (stop.Status != RoutingStatus.Enroute && Config.AutoArriveEnrouteRequired)
+            if (stop.Status != RoutingStatus.ENROUTE && Config.AutoArriveEnrouteRequired)
             {
                 return false;
             }
 
-            if (stop.Status != RoutingStatus.Enroute && stop.Status != RoutingStatus.Planned)
+            if (stop.Status != RoutingStatus.ENROUTE && stop.Status != RoutingStatus.Planned)
             {
                 return false;
             }
@@ -450,7 +450,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     {
                         // Enrouting a stop already pending, or missing a stop not pending, leaves
                         // the current countdown running.
-                        if ((statusedStop.Status == RoutingStatus.Enroute && stopsToStatusContains(statusedStop)) ||
+                        if ((statusedStop.Status == RoutingStatus.ENROUTE && stopsToStatusContains(statusedStop)) ||
                             (statusedStop.HasMissedStatus && !stopsToStatusContains(statusedStop)))
                         {
                             return;
@@ -466,7 +466,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     }
 
                     // Publishing with null stops reports the countdown as unsuccessful.
-                    PublishAutoStatusEvent(null, RoutingStatus.Arrived);
+                    PublishAutoStatusEvent(null, RoutingStatus.ARRIVE);
                     Interlocked.Exchange(ref stopsToStatus, null);
                     autoStatus = false;
                 }
@@ -479,7 +479,7 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             if (autoStatus)
             {
-                PublishAutoStatusEvent(null, RoutingStatus.Enroute);
+                PublishAutoStatusEvent(null, RoutingStatus.ENROUTE);
                 Interlocked.Exchange(ref stopsToStatus, null);
                 autoStatus = false;
             }
@@ -562,7 +562,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         public bool IsAutoCompleteCandidate(Stop stop, IPositionEntity position)
         {
-            if (stop.Status != RoutingStatus.Arrived ||
+            if (stop.Status != RoutingStatus.ARRIVE ||
                 stop.AttemptedAutoComplete)
             {
                 return false;
@@ -570,7 +570,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
             // The final depot is not completed here; it has its own countdown via
             // StartFinalDepotAutoComplete.
-            if (stop.StopType == StopTypes.Final)
+            if (stop.StopType == StopTypes.FINALDEPOT)
             {
                 return false;
             }

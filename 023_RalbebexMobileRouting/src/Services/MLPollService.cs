@@ -315,7 +315,7 @@ namespace Ralbebex.Mobile.Routing.Services
           }
 
           // In 2020 mode, polling resumes only while the start depot has not been arrived at.
-          if (!Config.Is2020Mode || route.ServicedTrip.StartDepot?.Status != RoutingStatus.ARRIVED)
+          if (!Config.Is2020Mode || route.ServicedTrip.StartDepot?.Status != RoutingStatus.ARRIVE)
             StartPolling();
         }
       }

@@ -48,7 +48,7 @@ namespace Ralbebex.Mobile.Routing.Services
 				return false;
 			}
 
-			if (stop.StopType == StopTypes.START_DEPOT)
+			if (stop.StopType == StopTypes.STARTDEPOT)
 				return Config.StartOdometerSetup == StartOdometer.ON_DEPART_DEPOT;
 
 			// Any depot that is not the start depot is treated here as the final depot.
@@ -63,10 +63,10 @@ namespace Ralbebex.Mobile.Routing.Services
       if (!stop.IsDepot)
         return Config.StopOdometerSetup == StopOdometer.ON_COMPLETE_CUSTOMER_STOP;
 
-      if (stop.StopType == StopTypes.START_DEPOT)
+      if (stop.StopType == StopTypes.STARTDEPOT)
         return Config.StartOdometerSetup == StartOdometer.ON_ARRIVE_CUSTOMER_STOP;
 
-      return stop.StopType == StopTypes.FINAL_DEPOT && Config.EndOdometerSetup == EndOdometer.ON_COMPLETE_LAST_STOP;
+      return stop.StopType == StopTypes.FINALDEPOT && Config.EndOdometerSetup == EndOdometer.ON_COMPLETE_LAST_STOP;
     }
 
 		public bool CheckStartTrip()

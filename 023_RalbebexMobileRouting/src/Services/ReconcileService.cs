@@ -63,15 +63,15 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             switch (stop.StopType)
             {
-                case StopTypes.StartDepot:
+                case StopTypes.STARTDEPOT:
                     {
                         return Container.BuildUp(new StartDepotReconciler());
                     }
-                case StopTypes.EndDepot:
+                case StopTypes.FINALDEPOT:
                     {
                         return Container.BuildUp(new FinalDepotReconciler());
                     }
-                case StopTypes.AdHocDepot:
+                case StopTypes.ADHOCDEPOT:
                     {
                         switch (stop.ReconcileType)
                         {
@@ -120,10 +120,10 @@ namespace Ralbebex.Mobile.Routing.Services
                                     if (stop.HasDependentStops)
                                     {
                                         // if all jobs are missed, the stop is missed; otherwise the stop is arrived
-                                        if (stop.Jobs.All(j => j.Status == RoutingStatus.Missed))
+                                        if (stop.Jobs.All(j => j.Status == RoutingStatus.MISSED))
                                         {
                                             // set the stop status to missed
-                                            stop.Status = Config.EnableMWA ? RoutingStatus.MissedWithArrival : RoutingStatus.Missed;
+                                            stop.Status = Config.EnableMWA ? RoutingStatus.MissedWithArrival : RoutingStatus.MISSED;
                                             Logger.Information($"Missed stop: {stop}");
                                         }
                                         else

@@ -133,7 +133,7 @@ namespace Ralbebex.Mobile.Routing.Services
                         mirrorStop.Sequence = oldStop.Sequence;
                     }
 
-                    if ((mirrorStop.Status == RoutingStatus.Arrived || Config.GlympseEnableNotificationOnRouteReceive)
+                    if ((mirrorStop.Status == RoutingStatus.ARRIVE || Config.GlympseEnableNotificationOnRouteReceive)
                         && Config.GlympseETA == GlympseETAType.Individual
                         && !oldStop.EqualsETA(mirrorStop) && Config.GlympseEnabled && Config.GlympseEnabled)
                     {
@@ -146,7 +146,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 if (mirrorStop != null)
                 {
-                    if (mirrorStop.Status == RoutingStatus.Arrived || Config.GlympseEnableNotificationOnRouteReceive)
+                    if (mirrorStop.Status == RoutingStatus.ARRIVE || Config.GlympseEnableNotificationOnRouteReceive)
                     {
                         if (Config.GlympseETA == GlympseETAType.Individual && !oldStop.EqualsETA(mirrorStop) && Config.GlympseEnabled)
                         {
@@ -207,12 +207,12 @@ namespace Ralbebex.Mobile.Routing.Services
                 if (jobsToMerge.Any())
                 {
                     anyMergeEvents = true;
-                    jobsToMerge.ForEach(j => j.Status = RoutingStatus.Arrived);
+                    jobsToMerge.ForEach(j => j.Status = RoutingStatus.ARRIVE);
                 }
 
                 // Every removed job sets its parent stop back to Arrived before the jobs are
                 // removed.
-                jobsToRemove.ForEach(j => j.ParentStop.SetStatus(RoutingStatus.Arrived));
+                jobsToRemove.ForEach(j => j.ParentStop.SetStatus(RoutingStatus.ARRIVE));
                 RemoveJobs(jobsToRemove);
                
 

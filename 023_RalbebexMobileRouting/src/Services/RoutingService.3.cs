@@ -50,7 +50,7 @@ namespace Ralbebex.Mobile.Routing.Services
             if (stops == null)
                 return;
 
-            var changedStops = stops.Where(s => s.Status == RoutingStatus.Begin);
+            var changedStops = stops.Where(s => s.Status == RoutingStatus.BEGIN);
 
             // Where never returns null, so this check never returns early.
             if (changedStops == null)
@@ -62,7 +62,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // BEGIN status should be changed to ARRIVED, because depot stop has just been created,
                 // so there is no other way to change a status to ARRIVED (we are not there yet).
-                s.Status = RoutingStatus.Arrived;
+                s.Status = RoutingStatus.ARRIVE;
                 LogInfo($"Changing Stop routing status from BEGIN to ARRIVED stop id: {s.StopId}");
             });
         }
@@ -84,7 +84,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // Only Begin and Final depots without a LocationKey are removed. Other stop types
                 // are kept even when their LocationKey is null.
-                var count = route.ServicedTrip?.Stops?.RemoveAll(s => (s.StopType == StopTypes.Begin || s.StopType == StopTypes.Final) && s.LocationKey == null);
+                var count = route.ServicedTrip?.Stops?.RemoveAll(s => (s.StopType == StopTypes.STARTDEPOT || s.StopType == StopTypes.FINALDEPOT) && s.LocationKey == null);
 
                 // count is null when there is no serviced trip or no stop list. Null is not equal
                 // to 0, so that case also logs, with an empty number.
@@ -259,7 +259,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         private void HandleDepartStatus(Route route)
         {
-            Stop startStop = route.ServicedTrip?.Stops?.FirstOrDefault(s => s.StopType == StopTypes.Begin);
+            Stop startStop = route.ServicedTrip?.Stops?.FirstOrDefault(s => s.StopType == StopTypes.STARTDEPOT);
 
             // Only a start depot in Ready status is touched, so calling this again after the
             // status has changed does nothing.
@@ -278,11 +278,11 @@ namespace Ralbebex.Mobile.Routing.Services
                 }
                 else if (startStop.HasJobs || StopHasFdForms(startStop, "On_Enroute"))
                 {
-                    updatedStatus = RoutingStatus.Depart;
+                    updatedStatus = RoutingStatus.DEPART;
                 }
                 else
                 {
-                    updatedStatus = RoutingStatus.Complete;
+                    updatedStatus = RoutingStatus.COMPLETE;
                 }
 
                 LogInfo($"Changing start depot status: {startStop.Status} -> {updatedStatus}");
@@ -368,9 +368,9 @@ namespace Ralbebex.Mobile.Routing.Services
 
         private bool IsForceUpdateStop(Stop stop)
         {
-            return stop.StopType == StopTypes.Final
-                || stop.StopType == StopTypes.Begin
-                || (stop.IsAdHocDepot && stop.Status == RoutingStatus.Arrived);
+            return stop.StopType == StopTypes.FINALDEPOT
+                || stop.StopType == StopTypes.STARTDEPOT
+                || (stop.IsAdHocDepot && stop.Status == RoutingStatus.ARRIVE);
         }
 
         private void ApplyRouteUpdate(Route newRoute, bool forceEvent = false, bool isAdHocDepotUpdate = false)
@@ -479,7 +479,7 @@ namespace Ralbebex.Mobile.Routing.Services
             var reconcileService = Container.Resolve<IReconcileService>();
 
             // Optimize route_status, eventlog by removing the reconcile step for merchandiser.
-            if (!Config.IsMerchandiser && depotStop != null && depotStop.Status == RoutingStatus.Arrived)
+            if (!Config.IsMerchandiser && depotStop != null && depotStop.Status == RoutingStatus.ARRIVE)
             {
                 reconcileService.CheckStop(depotStop);
             }
@@ -624,7 +624,7 @@ namespace Ralbebex.Mobile.Routing.Services
                         {
                             if (job.HasDependencies)
                             {
-                                if (job.JobType == StopTypes.Delivery ||
+                                if (job.JobType == StopTypes.DELIVERY ||
                                     job.JobType == StopTypes.Accompanying)
                                 {
                                     // Only delivery and accompanying jobs with dependencies on the
@@ -678,10 +678,10 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // The order matters. A break that arrived becomes Begin, and BreakDelivery becomes
                 // NA, before stop.Initialize sees the status.
-                if (stop.IsBreak && stop.Status == RoutingStatus.Arrived)
+                if (stop.IsBreak && stop.Status == RoutingStatus.ARRIVE)
                 {
                     // route breaks that are processed should get status BEGIN
-                    stop.Status = RoutingStatus.Begin;
+                    stop.Status = RoutingStatus.BEGIN;
                 }
 
                 if (stop.Status == RoutingStatus.BreakDelivery)
@@ -699,7 +699,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
                         if (stop.AuthSignerRequired)
                         {
-                            AppCenter.TrackFeature(AppFeatures.AuthSigners);
+                            AppCenter.TrackFeature(AppFeatures.FT_AUTHORIZED_SIGNERS);
                         }
                     }
                     else if (stop.IsFinalDepot && Container.Resolve<IDriverOptionsService>().GetDriverOptions().UserIsReceiverOnly)

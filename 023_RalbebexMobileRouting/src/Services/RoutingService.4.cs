@@ -205,7 +205,7 @@ namespace Ralbebex.Mobile.Routing.Services
         this.Container.Resolve<ICustomerService>().ProcessRoute(route);
         this.RouteDbWriter.SaveRoute(route);
         if (this.Config.EnableGeoStops && HasAnyGeoStops(route))
-          this.AppCenter.TrackFeature(AppFeatures.GEOSTOP);
+          this.AppCenter.TrackFeature(AppFeatures.FT_GEOSTOP);
         if (this.Config.Is2020Mode)
           ShadowItemsUtil.ProcessRoute(route, true);
         this.RegisterRoute(route);
@@ -287,20 +287,20 @@ namespace Ralbebex.Mobile.Routing.Services
       this.MissRemainingCustomerStops(route, MWA);
       if (route.ServicedTrip.FinalDepot != null)
       {
-        route.ServicedTrip.FinalDepot.Status = RoutingStatus.COMPLETED;
+        route.ServicedTrip.FinalDepot.Status = RoutingStatus.COMPLETE;
         route.ServicedTrip.FinalDepot.DepartTime = new DateTime?(DateTime.Now);
         this.SetMeasuresToComplete(route.ServicedTrip.FinalDepot.Measures, false);
         if (route.ServicedTrip.FinalDepot.HasJobs)
         {
           Utility.ForEach<Job>(route.ServicedTrip.FinalDepot.Jobs, (Action<Job>) (j =>
           {
-            j.Status = RoutingStatus.COMPLETED;
+            j.Status = RoutingStatus.COMPLETE;
             this.SetMeasuresToComplete(j.Measures, false);
             if (!j.HasItems)
               return;
             j.Items.ForEach((Action<Item>) (i =>
             {
-              i.Status = RoutingStatus.COMPLETED;
+              i.Status = RoutingStatus.COMPLETE;
               this.SetMeasuresToComplete(i.Measures, false);
             }));
           }));
@@ -321,7 +321,7 @@ namespace Ralbebex.Mobile.Routing.Services
     {
       Utility.ForEach<Stop>(route.ServicedTrip.Stops.Where<Stop>((Func<Stop, bool>) (s => !s.HasFinalStatus && s != route.ServicedTrip.FinalDepot)), (Action<Stop>) (stop =>
       {
-        if (stop.Status == RoutingStatus.DEPARTED || !MWA)
+        if (stop.Status == RoutingStatus.DEPART || !MWA)
           this.SetMissForStop(stop, true);
         else
           this.SetMWAForStop(stop, true);
@@ -355,7 +355,7 @@ namespace Ralbebex.Mobile.Routing.Services
     /// </summary>
     public void StartStopDelay(Stop stop)
     {
-      if (stop == null || stop.Status != RoutingStatus.DEPARTED)
+      if (stop == null || stop.Status != RoutingStatus.DEPART)
         return;
       TimeSpentAtStopUtil.StopTimer(stop, false);
       this.SendStopDelayRequest(stop, true);
@@ -392,14 +392,14 @@ namespace Ralbebex.Mobile.Routing.Services
 
     private void SendStopDelayRequest(Stop stop, bool isDelayed)
     {
-      stop.Status = isDelayed ? RoutingStatus.PAUSEDSTOP : RoutingStatus.DEPARTED;
+      stop.Status = isDelayed ? RoutingStatus.PAUSEDSTOP : RoutingStatus.DEPART;
       this.DbService.Update<Stop>(stop);
       this.SendDelayRequest(stop, isDelayed);
     }
 
     private void SendStopDelayRequestForPause(Stop stop, bool isDelayed)
     {
-      stop.Status = isDelayed ? RoutingStatus.PAUSEDINROUTE : RoutingStatus.DEPARTED;
+      stop.Status = isDelayed ? RoutingStatus.PAUSEDINROUTE : RoutingStatus.DEPART;
       this.DbService.Update<Stop>(stop);
       this.SendDelayRequestForPause(stop, isDelayed);
     }
@@ -423,18 +423,18 @@ namespace Ralbebex.Mobile.Routing.Services
     {
       // Stops that are final, departed or already en route are left as they are. This keeps the
       // status from going backwards and avoids sending duplicate messages.
-      if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.DEPARTED || stop.Status == RoutingStatus.EN_ROUTE)
+      if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.DEPART || stop.Status == RoutingStatus.ENROUTE)
         return;
       this.LogInfo("Enroute stop: " + stop?.ToString() + ", mode: " + (isAutoEnroute ? ServiceMode.Automatic : ServiceMode.Manual).ToString());
       if (isAutoEnroute && stop.IsCustomerStop)
-        this.AppCenter.TrackFeature(AppFeatures.AUTOENROUTE);
+        this.AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_ENROUTE_CUSTOMER);
       if (stop.IsWirelessStop)
       {
-        this.SetStatusForWirelessStop(stop, RoutingStatus.EN_ROUTE, "Status", false, false);
+        this.SetStatusForWirelessStop(stop, RoutingStatus.ENROUTE, "Status", false, false);
       }
       else
       {
-        stop.Status = RoutingStatus.EN_ROUTE;
+        stop.Status = RoutingStatus.ENROUTE;
         if (!this.Config.GlympseEnableNotificationOnRouteReceive && this.Config.GlympseEnabled)
           this.Glympse.SendTicket(stop);
         this.DbService.Update<Stop>(stop);
@@ -566,7 +566,7 @@ namespace Ralbebex.Mobile.Routing.Services
       {
         if (!(s.UnloadCartGroupId == groupId))
           return false;
-        return s.Status == RoutingStatus.COMPLETED;
+        return s.Status == RoutingStatus.COMPLETE;
       })), (Action<Stop>) (s => this.SendUnloacCartFieldData(s)));
     }
 

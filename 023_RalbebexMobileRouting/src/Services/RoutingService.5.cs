@@ -56,7 +56,7 @@ namespace Ralbebex.Mobile.Routing.Services
             // Arriving twice is a no-op: a null stop, a stop already in a final status, or one
             // already at Arrive is left untouched, so no timer restart or duplicate STOPOPEN
             // message is sent.
-            if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.Arrive)
+            if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.ARRIVE)
             {
                 // Stop has already arrived, should not update
                 return;
@@ -68,15 +68,15 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 if (stop.IsCustomerStop)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoArriveMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_ARRIVE_CUSTOMER);
                 }
                 else if (stop.IsFinalDepot)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoArriveFinalDepotMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_ARRIVE_FINAL_DEPOT);
                 }
                 else if (stop.IsStartDepot)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoArriveFirstDepotMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_ARRIVE_START_DEPOT);
                 }
             }
 
@@ -95,11 +95,11 @@ namespace Ralbebex.Mobile.Routing.Services
             // restore-point, message or final-depot auto-complete steps below run for them.
             if (stop.IsWirelessStop)
             {
-                SetStatusForWirelessStop(stop, RoutingStatus.Arrive, reportOdometer: reportOdometer);
+                SetStatusForWirelessStop(stop, RoutingStatus.ARRIVE, reportOdometer: reportOdometer);
                 return;
             }
 
-            stop.Status = RoutingStatus.Arrive;
+            stop.Status = RoutingStatus.ARRIVE;
             stop.IsAutoArrive = isAutoArrive;
 
             if (Config.GlympseEnabled)
@@ -140,9 +140,9 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             var hadProblems = false;
 
-            if (stop.Status == RoutingStatus.NotDefined)
+            if (stop.Status == RoutingStatus.UNKNOWN)
             {
-                stop.Status = RoutingStatus.Pending;
+                stop.Status = RoutingStatus.PENDING;
                 DbService.Update(stop);
 
                 if (sendAccept)
@@ -163,7 +163,7 @@ namespace Ralbebex.Mobile.Routing.Services
         public bool SetRejectForStop(Stop stop, bool sendReject = false)
         {
             var hadProblems = false;
-            if (stop.Status == RoutingStatus.NotDefined)
+            if (stop.Status == RoutingStatus.UNKNOWN)
             {
                 LogInfo($"Rejecting stop: {stop}");
 
@@ -188,7 +188,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return;
             }
 
-            AppCenter.TrackFeature(AppFeatures.StopPaused);
+            AppCenter.TrackFeature(AppFeatures.FT_PAUSE_STOP);
             LogInfo($"Pause stop: {stop}");
 
             // In 2020 mode pausing is handled locally by moving the stop to Delayed and stopping
@@ -197,7 +197,7 @@ namespace Ralbebex.Mobile.Routing.Services
             if (Config.Is2020Mode)
             {
                 // Set Stop status to Delayed
-                stop.Status = RoutingStatus.Delayed;
+                stop.Status = RoutingStatus.DELAYED;
                 TimeSpentAtStopUtil.StopTimer(stop);
                 DbService.Update(stop);
             }
@@ -222,7 +222,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 // calls it without the flag.
                 TimeSpentAtStopUtil.StartTimer(stop, true);
                 // Set Stop status to Arrive after Resuming
-                stop.Status = RoutingStatus.Arrive;
+                stop.Status = RoutingStatus.ARRIVE;
                 DbService.Update(stop);
             }
             else if (Config.IsDeliveryMode)
@@ -251,7 +251,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // With no job in progress the whole stop is marked Delayed or back to Arrive, and
                 // the route-level delay request is sent.
-                stop.Status = isPaused ? RoutingStatus.Delayed : RoutingStatus.Arrive;
+                stop.Status = isPaused ? RoutingStatus.DELAYED : RoutingStatus.ARRIVE;
                 DbService.Update(stop);
                 SendDelayRequestForPause(Route, isPaused);
             }
@@ -274,7 +274,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         public void SetMissForStop(Stop stop, bool forced = false)
         {
-            SetMissForStop(stop, RoutingStatus.Missed, forced);
+            SetMissForStop(stop, RoutingStatus.MISSED, forced);
         }
 
         public void SetMWAForStop(Stop stop, bool forced = false)
@@ -315,9 +315,9 @@ namespace Ralbebex.Mobile.Routing.Services
             }
 
             // if stop status is Undefined, then set it as pending before send mstop request
-            if (stop.Status == RoutingStatus.NotDefined)
+            if (stop.Status == RoutingStatus.UNKNOWN)
             {
-                stop.Status = RoutingStatus.Pending;
+                stop.Status = RoutingStatus.PENDING;
             }
 
             TimeSpentAtStopUtil.StopTimer(stop, true);
@@ -331,7 +331,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 stop.Jobs.ForEach(j =>
                 {
                     // set job as MISSED
-                    j.Status = RoutingStatus.Missed;
+                    j.Status = RoutingStatus.MISSED;
                     DbService.Update(j);
 
                     // set items status to PENDING and update items in database.
@@ -339,7 +339,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     {
                         j.Items.ForEach(i =>
                         {
-                            i.Status = RoutingStatus.Pending;
+                            i.Status = RoutingStatus.PENDING;
                             i.ServiceTime = DateTime.Now;
                             DbService.Update(i);
                         });
@@ -377,7 +377,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 // The stop is saved again and then the request is sent in the background.
                 // IsFinalStatusMessageQueued is set only after SendStopRequest returns, so a
                 // failure leaves the flag unset.
-                var cmd = stopMissStatus == RoutingStatus.Missed ? Commands.MCMD_MSTOP : Commands.MCMD_MWA;
+                var cmd = stopMissStatus == RoutingStatus.MISSED ? Commands.MCMD_MSTOP : Commands.MCMD_MWA;
 
                 var config = new MessageConfig(cmd)
                 {
@@ -411,11 +411,11 @@ namespace Ralbebex.Mobile.Routing.Services
 
             if (stop.IsWirelessStop)
             {
-                SetStatusForWirelessStop(stop, RoutingStatus.Skipped);
+                SetStatusForWirelessStop(stop, RoutingStatus.SKIP);
                 return;
             }
 
-            stop.Status = RoutingStatus.Skipped;
+            stop.Status = RoutingStatus.SKIP;
             stop.SkippedInGeoFence = stop.IsInGeoFence;
 
             RouteDbWriter.DeleteSignee(stop);
@@ -441,7 +441,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     .Where(j => !j.ClosedDuringDepartReconcile)
                     .ForEach(j =>
                 {
-                    j.Status = RoutingStatus.Skipped;
+                    j.Status = RoutingStatus.SKIP;
 
                     // clear job's begin time stamp
                     j.BeginTime = new DateTime();
@@ -458,7 +458,7 @@ namespace Ralbebex.Mobile.Routing.Services
                             .ForEach(
                         i =>
                         {
-                            i.Status = RoutingStatus.Pending;
+                            i.Status = RoutingStatus.PENDING;
                             DbService.Update(i);
                         });
                     }
@@ -516,7 +516,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
             EventUtil.PublishEvent(this, StopStatusBeginEvent, new StopStatusChangeEventArgs()
             {
-                Status = RoutingStatus.Complete,
+                Status = RoutingStatus.COMPLETE,
                 Stop = stop
             });
 
@@ -529,15 +529,15 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 if (stop.IsCustomerStop)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoCompleteMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_COMPLETE_CUSTOMER);
                 }
                 else if (stop.IsFinalDepot)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoCompleteFinalDepotMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_COMPLETE_FINAL_DEPOT);
                 }
                 else if (stop.IsDepot)
                 {
-                    AppCenter.TrackFeature(AppFeatures.AutoCompleteFirstDepotMade);
+                    AppCenter.TrackFeature(AppFeatures.FT_GEOSENSING_COMPLETE_DEPOT);
                 }
             }
 
@@ -571,7 +571,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
             if (stop.IsWirelessStop)
             {
-                SetStatusForWirelessStop(stop, RoutingStatus.Complete, reportOdometer: reportOdometer);
+                SetStatusForWirelessStop(stop, RoutingStatus.COMPLETE, reportOdometer: reportOdometer);
                 PublishStopStatusCompleteEvent();
                 return;
             }
@@ -582,7 +582,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 Glympse.CancelTicket(stop, null);
             }
 
-            stop.Status = RoutingStatus.Complete;
+            stop.Status = RoutingStatus.COMPLETE;
             stop.IsAutoComplete = isAutoComplete;
 
             // On a reconcile stop every pending job and its pending items are completed, whatever
@@ -593,14 +593,14 @@ namespace Ralbebex.Mobile.Routing.Services
                 {
                     if (j.Status.IsPending())
                     {
-                        j.Status = RoutingStatus.Complete;
+                        j.Status = RoutingStatus.COMPLETE;
                         DbService.Update(j);
 
                         j.ForEachItem(i =>
                         {
                             if (i.Status.IsPending())
                             {
-                                i.Status = RoutingStatus.Complete;
+                                i.Status = RoutingStatus.COMPLETE;
                                 DbService.Update(i);
                             }
                         });
@@ -696,7 +696,7 @@ namespace Ralbebex.Mobile.Routing.Services
             Logger.Information("Miss stop due to reconcile:{stop}", stop);
 
             // GeoStop - does not apply, as this is Future component of reconcile
-            stop.Status = RoutingStatus.Complete;
+            stop.Status = RoutingStatus.COMPLETE;
 
             var config = new MessageConfig(Commands.MCMD_MDR);
             Task.Run(async () =>

@@ -126,10 +126,10 @@ namespace Ralbebex.Mobile.Routing.Services
                         Commands cmd = Commands.COMPLETESTOP;
                         switch (s.Status)
                         {
-                            case RoutingStatus.CMPLD:
+                            case RoutingStatus.COMPLETE:
                                 cmd = Commands.COMPLETESTOP;
                                 break;
-                            case RoutingStatus.MISS:
+                            case RoutingStatus.MISSED:
                                 cmd = Commands.ARRIVEGEOSTOP;
                                 break;
                             case RoutingStatus.INC:
@@ -179,7 +179,7 @@ namespace Ralbebex.Mobile.Routing.Services
             LogInfo($"Void stop: {stop}");
 
 
-            AppCenter.TrackFeature(AppFeatures.VoidStop);
+            AppCenter.TrackFeature(AppFeatures.FT_VOID_STOP);
 
             var service = Container.Resolve<IFieldDataSqlService>();
 
@@ -233,7 +233,7 @@ namespace Ralbebex.Mobile.Routing.Services
             if (job == null || job.HasFinalStatus)
                 return;
 
-            job.Status = RoutingStatus.MISS;
+            job.Status = RoutingStatus.MISSED;
 
             DbService.Update(job);
             // Reconcile jobs keep their dependent jobs and items. For other jobs, dependents are
@@ -270,7 +270,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         public void SetCompleteForJob(Job job)
         {
-            SetJobStatus(job, RoutingStatus.CMPLD);
+            SetJobStatus(job, RoutingStatus.COMPLETE);
         }
 
         public void SetBeginForJob(Job job)
@@ -323,7 +323,7 @@ namespace Ralbebex.Mobile.Routing.Services
                         i.TStamp = DateTime.Now;
                         // Completed items get a service quantity of 0 through UpdateServiceQty,
                         // while exception items get RemainingPcs of 0.
-                        if (routingStatus == RoutingStatus.CMPLD)
+                        if (routingStatus == RoutingStatus.COMPLETE)
                             i.UpdateServiceQty(0);
                         else if (routingStatus == RoutingStatus.NONMANIFEST)
                             i.RemainingPcs = 0;
@@ -342,7 +342,7 @@ namespace Ralbebex.Mobile.Routing.Services
             item.UpdateServiceQty(0);
             item.TStamp = DateTime.Now;
 
-            SetItemStatus(item, RoutingStatus.CMPLD);
+            SetItemStatus(item, RoutingStatus.COMPLETE);
         }
 
         public void SetExceptionForItem(Item item)
@@ -359,7 +359,7 @@ namespace Ralbebex.Mobile.Routing.Services
             item.TStamp = DateTime.Now;
             // Reopen does not go through SetItemStatus, so it applies even when the item is no
             // longer pending.
-            item.Status = RoutingStatus.REOPEN; // this will remove the 'E' status.
+            item.Status = RoutingStatus.REOPENED; // this will remove the 'E' status.
 
             DbService.Update(item);
         }
@@ -402,7 +402,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
             if (Config.IsDeliveryMode && stop.IsMandatoryBreakDelivery)
             {
-                AppCenter.TrackFeature(AppFeatures.Break);
+                AppCenter.TrackFeature(AppFeatures.FT_BREAK);
 
                 var breakTimer = Resolver.Resolve<IBreakTimer>();
                 // The break period is cut to whole seconds, for example 90.7 s becomes 90000 ms.
@@ -434,11 +434,11 @@ namespace Ralbebex.Mobile.Routing.Services
 
             if (stop.IsWirelessStop)
             {
-                SetStatusForWirelessStop(stop, RoutingStatus.CMPLD, "Status");
+                SetStatusForWirelessStop(stop, RoutingStatus.COMPLETE, "Status");
                 return;
             }
 
-            stop.Status = RoutingStatus.CMPLD;
+            stop.Status = RoutingStatus.COMPLETE;
             DbService.Update(stop);
             // The complete-stop message runs in the background, so the timer is stopped without
             // waiting for the send.

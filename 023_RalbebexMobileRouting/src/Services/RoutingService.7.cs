@@ -73,7 +73,7 @@ namespace Ralbebex.Mobile.Routing.Services
             else
             {
                 // Otherwise the new stop goes after the most recently departed stop.
-                stop = stops.LastOrDefault(s => s.Status == RoutingStatus.Departed);
+                stop = stops.LastOrDefault(s => s.Status == RoutingStatus.DEPART);
             }
 
             // Fallbacks: first the last stop that is finished or Incomplete, then the first stop
@@ -108,9 +108,9 @@ namespace Ralbebex.Mobile.Routing.Services
             // The anchor is reopened: its departed geo stops and their pending jobs become
             // Incomplete, so the stop is no longer treated as fully departed once a stop is
             // inserted after it.
-            if (stop.Status == RoutingStatus.Departed && stop.GeoStops != null)
+            if (stop.Status == RoutingStatus.DEPART && stop.GeoStops != null)
             {
-                stop.GeoStops.Where(s => s.Status == RoutingStatus.Departed).ForEach(s =>
+                stop.GeoStops.Where(s => s.Status == RoutingStatus.DEPART).ForEach(s =>
                 {
                     s.Status = RoutingStatus.Incomplete;
                     DbService.Update(s);
@@ -278,7 +278,7 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             bool missedStops = false;
             var route = Container.ResolveOrNull<IRoute>();
-            route.ServicedTrip.Stops.Where(s => s.StopType != StopTypes.FinalDepot && !s.HasFinalStatus)
+            route.ServicedTrip.Stops.Where(s => s.StopType != StopTypes.FINALDEPOT && !s.HasFinalStatus)
                 .ForEach(s =>
                 {
                     // With MWA turned on, open stops get a missed warning instead of a plain miss.
@@ -408,7 +408,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 jobsToRemove.ForEach(j =>
                 {
-                    j.Status = RoutingStatus.Missed;
+                    j.Status = RoutingStatus.MISSED;
                     DbService.Update(j);
 
                     j.Items?.ForEach(i =>
@@ -422,11 +422,11 @@ namespace Ralbebex.Mobile.Routing.Services
                     // Final depots, trailers and breaks are never marked missed here. Any other
                     // parent stop becomes MissedWarning or Missed only once every one of its jobs
                     // is Missed.
-                    if (!(j.ParentStop.StopType == StopTypes.FinalDepot || j.ParentStop.StopType == StopTypes.Trailer) && !j.ParentStop.IsBreak)
+                    if (!(j.ParentStop.StopType == StopTypes.FINALDEPOT || j.ParentStop.StopType == StopTypes.Trailer) && !j.ParentStop.IsBreak)
                     {
-                        if (j.ParentStop.Jobs.All(jb => jb.Status == RoutingStatus.Missed))
+                        if (j.ParentStop.Jobs.All(jb => jb.Status == RoutingStatus.MISSED))
                         {
-                            j.ParentStop.Status = (Config.EnableMWA) ? RoutingStatus.MissedWarning : RoutingStatus.Missed;
+                            j.ParentStop.Status = (Config.EnableMWA) ? RoutingStatus.MissedWarning : RoutingStatus.MISSED;
                             DbService.Update(j.ParentStop);
                             LogInfo($"Missed dependent {desc} stop: {j.ParentStop}");
                         }
@@ -490,7 +490,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         public async Task CommitStopSequence(IEnumerable<Stop> stops)
         {
-            AppCenter.TrackFeature(AppFeatures.ResequenceStops);
+            AppCenter.TrackFeature(AppFeatures.FT_REORDER_STOPS);
 
             var stopUpdateRequestBuilder = Container.BuildUp(new StopUpdateRequestBuilder());
             await stopUpdateRequestBuilder.SendStopResequenceRequest(stops);

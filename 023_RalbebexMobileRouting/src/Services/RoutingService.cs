@@ -297,7 +297,7 @@ namespace Ralbebex.Mobile.Routing.Services
 			// when it has a final status, is being status-updated, is a wireless stop or a load
 			// cart member, or has started and is not the final depot; a started plain stop is
 			// fixed only if it is a reconcile stop with items and no dependent stops.
-			return s.HasFinalStatus || (s.IsStarted && s.StopType != StopTypes.FinalDepot && (s.StopType != StopTypes.Stop || (s.IsReconcileStop && !s.HasDependentStops && s.HasItems))) || s.IsWirelessStop || s.StatusUpdateInProgress || s.IsLoadCartMember;
+			return s.HasFinalStatus || (s.IsStarted && s.StopType != StopTypes.FINALDEPOT && (s.StopType != StopTypes.Stop || (s.IsReconcileStop && !s.HasDependentStops && s.HasItems))) || s.IsWirelessStop || s.StatusUpdateInProgress || s.IsLoadCartMember;
 		}
 
 	    public List<StopSnapshot> ExtractStopSnapshotsFromRoute(IRoute route)
@@ -379,7 +379,7 @@ namespace Ralbebex.Mobile.Routing.Services
 			SetGeoStops(newRoute);
 
 			// Anything causing an exception status?
-			newRoute.ServicedTrip.Stops.Where(s => s.IsBreak && s.Status == RoutingStatus.Exception).ForEach(s => { s.Status = RoutingStatus.Undelivered; });
+			newRoute.ServicedTrip.Stops.Where(s => s.IsBreak && s.Status == RoutingStatus.EXCEPTION).ForEach(s => { s.Status = RoutingStatus.Undelivered; });
 
 			// Carry over some aspects of the trip and route that do NOT exist in the trip itself...
 			if (oldRoute.IsTripStarted)
@@ -469,7 +469,7 @@ namespace Ralbebex.Mobile.Routing.Services
 				var oldStops = oldRoute.ServicedTrip.Stops;
 
 				// Remove the depot stop from the OLD route...
-				var removeDepotStop = oldStops.FirstOrDefault(s => s.StopType == StopTypes.FinalDepot);
+				var removeDepotStop = oldStops.FirstOrDefault(s => s.StopType == StopTypes.FINALDEPOT);
 
 				if (removeDepotStop != null)
 				{
@@ -480,7 +480,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
 					// Stops added from the depot screen wait as pending; otherwise they join the
 					// trip directly as on-trip.
-					var newStopStatus = (isAdHocDepotUpdate) ? RoutingStatus.Pending : RoutingStatus.OnTrip;
+					var newStopStatus = (isAdHocDepotUpdate) ? RoutingStatus.PENDING : RoutingStatus.OnTrip;
 
 					// Add the new stops to the old route with updated sequences...
 					foreach (Stop stop in newRoute.ServicedTrip.Stops)
@@ -711,7 +711,7 @@ namespace Ralbebex.Mobile.Routing.Services
 						{
 							mirrorStop.Status = stop.Status;
 						}
-						else if (stop.Status == (RoutingStatus)RouteStatus.UndeliveredWithPieceRecords && mirrorStop.Status == RoutingStatus.Exception)
+						else if (stop.Status == (RoutingStatus)RouteStatus.UndeliveredWithPieceRecords && mirrorStop.Status == RoutingStatus.EXCEPTION)
 						{
 							// Goes from exception to undelivered - NOT to depart...
 							mirrorStop.Status = stop.Status;
@@ -719,7 +719,7 @@ namespace Ralbebex.Mobile.Routing.Services
 						// if any other stop is 'arrived' or 'departed', this stop goes back to pending...
 						else if (stop.ParentTrip.Stops.Any(s => s.IsStarted && s.Id != stop.Id))
 						{
-							mirrorStop.Status = RoutingStatus.Pending;
+							mirrorStop.Status = RoutingStatus.PENDING;
 						}
 					}
 					else
@@ -746,7 +746,7 @@ namespace Ralbebex.Mobile.Routing.Services
 				UpdateJobs(stop, mirrorStop);
 
 				// if the stop moves to 'arrived' in some way, shape or form, we can't change the decision on ETA...
-				if ((mirrorStop.Status == RoutingStatus.Arrived || Config.GlympseEnableNotificationOnRouteReceive) &&
+				if ((mirrorStop.Status == RoutingStatus.ARRIVE || Config.GlympseEnableNotificationOnRouteReceive) &&
 					Config.GlympseETA == GlympseETAType.Recalculate && !stop.EqualsETA(mirrorStop) && Config.GlympseEnabled)
 				{
 					Glympse.UpdateTicketEta(mirrorStop);

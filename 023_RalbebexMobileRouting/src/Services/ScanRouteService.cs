@@ -126,11 +126,11 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // Skips when no stop is loaded or it is already completed, so repeated calls do
                 // not save again.
-                if (dummyStop == null || dummyStop.Status == RoutingStatus.Completed)
+                if (dummyStop == null || dummyStop.Status == RoutingStatus.COMPLETE)
                 {
                     return;
                 }
-                dummyStop.Status = RoutingStatus.Completed;
+                dummyStop.Status = RoutingStatus.COMPLETE;
                 Routing.SaveStop(dummyStop);
             }
         }
@@ -148,7 +148,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     Routing.RemoveJobs(dummyStop.Jobs);
                     dummyStop.Jobs.Clear();
                 }
-                dummyStop.Status = RoutingStatus.Pending;
+                dummyStop.Status = RoutingStatus.PENDING;
                 Routing.SaveStop(dummyStop);
             }
         }
@@ -208,7 +208,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     {
                         Id = stopId,
                         StopType = type,
-                        Status = RoutingStatus.Pending,
+                        Status = RoutingStatus.PENDING,
                         IsScanRouteStop = true
                     };
                     dummyStop.Jobs = new List<Job>();

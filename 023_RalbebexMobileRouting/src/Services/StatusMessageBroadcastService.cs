@@ -69,7 +69,7 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             // Only arrival and completion produce a message; any other status returns at once
             // without writing or broadcasting.
-            if ((stop.Status != RoutingStatus.Completed && stop.Status != RoutingStatus.Arrived))
+            if ((stop.Status != RoutingStatus.COMPLETE && stop.Status != RoutingStatus.ARRIVE))
             {
                 return;
             }
@@ -108,7 +108,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
                 // The request type must match the stop status; a completed stop with an arrive
                 // request, or the reverse, returns without writing anything.
-                if (stop.Status == RoutingStatus.Completed && req is CompleteStopRequest tReq)
+                if (stop.Status == RoutingStatus.COMPLETE && req is CompleteStopRequest tReq)
                 {
                     if (!stop.IsDepot)
                     {
@@ -121,7 +121,7 @@ namespace Ralbebex.Mobile.Routing.Services
                             BuildStopStatusRequest<SharedCompleteDepotRequest, CompleteStopRequest>(stop, tReq);
                     }
                 }
-                else if (stop.Status == RoutingStatus.Arrived && req is ArriveStopRequest aReq)
+                else if (stop.Status == RoutingStatus.ARRIVE && req is ArriveStopRequest aReq)
                 {
                     if (!stop.IsDepot)
                     {
@@ -173,7 +173,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 }
                 else
                 {
-                    if (stop.Status == RoutingStatus.Completed)
+                    if (stop.Status == RoutingStatus.COMPLETE)
                     {
                         PlatformSpecificService.BroadcastStatusMessage(
                             stop.IsDepot ? BroadcastServiceActions.DepotCompleted :
@@ -846,12 +846,12 @@ namespace Ralbebex.Mobile.Routing.Services
 
             switch (status)
             {
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                     // Arrival uses the arrival time and completion the departure time, so the two
                     // messages for one stop get different names.
                     timeStatus = stop.ArrivedTime.ToString("yyyyMMdd_HHmmss");
                     break;
-                case RoutingStatus.Completed:
+                case RoutingStatus.COMPLETE:
                     timeStatus = stop.DepartTime.ToString("yyyyMMdd_HHmmss");
                     break;
             }

@@ -104,7 +104,7 @@ namespace Ralbebex.Mobile.Routing.Services
 						TStamp = ms.MlText.TStamp
 					});
 
-				    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.TextMessage);
+				    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_MESSAGES);
 				}
 			}
 		}
@@ -154,7 +154,7 @@ namespace Ralbebex.Mobile.Routing.Services
 			{
 				var request = this.CreateRequest(text, recipientId, recipient, subject);
 				this.Comm.SendMessage(request);
-			    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.TextMessage);
+			    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_MESSAGES);
             }
 		}
 

@@ -23,6 +23,9 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
       /// Indicates that items have been configured within the jobs of the solution file.
       /// </summary>
       [XmlEnum("2")]
-      Item
+      Item,
+      Level2 = Item,
+      // Values that only callers name.
+      Urgent = 3,
    }
 }

@@ -9,9 +9,12 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
    {
       [XmlEnum("0")]
       DEPOT,
+      Depo = DEPOT,
 
       [XmlEnum("1")]
       CUSTOMER,
+      Customer = CUSTOMER,
+      Address = CUSTOMER,
 
       [XmlEnum("99")]
       UNKNOWN = 99

@@ -9,9 +9,11 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
    {
       [XmlEnum("1")]
       Prompt = 1,
+      PALLET_MAY_BE_BROKEN = Prompt,
 
       [XmlEnum("2")]
       Auto,
+      OnStopInService = Auto,
 
       [XmlEnum("3")]
       Manual

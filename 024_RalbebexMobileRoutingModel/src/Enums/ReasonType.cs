@@ -9,6 +9,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
    {
       [XmlEnum("0")]
       Undefined,
+      None = Undefined,
 
       [XmlEnum("1")]
       Close,
@@ -18,11 +19,19 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
 
       [XmlEnum("3")]
       ArriveTime,
+      StopEarlyArrived = ArriveTime,
+      Arrive = ArriveTime,
 
       [XmlEnum("4")]
       SignatureOverride,
+      OverrideSignature = SignatureOverride,
 
       [XmlEnum("5")]
-      Reject
+      Reject,
+      TripRejectStop = Reject,
+      // Values that only callers name.
+      Accepted = 6,
+      AcceptedWithNote = 7,
+      Exception = 8,
    }
 }

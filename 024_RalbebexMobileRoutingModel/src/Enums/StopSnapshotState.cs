@@ -7,8 +7,11 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
     public enum StopSnapshotState
     {
         NEWSTOP,
+        Added = NEWSTOP,
         REORDEREDSTOP,
+        Moved = REORDEREDSTOP,
         DELETEDSTOP,
+        Deleted = DELETEDSTOP,
         BEINGSERVICEDSTOP
     }
 }

@@ -22,7 +22,7 @@ namespace Ralbebex.Mobile.SummaryForms.Xml
             {
                 // A missing or empty StopType attribute means the form applies to any stop type.
                 if (string.IsNullOrEmpty(StopTypeText))
-                    return StopTypes.AnyStopType;
+                    return StopTypes.NONE;
                 // Throws FormatException if the attribute is not an integer; the number is cast to
                 // StopTypes without a range check.
                 return (StopTypes)int.Parse(StopTypeText);

@@ -37,7 +37,7 @@ namespace Ralbebex.Mobile.Ui.Converters
         {
             // A value that does not parse as a RoutingStatus falls back to None, which lands in
             // the default branch and gets the UNKNOWN colour.
-            RoutingStatus status = EnumUtil.Parse(value.ToString(), RoutingStatus.None);
+            RoutingStatus status = EnumUtil.Parse(value.ToString(), RoutingStatus.UNKNOWN);
             if (UseShadedBoxes)
             {
                 return BoxesPlusText(status);
@@ -64,42 +64,42 @@ namespace Ralbebex.Mobile.Ui.Converters
         {
             switch (status)
             {
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                     return GetColor("RoutingStatusLabel_ARRIVE");
 
-                case RoutingStatus.Begun:
+                case RoutingStatus.BEGIN:
                 case RoutingStatus.Scheduled:
-                case RoutingStatus.Loaded:
+                case RoutingStatus.LOADED_IN_DEVICE:
                     return GetColor("RoutingStatusLabel_BEGIN");
 
                 case RoutingStatus.BadAddress:
                 case RoutingStatus.Failure:
                 case RoutingStatus.Reject:
-                case RoutingStatus.Exception:
-                case RoutingStatus.Missed:
+                case RoutingStatus.EXCEPTION:
+                case RoutingStatus.MISSED:
                 case RoutingStatus.WrongAddress:
                 case RoutingStatus.ExceptionItem:
                     return GetColor("RoutingStatusLabel_EXCEPTION");
 
-                case RoutingStatus.Completed:
+                case RoutingStatus.COMPLETE:
                 case RoutingStatus.Delivered:
                 case RoutingStatus.PartialSuccess:
                 case RoutingStatus.Success:
                 case RoutingStatus.Canceled:
-                case RoutingStatus.Refused:
+                case RoutingStatus.REFUSED:
                     return GetColor("RoutingStatusLabel_COMPLETE");
 
-                case RoutingStatus.Pending:
+                case RoutingStatus.PENDING:
                     return GetColor("RoutingStatusLabel_PENDING");
 
-                case RoutingStatus.Reopened:
+                case RoutingStatus.REOPENED:
                 case RoutingStatus.ReopenedSent:
                     return GetColor("RoutingStatusLabel_REOPENED");
 
-                case RoutingStatus.New:
+                case RoutingStatus.NEW:
                     return GetColor("RoutingStatusLabel_NEW");
 
-                case RoutingStatus.Stopped:
+                case RoutingStatus.PAUSED:
                     return GetColor("RoutingStatusLabel_PAUSED");
 
                 default:

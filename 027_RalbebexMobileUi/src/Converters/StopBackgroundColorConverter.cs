@@ -26,13 +26,13 @@ namespace Ralbebex.Mobile.Ui.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            RoutingStatus status = EnumUtil.Parse(value.ToString(), RoutingStatus.None);
+            RoutingStatus status = EnumUtil.Parse(value.ToString(), RoutingStatus.UNKNOWN);
             return GetColor(status);
         }
 
         public Color GetColor(RoutingStatus status)
         {
-            if(status == RoutingStatus.New)
+            if(status == RoutingStatus.NEW)
                 return StyleService.GetColor("StopMenuItem_NewStop_BackgroundColor", "Black");
             else
                 return StyleService.GetColor("Default_BackgroundColor", "Black");

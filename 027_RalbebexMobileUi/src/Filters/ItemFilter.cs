@@ -18,7 +18,7 @@ namespace Ralbebex.Mobile.Ui.Filters
     /// </summary>
     public class ItemFilter
     {
-        public static RoutingStatus ALL_STATUSES = RoutingStatus.Undefined; // Any undefined status is "ALL"
+        public static RoutingStatus ALL_STATUSES = RoutingStatus.UNKNOWN; // Any undefined status is "ALL"
         public static string ALL_ITEMS = "~"; // Item.PalletId is never this value
         /// <summary>
         /// Compared as a string with purpose or category ids.

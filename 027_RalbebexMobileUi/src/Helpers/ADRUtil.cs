@@ -155,7 +155,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Helper methods to access different state information
             bool singleEnded(Item i) => !i.ParentJob.HasDependencies;
-            bool isReconciledReconcileItem(Item i) => i.ParentStop.IsDepot && i.Status == RoutingStatus.Completed;
+            bool isReconciledReconcileItem(Item i) => i.ParentStop.IsDepot && i.Status == RoutingStatus.COMPLETE;
             bool isUndelivered(Item i) => i.Status == RoutingStatus.Undelivered || i.Status == RoutingStatus.UndeliveredServiceFailed;
             bool reconcileDisabled() => !Resolver.Resolve<IConfiguration>().BuildReconcileList;
             bool isDoubleEndedOrMultitaskOrder(Item i) => i.ParentJob.HasDependencies;
@@ -163,13 +163,13 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Reconcile items are only trusted once the start depot is started or completed.
             // Before that every customer-stop item reads as not reconciled. GetReconcileItem
             // throws if the item has no start-depot counterpart.
-            bool isReconciled(Item i, ReconcileMap rMap) => startDepot?.IsStarted == true || startDepot?.Status == RoutingStatus.Completed
-                    ? rMap.GetReconcileItem(i).Status == RoutingStatus.Completed
+            bool isReconciled(Item i, ReconcileMap rMap) => startDepot?.IsStarted == true || startDepot?.Status == RoutingStatus.COMPLETE
+                    ? rMap.GetReconcileItem(i).Status == RoutingStatus.COMPLETE
                     : false;
             // Uses the outer itm rather than the parameter i. Indexing throws KeyNotFoundException
             // when the item id has no entry in the delivery dependency map.
             bool allDependenciesCompleted(Item i, DependencyMap dMap) =>
-                dMap.Value[itm.ItemId].All(di => di.Status == RoutingStatus.Completed);
+                dMap.Value[itm.ItemId].All(di => di.Status == RoutingStatus.COMPLETE);
 
             // && binds tighter than ||, so this is (singleEnded && (reconciled at depot ||
             // undelivered customer item that is reconcile-disabled or reconciled)) || (has
@@ -195,7 +195,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         static bool IsPickupItemOnTruck(Item itm, bool includeDependentItems, PickupDependencyMap pickupDependencyMap)
         {
             // Helper methods to access different state information
-            bool isCompleted(Item i) => i.Status == RoutingStatus.Completed;
+            bool isCompleted(Item i) => i.Status == RoutingStatus.COMPLETE;
             // Looks up the outer itm, not i. Throws KeyNotFoundException for an item id missing
             // from the map, i.e. whose pickup job has no dependencies.
             bool isUndelivered(Item i, DependencyMap dMap) =>

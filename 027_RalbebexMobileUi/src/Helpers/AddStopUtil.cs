@@ -59,21 +59,21 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 SetChosenStatus(status, onCancel);
 
                 // Revisit wins over break when choosing what to track.
-                AppFeatures trackFeature = AppFeatures.AddStop;
+                AppFeatures trackFeature = AppFeatures.FT_UNPLANNED_STOP;
                 if (stop.IsRevisit)
                 {
-                    trackFeature = AppFeatures.AddRevisit;
+                    trackFeature = AppFeatures.FT_REVISIT_STOP;
                 }
                 else if (isBreak)
                 {
-                    trackFeature = AppFeatures.AddBreak;
+                    trackFeature = AppFeatures.FT_BREAK;
                 }
 
                 Resolver.Resolve<IAppCenterReporterService>().TrackFeature(trackFeature);
 
                 // Auto-enroute is cancelled only for an Enroute start; pending stops are then
                 // allowed auto-enroute for every choice.
-                if (status == RoutingStatus.Enroute)
+                if (status == RoutingStatus.ENROUTE)
                 {
                     Resolver.Resolve<IGeosenseService>().CancelAutoEnroute();
                 }
@@ -89,7 +89,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 if (!Config.IsMerchandiser)
                 {
-                    dialog.AddEnumOption(RoutingStatus.Pending, selectOption);
+                    dialog.AddEnumOption(RoutingStatus.PENDING, selectOption);
                 }
 
                 dialog.AddEnumOption(RoutingStatus.OnBreak, selectOption);
@@ -100,35 +100,35 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     if (stop.StopType == StopTypes.Supply)
                     {
-                        dialog.AddEnumOption(RoutingStatus.Pending, selectOption);
+                        dialog.AddEnumOption(RoutingStatus.PENDING, selectOption);
                     }
                 }
                 else if (Config.Is2020Mode)
                 {
-                    dialog.AddEnumOption(RoutingStatus.Pending, selectOption);
+                    dialog.AddEnumOption(RoutingStatus.PENDING, selectOption);
 
                     if (Config.CaptureEnrouteStatus)
                     {
-                        dialog.AddEnumOption(RoutingStatus.Enroute, selectOption);
+                        dialog.AddEnumOption(RoutingStatus.ENROUTE, selectOption);
                     }
                     else
                     {
-                        dialog.AddEnumOption(RoutingStatus.Arrive, selectOption);
+                        dialog.AddEnumOption(RoutingStatus.ARRIVE, selectOption);
                     }
                 }
                 else
                 {
-                    dialog.AddEnumOption(RoutingStatus.Pending, selectOption);
+                    dialog.AddEnumOption(RoutingStatus.PENDING, selectOption);
                 }
 
                 if (!Config.Is2020Mode)
                 {
-                    dialog.AddEnumOption(RoutingStatus.Enroute, selectOption);
+                    dialog.AddEnumOption(RoutingStatus.ENROUTE, selectOption);
                 }
 
                 if (Config.IsMerchandiser)
                 {
-                    dialog.AddEnumOption(RoutingStatus.Arrive, selectOption);
+                    dialog.AddEnumOption(RoutingStatus.ARRIVE, selectOption);
                 }
             }
 
@@ -144,7 +144,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Only a stop with Enroute status counts as in progress; Find returns the first match,
             // so with several, only that one is named in the prompt.
-            Stop stopInProgress = Route.ServicedTrip.Stops.Find(s => s.Status == RoutingStatus.Enroute);
+            Stop stopInProgress = Route.ServicedTrip.Stops.Find(s => s.Status == RoutingStatus.ENROUTE);
 
             // Choosing Pending never prompts, because the current stop is left as it is. Any other
             // status asks the driver to confirm skipping the in-progress stop, and declining calls
@@ -225,11 +225,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             switch (status)
             {
-                case RoutingStatus.Pending:
+                case RoutingStatus.PENDING:
                     Routing.AddStopToRoute(Route, stopToAdd, status, addJobs: addJobs);
                     Navigation.ReturnToPage<StopListPage>(false);
                     break;
-                case RoutingStatus.Enroute:
+                case RoutingStatus.ENROUTE:
                     if (OnStopFormsStart != null) { OnStopFormsStart(); }
                     FieldDataService.ShowFieldDataForms("On_Enroute", RouteLevel.Stop, stopToAdd.StopType, stopToAdd, stopToAdd.Id, async () =>
                     {
@@ -239,7 +239,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         ReturnToStopsPage(OnStopFormsEnd);
                     }, OnStopFormsEnd);
                     break;
-                case RoutingStatus.Arrive:
+                case RoutingStatus.ARRIVE:
                     bool checkForSupplies = OdometerUtil.CheckOnArriveStop(stopToAdd, Config);
                     if (OnStopFormsStart != null) { OnStopFormsStart(); }
                     OdometerService.CheckOdometer(checkForSupplies, Localization.GetString("Odometer_Added"), async () =>
@@ -280,15 +280,15 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public void AddAdHocDepot()
         {
             // The key looks like the AdHocDepot type followed by "_" and a GUID.
-            var stop = InitAddedStop(null, StopTypes.AdHocDepot + "_");
-            stop.StopType = StopTypes.AdHocDepot;
+            var stop = InitAddedStop(null, StopTypes.ADHOCDEPOT + "_");
+            stop.StopType = StopTypes.ADHOCDEPOT;
             stop.ReconcileType = ReconcileType.Swap;
             // Takes its location from the trip's start depot. With no start depot nothing is
             // copied and the location fields keep the values set by InitAddedStop.
             CopyStopLocationInfo(stop, GetStartDepot());
             // An ad hoc depot always starts Enroute, so the On_Enroute forms run before it is
             // added.
-            AddStopToRoute(stop,  RoutingStatus.Enroute , addJobs: true);
+            AddStopToRoute(stop,  RoutingStatus.ENROUTE , addJobs: true);
         }
 
         protected Stop GetStartDepot()
@@ -297,7 +297,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (trip?.HasStops == true)
             {
                 // Returns null when the trip has no StartDepot stop.
-                return trip.Stops.FirstOrDefault(s => s.StopType == StopTypes.StartDepot);
+                return trip.Stops.FirstOrDefault(s => s.StopType == StopTypes.STARTDEPOT);
             }
             return null;
         }

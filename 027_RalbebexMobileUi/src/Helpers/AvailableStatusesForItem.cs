@@ -94,7 +94,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     {
                         // A completed item in 2020 mode gets only Adjust (plus anything added
                         // above) and skips Complete.
-                        if (item.Status == RoutingStatus.Complete)
+                        if (item.Status == RoutingStatus.COMPLETE)
                         {
                             AddAdjust(item);
                             return;
@@ -126,7 +126,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     if (!Config.Is2020Mode && item.ParentJob != null)
                     {
-                        if (item.Status == RoutingStatus.Complete)
+                        if (item.Status == RoutingStatus.COMPLETE)
                         {
                             Add(ButtonActionType.ItemArrived);
                         }
@@ -138,7 +138,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                     // Offered whenever the stop is not in the arrived state, even when the 2020
                     // check above adds nothing.
-                    if (item.ParentStop.Status != RoutingStatus.Arrived)
+                    if (item.ParentStop.Status != RoutingStatus.ARRIVE)
                     {
                         Add(ButtonActionType.ServicingJobs);
                     }
@@ -238,11 +238,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Reopen needs a completed item on a stop that is complete or missed; true stops the
             // normal status actions from being added.
-            if (item.Status == RoutingStatus.Complete || item.Status == RoutingStatus.CompleteFinaldepot)
+            if (item.Status == RoutingStatus.COMPLETE || item.Status == RoutingStatus.CompleteFinaldepot)
             {
                 if (item.ParentStop != null)
                 {
-                    if (item.ParentStop.Status == RoutingStatus.Complete || item.ParentStop.HasMissedStatus)
+                    if (item.ParentStop.Status == RoutingStatus.COMPLETE || item.ParentStop.HasMissedStatus)
                     {
                         if (item.CanBeReopened())
                         {
@@ -308,7 +308,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     // The checks below run in sequence; any one that matches hides Adjust, and
                     // none can turn it back on.
-                    if (item.Status == RoutingStatus.Complete && item.ParentStop.Status == RoutingStatus.Complete)
+                    if (item.Status == RoutingStatus.COMPLETE && item.ParentStop.Status == RoutingStatus.COMPLETE)
                     {
                         show = false;
                     }

@@ -81,7 +81,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // shortcuts unless Review Forms was added.
             switch (job.ParentStop.Status)
             {
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                     AddArrivedStopOptions(job);
                     break;
                 case RoutingStatus.DepartedEnRoute:
@@ -164,7 +164,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     {
                         AddCompleteOrBegin(job);
 
-                        if (!job.Items.Any(i => i.Status == RoutingStatus.Complete))
+                        if (!job.Items.Any(i => i.Status == RoutingStatus.COMPLETE))
                         {
                             AddMiss(job);
                             AddSkip(job);

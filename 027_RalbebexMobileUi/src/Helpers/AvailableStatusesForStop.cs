@@ -171,8 +171,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     }
                     return;
                 }
-                else if(!Config.Is2020Mode && Stop.Status == RoutingStatus.Arrived && !Stop.IsDepot && Stop.HasJobs 
-                    && Stop.Jobs.All(j => j.HasFinalStatus || j.Status == RoutingStatus.Skipped))
+                else if(!Config.Is2020Mode && Stop.Status == RoutingStatus.ARRIVE && !Stop.IsDepot && Stop.HasJobs 
+                    && Stop.Jobs.All(j => j.HasFinalStatus || j.Status == RoutingStatus.SKIP))
                 {
                     AddAllJobsFinishedStatuses();
                     return;
@@ -194,7 +194,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         private bool CanAddItem()
         {
             if(this.Config.Is2020Mode && Config.EnableAddItem
-                && Stop.Status != RoutingStatus.Arrived && Stop.IsCustomerStop
+                && Stop.Status != RoutingStatus.ARRIVE && Stop.IsCustomerStop
                 && Stop.HasJobs && Stop.Jobs.Any(j => j.IsEmpty))
             {
                 return true;
@@ -271,7 +271,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Stop.StopType != StopTypes.Normal)
             {
                 Stop startDepot = Stop.ParentTrip.ParentRoute.ServicedTrip.StartDepot;
-                if (startDepot != null && startDepot.Status != RoutingStatus.Departed)
+                if (startDepot != null && startDepot.Status != RoutingStatus.DEPART)
                 {
                     Add(ButtonActionType.CannotAddStop);
                     return false;
@@ -294,23 +294,23 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         AddMiss();
                     }
                     break;
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                 case RoutingStatus.BreakStarted:
                     // Completing an arrived or started break ignores the usual completion rules.
                     AddComplete(true);
                     break;
-                case RoutingStatus.Enroute:
+                case RoutingStatus.ENROUTE:
                     AddArrive();
                     AddMiss();
                     AddSkip();
                     break;
-                case RoutingStatus.Skipped:
+                case RoutingStatus.SKIP:
                     AddEnroute();
                     AddMiss();
                     break;
-                case RoutingStatus.Departed:
+                case RoutingStatus.DEPART:
                 case RoutingStatus.OnBreak:
-                case RoutingStatus.Missed:
+                case RoutingStatus.MISSED:
                     break;
             }
         }
@@ -322,11 +322,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Checked in order, so a stop with no jobs would match the first rule; the caller only
             // gets here when the stop has jobs.
-            if (Stop.Jobs.All(j => j.Status == RoutingStatus.Skipped))
+            if (Stop.Jobs.All(j => j.Status == RoutingStatus.SKIP))
             {
                 AddSkip();
             }
-            else if (Stop.Jobs.All(j => j.Status == RoutingStatus.Missed))
+            else if (Stop.Jobs.All(j => j.Status == RoutingStatus.MISSED))
             {
                 AddMiss();
             }
@@ -338,7 +338,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 // For mixed outcomes, Complete needs at least one departed job or no job still
                 // pending.
-                if (Stop.Jobs.Any(j => j.Status == RoutingStatus.Departed) ||
+                if (Stop.Jobs.Any(j => j.Status == RoutingStatus.DEPART) ||
                     Stop.Jobs.All(j => !j.Status.IsPending()))
                 {
                     Add(ButtonActionType.Complete);
@@ -370,7 +370,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // may still be added.
                 var service = Stop.ParentTrip?.Stops;
                 if (service == null) return false;
-                return service.Any(s => s.IsAdHocDepot && s.Status == RoutingStatus.Arrived);
+                return service.Any(s => s.IsAdHocDepot && s.Status == RoutingStatus.ARRIVE);
             }
         }
 
@@ -418,12 +418,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         AddSkip();
                     }
                     break;
-                case RoutingStatus.Enroute:
+                case RoutingStatus.ENROUTE:
                     AddArrive();
                     AddMiss();
                     AddSkip();
                     break;
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                     AddComplete();
                     AddMiss();
                     AddSkip();
@@ -431,14 +431,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     AddPause();
                     AddContinue();
                     break;
-                case RoutingStatus.Skipped:
+                case RoutingStatus.SKIP:
                     AddEnrouteOrArrive();
                     AddMiss();
                     break;
                 case RoutingStatus.OnBreak:
                     Add(ButtonActionType.EndBreak);
                     break;
-                case RoutingStatus.Paused:
+                case RoutingStatus.PAUSED:
                     AddResume();
                     if (Config.Is2020Mode)
                     {
@@ -566,7 +566,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // stop is finished.
             bool IsNotDepot() => !Stop.IsStartDepot && !Stop.IsIntermediateDepot && (!Stop.IsFinalDepot || !Config.Is2020Mode && !AnyUnfinishedStops());
             // Ignore the final depot is skipped without finishing all stops if the driver wants to skip all remaining stops. Skip should appear even if it is the final depot.
-            bool ForceSkip() => Config.IsDeliveryMode && Stop.IsFinalDepot && Stop.Status == RoutingStatus.Enroute && (AnyUnfinishedStops());
+            bool ForceSkip() => Config.IsDeliveryMode && Stop.IsFinalDepot && Stop.Status == RoutingStatus.ENROUTE && (AnyUnfinishedStops());
 
             if ((Config.ShowSkip.AllowSkipStop() && IsNotDepot()) || ForceSkip())
             {
@@ -592,11 +592,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (!Stop.NoMiss)
             {
                 // In 2020 mode an arrived stop can never be missed.
-                if (Stop.Status == RoutingStatus.Arrived && Config.Is2020Mode)
+                if (Stop.Status == RoutingStatus.ARRIVE && Config.Is2020Mode)
                 {
                     canMiss = false;
                 }
-                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.WarnedPending || Stop.Status == RoutingStatus.Enroute || Stop.Status == RoutingStatus.Skipped)))
+                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.WarnedPending || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
                 {
                     if (Stop.AllowMiss && !Stop.IsStartOrFinalDepot && Stop.StopType != StopTypes.GeoStop)
                     {

@@ -199,7 +199,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // The group-wide "On_GeoComplete" forms are shown only once every other stop
                     // in the group is final or skipped; otherwise the caller continues without
                     // them.
-                    if (rightStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skipped))
+                    if (rightStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                     {
                         // Skipped stops are left out of the group forms; Distinct guards against
                         // the same stop appearing twice.
@@ -441,20 +441,20 @@ namespace Ralbebex.Mobile.Ui.Helpers
             switch (actionStr)
             {
                 case "On_Complete":
-                    if (stop.StopType == StopTypes.Depot)
+                    if (stop.StopType == StopTypes.STARTDEPOT)
                     {
                         actionStr = "Depart Center";
                         // After leaving the depot the app returns to the stop list.
                         returnPageType = typeof(StopListPage);
                     }
-                    else if (stop.StopType == StopTypes.FinalDepot)
+                    else if (stop.StopType == StopTypes.FINALDEPOT)
                         GetFinalDepotCompleteAction(ref actionStr);
                     else if (stop.IsCustomerStop)
                         actionStr = "Stop-Done";
 
                     break;
                 case "On_Arrive":
-                    if (stop.StopType == StopTypes.FinalDepot)
+                    if (stop.StopType == StopTypes.FINALDEPOT)
                     {
                         GetFinalDepotArriveAction(ref actionStr);
                         break;
@@ -506,7 +506,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // Assumes the item has a parent stop; a null ParentStop throws here.
                     if (stop.IsCustomerStop)
                         actionStr = "Service";
-                    else if (stop.StopType == StopTypes.FinalDepot)
+                    else if (stop.StopType == StopTypes.FINALDEPOT)
                         actionStr = "Receive";
                     else if (stop.StopType == StopTypes.MultiStop)
                     {

@@ -63,7 +63,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
 			// Only jobs that are Complete or ExceptionInComplete are reset and restored; jobs in
 			// other states keep their status and items.
-			stop.Jobs.Where(j => j.Status == RoutingStatus.Complete || j.Status == RoutingStatus.ExceptionInComplete)
+			stop.Jobs.Where(j => j.Status == RoutingStatus.COMPLETE || j.Status == RoutingStatus.ExceptionInComplete)
 				.ForEach(j =>
 				{
 					j.Status = RoutingStatus.InComplete;
@@ -332,7 +332,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
 			// Complete items adjust delivered pieces; others adjust remaining pieces. Reaching
 			// zero or below turns either into an exception.
-			if (item.Status == RoutingStatus.Complete)
+			if (item.Status == RoutingStatus.COMPLETE)
 			{
 				item.ActualPcs += adjValue;
 

@@ -143,11 +143,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (option)
             {
-                case RoutingStatus.CMPL:
+                case RoutingStatus.COMPLETE:
                     Routing.UpdateLastActionForItem(item, option);
                     await CompleteReconcileItem(item);
                     break;
-                case RoutingStatus.EXCPT:
+                case RoutingStatus.EXCEPTION:
                     await ExceptionReconcileItem(item);
                     break;
             }
@@ -158,7 +158,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             Routing.UpdateLastActionForItem(item, option, (int)completeOption);
             switch (option)
             {
-                case RoutingStatus.CMPL:
+                case RoutingStatus.COMPLETE:
                     switch (completeOption)
                     {
                         case ItemStatusUtil.CompleteOption.ALLITEMS:
@@ -172,10 +172,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             break;
                     }
                     break;
-                case RoutingStatus.EXCPT:
+                case RoutingStatus.EXCEPTION:
                     await ServiceExceptionItem(item);
                     break;
-                case RoutingStatus.REOPEN:
+                case RoutingStatus.REOPENED:
                     await ServiceReopenedItem(item);
                     break;
             }
@@ -261,7 +261,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             Func<Task> serviceItemTask = async () => await Task.Run(() => Routing.SetCompleteForItem(item));
             Func<Task> serviceJobTask = async () =>
             {
-                await Task.Run(() => JobStatusUtil.SetJobStatus(item.ParentJob, RoutingStatus.CMPL, () => { }));
+                await Task.Run(() => JobStatusUtil.SetJobStatus(item.ParentJob, RoutingStatus.COMPLETE, () => { }));
                 await CheckOdometerIfJobsComplete(item);
             };
             await ProcessCompleteItem(item, serviceItemTask, serviceJobTask, confirmMeasure);
@@ -271,7 +271,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // These sentinels mark that serviceItemTask has not run yet. If they still hold on
             // cancel, the item status is left alone.
-            var previousStatus = RoutingStatus.UNDEFINED;
+            var previousStatus = RoutingStatus.UNKNOWN;
             var previousTstamp = DateTime.MinValue;
             Func<Task> serviceItemTask = async () => {
                 previousStatus = item.Status;
@@ -280,13 +280,13 @@ namespace Ralbebex.Mobile.Ui.Helpers
             };
             Func<Task> serviceJobTask = async () =>
             {
-                await JobStatusUtil.SetJobStatus(item.ParentJob, RoutingStatus.CMPL, () => { }, 
+                await JobStatusUtil.SetJobStatus(item.ParentJob, RoutingStatus.COMPLETE, () => { }, 
                     ()=>
                         {
                             // Cancelling the job status step puts back the item's status and
                             // timestamp from before it was completed. The item is not left
                             // completed under an open job.
-                            if(previousStatus != RoutingStatus.UNDEFINED && previousTstamp != DateTime.MinValue)
+                            if(previousStatus != RoutingStatus.UNKNOWN && previousTstamp != DateTime.MinValue)
                             {
                                 item.Status = previousStatus;
                                 item.TStamp = previousTstamp;
@@ -356,7 +356,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 return false;
             }
-            return items.All(i => i.Status != RoutingStatus.PEND);
+            return items.All(i => i.Status != RoutingStatus.PENDING);
         }
 
         private void ProcessPalletItems(Item item, ItemOnPalletAction action)
@@ -381,7 +381,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 UpdateReconcileJobStatus(item, () =>
                     {
                         ItemStatusChanged(item);
-                        SetDependentItemsStatus(item, RoutingStatus.EXCPT, true);
+                        SetDependentItemsStatus(item, RoutingStatus.EXCEPTION, true);
                     });
             },
                     ItemStatusUnchanged);
@@ -398,8 +398,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
             // One completed item is enough to mark the job CMPL. It is EXCPT only when every item
             // is an exception.
-            var status = item.ParentJob.Items.Any(i => i.Status == RoutingStatus.CMPL) ?
-                                                RoutingStatus.CMPL : RoutingStatus.EXCPT;
+            var status = item.ParentJob.Items.Any(i => i.Status == RoutingStatus.COMPLETE) ?
+                                                RoutingStatus.COMPLETE : RoutingStatus.EXCEPTION;
             if (!Config.Is2020Mode)
             {
                 var isBusy = progressIndicator.IsBusy;
@@ -413,7 +413,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                                             // If setting the job status is cancelled, the item
                                             // goes back to PEND, even though it was already set
                                             // complete or exception.
-                                            item.Status = RoutingStatus.PEND;
+                                            item.Status = RoutingStatus.PENDING;
                                             ItemStatusUnchanged();
                                         });
             }
@@ -454,10 +454,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     i.ClosedDuringDepartReconcile = closedDuringDepartReconcile;
                     switch (status)
                     {
-                        case RoutingStatus.CMPL:
+                        case RoutingStatus.COMPLETE:
                             Routing.SetCompleteForItem(i);
                             break;
-                        case RoutingStatus.EXCPT:
+                        case RoutingStatus.EXCEPTION:
                             Routing.SetExceptionForItem(i);
                             break;
                     }
@@ -497,7 +497,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     return;
                 }
                 // If all items are exceptions, set job exception
-                if (parentJob.Items.All(i => i.Status == RoutingStatus.EXCPT))
+                if (parentJob.Items.All(i => i.Status == RoutingStatus.EXCEPTION))
                 {
                     await FDUtil.ShowJobFD(parentJob, "On_Exception", async () =>
                     {
@@ -535,15 +535,15 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // A dependent job's stop is checked even when that job itself was not finished
                     // here.
                     if (job.ParentStop.Jobs.All(j =>
-                            j.Status == RoutingStatus.CMPL ||
-                            j.Status == RoutingStatus.EXCPT))
+                            j.Status == RoutingStatus.COMPLETE ||
+                            j.Status == RoutingStatus.EXCEPTION))
                     {
                         Routing.SetMWAForStop(job.ParentStop, false);
                     }
                 });
 
                 // JOBCMPL is sent only once per job, and only when no item is still PEND.
-                if (!parentJob.IsCompleteMessageAlreadySent && !parentJob.Items.Where(i => i.Status == RoutingStatus.PEND).Any())
+                if (!parentJob.IsCompleteMessageAlreadySent && !parentJob.Items.Where(i => i.Status == RoutingStatus.PENDING).Any())
                     await Routing.SendJobRequest(parentJob, new MessageConfig(Commands.JOBCMPL));
 
                 ItemStatusChanged();
@@ -586,7 +586,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         // clone in the map and are cloned directly.
                         if (!existingJobMap.TryGetValue(i.ParentJob.JobId, out var newJob))
                         {
-                            newJob = (jobMap.AddClonedJobToStop(stop, i.ParentJob,RoutingStatus.PEND));
+                            newJob = (jobMap.AddClonedJobToStop(stop, i.ParentJob,RoutingStatus.PENDING));
                             
                             existingJobMap.Add(newJob.JobId, newJob);
                             itemsToNewJobs.Add(i);

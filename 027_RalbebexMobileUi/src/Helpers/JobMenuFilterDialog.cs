@@ -91,7 +91,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         // pending and 3 not started it shows 5.
                         FilterCountMap.Increment(JobMenuFilter.PENDINGANDBEGIN);
                         break;
-                    case RoutingStatus.NOTSTARTED:
+                    case RoutingStatus.BEGIN:
                         FilterCountMap.Increment(JobMenuFilter.BEGIN);
                         FilterCountMap.Increment(JobMenuFilter.PENDINGANDBEGIN);
                         break;
@@ -100,7 +100,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         break;
                     case RoutingStatus.NEW:
                         break;
-                    case RoutingStatus.ARRIVED:
+                    case RoutingStatus.ARRIVE:
                         break;
                 }
             }

@@ -76,7 +76,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Every other job on the stop must be final or skipped; the current job is excluded
             // because its status has not been applied yet. If it is the only job, the set is empty
             // and All returns true, so the stop is completed directly.
-            bool allCompleted = jobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skip);
+            bool allCompleted = jobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP);
             if (allCompleted)
             {
                 await Resolver.Resolve<StopUtil>().SetComplete(job.ParentStop, () => TryClosePage(job), null);
@@ -87,10 +87,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // For a miss every item is restatused; for complete or exception only items
                 // without a final status are touched, so items already finalised keep their
                 // result.
-                var items = job.ParentStop.Jobs.SelectMany(j => j.Items).Where(i => status == RoutingStatus.Miss || !i.HasFinalStatus);
+                var items = job.ParentStop.Jobs.SelectMany(j => j.Items).Where(i => status == RoutingStatus.MISSED || !i.HasFinalStatus);
                 foreach (var item in items)
                 {
-                    if (status == RoutingStatus.Completed)
+                    if (status == RoutingStatus.COMPLETE)
                     {
                         this.Routing.SetCompleteForItem(item);
                     }
@@ -107,7 +107,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     await Routing.SendJobRequest(job, new MessageConfig(Commands.Goods, null, true, true));
                 }
 
-                var formAction = status == RoutingStatus.Completed ? "On_Complete" : "On_Exception";
+                var formAction = status == RoutingStatus.COMPLETE ? "On_Complete" : "On_Exception";
                 // Field-data forms are skipped when the caller asks for none, when screens are
                 // disabled, or on break and reconcile stops; then page handling and the change
                 // callback run at once.
@@ -182,16 +182,16 @@ namespace Ralbebex.Mobile.Ui.Helpers
             RoutingStatus status = option;
             switch (status)
             {
-                case RoutingStatus.Completed:
+                case RoutingStatus.COMPLETE:
                     task = ServiceCompleteJob(job);
                     break;
-                case RoutingStatus.Miss:
+                case RoutingStatus.MISSED:
                     task = MissJob(job);
                     break;
-                case RoutingStatus.Skip:
+                case RoutingStatus.SKIP:
                     task = SkipJobOnStopWithManyJobs(job);
                     break;
-                case RoutingStatus.Exception:
+                case RoutingStatus.EXCEPTION:
                     task = ServiceExceptionJob(job);
                     break;
                 case RoutingStatus.Entered:
@@ -283,9 +283,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // A miss counts as "missed without attempt" only when the driver has not arrived at
             // the stop and the MWA option is enabled.
-            bool missWithoutAttempt = job.ParentStop.Status != RoutingStatus.Arrived && Config.EnableMWA;
+            bool missWithoutAttempt = job.ParentStop.Status != RoutingStatus.ARRIVE && Config.EnableMWA;
             string missVerb = missWithoutAttempt ? "On_MissedWithoutAttempt" : "On_Miss";
-            bool allJobsMissed = job.ParentStop.Jobs.All(j => j.Status == RoutingStatus.Miss);
+            bool allJobsMissed = job.ParentStop.Jobs.All(j => j.Status == RoutingStatus.MISSED);
             
             // The stop itself is missed only when every job on it is missed. Reconcile stops never
             // take this path; they go through the completion check instead.
@@ -322,7 +322,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     if (stop.IsCustomerStop && Config.EnableGeoStops)
                     {
                         var otherJobs = stop.GeoStops.Where(s => s.Id != stop.Id);
-                        if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skip))
+                        if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                         {
                             var jobs = stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id);
                             await ShowGeoCompleteFd(jobs.ToList(), job, complete);
@@ -362,7 +362,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     // On an arrived stop this is a normal miss. Otherwise the stop is recorded as
                     // missed without attempt.
-                    if (job.ParentStop.Status == RoutingStatus.Arrived)
+                    if (job.ParentStop.Status == RoutingStatus.ARRIVE)
                     {
                         await MissOneJob("On_Miss", job, async () =>
                         {
@@ -376,7 +376,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             if (stop.IsCustomerStop && Config.EnableGeoStops)
                             {
                                 var otherJobs = stop.GeoStops.Where(s => s.Id != stop.Id);
-                                if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skip))
+                                if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                                 {
                                     var jobs = stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id);
                                     await ShowGeoCompleteFd(jobs.ToList(), job, missStop);
@@ -398,7 +398,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         if (stop.IsCustomerStop && Config.EnableGeoStops)
                         {
                             var otherJobs = stop.GeoStops.Where(s => s.Id != stop.Id);
-                            if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skip))
+                            if (otherJobs.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                             {
                                 var jobs = stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id);
                                 await ShowGeoCompleteFd(jobs.ToList(), job, missWithoutAttempt);
@@ -423,7 +423,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // This is true when every job outside the selection is already skipped; then the
             // selection skips the whole stop, and the stop-level text is shown. If all jobs are
             // selected, Except is empty and this is true.
-            bool allJobsHaveManySkips = jobs.First().ParentStop.Jobs.Except(jobs).All(j => j.Status == RoutingStatus.Skip);
+            bool allJobsHaveManySkips = jobs.First().ParentStop.Jobs.Except(jobs).All(j => j.Status == RoutingStatus.SKIP);
             string msg;
             if (allJobsHaveManySkips)
             {
@@ -473,7 +473,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 await Task.Factory.StartNew(() => Routing.SetSkipForJob(job));
                 // Once the last job is skipped, the stop-level skip forms run. Otherwise the page
                 // closes, and the chain continues with the next job.
-                bool allJobsHaveManySkips = job.ParentStop.Jobs.All(j => j.Status == RoutingStatus.Skip);
+                bool allJobsHaveManySkips = job.ParentStop.Jobs.All(j => j.Status == RoutingStatus.SKIP);
                 if (allJobsHaveManySkips)
                 {
                     await CheckStopAfterSkippingJob(job, () => TryClosePage(job));
@@ -521,7 +521,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // The geo-complete forms are shown only when other geostops exist and all of them
                 // are final or skipped. Unlike the miss path, the current stop is not added, so if
                 // no geostop may send status the stop is skipped directly.
-                if (stop.IsCustomerStop && Config.EnableGeoStops && otherStops.Any() && otherStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skip))
+                if (stop.IsCustomerStop && Config.EnableGeoStops && otherStops.Any() && otherStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                 {
                     var stops = stop.GeoStops.Where(s => s.OkToSendGeoStopStatus);
                     if (stops.Any())
@@ -606,11 +606,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
             
             // A job that still has no status, for example after a cancelled form, leaves
             // navigation unchanged.
-            if (job.Status != RoutingStatus.None)
+            if (job.Status != RoutingStatus.UNKNOWN)
             {
                 // The driver returns to the stop list when the stop is finished, skipped or a
                 // reconcile stop. Otherwise the job list is refreshed through the change callback.
-                if ((job.ParentStop.IsReconcileStop || job.ParentStop.AllJobsCompletedOrSkipped || job.ParentStop.Status == RoutingStatus.Skip) && returnToStopPage)
+                if ((job.ParentStop.IsReconcileStop || job.ParentStop.AllJobsCompletedOrSkipped || job.ParentStop.Status == RoutingStatus.SKIP) && returnToStopPage)
                 {
                     Device.BeginInvokeOnMainThread(() => Navigation.ReturnToPage<StopListPage>(false));
                 }
@@ -645,11 +645,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             // A job on an arrived stop (but not completed) can be statused
             var stop = job.ParentStop;
-            if (stop.Status == RoutingStatus.Arrived)
+            if (stop.Status == RoutingStatus.ARRIVE)
             {
                 // When every item already has a status, the job can be statused even if statusing
                 // is not configured. An empty item list also passes this check.
-                if (job.Items.All(i => i.Status != RoutingStatus.None)) return true;
+                if (job.Items.All(i => i.Status != RoutingStatus.UNKNOWN)) return true;
 
                 // A job can't be statused if status isn't configured
                 if (StatusingNotConfigured(job)) return false;
@@ -671,7 +671,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     return FormatRoutingStatus("JobDetail_StatusChange", job.Status);
                 }
-                else if (job.ParentStop.Status != RoutingStatus.Arrived)
+                else if (job.ParentStop.Status != RoutingStatus.ARRIVE)
                 {
                     return Localization.GetString("Common_NotOnStop");
                 }

@@ -137,7 +137,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 JobName = newJobName,
                 JobId = newJobId,
                 Added = true,
-                Status = RoutingStatus.Arrived,
+                Status = RoutingStatus.ARRIVE,
                 JobType = GetJobType(parentStop),
                 ParentStop = parentStop
             };
@@ -153,10 +153,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (parentStop.StopType)
             {
-                case StopTypes.Delivery:
+                case StopTypes.DELIVERY:
                 case StopTypes.Door:
                 case StopTypes.LiveUnload:
-                    return StopTypes.Pickup;
+                    return StopTypes.PICKUP;
 
                 case StopTypes.Special:
                     return StopTypes.Dump;

@@ -140,8 +140,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public bool IsSuitableForCartGroup(Stop stop)
         {
             return stop.IsCustomerStop && !stop.IsLoadCartMember && (
-                stop.Status == RoutingStatus.Arrived
-                || stop.Status == RoutingStatus.Completed
+                stop.Status == RoutingStatus.ARRIVE
+                || stop.Status == RoutingStatus.COMPLETE
                 || stop.Status == RoutingStatus.Incomplete
                 || stop.Status == RoutingStatus.StartedService);
         }

@@ -14,15 +14,15 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (stop.Status)
             {
-                case RoutingStatus.Arrived:
-                case RoutingStatus.Completed:
+                case RoutingStatus.ARRIVE:
+                case RoutingStatus.COMPLETE:
                     if (stop.ParentTrip.ParentRoute.StopsInService.Any())
                         return false;
                     return stop.AllDependencyPickupsCompleted;
                 case RoutingStatus.Incomplete:
                 case RoutingStatus.StartedService:
                 case RoutingStatus.Drep:
-                case RoutingStatus.Reopened:
+                case RoutingStatus.REOPENED:
                     return true;
                 default: return false;
             }

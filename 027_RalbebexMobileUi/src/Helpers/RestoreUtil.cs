@@ -95,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 return;
             }
 
-            job.Status = RoutingStatus.Pending;
+            job.Status = RoutingStatus.PENDING;
             job.BeginTime = new DateTime();
             
             if (job.HasMeasures)
@@ -160,7 +160,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             RestoreItems(ps.Items);
                         }
 
-                        item.Status = RoutingStatus.Pending;
+                        item.Status = RoutingStatus.PENDING;
                         item.IsScanned = false;
                         item.ServiceTime = new DateTime();
                         item.FieldDataCollected = false;
@@ -176,7 +176,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                         // A finished parent job is reopened without touching its other items, so
                         // the restored item is not left under a closed job.
-                        if (item.ParentJob != null && item.ParentJob.Status != RoutingStatus.Pending && item.ParentJob.Status != RoutingStatus.Active)
+                        if (item.ParentJob != null && item.ParentJob.Status != RoutingStatus.PENDING && item.ParentJob.Status != RoutingStatus.Active)
                         {
                             RestoreJob(item.ParentJob, false, false);
                         }

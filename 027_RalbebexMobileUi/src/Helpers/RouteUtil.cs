@@ -303,7 +303,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // The post-trip check runs only once the final depot has been arrived at or
                     // departed. Before that, the mid-trip summary is shown instead.
                     var stop = route.ServicedTrip.FinalDepot;
-                    if (stop != null && (stop.Status == RoutingStatus.Arrived || stop.Status == RoutingStatus.Departed))
+                    if (stop != null && (stop.Status == RoutingStatus.ARRIVE || stop.Status == RoutingStatus.DEPART))
                     {
                         await StartPostTripSafetyCheck(complete, cancel);
                     }

@@ -201,7 +201,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				// all of them.
 				if (ItemsToClose.Count == 1)
 				{
-					await itemUtil.SetItemStatus(ItemsToClose.FirstOrDefault(), RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS, async () => { await CompleteReconcileStop(pI, jobToSend); }, null);
+					await itemUtil.SetItemStatus(ItemsToClose.FirstOrDefault(), RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS, async () => { await CompleteReconcileStop(pI, jobToSend); }, null);
 				}
 				else
 				{
@@ -210,7 +210,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					{
 						foreach (var item in ItemsToClose)
 						{
-							await itemUtil.SetItemStatus(item, RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS, null, null);
+							await itemUtil.SetItemStatus(item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS, null, null);
 						}
 					});
 					await CompleteReconcileStop(pI, jobToSend);
@@ -225,7 +225,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				ItemsToClose.ForEach(i =>
 				{
 					Routing.SetCompleteForItem(i);
-					if (i.ParentJob != null && (i.ParentJob.Status == RoutingStatus.Departed || i.ParentJob.Status == RoutingStatus.DepartedDeferred))
+					if (i.ParentJob != null && (i.ParentJob.Status == RoutingStatus.DEPART || i.ParentJob.Status == RoutingStatus.DepartedDeferred))
 					{
 						parentJobs.Add(i.ParentJob);
 					}
@@ -323,7 +323,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			// that case the stop is left untouched and only an error is logged.
 			if (Stop.Jobs.All(j => j.HasFinalStatus))
 			{
-				Stop.Status = RoutingStatus.Completed;
+				Stop.Status = RoutingStatus.COMPLETE;
 				Stop.DepartTime = DateTime.Now;
 
 				await FdUtil.ShowStopFD(Stop, "On_Complete", async () =>
@@ -333,7 +333,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					// may send status, and for this one.
 					if (Stop.IsCustomerStop && Config.EnableGeoStops && Stop.GeoStops.Where(s => s.Id != Stop.Id).All(s => s.HasFinalStatus || s.Status == RoutingStatus.Deferred))
 					{
-						Stop.GeostopFutureStatus = RoutingStatus.Completed;
+						Stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
 						var geoStops = Stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == Stop.Id).ToList();
 						await FieldDataService.ShowFieldDataForms("On_GeoComplete", RouteLevel.Stop, geoStops, async () => { await CompleteStop(previousStatus, afterStopCompleteUIAction); }, onBack, false);
 					}
@@ -463,7 +463,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 						// Runs after GetKeepOpenItems has already zeroed ActualPcs on split items,
 						// so those compare ActualPcs 0 with their remaining Pcs and become
 						// KeptOpen unless that remainder is 0.
-						item.Status = (item.ActualPcs == item.Pcs) ? RoutingStatus.Completed : RoutingStatus.KeptOpen; //set status of original items
+						item.Status = (item.ActualPcs == item.Pcs) ? RoutingStatus.COMPLETE : RoutingStatus.KEPT_OPEN; //set status of original items
 					});
 				}
 

@@ -100,7 +100,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     }
 
                     // count paused stops
-                    if (stop.Status == RoutingStatus.Paused)
+                    if (stop.Status == RoutingStatus.PAUSED)
                     {
                         pausedStopsCount++;
                     }
@@ -139,7 +139,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (configuration.NumberOfStopsAhead != 0)
             {
                 var stopUtil = Resolver.Resolve<StopUtil>();
-                var pendingOrPausedStops = stops.Where(s => s.Status.IsPending() || s.Status == RoutingStatus.Paused);
+                var pendingOrPausedStops = stops.Where(s => s.Status.IsPending() || s.Status == RoutingStatus.PAUSED);
                 if (!pendingOrPausedStops.Take(numberOfStopsAhead).Any(s => stopUtil.IsStopAvailableToStatus(s)))
                 {
                     if (pendingOrPausedStops.Skip(numberOfStopsAhead).Any(s => s.Status.IsPending()))

@@ -65,7 +65,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             var newStop = CloneStop(reopenItems);
 
             // Set to pending in route so it is added on sequence after
-            var statusToAdd = RoutingStatus.Pending;
+            var statusToAdd = RoutingStatus.PENDING;
             // When a signer is required, the new stop comes after the source stop, stays linked to
             // it and is added as complete.
             if (newStop.AuthSignerRequired)
@@ -76,7 +76,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 sourceStop.AuthSignerKeptOpenStop = newStop;
                 
                 // Add after other stops to not mess up sequencing
-                statusToAdd = RoutingStatus.Complete;
+                statusToAdd = RoutingStatus.COMPLETE;
 
                 // clear signee because setting the new stop's signature circularly sets the other signature
                 newStop.Signee = null;
@@ -92,7 +92,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Create Stop
             var newStop = SourceStop.CloneStop(cloneJobs: false);
-            newStop.Status = RoutingStatus.Pending;
+            newStop.Status = RoutingStatus.PENDING;
             // Every split keeps the first stop's Id, so splitting a split still points back to the
             // original stop.
             newStop.OriginalStopId = SourceStop.OriginalStopId ?? SourceStop.StopId;
@@ -164,7 +164,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 foreach (Job oldJob in oldJobs.ToList())
                 {
-                    newJobMap.AddClonedJobToStop(newStop, oldJob, RoutingStatus.Pending);
+                    newJobMap.AddClonedJobToStop(newStop, oldJob, RoutingStatus.PENDING);
                 }
             }
 

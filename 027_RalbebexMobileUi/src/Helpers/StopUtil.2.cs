@@ -216,19 +216,19 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 switch (stop.StopType)
                 {
-                    case StopTypes.StartDepot:
+                    case StopTypes.STARTDEPOT:
                     case StopTypes.Intermediate:
                         CheckArriveOperation(stop, Config.StartDepoArriveOperation);
                         break;
 
-                    case StopTypes.FinalDepot:
+                    case StopTypes.FINALDEPOT:
                         CheckArriveOperation(stop, Config.FinalDepoArriveOperation);
                         break;
 
                     case StopTypes.ProofOfDelivery:
                     case StopTypes.ProofOfPickUp:
                     case StopTypes.Convenience:
-                    case StopTypes.PickupAndDelivery:
+                    case StopTypes.BOTH:
                         CheckArriveOperation(stop, Config.CustomerStopArriveOperation);
                         break;
                     case StopTypes.Leadmiles:
@@ -295,7 +295,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     // Stops that are already final or already skipped are left alone, so repeating
                     // a skip does not reapply it.
-                    stop.GeoStops.Where(s => !s.HasFinalStatus && s.Status != RoutingStatus.Skipped)
+                    stop.GeoStops.Where(s => !s.HasFinalStatus && s.Status != RoutingStatus.SKIP)
                         .ForEach(s => SetSkipForStop(s));
                 }
                 Device.BeginInvokeOnMainThread(uiAction);
@@ -435,7 +435,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 // In this mode the open stops are closed through a reason page, and the final
                 // depot is advanced only after that page submits and has been popped.
-                var page = CloseStopReasonPage.Resolve(Container, openStops, RoutingStatus.MissedWithoutAttempt);
+                var page = CloseStopReasonPage.Resolve(Container, openStops, RoutingStatus.MISSWITHOUTATTEMPT);
 
                 page.OnSubmit = async () =>
                 {
@@ -455,11 +455,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
         private List<Stop> OpenStopsAtFinalDepot(Stop stop)
         {
-            if (stop.StopType == StopTypes.FinalDepot)
+            if (stop.StopType == StopTypes.FINALDEPOT)
             {
                 // The final depot itself is excluded, otherwise it would always count as an open
                 // stop.
-                var openStops = stop.ParentTrip.Stops.Where(s => !s.HasFinalStatus && s.StopType != StopTypes.FinalDepot).ToList();
+                var openStops = stop.ParentTrip.Stops.Where(s => !s.HasFinalStatus && s.StopType != StopTypes.FINALDEPOT).ToList();
                 // Returns null rather than an empty list when nothing is open, and SetEnroute
                 // relies on the null to choose its path.
                 if (openStops.Count > 0) return openStops;
@@ -524,7 +524,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 switch (e.ToStatus)
                 {
-                    case RoutingStatus.Enroute:
+                    case RoutingStatus.ENROUTE:
                         // Each stop is scheduled separately on the main thread, with an empty UI
                         // callback and the auto flag set.
                         foreach (var stop in e.StopsToStatus)
@@ -537,7 +537,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                         break;
 
-                    case RoutingStatus.Arrived:
+                    case RoutingStatus.ARRIVE:
                         Device.BeginInvokeOnMainThread(async () =>
                         {
                             // Only the first stop is arrived at. If StopsToStatus is null, the
@@ -679,7 +679,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // clears any stored reason.
                 if (stop.PlannedArrive > DateTime.Now)
                 {
-                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.EarlyArriveReport);
+                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_EARLY_ARRIVE);
 
                     var page = EarlyArriveStopReasonPage.Resolve(Container, stop);
 

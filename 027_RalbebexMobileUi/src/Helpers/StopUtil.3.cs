@@ -88,7 +88,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             InfoLog = "stop ID: " + stop.StopId
                         };
 
-                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Setting_Value_Bypass);
+                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_SCAN_CODE_BYPASS);
 
                         await warnDialog.ShowAsyncOnUI();
 
@@ -165,7 +165,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (status)
             {
-                case RoutingStatus.COMPLETED:
+                case RoutingStatus.COMPLETE:
                     await SetComplete(stop, uiAction);
                     break;
                 case RoutingStatus.BEGIN:
@@ -206,7 +206,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // are on.
             if (stop != null && Config.Is2020Mode && Config.RejectOrder)
             {
-                var closeStopReasonViewPage = CloseStopReasonPage.Resolve(Container, new List<Stop> { stop }, RoutingStatus.COMPLETED);
+                var closeStopReasonViewPage = CloseStopReasonPage.Resolve(Container, new List<Stop> { stop }, RoutingStatus.COMPLETE);
                 closeStopReasonViewPage.OnSubmit = () => OnCloseStopReasonViewPageSubmit(postRejectAction);
                 await Navigation.PushAsync(closeStopReasonViewPage);
             }
@@ -651,7 +651,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 // The latest completed stop of the same customer wins by DepartTime; with none
                 // found the stop itself is returned.
-                if (s != stop && s.Status == RoutingStatus.COMPLETED && s.CustomerNumber == stop.CustomerNumber)
+                if (s != stop && s.Status == RoutingStatus.COMPLETE && s.CustomerNumber == stop.CustomerNumber)
                 {
                     if (lastCompletedStop == null || lastCompletedStop.DepartTime < s.DepartTime)
                     {

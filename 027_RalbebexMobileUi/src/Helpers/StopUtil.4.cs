@@ -140,7 +140,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // The last action is recorded as Completed before any check, so it is set even when
             // one of the returns below stops the completion.
-            Routing.UpdateLastActionForStop(stop, RoutingStatus.Completed);
+            Routing.UpdateLastActionForStop(stop, RoutingStatus.COMPLETE);
 
             // Reconcile stops skip this check; other stops that cannot be completed while
             // unfinished end here with no callback.
@@ -178,7 +178,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // reconciliations can still be running when the stop reconciliation below
                     // starts.
                     stop.Jobs.Where(j => j.Status.IsPending()).ForEach(
-                        async j => await jobStatusUtil.ReconcileJob(RoutingStatus.Completed, j));
+                        async j => await jobStatusUtil.ReconcileJob(RoutingStatus.COMPLETE, j));
                 }
 
                 Resolver.Resolve<IReconcileService>().DoStopReconciliation(stop);
@@ -204,7 +204,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     Routing.SetEndForBreak(stop);
 
-                    if (Config.GpsEnabled && stop.StopType == StopTypes.Break)
+                    if (Config.GpsEnabled && stop.StopType == StopTypes.BREAK)
                         StartGpsListenerEvent?.Invoke(this, new StartGpsEventArgs());
                     return;
                 }
@@ -391,7 +391,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // The stop is flagged as voided before the reason page opens, so it stays flagged
                 // even if the page is not submitted.
                 stop.StopVoided = true;
-                CloseStopReasonPage closeStopReasonPage = CloseStopReasonPage.Resolve(Container, new List<Stop> { stop }, RoutingStatus.Completed);
+                CloseStopReasonPage closeStopReasonPage = CloseStopReasonPage.Resolve(Container, new List<Stop> { stop }, RoutingStatus.COMPLETE);
                 closeStopReasonPage.OnSubmit = async () =>
                 {
                     if (uiAction != null)
@@ -422,15 +422,15 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 case StopTypes.Alternate:
                 case StopTypes.IPSStop:
                     return true;
-                case StopTypes.Pickup:
+                case StopTypes.PICKUP:
                 case StopTypes.StockIn:
                     return true;
                 case StopTypes.Drop:
                 case StopTypes.StockOut:
                     return true;
-                case StopTypes.Depot:
+                case StopTypes.STARTDEPOT:
                     return true;
-                case StopTypes.Break:
+                case StopTypes.BREAK:
                 case StopTypes.Fueling:
                 case StopTypes.DriverAssist:
                 case StopTypes.ShiftChange:

@@ -31,7 +31,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (stop == null)
                 return;
 
-            var isAutoEnroute = stop.StopType == StopTypes.Depot ||
+            var isAutoEnroute = stop.StopType == StopTypes.STARTDEPOT ||
                                stop.StopType == StopTypes.Drop ||
                                stop.StopType == StopTypes.Haul;
 
@@ -43,7 +43,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                     // Depot stops, and stops whose trip has no stop list, enroute every stop of
                     // the route; others enroute only the stops of their own trip.
-                    if (stop.StopType == StopTypes.Depot || stop.ParentTrip?.Stops == null)
+                    if (stop.StopType == StopTypes.STARTDEPOT || stop.ParentTrip?.Stops == null)
                         goStops.AddRange(Routing?.Stops);
                     else
                         goStops.AddRange(stop.ParentTrip.Stops);
@@ -54,7 +54,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         // drop-off only, and a stop already enroute is skipped unless it is the
                         // selected stop.
                         if (!(gs.AllNonGeoDependencyPickupsFinished || gs.AllowDropOffOnly) ||
-                            !(gs.Status != RoutingStatus.Enroute || gs == stop)) return;
+                            !(gs.Status != RoutingStatus.ENROUTE || gs == stop)) return;
 
                         // Every enrouted stop shares the selected stop's EnroutedTime, so this
                         // must be set before SetEnrouteAsync runs.
@@ -223,7 +223,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.RejectStop);
+                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_REJECT_ORDER);
 
                 // The post-reject action is queued to the main thread, so it runs after this
                 // callback reaches the await on PopAsync.

@@ -24,7 +24,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			// Depart time and status are set before the odometer prompt. Both cancel paths put
 			// them back.
 			stop.DepartTime = DateTime.Now;
-			stop.Status = RoutingStatus.Complete;
+			stop.Status = RoutingStatus.COMPLETE;
 
 			// The odometer is never asked for on a break stop, even when the config calls for it.
 			OdometerService.CheckOdometer(checkOdC && !stop.IsBreak, Formatter.GetStopOdometerLabel(stop.ParentTrip.ParentRoute, "Odometer_End"),
@@ -56,7 +56,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			var previousStatus = stop.Status;
 
 			stop.DepartTime = DateTime.Now;
-			stop.Status = RoutingStatus.Complete;
+			stop.Status = RoutingStatus.COMPLETE;
 
 			OdometerService.CheckOdometer(checkOdC && !stop.IsBreak, Formatter.GetStopOdometerLabel(stop.ParentTrip.ParentRoute, "Odometer_End"),
 				async () => 
@@ -135,13 +135,13 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					// the normal form path.
 					var geoStops =
 						stop.GeoStops.Where(s => s.Id != stop.Id)
-							.All(s => s.HasFinalStatus || s.Status == RoutingStatus.None);
+							.All(s => s.HasFinalStatus || s.Status == RoutingStatus.UNKNOWN);
 
 					if (geoStops)
 					{
 						// The status is set ahead here so the geo forms treat this stop as
 						// complete before it is sent.
-						stop.GeostopFutureStatus = RoutingStatus.Complete;
+						stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
 
 						// The form list always includes this stop, together with the sibling stops
 						// that are ready to send their geo status.
@@ -286,11 +286,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				{
 					var geoStops =
 						stop.GeoStops.Where(s => s.Id != stop.Id)
-							.All(s => s.HasFinalStatus || s.Status == RoutingStatus.None);
+							.All(s => s.HasFinalStatus || s.Status == RoutingStatus.UNKNOWN);
 
 					if (geoStops)
 					{
-						stop.GeostopFutureStatus = RoutingStatus.Complete;
+						stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
 
 						var geostops =
 							stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id).ToList();
@@ -401,7 +401,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			var previousStatus = stop.Status;
 
 			stop.DepartTime = DateTime.Now;
-			stop.Status = RoutingStatus.Complete;
+			stop.Status = RoutingStatus.COMPLETE;
 
 			// Puts back the depart time and status set below, then calls the caller's cancel.
 			// Every step in the chain uses this one handler.
@@ -444,9 +444,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
 									// final or has no status.
 									if (stop.IsCustomerStop && Config.EnableGeoStops &&
 										stop.GeoStops.Where(s => s.Id != stop.Id)
-											.All(s => s.HasFinalStatus || s.Status == RoutingStatus.None))
+											.All(s => s.HasFinalStatus || s.Status == RoutingStatus.UNKNOWN))
 									{
-										stop.GeostopFutureStatus = RoutingStatus.Complete;
+										stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
 
 										var geostops =
 											stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id).ToList();
@@ -475,14 +475,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
 		public async Task DepartStopGroupContainCheckIn(Stop stop, bool checkOdC, bool isAutoComplete, bool isUnload)
 		{
 			stop.DepartTime = DateTime.Now;
-			stop.Status = RoutingStatus.Complete;
+			stop.Status = RoutingStatus.COMPLETE;
 
 			var ucUtil = new UnloadCartUtil(Container);
 			// The group is reconciled against Pending as the previous status, not against the
 			// stop's real earlier status.
-			await DepartStopReconciliationOnMainThread(stop.StopGroup,RoutingStatus.Pending, checkOdC, false, isAutoComplete, ucUtil);
+			await DepartStopReconciliationOnMainThread(stop.StopGroup,RoutingStatus.PENDING, checkOdC, false, isAutoComplete, ucUtil);
 			SetUnloadStatusIfNeeded(stop.StopGroup, isUnload);
-			Routing.SendSetStatusForStop(stop.StopGroup, RoutingStatus.Complete, false);
+			Routing.SendSetStatusForStop(stop.StopGroup, RoutingStatus.COMPLETE, false);
 		}
 
 		void SetUnloadStatusIfNeeded(Stop stop, bool isUnload)
@@ -500,14 +500,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
 		public async Task CloseStopGroupContainCheckIn(Stop stop, bool checkOdC, bool isAutoComplete, bool isUnload,bool manualComplete)
 		{
 			stop.DepartTime = DateTime.Now;
-			stop.Status = RoutingStatus.Complete;
+			stop.Status = RoutingStatus.COMPLETE;
 
 			// onCancel is null, so this path never calls back a caller on cancel.
-			await CloseStopGroupOnMainThreadAsName(stop.StopGroup,RoutingStatus.Pending, checkOdC, null, isAutoComplete,manualComplete);
+			await CloseStopGroupOnMainThreadAsName(stop.StopGroup,RoutingStatus.PENDING, checkOdC, null, isAutoComplete,manualComplete);
 			SetUnloadStatusIfNeeded(stop.StopGroup, isUnload);
 			if(manualComplete)
 				Routing.SendUnloadCartFieldDataForStopGroup(stop.UnloadCartGroupId);
-			Routing.SendSetStatusForStop(stop.StopGroup, RoutingStatus.Complete, false);
+			Routing.SendSetStatusForStop(stop.StopGroup, RoutingStatus.COMPLETE, false);
 		}
 
 		public async Task DepartAllStop(Stop stop, bool checkOdC, bool isAutoComplete)
@@ -517,7 +517,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			(stop.ParentTrip as Trip)?.GetAllDepartableItems().ForEach(s =>
 			 { 
 					s.DepartTime = DateTime.Now;
-					s.Status = RoutingStatus.Complete;
+					s.Status = RoutingStatus.COMPLETE;
 					normalStops.Add(s);
 			 });
 
@@ -526,10 +526,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				{
 					// Only float groups that are already final or have no status are departed. The
 					// others are left as they are.
-					if (f.HasFinalStatus || f.Status == RoutingStatus.None)
+					if (f.HasFinalStatus || f.Status == RoutingStatus.UNKNOWN)
 					{
 						f.DepartTime = DateTime.Now;
-						f.Status = RoutingStatus.Complete;
+						f.Status = RoutingStatus.COMPLETE;
 						floatStops.Add(f);
 					}
 				});
@@ -541,7 +541,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				await Task.Factory.StartNew(() => {
 					normalStops.ForEach(normalStop => Routing.SetCompleteForStop(normalStop, checkOdC, isAutoComplete, false, null));
 					var ucUtil = new UnloadCartUtil(Container);
-					floatStops.ForEach(floatStop => DepartStopReconciliationOnMainThread(floatStop, RoutingStatus.Pending, checkOdC, false, isAutoComplete,ucUtil).Wait());
+					floatStops.ForEach(floatStop => DepartStopReconciliationOnMainThread(floatStop, RoutingStatus.PENDING, checkOdC, false, isAutoComplete,ucUtil).Wait());
 				});
 			}
 
@@ -576,7 +576,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			{
 				// The status is reset before the unload cart group is cancelled, and onSuccess
 				// runs last, after both.
-				stop.Status = RoutingStatus.Pending;
+				stop.Status = RoutingStatus.PENDING;
 				stop.DepartTime = default(DateTime);
 
 				var ucUtil = new UnloadCartUtil(Container);
@@ -601,7 +601,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			}
 			else
 			{
-				stop.Status = RoutingStatus.Pending;
+				stop.Status = RoutingStatus.PENDING;
 				stop.DepartTime = default(DateTime);
 
 				await onSuccess();
@@ -625,21 +625,21 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				var normalStops = new List<Stop>();
 				(stop.ParentTrip as Trip)?.GetAllDepartableItems().ForEach(s =>
  				{ 
-						s.Status = RoutingStatus.Pending;
+						s.Status = RoutingStatus.PENDING;
 						normalStops.Add(s);
 				});
 
 				var floatStops = new List<Stop>();
 				new List<StopGroup>(Trip.GetAllAssociatedFloatStops(tripPlanViewModel.Routes)).ForEach(f =>
 					{
-						f.Status = RoutingStatus.Pending;
+						f.Status = RoutingStatus.PENDING;
 						floatStops.Add(f);
 					});
 
 				// Status messages are sent before the unload cart groups are cancelled and before
 				// the view refreshes.
-				normalStops.ForEach(normalStop => Routing.SendSetStatusForStop(normalStop, RoutingStatus.Pending));
-				floatStops.ForEach(floatStop => Routing.SendSetStatusForStop(floatStop, RoutingStatus.Pending));
+				normalStops.ForEach(normalStop => Routing.SendSetStatusForStop(normalStop, RoutingStatus.PENDING));
+				floatStops.ForEach(floatStop => Routing.SendSetStatusForStop(floatStop, RoutingStatus.PENDING));
 
 				var ucUtil = new UnloadCartUtil(Container);
 				floatStops.ForEach(fStop=>{ucUtil.CancelGroup(fStop);});

@@ -232,7 +232,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					return false;
 				}
 				return BlockCompleteUnfinishedDeliveryStop(stop, config);
-			case StopTypes.StartDepot:
+			case StopTypes.STARTDEPOT:
 				if (config.Is2020Mode)
 				{
 					return false;
@@ -263,7 +263,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				// Reaching here means work is still unfinished, so completion is blocked unless
 				// the configuration allows unfinished stops.
 				return !GetAllowCompleteUnfinishedStop(stop, config);
-			case StopTypes.Break:
+			case StopTypes.BREAK:
 				return false;
 			case StopTypes.MultiCourierDrop:
 				if (config.CustomerStopArriveOperation == ArriveOperation.Auto)
@@ -442,7 +442,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				{
 					if (route.SelectedStop.IsAdHocDepot)
 					{
-						if (route.SelectedStop.Status == RoutingStatus.Complete)
+						if (route.SelectedStop.Status == RoutingStatus.COMPLETE)
 						{
 							await Navigation.PushAsync<AdHocDepotDashboardView>();
 						}
@@ -459,7 +459,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					}
 					// A completed start depot with load confirmation enabled but no load time
 					// recorded opens the confirm load page first.
-					if (route.SelectedStop.StopType == StopTypes.StartDepot && !route.ConfirmLoadTime.IsValidDateTime() && Config.ConfirmLoad.IsEnabled() && route.SelectedStop.Status == RoutingStatus.Complete)
+					if (route.SelectedStop.StopType == StopTypes.STARTDEPOT && !route.ConfirmLoadTime.IsValidDateTime() && Config.ConfirmLoad.IsEnabled() && route.SelectedStop.Status == RoutingStatus.COMPLETE)
 					{
 						await Navigation.PushAsync<ConfirmLoadPage>();
 						return;
@@ -528,7 +528,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
 		private bool OkToShowAuthSignersPage(Stop stop)
 		{
-			if (stop != null && stop.AuthSignerRequired && stop.Status == RoutingStatus.Complete)
+			if (stop != null && stop.AuthSignerRequired && stop.Status == RoutingStatus.COMPLETE)
 			{
 				return true;
 			}
@@ -562,7 +562,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			foreach (Job job in stop.Jobs)
 			{
 				// Only items still in Enroute status count as pending here.
-				if (job.Items.FirstOrDefault((Item i) => i.Status == RoutingStatus.Enroute) != null)
+				if (job.Items.FirstOrDefault((Item i) => i.Status == RoutingStatus.ENROUTE) != null)
 				{
 					return true;
 				}

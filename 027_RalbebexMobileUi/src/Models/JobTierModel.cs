@@ -392,13 +392,13 @@ namespace Ralbebex.Mobile.Ui.Models
         {
             switch (status)
             {
-                case RoutingStatus.Complete:
+                case RoutingStatus.COMPLETE:
                     return "On_Complete";
-                case RoutingStatus.Exception:
+                case RoutingStatus.EXCEPTION:
                     return "On_Exception";
-                case RoutingStatus.Missed:
+                case RoutingStatus.MISSED:
                     return "On_Miss";
-                case RoutingStatus.MissedWithoutAttempt:
+                case RoutingStatus.MISSWITHOUTATTEMPT:
                     return "On_MissedWithoutAttempt";
                 default:
                     return null;

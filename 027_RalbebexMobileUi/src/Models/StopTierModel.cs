@@ -111,7 +111,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 {
                     key = "UnloadCartStopBackgroundColor";
                 }
-                else if (Stop.Status == RoutingStatus.New)
+                else if (Stop.Status == RoutingStatus.NEW)
                 {
                     key = "NewStopBackgroundColor";
                 }
@@ -353,7 +353,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 // No late colour once the stop has arrived or reached a final status, or when
                 // alerts are off.
                 if (Config.TimeBasedAlert != TimeBaseAlert.None &&
-                    Stop.Status != RoutingStatus.Arrived &&
+                    Stop.Status != RoutingStatus.ARRIVE &&
                     !Stop.HasFinalStatus)
                 {
                     TargetTimeStatus arriveTimeStatus = Config.TimeBasedAlert == TimeBaseAlert.Planned ? PlannedArriveTimeStatus : ProjectedArriveTimeStatus;

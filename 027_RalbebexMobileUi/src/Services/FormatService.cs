@@ -306,7 +306,7 @@ namespace Ralbebex.Mobile.Ui.Services
         {
             switch (status)
             {
-                case RoutingStatus.Arrived:
+                case RoutingStatus.ARRIVE:
                 case RoutingStatus.InProgress:
                     return GetColor("RoutingStatusBox_InProgress_Color");
                 default:
@@ -318,28 +318,28 @@ namespace Ralbebex.Mobile.Ui.Services
         {
             switch (stopType)
             {
-                case StopTypes.Start:
-                case StopTypes.End:
+                case StopTypes.STARTDEPOT:
+                case StopTypes.FINALDEPOT:
                 case StopTypes.Marker:
                     return GetColor("StopTypes_Depot_Color");
 
-                case StopTypes.Delivery:
+                case StopTypes.DELIVERY:
                 case StopTypes.DeliveryTime:
                     return GetColor("StopTypes_Delivery_Color");
 
-                case StopTypes.Pickup:
+                case StopTypes.PICKUP:
                 case StopTypes.PickupTime:
                     return GetColor("StopTypes_Pickup_Color");
 
-                case StopTypes.DeliveryPickup:
+                case StopTypes.BOTH:
                     return GetColor("StopTypes_Both_Color");
 
-                case StopTypes.Lunch:
-                case StopTypes.Fuel:
+                case StopTypes.LUNCH:
+                case StopTypes.FUEL:
                 case StopTypes.Service:
                 case StopTypes.Safety:
                 case StopTypes.Relief:
-                case StopTypes.Sleeper:
+                case StopTypes.SLEEP:
                     return GetColor("StopTypes_Break_Color");
 
                 default:

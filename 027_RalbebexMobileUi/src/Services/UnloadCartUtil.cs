@@ -30,7 +30,7 @@ namespace Ralbebex.Mobile.Ui.Services
 
     public List<Stop> GetCompletedStops()
     {
-      return UnloadCartGroup?.Where(s => s.Status == RoutingStatus.Completed).OrderBy(s => s.Sequence).ToList() ?? new List<Stop>();
+      return UnloadCartGroup?.Where(s => s.Status == RoutingStatus.COMPLETE).OrderBy(s => s.Sequence).ToList() ?? new List<Stop>();
     }
 
     public List<Stop> UnloadCartGroup
@@ -106,7 +106,7 @@ namespace Ralbebex.Mobile.Ui.Services
     {
       get
       {
-        return UnloadCartGroup?.Any(s => s.Status == RoutingStatus.Completed) ?? false;
+        return UnloadCartGroup?.Any(s => s.Status == RoutingStatus.COMPLETE) ?? false;
       }
     }
 
@@ -132,7 +132,7 @@ namespace Ralbebex.Mobile.Ui.Services
     public bool IsSuitableForCartGroup(Stop stop)
     {
       return stop.IsCustomerStop &&
-          !stop.IsUnloadCartMember && (stop.Status == RoutingStatus.Pending || stop.Status == RoutingStatus.Enroute);
+          !stop.IsUnloadCartMember && (stop.Status == RoutingStatus.PENDING || stop.Status == RoutingStatus.ENROUTE);
     }
   }
 }

@@ -78,7 +78,7 @@ namespace Ralbebex.Mobile.Ui.Util
             // The feature is tracked only when the stop has at least one form key.
             if (GetStopUrlKeys(stop).Any())
             {
-                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.MLX_EXECUTE_EXTERNAL_FORMS);
+                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_EXTERNAL_FORMS);
             }
 
             foreach (var urlKey in GetStopUrlKeys(stop))

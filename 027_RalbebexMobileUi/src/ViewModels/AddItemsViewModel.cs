@@ -420,17 +420,17 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private void LoadJobTypes()
         {
-            JobTypes = new List<StopTypes> { StopTypes.Delivery, StopTypes.Pickup };
+            JobTypes = new List<StopTypes> { StopTypes.DELIVERY, StopTypes.PICKUP };
             // Stop types that are not a job kind are mapped to Delivery or Pickup; without a stop,
             // the job's own type is used, or Delivery when there is no job either.
             if (ParentStop == null)
                 JobType = ParentJob?.JobType ?? JobTypes[0];
             else if (ParentStop.StopType == StopTypes.ArriveConfirmed || ParentStop.StopType == StopTypes.Unknown)
-                JobType = StopTypes.Delivery;
+                JobType = StopTypes.DELIVERY;
             else if (ParentStop.StopType == StopTypes.BreakTime)
-                JobType = StopTypes.Pickup;
+                JobType = StopTypes.PICKUP;
             else if (ParentStop.StopType == StopTypes.TryDelivery)
-                JobType = StopTypes.Delivery;
+                JobType = StopTypes.DELIVERY;
             else
                 JobType = ParentStop.StopType;
         }
@@ -710,7 +710,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             if (ParentJob == null)
                 return;
 
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Stops_AddedItems);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_ADD_ITEM);
 
             if (UseExistingJob())
                 AddItemsToExistingJob();

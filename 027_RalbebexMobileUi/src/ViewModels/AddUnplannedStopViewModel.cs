@@ -108,7 +108,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		}
 		public Color StopTypeTextColor => App.GetResourceColor(StopType == StopTypes.BreakChooseActivityType ? "DetailTextColor" : "TextColor");
 		public bool IsOffDuty => StopType == StopTypes.OffDuty;
-		public bool ShowUnplanned => StopToAdd.StopType == StopTypes.Unplanned || StopToAdd.StopType == StopTypes.Accident;
+		public bool ShowUnplanned => StopToAdd.StopType == StopTypes.UNPLANNED || StopToAdd.StopType == StopTypes.Accident;
 		public bool AddJobIsVisible => StopToAdd.StopType == StopTypes.Accident;
 		public bool ShowBreak => !ShowUnplanned;
 		public string RightInfo
@@ -280,7 +280,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		public void OnAddStopButtonClicked()
 		{
 			Logger.Information("Add stop button clicked");
-			if (StopType == StopTypes.Unplanned)
+			if (StopType == StopTypes.UNPLANNED)
 			{
 				// Only plain unplanned stops are checked for a customer number already on the
 				// trip. Accidents and breaks go straight on to status choice or customer copy.
@@ -475,7 +475,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		{
 			if (Config.IsMerchandiser)
 			{
-				if (StopToAdd.StopType != StopTypes.Unplanned)
+				if (StopToAdd.StopType != StopTypes.UNPLANNED)
 				{
 					StopToAdd.CustomerNumber = string.Empty;
 					StopToAdd.StopName = Localization.GetEnumString(StopType);
@@ -543,9 +543,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			// The stop type follows the jobs. Only pickups gives Pickup, only drop-offs gives
 			// DropOff, and any mix gives DropOffAndPickup. HasJobs is checked first, because All
 			// would be true on an empty list.
-			if (StopToAdd.Jobs.All(j => j.JobType == StopTypes.Pickup))
+			if (StopToAdd.Jobs.All(j => j.JobType == StopTypes.PICKUP))
 			{
-				StopToAdd.StopType = StopTypes.Pickup;
+				StopToAdd.StopType = StopTypes.PICKUP;
 			}
 			else if (StopToAdd.Jobs.All(j => j.JobType == StopTypes.DropOff))
 			{
@@ -553,7 +553,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			}
 			else
 			{
-				StopToAdd.StopType = StopTypes.DropOffAndPickup;
+				StopToAdd.StopType = StopTypes.BOTH;
 			}
 			return true;
 		}
@@ -621,23 +621,23 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 					if (breakInfo.BusinessEnabled)
 					{
-						stopTypes.Add(StopTypes.BreakBusiness);
+						stopTypes.Add(StopTypes.BUSINESS);
 					}
 					if (breakInfo.FuelEnabled)
 					{
-						stopTypes.Add(StopTypes.BreakFuel);
+						stopTypes.Add(StopTypes.FUEL);
 					}
 					if (breakInfo.SleepEnabled)
 					{
-						stopTypes.Add(StopTypes.BreakSleep);
+						stopTypes.Add(StopTypes.SLEEP);
 					}
 					if (breakInfo.LunchEnabled)
 					{
-						stopTypes.Add(StopTypes.BreakLunch);
+						stopTypes.Add(StopTypes.LUNCH);
 					}
 					if (breakInfo.BreakEnabled)
 					{
-						stopTypes.Add(StopTypes.BreakReg);
+						stopTypes.Add(StopTypes.BREAK);
 					}
 				}
 				return stopTypes;

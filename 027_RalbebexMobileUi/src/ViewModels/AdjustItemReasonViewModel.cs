@@ -284,7 +284,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected void UpdateMaps()
         {
-            PurposeCountMap = ItemFilterHelper.GetPurposeCountMap(RoutingStatus.Pending, ItemFilter.ALL_ITEMS);
+            PurposeCountMap = ItemFilterHelper.GetPurposeCountMap(RoutingStatus.PENDING, ItemFilter.ALL_ITEMS);
         }
     }
 }

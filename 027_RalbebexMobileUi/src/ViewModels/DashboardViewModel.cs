@@ -977,7 +977,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public async Task ProcessRequestRouteByName()
         {
             var reporterService = Resolver.Resolve<IAppCenterReporterService>();
-            reporterService.TrackFeature(AppFeatures.RequestRouteByName);
+            reporterService.TrackFeature(AppFeatures.FT_REQUEST_ROUTE_BY_NAME);
             var routeUtil = new RouteUtil(Container);
             await routeUtil.RouteManualEntry(false);
         }
@@ -1530,7 +1530,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private async Task ProcessScanRoute()
         {
             var reporterService = Resolver.Resolve<IAppCenterReporterService>();
-            reporterService.TrackFeature(AppFeatures.ProcessScanRoute);
+            reporterService.TrackFeature(AppFeatures.FT_SCAN_ROUTE);
             await LaunchPage(typeof(ScanRoutePage));
         }
 

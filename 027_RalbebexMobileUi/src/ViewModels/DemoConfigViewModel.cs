@@ -120,7 +120,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         bool IsGeofenceTarget(Stop stop)
         {
             // A geofence of zero or less means the stop has none, so it cannot be a target.
-            return (stop.Status == RoutingStatus.Enroute || stop.Status == RoutingStatus.Arrived) && stop.Geofence > 0;
+            return (stop.Status == RoutingStatus.ENROUTE || stop.Status == RoutingStatus.ARRIVE) && stop.Geofence > 0;
         }
 
         public void PublishFakeLocationChangeEvent( Stop stop, bool enterGeofence )

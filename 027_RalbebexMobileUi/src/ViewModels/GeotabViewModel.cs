@@ -51,7 +51,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         async Task OpenGeotabDrive()
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Geotab);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_GEOTAB);
             var pw = geotabSession.SessionId;
             // Placeholders in order: database, user name, session id, server.
             var url = string.Format(GeotabDriveUrl, geotabSession.Database, geotabSession.UserName, pw, geotabSession.Server);

@@ -101,7 +101,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // with a parent job. Anything else falls through to the alerts below.
             if (Route.SelectedItem.ParentStop.Status == RoutingStatus.OnSite || isLoadCart)
             {
-                if (Route.SelectedItem.Status == RoutingStatus.Pending && Route.SelectedItem.ParentJob != null)
+                if (Route.SelectedItem.Status == RoutingStatus.PENDING && Route.SelectedItem.ParentJob != null)
                 {
                     // In this mode the expected measures are confirmed through the status util. No
                     // free-text entry dialog is shown.
@@ -136,7 +136,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 Alert("Measures_YouAreNotAtThisStop", "Measures_CannotAdjustMeasures");
             }
 
-            if (Route.SelectedItem.Status != RoutingStatus.Pending)
+            if (Route.SelectedItem.Status != RoutingStatus.PENDING)
             {
                 Alert("Measures_TheItemIsNotPending", "Measures_CannotAdjustMeasures");
             }
@@ -224,7 +224,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             case MeasureChangeAction.Completed:
                                 await ItemStatusUtil.SetItemStatus(
                                     item,
-                                    RoutingStatus.Completed,
+                                    RoutingStatus.COMPLETE,
                                     ItemStatusUtil.CompleteOption.NoPrompt,
                                     () =>
                                     {

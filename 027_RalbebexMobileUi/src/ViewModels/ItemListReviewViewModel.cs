@@ -163,7 +163,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 						var itm = (ItemTierModel)tmb;
 						// Only exception items get a swipe button, and only the adjust action when
 						// allowed for that item; no buttons at all while payments are due.
-						if (!DisableSwipeGesture && itm.Status == RoutingStatus.Exception)
+						if (!DisableSwipeGesture && itm.Status == RoutingStatus.EXCEPTION)
 						{
 							var action = ButtonActionType.AdjustItem;
 							if (GetAvailableStatusesForItem(itm.Item).Contains(action))

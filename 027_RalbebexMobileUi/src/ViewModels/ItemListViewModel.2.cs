@@ -653,7 +653,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         // The check uses RemainingPcs of the scanned item, not of i, for every
                         // member of the group.
                         if (enableUnitsDialogForSingleScan || item.RemainingPcs == 1)
-                            await ItemStatusUtil.SetItemStatus(i, RoutingStatus.Complete, CompleteOption.ALLITEMS, null, null);
+                            await ItemStatusUtil.SetItemStatus(i, RoutingStatus.COMPLETE, CompleteOption.ALLITEMS, null, null);
                     });
                 }
                 else if (purpose.ScanCompletesItemEnabled)
@@ -681,18 +681,18 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 isSingleScan = true;
             }
 
-            await ProcessScannedItem(itemTM, RoutingStatus.Complete, option, isSingleScan, manualEntry,waitTillComplete);
+            await ProcessScannedItem(itemTM, RoutingStatus.COMPLETE, option, isSingleScan, manualEntry,waitTillComplete);
         }
 
         protected bool AllowReconcileAddItem(Stop stop)
         {
             switch (stop.StopType)
             {
-                case StopTypes.START_DEPOT:
+                case StopTypes.STARTDEPOT:
                     return Config.EnableStartDepotReconciliationAddItem;
-                case StopTypes.END_DEPOT:
+                case StopTypes.FINALDEPOT:
                     return Config.EnableFinalDepotReconciliationAddItem;
-                case StopTypes.ADHOC_DEPOT:
+                case StopTypes.ADHOCDEPOT:
                     // For an ad hoc depot, adding items depends on the reconcile direction. Any
                     // other stop type or direction gives false.
                     if (stop.ReconcileType == ReconcileType.ARRIVAL)

@@ -173,7 +173,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // Only a completion marks the item as scanned; other target statuses leave the
                 // flag untouched.
-                if (status == RoutingStatus.Completed)
+                if (status == RoutingStatus.COMPLETE)
                 {
                     itemTM.Item.IsScanned = true;
                 }
@@ -332,7 +332,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         private async void ReopenItems(List<Item> items)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.ReopenItem);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_REOPEN_ITEMS);
 
             // The busy message is updated per item with the finished and total counts, for example
             // 2 of 5.
@@ -544,7 +544,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // An item can be completed from the checked list only while it is pending and its stop
             // is in transit.
-            return (itemTM.Item.Status == RoutingStatus.Pending && itemTM.Item.ParentStop.Status == RoutingStatus.InTransit) && itemTM.ItemCompleteEnabled;
+            return (itemTM.Item.Status == RoutingStatus.PENDING && itemTM.Item.ParentStop.Status == RoutingStatus.InTransit) && itemTM.ItemCompleteEnabled;
         }
 
         public bool CanStatus

@@ -91,7 +91,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         // Does not apply to Start Depot
                         if (OkToShowPayments() == true)
                         {
-                            GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Routing_payment);
+                            GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_PAYMENTS);
                             Navigation.LaunchPageOnMainThread<PaymentListPage>();
                             return;
                         }
@@ -251,7 +251,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // Reconcile flags are copied from the pallet to its child items only at the final
             // depot, so those items keep the pallet's reconcile state once the pallet is broken.
-            if (Route.SelectedStop.StopType == StopTypes.FinalDepot)
+            if (Route.SelectedStop.StopType == StopTypes.FINALDEPOT)
             {
                 palletSurrogate.Items.ForEach(i =>
                 {
@@ -631,13 +631,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // do nothing and give no feedback.
             switch (stop.StopType)
             {
-                case StopTypes.StartDepot:
+                case StopTypes.STARTDEPOT:
                     // At the start depot, unknown barcodes are only handled when start depot
                     // reconciliation is required.
                     if (Config.StartDepotReconciliationRequired)
                         ProcessUnknownDepartReconcileBarcode(barcode, isScanned, Config.EnableStartDepotReconciliationAddItem);
                     break;
-                case StopTypes.FinalDepot:
+                case StopTypes.FINALDEPOT:
                     ProcessUnknownArriveReconcileBarcode(barcode, isScanned, Config.EnableFinalDepotReconciliationAddItem);
                     break;
                 case StopTypes.IntermediateDepot:

@@ -115,7 +115,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             && !job.BeginTime.IsValidDateTime() && !job.ParentStop.IsStartOrFinalDepot)
             {
                 var util = new JobStatusUtil(this.Container);
-                await util.SetJobStatus(job, RoutingStatus.Begun, done, cancel);
+                await util.SetJobStatus(job, RoutingStatus.BEGIN, done, cancel);
             }
             else
             {
@@ -207,7 +207,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             var palletIsVisible = IsVisibleInList(itModel);
             // Before the stop is arrived, the only choice offered is to show the pallet in the
             // list.
-            if (item.ParentStop.Status != RoutingStatus.Arrived)
+            if (item.ParentStop.Status != RoutingStatus.ARRIVE)
             {
                 var noStopDialog = new YesNoDialog
                 {
@@ -246,7 +246,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             // A complete item on a complete pallet is only reported, unless adjusting is allowed,
             // in which case it falls through to the adjust prompt.
-            if (ps.Status == RoutingStatus.Complete && item.Status == RoutingStatus.Complete && !AllowItemToBeAdjusted(item))
+            if (ps.Status == RoutingStatus.COMPLETE && item.Status == RoutingStatus.COMPLETE && !AllowItemToBeAdjusted(item))
             {
                 Alert("PalletItem_ItemComplete", item.ItemKey, null, null, true, false, null);
                 return;

@@ -78,7 +78,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   !(itm.Item is PalletSurrogate))
                   completeOption = ItemStatusUtil.CompleteOption.LASTITEM;
 
-               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETED, completeOption,
+               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETE, completeOption,
                   OnStatusSet,
                   OnStatusFailed);
             }
@@ -99,7 +99,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   }
                }
 
-               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETED, ItemStatusUtil.CompleteOption.ALLITEMS,
+               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS,
                   OnStatusSet,
                   OnStatusFailed);
             }

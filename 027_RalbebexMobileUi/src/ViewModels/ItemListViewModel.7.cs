@@ -161,7 +161,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     Route.SelectedItem = nonPartialCreditItems[0];
                     Task.Run(async () => await ItemStatusUtil.SetItemStatus(
                         Route.SelectedItem,
-                        RoutingStatus.Exception,
+                        RoutingStatus.EXCEPTION,
                         ItemStatusUtil.CompleteOption.None,
                         () => RemoveListItem(Route.SelectedItem.Id),
                         null
@@ -180,7 +180,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected void OnItemsRestored(IEnumerable<Item> itms)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.RestoreItems);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_RESTORE_ITEMS);
             itms.ForEach(i => {
                 // Added items are removed instead of restored.
                 if (i.IsAdded) {

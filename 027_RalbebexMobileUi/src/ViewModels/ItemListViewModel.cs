@@ -99,7 +99,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     }
                     else if (stop.IsAdHocDepot)
                     {
-                        appCenter.TrackFeature(AppFeatures.ReconcileAdHocDepot);
+                        appCenter.TrackFeature(AppFeatures.FT_RECONCILE_ADHOC);
                     }
                 }
 
@@ -395,7 +395,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // The buttons offered follow the item's available statuses.
             var ret = new ActionButtonCollection(buttonActions);
 
-            if (item.Status == RoutingStatus.NotStarted && IsSwipeUndoEnabled)
+            if (item.Status == RoutingStatus.PENDING && IsSwipeUndoEnabled)
             {
                 // Only a not-started item with swipe undo on gets this flag, and only while its
                 // stop is started.
@@ -493,7 +493,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         lastItem = ItemStatusUtil.CompleteOption.LASTITEM;
                     }
-                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.Completed, lastItem,
+                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.COMPLETE, lastItem,
                         () => tcs.SetResult(true), () => tcs.SetResult(false));
                 }
                 else
@@ -516,7 +516,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         }
                     }
 
-                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS,
+                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS,
                         () => tcs.SetResult(true), () => tcs.SetResult(false));
                 }
 
@@ -534,7 +534,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                 // Swiping an item that has already left not-started clears the undo state left by
                 // the previous swipe.
-                if (item.Item.Status != RoutingStatus.NotStarted)
+                if (item.Item.Status != RoutingStatus.PENDING)
                 {
                     RemovePreviousSwipe();
                 }

@@ -109,7 +109,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // A skipped or missed stop usually carries jobs in final states, and the default
                 // pending-and-begun filter would show an empty list, so the filter is widened to
                 // ALL before the rows are built.
-                if (Route.SelectedStop.Status == RoutingStatus.Skipped || Route.SelectedStop.Status == RoutingStatus.Missed)
+                if (Route.SelectedStop.Status == RoutingStatus.SKIP || Route.SelectedStop.Status == RoutingStatus.MISSED)
                 {
                     CurrentFilter = JobMenuFilter.ALL;
                 }
@@ -262,15 +262,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             switch (status)
             {
-                case RoutingStatus.Begin:
+                case RoutingStatus.BEGIN:
                     return "On_Begin";
                 case RoutingStatus.Finished:
                     return "On_Complete";
-                case RoutingStatus.Exception:
+                case RoutingStatus.EXCEPTION:
                     return "On_Exception";
-                case RoutingStatus.Missed:
+                case RoutingStatus.MISSED:
                     return "On_Miss";
-                case RoutingStatus.MissedWithoutAttempt:
+                case RoutingStatus.MISSWITHOUTATTEMPT:
                     return "On_MissedWithoutAttempt";
                 default:
                     return null;
@@ -353,13 +353,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // Skipped jobs are grouped with pending ones because a skipped job is still work
                 // to do at this stop; only Begin, Pending and Skipped pass the default filter.
                 case JobMenuFilter.PENDINGANDBEGIN:
-                    return (job.Status == RoutingStatus.Begin || job.Status == RoutingStatus.Pending || job.Status == RoutingStatus.Skipped) ? true : false;
+                    return (job.Status == RoutingStatus.BEGIN || job.Status == RoutingStatus.PENDING || job.Status == RoutingStatus.SKIP) ? true : false;
                 case JobMenuFilter.PENDING:
-                    return (job.Status == RoutingStatus.Pending || job.Status == RoutingStatus.Skipped) ? true : false;
+                    return (job.Status == RoutingStatus.PENDING || job.Status == RoutingStatus.SKIP) ? true : false;
                 case JobMenuFilter.BEGIN:
-                    return (job.Status == RoutingStatus.Begin) ? true : false;
+                    return (job.Status == RoutingStatus.BEGIN) ? true : false;
                 case JobMenuFilter.MISSED:
-                    return (job.Status == RoutingStatus.Missed) ? true : false;
+                    return (job.Status == RoutingStatus.MISSED) ? true : false;
                 case JobMenuFilter.COMPLETE:
                     return (job.Status == RoutingStatus.Finished) ? true : false;
                 // ALL is forced by LoadItems when the whole stop was skipped or missed, because
@@ -484,19 +484,19 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             switch ((ButtonActionType)actionType)
             {
                 case ButtonActionType.Begin:
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Begin);
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.BEGIN);
                     break;
                 case ButtonActionType.Missed:
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Missed);
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.MISSED);
                     break;
                 case ButtonActionType.Skip:
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Skipped);
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.SKIP);
                     break;
                 case ButtonActionType.Finish:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
                     break;
                 case ButtonActionType.Exception:
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Exception);
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.EXCEPTION);
                     break;
                 case ButtonActionType.Restore:
                     // Restore asks for confirmation and does not wait, so the switch ends before
@@ -584,15 +584,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 switch (option)
                 {
                     // Arrival has no job-level form check.
-                    case RoutingStatus.Arrival:
+                    case RoutingStatus.ARRIVE:
                         break;
-                    case RoutingStatus.Missed:
+                    case RoutingStatus.MISSED:
                         valueChanged = ShowFDWarning(jobs, (Job j) => "On_Miss", "Common_CheckedJobsContainsFDForMiss");
                         break;
-                    case RoutingStatus.Skipped:
+                    case RoutingStatus.SKIP:
                         valueChanged = ShowFDWarning(jobs, (Job j) => "On_Skip", "Common_CheckedJobsContainsFDForSkip");
                         break;
-                    case RoutingStatus.Exception:
+                    case RoutingStatus.EXCEPTION:
                         valueChanged = ShowFDWarning(jobs, (Job j) => "On_Exception", "Common_CheckedJobsContainsFD");
                         break;
                     case RoutingStatus.Finished:
@@ -600,7 +600,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         // own complete-form action.
                         valueChanged = ShowFDWarning(jobs, (Job j) => JobStatusUtil.IdentifyCompleteFD(j), "Common_CheckedJobsContainsFD");
                         break;
-                    case RoutingStatus.Begin:
+                    case RoutingStatus.BEGIN:
                         valueChanged = ShowFDWarning(jobs, (Job j) => "On_Begin", "Common_CheckedJobsContainsFDForBegin");
                         break;
                     default:
@@ -620,8 +620,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     // Miss and skip go through the multi-job helpers, which can affect other jobs
                     // at the stop; the completion callback is dropped on this path.
-                    case RoutingStatus.Missed:
-                    case RoutingStatus.Skipped:
+                    case RoutingStatus.MISSED:
+                    case RoutingStatus.SKIP:
                         SetSkipMissStatusForJob(jobs, option);
                         break;
                     default:
@@ -658,10 +658,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
             switch (option)
             {
-                case RoutingStatus.Missed:
+                case RoutingStatus.MISSED:
                     JobStatusUtil.MissJobOnStopWithMultipleJobs(jobs);
                     break;
-                case RoutingStatus.Skipped:
+                case RoutingStatus.SKIP:
                     JobStatusUtil.SkipJobOnStopWithMultipleJobs(jobs);
                     break;
             }
@@ -707,19 +707,19 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 switch (ba)
                 {
                     case ButtonActionType.Begin:
-                        dialog.AddOption("Common_Begin", async () => await SetJobStatus(jobs, RoutingStatus.Begin), false);
+                        dialog.AddOption("Common_Begin", async () => await SetJobStatus(jobs, RoutingStatus.BEGIN), false);
                         break;
                     case ButtonActionType.Finish:
                         dialog.AddOption("Common_Complete", async () => await SetJobStatus(jobs, RoutingStatus.Finished), false);
                         break;
                     case ButtonActionType.Exception:
-                        dialog.AddOption("Common_Exception", async () => await SetJobStatus(jobs, RoutingStatus.Exception), false);
+                        dialog.AddOption("Common_Exception", async () => await SetJobStatus(jobs, RoutingStatus.EXCEPTION), false);
                         break;
                     case ButtonActionType.Missed:
-                        dialog.AddOption("Common_Missed", async () => await SetJobStatus(jobs, RoutingStatus.Missed), false);
+                        dialog.AddOption("Common_Missed", async () => await SetJobStatus(jobs, RoutingStatus.MISSED), false);
                         break;
                     case ButtonActionType.Skip:
-                        dialog.AddOption("Common_Skip", async () => await SetJobStatus(jobs, RoutingStatus.Skipped), false);
+                        dialog.AddOption("Common_Skip", async () => await SetJobStatus(jobs, RoutingStatus.SKIP), false);
                         break;
                     case ButtonActionType.Restore:
                         dialog.AddOption("Common_Restore", () =>
@@ -858,7 +858,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // and some job has not sent its begin message; while it shows, the other buttons
                 // are hidden.
                 return StopUtil.BeginRequired(Route.SelectedStop) &&
-                       Route.SelectedStop.Status == RoutingStatus.Arrived &&
+                       Route.SelectedStop.Status == RoutingStatus.ARRIVE &&
                        !AllJobsHasBegun();
             }
         }
@@ -893,7 +893,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // Jobs can be statused only at an arrived or finished stop.
                 return Route?.SelectedStop != null
-                    && (Route.SelectedStop.Status == RoutingStatus.Arrived || Route.SelectedStop.Status == RoutingStatus.Finished);
+                    && (Route.SelectedStop.Status == RoutingStatus.ARRIVE || Route.SelectedStop.Status == RoutingStatus.Finished);
             }
         }
 
@@ -968,8 +968,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public async Task OnBeginClicked()
         {
             // Begins only pending jobs, and drops reconcile jobs unless they have dependencies.
-            var jobs = Route.SelectedStop.Jobs.Where(j => (!j.IsReconcileJob || j.HasDependencies) && j.Status == RoutingStatus.Pending).ToList();
-            await SetJobStatus(jobs, RoutingStatus.Begin);
+            var jobs = Route.SelectedStop.Jobs.Where(j => (!j.IsReconcileJob || j.HasDependencies) && j.Status == RoutingStatus.PENDING).ToList();
+            await SetJobStatus(jobs, RoutingStatus.BEGIN);
         }
         
         
@@ -1134,7 +1134,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // Measures can be edited by tap only at an arrived stop whose complete operation is
             // not AnyTime.
             if (Route.SelectedStop.CompleteOperation != CompleteOperation.AnyTime &&
-                Route.SelectedStop.Status == RoutingStatus.Arrived)
+                Route.SelectedStop.Status == RoutingStatus.ARRIVE)
             {
                 var tapGestureRecognizer = new TapGestureRecognizer();
                 tapGestureRecognizer.Tapped += (s, e) =>
@@ -1185,7 +1185,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                                     await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
                                     break;
                                 case MeasureChangeAction.Exception:
-                                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Exception);
+                                    await SetJobStatus(Route.SelectedJob, RoutingStatus.EXCEPTION);
                                     break;
                             }
                             CreateMeasureChilds();

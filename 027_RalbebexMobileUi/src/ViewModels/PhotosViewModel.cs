@@ -200,7 +200,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // The caption is generated before the add so its number counts the new photo.
                 var image = new FieldDataImageViewModel(Stop.Id, originalData, thumbData, GeneratePhotoCaption());
                 Photos.Add(image);
-                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.PhotoCaptured);
+                Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_CAPTURE_IMAGES);
 
                 Logger.Information("Photos - photo added");
                 HasPendingChanges = true;

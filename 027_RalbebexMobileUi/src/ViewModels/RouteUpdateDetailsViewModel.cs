@@ -147,7 +147,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 switch (stop.StopType)
                 {
-                    case StopTypes.Recharge:
+                    case StopTypes.RECHARGE:
                     case StopTypes.Unload:
                         switch (snapState)
                         {

@@ -114,7 +114,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // Done requires at least one validated job and no Pending ones. Jobs that are not
             // found or already assigned do not block it.
-            get { return !dummyStop.HasFinalStatus && !MoveUpIsVisible && Items.Any(i => i.Status == RoutingStatus.Validated) && !Items.Any(i => i.Status == RoutingStatus.Pending); }
+            get { return !dummyStop.HasFinalStatus && !MoveUpIsVisible && Items.Any(i => i.Status == RoutingStatus.Validated) && !Items.Any(i => i.Status == RoutingStatus.PENDING); }
         }
 
         public bool MoveUpIsVisible
@@ -150,7 +150,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private bool NoPendingOrComplete
         {
-            get { return !Items.Any(i => i.Status == RoutingStatus.Pending || i.Status == RoutingStatus.Complete); }
+            get { return !Items.Any(i => i.Status == RoutingStatus.PENDING || i.Status == RoutingStatus.COMPLETE); }
         }
 
         public Color InfoBackColor { get; set; }
@@ -226,9 +226,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 int unknownCount = 0;
                 Items.ForEach(job =>
                 {
-                    if (job.Status == RoutingStatus.NotFound)
+                    if (job.Status == RoutingStatus.NOT_FOUND)
                         ++notFoundCount;
-                    else if (job.Status == RoutingStatus.Assigned)
+                    else if (job.Status == RoutingStatus.ASSIGNED)
                         ++assignedCount;
                     else if (job.Status != RoutingStatus.Validated)
                         ++unknownCount;
@@ -380,7 +380,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             Match match = notFoundRegEx.Match(desc);
             if (match.Success)
-                job.Status = RoutingStatus.NotFound;
+                job.Status = RoutingStatus.NOT_FOUND;
             return match.Success;
         }
 
@@ -399,7 +399,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             Match match = assignedRegEx.Match(desc);
             if (match.Success)
             {
-                job.Status = RoutingStatus.Assigned;
+                job.Status = RoutingStatus.ASSIGNED;
                 // A successful Regex match reports every group defined in the pattern, so with
                 // this pattern the count is always 6 (the whole match plus five groups). The else
                 // branch only guards a changed pattern.
@@ -612,7 +612,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             if (dummyStop.IsFinalDepot && dummyStop.HasFinalStatus)
             {
                 // update the local status if job completed on the server, as local job status is not synchronized
-                dummyStop.Status = RoutingStatus.Pending;
+                dummyStop.Status = RoutingStatus.PENDING;
             }
 
             var list = new List<ScanRouteJobTierModel>();
@@ -660,7 +660,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 JobId = barcode,
                 JobName = barcode,
                 JobKey = barcode,
-                Status = RoutingStatus.Pending,
+                Status = RoutingStatus.PENDING,
                 Sequence = Items.Count,
             };
             job.SetDependencies(dummyStop);

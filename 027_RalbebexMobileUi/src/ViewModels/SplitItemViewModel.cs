@@ -113,9 +113,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                     // Statuses other than New, Complete or WorkComplete fall through and deny
                     // every operation.
-                    if (pi.Status == RoutingStatus.Complete || pi.Status == RoutingStatus.WorkComplete)
+                    if (pi.Status == RoutingStatus.COMPLETE || pi.Status == RoutingStatus.WorkComplete)
                         return complete.GetEntry(state, operation);
-                    else if (pi.Status == RoutingStatus.New)
+                    else if (pi.Status == RoutingStatus.NEW)
                         return pending.GetEntry(state, operation);
                 }
                 catch (Exception e)

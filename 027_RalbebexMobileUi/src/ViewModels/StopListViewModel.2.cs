@@ -205,7 +205,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				// and the selected stop must be arrived.
 				return customerStopsInGeoStop != null &&
 					customerStopsInGeoStop.Count > 1 &&
-					stop.Status == RoutingStatus.Arrived;
+					stop.Status == RoutingStatus.ARRIVE;
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         Config.BroadcastCompleteMessageEnabled &&
                         selectedStop != null &&                     // exactly 1 customer, depot or fuel stop must be checked
                         selectedStop.IsCustomerStop &&				// only customers have visit/non-visit messages
-                        selectedStop.Status == RoutingStatus.Complete) // only for completed stops
+                        selectedStop.Status == RoutingStatus.COMPLETE) // only for completed stops
                     {
                         var messagePrompt = Config.BroadcastCompleteMessagePrompt;
                         // A configured prompt text wins. Otherwise the localized default is used.
@@ -513,7 +513,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			LoadCartUtil lcUtil = Resolver.Resolve<LoadCartUtil>();
 			// A load group cannot be dismissed while any stop on the serviced trip is arrived or
 			// paused. The driver only gets a warning.
-			if (Resolver.Resolve<IRoute>().ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.Arrived || s.Status == RoutingStatus.Paused))
+			if (Resolver.Resolve<IRoute>().ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.ARRIVE || s.Status == RoutingStatus.PAUSED))
 			{
 				new WarningDialog { Message = "LoadCart_ArrivedOrPausedStopWarn" }.Show();
 			}
@@ -601,7 +601,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 					// visited or suspended, and is not a depot. The first failing stop ends the
 					// loop. With nothing checked, transfer is not allowed.
 					if (!(
-						(status == RoutingStatus.Pending) ||
+						(status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
 						(status == RoutingStatus.Suspended)))
@@ -641,7 +641,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 					// Stops with any other status are skipped here, not rejected. This list can be
 					// shorter than the checked entries, and an empty list means no page is opened.
-					if ((status == RoutingStatus.Pending) ||
+					if ((status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
 						(status == RoutingStatus.Suspended))

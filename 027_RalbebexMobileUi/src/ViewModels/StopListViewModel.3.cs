@@ -40,8 +40,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   if (current.IsSelected) {
                      switch (current.Status) {
                      case RoutingStatus.InService:
-                     case RoutingStatus.Arrived:
-                     case RoutingStatus.Delayed:
+                     case RoutingStatus.ARRIVE:
+                     case RoutingStatus.DELAYED:
                      case RoutingStatus.DelayEnded:
                      case RoutingStatus.Resumed:
                         this.Route.SelectedStop = current.Stop;
@@ -85,7 +85,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          // that can is added, so 4 are shown. The rest are removed.
          if (base.Config.NumberOfStopsAhead > 0 && this.CurrentStopFilter != MobileLink.Core.Ui.Enums.StopMenuFilter.CompletedStops) {
             System.Collections.Generic.List <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> all = System.Linq.Enumerable.ToList <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> (System.Linq.Enumerable.Where <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> ((System.Collections.Generic.IEnumerable <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase>)filteredStops, (Ralbebex.Mobile.Ui.Models.SwipeTierModelBase stm) => {
-               return stm.Status == RoutingStatus.Enroute || Ralbebex.Mobile.Routing.Model.Enums.RoutingStatusExtensions.IsPending (stm.Status);
+               return stm.Status == RoutingStatus.ENROUTE || Ralbebex.Mobile.Routing.Model.Enums.RoutingStatusExtensions.IsPending (stm.Status);
             }));
             System.Collections.Generic.List <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> min = System.Linq.Enumerable.ToList <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> (System.Linq.Enumerable.Take <Ralbebex.Mobile.Ui.Models.SwipeTierModelBase> (all, base.Config.NumberOfStopsAhead));
             // With no pending or en-route stops there is nothing to cap, so the list is left
@@ -406,7 +406,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
       void ResumeDraft (Ralbebex.Mobile.Ui.Models.StopTierModel stm)
       {
          // The last status change is replayed only when drafts exist and a status was recorded.
-         if (Ralbebex.Mobile.Persistence.FieldData.Utils.FDFormInstanceUtil.HasDrafts (stm.Stop, Ralbebex.Mobile.FieldData.Entities.FDFormInstanceType.Stop) && stm.Stop.LastStatusChange != RoutingStatus.None) {
+         if (Ralbebex.Mobile.Persistence.FieldData.Utils.FDFormInstanceUtil.HasDrafts (stm.Stop, Ralbebex.Mobile.FieldData.Entities.FDFormInstanceType.Stop) && stm.Stop.LastStatusChange != RoutingStatus.UNKNOWN) {
             this.SetStopStatus (stm.TierId, stm.Stop.LastStatusChange);
          }
       }

@@ -535,7 +535,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 Message = Config.Is2020Mode ? "RouteDetail_Cancel" : "RouteDetail_Abandon",
                 OnOk = async () =>
                 {
-                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.RouteCancel);
+                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_CANCEL_ROUTE);
                     StopTimers();
                     await RouteUtil.AbandonRoute();
                     // Returns to the root page on the main thread once the route is abandoned.
@@ -605,11 +605,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             {
                                 if (i.Status.IsMissed())
                                 {
-                                    i.Status = RoutingStatus.NotStarted;
+                                    i.Status = RoutingStatus.PENDING;
                                 }
                             });
                         }
-                        j.Status = RoutingStatus.NotStarted;
+                        j.Status = RoutingStatus.PENDING;
                     }
                 });
             }
@@ -864,7 +864,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // Colours apply only while the stop is enroute. In every other status the label shows
             // black on white with regular weight.
-            bool disableColor = stop.Status != RoutingStatus.Enroute;
+            bool disableColor = stop.Status != RoutingStatus.ENROUTE;
             // Arrive, depart and combined modes share the arrive and depart colours, while the two
             // configured-hours modes use the low and high colours. Any other mode leaves the
             // labels unchanged.

@@ -77,7 +77,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				// list is returned.
 				if (Stop.GetCompletionOperation(checkedStops.Select(model => model.Stop)) == CompleteOperation.Departure)
 				{
-					if (checkedStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.Arrived))
+					if (checkedStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.ARRIVE))
 					{
 						return checkedStops;
 					}
@@ -93,7 +93,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 		private async Task CreateUnloadCartGroup(List<StopTierModel> stms)
 		{
-			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.UnloadCartSending);
+			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_UNLOAD_CART);
 			await CreateCartGroup(Container.Resolve<UnloadCartUtil>(), stms);
 			CurrentStopFilter = StopMenuFilter.UnloadCart;
 			ResetItems();
@@ -102,7 +102,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 		private async Task CreateLoadCartGroup(List<StopTierModel> stms)
 		{
-			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.LoadCartStart);
+			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_LOAD_CART);
 			var lcu = Container.Resolve<LoadCartUtil>();
 			await CreateCartGroup(lcu, stms);
 			OnPropertyChanged(nameof(LoadCartVisible));
@@ -178,7 +178,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				{
 					// GetMultipleGeoStopsChecked already checked these conditions; a non-empty
 					// result always meets them here.
-					if (geoStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.Arrived))
+					if (geoStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.ARRIVE))
 					{
 						var operationAction = Stop.GetCompletionOperation(geoStops.Select(model => model.Stop));
 						if (operationAction == CompleteOperation.Departure)
@@ -283,7 +283,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// <summary>
 		/// Status is compared as an int on both sides.
 		/// </summary>
-		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => (int)s.Status == (int)RoutingStatus.New);
+		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => (int)s.Status == (int)RoutingStatus.NEW);
 
 		#region MoveUp and MoveDown related methods and properties
 
@@ -324,7 +324,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// </summary>
 		private bool IsValidReseqStatus(RoutingStatus status)
 		{
-			return status == RoutingStatus.New || status == RoutingStatus.Arrived || status == RoutingStatus.Updated;
+			return status == RoutingStatus.NEW || status == RoutingStatus.ARRIVE || status == RoutingStatus.Updated;
 		}
 
 		private bool IsValidReseqStop(Stop stop)
@@ -421,7 +421,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			foreach (var item in items)
 			{
 				var vm = ItemTierModelFactory.Create(item, Container, Config, null);
-				if (vm.Status != RoutingStatus.Completed && vm.Match(scanValue))
+				if (vm.Status != RoutingStatus.COMPLETE && vm.Match(scanValue))
 				{
 					yield return item;
 				}

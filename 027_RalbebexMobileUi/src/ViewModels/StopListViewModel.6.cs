@@ -61,18 +61,18 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private static bool IsEnrouteItemOnOpenStop(Item item)
         {
             // An item counts only while its parent stop exists and has no final status.
-            return item.Status == RoutingStatus.Enroute && item.ParentStop != null && !item.ParentStop.HasFinalStatus;
+            return item.Status == RoutingStatus.ENROUTE && item.ParentStop != null && !item.ParentStop.HasFinalStatus;
         }
 
         private static bool IsCompletedItemOnCompletedStop(Item item)
         {
             // Voided items count like completed ones, but only when the parent stop is completed
             // or missed.
-            if (item.Status == RoutingStatus.Completed || item.Status == RoutingStatus.Voided)
+            if (item.Status == RoutingStatus.COMPLETE || item.Status == RoutingStatus.Voided)
             {
                 if (item.ParentStop != null)
                 {
-                    return item.ParentStop.Status == RoutingStatus.Completed || item.ParentStop.HasMissedStatus;
+                    return item.ParentStop.Status == RoutingStatus.COMPLETE || item.ParentStop.HasMissedStatus;
                 }
             }
             return false;

@@ -132,7 +132,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         
         public async Task CreateCartGroup(List<StopTierModel> stms)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Uncarting);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_UNLOAD_CART);
             await CreateCartGroup(Resolver.Resolve<UnloadCartUtil>(), stms);
             CurrentStopFilter = StopMenuFilter.UnloadCart;
             ResetItems();

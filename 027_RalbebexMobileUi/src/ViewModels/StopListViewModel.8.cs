@@ -31,7 +31,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         async Task LoadCart(List<StopTierModel> stms)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.LoadCart);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_LOAD_CART);
             var loadCartUtil = Resolver.Resolve<LoadCartUtil>();
 
             // The cart group must exist before the LoadCartVisible change is raised and loading
@@ -122,7 +122,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             {
                                 // The reopened status is applied to all items of the record, not
                                 // just the scanned one.
-                                await ItemStatusUtil.SetItemStatus(item, RoutingStatus.reopened, ItemStatusUtil.CompleteOption.ALLITEMS);
+                                await ItemStatusUtil.SetItemStatus(item, RoutingStatus.REOPENED, ItemStatusUtil.CompleteOption.ALLITEMS);
                             }
                         };
 

@@ -303,7 +303,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 if (lastStop != null)
                 {
                     var find = Route.ServicedTrip.Stops.FirstOrDefault(s => s.Id == lastStop.Id);
-                    if (find != null && find.Status == RoutingStatus.Complete)
+                    if (find != null && find.Status == RoutingStatus.COMPLETE)
                     {
                         Geosense.CancelAutoCompleteFinalDepot();
                         StopProgressBar();
@@ -345,7 +345,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // With the trip started and a depot selected, the status and select-all buttons
                 // refresh only if some departure stop is on route.
-                if (Route.IsTripStarted && Route.SelectedStop.StopType == StopTypes.Depot)
+                if (Route.IsTripStarted && Route.SelectedStop.StopType == StopTypes.STARTDEPOT)
                 {
                     if (anyOnRoute)
                     {
@@ -364,7 +364,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         switch (Route.SelectedStop.Status)
                         {
                             case RoutingStatus.OnRoute:
-                            case RoutingStatus.Arrived:
+                            case RoutingStatus.ARRIVE:
                             case RoutingStatus.InYard:
                             case RoutingStatus.OnLightActivity:
                                 OnPropertyChanged("StatusIconIsVisible");

@@ -94,7 +94,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // Runs on a thread-pool thread, so nothing in here may touch UI elements.
             return Task.Run(() =>
             {
-                GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.GenerateNewVueReceipt);
+                GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_RECEIPTS_VUE);
                 // All three format parts arrive as Base64 UTF-8, and a null or empty part becomes
                 // an empty string.
                 string template = FromBase64String(chosenReceiptFormat.Template);

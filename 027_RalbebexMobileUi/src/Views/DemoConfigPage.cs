@@ -234,7 +234,7 @@ namespace Ralbebex.Mobile.Ui.Views
 				var popupDialog = new PopupListDialog { Title = "DemoGeofenceOptions_Title" };
 				// Entering the geofence is offered only for an arrived stop; leaving it is always
 				// offered.
-				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.Arrived)
+				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.ARRIVE)
 				{
 					AddMenuOption(popupDialog, enrouteStop, true, "DemoGeofenceOptions_EnterStopGeofence");
 				}

@@ -245,7 +245,7 @@ namespace Ralbebex.Mobile.Ui.Views
 
 			// Stop and cart figures show only when arrived at the stop or working the load cart;
 			// otherwise a not-at-this-stop alert shows.
-			if (ViewModel.Route?.SelectedStop?.Status == RoutingStatus.Arrived || ViewModel.IsLoadCart)
+			if (ViewModel.Route?.SelectedStop?.Status == RoutingStatus.ARRIVE || ViewModel.IsLoadCart)
 			{
 				ifBar.LeftLabelPath = nameof(ItemListViewModel.LeftInfo);
 				ifBar.RightLabelPath = nameof(ItemListViewModel.RightInfo);

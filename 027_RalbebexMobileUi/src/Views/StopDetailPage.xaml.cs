@@ -320,7 +320,7 @@ namespace Ralbebex.Mobile.Ui.Views
             ViewModel.TextLow = ViewModel.TextHigh = XScannableView.App.GetDefaultTextColor();
             ViewModel.AttrLow = ViewModel.AttrHigh = FontAttributes.None;
 
-            if (ViewModel.SelectedStop.Status == Routing.Model.Enums.RoutingStatus.COMPLETED)
+            if (ViewModel.SelectedStop.Status == Routing.Model.Enums.RoutingStatus.COMPLETE)
             {
                 ViewModel.TextLow = ViewModel.TextHigh = XScannableView.App.GetResourceColor("TimeAlertTextColor");
 

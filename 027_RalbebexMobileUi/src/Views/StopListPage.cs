@@ -215,7 +215,7 @@ namespace Ralbebex.Mobile.Ui.Views
 
     private void OnMapClicked()
     {
-      Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.OpenMap);
+      Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_VISUALIZE_ROUTE);
       Navigation.LaunchPageOnMainThread<MapWebViewPage>();
     }
 
@@ -317,7 +317,7 @@ namespace Ralbebex.Mobile.Ui.Views
       string message="";
       // Only a completion has its own busy message; any other status passes an empty key to the
       // busy display.
-      if(e.Status==RoutingStatus.Completed)
+      if(e.Status==RoutingStatus.COMPLETE)
       {
         message="StopDetail_CompletingStop";
       }

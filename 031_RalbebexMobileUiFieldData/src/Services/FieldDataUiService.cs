@@ -124,7 +124,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                 //Track Feature : FormIfTripExceeded
                 if (action.Equals(FormActions.OnExceedTripDistance) && forms != null && forms.Any())
                 {
-                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FormIfTripExceeded);
+                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_TRIP_MAX_DIST);
                 }
 
                 PreProcessFormFields(forms, owner);
@@ -202,7 +202,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
         {
             if (action == null)
                 return false;
-            var forms = SqlService.GetFieldDataForms(action, RouteLevel.Route, StopTypes.Any, ownerId);
+            var forms = SqlService.GetFieldDataForms(action, RouteLevel.Route, StopTypes.NONE, ownerId);
             return forms != null && forms.Any();
         }
 
@@ -370,7 +370,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                 }
             });
 
-            LogFdInfo(forms, action, level,StopTypes.Any,$"(geostops)");
+            LogFdInfo(forms, action, level,StopTypes.NONE,$"(geostops)");
 
             FormIndex = 0;
             await ShowFdFormForGeostops(forms, dict, action, level, null, owners, onSubmitSuccessful, onBack, sfPresented:sfPresented);
@@ -696,7 +696,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                     // put back. The stop stays in its real state, and only the intent-sent flag is
                     // saved.
                     var st = stop.Status;
-                    stop.Status = RoutingStatus.Completed;
+                    stop.Status = RoutingStatus.COMPLETE;
                     Container.Resolve<IStatusMessageBroadcastService>()
                         .BroadcastStopStatusMessage(stop, msg, MessageBroadcastType.BroadcastType.Local);
                     stop.Status = st;
@@ -1037,7 +1037,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
         public void ClearFieldDataForm(string action, RouteLevel level,string formName, string ownerId)
         {
             // Get static data for FD form if it exists and create the page
-            var form = SqlService.GetFieldDataFormByName(action, level, StopTypes.All, ownerId, formName);
+            var form = SqlService.GetFieldDataFormByName(action, level, StopTypes.NONE, ownerId, formName);
 
             form?.Fields?.ForEach(f => ClearFdField(f));
         }

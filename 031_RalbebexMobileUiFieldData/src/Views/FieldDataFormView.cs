@@ -205,7 +205,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
 			button.Command = new Command(() =>
 			{
-				Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FdSaveDraft);
+				Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_FD_DRAFTS);
 
 				// The draft is saved before ExitForms, so it persists even though every form is
 				// left.

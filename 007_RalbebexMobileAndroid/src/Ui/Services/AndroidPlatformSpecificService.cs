@@ -203,7 +203,7 @@ namespace Ralbebex.Mobile.Android.Ui.Services
 
         public void OpenHOSApplication(string action = null, Dictionary<string, string> args = null)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.HOS);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_HOS);
 
             var listOfPkgNames = new List<string> { 
                 "com.ralbebex.smartfleet",

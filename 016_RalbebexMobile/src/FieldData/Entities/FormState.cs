@@ -4,6 +4,15 @@ namespace Ralbebex.Mobile.FieldData.Entities
 		/// <summary>
 		/// Numeric values are fixed and may be stored, so do not renumber them.
 		/// </summary>
-		NONE = 0, Draft = 1, Submitted = 2, Sent = 3
+		NONE = 0,
+		Unknown = NONE,
+		Open = NONE,
+		Draft = 1,
+		FormDraft = Draft,
+		DRAFT = Draft,
+		NotFinished = Draft,
+		Submitted = 2,
+		Closed = Submitted,
+		Sent = 3
 	}
 }

@@ -22,12 +22,15 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("1")]
         Flat,
+        Value = Flat,
         /// <summary>
         /// Something being charged, transacted, or adjusted by a per unit measure; such as mileage.
         /// Possible Usage: mileage, 
         /// </summary>
         [XmlEnum("2")]
         PerUnit,
+        Unit = PerUnit,
+        UnitOfMeasure = PerUnit,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total of the entire stop payment: 
         /// stop flat amount plus total of non-tax adjustments and total of tax adjustments.
@@ -35,6 +38,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("3")]
         NetAmountDue,
+        Total = NetAmountDue,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total of the entire transaction (commonly a stop): 
         /// stop flat amount plus total of non-tax adjustments only.
@@ -42,10 +46,18 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("4")]
         NetAmountDueNoTax,
+        TotalMinusTax = NetAmountDueNoTax,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total product config amount.
         /// </summary>
         [XmlEnum("5")]
-        ProductTotal
+        ProductTotal,
+        // Values that only callers name.
+        Percent = 6,
+        CalculatePercentage = Percent,
+        NetDueDuring = 7,
+        NetDueLater = 8,
+        GallonsShrOwnrAC = 9,
+        SummaryAC = 10,
     }
 }

@@ -13,6 +13,8 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("0")]
         Neither = 0,
+        None = Neither,
+        NoCredit = Neither,
         /// <summary>
         /// Credits Payment Check
         /// </summary>
@@ -22,6 +24,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// Debits Payment Check
         /// </summary>
         [XmlEnum("2")]
-        Debit = 2
+        Debit = 2,
+        Charge = Debit,
     }
 }

@@ -13,15 +13,23 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("1")]
         EntireStop = 1,
+        Stop = EntireStop,
+        Customer = EntireStop,
         /// <summary>
         /// Payment for the Job on a Stop.
         /// </summary>
         [XmlEnum("2")]
         JobOnStop = 2,
+        OneJob = JobOnStop,
+        Job = JobOnStop,
         /// <summary>
         /// Payment for a Job not on a Stop.
         /// </summary>
         [XmlEnum("3")]
-        JobNotOnStop = 3
+        JobNotOnStop = 3,
+        Order = JobNotOnStop,
+        // Values that only callers name.
+        AdHoc = 4,
+        PaymentType = 5,
     }
 }

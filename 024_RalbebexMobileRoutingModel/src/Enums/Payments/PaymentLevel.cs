@@ -14,6 +14,10 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("3")]
         JobNotOnStop = 3,
          [XmlEnum("4")]
-        AdHoc = 4 
+        AdHoc = 4,
+        // Values that only callers name.
+        PaymentType = 5,
+        BatchUnallocated = 6,
+        MultiOrder = 7,
     }
 }

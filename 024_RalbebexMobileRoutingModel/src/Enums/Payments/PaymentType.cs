@@ -13,6 +13,8 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("0")]
         None = 0,
+        Unknown = None,
+        Undefined = None,
         /// <summary>
         /// Cash Payment
         /// </summary>
@@ -28,10 +30,17 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         /// </summary>
         [XmlEnum("5")]
         Credit = 5,
+        CreditCard = Credit,
         /// <summary>
         /// Credit Memo Transaction
         /// </summary>
         [XmlEnum("6")]
-        CreditMemo = 6
+        CreditMemo = 6,
+        PaymentMemo = CreditMemo,
+        // Values that only callers name.
+        Charge = 7,
+        AdHoc = 8,
+        Delivery = 9,
+        ManualEntry = 10,
     }
 }

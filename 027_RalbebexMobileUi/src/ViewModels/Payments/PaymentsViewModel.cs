@@ -119,7 +119,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels.Payments
                 // The stop is marked Departed only while the request is built and broadcast, then
                 // its status is put back, so the stop itself is not left changed.
                 var savedStatus = stop.Status;
-                stop.Status = RoutingStatus.Departed;
+                stop.Status = RoutingStatus.DEPART;
                 var request = builder.BuildCompleteStopRequest(stop, new MessageConfig(Commands.BROADCASTSTATUSUPDATE));
 
                 Container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(stop, request, MessageBroadcastType.BroadcastType.Intent);

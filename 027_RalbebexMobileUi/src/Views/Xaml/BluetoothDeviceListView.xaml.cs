@@ -75,7 +75,7 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.Scanner);
+                        Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_SCANNING);
                         MlxViewModel.SetBusy(false);
                         OnPropertyChanged("ConnectionStatus");
                     }

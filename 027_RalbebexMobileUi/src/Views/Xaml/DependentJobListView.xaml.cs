@@ -80,13 +80,13 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
         {
             switch (status)
             {
-                case Routing.Model.Enums.RoutingStatus.Completed:
+                case Routing.Model.Enums.RoutingStatus.COMPLETE:
                     return "On_Complete";
-                case Routing.Model.Enums.RoutingStatus.Exception:
+                case Routing.Model.Enums.RoutingStatus.EXCEPTION:
                     return "On_Exception";
-                case Routing.Model.Enums.RoutingStatus.Skipped:
+                case Routing.Model.Enums.RoutingStatus.SKIP:
                     return "On_Miss";
-                case Routing.Model.Enums.RoutingStatus.MissedWithoutAttempt:
+                case Routing.Model.Enums.RoutingStatus.MISSWITHOUTATTEMPT:
                     return "On_MissedWithoutAttempt";
                 default:
                     return null;
