@@ -12,6 +12,10 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
         NegativeToken,
         OpenParenthesisToken,
         CloseParenthesisToken,
-        EmptyToken
+        EmptyToken,
+        OperandToken,
+        BooleanValueToken,
+        ParenthesisToken,
+        StringToken
     };
 }
