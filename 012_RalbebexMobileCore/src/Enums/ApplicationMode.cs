@@ -7,28 +7,29 @@ namespace Ralbebex.Mobile.Core.Enums
     public enum ApplicationMode
     {
         TRACKER,
-        Mobile = TRACKER,
-        TripBasedMonitoring = TRACKER,
         TRACKDRIVER,
-        Driver = TRACKDRIVER,
         DELIVERY,
-        Routing = DELIVERY,
-        LMD_Delivery = DELIVERY,
-        SingleServerWithGroups = DELIVERY,
         MERCHANDISER,
-        MultiStopModification = MERCHANDISER,
         DVSC,
         T2020,
-        TripSnapshotConfigRetrieval = T2020,
-        // Values that only callers name.
-        TripManifest = 6,
-        LMD_Offload = 7,
-        Themeless = 8,
-        ThinClient = 9,
-        OFFLINE = 10,
-        Offline = OFFLINE,
-        TEST = 11,
-        DemoMode = 12,
-        InspectOnly = 13,
+
+        // Other names the code uses for the modes above.
+        Offline = TRACKER, OFFLINE = TRACKER,
+        Driver = TRACKDRIVER,
+        Routing = DELIVERY, LMD_Delivery = DELIVERY,
+        MultiStopModification = MERCHANDISER,
+        InspectOnly = DVSC,
+
+        // Modes that no name above stands for.
+        TEST = 6,
+        TripBasedMonitoring,
+        TripSnapshotConfigRetrieval,
+        DemoMode,
+        Mobile,
+        TripManifest,
+        LMD_Offload,
+        Themeless,
+        ThinClient,
+        SingleServerWithGroups,
     };
 }

@@ -9,10 +9,9 @@ namespace Ralbebex.Mobile.Core.Enums
         Stopped,
         Cleanup,
         Paused,
-        Minimized = Paused,
         Resumed,
         ACTIVATED = Resumed,
-        // Values that only callers name.
-        OnConnectivityChange = 5,
+        Minimized,
+        OnConnectivityChange
     }
 }

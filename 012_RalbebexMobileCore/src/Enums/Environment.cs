@@ -6,18 +6,16 @@ namespace Ralbebex.Mobile.Core.Enums
     public enum Environment
     {
         Production,
-        prod = Production,
         PreProduction,
-        uat = PreProduction,
         Demo,
         Lab = 4,
         DisasterRecovery,
-        dr = DisasterRecovery,
-        // Values that only callers name.
-        Unknown = 6,
-        Dev = 7,
-        Qual = 8,
-        Customer = 9,
-        DESKTOP = 10,
+
+        // Other names the code uses.
+        Dev = Lab,
+        DESKTOP = Demo,
+        Unknown = 3,
+        Qual = 6,
+        Customer = 7
     }
 }

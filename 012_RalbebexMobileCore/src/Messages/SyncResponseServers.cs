@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
@@ -28,6 +29,43 @@ namespace Ralbebex.Mobile.Core.Messages
 
         [XmlIgnore()]
         [DefaultValue(false)] public bool IsBroken { get; set; }
+    }
+}
+
+namespace Ralbebex.Mobile.Core.Messages
+{
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", ElementName = "Servers", IsNullable = false)]
+    public partial class SyncResponseServers
+    {
+        [XmlElement("Server", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public List<SyncResponseServer> Server { get; set; }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", ElementName = "Services", IsNullable = false)]
+    public partial class SyncResponseServices
+    {
+        [XmlAttribute()]
+        public string ServiceName { get; set; }
+
+        [XmlElement("Service", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public SyncResponseService[] Service { get; set; }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", ElementName = "Service", IsNullable = false)]
+    [DebuggerDisplay("Name={Name}")]
+    public partial class SyncResponseService
+    {
+        [XmlAttribute()]
+        public string Name { get; set; }
+
+        [XmlAttribute()]
+        public string URL { get; set; }
     }
 }
 

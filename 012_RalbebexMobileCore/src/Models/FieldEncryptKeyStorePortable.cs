@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -47,6 +48,20 @@ namespace Ralbebex.Mobile.Core.Models
 				return null;
 			}
 			return new FieldCrypterPortable(fieldCrypter);
+		}
+
+		/// <summary>
+		/// Looks the client certificate up by its friendly name in the user's certificate store;
+		/// p1 and p2 are the tenant and role lists.
+		/// </summary>
+		public IFieldCrypter ForKey(string clientCerAlias, string scopeId, NetworkCredential credentials, uint ks, object p1, object p2, string applicationId, ref string statusMessage)
+		{
+			using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+			{
+				store.Open(OpenFlags.ReadOnly);
+				var cert = store.Certificates.OfType<X509Certificate2>().FirstOrDefault(c => c.FriendlyName == clientCerAlias);
+				return ForKey(cert, scopeId, credentials, ks, p1 as string, p2 as string, applicationId, ref statusMessage);
+			}
 		}
 
 		public uint GetSeqno(string b64data) => FieldCrypter.getSeqno(b64data);

@@ -603,6 +603,15 @@ namespace Ralbebex.Mobile.Core.Services
             return File.GetCreationTime(GetSplashFilename());
         }
 
+        /// <summary>
+        /// Field-data forms are kept in the database, not in a file, so this is always the dummy
+        /// date that stands for no valid timestamp.
+        /// </summary>
+        public DateTime GetFieldDataTStampFromFile()
+        {
+            return DateTime.MinValue.AddHours(1).AddMinutes(1);
+        }
+
         public string GetDbFileName()
         {
             return Path.Combine(privatePath, DATABASE_FILE_NAME);
