@@ -9,7 +9,6 @@ using Unity;
 using Ralbebex.Mobile.Core.Models;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Model.Models;
-using Ralbebex.Mobile.Dvir.Model.Services.Read;
 using Ralbebex.Mobile.Persistence.Dvir.Interfaces;
 using Ralbebex.Mobile.Persistence.Interfaces;
 using Ralbebex.Mobile.UiControls.Utilities;

@@ -371,5 +371,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         WarnedPending = 1103,
         WorkComplete = 1104,
         WrongAddress = 1105,
+        COLLECTED_AS_LOOSE = 1106,
     }
 }

@@ -113,6 +113,20 @@ namespace Ralbebex.Mobile.Routing.Model.Models
             LogInvalidValue(value, name);
             return 0;
         }
+
+        /// <summary>
+        /// A negative value logs a warning and becomes 0.
+        /// </summary>
+        private T ToPositiveNum<T>(T value, string name) where T : IComparable<T>
+        {
+            if (value.CompareTo(default(T)) >= 0)
+            {
+                return value;
+            }
+
+            LogInvalidValue(value.ToString(), name);
+            return default(T);
+        }
         #endregion
 
         #region property backing fields

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Util;
-using Ralbebex.Mobile.Routing.Entity;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
 using GARVEVEX.Foundation.Core.Interfaces;

@@ -1,4 +1,4 @@
-using GARVEVEX.Foundation.Core;
+using UnityExt = GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -19,7 +19,6 @@ using System.Collections.Generic;
 
 using System.Xml.Xsl;
 using System.Runtime.InteropServices;
-using Ralbebex.Mobile.Routing.Model.Tables;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Web;
 

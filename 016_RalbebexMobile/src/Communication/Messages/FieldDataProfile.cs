@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Ralbebex.Mobile.FieldData.Xml;
-using Ralbebex.Mobile.Routing.Model.Converters;
 using Ralbebex.Mobile.Routing.Model.Models;
 
 namespace Ralbebex.Mobile.Communication.Messages {
