@@ -2,7 +2,6 @@
 
 using GARVEVEX.Foundation.Core.Xml;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Exceptions;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
@@ -36,6 +35,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 		private const string DEMO_ROUTE_FILE_NAME	   = "Route.xml";
 		private const string DEMO_FIELDDATA_FILE_NAME	   = "FD.xml";
 		private const string ORDER_ASSIGNED_RESP		   = "Order already assigned to Route Route-123, Truck Truck-456, Driver Driver-789";
+		private const string ORDER_NOT_FOUND_RESP		   = "Order not found";
 
 		/// <summary>
 		/// A mapping of order number or AssignedDevice ID to scan route status description.  This saves the last used
@@ -348,7 +348,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 			GetProfileRequest profileRequestMsg = Serializer.Deserialize<GetProfileRequest>( requestBody );
 
 			// Only return demo data for field data
-			if ( profileRequestMsg.Profiles.Any( p => p.Type == ProfileType.FIELD_DATA ) )
+			if ( profileRequestMsg.Profiles.Any( p => p.Type == ProfileType.FieldData ) )
 				{
 				await PublishDemoData( cmd, requestBody, DEMO_FIELDDATA_FILE_NAME );
 				}
@@ -603,4 +603,13 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 		}
 
 	#endregion // WGlnDemoCommunicator
+
+	/// <summary>
+	/// Status of one job in a scan-route reply: 0 is OK, anything else is not.
+	/// </summary>
+	internal static class ScanRouteJobStatus
+		{
+		public const int OK = 0;
+		public const int NOT_OK = 1;
+		}
 	}

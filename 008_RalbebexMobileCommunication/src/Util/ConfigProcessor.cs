@@ -683,7 +683,7 @@ namespace Ralbebex.Mobile.Communication.Util
             // DVSC inspections count only when enabled and Config.IsDVSC is false.
             var featuresByConditionalConfigPropName = new Dictionary<string, (AppFeatures feature, Func<string, object, bool> conditionFunc)>
             {
-                { "TimeBasedAlert", (AppFeatures.FT_TBASE_ALERTS, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.Off) },
+                { "TimeBasedAlert", (AppFeatures.FT_TBASE_ALERTS, (p, cfg) => GetValue<TimeBaseAlert>(p, cfg) != TimeBaseAlert.None) },
                 { "NumberOfStopsAhead",   (AppFeatures.FT_STOPS_AHEAD, (p, cfg) => GetValue<int>(p, cfg) != 0) },
                 { "ConfirmLoad", (AppFeatures.FT_CONFIRM_LOAD, (p, cfg) => GetValue<ConfirmLoadMode>(p, cfg) != ConfirmLoadMode.Off) },
                 { "EnableDVSCInspection", (AppFeatures.FT_DVSC_ENABLED, (p, cfg) => GetValue<bool>(p, cfg) && !Config.IsDVSC) },

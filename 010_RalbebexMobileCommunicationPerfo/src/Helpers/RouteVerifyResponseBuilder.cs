@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 
 using Ralbebex.Mobile.Routing.Messages;
-using Ralbebex.Mobile.Routing.Model.Describable;
 using Ralbebex.Mobile.Core.Exceptions;
 using Ralbebex.Mobile.Core.Interfaces;
 
@@ -87,7 +86,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             HashSet<string> set = new HashSet<string>();
 
             // Every record in this table is cast to RouteRecord, so each must be of that type.
-            List<EMobileRecord> list = MemTableStore.getMemRecordStore("RouteRecord");
+            var list = MemTableStore.getMemRecordStore("RouteRecord");
             foreach (EMobileRecord record in list)
             {
                 string key = BuildRouteKey(record as RouteRecord);

@@ -1,5 +1,4 @@
 using System.Linq;
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using SQLite;
 using Ralbebex.Mobile.Communication.Perform.Sync;
@@ -109,7 +108,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         {
             var csv = new Sync.CsvStringBuilder();
 
-            csv.Append(EMobileRecord.GetSyncStatusString(syncStatus));
+            csv.Append(GetSyncStatusString(syncStatus));
             csv.Append(luid);
             csv.Append(workflowItemExpectedId);
             csv.Append(orderId);

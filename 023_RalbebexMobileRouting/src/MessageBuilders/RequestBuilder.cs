@@ -15,7 +15,6 @@ using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing.Messages;
-using Ralbebex.Mobile.Routing.Messages.Util;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
@@ -349,7 +348,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if (Config.Is2020Mode && !UseMF)
             {
                 RouteLevel level1 = default;
-                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, ref level1);
+                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, out level1);
                 formAction = MobileFormActions.ConvertToFDAction(formAction, r);
             }
 
@@ -554,7 +553,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if (field.IsType("scan"))
             {
                 // A scanned value is reported as Manual and an unscanned one as Automatic.
-                fld.Mode = fdValue.Scanned ? ServiceMode.Manual : ServiceMode.Automatic;
+                fld.Mode = fdValue.Scanned ? ServiceMode.Manual : ServiceMode.Geosensing;
             }
 
             // Follow-up fields are nested under this element: repeatable ones go into RFields and

@@ -19,8 +19,6 @@ using Ralbebex.Mobile.Routing.Messages;
 using Unity;
 using Ralbebex.Mobile.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Extensions;
-using Ralbebex.Mobile.FieldData.Models;
-using Ralbebex.Mobile.Persistence.Routing.Models;
 using Ralbebex.Mobile.Routing.Utils;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.GlympseInterfaces;

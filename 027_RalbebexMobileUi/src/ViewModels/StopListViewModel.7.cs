@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Core.Controls;
-using GARVEVEX.Foundation.Ui.Core.Helpers;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
@@ -211,8 +209,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             await Navigation.LaunchPageOnMainThreadAsync<ItemListPage>();
         }
 
-
-        public Action<Stop> BeginItemLevelStop { get; set; }
 
         public async void StartDepotComplete(StopTierModel stm)
         {

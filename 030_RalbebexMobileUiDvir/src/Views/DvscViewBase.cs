@@ -9,8 +9,6 @@ using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
-using GARVEVEX.Foundation.Ui.Dialogs.Layouts.Interfaces;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 
@@ -54,12 +52,12 @@ namespace Ralbebex.Mobile.Ui.Dvir.Views
             // already is.
             if (ViewModel.GPSActionForScreen == ModelEnums.GPSState.StartGPS)
             {
-                Resolver.Resolve<DvscLocationService>().StartGpsListening();
+                Resolver.Resolve<IDvscLocationService>().StartGpsListening();
             }
 
             if (ViewModel.GPSActionForScreen == ModelEnums.GPSState.StopGPS)
             {
-                Resolver.Resolve<DvscLocationService>().StopGPSListening();
+                Resolver.Resolve<IDvscLocationService>().StopGPSListening();
             }
         }
 

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Unity;
 using Unity.Resolution;
 using GARVEVEX.Foundation.Scanning.Models;
-using GARVEVEX.Foundation.Ui.Controls.Controls;
 using Ralbebex.Mobile.Ui.UiElements;
 using GARVEVEX.Foundation.Ui.Controls.Interfaces;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
@@ -81,7 +80,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 			form.SetBusy(true, Localization.GetString("FD_Loading"));
 
 			Title = form.Name;
-			var titleBarHeight = ExtDevice.OnPlatform(compare: 20, elseWhat: 0);
+			var titleBarHeight = ExtDevice.OnPlatform(20, 0);
 
 			// Explicit layouts reserve 5 units of bottom padding; stacked layouts reserve none.
 			var buttonBarHeight = form.Data.UseExplicitLayout ? 5 : 0;
