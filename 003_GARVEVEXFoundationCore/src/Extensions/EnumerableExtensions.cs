@@ -50,6 +50,14 @@ namespace GARVEVEX.Foundation.Core.Extensions
         }
 
         /// <summary>
+        /// The non-empty parts of the text in order; empty or no text gives an empty list.
+        /// </summary>
+        public static List<string> ToList(this string text, char separator)
+        {
+            return (text ?? string.Empty).Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>
         /// Waits for the task at most the given time; false when the time ran out first.
         /// </summary>
         public static async Task<bool> AwaitFor(this Task task, int timeoutMilliseconds)

@@ -38,6 +38,9 @@ namespace Ralbebex.Mobile.Core.Messages
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string ActivityLabel { get; set; }
 
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Description { get; set; }
+
         [System.Xml.Serialization.XmlElementAttribute("Form", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public List<MobileChildFormXml> Forms { get; set; }
 

@@ -11,6 +11,7 @@ using Ralbebex.Mobile.GlympseInterfaces;
 using Glympse.EnRoute;
 using Glympse.Toolbox;
 using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 using Xamarin.Forms;
 
 namespace Ralbebex.Mobile.GlympseServices

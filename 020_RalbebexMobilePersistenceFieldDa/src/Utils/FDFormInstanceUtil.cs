@@ -312,7 +312,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Utils
             }
         }
 
-        public static bool HasDrafts(object owner, FDFormInstanceType formType = FDFormInstanceType.Unknown)
+        public static bool HasDrafts(this object owner, FDFormInstanceType formType = FDFormInstanceType.Unknown)
         {
             return HasDrafts(GetOwnerId(owner), GetOwnersParentKey(owner), formType);
         }
@@ -332,7 +332,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Utils
             return GetFormInstances(ownerId, parentId, formType, formState).Any();
         }
 
-        public static bool HasFinishedForms(object owner, FDFormInstanceType formType)
+        public static bool HasFinishedForms(this object owner, FDFormInstanceType formType)
         {
             return HasFinishedForms(GetOwnerId(owner), GetOwnersParentKey(owner), formType);
         }
@@ -480,7 +480,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Utils
             return oldField;
         }
 
-        public static void DeleteDraftInstances(object owner, FDFormInstanceType formType = FDFormInstanceType.Finished)
+        public static void DeleteDraftInstances(this object owner, FDFormInstanceType formType = FDFormInstanceType.Finished)
         {
             DeleteDraftInstances(GetOwnerId(owner), GetOwnersParentKey(owner), formType);
         }

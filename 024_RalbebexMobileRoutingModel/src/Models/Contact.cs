@@ -145,7 +145,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
         /// <summary>
         /// The ID list is copied through its string form, giving the copy its own list.
         /// </summary>
-        public Contact CopyContact(Contact from, Contact to)
+        public static Contact CopyContact(Contact from, Contact to)
         {
             to.ContactId = from.ContactId;
             to.FirstName = from.FirstName;

@@ -102,7 +102,7 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
         {
             dynamic owner = EntityUtil.GetOwnerById(Container.Resolve<IRoute>(), ownerId, out RouteLevel level);
             return SafeEvaluateExpression<T>(expression, owner,
-                () => GetPropertyValue(ownerId, expression));
+                (Func<dynamic>)(() => GetPropertyValue(ownerId, expression)));
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
 
             // If the label is not a formula, it falls back to a path lookup on the entity. Plain
             // text without '@' comes back unchanged through DefaultExpression.
-            configurableRowValue.LeftLabel = Decrypter.Decrypt(SafeEvaluateExpression(tokens[0], entity, () => GetEntityValue(entity, tokens[0])));
+            configurableRowValue.LeftLabel = Decrypter.Decrypt(SafeEvaluateExpression(tokens[0], entity, (Func<dynamic>)(() => GetEntityValue(entity, tokens[0]))));
 
             if (tokens.Length >= 2)
             {
@@ -190,7 +190,7 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
                     // recognised as a formula.
                     tokens[2] = tokens[2].TrimStart(' ');
                     // The right label falls back to its own literal text, not to an entity lookup.
-                    configurableRowValue.RightLabel = Decrypter.Decrypt(SafeEvaluateExpression(tokens[2], entity, () => tokens[2]));
+                    configurableRowValue.RightLabel = Decrypter.Decrypt(SafeEvaluateExpression(tokens[2], entity, (Func<dynamic>)(() => tokens[2])));
 
                     // Any fifth or later token is ignored, and so is the right value, unless there
                     // are exactly four tokens.

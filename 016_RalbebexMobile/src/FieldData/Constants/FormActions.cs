@@ -74,5 +74,46 @@ namespace Ralbebex.Mobile.FieldData.Constants {
 		public const string GeoMWA = "On_GeoMissedWithoutAttempt";
 		public const string GeoComplete = "On_GeoComplete";
         public const string UnloadCartComplete = "On_UnloadcartComplete";
+
+		// Names callers use for the actions above (route, stop and job events, and the mobile-form
+		// actions of stops).
+		public const string OnNone = NONE;
+		public const string OnArrive = Arrive;
+		public const string OnManualArrive = ManualArrive;
+		public const string OnExceedTripDistance = ExceedTripDistance;
+		public const string OnGeoEnroute = GeoEnroute;
+		public const string OnGeoArrive = GeoArrive;
+		public const string OnGeoComplete = GeoComplete;
+		public const string JobOnBegin = Begin;
+		public const string JobOnComplete = Complete;
+		public const string RouteOnDelay = Delay;
+		public const string RouteOnEndOfTrip = EndOfTrip;
+		public const string RouteOnForceEot = ForceEndOfTrip;
+		public const string RouteExceedTripDistance = ExceedTripDistance;
+		public const string StopOnEnroute = Enroute;
+		public const string StopOnArrive = Arrive;
+		public const string StopOnLateArrival = ArriveLate;
+		public const string StopOnManualArrive = ManualArrive;
+		public const string StopOnBegin = Begin;
+		public const string StopOnBreak = Break;
+		public const string StopOnDelay = Delay;
+		public const string StopOnComplete = Complete;
+		public const string StopOnSkip = Skip;
+		public const string StopOnMiss = Miss;
+		public const string StopOnMissedWithoutAttempt = MissedWithoutAttempt;
+		public const string StopOnGeoEnroute = GeoEnroute;
+		public const string StopOnGeoArrive = GeoArrive;
+		public const string StopOnGeoLateArrival = GeoLateArrival;
+		public const string StopOnGeoDelay = GeoDelay;
+		public const string StopOnGeoComplete = GeoComplete;
+		public const string StopOnGeoSkip = GeoSkip;
+		public const string StopOnGeoMiss = GeoMiss;
+		public const string StopBegin = MobileFormActions.StopBegin;
+		public const string CustomerStopDone = MobileFormActions.StopDone;
+		public const string CustomerStopEnd = MobileFormActions.StopEnd;
+		public const string DepartCenter = MobileFormActions.DepartCenter;
+		public const string ArriveCenter = MobileFormActions.ArriveAtFinalDepot;
+		public const string StopOnReceipt = MobileFormActions.ReceiveBegin;
+		public const string StopOnReceiptEnd = MobileFormActions.ReceiveEnd;
 	}
 }
