@@ -427,12 +427,12 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
             if (status == RoutingStatus.JobAndItemBegin)
             {
-                request.FieldData = CreateFdForAction(FormActions.JobOnBegin, job);
+                request.FieldData = CreateFdForAction(FormActions.Begin, job);
                 job.CaptureBeginTimeIfNeed();
             }
             else
             {
-                request.FieldData = CreateFdForAction(FormActions.JobOnComplete, job);
+                request.FieldData = CreateFdForAction(FormActions.Complete, job);
                 job.CaptureCompleteTimeIfNeed();
             }
 
@@ -760,7 +760,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 delayRequest = CreateDelayRequest(route, isDelayed);
                 if (isDelayed)
                 {
-                    List<MessageFieldDatasElement> fieldData = CreateRouteFd(FormActions.RouteOnDelay, route);
+                    List<MessageFieldDatasElement> fieldData = CreateRouteFd(FormActions.Delay, route);
                     if (fieldData.Any())
                     {
                         delayRequest.FieldData = fieldData;
@@ -856,14 +856,14 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (messageConfig.Forced)
                 {
-                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.RouteOnForceEot, route);
+                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.ForceEndOfTrip, route);
                 }
                 else
                 {
-                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.RouteOnEndOfTrip, route);
+                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.EndOfTrip, route);
                 }
                 // CreateRouteFd must return a non-null list for this AddRange to work.
-                fieldDataForStopAndRoute.AddRange(CreateRouteFd(FormActions.RouteExceedTripDistance, route));
+                fieldDataForStopAndRoute.AddRange(CreateRouteFd(FormActions.ExceedTripDistance, route));
             }
             else if (AttachFD(stop))
             {
@@ -1537,7 +1537,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 case RoutingStatus.Enroute:
                     result = new List<MessageFieldDatasElement>();
-                    AttachFDForAction(FormActions.StopOnEnroute, stop, result);
+                    AttachFDForAction(FormActions.Enroute, stop, result);
                     break;
 
                 // The status picks the form action; statuses not listed here fall through to an
@@ -1551,26 +1551,26 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     break;
 
                 case RoutingStatus.Skipped:             // skipped
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnSkip);
+                    result = CreateFdForBypassedStop(stop, FormActions.Skip);
                     break;
 
                 case RoutingStatus.Missed:             // missed:
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnMiss);
+                    result = CreateFdForBypassedStop(stop, FormActions.Miss);
                     break;
                 case RoutingStatus.MissedWithoutAttempt: // missed without attempt:
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnMissedWithoutAttempt);
+                    result = CreateFdForBypassedStop(stop, FormActions.MissedWithoutAttempt);
                     break;
 
                 case RoutingStatus.Break:             // on break:
                     result = new List<MessageFieldDatasElement>();
                     // A break sends both begin and break forms.
-                    AttachFDForAction(FormActions.StopOnBegin, stop, result);
-                    AttachFDForAction(FormActions.StopOnBreak, stop, result);
+                    AttachFDForAction(FormActions.Begin, stop, result);
+                    AttachFDForAction(FormActions.Break, stop, result);
                     break;
 
                 case RoutingStatus.Delayed:             // delayed:
                     result = new List<MessageFieldDatasElement>();
-                    AttachFDForAction(FormActions.StopOnDelay, stop, result);
+                    AttachFDForAction(FormActions.Delay, stop, result);
                     break;
             }
 
@@ -1587,8 +1587,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             var result = new List<MessageFieldDatasElement>();
             if (stop.ReconcileType == ReconcileType.SERECV)
             {
-                result.AddRange(CreateFdForAction(FormActions.StopOnReceipt, stop));
-                result.AddRange(CreateFdForAction(FormActions.StopOnReceiptEnd, stop));
+                result.AddRange(CreateFdForAction(MobileFormActions.ReceiveBegin, stop));
+                result.AddRange(CreateFdForAction(MobileFormActions.ReceiveEnd, stop));
                 AddItemMobileFormData(stop, "Receive", result);
             }
 
@@ -1613,13 +1613,13 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         {
             switch (action)
             {
-                case FormActions.StopOnEnroute: return FormActions.StopOnGeoEnroute;
-                case FormActions.StopOnArrive: return FormActions.StopOnGeoArrive;
-                case FormActions.StopOnComplete: return FormActions.StopOnGeoComplete;
-                case FormActions.StopOnSkip: return FormActions.StopOnGeoSkip;
-                case FormActions.StopOnMiss: case FormActions.StopOnMissedWithoutAttempt: return FormActions.StopOnGeoMiss;
-                case FormActions.StopOnDelay: return FormActions.StopOnGeoDelay;
-                case FormActions.StopOnLateArrival: return FormActions.StopOnGeoLateArrival;
+                case FormActions.Enroute: return FormActions.GeoEnroute;
+                case FormActions.Arrive: return FormActions.GeoArrive;
+                case FormActions.Complete: return FormActions.GeoComplete;
+                case FormActions.Skip: return FormActions.GeoSkip;
+                case FormActions.Miss: case FormActions.MissedWithoutAttempt: return FormActions.GeoMiss;
+                case FormActions.Delay: return FormActions.GeoDelay;
+                case FormActions.ArriveLate: return FormActions.GeoLateArrival;
             }
             return string.Empty;
         }
@@ -1635,9 +1635,9 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 // skipped.
                 if (stop.GeoStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skipped))
                 {
-                    if (formAction.Equals(FormActions.StopOnMiss) || formAction.Equals(FormActions.StopOnMissedWithoutAttempt))
+                    if (formAction.Equals(FormActions.Miss) || formAction.Equals(FormActions.MissedWithoutAttempt))
                     {
-                        AttachFDForAction(FormActions.StopOnGeoComplete, stop, result);
+                        AttachFDForAction(FormActions.GeoComplete, stop, result);
                     }
                 }
             }
@@ -1660,7 +1660,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.StopType == StopTypes.OutboundHomeDepot) //center
                 {
-                    return CreateFdForAction(FormActions.ArriveCenter, stop);
+                    return CreateFdForAction(MobileFormActions.ArriveAtFinalDepot, stop);
                 }
                 else if (stop.IsAdHocDepot)
                 {
@@ -1670,17 +1670,17 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 }
                 else
                 {
-                    return CreateFdForAction(FormActions.StopBegin, stop);
+                    return CreateFdForAction(MobileFormActions.StopBegin, stop);
                 }
 
             }
             else
             {
                 var ret = new List<MessageFieldDatasElement>();
-                AttachFDForAction(FormActions.StopOnArrive, stop, ret);
-                AttachFDForAction(FormActions.StopOnLateArrival, stop, ret);
-                AttachFDForAction(FormActions.StopOnManualArrive, stop, ret);
-                ret.AddRange(CreateFdForAction(FormActions.StopBegin, stop));
+                AttachFDForAction(FormActions.Arrive, stop, ret);
+                AttachFDForAction(FormActions.ArriveLate, stop, ret);
+                AttachFDForAction(FormActions.ManualArrive, stop, ret);
+                ret.AddRange(CreateFdForAction(MobileFormActions.StopBegin, stop));
 
                 return ret;
             }         
@@ -1694,19 +1694,19 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 // Outbound home depot completion sends no forms in 2020 mode.
                 if(stop.StopType == StopTypes.InboundHomeDepot)
                 {
-                    ret.AddRange(CreateFdForAction(FormActions.DepartCenter, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.DepartCenter, stop));
                 }
                 else if (stop.StopType != StopTypes.OutboundHomeDepot)
                 {
-                    ret.AddRange(CreateFdForAction(FormActions.CustomerStopDone, stop));
-                    ret.AddRange(CreateFdForAction(FormActions.CustomerStopEnd, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.StopDone, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.StopEnd, stop));
                     AddItemMobileFormData(stop, MobileFormActions.Service, ret);
                 }
               
             }
             else
             {
-                AttachFDForAction(FormActions.StopOnComplete, stop, ret);
+                AttachFDForAction(FormActions.Complete, stop, ret);
                 if (stop.HasJobs)
                 {
                     stop.Jobs.ForEach(job =>

@@ -1,6 +1,7 @@
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
+using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Core.Xml;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Events;
