@@ -37,13 +37,13 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             switch (routeEntity)
             {
                 case Route route:
-                    return CreateFieldDatasElement(config.Action, RouteLevel.Route, StopTypes.NotSet, route.Id, route.RouteId, null, config.FormName);
+                    return CreateFieldDatasElement(config.Action, RouteLevel.Route, StopTypes.NONE, route.Id, route.RouteId, null, config.FormName);
                 case Stop stop:
                     return CreateFieldDatasElement(config.Action, RouteLevel.Stop, stop.StopType, stop.Id, stop.StopId, null, config.FormName);
                 case Job job:
                     return CreateFieldDatasElement(config.Action, RouteLevel.Job, job.JobType, job.Id, job.JobId, job.ParentStop?.StopId, config.FormName);
                 case Item item:
-                    return CreateFieldDatasElement(config.Action, RouteLevel.Item, item.ParentJob?.JobType ?? StopTypes.NotSet, item.Id, item.ItemId, item.ParentJob?.JobId, config.FormName);
+                    return CreateFieldDatasElement(config.Action, RouteLevel.Item, item.ParentJob?.JobType ?? StopTypes.NONE, item.Id, item.ItemId, item.ParentJob?.JobId, config.FormName);
             }
 
             return new List<MessageFieldDatasElement>();
