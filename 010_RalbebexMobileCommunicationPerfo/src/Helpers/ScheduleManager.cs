@@ -749,7 +749,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
 
         internal void OnManageStop(ManageStopRequest req) {
             switch (req.Stop.Action) {
-                case ManageStopAction.Insert: {
+                case ManageStopAction.Add: {
                     // Pretrip inspection inserts are ignored.
                     if (req.Stop.Type != StopTypesUtil.ToIntString(StopTypes.PretripInspection)) {
                         var stopRec = CreateScheduleEntry(ScheduleEntryType.StopSimple);

@@ -693,7 +693,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
             // Scan history is written only for items serviced by RF scan, after the receipt is
             // saved so its luid is assigned.
-            if (item.Mode == ServiceMode.ByRFScan)
+            if (item.Mode == ServiceMode.Scan)
             {
                 CreateScanHistory(item, sr.luid);
             }

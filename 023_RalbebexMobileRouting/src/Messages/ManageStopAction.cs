@@ -12,6 +12,11 @@ namespace Ralbebex.Mobile.Routing.Messages
         Add,
         Depart,
         TransferIn,
-        Update
+        Update,
+
+        /// <summary>
+        /// A stop taken back off the route (the 2020 store voids it).
+        /// </summary>
+        Cancel
     }
 }
