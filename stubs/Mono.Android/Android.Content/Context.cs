@@ -4,7 +4,7 @@ using Android.Runtime;
 
 namespace Android.Content
 {
-	public abstract class Context : Java.Lang.Object
+	public abstract partial class Context : Java.Lang.Object
 	{
 		protected Context ()
 		{

@@ -5,7 +5,7 @@ using Android.Runtime;
 
 namespace Android.Views
 {
-	public class View : Java.Lang.Object
+	public partial class View : Java.Lang.Object
 	{
 		public View (Context context)
 		{
@@ -31,7 +31,7 @@ namespace Android.Views
 		}
 	}
 
-	public abstract class ViewGroup : View
+	public abstract partial class ViewGroup : View
 	{
 		protected ViewGroup (Context context) : base (context)
 		{

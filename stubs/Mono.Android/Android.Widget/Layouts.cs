@@ -6,7 +6,7 @@ using Android.Views;
 
 namespace Android.Widget
 {
-	public class FrameLayout : ViewGroup
+	public partial class FrameLayout : ViewGroup
 	{
 		public FrameLayout (Context context) : base (context)
 		{
@@ -17,7 +17,7 @@ namespace Android.Widget
 		}
 	}
 
-	public class LinearLayout : ViewGroup
+	public partial class LinearLayout : ViewGroup
 	{
 		public LinearLayout (Context context) : base (context)
 		{
@@ -28,7 +28,7 @@ namespace Android.Widget
 		}
 	}
 
-	public class RelativeLayout : ViewGroup
+	public partial class RelativeLayout : ViewGroup
 	{
 		public RelativeLayout (Context context) : base (context)
 		{

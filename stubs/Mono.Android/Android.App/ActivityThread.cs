@@ -1,0 +1,210 @@
+// Stand-in for the Android runtime (Mono.Android): the app process's main thread (android.app.ActivityThread) that starts activities and services; the host program sets it up and drives it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.Content;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.OS;
+
+namespace Android.App
+{
+	public static class ActivityThread
+	{
+		static readonly List<Activity> activities = new List<Activity> ();
+		static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service> ();
+		static readonly Dictionary<IServiceConnection, Service> connections = new Dictionary<IServiceConnection, Service> ();
+		static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object> ();
+		static int startId;
+
+		/// <summary>The app's package name (the manifest's).</summary>
+		public static string PackageName { get; set; }
+		/// <summary>The app's version name (the manifest's).</summary>
+		public static string VersionName { get; set; } = "1.0";
+		/// <summary>The folder that holds the app's private data (files, cache, databases).</summary>
+		public static string DataDir { get; set; }
+		public static PackageManager PackageManager { get; } = new PackageManager ();
+		public static AssetManager Assets { get; set; } = new AssetManager (null);
+
+		/// <summary>The activities that are alive, the one in front last.</summary>
+		public static IReadOnlyList<Activity> Activities => activities.ToList ();
+		public static Activity Current => activities.LastOrDefault ();
+		/// <summary>True while the task is in the background (MoveTaskToBack).</summary>
+		public static bool InBackground { get; private set; }
+
+		public static Java.IO.File Directory (string name)
+		{
+			var path = System.IO.Path.Combine (DataDir ?? System.IO.Path.GetTempPath (), name);
+			System.IO.Directory.CreateDirectory (path);
+			return new Java.IO.File (path);
+		}
+
+		public static Java.Lang.Object GetSystemService (string name)
+		{
+			lock (systemServices) {
+				if (!systemServices.TryGetValue (name, out var service)) {
+					service = name switch {
+						Context.NotificationService => new NotificationManager (),
+						Context.ActivityService => new ActivityManager (),
+						Context.LocationService => new Android.Locations.LocationManager (),
+						Context.InputMethodService => new Android.Views.InputMethods.InputMethodManager (),
+						_ => null,
+					};
+					systemServices [name] = service;
+				}
+				return service;
+			}
+		}
+
+		/// <summary>Runs the action on the main thread, later (as a posted message).</summary>
+		public static void Post (Action action)
+		{
+			var main = Application.SynchronizationContext;
+			if (main == null)
+				action ();
+			else
+				main.Post (_ => action (), null);
+		}
+
+		/// <summary>Starts the activity the intent names, on the main thread, as the system does after the caller's callback returns.</summary>
+		public static void StartActivity (Context from, Intent intent)
+		{
+			if (intent.ComponentType == null || !typeof (Activity).IsAssignableFrom (intent.ComponentType))
+				return; // an activity of another app: none is installed here
+			Post (() => Launch (intent));
+		}
+
+		static void Launch (Intent intent)
+		{
+			var type = intent.ComponentType;
+			var attribute = type.GetCustomAttribute<ActivityAttribute> ();
+			var existing = activities.FirstOrDefault (a => a.GetType () == type && !a.IsFinishing);
+			var single = attribute != null && attribute.LaunchMode != LaunchMode.Multiple;
+			var previous = Current;
+			InBackground = false;
+			if (existing != null && (single || intent.Flags.HasFlag (ActivityFlags.SingleTop) || intent.Flags.HasFlag (ActivityFlags.ClearTop))) {
+				foreach (var above in activities.SkipWhile (a => a != existing).Skip (1).Reverse ().ToList ())
+					above.Finish ();
+				if (previous == existing)
+					existing.PerformPause ();
+				existing.PerformNewIntent (intent);
+				if (previous == existing)
+					existing.PerformResume ();
+				return;
+			}
+			previous?.PerformPause ();
+			var activity = (Activity) Activator.CreateInstance (type, true);
+			activity.Intent = intent;
+			activities.Add (activity);
+			activity.PerformCreate (null);
+			if (activity.IsFinishing)
+				return;
+			activity.PerformStart ();
+			activity.PerformResume ();
+			if (previous != null && !previous.IsFinishing) {
+				previous.PerformStop ();
+				if (previous.GetType ().GetCustomAttribute<ActivityAttribute> ()?.NoHistory == true)
+					previous.Finish ();
+			}
+		}
+
+		internal static void Finish (Activity activity)
+		{
+			Post (() => {
+				var wasFront = activity == Current;
+				if (wasFront)
+					activity.PerformPause ();
+				activity.PerformStop ();
+				activity.PerformDestroy ();
+				activities.Remove (activity);
+				if (wasFront && Current != null && !InBackground) {
+					Current.PerformStart ();
+					Current.PerformResume ();
+				}
+			});
+		}
+
+		internal static void MoveTaskToBack ()
+		{
+			Post (() => {
+				if (InBackground || Current == null)
+					return;
+				InBackground = true;
+				Current.PerformPause ();
+				Current.PerformStop ();
+			});
+		}
+
+		/// <summary>Brings the task back to the front (the user opens the app again).</summary>
+		public static void MoveTaskToFront ()
+		{
+			if (!InBackground || Current == null)
+				return;
+			InBackground = false;
+			Current.PerformStart ();
+			Current.PerformResume ();
+		}
+
+		static Service GetService (Intent intent, bool create)
+		{
+			var type = intent.ComponentType;
+			if (type == null || !typeof (Service).IsAssignableFrom (type))
+				return null;
+			lock (services) {
+				if (!services.TryGetValue (type, out var service) && create) {
+					service = (Service) Activator.CreateInstance (type, true);
+					services [type] = service;
+					service.OnCreate ();
+				}
+				return service;
+			}
+		}
+
+		public static ComponentName StartService (Intent intent)
+		{
+			var service = GetService (intent, true);
+			if (service == null)
+				return null;
+			service.OnStartCommand (intent, 0, Interlocked.Increment (ref startId));
+			return intent.Component;
+		}
+
+		public static bool StopService (Intent intent)
+		{
+			var service = GetService (intent, false);
+			if (service != null)
+				StopService (service);
+			return service != null;
+		}
+
+		internal static void StopService (Service service)
+		{
+			lock (services) {
+				if (!services.Remove (service.GetType ()))
+					return;
+			}
+			service.OnDestroy ();
+		}
+
+		/// <summary>Creates the service when asked (AutoCreate) and hands its binder to the connection on the main thread.</summary>
+		public static bool BindService (Intent intent, IServiceConnection connection, Bind flags)
+		{
+			var service = GetService (intent, flags.HasFlag (Bind.AutoCreate));
+			if (service == null)
+				return false;
+			lock (connections)
+				connections [connection] = service;
+			var binder = service.OnBind (intent);
+			Post (() => connection.OnServiceConnected (intent.Component, binder));
+			return true;
+		}
+
+		public static void UnbindService (IServiceConnection connection)
+		{
+			lock (connections)
+				connections.Remove (connection);
+		}
+	}
+}

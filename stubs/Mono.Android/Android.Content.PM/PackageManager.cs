@@ -1,0 +1,86 @@
+// Stand-in for the Android runtime (Mono.Android): android.content.pm; only this app is installed on the machine.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+
+namespace Android.Content.PM
+{
+	public class PackageManager : Java.Lang.Object
+	{
+		public PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags)
+		{
+			if (packageName != ActivityThread.PackageName)
+				throw new NameNotFoundException (packageName);
+			return new PackageInfo { PackageName = packageName, VersionName = ActivityThread.VersionName };
+		}
+
+		public Intent GetLaunchIntentForPackage (string packageName) => null;
+
+		public IList<ResolveInfo> QueryBroadcastReceivers (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
+
+		public IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
+
+		public Permission CheckPermission (string permName, string packageName) => packageName == ActivityThread.PackageName ? Permission.Granted : Permission.Denied;
+
+		public class NameNotFoundException : Java.Lang.Exception
+		{
+			public NameNotFoundException (string name) : base (name)
+			{
+			}
+		}
+	}
+
+	public class PackageInfo : Java.Lang.Object
+	{
+		public string PackageName { get; set; }
+		public string VersionName { get; set; }
+	}
+
+	public class ResolveInfo : Java.Lang.Object
+	{
+		public ActivityInfo ActivityInfo { get; set; }
+	}
+
+	public class ActivityInfo : Java.Lang.Object
+	{
+		public string PackageName { get; set; }
+		public string Name { get; set; }
+		public string ProcessName { get; set; }
+	}
+
+	[Flags]
+	public enum PackageInfoFlags
+	{
+		Activities = 1,
+		MatchDefaultOnly = 0x10000,
+		MatchAll = 0x20000,
+	}
+
+	public enum Permission
+	{
+		Denied = -1,
+		Granted = 0,
+	}
+
+	[Flags]
+	public enum ConfigChanges
+	{
+		Mcc = 0x1,
+		Mnc = 0x2,
+		Locale = 0x4,
+		Orientation = 0x80,
+		ScreenLayout = 0x100,
+		UiMode = 0x200,
+		ScreenSize = 0x400,
+		LayoutDirection = 0x2000,
+	}
+
+	public enum LaunchMode
+	{
+		Multiple = 0,
+		SingleTop = 1,
+		SingleTask = 2,
+		SingleInstance = 3,
+	}
+}

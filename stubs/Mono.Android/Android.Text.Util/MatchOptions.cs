@@ -1,0 +1,15 @@
+// Stand-in for the Android runtime (Mono.Android): android.text.util.Linkify's match options.
+using System;
+
+namespace Android.Text.Util
+{
+	[Flags]
+	public enum MatchOptions
+	{
+		WebUrls = 1,
+		EmailAddresses = 2,
+		PhoneNumbers = 4,
+		MapAddresses = 8,
+		All = 15,
+	}
+}
