@@ -77,7 +77,7 @@ namespace Android.App
 		public bool Press (string text)
 		{
 			var button = builder.Buttons.FirstOrDefault (b => string.Equals (b.Value.Text, text, StringComparison.OrdinalIgnoreCase));
-			if (!IsShowing || button.Value == null)
+			if (!IsShowing || button.Value.Text == null)
 				return false;
 			Dismiss ();
 			button.Value.Handler?.Invoke (this, new DialogClickEventArgs (button.Key));

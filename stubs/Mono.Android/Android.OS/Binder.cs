@@ -15,6 +15,10 @@ namespace Android.OS
 
 	public class Binder : Java.Lang.Object, IBinder
 	{
+		public Binder ()
+		{
+		}
+
 		protected Binder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}

@@ -9,6 +9,7 @@ namespace Android.Views
 	{
 		public View (Context context)
 		{
+			Context = context;
 		}
 
 		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)

@@ -12,11 +12,6 @@ namespace Android.Views
 {
 	public partial class View
 	{
-		public View (Context context)
-		{
-			Context = context;
-		}
-
 		public Context Context { get; }
 		public int Id { get; set; }
 		public Java.Lang.Object Tag { get; set; }
@@ -136,10 +131,6 @@ namespace Android.Views
 	public abstract partial class ViewGroup : IViewParent
 	{
 		readonly List<View> children = new List<View> ();
-
-		protected ViewGroup (Context context) : base (context)
-		{
-		}
 
 		public int ChildCount => children.Count;
 		public View GetChildAt (int index) => index >= 0 && index < children.Count ? children [index] : null;

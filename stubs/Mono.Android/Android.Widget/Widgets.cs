@@ -168,10 +168,6 @@ namespace Android.Widget
 
 	public partial class RelativeLayout
 	{
-		public RelativeLayout (Context context) : base (context)
-		{
-		}
-
 		public new class LayoutParams : ViewGroup.MarginLayoutParams
 		{
 			public LayoutParams (int width, int height) : base (width, height)

@@ -10,6 +10,9 @@ namespace Java.Lang
 		{
 		}
 
+		public Throwable (string message) : base (message)
+		{
+		}
 
 		public IntPtr Handle { get; }
 
@@ -24,5 +27,8 @@ namespace Java.Lang
 		{
 		}
 
+		public Exception (string message) : base (message)
+		{
+		}
 	}
 }
