@@ -21,6 +21,8 @@ namespace Android.App
 
 		/// <summary>The app's package name (the manifest's).</summary>
 		public static string PackageName { get; set; }
+		/// <summary>The app's label (the manifest's).</summary>
+		public static string Label { get; set; }
 		/// <summary>The app's version name (the manifest's).</summary>
 		public static string VersionName { get; set; } = "1.0";
 		/// <summary>The folder that holds the app's private data (files, cache, databases).</summary>

@@ -174,6 +174,20 @@ namespace Android.App
 			outState.Importance = ActivityThread.Current == null || ActivityThread.InBackground ? Importance.Cached : Importance.Foreground;
 		}
 
+		/// <summary>The memory the process may still take (the runtime's view of the machine's memory).</summary>
+		public void GetMemoryInfo (MemoryInfo outInfo)
+		{
+			var info = GC.GetGCMemoryInfo ();
+			outInfo.TotalMem = info.TotalAvailableMemoryBytes;
+			outInfo.AvailMem = info.TotalAvailableMemoryBytes - info.MemoryLoadBytes;
+		}
+
+		public class MemoryInfo : Java.Lang.Object
+		{
+			public long AvailMem { get; set; }
+			public long TotalMem { get; set; }
+		}
+
 		public class RunningAppProcessInfo : Java.Lang.Object
 		{
 			public string ProcessName { get; set; }

@@ -17,6 +17,11 @@ namespace Android.Content.PM
 
 		public Intent GetLaunchIntentForPackage (string packageName) => null;
 
+		/// <summary>The machine has none of the phone's hardware features (telephony, NFC, camera).</summary>
+		public bool HasSystemFeature (string featureName) => false;
+
+		public string GetApplicationLabel (ApplicationInfo info) => info.Label;
+
 		public IList<ResolveInfo> QueryBroadcastReceivers (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
 
 		public IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
@@ -35,6 +40,12 @@ namespace Android.Content.PM
 	{
 		public string PackageName { get; set; }
 		public string VersionName { get; set; }
+	}
+
+	public class ApplicationInfo : Java.Lang.Object
+	{
+		public string PackageName { get; set; }
+		public string Label { get; set; }
 	}
 
 	public class ResolveInfo : Java.Lang.Object

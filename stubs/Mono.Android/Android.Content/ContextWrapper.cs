@@ -22,6 +22,7 @@ namespace Android.Content
 		public virtual Context ApplicationContext => Application.Context ?? this;
 		public virtual string PackageName => ActivityThread.PackageName;
 		public virtual PackageManager PackageManager => ActivityThread.PackageManager;
+		public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, Label = ActivityThread.Label };
 		public virtual AssetManager Assets => ActivityThread.Assets;
 		public virtual Resources Resources => Resources.System;
 		public virtual Java.IO.File FilesDir => ActivityThread.Directory ("files");

@@ -12,6 +12,8 @@ namespace Android.Content
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionSend = "android.intent.action.SEND";
 		public const string ActionChooser = "android.intent.action.CHOOSER";
+		public const string ActionDial = "android.intent.action.DIAL";
+		public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
 		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
@@ -98,6 +100,7 @@ namespace Android.Content
 		public Intent PutExtra (string name, Java.Lang.ICharSequence value) { extras.Put (name, value); return this; }
 
 		public string GetStringExtra (string name) => extras.GetString (name);
+		public int GetIntExtra (string name, int defaultValue) => extras.Get (name) is int value ? value : defaultValue;
 		public IParcelable [] GetParcelableArrayExtra (string name) => extras.Get (name) as IParcelable [];
 
 		/// <summary>No activity of another app answers on this machine, so only the app's own named classes resolve.</summary>

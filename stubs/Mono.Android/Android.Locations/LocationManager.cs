@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): android.location; the machine has no GPS chip, so no provider is enabled (fixes come through Google Play location).
+// Stand-in for the Android runtime (Mono.Android): android.location; the GPS provider is on, its fixes come through Google Play location (the host), none through this manager.
 using System.Collections.Generic;
 using Android.OS;
 using Android.Runtime;
@@ -12,7 +12,7 @@ namespace Android.Locations
 
 		public IList<string> GetProviders (Criteria criteria, bool enabledOnly) => new List<string> ();
 
-		public bool IsProviderEnabled (string provider) => false;
+		public bool IsProviderEnabled (string provider) => provider == GpsProvider;
 
 		public void RequestLocationUpdates (string provider, long minTime, float minDistance, ILocationListener listener)
 		{

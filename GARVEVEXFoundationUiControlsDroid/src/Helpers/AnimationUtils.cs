@@ -1,0 +1,23 @@
+using System;
+using Android.Views;
+
+namespace GARVEVEX.Foundation.Ui.Controls.Droid.Helpers
+{
+    public static class AnimationUtils
+    {
+        private const long DurationMs = 250;
+
+        /// <summary>
+        /// Slides the view sideways by the given pixels (negative: to the left); onEnd runs when
+        /// the slide is over.
+        /// </summary>
+        public static void AnimateViewShow(View view, int translationPx, Action onEnd)
+        {
+            view.Animate()
+                .TranslationX(translationPx)
+                .SetDuration(DurationMs)
+                .WithEndAction(new Java.Lang.Runnable(() => onEnd?.Invoke()))
+                .Start();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the Android runtime (Mono.Android): android.view.ViewPropertyAnimator; nothing is drawn, so an animation ends at once (its end action runs on the main thread).
+using Android.App;
+
+namespace Android.Views
+{
+	public partial class View
+	{
+		public float TranslationX { get; set; }
+
+		public ViewPropertyAnimator Animate () => new ViewPropertyAnimator (this);
+	}
+
+	public sealed class ViewPropertyAnimator : Java.Lang.Object
+	{
+		readonly View view;
+		float? translationX;
+		Java.Lang.IRunnable endAction;
+
+		internal ViewPropertyAnimator (View view)
+		{
+			this.view = view;
+		}
+
+		public ViewPropertyAnimator TranslationX (float value) { translationX = value; return this; }
+		public ViewPropertyAnimator SetDuration (long duration) => this;
+		public ViewPropertyAnimator WithEndAction (Java.Lang.IRunnable runnable) { endAction = runnable; return this; }
+
+		public void Start ()
+		{
+			if (translationX.HasValue)
+				view.TranslationX = translationX.Value;
+			if (endAction != null)
+				ActivityThread.Post (endAction.Run);
+		}
+	}
+}
