@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): android.app notifications, pending intents and the activity manager; the notifications posted stay listed in NotificationManager.Active.
+// Stand-in for the Android runtime (Mono.Android): android.app notifications, pending intents and the activity manager (memory from the .NET runtime); the notifications posted stay listed in NotificationManager.Active.
 using System;
 using System.Collections.Generic;
 using System.Linq;

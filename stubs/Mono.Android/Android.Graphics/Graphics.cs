@@ -25,6 +25,14 @@ namespace Android.Graphics
 		public static Color White => new Color (-1);
 
 		public static implicit operator int (Color color) => color.ToArgb;
+
+		/// <summary>"#RRGGBB" or "#AARRGGBB".</summary>
+		public static Color ParseColor (string colorString)
+		{
+			var hex = colorString.TrimStart ('#');
+			var argb = System.Convert.ToUInt32 (hex, 16);
+			return new Color (unchecked ((int) (hex.Length <= 6 ? argb | 0xff000000 : argb)));
+		}
 	}
 
 	public class Typeface : Java.Lang.Object
@@ -64,6 +72,7 @@ namespace Android.Graphics
 		public float StrokeWidth { get; set; }
 		public Color Color { get; set; }
 		public Style PaintStyle { get; private set; }
+		public float TextSize { get; set; } = 12;
 
 		public void SetStyle (Style style) => PaintStyle = style;
 
@@ -109,7 +118,7 @@ namespace Android.Graphics
 		public float Bottom { get; set; }
 	}
 
-	public class Canvas : Java.Lang.Object
+	public partial class Canvas : Java.Lang.Object
 	{
 		public Canvas (int width, int height)
 		{
