@@ -17,6 +17,14 @@ namespace GARVEVEX.Foundation.Core.UnityExt
         }
 
         /// <summary>
+        /// The named registration, or null when nothing is registered under that name.
+        /// </summary>
+        public static T ResolveOrNull<T>(this IUnityContainer container, string name)
+        {
+            return container.IsRegistered<T>(name) ? container.Resolve<T>(name) : default(T);
+        }
+
+        /// <summary>
         /// The field's object, resolved into the field on first use.
         /// </summary>
         public static T CreateIfNull<T>(this IUnityContainer container, ref T field) where T : class

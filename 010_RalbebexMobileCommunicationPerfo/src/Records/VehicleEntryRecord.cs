@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Ralbebex.Mobile.Core.Communication.Records;
 using System.Xml.Serialization;
 using SQLite;
 using Ralbebex.Mobile.Communication.Perform.Sync;
@@ -126,7 +125,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         {
             var csv = new Sync.CsvStringBuilder();
 
-            csv.Append(EMobileRecord.GetSyncStatusString(syncStatus));
+            csv.Append(GetSyncStatusString(syncStatus));
             csv.Append(luid);
             csv.Append(vehicleRecordId);
             csv.Append(vehicleId);

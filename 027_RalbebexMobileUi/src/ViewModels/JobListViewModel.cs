@@ -2,9 +2,7 @@ using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Ui.Core.Extenstions;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Popover;
 using Newtonsoft.Json;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Exceptions;
@@ -58,16 +56,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private StackLayout _measureLayout;
 
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public FieldData.Interfaces.IFieldDataUiService FieldDataService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public ISummaryFormsUiService SummaryService { get; set; }
 
 
@@ -394,11 +392,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             };
         }
 
-        public void SwipeToActionItem(string tierId, SwipeDirection direction, Action callback)
+        public void SwipeToActionItem(string tierId, ClickEventArgs.SwipeDirection direction, Action callback)
         {
             // With ShowSwipeButtons always true this branch is never entered; a left swipe would
             // otherwise complete the job directly.
-            if (direction == SwipeDirection.Left && !ShowSwipeButtons)
+            if (direction == ClickEventArgs.SwipeDirection.Left && !ShowSwipeButtons)
             {
                 var tmb = Items.GetById(tierId) as JobTierModel;
                 if (tmb == null)

@@ -11,7 +11,6 @@ using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Core.Enums;
-using GARVEVEX.Foundation.Ui.Core.Utilities;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Core;
@@ -44,16 +43,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         private const char DemoPathDelimiter = '#';
 
-        [Dependency]
+        [Unity.Dependency]
         public ILoginService LoginService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IPollService PollService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService RoutingService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IMLFileSystemService FileSystem { get; set; }
 
         private Command submitButtonCommand;

@@ -6,12 +6,7 @@ using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
-using GARVEVEX.Foundation.Ui.Constants;
-using GARVEVEX.Foundation.Ui.Core.Extensions.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.Entries;
-using GARVEVEX.Foundation.Ui.Enums;
-using GARVEVEX.Foundation.Ui.Services.Interfaces;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Global;
@@ -59,10 +54,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public int MaxSelectionCount { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IDriverOptionsService DriverOptionsService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IEventUtil EventUtil { get; set; }
 
         public bool IsAddingRoute { get; set; }

@@ -1,4 +1,3 @@
-using Acr.SignaturePad;
 using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Extensions;
@@ -7,12 +6,8 @@ using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Geolocation.Enums;
-using GARVEVEX.Foundation.Ui.Controls.Components;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Ui.UiEventArgs;
-using GARVEVEX.Foundation.Ui.ViewModels;
 using GARVEVEX.Foundation.Utils;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Model.Events;

@@ -4,7 +4,6 @@ using GARVEVEX.Foundation.Scanning;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Dialogs.Interfaces;
-using GARVEVEX.Foundation.Ui.Validation;
 using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.Core.Interfaces;
@@ -62,9 +61,7 @@ using Ralbebex.Mobile.Dvir;
 using GARVEVEX.Foundation.Ui.Controls;
 using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Ui.Mappers;
-using GARVEVEX.Foundation.Ui.Dialogs.Actions;
 using Ralbebex.Mobile.Core.Helper;
-using Acr.UserDialogs.Fluent;
 using Ralbebex.Mobile.Ui.Helpers.SecondaryStatuses;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Persistence;
@@ -92,20 +89,20 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private bool isTripStarting;
         private static StopMenuFilter? _currentStopFilter;
 
-        [Dependency]
+        [Unity.Dependency]
         public IGeosenseService Geosense
         {
             get;
             set;
         }
 
-        [Dependency]
+        [Unity.Dependency]
         public IRoutingService Routing { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IOdometerService OdometerService { get; set; }
 
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataUiService FieldDataService { get; set; }
 
         public bool IsResequenceMode { get; set; }

@@ -14,7 +14,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ValueConverters
     /// </summary>
     public class ImageSourceValueConverter : IValueConverter
     {
-        [Dependency]
+        [Unity.Dependency]
         public IFieldDataSqlService DatabaseService { get; set; }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -26,7 +26,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ValueConverters
         {
             // The database read happens at convert time. The thumbnail stream is created lazily
             // each time the image source asks for it.
-            IFieldDataImage imageData = DatabaseService.ReadImage((string)value);
+            IFieldDataImage imageData = DatabaseService.GetFieldDataImageThumb((string)value);
 
             return ImageSource.FromStream(() =>
             {

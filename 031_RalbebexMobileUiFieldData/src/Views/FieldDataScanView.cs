@@ -33,7 +33,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
     /// </summary>
     public class FieldDataScanView : FieldDataViewBase
     {
-        [Dependency]
+        [Unity.Dependency]
         public ILoggerService Logger { get; set; }
 
         /// <summary>
