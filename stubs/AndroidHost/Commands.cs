@@ -1,0 +1,202 @@
+// Stand-in for the user's hands and the device's sensors: each command acts on the screen, the scanner or the GPS as a touch, a key or a reading would.
+using System;
+using System.Linq;
+using Acr.UserDialogs;
+using Android.App;
+using Android.Gms.Location;
+using Xamarin.Forms;
+
+namespace AndroidHost
+{
+	static class Commands
+	{
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | quit";
+
+		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
+		public static string Run (string line)
+		{
+			var space = line.IndexOf (' ');
+			var verb = space < 0 ? line : line.Substring (0, space);
+			var rest = space < 0 ? "" : line.Substring (space + 1).Trim ();
+			switch (verb) {
+			case "tap": return Tap (rest);
+			case "type": return Type (rest);
+			case "pick": return int.TryParse (rest, out var n) ? Pick (n) : Help;
+			case "back": return Back ();
+			case "answer": return Answer (rest);
+			case "scan": return Scan (rest);
+			case "gps": return Gps (rest);
+			case "show": return null;
+			default: return Help;
+			}
+		}
+
+		static bool Same (string a, string b) => string.Equals (a?.Trim (), b?.Trim (), StringComparison.OrdinalIgnoreCase);
+
+		static string Tap (string text)
+		{
+			var page = Screen.CurrentPage;
+			if (page == null)
+				return "no page";
+			var item = Screen.ToolbarItems (page).FirstOrDefault (t => Same (t.Text, text));
+			if (item != null) {
+				((IMenuItemController) item).Activate ();
+				return null;
+			}
+			foreach (var element in Screen.All (page)) {
+				switch (element) {
+				case Button button when Same (button.Text, text) && button.IsEnabled:
+					((IButtonController) button).SendClicked ();
+					return null;
+				case View view when view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any () && Same (Screen.Text (view), text):
+					foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer> ())
+						Tapped (tap, view);
+					return null;
+				case Switch toggle when Same ("switch", text):
+					toggle.IsToggled = !toggle.IsToggled;
+					return null;
+				case CheckBox check when Same ("check", text):
+					check.IsChecked = !check.IsChecked;
+					return null;
+				}
+			}
+			return "nothing to tap: " + text;
+		}
+
+		/// <summary>A tap on the view: the recognizer's command and Tapped handlers run.</summary>
+		static void Tapped (TapGestureRecognizer tap, View view)
+		{
+			var send = typeof (TapGestureRecognizer).GetMethod ("SendTapped", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			send.Invoke (tap, new object [] { view });
+		}
+
+		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), or by the label just before it.</summary>
+		static string Type (string rest)
+		{
+			var prompt = Screen.UserDialogs.LastOrDefault (d => d.Text != null);
+			if (prompt != null) {
+				prompt.Text = rest;
+				return null;
+			}
+			var dialogField = Screen.AlertDialogs.Select (d => d.View).Where (v => v != null).SelectMany (Native).OfType<Android.Widget.EditText> ().ToList ();
+			foreach (var edit in dialogField)
+				if (rest.StartsWith (edit.Hint ?? "\0", StringComparison.OrdinalIgnoreCase)) {
+					edit.Text = rest.Substring (edit.Hint.Length).Trim ();
+					return null;
+				}
+			if (dialogField.Count == 1) {
+				dialogField [0].Text = rest;
+				return null;
+			}
+
+			var page = Screen.CurrentPage;
+			if (page == null)
+				return "no page";
+			string lastLabel = null;
+			foreach (var element in Screen.All (page)) {
+				if (element is Label label)
+					lastLabel = Screen.Text (label)?.Trim ();
+				if (!(element is InputView input))
+					continue;
+				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
+				var name = new [] { placeholder, lastLabel }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
+				if (name == null)
+					continue;
+				input.Text = rest.Substring (name.Length).Trim ();
+				(input as IEntryController)?.SendCompleted ();
+				return null;
+			}
+			return "no field for: " + rest;
+		}
+
+		static System.Collections.Generic.IEnumerable<Android.Views.View> Native (Android.Views.View view)
+		{
+			yield return view;
+			if (view is Android.Views.ViewGroup group)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var child in Native (group.GetChildAt (i)))
+						yield return child;
+		}
+
+		/// <summary>pick N: the Nth item of the open dialog's list, else the Nth row of the page's list.</summary>
+		static string Pick (int n)
+		{
+			var dialog = Screen.AlertDialogs.LastOrDefault (d => d.Items != null);
+			if (dialog != null)
+				return dialog.Choose (n - 1) ? null : "no item " + n;
+			var page = Screen.CurrentPage;
+			var list = page == null ? null : Screen.All (page).OfType<ListView> ().FirstOrDefault ();
+			var row = list == null ? default : Screen.Rows (list).Skip (n - 1).FirstOrDefault ();
+			if (row.Cell == null)
+				return "no row " + n;
+			if (row.Group < 0)
+				list.NotifyRowTapped (row.Index, row.Cell);
+			else
+				list.NotifyRowTapped (row.Group, row.Index, row.Cell);
+			return null;
+		}
+
+		/// <summary>The back key: it closes a dialog that may be cancelled, else goes to the activity.</summary>
+		static string Back ()
+		{
+			var dialog = Screen.AlertDialogs.LastOrDefault ();
+			if (dialog != null) {
+				if (dialog.Cancelable)
+					dialog.Dismiss ();
+				return null;
+			}
+			var activity = ActivityThread.Current;
+			if (activity == null)
+				return "no activity";
+			activity.OnBackPressed ();
+			return null;
+		}
+
+		/// <summary>answer BUTTON [TEXT]: presses the button of the newest dialog that has it (a prompt takes the text).</summary>
+		static string Answer (string rest)
+		{
+			foreach (var dialog in Screen.AlertDialogs.Reverse ()) {
+				var button = dialog.Buttons.FirstOrDefault (b => rest.StartsWith (b, StringComparison.OrdinalIgnoreCase));
+				if (button != null && dialog.Press (button))
+					return null;
+			}
+			foreach (var dialog in Screen.UserDialogs.Reverse ()) {
+				var button = dialog.Buttons.FirstOrDefault (b => rest.StartsWith (b, StringComparison.OrdinalIgnoreCase));
+				if (button == null)
+					continue;
+				var text = rest.Substring (button.Length).Trim ();
+				if (dialog.Answer (button, text.Length > 0 ? text : null))
+					return null;
+			}
+			return "no dialog button: " + rest;
+		}
+
+		/// <summary>The scanner's trigger: whichever scanner SDK the app uses reads the barcode.</summary>
+		static string Scan (string data)
+		{
+			if (data.Length == 0)
+				return Help;
+			Com.Honeywell.Aidc.AidcManager.PullTrigger (data);
+			Com.Datalogic.Decode.BarcodeManager.PullTrigger (data);
+			Com.Panasonic.Toughpad.Android.Api.ToughpadApi.PullTrigger (data);
+			return null;
+		}
+
+		/// <summary>A GPS fix, to the fused location provider.</summary>
+		static string Gps (string rest)
+		{
+			var parts = rest.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length != 2 || !double.TryParse (parts [0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lat)
+				|| !double.TryParse (parts [1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lon))
+				return Help;
+			var location = new Android.Locations.Location ("fused") {
+				Latitude = lat,
+				Longitude = lon,
+				Accuracy = 5,
+				Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds (),
+			};
+			LocationServices.GetFusedLocationProviderClient (Android.App.Application.Context).SetMockLocationAsync (location);
+			return null;
+		}
+	}
+}

@@ -1,0 +1,145 @@
+// Stand-in for the Android system: runs the app head (Ralbebex.Mobile.Android) as a phone would, with the data folder as the app's storage; reads one user command a line.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Xml.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+
+namespace AndroidHost
+{
+	static class Program
+	{
+		const string HeadAssembly = "Ralbebex.Mobile.Android";
+		static readonly MainLoop main = new MainLoop ();
+		static int exitCode;
+
+		static int Main (string [] args)
+		{
+			if (args.Length < 1) {
+				Console.Error.WriteLine ("usage: AndroidHost <data folder>");
+				return 2;
+			}
+			var dataDir = Path.GetFullPath (args [0]);
+			Directory.CreateDirectory (dataDir);
+
+			var head = Assembly.Load (HeadAssembly);
+			Install (head, dataDir);
+			main.Crashed += Crash;
+
+			main.Post (_ => Start (head), null);
+			new Thread (ReadCommands) { IsBackground = true, Name = "input" }.Start ();
+			main.Run ();
+			// The app's own threads (its services' loops) end with the process.
+			Environment.Exit (exitCode);
+			return exitCode;
+		}
+
+		/// <summary>What the system knows of the app and the device before the app starts: the manifest, resources, assets and storage.</summary>
+		static void Install (Assembly head, string dataDir)
+		{
+			var apk = Path.GetDirectoryName (head.Location);
+			var manifest = XDocument.Load (Path.Combine (apk, "AndroidManifest.xml")).Root;
+			XNamespace android = "http://schemas.android.com/apk/res/android";
+			ActivityThread.PackageName = (string) manifest.Attribute ("package");
+			ActivityThread.VersionName = (string) manifest.Attribute (android + "versionName");
+			ActivityThread.DataDir = dataDir;
+			ActivityThread.Assets = new AssetManager (Path.Combine (apk, "Assets"));
+			Application.SynchronizationContext = main;
+
+			// The app's string table: ids from its Resource class, texts from res/values/strings.xml.
+			var texts = XDocument.Load (Path.Combine (apk, "Resources", "values", "strings.xml")).Root.Elements ("string")
+				.ToDictionary (e => (string) e.Attribute ("name"), e => e.Value);
+			var strings = head.GetTypes ().FirstOrDefault (t => t.Name == "String" && t.DeclaringType?.Name == "Resource");
+			foreach (var field in strings?.GetFields (BindingFlags.Public | BindingFlags.Static) ?? new FieldInfo [0])
+				if (texts.TryGetValue (field.Name, out var text))
+					Resources.System.Strings [(int) field.GetValue (null)] = text;
+			var label = (string) manifest.Element ("application")?.Attribute (android + "label");
+			ActivityThread.Label = label != null && label.StartsWith ("@string/") && texts.TryGetValue (label.Substring (8), out var name) ? name : label;
+
+			Device.Load (Path.Combine (dataDir, "device.xml"));
+		}
+
+		/// <summary>The app's process starts: its Application, then its launcher activity.</summary>
+		static void Start (Assembly head)
+		{
+			var types = head.GetTypes ();
+			var appType = types.Single (t => t.GetCustomAttribute<ApplicationAttribute> () != null);
+			var launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			var app = (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+			Application.Context = app;
+			app.OnCreate ();
+			var intent = new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetClass (app, launcher);
+			app.StartActivity (intent);
+		}
+
+		static void Crash (Exception e)
+		{
+			if (AndroidEnvironment.RaiseUnhandled (e))
+				return;
+			Console.WriteLine ("The app stopped: " + e);
+			exitCode = 1;
+			main.Stop ();
+		}
+
+		static void ReadCommands ()
+		{
+			main.WaitIdle (TimeSpan.FromSeconds (60));
+			Show ();
+			string line;
+			while ((line = Console.ReadLine ()) != null) {
+				line = line.Trim ();
+				if (line.Length == 0)
+					continue;
+				if (line == "quit")
+					break;
+				string result = null;
+				main.Send (_ => result = Commands.Run (line), null);
+				if (result != null)
+					Console.WriteLine (result);
+				main.WaitIdle (TimeSpan.FromSeconds (30));
+				Show ();
+			}
+			main.Post (_ => {
+				foreach (var activity in ActivityThread.Activities.Reverse ())
+					activity.Finish ();
+			}, null);
+			main.WaitIdle (TimeSpan.FromSeconds (10));
+			main.Stop ();
+		}
+
+		static void Show ()
+		{
+			string screen = null;
+			main.Send (_ => screen = Screen.Render (), null);
+			Console.WriteLine (screen);
+			Console.Out.Flush ();
+		}
+	}
+
+	/// <summary>The device the app runs on, from device.xml in the data folder when there is one (else a scanner handheld).</summary>
+	static class Device
+	{
+		public static void Load (string path)
+		{
+			var device = File.Exists (path) ? XDocument.Load (path).Root : new XElement ("device");
+			string Get (string name, string fallback) => (string) device.Element (name) ?? fallback;
+			Build.Manufacturer = Get ("manufacturer", "Honeywell");
+			Build.Model = Get ("model", "Handheld");
+			Build.VERSION.SdkInt = (BuildVersionCodes) int.Parse (Get ("sdk", "29"));
+			var metrics = Resources.System.DisplayMetrics;
+			metrics.WidthPixels = int.Parse (Get ("width", "720"));
+			metrics.HeightPixels = int.Parse (Get ("height", "1280"));
+			metrics.Density = metrics.ScaledDensity = float.Parse (Get ("density", "2"), System.Globalization.CultureInfo.InvariantCulture);
+			Resources.System.Configuration.Locale = new Java.Util.Locale (Get ("language", "en"), Get ("country", "US"));
+			if (Get ("night", "no") == "yes")
+				Resources.System.Configuration.UiMode = UiMode.TypeNormal | UiMode.NightYes;
+			Context.BatteryLevel = int.Parse (Get ("battery", "100"));
+		}
+	}
+}

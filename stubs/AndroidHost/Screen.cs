@@ -1,0 +1,188 @@
+// Stand-in for the phone's screen: the page in front (Xamarin.Forms) and the dialogs over it, as text; finds what a command names.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Acr.UserDialogs;
+using Xamarin.Forms;
+using AlertDialog = Android.App.AlertDialog;
+
+namespace AndroidHost
+{
+	static class Screen
+	{
+		/// <summary>The page the user sees: the top modal page, else the main page, down through navigation.</summary>
+		public static Page CurrentPage
+		{
+			get {
+				var main = Application.Current?.MainPage;
+				var page = main?.Navigation.ModalStack.LastOrDefault () ?? main;
+				while (true) {
+					switch (page) {
+					case NavigationPage navigation when navigation.CurrentPage != null:
+						page = navigation.CurrentPage;
+						continue;
+					case MultiPage<Page> tabs when tabs.CurrentPage != null:
+						page = tabs.CurrentPage;
+						continue;
+					case FlyoutPage flyout:
+						page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+						continue;
+					}
+					return page;
+				}
+			}
+		}
+
+		public static IEnumerable<AlertDialog> AlertDialogs => AlertDialog.Showing;
+
+		public static IEnumerable<OpenDialog> UserDialogs => (Acr.UserDialogs.UserDialogs.Instance as UserDialogsImpl)?.Open ?? new OpenDialog [0];
+
+		public static string Render ()
+		{
+			var text = new StringBuilder ();
+			var page = CurrentPage;
+			if (page == null) {
+				text.AppendLine ("== (no page) " + (Android.App.ActivityThread.Current?.GetType ().Name ?? "no activity") + " ==");
+			} else {
+				text.AppendLine ("== " + (page.Title ?? page.GetType ().Name) + " ==");
+				var toolbar = ToolbarItems (page).Where (t => !string.IsNullOrEmpty (t.Text)).Select (t => "[" + t.Text + "]").ToList ();
+				if (toolbar.Count > 0)
+					text.AppendLine ("toolbar: " + string.Join (" ", toolbar));
+				Walk (page, text);
+			}
+			foreach (var dialog in AlertDialogs) {
+				text.AppendLine ("-- dialog: " + dialog.Title + " --");
+				if (!string.IsNullOrEmpty (dialog.Message))
+					text.AppendLine (dialog.Message);
+				if (dialog.View != null)
+					WalkNative (dialog.View, text);
+				for (var i = 0; i < (dialog.Items?.Count ?? 0); i++)
+					text.AppendLine ($"{i + 1}. {dialog.Items [i]}");
+				text.AppendLine (string.Join (" ", dialog.Buttons.Select (b => "[" + b + "]")));
+			}
+			foreach (var dialog in UserDialogs) {
+				text.AppendLine ($"-- {dialog.Kind.ToLowerInvariant ()}: {dialog.Title} --");
+				if (!string.IsNullOrEmpty (dialog.Message))
+					text.AppendLine (dialog.Message);
+				if (dialog.Text != null)
+					text.AppendLine ($"<text: {dialog.Text}>");
+				if (dialog.Buttons.Count > 0)
+					text.AppendLine (string.Join (" ", dialog.Buttons.Select (b => "[" + b + "]")));
+			}
+			return text.ToString ().TrimEnd ();
+		}
+
+		public static IEnumerable<ToolbarItem> ToolbarItems (Page page)
+		{
+			for (Element e = page; e != null; e = e.Parent)
+				if (e is Page p)
+					foreach (var item in p.ToolbarItems)
+						yield return item;
+		}
+
+		static void Walk (Element element, StringBuilder text)
+		{
+			if (element is VisualElement visual && !visual.IsVisible)
+				return;
+			switch (element) {
+			case Label label:
+				var value = LabelText (label);
+				if (!string.IsNullOrWhiteSpace (value))
+					text.AppendLine (value.Trim ());
+				return;
+			case Entry entry:
+				text.AppendLine ($"<{entry.Placeholder}: {entry.Text}>");
+				return;
+			case Editor editor:
+				text.AppendLine ($"<{editor.Placeholder}: {editor.Text}>");
+				return;
+			case Button button:
+				text.AppendLine ($"[{button.Text}]");
+				return;
+			case Switch toggle:
+				text.AppendLine ($"[switch {(toggle.IsToggled ? "on" : "off")}]");
+				return;
+			case CheckBox check:
+				text.AppendLine ($"[check {(check.IsChecked ? "on" : "off")}]");
+				return;
+			case Picker picker:
+				text.AppendLine ($"<{picker.Title}: {picker.SelectedItem}>");
+				return;
+			case ListView list:
+				var n = 0;
+				foreach (var (cell, _, _) in Rows (list))
+					text.AppendLine ($"{++n}. {CellText (cell)}");
+				return;
+			}
+			if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any ()) {
+				text.AppendLine ("[" + Text (view) + "]");
+				return;
+			}
+			foreach (var child in Children (element))
+				Walk (child, text);
+		}
+
+		static void WalkNative (Android.Views.View view, StringBuilder text)
+		{
+			switch (view) {
+			case Android.Widget.EditText edit:
+				text.AppendLine ($"<{edit.Hint}: {edit.Text}>");
+				return;
+			case Android.Widget.TextView label:
+				if (!string.IsNullOrWhiteSpace (label.Text))
+					text.AppendLine (label.Text);
+				return;
+			case Android.Views.ViewGroup group:
+				for (var i = 0; i < group.ChildCount; i++)
+					WalkNative (group.GetChildAt (i), text);
+				return;
+			}
+		}
+
+		public static IEnumerable<Element> Children (Element element) => ((IElementController) element).LogicalChildren;
+
+		/// <summary>Every element of the page, depth first (visible ones).</summary>
+		public static IEnumerable<Element> All (Element element)
+		{
+			if (element is VisualElement visual && !visual.IsVisible)
+				yield break;
+			yield return element;
+			foreach (var child in Children (element))
+				foreach (var e in All (child))
+					yield return e;
+		}
+
+		static string LabelText (Label label) => label.FormattedText != null ? string.Concat (label.FormattedText.Spans.Select (s => s.Text)) : label.Text;
+
+		/// <summary>The texts a view shows, joined.</summary>
+		public static string Text (Element element) => element switch {
+			Label label => LabelText (label),
+			Button button => button.Text,
+			_ => string.Join (" ", All (element).Skip (1).OfType<Label> ().Select (LabelText).Where (t => !string.IsNullOrWhiteSpace (t)).Select (t => t.Trim ())),
+		};
+
+		public static string CellText (Cell cell) => cell switch {
+			TextCell textCell => string.Join (" - ", new [] { textCell.Text, textCell.Detail }.Where (t => !string.IsNullOrEmpty (t))),
+			ViewCell viewCell => viewCell.View == null ? "" : Text (viewCell.View),
+			_ => cell?.ToString (),
+		};
+
+		/// <summary>The rows of a list, with their group and their place in it.</summary>
+		public static IEnumerable<(Cell Cell, int Group, int Index)> Rows (ListView list)
+		{
+			var items = ((ITemplatedItemsView<Cell>) list).TemplatedItems;
+			if (!list.IsGroupingEnabled) {
+				for (var i = 0; i < items.Count; i++)
+					yield return (items [i], -1, i);
+				yield break;
+			}
+			for (var g = 0; g < items.Count; g++) {
+				var group = ((ITemplatedItemsList<Cell>) items).GetGroup (g);
+				for (var i = 0; i < group.Count; i++)
+					yield return (group [i], g, i);
+			}
+		}
+	}
+}
