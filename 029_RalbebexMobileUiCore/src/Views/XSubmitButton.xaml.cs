@@ -1,4 +1,3 @@
-using Ralbebex.Mobile.Ui.Core.ViewModels;
 using Xamarin.Forms.Xaml;
 
 namespace Ralbebex.Mobile.Ui.Core.Views

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Dvir.Model.Models;
-using Ralbebex.Mobile.Ui.Core.Helpers;
 
 namespace Ralbebex.Mobile.Ui.Dvir.Helpers
 {

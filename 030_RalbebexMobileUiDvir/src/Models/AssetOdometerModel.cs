@@ -9,9 +9,6 @@ using Ralbebex.Mobile.Ui.Dvir.Extensions;
 using Ralbebex.Mobile.Dvir.Model.Models;
 using Ralbebex.Mobile.Dvir.Interfaces;
 
-using Ralbebex.Mobile.Ui.Dvir.Views.VehicleSelection;
-using Ralbebex.Mobile.Ui.Dvir.Views.GenericAssetVisit;
-using Ralbebex.Mobile.Ui.Dvir.ViewModels.Inspection.FormPreparation;
 
 namespace Ralbebex.Mobile.Ui.Dvir.Models
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 
-using Ralbebex.Mobile.Dvir.Extensions;
 using Ralbebex.Mobile.Dvir.Interfaces;
 using Ralbebex.Mobile.Dvir.Model.Models;
 using Ralbebex.Mobile.Dvir.Model.Enums;

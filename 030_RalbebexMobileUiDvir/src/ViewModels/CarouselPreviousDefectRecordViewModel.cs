@@ -1,5 +1,4 @@
-using GARVEVEX.Foundation.Logging.Interfaces;
-using Ralbebex.Mobile.Ui.Core.ViewModels;
+using MvvmHelpers;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
 using Ralbebex.Mobile.Ui.Dvir.Utils;
 using Ralbebex.Mobile.Ui.Dvir.Views;

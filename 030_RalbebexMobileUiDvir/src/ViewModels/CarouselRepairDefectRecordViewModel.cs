@@ -1,6 +1,5 @@
-using GARVEVEX.Foundation.Logging.Interfaces;
+using MvvmHelpers;
 using Ralbebex.Mobile.Dvir.Model.Models;
-using Ralbebex.Mobile.Ui.Core.ViewModels;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
 using Ralbebex.Mobile.Ui.Dvir.Utils;
 using Ralbebex.Mobile.Ui.Dvir.Views;

@@ -13,7 +13,6 @@ using Ralbebex.Mobile.Core.Events;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Dvir.Events;
 using Ralbebex.Mobile.UiControls.Models;
-using Ralbebex.Mobile.Ui.Dvir.Controls;
 using Ralbebex.Mobile.Ui.Dvir.Models;
 using Ralbebex.Mobile.Ui.Dvir.Views;
 using Xamarin.Forms;

@@ -2,7 +2,6 @@ using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Model.Models;
-using Ralbebex.Mobile.Persistence.Dvir.Models;
 using Ralbebex.Mobile.Ui.Core;
 
 namespace Ralbebex.Mobile.Ui.Dvir.ViewModels

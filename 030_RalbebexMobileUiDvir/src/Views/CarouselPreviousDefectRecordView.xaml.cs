@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Ralbebex.Mobile.Ui.Core.Utilities;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
 
 namespace Ralbebex.Mobile.Ui.Dvir.Views

@@ -4,7 +4,6 @@ using Ralbebex.Mobile.Core.Exceptions;
 using Ralbebex.Mobile.Dvir.Interfaces;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Services;
-using Ralbebex.Mobile.Persistence.Dvir.Context;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
 using GARVEVEX.Foundation.Core.UnityExt;

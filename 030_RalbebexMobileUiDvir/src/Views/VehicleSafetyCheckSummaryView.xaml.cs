@@ -1,8 +1,5 @@
 using Ralbebex.Mobile.Dvir.Model;
-using Ralbebex.Mobile.Ui.Core.Alert;
-using Ralbebex.Mobile.Ui.Dvir.Model;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
-using Ralbebex.Mobile.Ui.Dvir.Views.CellView;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls.XamlControls;
 using Xamarin.Forms;

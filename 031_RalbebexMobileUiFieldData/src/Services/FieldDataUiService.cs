@@ -30,7 +30,6 @@ using GARVEVEX.Foundation.Ui.Dialogs;
 using Unity;
 using Unity.Resolution;
 using Xamarin.Forms;
-using Ralbebex.Mobile.Core.Constants.Actions;
 using Ralbebex.Mobile.Persistence.FieldData.Entities;
 using Ralbebex.Mobile.Ui.Events;
 using Ralbebex.Mobile.Ui.Helpers;

@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.FieldData.Enums;
-using Ralbebex.Mobile.Ui.FieldData.Controls;
 using Ralbebex.Mobile.Ui.FieldData.Interfaces;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using GARVEVEX.Foundation.Core.UnityExt;

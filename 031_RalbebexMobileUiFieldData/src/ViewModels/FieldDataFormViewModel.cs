@@ -3,8 +3,6 @@ using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Ui.FieldData.Extensions;
-using Ralbebex.Mobile.Ui.FieldData.Factories;
 using Unity;
 using System;
 using System.Collections.Generic;

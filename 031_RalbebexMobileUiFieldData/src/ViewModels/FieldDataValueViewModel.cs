@@ -1,8 +1,6 @@
 using Ralbebex.Mobile.FieldData.Entities;
 using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Ui.FieldData.Constants;
-using Ralbebex.Mobile.Ui.FieldData.Extensions;
-using Ralbebex.Mobile.Ui.FieldData.Factories;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
@@ -12,7 +10,6 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using System.Globalization;
-using Ralbebex.Mobile.UiControls.Command;
 using Xamarin.Forms.Xaml;
 
 namespace Ralbebex.Mobile.Ui.FieldData.ViewModels

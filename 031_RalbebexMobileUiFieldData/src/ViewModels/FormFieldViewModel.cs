@@ -27,8 +27,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using Ralbebex.Mobile.Ui.FieldData.Converters;
-using Ralbebex.Mobile.Ui.FieldData.Enums;
 using Ralbebex.Mobile.UiControls.Interfaces;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.UiControls.Utilities;
@@ -39,7 +37,6 @@ using IKeyboard = GARVEVEX.Foundation.Ui.Controls.Interfaces.IKeyboard;
 using Color = Xamarin.Forms.Color;
 using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Ui.FieldData.Extensions;
 
 #nullable enable
 

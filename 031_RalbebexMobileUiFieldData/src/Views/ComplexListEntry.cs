@@ -4,7 +4,6 @@ using Unity;
 using Ralbebex.Mobile.Core.Interfaces;
 using Unity.Resolution;
 using Xamarin.Forms;
-using Ralbebex.Mobile.Core.Models.System.GPS;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 
 namespace Ralbebex.Mobile.Ui.FieldData.Views

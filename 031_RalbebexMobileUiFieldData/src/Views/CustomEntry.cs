@@ -4,7 +4,6 @@ using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using Ralbebex.Mobile.Ui.FieldData.Views;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
-using Ralbebex.Mobile.Core.Models.System.GPS;
 using Unity;
 using Unity.Resolution;
 using Xamarin.Forms;

@@ -1,9 +1,7 @@
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.FieldData.Dialogs;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
-using Ralbebex.Mobile.Ui.FieldData.Models;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Ui.Core.Views;
 using System.Linq;

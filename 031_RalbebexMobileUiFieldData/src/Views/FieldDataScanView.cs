@@ -2,7 +2,6 @@ using Ralbebex.Mobile.Core.Constants;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.UiControls;
-using Ralbebex.Mobile.UiControls.Controls;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Scanning.Interfaces;
 using IDialogService = Ralbebex.Mobile.Ui.Dialogs.IDialogService;
@@ -18,11 +17,9 @@ using GARVEVEX.Foundation.Ui.Dialogs;
 using System.Collections.Generic;
 using Ralbebex.Mobile.Ui.Extensions;
 using ILoggerService = GARVEVEX.Foundation.Core.Interfaces.ILoggerService;
-using Ralbebex.Mobile.Persistence.FieldData.Repositories;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Ui.FieldData.ValueConverters;
-using Ralbebex.Mobile.Ui.FieldData.Repositories;
 using Ralbebex.Mobile.FieldData;
 
 namespace Ralbebex.Mobile.Ui.FieldData.Views
