@@ -593,21 +593,21 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
         {
             switch (action)
             {
-                case MobileAction.Activity:
-                case MobileAction.ArriveCenter:
-                case MobileAction.DepartCenter:
-                case MobileAction.Load:
-                case MobileAction.LoadBegin:
-                case MobileAction.LoadEnd:
-                case MobileAction.Receive:
-                case MobileAction.ReceiveBegin:
-                case MobileAction.ReceiveEnd:
-                case MobileAction.SafetyInspection:
-                case MobileAction.Service:
-                case MobileAction.StopBegin:
-                case MobileAction.StopDone:
-                case MobileAction.StopEnd:
-                case MobileAction.Transfer:
+                case MobileFormActions.Activity:
+                case MobileFormActions.ArriveAtFinalDepot:
+                case MobileFormActions.DepartCenter:
+                case MobileFormActions.Load:
+                case MobileFormActions.LoadBegin:
+                case MobileFormActions.LoadEnd:
+                case MobileFormActions.Receive:
+                case MobileFormActions.ReceiveBegin:
+                case MobileFormActions.ReceiveEnd:
+                case MobileFormActions.SafetyInspection:
+                case MobileFormActions.Service:
+                case MobileFormActions.StopBegin:
+                case MobileFormActions.StopDone:
+                case MobileFormActions.StopEnd:
+                case MobileFormActions.Transfer:
                     return true;
             }
             return false;
@@ -656,7 +656,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
 
                 // Departing the center while start-depot reconciliation is required counts as not
                 // presented, so the exit calls onSubmitSuccessful directly and does not navigate.
-                var presented = !(action.Equals(MobileAction.DepartCenter) && Config.StartDepotReconciliationRequired);
+                var presented = !(action.Equals(MobileFormActions.DepartCenter) && Config.StartDepotReconciliationRequired);
 
                 var page = GetFieldDataFormView(formViewModel).GetFieldDataMobileFormPage(formViewModel,
                     SubmitCallback(formViewModel, onSubmitSuccessful, owner, ownerId, purposeId, onBack: new Action(() => 
@@ -688,7 +688,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
             // as any data entered in the FD would be replaced by updated data arriving from MIO.
             try
             {
-                if (owner is Stop stop && action == MobileAction.StopEnd && !stop.IsCompleteIntentSent)
+                if (owner is Stop stop && action == MobileFormActions.StopEnd && !stop.IsCompleteIntentSent)
                 {
                     var msg = new StopRequestBuilder(Container).BuildCompleteStopRequest(stop, new MessageConfig(Commands.IntentComplete));
                     // The status is set to Completed only for the broadcast message and is then
@@ -717,7 +717,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
             if (!string.IsNullOrEmpty(Config.StopBeginFormExpression)
                 && !Resolver.Resolve<PropertyExtractor>().SafeEvaluateExpression<bool>(Config.StopBeginFormExpression, stop))
             {
-                forms.RemoveAll(f => f.Action == MobileAction.StopBegin);
+                forms.RemoveAll(f => f.Action == MobileFormActions.StopBegin);
             }
             var firstFd = forms.Any() ? forms.First() : null;
             if (item is null)

@@ -689,7 +689,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
         private bool AreAllValuesEmpty()
         {
             var controlType = ControlTypes.GetControlType(this);
-            if (controlType == FDInputType.COMBO || controlType == FDInputType.DATETIME)
+            if (controlType == ControlTypes.Combo || controlType == ControlTypes.DateTime)
             {
                 return Values.All(i => string.IsNullOrEmpty(i.Value) || i.Value == "<none>");
             }
@@ -830,7 +830,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
         {
             get
             {
-                if (!ControlTypes.IsScanControl(this) && ControlTypes.GetControlType(this) != FDInputType.TEXT)
+                if (!ControlTypes.IsScanControl(this) && ControlTypes.GetControlType(this) != ControlTypes.Text)
                     return null;
                 return Values.FirstOrDefault(v => v.IsValueFocusable);
             }
@@ -919,25 +919,25 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             var type = ControlTypes.ToControlType(Type, this);
             switch (type)
             {
-                case FDInputType.TEXT:
-                case FDInputType.NUMERIC:
-                case FDInputType.DECIMAL:
-                case FDInputType.SCAN:
+                case ControlTypes.Text:
+                case ControlTypes.Numeric:
+                case ControlTypes.Decimal:
+                case ControlTypes.Scan:
                     AddValue(ResolveExpression(Default) ?? "");
                     break;
-                case FDInputType.COMPLEXLISTCONTROL:
+                case ControlTypes.ComplexListControl:
                     // A complex list starts with one value for each expected or still-available
                     // barcode, in "barcode;pcs" form.
                     AddValues(ValidateOnList.InitialListValues.Select(v => v.ToFDValue()));
                     break;
-                case FDInputType.YESNO:
+                case ControlTypes.YesNo:
                     bool value = Default.BoolParser();
                     AddValue(value ? bool.TrueString : bool.FalseString);
                     break;
-                case FDInputType.MEMO:
+                case ControlTypes.Memo:
                     AddValue(ResolveExpression(Default ?? Text ?? ""));
                     break;
-                case FDInputType.COMBO:
+                case ControlTypes.Combo:
                     //added so users can have an empty pick list - DE134894
                     if (!Settings.Any() || (Resolver.Resolve<IConfiguration>().Is2020Mode && string.IsNullOrEmpty(Default)))
                     {
@@ -974,10 +974,10 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                         }
                     }
                     break;
-                case FDInputType.LABEL:
+                case ControlTypes.Label:
                     AddValue(ResolveExpression(Default ?? LabelValue));
                     break;
-                case FDInputType.DATETIME:
+                case ControlTypes.DateTime:
                     if (Data.IsDateControl)
                         AddValue(Data.IsBlank ? "" : DateTime.Now.ToString("d"));
                     else
@@ -1071,7 +1071,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             var type = ControlTypes.GetControlType(this);
             // An invalid combo or signature has its stored value deleted and replaced by a new
             // record. This keeps the slot as it is and does not add a second value.
-            if (IsNotValid && (type == FDInputType.COMBO || type == FDInputType.SIGNATURE))
+            if (IsNotValid && (type == ControlTypes.Combo || type == ControlTypes.Signature))
             {
                 //Delete the value with no value and save the new one in its place
                 var v = Values.First(o => o.DatabaseId == dbId);
@@ -1091,7 +1091,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             var controlType = ControlTypes.GetControlType(this);
 
             //FOOD-8835: ValidateOn is empty. Allow user to scan for changing quantities.
-            if (controlType == FDInputType.COMPLEXLISTCONTROL && current == null)
+            if (controlType == ControlTypes.ComplexListControl && current == null)
             {
                 //If value doesnt exists it will be placed as a new value
                 current = Values.FirstOrDefault(o => o.Value == value);
@@ -1109,7 +1109,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                 }
                 // A current value is set, and so the follow-up layout built, only in 2020 mode or
                 // for combos.
-                if (Config.Is2020Mode || controlType == FDInputType.COMBO)
+                if (Config.Is2020Mode || controlType == ControlTypes.Combo)
                 {
                     CurrentValue = current;
                 }
@@ -1131,7 +1131,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             if (DatabaseService != null && !ReadOnly)
             {
                 DatabaseService.SaveFieldDataValues(Values.Select(o => o.Data).ToList());
-                if (ControlTypes.GetControlType(this) != FDInputType.YESNO)
+                if (ControlTypes.GetControlType(this) != ControlTypes.YesNo)
                 {
                     var fups = new List<IFollowUpField>();
                     foreach (var fup in Values)
@@ -1188,19 +1188,19 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             var type = ControlTypes.ToControlType(Type, this);
             switch (type)
             {
-                case FDInputType.TEXT:
-                case FDInputType.NUMERIC:
-                case FDInputType.DECIMAL:
-                case FDInputType.SCAN:
-                case FDInputType.MEMO:
-                case FDInputType.LABEL:
+                case ControlTypes.Text:
+                case ControlTypes.Numeric:
+                case ControlTypes.Decimal:
+                case ControlTypes.Scan:
+                case ControlTypes.Memo:
+                case ControlTypes.Label:
                     def = ResolveExpression(Default);
                     break;
-                case FDInputType.COMBO:
+                case ControlTypes.Combo:
                     if (!SetPreviousSelectedValue() && !string.IsNullOrEmpty(Default))
                         SetDefault();
                     break;
-                case FDInputType.YESNO:
+                case ControlTypes.YesNo:
                     bool value = Default.BoolParser();
                     def = value ? bool.TrueString : bool.FalseString;
                     break;
@@ -1290,14 +1290,14 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                 var type = ControlTypes.ToControlType(Type, this);
                 switch (type)
                 {
-                    case FDInputType.IMAGE:
-                    case FDInputType.SIGNATURE:
+                    case ControlTypes.Image:
+                    case ControlTypes.Signature:
                         return JumboRowHeight;
-                    case FDInputType.LABEL:
+                    case ControlTypes.Label:
                         if (Data.ShowFullHeight)
                             return CalculateTextHeight();
                         return NormalRowHeight + 10d;
-                    case FDInputType.MEMO:
+                    case ControlTypes.Memo:
                         if (ReadOnly)
                             return NormalRowHeight + 10d;
                         // The memo height grows with the text length, one unit for each character,
@@ -1306,11 +1306,11 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                         // 90, which is under 200, so 200 plus 10 is used.
                         var height = LabelValue.Length + NormalRowHeight;
                         return LabelValue.Length == 0 || height <= JumboRowHeight ? JumboRowHeight + FramePadding * 2 : height + FramePadding * 2;
-                    case FDInputType.DATETIME:
+                    case ControlTypes.DateTime:
                         return (NormalRowHeight * 2d) + 10d;
-                    case FDInputType.SCAN:
+                    case ControlTypes.Scan:
                         return NormalRowHeight;
-                    case FDInputType.COMPLEXLISTCONTROL:
+                    case ControlTypes.ComplexListControl:
                         return JumboRowHeight + NormalRowHeight;
                 }
                 return NormalRowHeight;
@@ -1323,7 +1323,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             // Eight units are taken off the screen width to allow for margins when the text height
             // is measured.
             var totalScreenWidth = Config.DeviceInfo.ScreenWidth - 8;
-            var valueFontAttr = Data.Type == FDInputType.LABEL ? FontAttributes.Bold : FontAttributes.None;
+            var valueFontAttr = Data.Type == ControlTypes.Label ? FontAttributes.Bold : FontAttributes.None;
             double height = LayoutHelper.CalcLabelHeightForText(LabelValue, totalScreenWidth, NamedSize.Medium, valueFontAttr); // this is for setting the initial height of the controls.
             return height > 0 ? height : NormalRowHeight + 10d;
         }
@@ -1359,7 +1359,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
         public virtual void AddScanCommand(string? code, FieldDataValueViewModel fdValue)
         {
             if (code == null) return;
-            if (Data.UseExplicitLayout && ControlTypes.ToControlType(Type, this) != FDInputType.COMPLEXLISTCONTROL)
+            if (Data.UseExplicitLayout && ControlTypes.ToControlType(Type, this) != ControlTypes.ComplexListControl)
             {
                 // When the stored value was not scanned, a scan here marks it as scanned. With an
                 // explicit layout, an unknown value id adds nothing.
@@ -1391,7 +1391,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
 
         public bool AddImageButtonVisible
         {
-            get { return Type.ToUpper() == FDInputType.IMAGE; }
+            get { return Type.ToUpper() == ControlTypes.Image; }
         }
 
         bool addImageButtonEnabled = true;
@@ -1433,7 +1433,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
 
         public bool AddSignatureButtonVisible
         {
-            get { return Type.ToUpper() == FDInputType.SIGNATURE; }
+            get { return Type.ToUpper() == ControlTypes.Signature; }
         }
 
         private void DeleteNonrepetableImgValue()
@@ -1599,7 +1599,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             ObservableCollection<FieldDataValueViewModel>? settings = null;
             bool comboDefsFoundInRouteXml = false;
 
-            if (Type.ToUpper().Equals(FDInputType.COMBO) && !string.IsNullOrEmpty(dbField.ComboBoxData))
+            if (Type.ToUpper().Equals(ControlTypes.Combo) && !string.IsNullOrEmpty(dbField.ComboBoxData))
             {
                 PropertyExtractor extractor = container.Resolve<ExprPropertyExtractor>();
                 // ComboBoxData is either an expression that resolves to a file path, or the name
@@ -1624,7 +1624,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             }
 
             IConfiguration config = container.Resolve<IConfiguration>();
-            if (Type.Equals(FDInputType.COMBO) && config.Is2020Mode && !comboDefsFoundInRouteXml)
+            if (Type.Equals(ControlTypes.Combo) && config.Is2020Mode && !comboDefsFoundInRouteXml)
             {
                 Item? item = Container.Resolve<IRoute>().SelectedItem ?? owner as Item;
                 if (item != null)

@@ -11,6 +11,19 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.Constants
         public const string LiteralsMisc = "LITERALS MISC";
 
         /// <summary>
+        /// The field types as SummaryFieldViewModel switches on them; literals and miscellaneous
+        /// values share the one "LITERALS MISC" type, so Miscellaneous only names it apart.
+        /// </summary>
+        public static class SummaryFieldType
+        {
+            public const string MLXRoute = MLRoute;
+            public const string DataItem = FieldData;
+            public const string Expression = Expressions;
+            public const string Literal = LiteralsMisc;
+            public const string Miscellaneous = "MISC";
+        }
+
+        /// <summary>
         /// This returns the field's type in upper case. Matching ignores case, and any other value
         /// throws NotSupportedException.
         /// </summary>
