@@ -328,7 +328,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 }
             }
 
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 var notifications = CreateNotificationsElement(stop);
                 if (notifications != null)
@@ -347,7 +347,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // this method with the status it came in with; nothing between the two assignments
             // reads it.
             var origStopStatus = stop.Status;
-            stop.Status = RoutingStatus.Completed;
+            stop.Status = RoutingStatus.COMPLETE;
             stop.Status = origStopStatus;
 
             return request;
@@ -414,7 +414,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // next call reports completion. Begin and complete forms and times follow the same
             // choice.
             var status = job.IsBeginMessageAlreadySent
-                ? RoutingStatus.Completed
+                ? RoutingStatus.COMPLETE
                 : RoutingStatus.JobAndItemBegin;
 
             request.Jobs.Add(new MessageJobElement
@@ -427,12 +427,12 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
             if (status == RoutingStatus.JobAndItemBegin)
             {
-                request.FieldData = CreateFdForAction(FormActions.JobOnBegin, job);
+                request.FieldData = CreateFdForAction(FormActions.Begin, job);
                 job.CaptureBeginTimeIfNeed();
             }
             else
             {
-                request.FieldData = CreateFdForAction(FormActions.JobOnComplete, job);
+                request.FieldData = CreateFdForAction(FormActions.Complete, job);
                 job.CaptureCompleteTimeIfNeed();
             }
 
@@ -470,7 +470,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 request.Odometer = GetLastOdometer();
             }
             
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 /// BreakStop does not have 
                 /// 1) invoice / payments data.
@@ -554,7 +554,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             stopElement.Jobs = stop.IsBreak ? null : CreateManageJobs(stop.Jobs, stopElement.Action, messageConfig);
             request.Stop = stopElement;
 
-            if (stop.StopType != StopTypes.BreakStop)
+            if (stop.StopType != StopTypes.BREAK)
             {
                 // Stop measures are built even when there are no jobs; break stops never carry
                 // measures.
@@ -760,7 +760,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 delayRequest = CreateDelayRequest(route, isDelayed);
                 if (isDelayed)
                 {
-                    List<MessageFieldDatasElement> fieldData = CreateRouteFd(FormActions.RouteOnDelay, route);
+                    List<MessageFieldDatasElement> fieldData = CreateRouteFd(FormActions.Delay, route);
                     if (fieldData.Any())
                     {
                         delayRequest.FieldData = fieldData;
@@ -843,7 +843,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             // items and no dependent stops; every other stop gets its status-based field data.
             bool AttachFD(Stop s)
             {
-                return !(Config.IsDeliveryMode && s.IsStartDepot && s.HasItems && s.Status == RoutingStatus.Completed &&
+                return !(Config.IsDeliveryMode && s.IsStartDepot && s.HasItems && s.Status == RoutingStatus.COMPLETE &&
                     !s.HasDependentStops);
             }
 
@@ -856,14 +856,14 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (messageConfig.Forced)
                 {
-                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.RouteOnForceEot, route);
+                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.ForceEndOfTrip, route);
                 }
                 else
                 {
-                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.RouteOnEndOfTrip, route);
+                    fieldDataForStopAndRoute = CreateRouteFd(FormActions.EndOfTrip, route);
                 }
                 // CreateRouteFd must return a non-null list for this AddRange to work.
-                fieldDataForStopAndRoute.AddRange(CreateRouteFd(FormActions.RouteExceedTripDistance, route));
+                fieldDataForStopAndRoute.AddRange(CreateRouteFd(FormActions.ExceedTripDistance, route));
             }
             else if (AttachFD(stop))
             {
@@ -896,7 +896,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.Jobs.All(j => !j.HasItems))
                 {
-                    if (stop.Jobs.All(j => j.Status == RoutingStatus.Completed))
+                    if (stop.Jobs.All(j => j.Status == RoutingStatus.COMPLETE))
                     {
                         if (stop.Jobs.All(j => j.Added == false))
                         {
@@ -907,7 +907,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
                 // A job with no items passes All on its empty Items, so this check also covers
                 // jobs without items as long as none was added.
-                if (stop.Jobs.All(j => j.Items.All(i => i.Status == RoutingStatus.Completed && i.IsAdded == false)))
+                if (stop.Jobs.All(j => j.Items.All(i => i.Status == RoutingStatus.COMPLETE && i.IsAdded == false)))
                 {
                     if (stop.Jobs.All(j => j.Added == false))
                     {
@@ -922,7 +922,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 // MissedWithoutAttempt is reported as Remaining at both job and item level, so the
                 // server never receives that status.
-                var status = j.Status == RoutingStatus.MissedWithoutAttempt ? RoutingStatus.Remaining : j.Status;
+                var status = j.Status == RoutingStatus.MISSWITHOUTATTEMPT ? RoutingStatus.Remaining : j.Status;
 
                 var msgJobElement = new MessageJobElement
                 {
@@ -1007,8 +1007,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             }
 
             if (item.Status != RoutingStatus.MerchAtWork &&
-                item.Status != RoutingStatus.Missed &&
-                item.Status != RoutingStatus.Completed)
+                item.Status != RoutingStatus.MISSED &&
+                item.Status != RoutingStatus.COMPLETE)
             {
                 return false;
             }
@@ -1018,7 +1018,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
         protected MessageItemElement CreateItemElement(Item item, MessageConfig messageConfig)
         {
-            if (item.Status == RoutingStatus.KeptOpen)
+            if (item.Status == RoutingStatus.KEPT_OPEN)
             {
                 // Side effect: this flag is builder state shared across calls and only ever set to
                 // true here; CreateCompleteStopRequest resets it before building jobs, so other
@@ -1026,7 +1026,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 HasKeptOpenItems = true;
             }
 
-            var status = item.Status == RoutingStatus.MissedWithoutAttempt ? RoutingStatus.Remaining : item.Status;
+            var status = item.Status == RoutingStatus.MISSWITHOUTATTEMPT ? RoutingStatus.Remaining : item.Status;
 
             var service = new MessageItemElement
             {
@@ -1337,7 +1337,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                     // On a completed stop, item measures are sent only if actuals
                                     // were recorded, with exception handling for MerchAtWork
                                     // items; on other statuses they are sent as they stand.
-                                    if (stop.Status == RoutingStatus.Completed)
+                                    if (stop.Status == RoutingStatus.COMPLETE)
                                     {
                                         if (i.Measures.HasActualValues)
                                         {
@@ -1535,9 +1535,9 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             List<MessageFieldDatasElement> result = null;
             switch (stop.Status)
             {
-                case RoutingStatus.Enroute:
+                case RoutingStatus.ENROUTE:
                     result = new List<MessageFieldDatasElement>();
-                    AttachFDForAction(FormActions.StopOnEnroute, stop, result);
+                    AttachFDForAction(FormActions.Enroute, stop, result);
                     break;
 
                 // The status picks the form action; statuses not listed here fall through to an
@@ -1546,31 +1546,31 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     result = CreateFdForArriveStop(stop);
                     break;
 
-                case RoutingStatus.Completed:             // completed:
+                case RoutingStatus.COMPLETE:             // completed:
                     result = CreateFdForCompleteStop(stop);
                     break;
 
-                case RoutingStatus.Skipped:             // skipped
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnSkip);
+                case RoutingStatus.SKIP:             // skipped
+                    result = CreateFdForBypassedStop(stop, FormActions.Skip);
                     break;
 
-                case RoutingStatus.Missed:             // missed:
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnMiss);
+                case RoutingStatus.MISSED:             // missed:
+                    result = CreateFdForBypassedStop(stop, FormActions.Miss);
                     break;
-                case RoutingStatus.MissedWithoutAttempt: // missed without attempt:
-                    result = CreateFdForBypassedStop(stop, FormActions.StopOnMissedWithoutAttempt);
+                case RoutingStatus.MISSWITHOUTATTEMPT: // missed without attempt:
+                    result = CreateFdForBypassedStop(stop, FormActions.MissedWithoutAttempt);
                     break;
 
                 case RoutingStatus.Break:             // on break:
                     result = new List<MessageFieldDatasElement>();
                     // A break sends both begin and break forms.
-                    AttachFDForAction(FormActions.StopOnBegin, stop, result);
-                    AttachFDForAction(FormActions.StopOnBreak, stop, result);
+                    AttachFDForAction(FormActions.Begin, stop, result);
+                    AttachFDForAction(FormActions.Break, stop, result);
                     break;
 
-                case RoutingStatus.Delayed:             // delayed:
+                case RoutingStatus.DELAYED:             // delayed:
                     result = new List<MessageFieldDatasElement>();
-                    AttachFDForAction(FormActions.StopOnDelay, stop, result);
+                    AttachFDForAction(FormActions.Delay, stop, result);
                     break;
             }
 
@@ -1587,8 +1587,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             var result = new List<MessageFieldDatasElement>();
             if (stop.ReconcileType == ReconcileType.SERECV)
             {
-                result.AddRange(CreateFdForAction(FormActions.StopOnReceipt, stop));
-                result.AddRange(CreateFdForAction(FormActions.StopOnReceiptEnd, stop));
+                result.AddRange(CreateFdForAction(MobileFormActions.ReceiveBegin, stop));
+                result.AddRange(CreateFdForAction(MobileFormActions.ReceiveEnd, stop));
                 AddItemMobileFormData(stop, "Receive", result);
             }
 
@@ -1613,13 +1613,13 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         {
             switch (action)
             {
-                case FormActions.StopOnEnroute: return FormActions.StopOnGeoEnroute;
-                case FormActions.StopOnArrive: return FormActions.StopOnGeoArrive;
-                case FormActions.StopOnComplete: return FormActions.StopOnGeoComplete;
-                case FormActions.StopOnSkip: return FormActions.StopOnGeoSkip;
-                case FormActions.StopOnMiss: case FormActions.StopOnMissedWithoutAttempt: return FormActions.StopOnGeoMiss;
-                case FormActions.StopOnDelay: return FormActions.StopOnGeoDelay;
-                case FormActions.StopOnLateArrival: return FormActions.StopOnGeoLateArrival;
+                case FormActions.Enroute: return FormActions.GeoEnroute;
+                case FormActions.Arrive: return FormActions.GeoArrive;
+                case FormActions.Complete: return FormActions.GeoComplete;
+                case FormActions.Skip: return FormActions.GeoSkip;
+                case FormActions.Miss: case FormActions.MissedWithoutAttempt: return FormActions.GeoMiss;
+                case FormActions.Delay: return FormActions.GeoDelay;
+                case FormActions.ArriveLate: return FormActions.GeoLateArrival;
             }
             return string.Empty;
         }
@@ -1633,11 +1633,11 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 // Geo-complete forms are added on a miss only once every geo stop is final or
                 // skipped.
-                if (stop.GeoStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skipped))
+                if (stop.GeoStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                 {
-                    if (formAction.Equals(FormActions.StopOnMiss) || formAction.Equals(FormActions.StopOnMissedWithoutAttempt))
+                    if (formAction.Equals(FormActions.Miss) || formAction.Equals(FormActions.MissedWithoutAttempt))
                     {
-                        AttachFDForAction(FormActions.StopOnGeoComplete, stop, result);
+                        AttachFDForAction(FormActions.GeoComplete, stop, result);
                     }
                 }
             }
@@ -1660,7 +1660,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             {
                 if (stop.StopType == StopTypes.OutboundHomeDepot) //center
                 {
-                    return CreateFdForAction(FormActions.ArriveCenter, stop);
+                    return CreateFdForAction(MobileFormActions.ArriveAtFinalDepot, stop);
                 }
                 else if (stop.IsAdHocDepot)
                 {
@@ -1670,17 +1670,17 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 }
                 else
                 {
-                    return CreateFdForAction(FormActions.StopBegin, stop);
+                    return CreateFdForAction(MobileFormActions.StopBegin, stop);
                 }
 
             }
             else
             {
                 var ret = new List<MessageFieldDatasElement>();
-                AttachFDForAction(FormActions.StopOnArrive, stop, ret);
-                AttachFDForAction(FormActions.StopOnLateArrival, stop, ret);
-                AttachFDForAction(FormActions.StopOnManualArrive, stop, ret);
-                ret.AddRange(CreateFdForAction(FormActions.StopBegin, stop));
+                AttachFDForAction(FormActions.Arrive, stop, ret);
+                AttachFDForAction(FormActions.ArriveLate, stop, ret);
+                AttachFDForAction(FormActions.ManualArrive, stop, ret);
+                ret.AddRange(CreateFdForAction(MobileFormActions.StopBegin, stop));
 
                 return ret;
             }         
@@ -1694,19 +1694,19 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 // Outbound home depot completion sends no forms in 2020 mode.
                 if(stop.StopType == StopTypes.InboundHomeDepot)
                 {
-                    ret.AddRange(CreateFdForAction(FormActions.DepartCenter, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.DepartCenter, stop));
                 }
                 else if (stop.StopType != StopTypes.OutboundHomeDepot)
                 {
-                    ret.AddRange(CreateFdForAction(FormActions.CustomerStopDone, stop));
-                    ret.AddRange(CreateFdForAction(FormActions.CustomerStopEnd, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.StopDone, stop));
+                    ret.AddRange(CreateFdForAction(MobileFormActions.StopEnd, stop));
                     AddItemMobileFormData(stop, MobileFormActions.Service, ret);
                 }
               
             }
             else
             {
-                AttachFDForAction(FormActions.StopOnComplete, stop, ret);
+                AttachFDForAction(FormActions.Complete, stop, ret);
                 if (stop.HasJobs)
                 {
                     stop.Jobs.ForEach(job =>
