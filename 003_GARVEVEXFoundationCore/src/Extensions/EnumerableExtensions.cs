@@ -7,10 +7,15 @@ namespace GARVEVEX.Foundation.Core.Extensions
 {
     public static class EnumerableExtensions
     {
-        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        /// <summary>
+        /// Runs the action on each item and returns the items, enumerated once.
+        /// </summary>
+        public static List<T> ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
-            foreach (var item in items)
+            var list = items.ToList();
+            foreach (var item in list)
                 action(item);
+            return list;
         }
 
         /// <summary>

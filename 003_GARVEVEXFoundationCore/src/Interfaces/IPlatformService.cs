@@ -26,7 +26,7 @@ namespace GARVEVEX.Foundation.Core.Interfaces
         IBatteryMonitor BatteryMonitor { get; }
 
         void CallNumber(string number);
-        void OpenAppByLink(string url);
+        bool OpenAppByLink(string url);
         void CloseApp();
 
         void OpenGpsSettings();

@@ -63,7 +63,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // replaces every other action.
             if (!item.ParentStop.ParentTrip.ParentRoute.IsTripStarted)
             {
-                Add(ButtonActionType.TripNotStarted);
+                Add(ButtonActionType.TRIP_NOT_STARTED_MESSAGE);
                 return;
             }
 
@@ -122,7 +122,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     AddRemove(item);
                 }
-                else if (!reviewFormAdded && !Contains(ButtonActionType.Restore))
+                else if (!reviewFormAdded && !Contains(ButtonActionType.RESTORE))
                 {
                     if (!Config.Is2020Mode && item.ParentJob != null)
                     {
@@ -175,17 +175,17 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 var filtered = new List<ButtonActionType>
                 {
-                    ButtonActionType.ReviewForms
+                    ButtonActionType.REVIEW_FORMS
                 };
 
                 if (Config.Is2020Mode)
                 {
                     filtered.AddRange(new List<ButtonActionType>
                     {
-                        ButtonActionType.Remove,
-                        ButtonActionType.PartialCredit,
-                        ButtonActionType.Adjust,
-                        ButtonActionType.BreakPallet
+                        ButtonActionType.REMOVE,
+                        ButtonActionType.PARTIAL_CREDIT,
+                        ButtonActionType.ADJUST,
+                        ButtonActionType.BREAK_PALLET
 
                     });
 
@@ -202,7 +202,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     {
                         if (Config.CloseByPurpose == CloseByPurpose.Step1 || Config.CloseByPurpose == CloseByPurpose.Step2)
                         {
-                            filtered.Add(ButtonActionType.Close);
+                            filtered.Add(ButtonActionType.CLOSE);
                         }
                     }
                 }
@@ -215,14 +215,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
         private void AddMiss()
         {
-            Add(ButtonActionType.Miss);
+            Add(ButtonActionType.MISS);
         }
 
         private void AddClose()
         {
             if (!IsLoadCart)
             {
-                Add(ButtonActionType.Close);
+                Add(ButtonActionType.CLOSE);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (Config.Is2020Mode && item.ParentStop.IsCustomerStop && Config.EnableAddItem && item.IsAdded)
             {
-                Add(ButtonActionType.Remove);
+                Add(ButtonActionType.REMOVE);
             }
         }
 
@@ -246,7 +246,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     {
                         if (item.CanBeReopened())
                         {
-                            Add(ButtonActionType.Reopen);
+                            Add(ButtonActionType.REOPEN);
 
                             return true;
                         }
@@ -261,7 +261,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (FDFormInstanceUtil.HasFinishedForms(item, FDFormInstanceType.DRIVER))
             {
-                Add(ButtonActionType.ReviewForms);
+                Add(ButtonActionType.REVIEW_FORMS);
                 return true;
             }
             return false;
@@ -271,8 +271,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (FDFormInstanceUtil.HasDrafts(item, FDFormInstanceType.DRIVER))
             {
-                Add(ButtonActionType.ResumeDraft);
-                Add(ButtonActionType.DiscardDraft);
+                Add(ButtonActionType.RESUME_DRAFT);
+                Add(ButtonActionType.DISCARD_DRAFT);
 
                 return true;
             }
@@ -329,7 +329,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                 if (show)
                 {
-                    Add(ButtonActionType.Adjust);
+                    Add(ButtonActionType.ADJUST);
                 }
             }
         }
@@ -341,7 +341,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 && !item.IsEmpty
                 && !IsLoadCart)
             {
-                Add(ButtonActionType.PartialCredit);
+                Add(ButtonActionType.PARTIAL_CREDIT);
             }
         }
 
@@ -351,7 +351,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             if (pallet != null && !pallet.Pallet.IsBroken && !item.IsEmpty)
             {
-                Add(ButtonActionType.BreakPallet);
+                Add(ButtonActionType.BREAK_PALLET);
             }
         }
 
@@ -372,7 +372,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 if (!item.HasFinalStatus)
                 {
-                    Add(ButtonActionType.Exception);
+                    Add(ButtonActionType.EXCEPTION);
                 }
             }
         }
@@ -381,7 +381,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (item.CanBeRestored(isLoadCart))
             {
-                Add(ButtonActionType.Restore);
+                Add(ButtonActionType.RESTORE);
             }
         }
     }

@@ -58,7 +58,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Before the trip starts, TripNotStarted is the only entry.
             if (!job.ParentStop.ParentTrip.ParentRoute.IsTripStarted)
             {
-                Add(ButtonActionType.TripNotStarted);
+                Add(ButtonActionType.TRIP_NOT_STARTED_MESSAGE);
                 return;
             }
 
@@ -107,7 +107,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (FDFormInstanceUtil.HasFinishedForms(job, FDFormInstanceType.DRIVER))
             {
-                Add(ButtonActionType.ReviewForms);
+                Add(ButtonActionType.REVIEW_FORMS);
                 return true;
             }
             return false;
@@ -221,7 +221,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Config.ShowException == ShowExceptionMenu.BothLevels ||
                 Config.ShowException == ShowExceptionMenu.StopLevel)
             {
-                Add(ButtonActionType.Exception);
+                Add(ButtonActionType.EXCEPTION);
             }
         }
 
@@ -229,7 +229,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (!job.IsBeginMessageAlreadySent && !job.ParentStop.IsStartOrFinalDepot && JobBeginEnabled)
             {
-                Add(ButtonActionType.Begin);
+                Add(ButtonActionType.BEGIN);
                 return true;
             }
             return false;
@@ -237,12 +237,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
         private void AddResumeDraft()
         {
-            Add(ButtonActionType.ResumeDraft);
+            Add(ButtonActionType.RESUME_DRAFT);
         }
 
         private void AddDiscardDraft()
         {
-            Add(ButtonActionType.DiscardDraft);
+            Add(ButtonActionType.DISCARD_DRAFT);
         }
 
         private void AddCompleteOrBegin(Job job)
@@ -259,7 +259,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Config.ShowMiss == MissOption.StopLevel ||
                 Config.ShowMiss == MissOption.BothLevels)
             {
-                Add(ButtonActionType.Miss);
+                Add(ButtonActionType.MISS);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // Skip applies only to start depots and customer stops.
                 if (job.ParentStop.IsStartDepot || job.ParentStop.IsCustomerStop)
                 {
-                    Add(ButtonActionType.Skip);
+                    Add(ButtonActionType.SKIP);
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (job.CanBeRestored)
             {
-                Add(ButtonActionType.Restore);
+                Add(ButtonActionType.RESTORE);
             }
         }
     }

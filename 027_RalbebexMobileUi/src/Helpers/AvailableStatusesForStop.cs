@@ -79,7 +79,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (stop.HasFinishedForms(FDFormInstanceType.Delivery))
             {
-                this.Add(ButtonActionType.ReviewForms);
+                this.Add(ButtonActionType.REVIEW_FORMS);
                 return true;
             }
             return false;
@@ -156,7 +156,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 AddVoid();
                 if (CanShowReceipt())
-                    Add(ButtonActionType.ViewReceipt);
+                    Add(ButtonActionType.RECEIPT);
 
                 return;
             }
@@ -188,7 +188,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if(this.CanAddItem())
             {
-                this.Add(ButtonActionType.AddItem);
+                this.Add(ButtonActionType.ADD_ITEM);
             }
         }
 
@@ -233,7 +233,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     return true;
                 }
 
-                Add(ButtonActionType.CannotVoidStops);
+                Add(ButtonActionType.CANNOTVOIDSTOPMESSAGE);
             }
 
             return false;
@@ -255,7 +255,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 }
                 else if (CanShowReceipt())
                 {
-                    Add(ButtonActionType.ViewReceipt);
+                    Add(ButtonActionType.RECEIPT);
                 }
                 else
                 {
@@ -333,7 +333,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
             else if (Stop.Jobs.All(j => j.Status == RoutingStatus.DepartedFromTravel))
             {
-                Add(ButtonActionType.Complete);
+                Add(ButtonActionType.COMPLETE);
             }
             else
             {
@@ -342,7 +342,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 if (Stop.Jobs.Any(j => j.Status == RoutingStatus.DEPART) ||
                     Stop.Jobs.All(j => !j.Status.IsPending()))
                 {
-                    Add(ButtonActionType.Complete);
+                    Add(ButtonActionType.COMPLETE);
                 }
             }
             AddContinue();
@@ -355,7 +355,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 Add(ButtonActionType.AddStop);
                 if (Config.RejectOrder)
                 {
-                    Add(ButtonActionType.RejectOrder);
+                    Add(ButtonActionType.REJECT);
                 }
             }
         }
@@ -482,11 +482,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
             Route route = Stop.ParentTrip.ParentRoute;
             if (route.ServicedTrip.StartDepot != null && !route.IsTripStarted && Stop.StopType == StopTypes.Normal)
             {
-                Add(ButtonActionType.StartTrip);
+                Add(ButtonActionType.STARTTRIP);
             }
             else
             {
-                Add(ButtonActionType.TripNotStarted);
+                Add(ButtonActionType.TRIP_NOT_STARTED_MESSAGE);
             }
         }
 
@@ -495,7 +495,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if(Config.DelaySetup == DelayMode.Before_It_Starts
                 || Config.DelaySetup == DelayMode.Upon_Arrival)
             {
-                Add(ButtonActionType.Delay);
+                Add(ButtonActionType.DELAY);
             }
         }
 
@@ -504,13 +504,13 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (Config.EnablePauseStop)
             {
                 if(Config.Is2020Mode && !Stop.IsDepot || Config.IsDeliveryMode && !Stop.IsStartOrFinalDepot && !Stop.IsBreak)
-                    Add(ButtonActionType.Pause);
+                    Add(ButtonActionType.PAUSE);
             }
         }
 
         private void AddResume()
         {
-            Add(ButtonActionType.Resume);
+            Add(ButtonActionType.RESUME);
         }
 
         private void AddEnrouteOrArriveStatusForDoubleEndedStop(Stop stop, ButtonActionType status)
@@ -521,7 +521,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // action, unless drop-off only is allowed.
                 if(!stop.AllDependencyPickupsCompleted && !stop.AllowDropOffOnly)
                 {
-                    Add(ButtonActionType.PickupsNotCompleted);
+                    Add(ButtonActionType.PICKUP_DEPENDENCIES_MESSAGE);
                     return;
                 }
                 else if (Stop.GeoStops.Count >= 1)
@@ -540,11 +540,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // capture, only while no stop on the trip is in service.
             if (!StopsInProgress && !Config.CaptureEnrouteStatus)
             {
-                AddEnrouteOrArriveStatusForDoubleEndedStop(Stop, ButtonActionType.Arrive);
+                AddEnrouteOrArriveStatusForDoubleEndedStop(Stop, ButtonActionType.ARRIVE);
             }
             else if(!Stop.ParentTrip.HasStopInService)
             {
-                Add(ButtonActionType.Arrive);
+                Add(ButtonActionType.ARRIVE);
             }
         }
 
@@ -552,7 +552,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (!StopsInProgress)
             {
-                AddEnrouteOrArriveStatusForDoubleEndedStop(Stop, ButtonActionType.EnrouteToStop);
+                AddEnrouteOrArriveStatusForDoubleEndedStop(Stop, ButtonActionType.ENROUTE);
             }
             else if (!CanMiss())
             {
@@ -576,12 +576,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // with a customer stop we have allow miss/skip after performing the pickups.
                     if (Stop.AllDependencyPickupsCompleted)
                     {
-                        Add(ButtonActionType.SkipStop);
+                        Add(ButtonActionType.SKIP);
                     }
                 }
                 else
                 {
-                    Add(ButtonActionType.SkipStop);
+                    Add(ButtonActionType.SKIP);
                 }
             }
         }
@@ -613,7 +613,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (CanMiss())
             {
-                Add(ButtonActionType.MissStop);
+                Add(ButtonActionType.MISS);
             }
         }
 
@@ -621,7 +621,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (alwaysAdd || AllowCompleteStop())
             {
-                Add(ButtonActionType.Complete);
+                Add(ButtonActionType.COMPLETE);
             }
         }
 
@@ -651,7 +651,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
         private void AddVoid()
         {
-            Add(ButtonActionType.Void);
+            Add(ButtonActionType.VOID);
         }
 
         private bool CanRevisit()
@@ -676,7 +676,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
         private void AddRevisit()
         {
-            Add(ButtonActionType.Revisit);
+            Add(ButtonActionType.REVISIT);
         }
 
         private void AddContinue()

@@ -39,7 +39,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             ALLITEMS,
             FIRSTITEM,
-            LASTITEM
+            LASTITEM,
+            // Completes all without the measure confirmation (the measures were just entered).
+            NoPrompt,
+            None
         }
         protected delegate void ItemOnPalletAction(Item item);
         private JobStatusUtil _jobStatusUtil;
@@ -167,6 +170,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         case ItemStatusUtil.CompleteOption.LASTITEM:
                             await ServiceLastCompleteItem(item);
                             break;
+                        case ItemStatusUtil.CompleteOption.NoPrompt:
+                            await ServiceCompleteItem(item, false);
+                            break;
                     }
                     break;
                 case RoutingStatus.EXCEPTION:
@@ -264,7 +270,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             await ProcessCompleteItem(item, serviceItemTask, serviceJobTask, confirmMeasure);
         }
 
-        public async Task ServiceCompleteItem(Item item)
+        public async Task ServiceCompleteItem(Item item, bool confirmMeasure = true)
         {
             // These sentinels mark that serviceItemTask has not run yet. If they still hold on
             // cancel, the item status is left alone.
@@ -292,7 +298,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         });
                 await CheckOdometerIfJobsComplete(item);
             };
-            await ProcessCompleteItem(item, serviceItemTask, serviceJobTask, true);
+            await ProcessCompleteItem(item, serviceItemTask, serviceJobTask, confirmMeasure);
         }
 
         private IProgressIndicator progressIndicator => Resolver.Resolve<IProgressIndicator>();

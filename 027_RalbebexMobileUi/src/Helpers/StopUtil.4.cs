@@ -456,7 +456,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (stop.Status.IsPending())
             {
                 var swipeTypes = new AvailableStatusesForStop(stop, Config);
-                return swipeTypes.Any(s => !s.IsMessage() && s != ButtonActionType.Skip);
+                return swipeTypes.Any(s => !s.IsMessage() && s != ButtonActionType.SKIP);
             }
 
             return false;

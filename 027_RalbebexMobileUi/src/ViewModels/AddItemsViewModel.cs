@@ -136,7 +136,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             var selectedItems = new List<SwipeTierModelBase> { itModel };
 
-            if (actionType == (int)ButtonActionType.Remove)
+            if (actionType == (int)ButtonActionType.REMOVE)
             {
                 RemoveFromMap(selectedItems);
                 RemoveItems(selectedItems);
@@ -228,7 +228,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private ActionButtonCollection BuildSwipeButtonList(SwipeListTierBase tmb)
         {
             var swipeButtons = new ActionButtonCollection();
-            swipeButtons.AddButtonAction(ButtonActionType.Remove);
+            swipeButtons.AddButtonAction(ButtonActionType.REMOVE);
 
             return swipeButtons;
         }

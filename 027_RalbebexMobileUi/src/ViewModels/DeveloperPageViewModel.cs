@@ -99,7 +99,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // written on a worker thread.
                 Device.BeginInvokeOnMainThread(() => { SetBusy(true, Localization.GetString("Dashboard_GeneratingResourceFile")); });
                 await Task.Run(() => { Localization.CreateResourceFile(); });
-                Device.BeginInvokeOnMainThread(() => { SetBusy(); });
+                Device.BeginInvokeOnMainThread(() => { SetBusy(false); });
             }) });
 
             buttons.Add(new ButtonOptionModel { Text = Localization.GetString("Developer_EnableProductionSSO"), Command = new Command(() => SetSsoPreambleToProduction()) });

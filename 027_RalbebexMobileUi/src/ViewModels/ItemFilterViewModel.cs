@@ -244,7 +244,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 piList.Add(pi);
             }
 
-            var guideBySeq = Config.PurposeGuideBySeq != PurposeGuideOption.SortAlphabetically;
+            var guideBySeq = Config.PurposeGuideBySeq != Mobile.Core.Enums.PurposeGuideBySeq.Disabled;
 
             piList.Sort(delegate (PurposeInfo a, PurposeInfo b)
             {
@@ -324,7 +324,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     if (PurposeId == ItemFilter.ALL_PURPOSES)
                     {
-                        var nextPurpose = ItemFilterHelper.GetNextPurposeBySequence();
+                        var nextPurpose = ItemFilterHelper.GetNextPurposeBySequence(PurposeId);
                         if (nextPurpose != ItemFilter.PurposeId)
                         {
                             ItemFilter.PurposeId = nextPurpose;

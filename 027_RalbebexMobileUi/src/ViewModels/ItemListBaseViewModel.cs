@@ -384,7 +384,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				{
 					// Without purpose or item option filters the page opens preset to the en route
 					// status.
-					page = ItemFilterPage.Resolve(Container, ItemFilter, UnfilteredItems, ItemFilter.ItemStatus.EnRoute);
+					page = ItemFilterPage.Resolve(Container, ItemFilter, UnfilteredItems, RoutingStatus.ENROUTE);
 					Navigation.LaunchPageOnMainThread(page);
 					wentToFilterView = true;
 				}

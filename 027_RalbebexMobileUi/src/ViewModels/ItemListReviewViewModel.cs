@@ -134,7 +134,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		{
 			switch ((ButtonActionType)actionType)
 			{
-				case ButtonActionType.AdjustItem:
+				case ButtonActionType.ADJUST:
 					var tmb = Items.GetById(tierId);
 					if (tmb != null)
 					{
@@ -162,7 +162,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 						// allowed for that item; no buttons at all while payments are due.
 						if (!DisableSwipeGesture && itm.Status == RoutingStatus.EXCEPTION)
 						{
-							var action = ButtonActionType.AdjustItem;
+							var action = ButtonActionType.ADJUST;
 							if (GetAvailableStatusesForItem(itm.Item).Contains(action))
 							{
 								return new ActionButtonCollection(action);

@@ -181,7 +181,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     BreakPallets(itemsToService);
                     break;
 
-                case ButtonActionType.Restore:
+                case ButtonActionType.RESTORE:
                     RestoreItems(GetClosingAction((ButtonActionType)actionType));
                     break;
                 case ButtonActionType.RunOut:
@@ -192,10 +192,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case ButtonActionType.View_Forms:
                     ReviewForms(itModel);
                     break;
-                case ButtonActionType.ResumeDraft:
+                case ButtonActionType.RESUME_DRAFT:
                     ResumeDraft(itModel);
                     break;
-                case ButtonActionType.DiscardDraft:
+                case ButtonActionType.DISCARD_DRAFT:
                     DiscardDraft(itModel);
                     break;
             }

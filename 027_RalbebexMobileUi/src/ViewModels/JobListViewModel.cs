@@ -477,33 +477,33 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             switch ((ButtonActionType)actionType)
             {
-                case ButtonActionType.Begin:
+                case ButtonActionType.BEGIN:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.BEGIN);
                     break;
-                case ButtonActionType.Missed:
+                case ButtonActionType.MISS:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.MISSED);
                     break;
-                case ButtonActionType.Skip:
+                case ButtonActionType.SKIP:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.SKIP);
                     break;
                 case ButtonActionType.Finish:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
                     break;
-                case ButtonActionType.Exception:
+                case ButtonActionType.EXCEPTION:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.EXCEPTION);
                     break;
-                case ButtonActionType.Restore:
+                case ButtonActionType.RESTORE:
                     // Restore asks for confirmation and does not wait, so the switch ends before
                     // the user answers.
                     RestoreJob(Route.SelectedJob);
                     break;
-                case ButtonActionType.ReviewForms:
+                case ButtonActionType.REVIEW_FORMS:
                     await ReviewForms(jtm);
                     break;
-                case ButtonActionType.ResumeDraft:
+                case ButtonActionType.RESUME_DRAFT:
                     await ResumeDraft(jtm);
                     break;
-                case ButtonActionType.DiscardDraft:
+                case ButtonActionType.DISCARD_DRAFT:
                     await DiscardDraft(jtm);
                     break;
                 default:
@@ -700,40 +700,40 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 switch (ba)
                 {
-                    case ButtonActionType.Begin:
+                    case ButtonActionType.BEGIN:
                         dialog.AddOption("Common_Begin", async () => await SetJobStatus(jobs, RoutingStatus.BEGIN), false);
                         break;
                     case ButtonActionType.Finish:
                         dialog.AddOption("Common_Complete", async () => await SetJobStatus(jobs, RoutingStatus.Finished), false);
                         break;
-                    case ButtonActionType.Exception:
+                    case ButtonActionType.EXCEPTION:
                         dialog.AddOption("Common_Exception", async () => await SetJobStatus(jobs, RoutingStatus.EXCEPTION), false);
                         break;
-                    case ButtonActionType.Missed:
+                    case ButtonActionType.MISS:
                         dialog.AddOption("Common_Missed", async () => await SetJobStatus(jobs, RoutingStatus.MISSED), false);
                         break;
-                    case ButtonActionType.Skip:
+                    case ButtonActionType.SKIP:
                         dialog.AddOption("Common_Skip", async () => await SetJobStatus(jobs, RoutingStatus.SKIP), false);
                         break;
-                    case ButtonActionType.Restore:
+                    case ButtonActionType.RESTORE:
                         dialog.AddOption("Common_Restore", () =>
                         {
                             RestoreJobs(jobs);
                         }, false);
                         break;
-                    case ButtonActionType.ReviewForms:
+                    case ButtonActionType.REVIEW_FORMS:
                         // Form review, resume and discard act on one job, so they are offered only
                         // when the menu is for a single job and they reuse the row action path.
                         if (jobs.Count() == 1)
-                            dialog.AddOption("ButtonActionType_REVIEW_FORMS", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.ReviewForms); }, false);
+                            dialog.AddOption("ButtonActionType_REVIEW_FORMS", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.REVIEW_FORMS); }, false);
                         break;
-                    case ButtonActionType.ResumeDraft:
+                    case ButtonActionType.RESUME_DRAFT:
                         if (jobs.Count() == 1)
-                            dialog.AddOption("ButtonActionType_RESUME_DRAFT", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.ResumeDraft); }, false);
+                            dialog.AddOption("ButtonActionType_RESUME_DRAFT", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.RESUME_DRAFT); }, false);
                         break;
-                    case ButtonActionType.DiscardDraft:
+                    case ButtonActionType.DISCARD_DRAFT:
                         if (jobs.Count() == 1)
-                            dialog.AddOption("ButtonActionType_DISCARD_DRAFT", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.DiscardDraft); }, false);
+                            dialog.AddOption("ButtonActionType_DISCARD_DRAFT", () => { ProcessActionButtonClick(jobs.First().Id, (int)ButtonActionType.DISCARD_DRAFT); }, false);
                         break;
                     default:
                         break;

@@ -330,7 +330,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
 
             // Check filtered list
-            if (!this.TierModelCollectionManager.CheckFilter(tmb, filterSelectValue: true))
+            if (!this.TierModelCollectionManager.CheckFilter(tmb, matchFindCriteria: true))
             {
                 return false;
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading.Tasks;
+using Unity;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
@@ -340,7 +341,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 else
                 {
                     //Note: DVSC: on HomePage, check IsNetWorkConnection when it appears
-                    var dialog = new AltLoginErrorDialog(errorMessage);
+                    var dialog = new AltLoginErrorDialog(errorMessage, true);
                     dialog.Show();
                 }
             }

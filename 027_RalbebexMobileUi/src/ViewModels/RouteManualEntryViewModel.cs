@@ -219,7 +219,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 tierList.Add(tm);
             }
 
-            if (actionType == (int)ButtonActionType.Delete)
+            if (actionType == (int)ButtonActionType.DELETE)
             {
                 RemoveItems(tierList);
             }
@@ -314,7 +314,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private ActionButtonCollection BuildSwipeButtonList(SwipeListTierBase tmb)
         {
             ActionButtonCollection ret = new ActionButtonCollection(new ButtonActionType[] { });        // Empty list
-            ret.AddButtonAction(ButtonActionType.Delete);
+            ret.AddButtonAction(ButtonActionType.DELETE);
             return ret;
         }
 

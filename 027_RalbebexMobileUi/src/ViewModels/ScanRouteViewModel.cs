@@ -577,13 +577,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             switch ((ButtonActionType)actionType)
             {
-                case ButtonActionType.Delete:
+                case ButtonActionType.DELETE:
                     RemoveJobs(itemsToDelete);
                     break;
-                case ButtonActionType.MoveDown:
+                case ButtonActionType.MOVE_DOWN:
                     MoveJobDown(model);
                     break;
-                case ButtonActionType.MoveUp:
+                case ButtonActionType.MOVE_UP:
                     MoveJobUp(model);
                     break;
             }
@@ -745,15 +745,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             var job = (tmb as ScanRouteJobTierModel).Job;
 
             var actionButtonCollection = new ActionButtonCollection();
-            actionButtonCollection.AddButtonAction(ButtonActionType.Delete);
+            actionButtonCollection.AddButtonAction(ButtonActionType.DELETE);
 
             if (job.Sequence > 0)
             {
-                actionButtonCollection.AddButtonAction(ButtonActionType.MoveUp);
+                actionButtonCollection.AddButtonAction(ButtonActionType.MOVE_UP);
             }
             if (job.Sequence < Items.Count - 1)
             {
-                actionButtonCollection.AddButtonAction(ButtonActionType.MoveDown);
+                actionButtonCollection.AddButtonAction(ButtonActionType.MOVE_DOWN);
             }
 
             return actionButtonCollection;

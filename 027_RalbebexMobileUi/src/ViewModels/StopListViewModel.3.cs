@@ -246,21 +246,21 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          }
          this.SetLastUserActionTimeStamp ();
          switch ((ButtonActionType)actionType) {
-         case ButtonActionType.StartTrip:
+         case ButtonActionType.STARTTRIP:
             this.StartTrip ();
             break;
-         case ButtonActionType.Enroute:
+         case ButtonActionType.ENROUTE:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Routing.Interfaces.IGeosenseService> ().AllowAutoEnroutePendingStops ();
             await this.WarnIfLoadCartEnabled ((ButtonActionType)actionType, stm.Stop, async () => {
                await this.SetEnroute (stm, this.ShowLocationOnEnroute (stm.Stop));
             });
             break;
-         case ButtonActionType.Arrive:
+         case ButtonActionType.ARRIVE:
             await this.WarnIfLoadCartEnabled ((ButtonActionType)actionType, stm.Stop, async () => {
                await this.SetEnroute (stm);
             });
             break;
-         case ButtonActionType.Miss:
+         case ButtonActionType.MISS:
             // The stop is flagged busy before the confirmation is shown.
             stm.Stop.StatusUpdateInProgress = true;
             this.ConfirmAction ("StopDetail_MissConfirm", delegate {
@@ -269,7 +269,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                this.DoRefreshTier (stm);
             }, null);
             break;
-         case ButtonActionType.Skip:
+         case ButtonActionType.SKIP:
             Action<bool> setBusy = delegate(bool isBusy) {
                stm.Stop.StatusUpdateInProgress = isBusy;
             };
@@ -277,7 +277,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                await this.StopUtil.SetSkipped (stm, new Action (this.PausedOrCompleteAction));
             }, null);
             break;
-         case ButtonActionType.Pause:
+         case ButtonActionType.PAUSE:
             this.ConfirmAction ("StopDetail_PauseConfirm", delegate {
                this.Routing.SetStopPaused (stm.Stop);
                this.StopUtil.ProcessPausedStatus (stm.Stop);
@@ -285,7 +285,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                this.DoRefreshTier (stm);
             }, null);
             break;
-         case ButtonActionType.Resume:
+         case ButtonActionType.RESUME:
             // The progress timer is paused before the resume check. Cancelling the confirmation
             // starts it again.
             var geosenseService2 = GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Routing.Interfaces.IGeosenseService> ();
@@ -300,31 +300,31 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                });
             }
             return;
-         case ButtonActionType.Complete:
+         case ButtonActionType.COMPLETE:
             // When several geo stops are checked, they are completed together instead of only the
             // tapped stop.
             var geoStops = this.GetMultipleGeoStopsChecked ();
             await this.OnComplete (stm, geoStops, false);
             break;
-         case ButtonActionType.Begin:
+         case ButtonActionType.BEGIN:
             await this.StopUtil.SetBegin (stm.Stop, new Action (this.BeginAction));
             break;
-         case ButtonActionType.Delay:
+         case ButtonActionType.DELAY:
             await this.StopUtil.SetDelay (stm.Stop, new Action (this.DelayAction));
             break;
-         case ButtonActionType.EndDelay:
+         case ButtonActionType.COMPLETEDELAY:
             await this.StopUtil.EndDelay (stm.Stop, new Action (this.ArriveAction));
             break;
-         case ButtonActionType.Accept:
+         case ButtonActionType.ACCEPT:
             this.StopUtil.SetAccept (stm.Stop, new Action (this.AcceptedAction));
             break;
-         case ButtonActionType.Reject:
+         case ButtonActionType.REJECT:
             await this.StopUtil.SetReject (stm.Stop, new Action (this.RejectAction));
             break;
          case ButtonActionType.Correct:
             await this.ShowCorrectList (tierId);
             break;
-         case ButtonActionType.Void:
+         case ButtonActionType.VOID:
             // The void checks run in a fixed order and the first that applies shows its alert:
             // synced without permission, then arrive reconciled, then an item whose status code is
             // 202. Only when none applies is confirmation asked.
@@ -356,33 +356,33 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                }
             }
             break;
-         case ButtonActionType.Receipt:
+         case ButtonActionType.RECEIPT:
             await base.Navigation.PushAsync (Ralbebex.Mobile.Ui.Views.ReceiptWebView.CreateReceiptView (base.Container, stm.Stop, Ralbebex.Mobile.Core.Messages.ReceiptFormatType.Stop, async delegate {
                this.Trigger (ChangeAction.MODIFY, null);
                await this.DoRefreshTier (stm);
             }, true, false));
             break;
-         case ButtonActionType.Revisit:
+         case ButtonActionType.REVISIT:
             this.RevisitStop ();
             break;
-         case ButtonActionType.AddItems:
+         case ButtonActionType.ADD_ITEM:
             this.StopUtil.AddItemsToStop (stm.Stop);
             break;
-         case ButtonActionType.AddToUnloadCart:
+         case ButtonActionType.ADD_TO_UNLOAD_CART:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Services.UnloadCartUtil> ().AddStopToGroup (stm.Stop);
             this.RefreshStopCartProps (stm);
             break;
-         case ButtonActionType.AddToLoadCart:
+         case ButtonActionType.ADD_TO_LOAD_CART:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Helpers.LoadCartUtil> ().AddStopToGroup (stm.Stop);
             this.RefreshStopCartProps (stm);
             break;
-         case ButtonActionType.ReviewForms:
+         case ButtonActionType.REVIEW_FORMS:
             await this.ReviewForms (stm);
             break;
-         case ButtonActionType.ResumeDraft:
+         case ButtonActionType.RESUME_DRAFT:
             this.ResumeDraft (stm);
             break;
-         case ButtonActionType.DiscardDraft:
+         case ButtonActionType.DISCARD_DRAFT:
             await this.DiscardDraft (stm);
             break;
          default:
@@ -437,7 +437,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          // a depot stop. The action must be Enroute, or Arrive while en-route status is not
          // captured. In every other case the action runs at once. Answering no to the prompt means
          // the action never runs.
-         if ((!base.Config.Is2020Mode || !lcUtil.IsGroupCreated) || !stop.IsDepot || (action != ButtonActionType.Enroute && (action != ButtonActionType.Arrive || base.Config.CaptureEnrouteStatus))) {
+         if ((!base.Config.Is2020Mode || !lcUtil.IsGroupCreated) || !stop.IsDepot || (action != ButtonActionType.ENROUTE && (action != ButtonActionType.ARRIVE || base.Config.CaptureEnrouteStatus))) {
             await onDone ();
          } else {
             new GARVEVEX.Foundation.Ui.Dialogs.YesNoDialog {

@@ -181,7 +181,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // enroute status is not captured.
             if (Config.Is2020Mode && lcUtil.IsGroupCreated && stop.IsDepot &&
                 (action == ButtonActionType.MarkStopComplete ||
-                 (action == ButtonActionType.EnRoute && !Config.CaptureEnrouteStatus)))
+                 (action == ButtonActionType.ENROUTE && !Config.CaptureEnrouteStatus)))
             {
                 new YesNoDialog()
                 {

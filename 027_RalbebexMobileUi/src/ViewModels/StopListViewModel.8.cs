@@ -270,7 +270,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                 string messageKey = null;
 
-                if (ba == ButtonActionType.COMPLETE_DELAY)
+                if (ba == ButtonActionType.COMPLETEDELAY)
                 {
                     messageKey = "Common_DelayComplete";
                 }

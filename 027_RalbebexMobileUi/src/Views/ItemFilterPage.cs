@@ -289,9 +289,10 @@ namespace Ralbebex.Mobile.Ui.Views
 		/// <param name="container"></param>
 		/// <param name="itemFilter"></param>
 		/// <param name="unfilteredItems"></param>
+		/// <param name="status">The status the page opens preset to, if any.</param>
 		/// <returns>The item filter view page.</returns>
 		public static ItemFilterPage Resolve(IUnityContainer container, ItemFilter itemFilter,
-											TierModelBaseCollection unfilteredItems)
+											TierModelBaseCollection unfilteredItems, RoutingStatus? status = null)
 		{
 			// Original option, purpose and status are saved before the page exists so
 			// RevertItemFilter can restore them later.
@@ -302,6 +303,8 @@ namespace Ralbebex.Mobile.Ui.Views
 			viewModel.OriginalStatus = itemFilter.Status;
 			viewModel.UnfilteredItems = unfilteredItems;
 			viewModel.ItemFilterHelper = new ItemFilterHelper(itemFilter);
+			if (status.HasValue)
+				viewModel.Status = status.Value;
 			// Unity injects this built view model as the constructor's viewModel parameter.
 			return container.Resolve<ItemFilterPage>(new ParameterOverride("viewModel", viewModel));
 		}

@@ -74,7 +74,17 @@ namespace GARVEVEX.Foundation.Core.Droid.Services
 
         public void CallNumber(string number) => Start(new Intent(Intent.ActionDial, Android.Net.Uri.Parse("tel:" + number)));
 
-        public void OpenAppByLink(string url) => Start(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)));
+        /// <summary>
+        /// Opens the app that handles the link; false when none does.
+        /// </summary>
+        public bool OpenAppByLink(string url)
+        {
+            var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
+            if (intent.ResolveActivity(Context.PackageManager) == null)
+                return false;
+            Start(intent);
+            return true;
+        }
 
         /// <summary>
         /// Closes the app's task; the process ends with its last activity.

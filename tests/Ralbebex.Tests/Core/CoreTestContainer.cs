@@ -75,7 +75,7 @@ namespace Ralbebex.Tests.Core
             public double AppConsumedMemory => 0;
             public IBatteryMonitor BatteryMonitor => null;
             public void CallNumber(string number) { }
-            public void OpenAppByLink(string url) { }
+            public bool OpenAppByLink(string url) => false;
             public void CloseApp() { }
             public void OpenGpsSettings() { }
             public void OpenNFCSettings() { }
