@@ -37,7 +37,7 @@ namespace GARVEVEX.Foundation.Core.Utils
             return decimal.TryParse(value?.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out result);
         }
 
-        public static decimal ToDecimal(this string value, decimal defaultValue = 0m)
+        public static decimal ToDecimal(this string value, decimal defaultValue = 0)
         {
             return ToDecimal(value, out decimal result) ? result : defaultValue;
         }
