@@ -96,7 +96,7 @@ namespace Ralbebex.Mobile.Ui.Services
                 };
 
                 var locService = Container.Resolve<ILocalizationService>();
-                viewModel.Confirm(locService.GetString("CustomerNotification_ConfirmContacts"), onConfirm, null, locService.GetString("Yes"), locService.GetString("No"), true, false);
+                page.Confirm(locService.GetString("CustomerNotification_ConfirmContacts"), onConfirm, null, locService.GetString("Yes"), locService.GetString("No"), true, false);
             }
             else
             {

@@ -439,10 +439,10 @@ namespace Ralbebex.Mobile.Ui.Views
             LineBreakMode = LineBreakMode.WordWrap;
             Text = code;
             AutomationId = id;
-            SetBinding(IsVisibleProperty, isVisibleBinding);
+            this.SetBinding(IsVisibleProperty, isVisibleBinding);
             // The enable flag is passed through the color converter, so disabled codes are drawn
             // in a different color.
-            SetBinding(TextColorProperty, isEnabledBinding, BindingMode.Default, colorConverter);
+            this.SetBinding(TextColorProperty, isEnabledBinding, BindingMode.Default, colorConverter);
         }
 
         protected static HasItemsToColorConverter colorConverter = new HasItemsToColorConverter();

@@ -78,9 +78,9 @@ namespace Ralbebex.Mobile.Ui.Views
     {
         public SwitchView()
         {
-            SetBinding(TextProperty, nameof(Models.SettingOptionModel.OptionName));
-            SetBinding(OnProperty, nameof(Models.SettingOptionModel.OptionValue));
-            SetBinding(KeyProperty, nameof(Models.SettingOptionModel.OptionKey));
+            this.SetBinding(TextProperty, nameof(Models.SettingOptionModel.OptionName));
+            this.SetBinding(OnProperty, nameof(Models.SettingOptionModel.OptionValue));
+            this.SetBinding(KeyProperty, nameof(Models.SettingOptionModel.OptionKey));
         }
     }
 

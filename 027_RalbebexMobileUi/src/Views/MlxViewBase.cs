@@ -67,10 +67,10 @@ namespace Ralbebex.Mobile.Ui.Views
             // The binding paths are null when there is no view model, and in that case no binding
             // is made.
             if(ScanIsVisibleBindingPath != null)
-              SetBinding(ScanningEnabledProperty, ScanIsVisibleBindingPath);
+              this.SetBinding(ScanningEnabledProperty, ScanIsVisibleBindingPath);
 
             if (BluetoothScanningService != null && ConnectIsVisibleBindingPath != null)
-              SetBinding(ConnectEnabledProperty, ConnectIsVisibleBindingPath);
+              this.SetBinding(ConnectEnabledProperty, ConnectIsVisibleBindingPath);
         }
 
         #region ReusedUIVariable

@@ -78,11 +78,11 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels {
 		}
 
 		protected IFieldDataImage CreateFdImage(string stopId, byte[] image, byte[] imageThumb = null, string label = null, DateTime? tStamp = null) {
-			return Resolver.Resolve<IFieldDataImage>().GetInstance(stopId: stopId, image: image, parentId: stopId, imageThumb: imageThumb, label: label, tStamp: tStamp);
+			return Resolver.Resolve<IFieldDataImage>().GetInstance(ownerId: stopId, image: image, parentId: stopId, imageThumb: imageThumb, label: label, tStamp: tStamp);
 		}
 
 		protected IFieldDataValue CreateFdValue(IFieldDataImage fdImage) {
-			return Resolver.Resolve<IFieldDataValue>().GetInstance(parentId: fdImage.ParentId, valueId: fdImage.Id, ownerId: fdImage.OwnerId, label: fdImage.Label, tStamp: fdImage.TStamp);
+			return Resolver.Resolve<IFieldDataValue>().GetInstance(parentId: fdImage.ParentId, value: fdImage.Id, ownerId: fdImage.OwnerId, label: fdImage.Label, tStamp: fdImage.TStamp);
 		}
 	}
 }

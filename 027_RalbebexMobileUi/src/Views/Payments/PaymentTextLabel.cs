@@ -28,7 +28,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 			HorizontalTextAlignment = TextAlignment.Start;
 			FontAttributes = bold ? FontAttributes.Bold : FontAttributes.None;
 			LineBreakMode = LineBreakMode.TailTruncation;
-			SetBinding(Label.TextProperty, textPath);
+			this.SetBinding(Label.TextProperty, textPath);
 		}
 	}
 
@@ -41,7 +41,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 			if (relativeWidth > 0 && relativeWidth <= 100) {
 				WidthRequest = relativeWidth * ScreenWidth;
 			}
-			SetBinding(Label.TextProperty, textPath);
+			this.SetBinding(Label.TextProperty, textPath);
 		}
 	}
 

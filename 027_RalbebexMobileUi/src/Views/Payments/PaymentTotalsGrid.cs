@@ -15,7 +15,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 			HorizontalOptions = LayoutOptions.EndAndExpand;
 			RowSpacing = 0;
 			Padding = new Thickness(0, 0, 10, 0);
-			SetBinding(IsVisibleProperty, visiblePath);
+			this.SetBinding(IsVisibleProperty, visiblePath);
 			AddCurrencyLine("Payment_TotalAmount", "Payments_TotalLabel", nameof(PaymentsViewModelBase.TotalAmount), enablePath);
 			AddCurrencyLine("Payment_DueAmount", labelPath, nameof(PaymentsViewModelBase.DueAmount), enablePath);
 		}
