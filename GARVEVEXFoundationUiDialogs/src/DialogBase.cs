@@ -130,5 +130,21 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
         {
             Logger?.Information("Prompt: {0}", Localization?.GetString(Title) ?? Title);
         }
+
+        /// <summary>
+        /// Logs a prompt shown by other means than this dialog, with its resource key.
+        /// </summary>
+        protected void LogPrompt(string message, string messageRscId)
+        {
+            Logger?.Information("Prompt: {0} ({1})", ObscureLogMessage ? "****" : message, messageRscId);
+        }
+
+        /// <summary>
+        /// Logs the button the user picked, with its resource key.
+        /// </summary>
+        protected void LogSelection(string text, string rscId)
+        {
+            Logger?.Information("Selected: {0} ({1})", text, rscId);
+        }
     }
 }

@@ -63,11 +63,23 @@ namespace GARVEVEX.Foundation.Core.Extensions
         }
 
         /// <summary>
-        /// Waits for the task at most the given time; false when the time ran out first.
+        /// Waits for the task at most the given time; a TimeoutException when the time ran out
+        /// first.
         /// </summary>
-        public static async Task<bool> AwaitFor(this Task task, int timeoutMilliseconds)
+        public static async Task AwaitFor(this Task task, int timeoutMilliseconds)
         {
-            return await Task.WhenAny(task, Task.Delay(timeoutMilliseconds)) == task;
+            if (await Task.WhenAny(task, Task.Delay(timeoutMilliseconds)) != task)
+                throw new TimeoutException();
+            await task;
+        }
+
+        /// <summary>
+        /// The task's result, if it comes within the given time; else a TimeoutException.
+        /// </summary>
+        public static async Task<T> AwaitFor<T>(this Task<T> task, int timeoutMilliseconds)
+        {
+            await ((Task)task).AwaitFor(timeoutMilliseconds);
+            return await task;
         }
     }
 }

@@ -8,14 +8,16 @@ using Xamarin.Forms;
 namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
 {
     /// <summary>
-    /// An entry that drops the characters RegexFilter matches (all but digits with IntegerOnly)
-    /// and keeps at most MaxLength of them.
+    /// An entry that drops the characters RegexFilter matches (all but digits with IntegerOnly,
+    /// all but digits and decimal separators with DecimalOnly) and keeps at most MaxLength of them.
     /// </summary>
     public class FilteredEntry : Entry
     {
         private static readonly Regex NotDigit = new Regex("[^0-9]");
+        private static readonly Regex NotDecimal = new Regex("[^0-9.,]");
 
         public bool IntegerOnly { get; set; }
+        public bool DecimalOnly { get; set; }
         public Regex RegexFilter { get; set; }
 
         public FilteredEntry()
@@ -27,6 +29,8 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
                     text = RegexFilter.Replace(text, string.Empty);
                 if (IntegerOnly)
                     text = NotDigit.Replace(text, string.Empty);
+                if (DecimalOnly)
+                    text = NotDecimal.Replace(text, string.Empty);
                 if (text.Length > MaxLength)
                     text = text.Substring(0, MaxLength);
                 if (text != (e.NewTextValue ?? string.Empty))

@@ -18,8 +18,8 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
 
         public int AddHeaderRow(string headerRscId) => AddHeaderRow(true, headerRscId);
 
-        /// <summary>A header over each column.</summary>
-        public int AddHeaderRow(string firstRscId, string secondRscId) => AddSubheaderRow(firstRscId, secondRscId);
+        /// <summary>A header over each column (the first key over the first column).</summary>
+        public int AddHeaderRow(string firstRscId, params string[] moreRscIds) => AddSubheaderRow(new[] { firstRscId }.Concat(moreRscIds).ToArray());
 
         public int AddHeaderRow(bool bold, string headerRscId)
         {

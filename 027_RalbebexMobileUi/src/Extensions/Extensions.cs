@@ -88,5 +88,28 @@ namespace Ralbebex.Mobile.Ui.Extensions
                 ev.Wait();
         }
         #endregion
+
+        #region Views
+
+        public static T WithLayoutOptions<T>(this T view, LayoutOptions horizontal, LayoutOptions vertical) where T : View
+        {
+            view.HorizontalOptions = horizontal;
+            view.VerticalOptions = vertical;
+            return view;
+        }
+
+        public static T WithMargin<T>(this T view, Thickness margin) where T : View
+        {
+            view.Margin = margin;
+            return view;
+        }
+
+        public static Label WithTextAlign(this Label label, TextAlignment intXAlign)
+        {
+            label.HorizontalTextAlignment = intXAlign;
+            return label;
+        }
+
+        #endregion
     }
 }

@@ -11,6 +11,7 @@ namespace Ralbebex.Mobile.Ui.Services
     using GARVEVEX.Foundation.Core.Utils;
     using Xamarin.Forms;
     using Ralbebex.Mobile.Core.Interfaces;
+    using Ralbebex.Mobile.Communication.Enums;
     using Ralbebex.Mobile.Communication.Events;
     using Ralbebex.Mobile.Communication.Interfaces;
     using Ralbebex.Mobile.Communication.Messages;
@@ -269,7 +270,7 @@ namespace Ralbebex.Mobile.Ui.Services
         {
             // The command enum is compared as an int because the two values are of different enum
             // types. Only SendImage responses are handled here.
-            if (e != null && (int)e.Command == (int)SendCommands.SendImage)
+            if (e != null && (int)e.Command == (int)Commands.UploadImageMedia)
             {
                 if (e.IsValid)
                 {

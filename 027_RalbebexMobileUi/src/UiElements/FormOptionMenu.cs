@@ -152,5 +152,13 @@ namespace Ralbebex.Mobile.Ui.UiElements
             // An identity formatter shows each string as given.
             return WithOptions(enumeration, e => e, select);
         }
+
+        /// <summary>
+        /// Options for the items, each shown by its name.
+        /// </summary>
+        public FormOptionMenu WithOptions<T>(IEnumerable<T> enumeration, Action<T> select)
+        {
+            return WithOptions(enumeration, e => e.ToString(), select);
+        }
     }
 }

@@ -167,7 +167,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             RemoveItems(selectedItems);
         }
 
-        internal void RemoveItems(List<SwipeTierModelBase> tierList)
+        internal void RemoveItems(List<SwipeTierModelBase> tierList = null)
         {
             if (tierList == null)
                 tierList = Items.CheckedEntries;

@@ -1,5 +1,6 @@
 using GARVEVEX.Foundation.Core.UnityExt;
 using System.IO;
+using Xamarin.Forms;
 using System.Text;
 using Ralbebex.Mobile.Persistence.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
@@ -95,6 +96,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		#endregion Member Methods
 
 		byte[] _signatureBytes;
+
+		public ImageSource SignatureSource => _signatureBytes == null ? null : ImageSource.FromStream(CreateSignatureStream);
 
 		public void AddSignature(byte[] bytes)
 		{

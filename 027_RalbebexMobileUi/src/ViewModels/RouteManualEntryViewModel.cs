@@ -282,7 +282,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             return true;
         }
 
-        internal void RemoveItems(List<SwipeTierModelBase> tierList)
+        internal void RemoveItems(List<SwipeTierModelBase> tierList = null)
         {
             // A null list means remove all checked rows.
             if (tierList == null)

@@ -66,8 +66,8 @@ namespace Ralbebex.Mobile.Ui.Views
             var pageInfoBar = new PageInfoBar();
             // Bindings use property names only, so they resolve against the page's binding
             // context.
-            pageInfoBar.SetBinding(PageInfoBar.InfoLabelLeftProperty, nameof(ViewModel.InfoLabelLeft));
-            pageInfoBar.SetBinding(PageInfoBar.InfoLabelRightProperty, nameof(ViewModel.InfoLabelRight));
+            pageInfoBar.LeftLabelPath = nameof(ViewModel.InfoLabelLeft);
+            pageInfoBar.RightLabelPath = nameof(ViewModel.InfoLabelRight);
             return pageInfoBar;
         }
     }

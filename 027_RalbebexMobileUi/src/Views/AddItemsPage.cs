@@ -502,7 +502,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
 			var availablePurposes = ViewModel.AvailablePurposes;
 			// With no list of allowed purposes, every purpose counts as restricted.
-			return availablePurposes == null || availablePurposes.All(p => p.CompareTo(purpose) != 0);
+			return availablePurposes == null || availablePurposes.All(p => p.PurposeId != purpose.PurposeId);
         }
 
 		private bool IsRestrictedOrMissingReason(SyncResponsePurpose purpose, string barcode, bool disablePurposeSelection = false)
@@ -699,7 +699,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             decimal dummy = 0;
             // The first pass only checks parsing; dummy takes each parsed value and is not used.
-            bool allNumbers = texts.All(t => t.ToDecimal(ref dummy));
+            bool allNumbers = texts.All(t => t.ToDecimal(out dummy));
 
             if (!allNumbers)
             {

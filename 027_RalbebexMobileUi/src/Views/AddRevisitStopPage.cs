@@ -5,6 +5,7 @@ using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.XamlControls;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Extensions;
 using Xamarin.Forms.Xaml;
 
 namespace Ralbebex.Mobile.Ui.Views

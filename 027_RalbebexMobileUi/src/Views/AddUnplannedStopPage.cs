@@ -144,7 +144,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             labelCustomerMap = new Dictionary<string, Customer>();
 
-            foreach (var customer in UnityExt.Resolver.Resolve<ICustomerService>().Customers)
+            foreach (var customer in GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<ICustomerService>().Customers)
             {
                 var label = Localization.Format("AddStop_NumberAndName", customer.Number, customer.Name);
 
@@ -190,7 +190,7 @@ namespace Ralbebex.Mobile.Ui.Views
             {
                 // If the service cannot be resolved, the null result becomes false, so the device
                 // is treated as having no scanner.
-                var noPhysicalScanner = !(UnityExt.Resolver.Resolve<IScanningService>()?.HasPhysicalScanner() ?? false);
+                var noPhysicalScanner = !(GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IScanningService>()?.HasPhysicalScanner() ?? false);
 
                 if (noPhysicalScanner)
                 {
@@ -339,7 +339,7 @@ namespace Ralbebex.Mobile.Ui.Views
             // finish before the property changes are raised.
             if (WentElsewhere)
             {
-                Utils.Timer.OneShot(250, () => Xamarin.Forms.Device.BeginInvokeOnMainThread(ViewModel.OnPropertiesChanged));
+                GARVEVEX.Foundation.Ui.Core.Utils.Timer.OneShot(250, () => Xamarin.Forms.Device.BeginInvokeOnMainThread(ViewModel.OnPropertiesChanged));
                 return;
             }
 

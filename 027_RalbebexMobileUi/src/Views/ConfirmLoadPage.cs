@@ -10,6 +10,7 @@ using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Extensions;
 
 namespace Ralbebex.Mobile.Ui.Views
 {

@@ -31,6 +31,24 @@ namespace Ralbebex.Mobile.Ui.Views
 		}
 
 		/// <summary>
+		/// The stop, an entry for each kind of contact its notifications go to, and the button that
+		/// confirms them.
+		/// </summary>
+		private void BuildPage()
+		{
+			var layout = new StackLayout { Padding = 10, Spacing = 10 };
+			layout.Children.Add(CreateDataLabel("ConfirmContacts_StopName", nameof(ViewModel.StopName), NamedSize.Medium, FontAttributes.Bold));
+			if (ViewModel.Email)
+				layout.Children.Add(BuildEntry("Email", "AddContact_Email", nameof(ViewModel.EmailText)));
+			if (ViewModel.PhoneNumber)
+				layout.Children.Add(BuildEntry("Phone", "AddContact_Phone", nameof(ViewModel.PhoneNumberText)));
+			if (ViewModel.Text)
+				layout.Children.Add(BuildEntry("Text", "CustomerNotification_TextNumbers", nameof(ViewModel.TextMsgNumberText)));
+			layout.Children.Add(BuildSubmitButton("ConfirmContacts_Confirm", "CustomerNotification_ConfirmContacts", ViewModel.Confirm));
+			Content = new ScrollView { Content = layout };
+		}
+
+		/// <summary>
 		/// The callback runs each time the page disappears, whether it was closed or covered by
 		/// another page.
 		/// </summary>

@@ -170,7 +170,7 @@ namespace Ralbebex.Mobile.Ui.Views
 					{
 						VerticalOptions = LayoutOptions.CenterAndExpand,
 						Padding = new Thickness(20, 10, 20, 10),
-						Children = { _signatureImage = new Image
+						Children = { (_signatureImage = new Image
 							{
 								HeightRequest = Resolver.Resolve<IDeviceInfo>().ScreenHeight * 0.5,
 								VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -178,7 +178,7 @@ namespace Ralbebex.Mobile.Ui.Views
 								InputTransparent = true,
 								IsOpaque = true, 
 								IsVisible = true
-							}}
+							})}
 					},
 					_buttonPart
 				}
@@ -196,10 +196,10 @@ namespace Ralbebex.Mobile.Ui.Views
 		protected override PageButtonBar BuildButtonBar()
 		{
 			var buttonBar = base.BuildButtonBar();
-			buttonBar.AddButton(textResourceId: "SignaturePage_ChangeSign", imageFilename: "FD_Sign.png", action: RequestSignature, visibleValueBinding: nameof(ViewModel.IsSigned));
-			buttonBar.AddButton(textResourceId: "SignaturePage_Sign", imageFilename: "FD_Sign.png", action: RequestSignature, visibleValueBinding: nameof(ViewModel.NotSigned));
-			buttonBar.AddButton(textResourceId: "ReasonPage_AddNote", imageFilename: "FD_Add.png", action: ViewModel.AddNote, visibleValueBinding: nameof(ViewModel.AddNoteVisible));
-			buttonBar.AddButton(textResourceId: "SignaturePage_AcceptSignature", imageFilename: "ic_action_accept.png", action: AcceptSignature);
+			buttonBar.AddButton(text: "SignaturePage_ChangeSign", image: "FD_Sign.png", click: RequestSignature, visiblePath: nameof(ViewModel.IsSigned));
+			buttonBar.AddButton(text: "SignaturePage_Sign", image: "FD_Sign.png", click: RequestSignature, visiblePath: nameof(ViewModel.NotSigned));
+			buttonBar.AddButton(text: "ReasonPage_AddNote", image: "FD_Add.png", click: ViewModel.AddNote, visiblePath: nameof(ViewModel.AddNoteVisible));
+			buttonBar.AddButton(text: "SignaturePage_AcceptSignature", image: "ic_action_accept.png", click: AcceptSignature);
 			return buttonBar;
 		}
 

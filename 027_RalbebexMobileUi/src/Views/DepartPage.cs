@@ -2,6 +2,7 @@ using Ralbebex.Mobile.Ui.ViewModels;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Ui.Core.Views;
 
 namespace Ralbebex.Mobile.Ui.Views
@@ -46,14 +47,14 @@ namespace Ralbebex.Mobile.Ui.Views
 
 
             Label label = CreateLabel("Depart_Message", "Depart_Message", NamedSize.Medium)
-                .Margin(0, 30);
+                .WithMargin(new Thickness(0, 30));
 
             label.HorizontalTextAlignment = TextAlignment.Center;
 
 
             var itemstack =
-                new StackLayout() { Orientation = StackOrientation.Vertical, Spacing = 10 }
-                .Padding(5, ExtDevice.OnPlatform(20, 10), 5, 0);
+                new StackLayout() { Orientation = StackOrientation.Vertical, Spacing = 10,
+                    Padding = new Thickness(5, ExtDevice.OnPlatform(20, 10), 5, 0) };
             itemstack.Children.Add(label);
             itemstack.Children.Add(button);
 

@@ -22,6 +22,7 @@ using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using Ralbebex.Mobile.UiControls.CSharpControls;
+using Ralbebex.Mobile.UiControls.Models;
 using System.Collections.Generic;
 using Ralbebex.Mobile.Routing;
 using Ralbebex.Mobile.Routing.Helpers;
@@ -276,7 +277,7 @@ namespace Ralbebex.Mobile.Ui.Views
 
 		protected ItemTierModel? OnItemSelected(string tierId)
 		{
-			return ViewModel.OnItemSelected(tierId);
+			return ViewModel.OnItemSelected(tierId, false);
 		}
 
 		protected async void ShowItemDetails(string tierId)

@@ -157,7 +157,7 @@ namespace Ralbebex.Mobile.Ui.Views
       if (!this.ViewModel.CanJobStatus)
       {
         pageInfoBar.LeftLabelText = this.Localization.GetString("Common_NotAtThisStop");
-        ((Element) pageInfoBar).SetDynamicResource(BackgroundColorProperty, (object) "StatusAlertBackgroundColor");
+        pageInfoBar.SetDynamicResource(BackgroundColorProperty, "StatusAlertBackgroundColor");
       }
       else
       {
@@ -203,7 +203,7 @@ namespace Ralbebex.Mobile.Ui.Views
     public void AddJob()
     {
       Job jobToAdd = JobUtil.CreateJobToAdd(this.ViewModel.Route, this.ViewModel.Route.SelectedStop, this.Localization);
-      AddItemsPage addItemPage = AddItemsPage.Resolve(this.Container, this.ViewModel.Route.SelectedStop, jobToAdd, false, (IList<Activity>) null, false, false, false, (Action) null);
+      AddItemsPage addItemPage = AddItemsPage.Resolve(this.Container, this.ViewModel.Route.SelectedStop, jobToAdd, false, (string) null, false, false, false, (Action) null);
       Device.BeginInvokeOnMainThread((Action) (async () => await this.Navigation.PushAsync((Page) addItemPage)));
     }
 

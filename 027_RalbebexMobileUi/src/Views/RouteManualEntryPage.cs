@@ -275,7 +275,7 @@ namespace Ralbebex.Mobile.Ui.Views
 
         protected void AddRouteName(string routeName)
         {
-            var result = ViewModel.AddItem(routeName);
+            var result = ViewModel.AddItem(routeName, CenterNameText);
             CheckAddResult(result);
         }
 

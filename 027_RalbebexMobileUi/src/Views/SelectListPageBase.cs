@@ -522,7 +522,7 @@ namespace Ralbebex.Mobile.Ui.Views
                 }),
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HasUnevenRows = true,
-                RowHeight = viewHeight.OnPlatform(viewHeight)
+                RowHeight = ExtDevice.OnPlatform(viewHeight, viewHeight)
             };
             SelectListView.SetBinding(ListView.ItemsSourceProperty, "FilteredSelectListItems");
             SelectListView.ItemTapped += (sender, e) =>

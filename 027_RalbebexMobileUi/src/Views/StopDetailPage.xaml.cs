@@ -560,7 +560,7 @@ namespace Ralbebex.Mobile.Ui.Views
             // The progress layout goes in at index 0, after the labels have been fetched by index,
             // so GetChildAt(0) and GetChildAt(1) above still refer to the original labels.
             pageInfoBar.Children.Insert(0, progress);
-            pageInfoBar.SetBinding(Layout.PaddingProperty, "Parent.InfoPadding");
+            pageInfoBar.SetBinding(Xamarin.Forms.Layout.PaddingProperty, "Parent.InfoPadding");
             // Background color
             pageInfoBar.SetBinding(VisualElement.BackgroundColorProperty, "Parent.InfoBackColor");
             pageInfoBar.IsClippedToBounds = true;

@@ -316,9 +316,7 @@ namespace Ralbebex.Mobile.Ui.Views
             // The toolbar is rebuilt on every appearance and overrides the base toolbar with the
             // view model's dialog.
             CreateToolbar(
-                () => ViewModel.CreateToolBarDialog().Show(),
-                isOverriding: true,
-                title: null
+                () => ViewModel.CreateToolBarDialog().Show()
                 );
         }
 

@@ -90,8 +90,8 @@ namespace Ralbebex.Mobile.Ui.Views
         protected PageInfoBar BuildInfoBar()
         {
             var bar = new PageInfoBar();
-            bar.SetBinding(PageInfoBar.LabelPosition.Left, "InfoLabelLeft", null);
-            bar.SetBinding(PageInfoBar.LabelPosition.Right, "InfoLabelRight", null);
+            bar.LeftLabelPath = "InfoLabelLeft";
+            bar.RightLabelPath = "InfoLabelRight";
             bar.AddProgressBar("ProgressBarText", "Progress", "ProgressIsVisible",
                 () => ViewModel.Progress);
             bar.SetBinding(Page.PaddingProperty, "InfoPadding");

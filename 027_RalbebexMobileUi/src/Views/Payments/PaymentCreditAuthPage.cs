@@ -51,7 +51,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments
       {
          // Totals are shown from the shared payments view model, so this page shows the same
          // figures as the list.
-         return new PaymentTotalsGrid(ViewModel.PaymentsViewModel, autoCalculate: true);
+         return new PaymentTotalsGrid(ViewModel.PaymentsViewModel);
       }
 
       protected override View BuildMiddleBlock()

@@ -128,7 +128,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments
          // With no selection, the new payment is not tied to a job.
          var jobId = SelectedItem != null ? SelectedItem.JobDbId : null;
 
-         var view = AddPaymentPage.Resolve(Container, ViewModel, jobId, nonTransactionInputMethod: false);
+         var view = AddPaymentPage.Resolve(Container, ViewModel, jobId);
          GoToPage(view);
       }
 

@@ -55,7 +55,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments
 
       protected override View BuildTopBlock()
       {
-         return new PaymentTotalsGrid(ViewModel, autoCalculate: true);
+         return new PaymentTotalsGrid(ViewModel);
       }
 
       protected override View BuildMiddleBlock()

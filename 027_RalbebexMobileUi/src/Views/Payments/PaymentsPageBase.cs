@@ -63,7 +63,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 			// The review button binds its visibility to ReviewItemsButtonVisible only when the
 			// view model implements IPaymentReviewButtonVisible; otherwise no visibility path is
 			// passed.
-			string reviewBtnVisible = MlxViewModel is IPaymentReviewButtonVisible ? nameof(PaymentsViewModel.ReviewItemsButtonVisible) : null;
+			string reviewBtnVisible = MlxViewModel is IPaymentReviewButtonVisible ? nameof(IPaymentReviewButtonVisible.ReviewItemsButtonVisible) : null;
 			buttonBar.AddButton("ItemList_ReviewItems", "List.png",
 				() => Navigation.PushAsync<ItemListReviewPage>(), reviewBtnVisible);
 			return buttonBar;

@@ -72,7 +72,7 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 		protected HorizontalStackLayout CreateSummaryLine(string id, string labelPath, string amountPath) {
 			// The summary label takes half the screen width, so the amounts line up with the
 			// amount column.
-			var labelCtrl = CreateRightLabel(id + "_Label", labelPath, relativeWidth: 0.50);
+			var labelCtrl = CreateRightLabel(id + "_Label", labelPath, widthFactor: 0.50);
 			labelCtrl.FontAttributes = FontAttributes.Bold;
 			var amountCtrl = CreateRightLabel(id, amountPath);
 			return BuildRightLayout(labelCtrl, amountCtrl);

@@ -68,7 +68,7 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             // The action check must hold as well as the existence check, because
             // JobDependentFDExist is called even when the action is null.
             if (lstrAction != null  &&  lstrAction.Length > 0  &&  blnJobFDExist)
-                await FDUtil.ShowJobFD(job, actionName: lstrAction, showEditIfAllowed: true, showExportIfAllowed: false);
+                await FDUtil.ShowJobFD(job, lstrAction, null);
             else
                 new Toast("JobList_NoDataRecorded").Show();
         }

@@ -2,6 +2,8 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
 {
     using Models;
     using Helpers;
+    using Ralbebex.Mobile.Ui.Helpers;
+    using Ralbebex.Mobile.Core.Enums;
     using ViewModels;
     using Routing.Model.Enums;
     using System.Collections.Generic;

@@ -212,14 +212,14 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             {
                 VerifyStopComplete(async () =>
                 {
-                    await Resolver.Resolve<StopUtil>().CheckForStopEnd(ViewModel.Stop);
+                    await Resolver.Resolve<StopUtil>().CheckForStopEnd(ViewModel.Stop, false);
                 });
             }
             else
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    var viewModel =  Container.BuildUp(new SigneeSelectViewModel());
+                    var viewModel =  Container.BuildUp(new SigneeSelectViewModel(null));
                     await Navigation.PushAsync(Container.Resolve<SigneeSelectPage>(new ParameterOverride("viewModel", viewModel)));
                 });
             }
