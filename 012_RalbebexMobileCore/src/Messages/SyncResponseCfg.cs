@@ -783,7 +783,7 @@ namespace Ralbebex.Mobile.Core.Messages
         public string validateVehicle { get; set; }
 
         [System.Xml.Serialization.XmlAttribute]
-        public string validateVehicleHintLength { get; internal set; }
+        public string validateVehicleHintLength { get; set; }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string fieldEncryptServiceUrl { get; set; }
@@ -795,10 +795,10 @@ namespace Ralbebex.Mobile.Core.Messages
         public string fieldEncryptPassword { get; set; }
 
         [System.Xml.Serialization.XmlAttribute]
-        public string geotab { get; internal set; }
+        public string geotab { get; set; }
 
         [System.Xml.Serialization.XmlAttribute]
-        public string endRouteScorecardUrl { get; internal set; }
+        public string endRouteScorecardUrl { get; set; }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string externalForms { get; set; }

@@ -64,10 +64,11 @@ namespace Ralbebex.Mobile.Core.Messages
             {
                 if (prop.Name.StartsWith(symPrefix))
                 {
-                    // Replace removes every "sym_" in the name, not just the prefix. Names that do
+                    // The setting names spell the symbology with underscores ("sym_code_128" for
+                    // Code128), so they are dropped along with the "sym_" prefix. Names that do
                     // not parse fall back to default(Symbology) and are then filtered out by
                     // IsSymbology.
-                    var symType = EnumUtil.Parse<Symbology>(prop.Name.Replace(symPrefix, ""), default(Symbology));
+                    var symType = EnumUtil.Parse<Symbology>(prop.Name.Replace(symPrefix, "").Replace("_", ""), default(Symbology));
                     if (symType.IsSymbology())
                     {
                         mapper(prop, symType);

@@ -46,7 +46,8 @@ namespace Synthium.FieldCryptoClient
 
         /// <summary>
         /// Asks the key service for key number ks. A key the service does not know gives null with
-        /// no status; a refused or failed request gives null and the reason in statusMessage.
+        /// no status; a refused or failed request gives null and the reason in statusMessage
+        /// ("HTTP 401: Unauthorized", or the network error).
         /// </summary>
         public static FieldCrypter forKey(X509Certificate2 cert, string scopeId, NetworkCredential credentials, uint ks,
             string tenantList, string roleList, string applicationId, ref string statusMessage)
@@ -73,7 +74,7 @@ namespace Synthium.FieldCryptoClient
                         return null;
                     if (!response.IsSuccessStatusCode)
                     {
-                        statusMessage = $"{(int)response.StatusCode} {response.ReasonPhrase}";
+                        statusMessage = $"HTTP {(int)response.StatusCode}: {response.ReasonPhrase}";
                         return null;
                     }
                     var body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
