@@ -32,13 +32,14 @@ namespace Ralbebex.Tests.CoreModel
             Resolver.RegisterSingleton<IPermissionService>(new NoPermissions());
             Resolver.RegisterSingleton<IScanningService>(new NoScanner());
             Resolver.RegisterSingleton<IProgressIndicator>(new NoProgressIndicator());
+            Resolver.RegisterSingleton<ISettingsService>(new NoSettings());
             Resolver.RegisterSingleton<IMLFileSystemService>(new TestFileSystemService());
             if (adminConfigXml != null)
             {
                 File.WriteAllText(Path.Combine(Folder, "AdminConfig.xml"), adminConfigXml);
                 Resolver.RegisterSingleton<SyncResponseCfg>(Files.ReadMLConfig());
             }
-            Resolver.RegisterSingleton<IApplicationInfo>(new ApplicationInfo { AppName = "MobileLink X" });
+            Resolver.RegisterSingleton<IApplicationInfo>(new ApplicationInfo { AppName = "MobileLink X", AppVersion = "1.0.0.B1" });
             Resolver.RegisterSingleton<IDeviceInfo>(new DeviceInfo { DriverId = driverId, DriverPassword = "pw" });
             Resolver.RegisterSingleton<ISystemInfo>(new SystemInfo());
             Resolver.RegisterSingleton<IConfiguration, Configuration>();
@@ -50,6 +51,22 @@ namespace Ralbebex.Tests.CoreModel
             public override string GetReceiptPrintPath() => Folder;
             public override void DeleteReceiptPrintDir() { }
             public override string GetSharedMessagesDir() => Folder;
+        }
+
+        class NoSettings : ISettingsService
+        {
+            public string DeveloperOptionKey => null;
+            public string BypassActivationKey => null;
+            public bool BypassActivation { get; set; }
+            public string FeaturesTrackingKey => null;
+            public bool FeaturesTracking => false;
+            public DateTime SafeConfirmationPageLastTrigger { get; set; }
+            public int DaysInterval => 0;
+            public System.Threading.Tasks.Task EnableDeveloperOptions() => System.Threading.Tasks.Task.CompletedTask;
+            public bool IsDeveloperOptionsEnabled => false;
+            public bool SetSetting(string key, bool value) => false;
+            public void ReactivateDevice() { }
+            public bool RemindSafePage() => false;
         }
 
         class NoPermissions : IPermissionService
