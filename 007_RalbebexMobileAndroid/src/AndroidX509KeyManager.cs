@@ -12,8 +12,6 @@ using Java.IO;
 using Android.App;
 using Java.Lang;
 using Android.OS;
-using Android.App.Admin;
-using Android.Telephony;
 using Java.Util;
 using Xamarin.Android.Net;
 

@@ -49,7 +49,6 @@ using Java.Security.Cert;
 using Javax.Net.Ssl;
 using Xamarin.Android.Net;
 using Android.Content;
-using GARVEVEX.Foundation.Ui.Dialogs.Services;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Authentication;
 

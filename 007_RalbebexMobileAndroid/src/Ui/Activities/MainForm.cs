@@ -11,7 +11,6 @@ using Xamarin.Auth.Presenters.XamarinAndroid;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Droid;
 using GARVEVEX.Foundation.Core.Droid.Events;
-using GARVEVEX.Foundation.Core.Droid.Utils;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Geolocation;
@@ -50,7 +49,7 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
 		private ILocalizationService _localization;
 		MainService MainService;
 		private MainServiceConnection MainServiceConnection;
-		private static Notification AppNotification;
+		private static global::Android.App.Notification AppNotification;
 		public static bool IsActive { get; set; }
 
 		private ILocalizationService Localization
@@ -477,7 +476,7 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
         /// Creates the notification for the main activity
         /// </summary>
         /// <returns></returns>
-		public static Notification CreateNotificationForMainActivity()
+		public static global::Android.App.Notification CreateNotificationForMainActivity()
 		{
 			if (AppNotification == null)
 			{

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Content.PM;
-using Android.Hardware.Usb;
 using Android.Net;
 using Android.Support.V4.Content;
 using GARVEVEX.Foundation.Core.Interfaces;
@@ -32,7 +31,6 @@ using System.IO;
 using GARVEVEX.Foundation.Core.UnityExt;
 using System.Reflection;
 using GARVEVEX.Foundation.Core.Utils;
-using Android.Support.V4.App;
 using Android.OS;
 using Plugin.Media.Abstractions;
 using Android.Util;

@@ -1,6 +1,5 @@
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Support.V4.Content.Res;
 using Ralbebex.Mobile.UiControls.Droid.Interfaces;
 using System;
 
