@@ -52,13 +52,22 @@ namespace AndroidHost
 			ActivityThread.Assets = new AssetManager (Path.Combine (apk, "Assets"));
 			Application.SynchronizationContext = main;
 
-			// The app's string table: ids from its Resource class, texts from res/values/strings.xml.
+			// The app's resources: ids from the Resource classes of the head and its libraries, texts from res/values/strings.xml, layouts from res/layout.
 			var texts = XDocument.Load (Path.Combine (apk, "Resources", "values", "strings.xml")).Root.Elements ("string")
 				.ToDictionary (e => (string) e.Attribute ("name"), e => e.Value);
-			var strings = head.GetTypes ().FirstOrDefault (t => t.Name == "String" && t.DeclaringType?.Name == "Resource");
-			foreach (var field in strings?.GetFields (BindingFlags.Public | BindingFlags.Static) ?? new FieldInfo [0])
-				if (texts.TryGetValue (field.Name, out var text))
-					Resources.System.Strings [(int) field.GetValue (null)] = text;
+			var resources = Resources.System;
+			var libraries = head.GetReferencedAssemblies ().Where (a => a.Name.StartsWith ("Ralbebex")).Select (Assembly.Load).Prepend (head);
+			foreach (var kind in libraries.SelectMany (a => a.GetTypes ()).Where (t => t.DeclaringType?.Name == "Resource" && t.DeclaringType.IsPublic)) {
+				foreach (var field in kind.GetFields (BindingFlags.Public | BindingFlags.Static).Where (f => f.FieldType == typeof (int))) {
+					var id = (int) field.GetValue (null);
+					if (kind.Name == "String" && texts.TryGetValue (field.Name, out var text))
+						resources.Strings [id] = text;
+					else if (kind.Name == "Id")
+						resources.Ids [field.Name] = id;
+					else if (kind.Name == "Layout")
+						resources.Layouts [id] = Path.Combine (apk, "Resources", "layout", field.Name + ".xml");
+				}
+			}
 			var label = (string) manifest.Element ("application")?.Attribute (android + "label");
 			ActivityThread.Label = label != null && label.StartsWith ("@string/") && texts.TryGetValue (label.Substring (8), out var name) ? name : label;
 

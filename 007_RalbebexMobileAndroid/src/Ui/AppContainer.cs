@@ -75,7 +75,7 @@ namespace Ralbebex.Mobile.Android.Ui
 
 		Lazy<int> screenHeight;
 		Lazy<int> screenWidth;
-        private Plugin.Permissions.Abstractions.Permission[] permissions;
+        private Plugin.Permissions.Abstractions.Permission[] permissions = { Permission.Camera, Permission.Location, Permission.Phone, Permission.Storage };
 
         public static IUnityContainer Container
 		{
@@ -159,7 +159,9 @@ namespace Ralbebex.Mobile.Android.Ui
 			});
 
 			Resolver.RegisterSingleton<ITransferStopsService, AndroidTransferStopsService>();
-			Resolver.RegisterSingleton<NotificationService>(new AndroidNotificationService(container));
+			var notificationService = new AndroidNotificationService(container);
+			Resolver.RegisterSingleton<NotificationService>(notificationService);
+			Resolver.RegisterSingleton(notificationService);
 			Resolver.RegisterSingleton<NavigationService>(new AndroidNavigationService(container));
 			Resolver.RegisterType<ISsoAuthenticator, Ralbebex.Mobile.Android.Sso.AndroidSsoAuthenticator>();
             Resolver.RegisterSingleton<IFieldEncryptKeyStore, AndroidEncryptKeyStore>();

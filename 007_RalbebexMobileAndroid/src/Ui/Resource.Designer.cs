@@ -6,7 +6,629 @@ namespace Ralbebex.Mobile.Android.Ui {
 	/// <summary>Resource designer</summary>
 	public partial class Resource {
 		
+		public partial class Drawable {
+			
+			// aapt resource value: 0x7f080000
+			public const int action_search = 2131230720;
+			
+			// aapt resource value: 0x7f080001
+			public const int action_void = 2131230721;
+			
+			// aapt resource value: 0x7f080002
+			public const int actual_path = 2131230722;
+			
+			// aapt resource value: 0x7f080003
+			public const int adjust_item = 2131230723;
+			
+			// aapt resource value: 0x7f080004
+			public const int appicon = 2131230724;
+			
+			// aapt resource value: 0x7f080005
+			public const int asset_dolly = 2131230725;
+			
+			// aapt resource value: 0x7f080006
+			public const int asset_tractor = 2131230726;
+			
+			// aapt resource value: 0x7f080007
+			public const int asset_trailer = 2131230727;
+			
+			// aapt resource value: 0x7f080008
+			public const int bad = 2131230728;
+			
+			// aapt resource value: 0x7f080009
+			public const int bad_last = 2131230729;
+			
+			// aapt resource value: 0x7f08000a
+			public const int bad_simple = 2131230730;
+			
+			// aapt resource value: 0x7f08000b
+			public const int blank = 2131230731;
+			
+			// aapt resource value: 0x7f08000c
+			public const int blankimage = 2131230732;
+			
+			// aapt resource value: 0x7f08000d
+			public const int blueleftarrow = 2131230733;
+			
+			// aapt resource value: 0x7f08000e
+			public const int bluerightarrow = 2131230734;
+			
+			// aapt resource value: 0x7f08000f
+			public const int box = 2131230735;
+			
+			// aapt resource value: 0x7f080010
+			public const int boxplus = 2131230736;
+			
+			// aapt resource value: 0x7f080011
+			public const int cameraplus = 2131230737;
+			
+			// aapt resource value: 0x7f080012
+			public const int cart_load = 2131230738;
+			
+			// aapt resource value: 0x7f080013
+			public const int cart_unload = 2131230739;
+			
+			// aapt resource value: 0x7f080014
+			public const int checkmark = 2131230740;
+			
+			// aapt resource value: 0x7f080015
+			public const int close_item = 2131230741;
+			
+			// aapt resource value: 0x7f080016
+			public const int comm_message = 2131230742;
+			
+			// aapt resource value: 0x7f080017
+			public const int crossmark = 2131230743;
+			
+			// aapt resource value: 0x7f080018
+			public const int dashboard = 2131230744;
+			
+			// aapt resource value: 0x7f080019
+			public const int delete = 2131230745;
+			
+			// aapt resource value: 0x7f08001a
+			public const int deleted = 2131230746;
+			
+			// aapt resource value: 0x7f08001b
+			public const int delivery = 2131230747;
+			
+			// aapt resource value: 0x7f08001c
+			public const int delivery_checked = 2131230748;
+			
+			// aapt resource value: 0x7f08001d
+			public const int delivery_scan = 2131230749;
+			
+			// aapt resource value: 0x7f08001e
+			public const int depot = 2131230750;
+			
+			// aapt resource value: 0x7f08001f
+			public const int depot_end = 2131230751;
+			
+			// aapt resource value: 0x7f080020
+			public const int depot_recharge = 2131230752;
+			
+			// aapt resource value: 0x7f080021
+			public const int depot_recharge_added = 2131230753;
+			
+			// aapt resource value: 0x7f080022
+			public const int depot_recharge_deleted = 2131230754;
+			
+			// aapt resource value: 0x7f080023
+			public const int depot_start = 2131230755;
+			
+			// aapt resource value: 0x7f080024
+			public const int depotsolid = 2131230756;
+			
+			// aapt resource value: 0x7f080025
+			public const int depotsolid_checked = 2131230757;
+			
+			// aapt resource value: 0x7f080026
+			public const int disclosure = 2131230758;
+			
+			// aapt resource value: 0x7f080027
+			public const int doubleendeddelivery = 2131230759;
+			
+			// aapt resource value: 0x7f080028
+			public const int doubleendeddeliveryplus = 2131230760;
+			
+			// aapt resource value: 0x7f080029
+			public const int doubleendedpickup = 2131230761;
+			
+			// aapt resource value: 0x7f08002a
+			public const int doubleendedpickupplus = 2131230762;
+			
+			// aapt resource value: 0x7f08002b
+			public const int down_active = 2131230763;
+			
+			// aapt resource value: 0x7f08002c
+			public const int down_disabled = 2131230764;
+			
+			// aapt resource value: 0x7f08002d
+			public const int down_inactive = 2131230765;
+			
+			// aapt resource value: 0x7f08002e
+			public const int DualIcon = 2131230766;
+			
+			// aapt resource value: 0x7f08002f
+			public const int DualIconSilhouette = 2131230767;
+			
+			// aapt resource value: 0x7f080030
+			public const int empty = 2131230768;
+			
+			// aapt resource value: 0x7f080031
+			public const int empty_simple = 2131230769;
+			
+			// aapt resource value: 0x7f080032
+			public const int exception = 2131230770;
+			
+			// aapt resource value: 0x7f080033
+			public const int fd_add = 2131230771;
+			
+			// aapt resource value: 0x7f080034
+			public const int fd_camera = 2131230772;
+			
+			// aapt resource value: 0x7f080035
+			public const int fd_followup = 2131230773;
+			
+			// aapt resource value: 0x7f080036
+			public const int fd_forward = 2131230774;
+			
+			// aapt resource value: 0x7f080037
+			public const int fd_gallery = 2131230775;
+			
+			// aapt resource value: 0x7f080038
+			public const int fd_remove = 2131230776;
+			
+			// aapt resource value: 0x7f080039
+			public const int fd_sign = 2131230777;
+			
+			// aapt resource value: 0x7f08003a
+			public const int field_indicator = 2131230778;
+			
+			// aapt resource value: 0x7f08003b
+			public const int fielddata = 2131230779;
+			
+			// aapt resource value: 0x7f08003c
+			public const int fit_route = 2131230780;
+			
+			// aapt resource value: 0x7f08003d
+			public const int gear = 2131230781;
+			
+			// aapt resource value: 0x7f08003e
+			public const int gear_plus = 2131230782;
+			
+			// aapt resource value: 0x7f08003f
+			public const int genericbutton = 2131230783;
+			
+			// aapt resource value: 0x7f080040
+			public const int geotab_grey_small = 2131230784;
+			
+			// aapt resource value: 0x7f080041
+			public const int good = 2131230785;
+			
+			// aapt resource value: 0x7f080042
+			public const int good_last = 2131230786;
+			
+			// aapt resource value: 0x7f080043
+			public const int good_simple = 2131230787;
+			
+			// aapt resource value: 0x7f080044
+			public const int help = 2131230788;
+			
+			// aapt resource value: 0x7f080045
+			public const int ic_action = 2131230789;
+			
+			// aapt resource value: 0x7f080046
+			public const int ic_action_accept = 2131230790;
+			
+			// aapt resource value: 0x7f080047
+			public const int ic_action_cancel = 2131230791;
+			
+			// aapt resource value: 0x7f080048
+			public const int ic_action_cancel_white = 2131230792;
+			
+			// aapt resource value: 0x7f080049
+			public const int ic_action_drop_icon = 2131230793;
+			
+			// aapt resource value: 0x7f08004a
+			public const int ic_action_error = 2131230794;
+			
+			// aapt resource value: 0x7f08004b
+			public const int ic_action_event = 2131230795;
+			
+			// aapt resource value: 0x7f08004c
+			public const int ic_action_forward = 2131230796;
+			
+			// aapt resource value: 0x7f08004d
+			public const int ic_action_next_item = 2131230797;
+			
+			// aapt resource value: 0x7f08004e
+			public const int ic_action_next_item_white = 2131230798;
+			
+			// aapt resource value: 0x7f08004f
+			public const int ic_action_previous_item = 2131230799;
+			
+			// aapt resource value: 0x7f080050
+			public const int ic_action_previous_item_white = 2131230800;
+			
+			// aapt resource value: 0x7f080051
+			public const int ic_action_select_all = 2131230801;
+			
+			// aapt resource value: 0x7f080052
+			public const int ic_action_settings = 2131230802;
+			
+			// aapt resource value: 0x7f080053
+			public const int ic_action_time = 2131230803;
+			
+			// aapt resource value: 0x7f080054
+			public const int ic_action_undo = 2131230804;
+			
+			// aapt resource value: 0x7f080055
+			public const int ic_action_warning = 2131230805;
+			
+			// aapt resource value: 0x7f080056
+			public const int ic_down = 2131230806;
+			
+			// aapt resource value: 0x7f080057
+			public const int ic_up = 2131230807;
+			
+			// aapt resource value: 0x7f080058
+			public const int Icon = 2131230808;
+			
+			// aapt resource value: 0x7f080059
+			public const int icon_checkbox = 2131230809;
+			
+			// aapt resource value: 0x7f08005a
+			public const int icon_checkbox_disabled = 2131230810;
+			
+			// aapt resource value: 0x7f08005b
+			public const int icon_checkbox_unchecked = 2131230811;
+			
+			// aapt resource value: 0x7f08005c
+			public const int icon_checkbox_unchecked_disabled = 2131230812;
+			
+			// aapt resource value: 0x7f08005d
+			public const int IconSilhouette = 2131230813;
+			
+			// aapt resource value: 0x7f08005e
+			public const int itemcount = 2131230814;
+			
+			// aapt resource value: 0x7f08005f
+			public const int itemsinjob = 2131230815;
+			
+			// aapt resource value: 0x7f080060
+			public const int job_checked_item = 2131230816;
+			
+			// aapt resource value: 0x7f080061
+			public const int job_de_delivery_item = 2131230817;
+			
+			// aapt resource value: 0x7f080062
+			public const int job_de_pickup_item = 2131230818;
+			
+			// aapt resource value: 0x7f080063
+			public const int job_delivery = 2131230819;
+			
+			// aapt resource value: 0x7f080064
+			public const int job_delivery_item = 2131230820;
+			
+			// aapt resource value: 0x7f080065
+			public const int job_mt_delivery_item = 2131230821;
+			
+			// aapt resource value: 0x7f080066
+			public const int job_mt_pickup_item = 2131230822;
+			
+			// aapt resource value: 0x7f080067
+			public const int job_pickup = 2131230823;
+			
+			// aapt resource value: 0x7f080068
+			public const int job_pickup_item = 2131230824;
+			
+			// aapt resource value: 0x7f080069
+			public const int key_icon = 2131230825;
+			
+			// aapt resource value: 0x7f08006a
+			public const int link = 2131230826;
+			
+			// aapt resource value: 0x7f08006b
+			public const int list = 2131230827;
+			
+			// aapt resource value: 0x7f08006c
+			public const int mainmenu_about = 2131230828;
+			
+			// aapt resource value: 0x7f08006d
+			public const int mainmenu_activate = 2131230829;
+			
+			// aapt resource value: 0x7f08006e
+			public const int mainmenu_comm = 2131230830;
+			
+			// aapt resource value: 0x7f08006f
+			public const int mainmenu_dotts = 2131230831;
+			
+			// aapt resource value: 0x7f080070
+			public const int mainmenu_gps = 2131230832;
+			
+			// aapt resource value: 0x7f080071
+			public const int mainmenu_login = 2131230833;
+			
+			// aapt resource value: 0x7f080072
+			public const int mainmenu_route = 2131230834;
+			
+			// aapt resource value: 0x7f080073
+			public const int mainmenu_verifyphonenumber = 2131230835;
+			
+			// aapt resource value: 0x7f080074
+			public const int map_icon = 2131230836;
+			
+			// aapt resource value: 0x7f080075
+			public const int map_stop_arrived = 2131230837;
+			
+			// aapt resource value: 0x7f080076
+			public const int map_stop_completed = 2131230838;
+			
+			// aapt resource value: 0x7f080077
+			public const int map_stop_enroute = 2131230839;
+			
+			// aapt resource value: 0x7f080078
+			public const int map_stop_missed = 2131230840;
+			
+			// aapt resource value: 0x7f080079
+			public const int map_stop_multiple = 2131230841;
+			
+			// aapt resource value: 0x7f08007a
+			public const int map_stop_pending = 2131230842;
+			
+			// aapt resource value: 0x7f08007b
+			public const int map_stop_skipped = 2131230843;
+			
+			// aapt resource value: 0x7f08007c
+			public const int multitaskdelivery = 2131230844;
+			
+			// aapt resource value: 0x7f08007d
+			public const int multitaskdeliveryplus = 2131230845;
+			
+			// aapt resource value: 0x7f08007e
+			public const int multitaskpickup = 2131230846;
+			
+			// aapt resource value: 0x7f08007f
+			public const int multitaskpickupplus = 2131230847;
+			
+			// aapt resource value: 0x7f080080
+			public const int next = 2131230848;
+			
+			// aapt resource value: 0x7f080081
+			public const int nosignature = 2131230849;
+			
+			// aapt resource value: 0x7f080082
+			public const int note = 2131230850;
+			
+			// aapt resource value: 0x7f080083
+			public const int note_green = 2131230851;
+			
+			// aapt resource value: 0x7f080084
+			public const int pallet = 2131230852;
+			
+			// aapt resource value: 0x7f080085
+			public const int pallet_broken = 2131230853;
+			
+			// aapt resource value: 0x7f080086
+			public const int pallet_checked = 2131230854;
+			
+			// aapt resource value: 0x7f080087
+			public const int pallet_scan = 2131230855;
+			
+			// aapt resource value: 0x7f080088
+			public const int pending_path = 2131230856;
+			
+			// aapt resource value: 0x7f080089
+			public const int phone_call = 2131230857;
+			
+			// aapt resource value: 0x7f08008a
+			public const int pickup = 2131230858;
+			
+			// aapt resource value: 0x7f08008b
+			public const int pickup_scan = 2131230859;
+			
+			// aapt resource value: 0x7f08008c
+			public const int previous = 2131230860;
+			
+			// aapt resource value: 0x7f08008d
+			public const int question = 2131230861;
+			
+			// aapt resource value: 0x7f08008e
+			public const int ralbebex_logo = 2131230862;
+			
+			// aapt resource value: 0x7f08008f
+			public const int receipt = 2131230863;
+			
+			// aapt resource value: 0x7f080090
+			public const int revisit = 2131230864;
+			
+			// aapt resource value: 0x7f080091
+			public const int scan = 2131230865;
+			
+			// aapt resource value: 0x7f080092
+			public const int scanbluewl = 2131230866;
+			
+			// aapt resource value: 0x7f080093
+			public const int sendingdevice = 2131230867;
+			
+			// aapt resource value: 0x7f080094
+			public const int serviced_path = 2131230868;
+			
+			// aapt resource value: 0x7f080095
+			public const int stop = 2131230869;
+			
+			// aapt resource value: 0x7f080096
+			public const int stop_add = 2131230870;
+			
+			// aapt resource value: 0x7f080097
+			public const int stop_added = 2131230871;
+			
+			// aapt resource value: 0x7f080098
+			public const int stop_arrived = 2131230872;
+			
+			// aapt resource value: 0x7f080099
+			public const int stop_checked = 2131230873;
+			
+			// aapt resource value: 0x7f08009a
+			public const int stop_enroute = 2131230874;
+			
+			// aapt resource value: 0x7f08009b
+			public const int stop_missed = 2131230875;
+			
+			// aapt resource value: 0x7f08009c
+			public const int stop_moved_down = 2131230876;
+			
+			// aapt resource value: 0x7f08009d
+			public const int stop_moved_up = 2131230877;
+			
+			// aapt resource value: 0x7f08009e
+			public const int stop_skip = 2131230878;
+			
+			// aapt resource value: 0x7f08009f
+			public const int timer = 2131230879;
+			
+			// aapt resource value: 0x7f0800a0
+			public const int transfer = 2131230880;
+			
+			// aapt resource value: 0x7f0800a1
+			public const int truck = 2131230881;
+			
+			// aapt resource value: 0x7f0800a2
+			public const int truckempty = 2131230882;
+			
+			// aapt resource value: 0x7f0800a3
+			public const int up_active = 2131230883;
+			
+			// aapt resource value: 0x7f0800a4
+			public const int up_disabled = 2131230884;
+			
+			// aapt resource value: 0x7f0800a5
+			public const int up_inactive = 2131230885;
+			
+			// aapt resource value: 0x7f0800a6
+			public const int warning = 2131230886;
+			
+			// aapt resource value: 0x7f0800a7
+			public const int warning_last = 2131230887;
+			
+			// aapt resource value: 0x7f0800a8
+			public const int warning_simple = 2131230888;
+			
+			private Drawable() {
+			}
+		}
+		
+		public partial class Raw {
+			
+			// aapt resource value: 0x7f0f0000
+			public const int masterlink_bad = 2131689472;
+			
+			// aapt resource value: 0x7f0f0001
+			public const int masterlink_complete = 2131689473;
+			
+			// aapt resource value: 0x7f0f0002
+			public const int masterlink_good = 2131689474;
+			
+			private Raw() {
+			}
+		}
+		
+		public partial class String {
+			
+			// aapt resource value: 0x7f130000
+			public const int app_name = 2131951616;
+			
+			// aapt resource value: 0x7f130001
+			public const int butOk = 2131951617;
+			
+			private String() {
+			}
+		}
+		
 		public partial class Styleable {
+		public static int[] ActionBar;
+		public static int[] ActionBarLayout;
+		public static int[] ActionMenuItemView;
+		public static int[] ActionMenuView;
+		public static int[] ActionMode;
+		public static int[] ActivityChooserView;
+		public static int[] AlertDialog;
+		public static int[] AnimatedStateListDrawableCompat;
+		public static int[] AnimatedStateListDrawableItem;
+		public static int[] AnimatedStateListDrawableTransition;
+		public static int[] AppBarLayout;
+		public static int[] AppBarLayoutStates;
+		public static int[] AppBarLayout_Layout;
+		public static int[] AppCompatImageView;
+		public static int[] AppCompatSeekBar;
+		public static int[] AppCompatTextHelper;
+		public static int[] AppCompatTextView;
+		public static int[] AppCompatTheme;
+		public static int[] BottomAppBar;
+		public static int[] BottomNavigationView;
+		public static int[] BottomSheetBehavior_Layout;
+		public static int[] ButtonBarLayout;
+		public static int[] CardView;
+		public static int[] Chip;
+		public static int[] ChipGroup;
+		public static int[] CirclePageIndicator;
+		public static int[] CollapsingToolbarLayout;
+		public static int[] CollapsingToolbarLayout_Layout;
+		public static int[] ColorStateListItem;
+		public static int[] CompoundButton;
+		public static int[] CoordinatorLayout;
+		public static int[] CoordinatorLayout_Layout;
+		public static int[] DesignTheme;
+		public static int[] DrawerArrowToggle;
+		public static int[] FloatingActionButton;
+		public static int[] FloatingActionButton_Behavior_Layout;
+		public static int[] FlowLayout;
+		public static int[] FontFamily;
+		public static int[] FontFamilyFont;
+		public static int[] ForegroundLinearLayout;
+		public static int[] GradientColor;
+		public static int[] GradientColorItem;
+		public static int[] ItemsViewRendererTheme;
+		public static int[] LinearLayoutCompat;
+		public static int[] LinearLayoutCompat_Layout;
+		public static int[] ListPopupWindow;
+		public static int[] LoadingImageView;
+		public static int[] MaterialButton;
+		public static int[] MaterialCardView;
+		public static int[] MaterialComponentsTheme;
+		public static int[] MenuGroup;
+		public static int[] MenuItem;
+		public static int[] MenuView;
+		public static int[] NavigationView;
+		public static int[] PopupWindow;
+		public static int[] PopupWindowBackgroundState;
+		public static int[] PreferenceView;
+		public static int[] ProgressWheel;
+		public static int[] RecycleListView;
+		public static int[] RecyclerView;
+		public static int[] ScrimInsetsFrameLayout;
+		public static int[] ScrollingViewBehavior_Layout;
+		public static int[] SearchView;
+		public static int[] SignaturePadView;
+		public static int[] SignInButton;
+		public static int[] Snackbar;
+		public static int[] SnackbarLayout;
+		public static int[] Spinner;
+		public static int[] StateListDrawable;
+		public static int[] StateListDrawableItem;
+		public static int[] SwitchCompat;
+		public static int[] TabItem;
+		public static int[] TabLayout;
+		public static int[] TextAppearance;
+		public static int[] TextInputLayout;
+		public static int[] ThemeEnforcement;
+		public static int[] Toolbar;
+		public static int[] View;
+		public static int[] ViewBackgroundHelper;
+		public static int[] ViewPagerIndicator;
+		public static int[] ViewStubCompat;
+		
 			static Styleable() {
 				ActionBar = new int[] {
 						2130968637,

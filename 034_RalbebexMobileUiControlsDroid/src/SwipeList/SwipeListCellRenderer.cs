@@ -15,7 +15,6 @@ using Ralbebex.Mobile.UiControls.Events;
 using Ralbebex.Mobile.UiControls.SwipeElements;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
-using GARVEVEX.Foundation.Ui.Dialogs.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Application = Xamarin.Forms.Application;

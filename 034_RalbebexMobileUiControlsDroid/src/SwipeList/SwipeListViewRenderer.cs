@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Android.Animation;
 using Android.Content;
 using Android.Content.Res;
 using Android.Runtime;
@@ -17,9 +16,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using GARVEVEX.Foundation.Core.Models;
-using GARVEVEX.Foundation.Ui.Dialogs.Enums;
 using Ralbebex.Mobile.UiControls.CSharpControls;
-using Ralbebex.Mobile.UiControls.Droid.Helpers.Observers;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.UiControls.Events;
 using Ralbebex.Mobile.UiControls.Interfaces;

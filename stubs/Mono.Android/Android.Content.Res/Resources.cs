@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): android.content.res; the screen, locale and night mode come from the host's settings, strings from the app's resource table.
+// Stand-in for the Android runtime (Mono.Android): android.content.res; the screen, locale and night mode come from the host's settings, strings, ids and layouts from the app's resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,9 @@ namespace Android.Content.Res
 
 		/// <summary>The app's string resources by id (set by the host from the app's resource table).</summary>
 		public IDictionary<int, string> Strings { get; } = new Dictionary<int, string> ();
+		/// <summary>The app's layout files by resource id, and its view ids by name (set by the host).</summary>
+		public IDictionary<int, string> Layouts { get; } = new Dictionary<int, string> ();
+		public IDictionary<string, int> Ids { get; } = new Dictionary<string, int> ();
 
 		public string GetString (int id)
 		{

@@ -286,18 +286,38 @@ namespace Android.Views
 			this.context = context;
 		}
 
-		/// <summary>Builds the views of a layout resource; the app registers each layout it inflates (by id) with the views that it holds.</summary>
-		public static IDictionary<int, Func<Context, View>> Layouts { get; } = new Dictionary<int, Func<Context, View>> ();
-
 		public static LayoutInflater From (Context context) => new LayoutInflater (context);
 
+		/// <summary>Builds the views of a layout resource (the app's res/layout file): one widget an element, with its id and size.</summary>
 		public View Inflate (int resource, ViewGroup root, bool attachToRoot)
 		{
-			if (!Layouts.TryGetValue (resource, out var build))
+			var resources = Android.Content.Res.Resources.System;
+			if (!resources.Layouts.TryGetValue (resource, out var path))
 				throw new Android.Content.Res.Resources.NotFoundException ("Layout resource ID #0x" + resource.ToString ("x"));
-			var view = build (context);
+			var view = Build (System.Xml.Linq.XDocument.Load (path).Root, root, resources);
 			if (attachToRoot)
 				root?.AddView (view);
+			return view;
+		}
+
+		View Build (System.Xml.Linq.XElement element, ViewGroup parent, Android.Content.Res.Resources resources)
+		{
+			System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+			var type = typeof (View).Assembly.GetType ("Android.Widget." + element.Name.LocalName) ?? typeof (View).Assembly.GetType ("Android.Views." + element.Name.LocalName);
+			var view = (View) Activator.CreateInstance (type, context);
+			var id = (string) element.Attribute (android + "id");
+			if (id != null && resources.Ids.TryGetValue (id.Substring (id.IndexOf ('/') + 1), out var value))
+				view.Id = value;
+			int Size (string name) => (string) element.Attribute (android + name) switch {
+				"match_parent" or "fill_parent" or null => ViewGroup.LayoutParams.MatchParent,
+				"wrap_content" => ViewGroup.LayoutParams.WrapContent,
+				string dp => (int) (float.Parse (dp.Replace ("dp", ""), System.Globalization.CultureInfo.InvariantCulture) * resources.DisplayMetrics.Density),
+			};
+			var paramsType = parent?.GetType ().GetNestedType ("LayoutParams") ?? typeof (ViewGroup.LayoutParams);
+			view.LayoutParameters = (ViewGroup.LayoutParams) Activator.CreateInstance (paramsType, Size ("layout_width"), Size ("layout_height"));
+			if (view is ViewGroup group)
+				foreach (var child in element.Elements ())
+					group.AddView (Build (child, group, resources));
 			return view;
 		}
 	}

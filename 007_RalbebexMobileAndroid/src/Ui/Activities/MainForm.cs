@@ -46,6 +46,12 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
 	[IntentFilter(new[] { NfcAdapter.ActionNdefDiscovered }, Categories = new[] { "android.intent.category.DEFAULT" }, DataMimeType = "application/vnd.com.ralbebex.mobilelink")]
 	public class MainForm : Xamarin.Forms.Platform.Android.FormsApplicationActivity
 	{
+		/// <summary>
+		/// Id of the main service's foreground notification (apart from the route-update and message
+		/// notifications, 0 and 1, and the GPS service's, 64).
+		/// </summary>
+		public const int SERVICE_NOTIFICATION_ID = 100;
+
 		private ILocalizationService _localization;
 		MainService MainService;
 		private MainServiceConnection MainServiceConnection;

@@ -76,7 +76,7 @@ namespace Ralbebex.Mobile.Android.Ui.Services
 
                                 loop = new Thread(new ThreadStart(() =>
                                 {
-                                    while (true)
+                                    while (loop != null)
                                     {
                                         try
                                         {
@@ -122,7 +122,7 @@ namespace Ralbebex.Mobile.Android.Ui.Services
                             if (isRunning)
                             {
                                 // Removes the notification, then stops the service. The flag is
-                                // cleared before the thread is aborted.
+                                // cleared before the thread is woken to end its loop.
                                 StopForeground(true);
                                 StopSelf();
 
@@ -130,7 +130,7 @@ namespace Ralbebex.Mobile.Android.Ui.Services
 
                                 LogInfo("Stopped");
 
-                                loop?.Abort();
+                                loop?.Interrupt();
                                 loop = null;
                             }
                         }
