@@ -28,7 +28,7 @@ namespace AndroidHost
 			var dataDir = Path.GetFullPath (args [0]);
 			Directory.CreateDirectory (dataDir);
 
-			var head = Assembly.Load (HeadAssembly);
+			var head = Assembly.LoadFrom (Path.Combine (AppContext.BaseDirectory, HeadAssembly + ".dll"));
 			Install (head, dataDir);
 			main.Crashed += Crash;
 
@@ -56,7 +56,7 @@ namespace AndroidHost
 			var texts = XDocument.Load (Path.Combine (apk, "Resources", "values", "strings.xml")).Root.Elements ("string")
 				.ToDictionary (e => (string) e.Attribute ("name"), e => e.Value);
 			var resources = Resources.System;
-			var libraries = head.GetReferencedAssemblies ().Where (a => a.Name.StartsWith ("Ralbebex")).Select (Assembly.Load).Prepend (head);
+			var libraries = head.GetReferencedAssemblies ().Where (a => a.Name.StartsWith ("Ralbebex")).Select (a => Assembly.LoadFrom (Path.Combine (AppContext.BaseDirectory, a.Name + ".dll"))).Prepend (head);
 			foreach (var kind in libraries.SelectMany (a => a.GetTypes ()).Where (t => t.DeclaringType?.Name == "Resource" && t.DeclaringType.IsPublic)) {
 				foreach (var field in kind.GetFields (BindingFlags.Public | BindingFlags.Static).Where (f => f.FieldType == typeof (int))) {
 					var id = (int) field.GetValue (null);
@@ -108,7 +108,13 @@ namespace AndroidHost
 				if (line == "quit")
 					break;
 				string result = null;
-				main.Send (_ => result = Commands.Run (line), null);
+				main.Send (_ => {
+					try {
+						result = Commands.Run (line);
+					} catch (Exception e) {
+						Crash (e);
+					}
+				}, null);
 				if (result != null)
 					Console.WriteLine (result);
 				main.WaitIdle (TimeSpan.FromSeconds (30));

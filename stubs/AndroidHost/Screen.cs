@@ -13,27 +13,8 @@ namespace AndroidHost
 	static class Screen
 	{
 		/// <summary>The page the user sees: the top modal page, else the main page, down through navigation.</summary>
-		public static Page CurrentPage
-		{
-			get {
-				var main = Application.Current?.MainPage;
-				var page = main?.Navigation.ModalStack.LastOrDefault () ?? main;
-				while (true) {
-					switch (page) {
-					case NavigationPage navigation when navigation.CurrentPage != null:
-						page = navigation.CurrentPage;
-						continue;
-					case MultiPage<Page> tabs when tabs.CurrentPage != null:
-						page = tabs.CurrentPage;
-						continue;
-					case FlyoutPage flyout:
-						page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
-						continue;
-					}
-					return page;
-				}
-			}
-		}
+		/// <summary>The page the user sees.</summary>
+		public static Page CurrentPage => Xamarin.Forms.Platform.Android.FormsApplicationActivity.FrontPage (Application.Current);
 
 		public static IEnumerable<AlertDialog> AlertDialogs => AlertDialog.Showing;
 

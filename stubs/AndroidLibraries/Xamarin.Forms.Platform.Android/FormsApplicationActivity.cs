@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle; page alerts and action sheets become AlertDialogs.
+// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing); page alerts and action sheets become AlertDialogs.
 using System;
 using System.Linq;
 using Android.App;
@@ -11,6 +11,7 @@ namespace Xamarin.Forms.Platform.Android
 	{
 		Xamarin.Forms.Application application;
 		bool started;
+		Page visiblePage;
 
 		protected void LoadApplication (Xamarin.Forms.Application application)
 		{
@@ -18,6 +19,68 @@ namespace Xamarin.Forms.Platform.Android
 			Xamarin.Forms.Application.SetCurrentApplication (application);
 			MessagingCenter.Subscribe<Page, AlertArguments> (this, Page.AlertSignalName, (sender, arguments) => ShowAlert (arguments));
 			MessagingCenter.Subscribe<Page, ActionSheetArguments> (this, Page.ActionSheetSignalName, (sender, arguments) => ShowActionSheet (arguments));
+			application.DescendantAdded += (s, e) => Show (e.Element);
+			application.ModalPushing += (s, e) => Show (e.Modal);
+			application.ModalPushed += (s, e) => UpdateVisiblePage ();
+			application.ModalPopped += (s, e) => UpdateVisiblePage ();
+			application.PropertyChanged += (s, e) => {
+				if (e.PropertyName == nameof (Xamarin.Forms.Application.MainPage)) {
+					Show (application.MainPage);
+					UpdateVisiblePage ();
+				}
+			};
+			Show (application.MainPage);
+		}
+
+		/// <summary>The element and all within it are on screen: each takes part in layout and its pending platform calls (alerts) run.</summary>
+		void Show (Element element)
+		{
+			if (element == null)
+				return;
+			if (element is VisualElement visual)
+				visual.IsPlatformEnabled = true;
+			if (element is NavigationPage navigation) {
+				navigation.Pushed += (s, e) => UpdateVisiblePage ();
+				navigation.Popped += (s, e) => UpdateVisiblePage ();
+				navigation.PoppedToRoot += (s, e) => UpdateVisiblePage ();
+			}
+			if (element is MultiPage<Page> tabs)
+				tabs.CurrentPageChanged += (s, e) => UpdateVisiblePage ();
+			foreach (var child in ((IElementController) element).LogicalChildren)
+				Show (child);
+		}
+
+		/// <summary>The page in front: the top modal page, else the main page, down through navigation and tabs.</summary>
+		public static Page FrontPage (Xamarin.Forms.Application application)
+		{
+			var main = application?.MainPage;
+			var page = main?.Navigation.ModalStack.LastOrDefault () ?? main;
+			while (true) {
+				switch (page) {
+				case NavigationPage navigation when navigation.CurrentPage != null:
+					page = navigation.CurrentPage;
+					continue;
+				case MultiPage<Page> tabs when tabs.CurrentPage != null:
+					page = tabs.CurrentPage;
+					continue;
+				case FlyoutPage flyout:
+					page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+					continue;
+				}
+				return page;
+			}
+		}
+
+		/// <summary>A page that comes to the front appears, the one it covers disappears.</summary>
+		void UpdateVisiblePage ()
+		{
+			var front = started ? FrontPage (application) : null;
+			if (front == visiblePage)
+				return;
+			var previous = visiblePage;
+			visiblePage = front;
+			previous?.SendDisappearing ();
+			front?.SendAppearing ();
 		}
 
 		void ShowAlert (AlertArguments arguments)
@@ -52,6 +115,7 @@ namespace Xamarin.Forms.Platform.Android
 			if (application != null && !started) {
 				started = true;
 				application.SendStart ();
+				UpdateVisiblePage ();
 			}
 		}
 
