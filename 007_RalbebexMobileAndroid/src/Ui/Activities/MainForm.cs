@@ -11,7 +11,6 @@ using Xamarin.Auth.Presenters.XamarinAndroid;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Droid;
 using GARVEVEX.Foundation.Core.Droid.Events;
-using GARVEVEX.Foundation.Core.Droid.Utils;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Geolocation;
@@ -47,10 +46,16 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
 	[IntentFilter(new[] { NfcAdapter.ActionNdefDiscovered }, Categories = new[] { "android.intent.category.DEFAULT" }, DataMimeType = "application/vnd.com.ralbebex.mobilelink")]
 	public class MainForm : Xamarin.Forms.Platform.Android.FormsApplicationActivity
 	{
+		/// <summary>
+		/// Id of the main service's foreground notification (apart from the route-update and message
+		/// notifications, 0 and 1, and the GPS service's, 64).
+		/// </summary>
+		public const int SERVICE_NOTIFICATION_ID = 100;
+
 		private ILocalizationService _localization;
 		MainService MainService;
 		private MainServiceConnection MainServiceConnection;
-		private static Notification AppNotification;
+		private static global::Android.App.Notification AppNotification;
 		public static bool IsActive { get; set; }
 
 		private ILocalizationService Localization
@@ -477,7 +482,7 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
         /// Creates the notification for the main activity
         /// </summary>
         /// <returns></returns>
-		public static Notification CreateNotificationForMainActivity()
+		public static global::Android.App.Notification CreateNotificationForMainActivity()
 		{
 			if (AppNotification == null)
 			{
