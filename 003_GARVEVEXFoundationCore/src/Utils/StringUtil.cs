@@ -22,14 +22,22 @@ namespace GARVEVEX.Foundation.Core.Utils
                 : (int?)null;
         }
 
-        public static bool ToDouble(this string value, out double result)
+        /// <summary>
+        /// Sets the result only when the text holds a number.
+        /// </summary>
+        public static bool ToDouble(this string value, ref double result)
         {
-            return double.TryParse(value?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
+            if (!double.TryParse(value?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double parsed))
+                return false;
+            result = parsed;
+            return true;
         }
 
         public static double ToDouble(this string value, double defaultValue = 0)
         {
-            return ToDouble(value, out double result) ? result : defaultValue;
+            double result = defaultValue;
+            ToDouble(value, ref result);
+            return result;
         }
 
         public static bool ToDecimal(this string value, out decimal result)
@@ -37,7 +45,7 @@ namespace GARVEVEX.Foundation.Core.Utils
             return decimal.TryParse(value?.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out result);
         }
 
-        public static decimal ToDecimal(this string value, decimal defaultValue)
+        public static decimal ToDecimal(this string value, decimal defaultValue = 0)
         {
             return ToDecimal(value, out decimal result) ? result : defaultValue;
         }

@@ -10,14 +10,14 @@ namespace GARVEVEX.Foundation.Ui.Controls.Utilities
 
         private static bool Android => Device.RuntimePlatform == Device.Android;
 
-        public static void OnPlatform(Action iOS = null, Action Android = null, Action Others = null)
+        public static void OnPlatform(Action iOS = null, Action Android = null, Action UWP = null)
         {
-            (ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : Others)?.Invoke();
+            (ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : UWP)?.Invoke();
         }
 
-        public static T OnPlatform<T>(T iOS = default, T Android = default, T Others = default)
+        public static T OnPlatform<T>(T iOS = default, T Android = default, T UWP = default)
         {
-            return ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : Others;
+            return ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : UWP;
         }
     }
 

@@ -28,6 +28,19 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         public const int QuickTurnArrivalReconcile = 29;
         public const int QuickTurnDepartureReconcile = 30;
 
+        // Other names the schedule manager uses for the codes above.
+        public const int StartTrip = DepartCenter;
+        public const int PretripInspection = SafetyInspection, PreTrip = SafetyInspection;
+        public const int Traveling = Transit;
+        public const int StopSimple = Stop;
+        public const int ExtStop = ExtendedStop;
+        public const int ReturnToBase = ArriveCenter;
+        public const int EndTrip = CheckIn;
+        public const int EndDepot = Logout;
+        public const int BreakOffDuty = OffClock;
+        public const int DriverActivity = Activity;
+        public const int ReconcileAdHoc = QuickTurnArrivalReconcile;
+
         /// <summary>
         /// Ad hoc reconciles map to the quick-turn codes: an ad hoc arrival gives 29 and a regular
         /// arrival gives 18. Any type other than Arrival is treated as a departure.
@@ -51,6 +64,14 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         {
             return typeId == ScheduleEntryType.Stop || typeId == ScheduleEntryType.ExtendedStop;
         }
+    }
+
+    /// <summary>
+    /// The use of a stop's location as the route reply gives it.
+    /// </summary>
+    public class LocationUse
+    {
+        public const int Stop = 1;
     }
 
     public class ScheduleEntryStatusType
@@ -143,6 +164,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
         public const int Service = 1;
         public const int Departure = 2;
         public const int Arrival = 3;
+        public const int Standard = Service;
 
         /// <summary>
         /// Only Arrival and Departure map to real codes. Every other value gives Unknown (0).

@@ -70,9 +70,9 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
 
         protected DateTime LoginEndTime { get; set; }
 
-        public string StartDepotStopId => StopTypes.Start.ToString();
+        public string StartDepotStopId => StopTypes.STARTDEPOT.ToString();
 
-        public string FinalDepotStopId => StopTypes.End.ToString();
+        public string FinalDepotStopId => StopTypes.FINALDEPOT.ToString();
 
         public ScheduleManager() {
             SchedEntryStore = MemTableStore.getRecordStore<ScheduleEntryRecord>();
@@ -196,7 +196,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
         private List<string> GetFieldDataOwnerIds(string stopId) {
             var orderMap = Container.BuildUp(new StopOrderMap());
             var orderItemMap = Container.BuildUp(new OrderItemMap());
-            var orderList = orderMap.GetList(stopId.Parse());
+            var orderList = orderMap.GetList(stopId.ToInt());
             // The stop id comes first, followed by the item ids of every order on the stop; the
             // orders' own ids are not included.
             var ownerIdList = new List<string>() { stopId };
@@ -240,15 +240,15 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
         public void OnComplete(CompleteStopRequest req) {
             FieldDataMap.Update(req.FieldData);
             // A stop type that fails to parse is treated as Start.
-            var type = EnumUtil.Parse(req.StopType, StopTypes.Start);
+            var type = EnumUtil.Parse(req.StopType, StopTypes.STARTDEPOT);
             switch (type) {
-                case StopTypes.Start:
+                case StopTypes.STARTDEPOT:
                     if (Config.AdditionalPerson) {
                         UpdateSchedule(schedRec => schedRec.personCount = req.PersonCount);
                     }
                     AddScheduleEntryPlusVehicleEntry(ScheduleEntryType.StartTrip, req);
                     break;
-                case StopTypes.End:
+                case StopTypes.FINALDEPOT:
                     // The end stop is handled on arrival and at end of trip, so completing it does
                     // nothing here.
                     break;
@@ -749,7 +749,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
 
         internal void OnManageStop(ManageStopRequest req) {
             switch (req.Stop.Action) {
-                case ManageStopAction.Insert: {
+                case ManageStopAction.Add: {
                     // Pretrip inspection inserts are ignored.
                     if (req.Stop.Type != StopTypesUtil.ToIntString(StopTypes.PretripInspection)) {
                         var stopRec = CreateScheduleEntry(ScheduleEntryType.StopSimple);
@@ -800,7 +800,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
             // Loop through the jobs added
             foreach (var job in req.Stop.Jobs) {
                 // Jobs whose parsed id matches an order that is already loaded are skipped.
-                if (!recs.ContainsKey(job.JobId.Parse())) {
+                if (!recs.ContainsKey(job.JobId.ToInt())) {
                     var orderRec = new OrderRecord {
                         scheduleEntry_LUID = stopRec.luid,
                         contactId = stopRec.contactId,
@@ -1196,7 +1196,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
         public bool ScheduleEntryStatusEnabled(string stopId, string prefName) {
             // Start and end depots, place resources and pretrip inspections never get status
             // records, whatever the preference says.
-            return !(stopId == StopTypes.Start.ToString() || stopId == StopTypes.End.ToString()
+            return !(stopId == StopTypes.STARTDEPOT.ToString() || stopId == StopTypes.FINALDEPOT.ToString()
                             || stopId.Contains(StopTypes.PlaceResource.ToString()) 
                             || (stopId.Contains(StopTypes.PretripInspection.ToString())))
                 && PreferenceMap.GetMap().GetAsBool(prefName);

@@ -327,13 +327,13 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 {
                     foreach (var item in job.Items)
                     {
-                        Ralbebex.Mobile.Routing.Model.Enums.RoutingStatus status = EnumUtil.Parse<RoutingStatus>(item.Status, RoutingStatus.Undefined);
+                        Ralbebex.Mobile.Routing.Model.Enums.RoutingStatus status = EnumUtil.Parse<RoutingStatus>(item.Status, RoutingStatus.UNKNOWN);
                         // Only completed, shipped-on-delivery and workflow-completed items produce
                         // receipts; every other status, including unparseable ones that fall to
                         // Undefined, is skipped.
                         switch (status)
                         {
-                            case RoutingStatus.Complete:
+                            case RoutingStatus.COMPLETE:
                             case RoutingStatus.ShippedOnDelivery:
                             case RoutingStatus.DeliveredWorkflowCompletion:
                                 break;
@@ -693,7 +693,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
             // Scan history is written only for items serviced by RF scan, after the receipt is
             // saved so its luid is assigned.
-            if (item.Mode == ServiceMode.ByRFScan)
+            if (item.Mode == ServiceMode.Scan)
             {
                 CreateScanHistory(item, sr.luid);
             }

@@ -1,16 +1,19 @@
+using Ralbebex.Mobile.Communication.Perform.Helpers;
+
 namespace Ralbebex.Mobile.Communication.Perform.Records
 {
     /// <summary>
-    /// Type ids of the ScheduleEntryStatus records written for a stop.
+    /// Type ids of the ScheduleEntryStatus records written for a stop, under the names the
+    /// schedule manager uses for the codes of ScheduleEntryStatusType.
     /// </summary>
     public static class ScheduleEntryStatus
     {
-        public const int Enroute = 1;
-        public const int Arrival = 2;
-        public const int Departure = 3;
-        public const int Miss = 4;
-        public const int Skip = 5;
-        public const int StopKeptOpen = 6;
+        public const int Enroute = ScheduleEntryStatusType.Enroute;
+        public const int Arrival = ScheduleEntryStatusType.Arrived;
+        public const int Departure = ScheduleEntryStatusType.Departed;
+        public const int Miss = ScheduleEntryStatusType.Missed;
+        public const int Skip = ScheduleEntryStatusType.Skipped;
+        public const int StopKeptOpen = ScheduleEntryStatusType.KeptOpen;
     }
 
     /// <summary>
@@ -18,31 +21,29 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
     /// </summary>
     public enum ScheduleEntryTypeId
     {
-        MLX = 6
+        MLX = ScheduleEntryType.Stop
     }
 
     /// <summary>
-    /// A transferred-in record carries 1 (NewStopManager); a transferred-out one 2.
+    /// The codes of TransferStatusType, ServiceRecordActionType and ServiceLevelType under the
+    /// names the managers use.
     /// </summary>
     public enum TransferStatus
     {
-        In = 1,
-        Out = 2
+        In = TransferStatusType.In,
+        Out = TransferStatusType.Out
     }
 
     public enum ServiceAction
     {
-        Accepted = 1,
-        Rejected = 2
+        Accepted = ServiceRecordActionType.Accepted,
+        Rejected = ServiceRecordActionType.Rejected
     }
 
-    /// <summary>
-    /// Serviced by piece (1) or on a pallet (2), as ReconcileUtil writes it.
-    /// </summary>
     public enum LevelServicedType : ushort
     {
-        Piece = 1,
-        Pallet = 2
+        Piece = ServiceLevelType.Item,
+        Pallet = ServiceLevelType.Pallet
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ namespace Ralbebex.Mobile.Routing.Messages
         Add,
         Depart,
         TransferIn,
-        Update
+        Update,
+        Cancel
     }
 }
