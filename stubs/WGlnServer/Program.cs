@@ -9,7 +9,7 @@ using System.Xml.Linq;
 
 namespace WGlnServer
 {
-    public static class Program
+    public static partial class Program
     {
         // wGLN command numbers (the app's Commands enum) and result codes.
         const int Login = 1, RequestRoute = 2, Poll = 3, TextMessage = 25, AuthTicket = 40, Sync = 42,
@@ -49,7 +49,19 @@ namespace WGlnServer
             string reply;
             try
             {
-                if (request.QueryString["tid"] != null)
+                string path = request.Url.AbsolutePath.ToLowerInvariant();
+                if (path.StartsWith("/sync/performlink"))
+                {
+                    PerformLink(context);
+                    return;
+                }
+                if (path.StartsWith("/glnssoservice/"))
+                    reply = Sso(request, path);
+                else if (path.StartsWith("/geotab/"))
+                    reply = Geotab(request);
+                else if (path.StartsWith("/dvsc/"))
+                    reply = Dvsc(request, path, ref contentType);
+                else if (request.QueryString["tid"] != null)
                 {
                     reply = UploadImage(request);
                 }
@@ -62,10 +74,28 @@ namespace WGlnServer
                 Console.WriteLine($"=> {reply}");
                 Write(context.Response, 200, reply, contentType);
             }
+            catch (StatusException e)
+            {
+                Console.WriteLine($"=> {e.Status} {e.Message}");
+                Write(context.Response, e.Status, e.Message, "application/xml");
+            }
             catch (Exception e)
             {
                 Console.WriteLine($"=> 400 {e.Message}");
                 Write(context.Response, 400, e.Message, "text/plain");
+            }
+        }
+
+        /// <summary>
+        /// A reply with another HTTP status than 200.
+        /// </summary>
+        class StatusException : Exception
+        {
+            public int Status { get; }
+
+            public StatusException(int status, string body) : base(body)
+            {
+                Status = status;
             }
         }
 
@@ -173,7 +203,8 @@ namespace WGlnServer
                     new XAttribute("FQDN", authority), new XAttribute("SSL", "0"), new XAttribute("Default", "1"))),
                 new XElement("Services",
                     new XElement("Service", new XAttribute("Name", "MLW Service"), new XAttribute("URL", "MLW/dochandler.aspx")),
-                    new XElement("Service", new XAttribute("Name", "Tracking Service"), new XAttribute("URL", "Tracking/dochandler.aspx"))));
+                    new XElement("Service", new XAttribute("Name", "Tracking Service"), new XAttribute("URL", "Tracking/dochandler.aspx"))),
+                DvscChannel(authority));
 
         static XElement RestServices(string authority) =>
             new XElement("RESTServices", new XElement("REST",
