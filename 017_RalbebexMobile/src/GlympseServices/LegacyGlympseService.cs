@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 using Xamarin.Forms;
 
 namespace Ralbebex.Mobile.GlympseServices
@@ -639,7 +640,7 @@ namespace Ralbebex.Mobile.GlympseServices
                 return false;
             }
 
-            if (stop.HasFinalStatus || stop.Status == RoutingStatus.Arrived) {
+            if (stop.HasFinalStatus || stop.Status == RoutingStatus.ARRIVE) {
                 Logger.Information("Glympse service: Stop has incorrect status[stop: {0}]", stop);
                 return false;
             }

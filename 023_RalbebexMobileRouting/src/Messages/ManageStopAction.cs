@@ -13,6 +13,10 @@ namespace Ralbebex.Mobile.Routing.Messages
         Depart,
         TransferIn,
         Update,
+
+        /// <summary>
+        /// A stop taken back off the route (the 2020 store voids it).
+        /// </summary>
         Cancel
     }
 }

@@ -5,15 +5,12 @@ using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Interfaces;
-using Ralbebex.Mobile.Core.Helpers;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Interfaces.Sync;
 using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.FieldData;
 using Ralbebex.Mobile.FieldData.Constants;
 using Ralbebex.Mobile.FieldData.Entities;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldData.Models;
 using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Unity;
@@ -27,6 +24,7 @@ using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Routing;
 using ServiceUtil = Ralbebex.Mobile.Ui.Helpers.ServiceUtil;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {
@@ -198,7 +196,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // The group-wide "On_GeoComplete" forms are shown only once every other stop
                     // in the group is final or skipped; otherwise the caller continues without
                     // them.
-                    if (rightStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.Skipped))
+                    if (rightStops.All(s => s.HasFinalStatus || s.Status == RoutingStatus.SKIP))
                     {
                         // Skipped stops are left out of the group forms; Distinct guards against
                         // the same stop appearing twice.
@@ -440,20 +438,20 @@ namespace Ralbebex.Mobile.Ui.Helpers
             switch (actionStr)
             {
                 case "On_Complete":
-                    if (stop.StopType == StopTypes.Depot)
+                    if (stop.StopType == StopTypes.STARTDEPOT)
                     {
                         actionStr = "Depart Center";
                         // After leaving the depot the app returns to the stop list.
                         returnPageType = typeof(StopListPage);
                     }
-                    else if (stop.StopType == StopTypes.FinalDepot)
+                    else if (stop.StopType == StopTypes.FINALDEPOT)
                         GetFinalDepotCompleteAction(ref actionStr);
                     else if (stop.IsCustomerStop)
                         actionStr = "Stop-Done";
 
                     break;
                 case "On_Arrive":
-                    if (stop.StopType == StopTypes.FinalDepot)
+                    if (stop.StopType == StopTypes.FINALDEPOT)
                     {
                         GetFinalDepotArriveAction(ref actionStr);
                         break;
@@ -505,7 +503,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // Assumes the item has a parent stop; a null ParentStop throws here.
                     if (stop.IsCustomerStop)
                         actionStr = "Service";
-                    else if (stop.StopType == StopTypes.FinalDepot)
+                    else if (stop.StopType == StopTypes.FINALDEPOT)
                         actionStr = "Receive";
                     else if (stop.StopType == StopTypes.MultiStop)
                     {

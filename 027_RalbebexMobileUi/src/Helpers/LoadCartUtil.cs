@@ -13,6 +13,7 @@ using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using System.Threading.Tasks;
 using Unity;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.Helpers
 {
@@ -140,8 +141,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public bool IsSuitableForCartGroup(Stop stop)
         {
             return stop.IsCustomerStop && !stop.IsLoadCartMember && (
-                stop.Status == RoutingStatus.Arrived
-                || stop.Status == RoutingStatus.Completed
+                stop.Status == RoutingStatus.ARRIVE
+                || stop.Status == RoutingStatus.COMPLETE
                 || stop.Status == RoutingStatus.Incomplete
                 || stop.Status == RoutingStatus.StartedService);
         }

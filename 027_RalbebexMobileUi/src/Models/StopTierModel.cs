@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralbebex.Mobile.Core.Constants.Config.Ui;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Interfaces.Models;
 using Ralbebex.Mobile.Core.ViewModels;
@@ -31,7 +30,6 @@ using Xamarin.Forms;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.FieldData.Entities;
-using Ralbebex.Mobile.Routing.Model.Scripts.Operators;
 using System.Text;
 
 namespace Ralbebex.Mobile.Ui.Models
@@ -110,7 +108,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 {
                     key = "UnloadCartStopBackgroundColor";
                 }
-                else if (Stop.Status == RoutingStatus.New)
+                else if (Stop.Status == RoutingStatus.NEW)
                 {
                     key = "NewStopBackgroundColor";
                 }
@@ -352,7 +350,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 // No late colour once the stop has arrived or reached a final status, or when
                 // alerts are off.
                 if (Config.TimeBasedAlert != TimeBaseAlert.None &&
-                    Stop.Status != RoutingStatus.Arrived &&
+                    Stop.Status != RoutingStatus.ARRIVE &&
                     !Stop.HasFinalStatus)
                 {
                     TargetTimeStatus arriveTimeStatus = Config.TimeBasedAlert == TimeBaseAlert.Planned ? PlannedArriveTimeStatus : ProjectedArriveTimeStatus;

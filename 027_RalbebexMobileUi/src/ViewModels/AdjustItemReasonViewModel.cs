@@ -16,7 +16,6 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.ViewModels;
-using Ralbebex.Mobile.Core.Util.Configurations;
 using Ralbebex.Mobile.Routing.Model.Actions;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
@@ -284,7 +283,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected void UpdateMaps()
         {
-            PurposeCountMap = ItemFilterHelper.GetPurposeCountMap(RoutingStatus.Pending, ItemFilter.ALL_ITEMS);
+            PurposeCountMap = ItemFilterHelper.GetPurposeCountMap(RoutingStatus.PENDING, ItemFilter.ALL_ITEMS);
         }
     }
 }

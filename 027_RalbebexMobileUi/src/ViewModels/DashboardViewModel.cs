@@ -44,6 +44,9 @@ using Ralbebex.Mobile.Ui.Views.Xaml;
 using MobileLink.Core.Ui.Enums;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Communication.Rest.Interfaces;
+using Ralbebex.Mobile.Persistence.Entities;
+using Ralbebex.Mobile.UiControls.Models;
 using Stop = Ralbebex.Mobile.Routing.Model.Models.Stop;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -978,7 +981,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public async Task ProcessRequestRouteByName()
         {
             var reporterService = Resolver.Resolve<IAppCenterReporterService>();
-            reporterService.TrackFeature(AppFeatures.RequestRouteByName);
+            reporterService.TrackFeature(AppFeatures.FT_REQUEST_ROUTE_BY_NAME);
             var routeUtil = new RouteUtil(Container);
             await routeUtil.RouteManualEntry(false);
         }
@@ -1531,7 +1534,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private async Task ProcessScanRoute()
         {
             var reporterService = Resolver.Resolve<IAppCenterReporterService>();
-            reporterService.TrackFeature(AppFeatures.ProcessScanRoute);
+            reporterService.TrackFeature(AppFeatures.FT_SCAN_ROUTE);
             await LaunchPage(typeof(ScanRoutePage));
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralbebex.Mobile.Core.Models;
-using Ralbebex.Mobile.Core.UnityExt;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
@@ -120,7 +119,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         bool IsGeofenceTarget(Stop stop)
         {
             // A geofence of zero or less means the stop has none, so it cannot be a target.
-            return (stop.Status == RoutingStatus.Enroute || stop.Status == RoutingStatus.Arrived) && stop.Geofence > 0;
+            return (stop.Status == RoutingStatus.ENROUTE || stop.Status == RoutingStatus.ARRIVE) && stop.Geofence > 0;
         }
 
         public void PublishFakeLocationChangeEvent( Stop stop, bool enterGeofence )

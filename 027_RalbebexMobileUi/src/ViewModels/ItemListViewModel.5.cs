@@ -12,21 +12,17 @@ using Ralbebex.Mobile.UiControls.Models;
 using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core.Utils;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Dvir.Constants;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Ui.Util;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Filters;
-using Ralbebex.Mobile.Routing.Model.Payments.Models;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.Ui.Enums;
-using Ralbebex.Mobile.SummaryForms.Constants;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Core;
 using System.Text.RegularExpressions;
 using Ralbebex.Mobile.Ui.Interfaces;
 using GARVEVEX.Foundation.Geolocation.Models;
-using Ralbebex.Mobile.Ui.YektenWrapper;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Core.Interfaces;
@@ -111,7 +107,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             && !job.BeginTime.IsValidDateTime() && !job.ParentStop.IsStartOrFinalDepot)
             {
                 var util = new JobStatusUtil(this.Container);
-                await util.SetJobStatus(job, RoutingStatus.Begun, done, cancel);
+                await util.SetJobStatus(job, RoutingStatus.BEGIN, done, cancel);
             }
             else
             {
@@ -203,7 +199,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             var palletIsVisible = IsVisibleInList(itModel);
             // Before the stop is arrived, the only choice offered is to show the pallet in the
             // list.
-            if (item.ParentStop.Status != RoutingStatus.Arrived)
+            if (item.ParentStop.Status != RoutingStatus.ARRIVE)
             {
                 var noStopDialog = new YesNoDialog
                 {
@@ -242,7 +238,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             // A complete item on a complete pallet is only reported, unless adjusting is allowed,
             // in which case it falls through to the adjust prompt.
-            if (ps.Status == RoutingStatus.Complete && item.Status == RoutingStatus.Complete && !AllowItemToBeAdjusted(item))
+            if (ps.Status == RoutingStatus.COMPLETE && item.Status == RoutingStatus.COMPLETE && !AllowItemToBeAdjusted(item))
             {
                 Alert("PalletItem_ItemComplete", item.ItemKey, null, null, true, false, null);
                 return;

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.Messengers;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
@@ -78,7 +77,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   !(itm.Item is PalletSurrogate))
                   completeOption = ItemStatusUtil.CompleteOption.LASTITEM;
 
-               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETED, completeOption,
+               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETE, completeOption,
                   OnStatusSet,
                   OnStatusFailed);
             }
@@ -99,7 +98,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   }
                }
 
-               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETED, ItemStatusUtil.CompleteOption.ALLITEMS,
+               await ItemStatusUtil.SetItemStatus(itm.Item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS,
                   OnStatusSet,
                   OnStatusFailed);
             }

@@ -9,7 +9,6 @@ using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.FieldData;
 using Ralbebex.Mobile.FieldData.Entities;
-using Ralbebex.Mobile.FieldData.Events;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Routing;
@@ -18,17 +17,14 @@ using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Ui.Constants;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Views.Xaml;
-using Ralbebex.Mobile.UiControls.Elements;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.UiControls.Events;
-using Ralbebex.Mobile.UiControls.Messages;
 using Ralbebex.Mobile.UiControls.SwipeElements;
 using Ralbebex.Mobile.UiControls.Utilities;
 using GARVEVEX.Foundation.Core.Enums;
@@ -99,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     }
                     else if (stop.IsAdHocDepot)
                     {
-                        appCenter.TrackFeature(AppFeatures.ReconcileAdHocDepot);
+                        appCenter.TrackFeature(AppFeatures.FT_RECONCILE_ADHOC);
                     }
                 }
 
@@ -395,7 +391,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // The buttons offered follow the item's available statuses.
             var ret = new ActionButtonCollection(buttonActions);
 
-            if (item.Status == RoutingStatus.NotStarted && IsSwipeUndoEnabled)
+            if (item.Status == RoutingStatus.PENDING && IsSwipeUndoEnabled)
             {
                 // Only a not-started item with swipe undo on gets this flag, and only while its
                 // stop is started.
@@ -493,7 +489,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         lastItem = ItemStatusUtil.CompleteOption.LASTITEM;
                     }
-                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.Completed, lastItem,
+                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.COMPLETE, lastItem,
                         () => tcs.SetResult(true), () => tcs.SetResult(false));
                 }
                 else
@@ -516,7 +512,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         }
                     }
 
-                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS,
+                    await ItemStatusUtil.SetItemStatus(itModel.Item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS,
                         () => tcs.SetResult(true), () => tcs.SetResult(false));
                 }
 
@@ -534,7 +530,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                 // Swiping an item that has already left not-started clears the undo state left by
                 // the previous swipe.
-                if (item.Item.Status != RoutingStatus.NotStarted)
+                if (item.Item.Status != RoutingStatus.PENDING)
                 {
                     RemovePreviousSwipe();
                 }

@@ -6,8 +6,6 @@ using GARVEVEX.Foundation.Core.Models;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
-using Ralbebex.Mobile.Ui.Common;
-using Ralbebex.Mobile.Ui.Common.TierList;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
@@ -23,6 +21,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Ui.Services;
 using Model = Ralbebex.Mobile.Routing.Model.Models;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -204,7 +203,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				// and the selected stop must be arrived.
 				return customerStopsInGeoStop != null &&
 					customerStopsInGeoStop.Count > 1 &&
-					stop.Status == RoutingStatus.Arrived;
+					stop.Status == RoutingStatus.ARRIVE;
 			}
 		}
 
@@ -435,7 +434,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         Config.BroadcastCompleteMessageEnabled &&
                         selectedStop != null &&                     // exactly 1 customer, depot or fuel stop must be checked
                         selectedStop.IsCustomerStop &&				// only customers have visit/non-visit messages
-                        selectedStop.Status == RoutingStatus.Complete) // only for completed stops
+                        selectedStop.Status == RoutingStatus.COMPLETE) // only for completed stops
                     {
                         var messagePrompt = Config.BroadcastCompleteMessagePrompt;
                         // A configured prompt text wins. Otherwise the localized default is used.
@@ -512,7 +511,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			LoadCartUtil lcUtil = Resolver.Resolve<LoadCartUtil>();
 			// A load group cannot be dismissed while any stop on the serviced trip is arrived or
 			// paused. The driver only gets a warning.
-			if (Resolver.Resolve<IRoute>().ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.Arrived || s.Status == RoutingStatus.Paused))
+			if (Resolver.Resolve<IRoute>().ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.ARRIVE || s.Status == RoutingStatus.PAUSED))
 			{
 				new WarningDialog { Message = "LoadCart_ArrivedOrPausedStopWarn" }.Show();
 			}
@@ -600,7 +599,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 					// visited or suspended, and is not a depot. The first failing stop ends the
 					// loop. With nothing checked, transfer is not allowed.
 					if (!(
-						(status == RoutingStatus.Pending) ||
+						(status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
 						(status == RoutingStatus.Suspended)))
@@ -640,7 +639,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 					// Stops with any other status are skipped here, not rejected. This list can be
 					// shorter than the checked entries, and an empty list means no page is opened.
-					if ((status == RoutingStatus.Pending) ||
+					if ((status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
 						(status == RoutingStatus.Suspended))

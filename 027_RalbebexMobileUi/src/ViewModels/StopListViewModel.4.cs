@@ -8,50 +8,38 @@ using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Dialogs;
-using GARVEVEX.Foundation.Utils;
 using Ralbebex.Mobile.Communication.Enums;
-using Ralbebex.Mobile.Communication.Model.Events;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Routing.Enumerations;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Model.Utilities;
-using Ralbebex.Mobile.Routing.Utilities;
-using Ralbebex.Mobile.SummaryForms.Routing.Enums;
-using Ralbebex.Mobile.Ui.Abstractions;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Events;
 using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Resources;
-using Ralbebex.Mobile.Ui.Utilities;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using Ralbebex.Mobile.UiControls.SwipeElements;
-using Ralbebex.Mobile.UiControls.SwipeElements.Utilities;
 using Xamarin.Forms;
 using MobileLink.Core.Ui.Enums;
 using GARVEVEX.Foundation.Ui.Dialogs.Interfaces;
-using Ralbebex.Mobile.Ui.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Ralbebex.Mobile.UiControls.Models;
 using Constants = Ralbebex.Mobile.Ui.Resources.Constants.Constants;
 using IRoute = Ralbebex.Mobile.Routing.Model.Interfaces.IRoute;
 using IRoutingService = Ralbebex.Mobile.Routing.Interfaces.IRoutingService;
-using IStop = Ralbebex.Mobile.Routing.Model.Interfaces.IStop;
 using Job = Ralbebex.Mobile.Routing.Model.Models.Job;
 using Stop = Ralbebex.Mobile.Routing.Model.Models.Stop;
-using Ralbebex.Mobile.Ui.ViewModels.Calculators;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {
@@ -530,7 +518,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 Message = Config.Is2020Mode ? "RouteDetail_Cancel" : "RouteDetail_Abandon",
                 OnOk = async () =>
                 {
-                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.RouteCancel);
+                    Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_CANCEL_ROUTE);
                     StopTimers();
                     await RouteUtil.AbandonRoute();
                     // Returns to the root page on the main thread once the route is abandoned.
@@ -600,11 +588,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             {
                                 if (i.Status.IsMissed())
                                 {
-                                    i.Status = RoutingStatus.NotStarted;
+                                    i.Status = RoutingStatus.PENDING;
                                 }
                             });
                         }
-                        j.Status = RoutingStatus.NotStarted;
+                        j.Status = RoutingStatus.PENDING;
                     }
                 });
             }
@@ -859,7 +847,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // Colours apply only while the stop is enroute. In every other status the label shows
             // black on white with regular weight.
-            bool disableColor = stop.Status != RoutingStatus.Enroute;
+            bool disableColor = stop.Status != RoutingStatus.ENROUTE;
             // Arrive, depart and combined modes share the arrive and depart colours, while the two
             // configured-hours modes use the low and high colours. Any other mode leaves the
             // labels unchanged.

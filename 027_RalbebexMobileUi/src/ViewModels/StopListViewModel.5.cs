@@ -2,25 +2,19 @@ using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
-using GARVEVEX.Foundation.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Communication.Services;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
-using Ralbebex.Mobile.FieldData.Resources;
-using Ralbebex.Mobile.Routing.DataTypes;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Model.Exceptions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Payments;
-using Ralbebex.Mobile.Ui.Controls;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Pages;
 using MobileLink.Core.Ui.Enums;
 using Ralbebex.Mobile.Ui.Util;
 using Newtonsoft.Json.Linq;
@@ -32,12 +26,13 @@ using Ralbebex.Mobile.Communication.Util;
 using Ralbebex.Mobile.UiControls;
 using Ralbebex.Mobile.UiControls.Enums;
 using Ralbebex.Mobile.UiControls.SwipeElements;
-using Ralbebex.Mobile.UiControls.TabVm;
 using Xamarin.Forms;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
+using GARVEVEX.Foundation.Core.Models;
+using Ralbebex.Mobile.Ui.Services;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {
@@ -76,7 +71,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				// list is returned.
 				if (Stop.GetCompletionOperation(checkedStops.Select(model => model.Stop)) == CompleteOperation.Departure)
 				{
-					if (checkedStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.Arrived))
+					if (checkedStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.ARRIVE))
 					{
 						return checkedStops;
 					}
@@ -92,7 +87,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 		private async Task CreateUnloadCartGroup(List<StopTierModel> stms)
 		{
-			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.UnloadCartSending);
+			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_UNLOAD_CART);
 			await CreateCartGroup(Container.Resolve<UnloadCartUtil>(), stms);
 			CurrentStopFilter = StopMenuFilter.UnloadCart;
 			ResetItems();
@@ -101,7 +96,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 		private async Task CreateLoadCartGroup(List<StopTierModel> stms)
 		{
-			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.LoadCartStart);
+			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_LOAD_CART);
 			var lcu = Container.Resolve<LoadCartUtil>();
 			await CreateCartGroup(lcu, stms);
 			OnPropertyChanged(nameof(LoadCartVisible));
@@ -177,7 +172,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				{
 					// GetMultipleGeoStopsChecked already checked these conditions; a non-empty
 					// result always meets them here.
-					if (geoStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.Arrived))
+					if (geoStops.All(s => s.CanChangeStatus && s.Stop.Status == RoutingStatus.ARRIVE))
 					{
 						var operationAction = Stop.GetCompletionOperation(geoStops.Select(model => model.Stop));
 						if (operationAction == CompleteOperation.Departure)
@@ -282,7 +277,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// <summary>
 		/// Status is compared as an int on both sides.
 		/// </summary>
-		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => (int)s.Status == (int)RoutingStatus.New);
+		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => (int)s.Status == (int)RoutingStatus.NEW);
 
 		#region MoveUp and MoveDown related methods and properties
 
@@ -323,7 +318,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// </summary>
 		private bool IsValidReseqStatus(RoutingStatus status)
 		{
-			return status == RoutingStatus.New || status == RoutingStatus.Arrived || status == RoutingStatus.Updated;
+			return status == RoutingStatus.NEW || status == RoutingStatus.ARRIVE || status == RoutingStatus.Updated;
 		}
 
 		private bool IsValidReseqStop(Stop stop)
@@ -420,7 +415,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			foreach (var item in items)
 			{
 				var vm = ItemTierModelFactory.Create(item, Container, Config, null);
-				if (vm.Status != RoutingStatus.Completed && vm.Match(scanValue))
+				if (vm.Status != RoutingStatus.COMPLETE && vm.Match(scanValue))
 				{
 					yield return item;
 				}

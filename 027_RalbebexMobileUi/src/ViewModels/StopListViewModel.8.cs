@@ -12,9 +12,7 @@ using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Ui.Helpers;
-using Ralbebex.Mobile.Ui.Managers;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.Services.Interfaces;
 using Ralbebex.Mobile.Ui.Util;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.UiControls.Enums;
@@ -31,7 +29,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
     {
         async Task LoadCart(List<StopTierModel> stms)
         {
-            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.LoadCart);
+            Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_LOAD_CART);
             var loadCartUtil = Resolver.Resolve<LoadCartUtil>();
 
             // The cart group must exist before the LoadCartVisible change is raised and loading
@@ -122,7 +120,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             {
                                 // The reopened status is applied to all items of the record, not
                                 // just the scanned one.
-                                await ItemStatusUtil.SetItemStatus(item, RoutingStatus.reopened, ItemStatusUtil.CompleteOption.ALLITEMS);
+                                await ItemStatusUtil.SetItemStatus(item, RoutingStatus.REOPENED, ItemStatusUtil.CompleteOption.ALLITEMS);
                             }
                         };
 
