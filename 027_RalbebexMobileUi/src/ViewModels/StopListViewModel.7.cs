@@ -181,7 +181,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // enroute status is not captured.
             if (Config.Is2020Mode && lcUtil.IsGroupCreated && stop.IsDepot &&
                 (action == ButtonActionType.MarkStopComplete ||
-                 (action == ButtonActionType.EnRoute && !Config.CaptureEnrouteStatus)))
+                 (action == ButtonActionType.ENROUTE && !Config.CaptureEnrouteStatus)))
             {
                 new YesNoDialog()
                 {
@@ -312,7 +312,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             var service = Resolver.Resolve<IGeosenseService>();
             // Auto enroute is cancelled and pending stops re-allowed before the pause ends, so the
             // resumed timer starts from a clean state.
-            service.CancelAutoEnroute();
+            service.CancelAutoEnroute(null);
             service.AllowAutoEnroutePendingStops();
             await StopUtil.EndPause(stm.Stop, () =>
             {

@@ -200,10 +200,45 @@ namespace Ralbebex.Mobile.UiControls.Enums
         /// <summary>
         /// The cancel
         /// </summary>
-        CANCEL = 203
+        CANCEL = 203,
 
         #endregion
 
+        // Actions only callers name.
+        AddStop = 301,
+        CannotAddStop,
+        CannotArriveEnroute,
+        CannotChangeStatus,
+        Correct,
+        DELIVER_STOP,
+        DEPART_DEPOT_NOT_COMPLETE,
+        Defer,
+        Depart,
+        DiscardDeliveries,
+        EndBreak,
+        StartBreak,
+        Finish,
+        FrmldDepart,
+        ItemArrived,
+        JobArrived,
+        JobBegin,
+        JobStatus,
+        LoadCart,
+        UnloadCart,
+        MarkStopComplete,
+        ResumeDelivery,
+        RunOut,
+        SDLeave,
+        Service,
+        ServiceFinished,
+        ServicingJobs,
+        T2020LoadOrUnloadPallet,
+        T2020PalletBreak,
+        T2020UnloadAllPallet,
+        TRIGGER_EXTERNAL_FORMS,
+        Undepart,
+        View,
+        View_Forms
     }
 
 }
