@@ -186,7 +186,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.Models
             var inspectionRecord    = InspectionService.GetCurrentInspectionRecord();
 
             // The flag is true for any record type other than the enum default.
-            var lastInspectionInfos = await InspectionService.GetOnlyCurrentAssetLastInspectionRecords(inspectionRecord.InspectionRecordType != default(ModelEnums.InspectionRecordType));
+            var lastInspectionInfos = await InspectionService.GetOnlyCurrentAssetLastInspectionRecords(inspectionRecord.InspectionRecordType != default(ModelEnums.InspectionType));
             var assetKey            = AssetKey?.ToString();
 
             return Resolver.Resolve<DVSCValidation>().HasCurrentOdodmeterLow(lastInspectionInfos, OdometerText, assetKey);

@@ -17,6 +17,7 @@ using Ralbebex.Mobile.Ui.Dvir.Models;
 using Ralbebex.Mobile.Ui.Dvir.Views;
 using Xamarin.Forms;
 using Ralbebex.Mobile.Dvir.Model.Models;
+using Unity;
 
 namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 {

@@ -145,7 +145,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
                         var vm = new DVSCImageViewModel();
                         vm.ImageModel = model;
                         vm.Image = model.Content;
-                        vm.Thumbnail = ImageUtil.GetThumbFromImageBytes(model.Content);
+                        vm.Thumbnail = ImageUtil.GetThumbFromImageBytes(model.Content, false);
                         vm.IsSaved = true;
                         vm.RemoveButtonCommand = CreateRemoveCommand(vm);
                         return vm;

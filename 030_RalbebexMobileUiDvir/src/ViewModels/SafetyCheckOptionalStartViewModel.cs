@@ -103,9 +103,9 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
             if (IsValid)
             {
-                // Passes true when the current record type is not SafetyCheck.
+                // Passes true when the current record type is not the pre-trip safety check.
                 var records = await InspectionService.GetOnlyCurrentAssetLastInspectionRecords(
-                    CurrentInspectionRecord.InspectionRecordType != InspectionRecordType.SafetyCheck);
+                    CurrentInspectionRecord.InspectionRecordType != ModelEnums.InspectionType.PRETRIP);
 
                 var forms = await InspectionService.GetCurrentInspectionForms();
                 var isLow = false;

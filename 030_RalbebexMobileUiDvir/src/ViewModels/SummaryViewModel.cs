@@ -8,6 +8,7 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Models;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Model.Models;
+using static Ralbebex.Mobile.Dvir.Model.Enums.ModelEnums;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
 using Ralbebex.Mobile.Ui.Dvir.Models;

@@ -3,6 +3,7 @@ using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;

@@ -374,7 +374,7 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
                 .Union(tempList.Where(v => this.ValidateOnList.GetByBarcodeFromAvailable(v.Barcode) == null))
                 .Union(tempList.Where(v => this.ValidateOnList.GetByBarcodeFromAvailable(v.Barcode) != null
                                         && this.ValidateOnList.GetByBarcodeFromAvailable(v.Barcode).Pcs != v.Pcs).Select(v => new { v, av = this.ValidateOnList.GetByBarcodeFromAvailable(v.Barcode) })
-                                .ForEach(t => { t.v.Pcs = t.av.Pcs - t.v.Pcs; }).Select(t => t.v).ToList());
+                                .Select(t => { t.v.Pcs = t.av.Pcs - t.v.Pcs; return t.v; }).ToList());
 
             // we're now done with the values - destroy them to clean up the reserved barcodes
             this.Values.ForEach(v => this.DatabaseService.DeleteFieldDataValue(v.Data));
@@ -534,7 +534,7 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
         {
             this.Alert(this.ValidateOnList.GetByBarcode(scannedBarcode) != null ?
                         this.Localization.Format("FD_ItemAlreadyVerified", scannedBarcode) :
-                            this.Localization.GetString("FD_InvalidBarcode"), null, null, null, shouldUseAppTheme: false, playBadBeep: true);
+                            this.Localization.GetString("FD_InvalidBarcode"), null, null, null);
         }
         void restoreVerified(string scannedBarcode)
         {
@@ -628,7 +628,7 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
 
         if (!this.Validate())
         {
-            this.Alert(this.ValidationMessage, shouldUseAppTheme: true, playBadBeep: true);
+            this.Alert(this.ValidationMessage);
             this.ClearValidationMessage();
             return false;
         }

@@ -33,7 +33,6 @@ using Ralbebex.Mobile.UiControls.Utilities;
 using Xamarin.Forms;
 using Device = Xamarin.Forms.Device;
 using IPictureService = GARVEVEX.Foundation.Core.Interfaces.IPictureService;
-using IKeyboard = GARVEVEX.Foundation.Ui.Controls.Interfaces.IKeyboard;
 using Color = Xamarin.Forms.Color;
 using Ralbebex.Mobile.Ui.Extensions;
 using Ralbebex.Mobile.Routing.Model.Interfaces;

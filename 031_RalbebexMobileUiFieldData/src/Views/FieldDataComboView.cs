@@ -72,7 +72,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
             // Previous-selection and default handling runs only on Android.
             ExtDevice.OnPlatform(
-                android: () =>
+                Android: () =>
                 {
                     bool valueAlreadySet = field.SetPreviousSelectedValue();
 

@@ -19,6 +19,7 @@ using Ralbebex.Mobile.UiControls.Interfaces;
 using Ralbebex.Mobile.UiControls.Models;
 using Unity;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Grid = Xamarin.Forms.Grid;
 
 namespace Ralbebex.Mobile.Ui.FieldData.Views
@@ -604,7 +605,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 		private FieldDataValueViewModel CreateFDValueViewModel(FormFieldViewModel field, bool scanEntry)
 		{
 			// Get new Instance of IFieldDataValue
-			var fd = Container.Resolve<IFieldDataValue>().GetInstance(databaseId: field.DatabaseId, value: "-", fieldOwnerDatabaseId: field.OwnerId);
+			var fd = Container.Resolve<IFieldDataValue>().GetInstance(parentId: field.DatabaseId, value: "-", ownerId: field.OwnerId);
 			fd.Scanned = scanEntry;
 
 			var fdvm = Container.Resolve<FieldDataValueViewModel>();
@@ -705,7 +706,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 					Margin = new Thickness(0, 0, 10, 0)
 				};
 
-				countLb.SetBinding(Label.TextProperty, nameof(field.CountInfoText));
+				countLb.SetBinding(Label.TextProperty, nameof(ComplexListControlFormFieldViewModel.CountInfoText));
 				(ret as StackLayout)?.Children.Add(countLb);
 			}
 

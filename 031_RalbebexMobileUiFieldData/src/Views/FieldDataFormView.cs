@@ -367,7 +367,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 					buttonBar.AddDoneButton(() =>
 					{
 						onSubmit(parts[1]);
-					}, text: parts[0]);
+					}, label: parts[0]);
 				}
 				else
 				{
@@ -396,7 +396,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 			else
 			{
 				StackMobileFormFields(form, layout, readOnly);
-				layout.Children.Add(new XSpacer(heightRequest: 10));
+				layout.Children.Add(new XSpacer(height: 10));
 			}
 		}
 
@@ -405,7 +405,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 			foreach (var field in form.Fields)
 			{
 				Entry spawnedEntry;
-				var control = this.GetControlView(field, out spawnedEntry, readOnly, usingExplicitLayout: false);
+				var control = FieldDataViewBase.GetControlView(this, field, out spawnedEntry, readOnly, explicitLayout: false);
 				layout.Children.Add(control);
 				layout.Children.Add(new XSeparator());
 			}
@@ -451,7 +451,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 					continue;
 
 				Entry spawnedEntry;
-				var control = this.GetControlView(field, out spawnedEntry, readOnly, usingExplicitLayout: true);
+				var control = FieldDataViewBase.GetControlView(this, field, out spawnedEntry, readOnly, explicitLayout: true);
 
 				if (field.Data.Scannable)
 				{

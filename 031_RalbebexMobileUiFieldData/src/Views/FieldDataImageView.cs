@@ -6,7 +6,6 @@ using GARVEVEX.Foundation.Scanning.Interfaces;
 using Ralbebex.Mobile.Ui.Converters;
 using Unity;
 using Xamarin.Forms;
-using TabbedPage = Ralbebex.Mobile.UiControls.Controls.TabbedPage;
 using Ralbebex.Mobile.FieldData;
 using System.Windows.Input;
 using Ralbebex.Mobile.Ui.ViewModels;

@@ -4,7 +4,6 @@ using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.UiControls;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Scanning.Interfaces;
-using IDialogService = Ralbebex.Mobile.Ui.Dialogs.IDialogService;
 using Ralbebex.Mobile.Ui.Dialogs;
 using System;
 using System.Collections.Specialized;

@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Ui.Converters;
 using System;
 using Unity;
 using Xamarin.Forms;
-using TabbedPage = Ralbebex.Mobile.UiControls.Controls.TabbedPage;
 using Ralbebex.Mobile.FieldData;
 using System.Windows.Input;
 using Ralbebex.Mobile.Ui.ViewModels;

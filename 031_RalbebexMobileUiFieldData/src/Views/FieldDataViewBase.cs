@@ -511,8 +511,8 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
             };
 
             btnFollowUp.SetBinding(Button.CommandProperty, new Binding(nameof(FormFieldViewModel.ShowFollowUpFormCommand)));
-            btnFollowUp.SetBinding(Button.ImageProperty, new Binding(nameof(FormFieldViewModel.FollowUpImage)));
-            btnFollowUp.SetBinding(Button.IsVisibleProperty, new Binding(nameof(FormFieldViewModel.FollowUpButtonVisible)));
+            btnFollowUp.SetBinding(Button.ImageProperty, new Binding(nameof(FieldDataValueViewModel.FollowUpImage)));
+            btnFollowUp.SetBinding(Button.IsVisibleProperty, new Binding(nameof(FieldDataValueViewModel.FollowUpButtonVisible)));
 
             if (field.Repeatable && ControlTypes.GetControlType(field) != "COMPLEXLISTCONTROL")
             {

@@ -39,7 +39,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
         /// </summary>
         private View ControlWithLabel(FormFieldViewModel field, View control)
         {
-            var label = BuildStandardLabel();
+            var label = BuildStandardLabel(false);
             label.Text = field.Data.Name;
 
             var stackLayout = new StackLayout { Orientation = StackOrientation.Horizontal };

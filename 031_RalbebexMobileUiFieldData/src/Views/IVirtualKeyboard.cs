@@ -6,7 +6,15 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
     public enum KeyboardMode
         {
             Hidden,
-            Visible
+            Visible,
+            // Names the entries and the renderer use: a scan-only or hardware-keyboard field hides
+            // the on-screen keyboard, one that takes typing shows it.
+            Hide = Hidden,
+            Suppressed = Hidden,
+            Hard = Hidden,
+            DedicatedScanner = Hidden,
+            Soft = Visible,
+            KeyboardWedge = Visible
         }
 
     public interface IVirtualKeyboard

@@ -7,6 +7,8 @@ using Ralbebex.Mobile.Routing.Model.Scripts;
 using Ralbebex.Mobile.SummaryForms.Entities;
 using Ralbebex.Mobile.SummaryForms.Services;
 using Ralbebex.Mobile.Ui.SummaryForms.Constants;
+using Ralbebex.Mobile.Ui.SummaryForms.ValueConverters;
+using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.Interfaces;
 using Unity;
@@ -108,6 +110,41 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ViewModels
         }
 
         /// <summary>
+        /// The field as the form shows it: a literal "splash image" shows the splash picture, other
+        /// image fields one thumbnail per image id in Text, anything else a label in the field's
+        /// style.
+        /// </summary>
+        public View GetFieldView()
+        {
+            if (!ImageSignature)
+            {
+                return new Label
+                {
+                    Text = Text,
+                    FontSize = Device.GetNamedSize(FontSize, typeof(Label)),
+                    FontAttributes = (Bold ? FontAttributes.Bold : FontAttributes.None) | (Italic ? FontAttributes.Italic : FontAttributes.None),
+                    TextDecorations = UnderLine ? TextDecorations.Underline : TextDecorations.None,
+                    HorizontalOptions = Align
+                };
+            }
+
+            var images = new StackLayout { HorizontalOptions = Align };
+            var height = StyleService.GetSize("SF_ImageHeight", 150);
+            if (Type == ControlTypes.SummaryFieldType.Literal)
+            {
+                images.Children.Add(new Image { HeightRequest = height, Source = ImageSource.FromFile(Resolver.Resolve<IMLFileSystemService>().GetSplashPath()) });
+                return images;
+            }
+
+            var converter = Resolver.Resolve<SFImageValueConverter>();
+            foreach (var imageId in Text.Split(','))
+            {
+                images.Children.Add(new Image { HeightRequest = height, Source = (ImageSource)converter.Convert(imageId, typeof(ImageSource), null, null) });
+            }
+            return images;
+        }
+
+        /// <summary>
         /// ownerId is accepted but not stored.
         /// </summary>
         public SummaryFieldViewModel(ISummaryField sfField, string ownerId)
@@ -167,10 +204,10 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.ViewModels
                     }
                     break;
                 case ControlTypes.SummaryFieldType.DataItem:
-                    // itemsProcessed is set by the helper through the ref argument and decides
+                    // itemsProcessed is set by the helper through the out argument and decides
                     // whether the field is shown as an image.
                     var itemsProcessed = false;
-                    Text = SFHelper.EvaluateFieldData(routeEntity, ValueDefinition, level, ref itemsProcessed);
+                    Text = SFHelper.EvaluateFieldData(routeEntity, ValueDefinition, level, out itemsProcessed);
                     ImageSignature = itemsProcessed;
                     break;
                 case ControlTypes.SummaryFieldType.Expression:

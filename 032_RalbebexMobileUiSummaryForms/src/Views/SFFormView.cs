@@ -22,10 +22,10 @@ namespace Ralbebex.Mobile.Ui.SummaryForms.Views
         {
             // The busy indicator is raised before the form is built and is cleared only when the
             // page first appears, so it covers the whole grid construction.
-            viewModel.SetBusy(busy: true, text: Localization.GetString("SF_Loading"));
+            viewModel.SetBusy(true, Localization.GetString("SF_Loading"));
             Padding = new Thickness(2, 0, 2, 0);
             Title = ViewModel.Name;
-            Appearing += (s, e) => viewModel.SetBusy(busy: false);
+            Appearing += (s, e) => viewModel.SetBusy(false);
             Content = CreateSummaryForm();
         }
 

@@ -36,4 +36,10 @@ namespace GARVEVEX.Foundation.Scanning.Interfaces
     public interface IEvsanixScanningService : IScanningService
     {
     }
+
+    /// <summary>A scanner paired over Bluetooth, which can drop its connection.</summary>
+    public interface IBluetoothScanningService : IScanningService
+    {
+        bool IsDisconnected();
+    }
 }
