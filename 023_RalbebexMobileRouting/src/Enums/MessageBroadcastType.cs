@@ -6,12 +6,14 @@ namespace Ralbebex.Mobile.Routing.Enums
     public class MessageBroadcastType
     {
         /// <summary>
-        /// The kinds of message broadcast, covering received stop status and payment.
+        /// The kinds of message broadcast, covering received stop status, payment and local status.
         /// </summary>
         public enum BroadcastType
         {
             ReceiveStopStatus,
-            Payment
+            Payment,
+            // A stop status sent on the device only, before the stop's forms.
+            Local
         }
 
     }

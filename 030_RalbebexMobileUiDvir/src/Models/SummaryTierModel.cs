@@ -30,7 +30,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.Models
 
 		public override string TierId => InspectionForm.Id;
 
-		public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.SwipeListItemLayoutDefectStates;
+		public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.DVSC_SUMMARYROW;
 
 		public override int RowHeight => AssetSwipeListRowHeight;
 

@@ -95,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
         public Command SignatureCommand => new Command(async o => await OnSignatureButtonClicked());
 
-        public XButtonStyle SignatureButtonStyle => (HasSignature) ? XButtonStyle.Success : XButtonStyle.Danger;
+        public XButtonStyle SignatureButtonStyle => (HasSignature) ? XButtonStyle.Primary : XButtonStyle.Destructive;
 
         bool hasSignature;
 
@@ -199,7 +199,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
             switch (actionType)
             {
-                case ButtonActionType.Replace:
+                case ButtonActionType.REPLACE:
                     DialogBase replacedialog = new ConfirmationDialog();
                     replacedialog.Message = "Summary_ReplaceAsset";
                     replacedialog.OnOk = () =>
@@ -217,7 +217,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
                     replacedialog.Show();
 
                     break;
-                case ButtonActionType.Remove:
+                case ButtonActionType.REMOVE:
                     if (assetType == AssetTypeEnum.Truck)
                     {
                         var removedialog = new YesNoDialog

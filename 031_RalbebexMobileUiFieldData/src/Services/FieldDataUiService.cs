@@ -33,6 +33,7 @@ using Xamarin.Forms;
 using Ralbebex.Mobile.Persistence.FieldData.Entities;
 using Ralbebex.Mobile.Ui.Events;
 using Ralbebex.Mobile.Ui.Helpers;
+using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Ui.FieldData.Utils;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Views;
@@ -1071,6 +1072,15 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                     await Task.Run(() => cvl.CorrectValues());
                 }
             }
+        }
+
+        /// <summary>
+        /// Deletes the stored values of the field and of its follow-up fields.
+        /// </summary>
+        private void ClearFdField(IFieldDataField field)
+        {
+            field.FieldValues?.ForEach(val => SqlService.DeleteFieldDataValue(val));
+            field.FollowUpFields?.ForEach(fup => ClearFollowUpFields(fup));
         }
 
         private void ClearFollowUpFields(IFollowUpField fup)

@@ -45,7 +45,7 @@ namespace Ralbebex.Mobile.FieldData.Constants {
 			return (formAction + SF_Suffix);
 		}
 
-		public static bool IsSummaryForm(string action)
+		public static bool IsSummaryForm(this string action)
 		{
 			// The test ignores case and surrounding spaces, e.g. " on_beginsf " counts as a
 			// summary form.
