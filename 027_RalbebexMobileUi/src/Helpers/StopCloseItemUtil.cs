@@ -15,15 +15,12 @@ using GARVEVEX.Foundation.Ui.Core.Interfaces;
 
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Extensions;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.Core.Enums;
 
 using Xamarin.Forms;
 
 using Ralbebex.Mobile.Ui.Views;
-using Ralbebex.Mobile.Ui.ModalForms.Services.Interfaces;
 
-using Ralbebex.Mobile.Ui.Core.Controls;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.Ui.Models;
 
@@ -36,10 +33,8 @@ using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.FieldData.Models;
 using Ralbebex.Mobile.FieldData.Services;
 
-using Ralbebex.Mobile.Ui.Workflow.Base;
 using Ralbebex.Mobile.Communication.Enums;
 
 namespace Ralbebex.Mobile.Ui.Helpers
@@ -200,7 +195,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				// all of them.
 				if (ItemsToClose.Count == 1)
 				{
-					await itemUtil.SetItemStatus(ItemsToClose.FirstOrDefault(), RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS, async () => { await CompleteReconcileStop(pI, jobToSend); }, null);
+					await itemUtil.SetItemStatus(ItemsToClose.FirstOrDefault(), RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS, async () => { await CompleteReconcileStop(pI, jobToSend); }, null);
 				}
 				else
 				{
@@ -209,7 +204,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					{
 						foreach (var item in ItemsToClose)
 						{
-							await itemUtil.SetItemStatus(item, RoutingStatus.Completed, ItemStatusUtil.CompleteOption.ALLITEMS, null, null);
+							await itemUtil.SetItemStatus(item, RoutingStatus.COMPLETE, ItemStatusUtil.CompleteOption.ALLITEMS, null, null);
 						}
 					});
 					await CompleteReconcileStop(pI, jobToSend);
@@ -224,7 +219,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				ItemsToClose.ForEach(i =>
 				{
 					Routing.SetCompleteForItem(i);
-					if (i.ParentJob != null && (i.ParentJob.Status == RoutingStatus.Departed || i.ParentJob.Status == RoutingStatus.DepartedDeferred))
+					if (i.ParentJob != null && (i.ParentJob.Status == RoutingStatus.DEPART || i.ParentJob.Status == RoutingStatus.DepartedDeferred))
 					{
 						parentJobs.Add(i.ParentJob);
 					}
@@ -298,7 +293,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
 						// Reconciliation only runs for reconcile stops with the default stop type
 						// outside 2020 mode. It runs in the background behind the busy indicator.
-						if (Stop.IsReconcileStop && Stop.StopType == default(StopType) && !Config.Is2020Mode)
+						if (Stop.IsReconcileStop && Stop.StopType == default(StopTypes) && !Config.Is2020Mode)
 						{
 							var reconcileUtil = Resolver.Resolve<IReconcileService>();
 							pI.SetBusy(true, Localization.Images.StopDetail_CompletingStop, false, null);
@@ -322,7 +317,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			// that case the stop is left untouched and only an error is logged.
 			if (Stop.Jobs.All(j => j.HasFinalStatus))
 			{
-				Stop.Status = RoutingStatus.Completed;
+				Stop.Status = RoutingStatus.COMPLETE;
 				Stop.DepartTime = DateTime.Now;
 
 				await FdUtil.ShowStopFD(Stop, "On_Complete", async () =>
@@ -332,7 +327,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 					// may send status, and for this one.
 					if (Stop.IsCustomerStop && Config.EnableGeoStops && Stop.GeoStops.Where(s => s.Id != Stop.Id).All(s => s.HasFinalStatus || s.Status == RoutingStatus.Deferred))
 					{
-						Stop.GeostopFutureStatus = RoutingStatus.Completed;
+						Stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
 						var geoStops = Stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == Stop.Id).ToList();
 						await FieldDataService.ShowFieldDataForms("On_GeoComplete", RouteLevel.Stop, geoStops, async () => { await CompleteStop(previousStatus, afterStopCompleteUIAction); }, onBack, false);
 					}
@@ -462,7 +457,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 						// Runs after GetKeepOpenItems has already zeroed ActualPcs on split items,
 						// so those compare ActualPcs 0 with their remaining Pcs and become
 						// KeptOpen unless that remainder is 0.
-						item.Status = (item.ActualPcs == item.Pcs) ? RoutingStatus.Completed : RoutingStatus.KeptOpen; //set status of original items
+						item.Status = (item.ActualPcs == item.Pcs) ? RoutingStatus.COMPLETE : RoutingStatus.KEPT_OPEN; //set status of original items
 					});
 				}
 

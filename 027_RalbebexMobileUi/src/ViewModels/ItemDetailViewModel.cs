@@ -6,13 +6,11 @@ using GARVEVEX.Foundation.Core.Enums;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
 using Ralbebex.Mobile.Core.Constants;
-using Ralbebex.Mobile.Core.Utilities;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Ui.Core.Resources;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
 using Unity;
@@ -97,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // with a parent job. Anything else falls through to the alerts below.
             if (Route.SelectedItem.ParentStop.Status == RoutingStatus.OnSite || isLoadCart)
             {
-                if (Route.SelectedItem.Status == RoutingStatus.Pending && Route.SelectedItem.ParentJob != null)
+                if (Route.SelectedItem.Status == RoutingStatus.PENDING && Route.SelectedItem.ParentJob != null)
                 {
                     // In this mode the expected measures are confirmed through the status util. No
                     // free-text entry dialog is shown.
@@ -132,7 +130,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 Alert("Measures_YouAreNotAtThisStop", "Measures_CannotAdjustMeasures");
             }
 
-            if (Route.SelectedItem.Status != RoutingStatus.Pending)
+            if (Route.SelectedItem.Status != RoutingStatus.PENDING)
             {
                 Alert("Measures_TheItemIsNotPending", "Measures_CannotAdjustMeasures");
             }
@@ -220,7 +218,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             case MeasureChangeAction.Completed:
                                 await ItemStatusUtil.SetItemStatus(
                                     item,
-                                    RoutingStatus.Completed,
+                                    RoutingStatus.COMPLETE,
                                     ItemStatusUtil.CompleteOption.NoPrompt,
                                     () =>
                                     {

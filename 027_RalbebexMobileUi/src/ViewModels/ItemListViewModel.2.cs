@@ -10,19 +10,15 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Ralbebex.Mobile.Core;
-using Ralbebex.Mobile.Core.Dates;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.FieldData.Entities;
-using Ralbebex.Mobile.Persistence.FieldData.Factories;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Routing.Enums;
 using Ralbebex.Mobile.Routing.Helpers;
-using Ralbebex.Mobile.Routing.Hiring;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Model.Logic.TripReconcile;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Ui.FieldData;
@@ -30,13 +26,13 @@ using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Util;
-using Ralbebex.Mobile.Ui.ViewModels.Item;
 using Ralbebex.Mobile.Ui.Views;
 using GARVEVEX.Foundation.Ui.Controls.Pickers;
 using Ralbebex.Mobile.UiControls.Enums;
 using GARVEVEX.Foundation.Geolocation;
 using Unity;
 using Xamarin.Forms;
+using Ralbebex.Mobile.Persistence.FieldData.Entities;
 using static Ralbebex.Mobile.Ui.Helpers.ItemStatusUtil;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -650,7 +646,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         // The check uses RemainingPcs of the scanned item, not of i, for every
                         // member of the group.
                         if (enableUnitsDialogForSingleScan || item.RemainingPcs == 1)
-                            await ItemStatusUtil.SetItemStatus(i, RoutingStatus.Complete, CompleteOption.ALLITEMS, null, null);
+                            await ItemStatusUtil.SetItemStatus(i, RoutingStatus.COMPLETE, CompleteOption.ALLITEMS, null, null);
                     });
                 }
                 else if (purpose.ScanCompletesItemEnabled)
@@ -678,18 +674,18 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 isSingleScan = true;
             }
 
-            await ProcessScannedItem(itemTM, RoutingStatus.Complete, option, isSingleScan, manualEntry,waitTillComplete);
+            await ProcessScannedItem(itemTM, RoutingStatus.COMPLETE, option, isSingleScan, manualEntry,waitTillComplete);
         }
 
         protected bool AllowReconcileAddItem(Stop stop)
         {
             switch (stop.StopType)
             {
-                case StopTypes.START_DEPOT:
+                case StopTypes.STARTDEPOT:
                     return Config.EnableStartDepotReconciliationAddItem;
-                case StopTypes.END_DEPOT:
+                case StopTypes.FINALDEPOT:
                     return Config.EnableFinalDepotReconciliationAddItem;
-                case StopTypes.ADHOC_DEPOT:
+                case StopTypes.ADHOCDEPOT:
                     // For an ad hoc depot, adding items depends on the reconcile direction. Any
                     // other stop type or direction gives false.
                     if (stop.ReconcileType == ReconcileType.ARRIVAL)

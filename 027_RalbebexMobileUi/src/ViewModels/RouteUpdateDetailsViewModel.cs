@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MvvmHelpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Rest;
-using Ralbebex.Mobile.Core.Global.Interfaces;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Persistence.FieldData;
@@ -13,12 +13,9 @@ using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Ui.Core;
-using Ralbebex.Mobile.Ui.Core.ViewModels;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
-using Ralbebex.Mobile.Ui.GlobalSettings;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Models;
-using Ralbebex.Mobile.Ui.ViewModels.HeaderViews;
 using Ralbebex.Mobile.Ui.Views;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Models;
@@ -30,7 +27,6 @@ using Ralbebex.Mobile.Routing.Model.Models;
 using GARVEVEX.Foundation.Core.Extensions;
 using Unity;
 using Ralbebex.Mobile.Ui.Dialogs;
-using Ralbebex.Mobile.Ui.Dvir.Messages;
 using Xamarin.Forms;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
@@ -145,7 +141,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 switch (stop.StopType)
                 {
-                    case StopTypes.Recharge:
+                    case StopTypes.RECHARGE:
                     case StopTypes.Unload:
                         switch (snapState)
                         {

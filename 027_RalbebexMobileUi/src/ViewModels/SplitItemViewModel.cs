@@ -7,7 +7,6 @@ using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Model.Models.Views;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Ui.Enums;
@@ -112,9 +111,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                     // Statuses other than New, Complete or WorkComplete fall through and deny
                     // every operation.
-                    if (pi.Status == RoutingStatus.Complete || pi.Status == RoutingStatus.WorkComplete)
+                    if (pi.Status == RoutingStatus.COMPLETE || pi.Status == RoutingStatus.WorkComplete)
                         return complete.GetEntry(state, operation);
-                    else if (pi.Status == RoutingStatus.New)
+                    else if (pi.Status == RoutingStatus.NEW)
                         return pending.GetEntry(state, operation);
                 }
                 catch (Exception e)

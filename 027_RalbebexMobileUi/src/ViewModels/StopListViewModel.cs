@@ -12,25 +12,16 @@ using Ralbebex.Mobile.Routing.Model;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Routing.Models.Extensions;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Ui.Helpers;
 using Ralbebex.Mobile.Ui.Interfaces;
 using Ralbebex.Mobile.Ui.Models;
 using Ralbebex.Mobile.Ui.Util;
-using Ralbebex.Mobile.Ui.Validations;
-using Ralbebex.Mobile.Ui.ViewModels.Actions;
-using Ralbebex.Mobile.Ui.ViewModels.RowActions;
 using Ralbebex.Mobile.Ui.Views;
 using Ralbebex.Mobile.Ui.Core.Extensions;
 
-using MobileLink.Core.Models;
 using MobileLink.Core.Ui.Enums;
-using MobileLink.Core.Ui.Resources;
-using MobileLink.Core.Ui.Strings;
-using Ralbebex.Mobile.UiControls.Keys;
 using Ralbebex.Mobile.UiControls.Models;
-using Ralbebex.Mobile.UiControls.ViewModels.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,34 +31,20 @@ using Ralbebex.Mobile.Routing.Enums;
 using Ralbebex.Mobile.Communication;
 using Ralbebex.Mobile.Ui.Dialogs;
 using Ralbebex.Mobile.Dvir.Interfaces;
-using Ralbebex.Mobile.UiControls.Strings;
 using Ralbebex.Mobile.UiControls.Utilities;
 using System.Threading.Tasks;
-using StopStatuses = MobileLink.Core.Ui.Resources.StopStatuses;
 using Acr.Settings;
 using Ralbebex.Mobile.SummaryForms;
-using Ralbebex.Mobile.Ui.Dialogs.Ui;
-using Ralbebex.Mobile.Ui.ViewModels.SwipeActions.Factories;
 using Ralbebex.Mobile.Routing.Payments;
-using Ralbebex.Mobile.Ui.ViewModels.RowActions.Factories;
-using Ralbebex.Mobile.Ui.Pages;
-using Ralbebex.Mobile.Core.Device;
-using Ralbebex.Mobile.Ui.ViewHelpers;
 using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using Ralbebex.Mobile.Core.ViewModels;
-using Ralbebex.Mobile.Ui.Core.Factories;
 using Ralbebex.Mobile.Dvir;
 using GARVEVEX.Foundation.Ui.Controls;
 using Ralbebex.Mobile.Ui.Services;
-using Ralbebex.Mobile.Ui.Mappers;
-using Ralbebex.Mobile.Core.Helper;
-using Ralbebex.Mobile.Ui.Helpers.SecondaryStatuses;
 using System.Threading.Tasks;
 using Ralbebex.Mobile.Persistence;
 using Ralbebex.Mobile.FieldData.Interfaces;
-using Ralbebex.Mobile.Ui.Core.Page;
-using Ralbebex.Mobile.Ui.Core.Page.Extensions;
 
 namespace Ralbebex.Mobile.Ui.ViewModels
 {
@@ -299,7 +276,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 if (lastStop != null)
                 {
                     var find = Route.ServicedTrip.Stops.FirstOrDefault(s => s.Id == lastStop.Id);
-                    if (find != null && find.Status == RoutingStatus.Complete)
+                    if (find != null && find.Status == RoutingStatus.COMPLETE)
                     {
                         Geosense.CancelAutoCompleteFinalDepot();
                         StopProgressBar();
@@ -341,7 +318,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // With the trip started and a depot selected, the status and select-all buttons
                 // refresh only if some departure stop is on route.
-                if (Route.IsTripStarted && Route.SelectedStop.StopType == StopTypes.Depot)
+                if (Route.IsTripStarted && Route.SelectedStop.StopType == StopTypes.STARTDEPOT)
                 {
                     if (anyOnRoute)
                     {
@@ -360,7 +337,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         switch (Route.SelectedStop.Status)
                         {
                             case RoutingStatus.OnRoute:
-                            case RoutingStatus.Arrived:
+                            case RoutingStatus.ARRIVE:
                             case RoutingStatus.InYard:
                             case RoutingStatus.OnLightActivity:
                                 OnPropertyChanged("StatusIconIsVisible");

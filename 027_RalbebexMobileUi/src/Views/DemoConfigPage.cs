@@ -1,6 +1,5 @@
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.Routing.Model.Models;
-using Ralbebex.Mobile.Ui.Styles;
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.UiControls.CSharpControls;
@@ -234,7 +233,7 @@ namespace Ralbebex.Mobile.Ui.Views
 				var popupDialog = new PopupListDialog { Title = "DemoGeofenceOptions_Title" };
 				// Entering the geofence is offered only for an arrived stop; leaving it is always
 				// offered.
-				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.Arrived)
+				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.ARRIVE)
 				{
 					AddMenuOption(popupDialog, enrouteStop, true, "DemoGeofenceOptions_EnterStopGeofence");
 				}

@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.Models;
-using Ralbebex.Mobile.Ui.Resources;
 using Ralbebex.Mobile.Ui.Converters;
 using Ralbebex.Mobile.UiControls.CSharpControls;
 using Ralbebex.Mobile.UiControls.Models;
@@ -320,7 +319,7 @@ namespace Ralbebex.Mobile.Ui.Views
             ViewModel.TextLow = ViewModel.TextHigh = XScannableView.App.GetDefaultTextColor();
             ViewModel.AttrLow = ViewModel.AttrHigh = FontAttributes.None;
 
-            if (ViewModel.SelectedStop.Status == Routing.Model.Enums.RoutingStatus.COMPLETED)
+            if (ViewModel.SelectedStop.Status == Routing.Model.Enums.RoutingStatus.COMPLETE)
             {
                 ViewModel.TextLow = ViewModel.TextHigh = XScannableView.App.GetResourceColor("TimeAlertTextColor");
 

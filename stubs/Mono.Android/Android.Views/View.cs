@@ -5,10 +5,11 @@ using Android.Runtime;
 
 namespace Android.Views
 {
-	public class View : Java.Lang.Object
+	public partial class View : Java.Lang.Object
 	{
 		public View (Context context)
 		{
+			Context = context;
 		}
 
 		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
@@ -28,7 +29,7 @@ namespace Android.Views
 		}
 	}
 
-	public abstract class ViewGroup : View
+	public abstract partial class ViewGroup : View
 	{
 		protected ViewGroup (Context context) : base (context)
 		{

@@ -5,11 +5,8 @@ using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Core.Utils;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using Unity;
-using Unity.Abstractions;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Core.Interfaces;
-using Ralbebex.Mobile.Core.Interfaces.Constants;
-using Ralbebex.Mobile.Core.Utils;
 using Ralbebex.Mobile.Routing.Helpers;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Messages;
@@ -19,13 +16,8 @@ using Ralbebex.Mobile.Routing.Model.Enums.Payments;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Payments.Processor;
-using Ralbebex.Mobile.Ui.Controls;
 using Ralbebex.Mobile.Ui.Interfaces;
-using Ralbebex.Mobile.Ui.Mvx;
-using Ralbebex.Mobile.Ui.ViewModels.Routing;
-using MLX.Tasking;
 using Xamarin.Forms;
-using Device = Ralbebex.Mobile.Core.Utils.Device;
 using Ralbebex.Mobile.Routing.Enums;
 using Ralbebex.Mobile.Ui.Views.Xaml;
 using GARVEVEX.Foundation.Core.Utils;
@@ -118,7 +110,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels.Payments
                 // The stop is marked Departed only while the request is built and broadcast, then
                 // its status is put back, so the stop itself is not left changed.
                 var savedStatus = stop.Status;
-                stop.Status = RoutingStatus.Departed;
+                stop.Status = RoutingStatus.DEPART;
                 var request = builder.BuildCompleteStopRequest(stop, new MessageConfig(Commands.BROADCASTSTATUSUPDATE));
 
                 Container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(stop, request, MessageBroadcastType.BroadcastType.Intent);
