@@ -35,7 +35,7 @@ namespace Ralbebex.Tests.Core
             return folder;
         }
 
-        class TempFileService : IFileService
+        internal class TempFileService : IFileService
         {
             readonly string _root;
             public TempFileService(string root) { _root = root; }
@@ -58,7 +58,7 @@ namespace Ralbebex.Tests.Core
             public void PackFiles(string zipFile, List<string> files, int maxZipFileSize, bool isFileList) { }
         }
 
-        class TestPlatformService : IPlatformService
+        internal class TestPlatformService : IPlatformService
         {
             public string AppName => "CoreTests";
             public string PackageName => null;

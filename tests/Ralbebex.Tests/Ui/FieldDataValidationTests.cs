@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Ralbebex.Mobile.FieldData.Entities;
+using Ralbebex.Mobile.Persistence.FieldData.Entities;
+using Ralbebex.Mobile.Routing.Model.Enums;
+using Ralbebex.Mobile.Ui.FieldData.ViewModels;
+using Unity;
+using Unity.Resolution;
+using Xunit;
+
+namespace Ralbebex.Tests.Ui
+{
+    /// <summary>
+    /// Each field type is checked by the validator the container registers under its name, as a
+    /// form's submit does (FormFieldViewModel.Validate).
+    /// </summary>
+    [Collection("Resolver")]
+    public class FieldDataValidationTests
+    {
+        [Theory]
+        [InlineData("TEXT", "", true, null, null, null, false)]          // required and empty
+        [InlineData("TEXT", "ab", false, 3, null, null, false)]          // shorter than MinSize
+        [InlineData("TEXT", "abc", false, 3, null, null, true)]
+        [InlineData("MEMO", "abcdef", false, null, 5, null, false)]      // longer than MaxSize
+        [InlineData("SCAN", "123", false, 4, null, null, false)]         // code shorter than MinSize
+        [InlineData("NUMERIC", "1.5", false, null, null, null, false)]   // not a whole number
+        [InlineData("NUMERIC", "11", false, null, null, 10, false)]      // above MaxVal
+        [InlineData("NUMERIC", "7", false, null, null, 10, true)]
+        [InlineData("DECIMAL", "12.5", false, null, null, 10, false)]    // above MaxVal
+        [InlineData("DECIMAL", "abc", false, null, null, null, false)]   // not a number
+        [InlineData("DECIMAL", "9.5", false, null, null, 10, true)]
+        [InlineData("YESNO", "False", true, null, null, null, false)]    // required answer is yes
+        [InlineData("YESNO", "True", true, null, null, null, true)]
+        public void FieldIsCheckedByTheValidatorOfItsType(string type, string value, bool required, int? minSize, int? maxSize, int? maxVal, bool valid)
+        {
+            var container = UiTestContainer.Create();
+            var field = new FieldDataField
+            {
+                Id = "field-1", FieldId = "field-1", Name = "Field", Type = type,
+                RequiredValue = required ? "true" : null, MinSize = minSize, MaxSize = maxSize, MaxVal = maxVal,
+                FieldValues = new List<IFieldDataValue>(), FieldSettings = new List<IFieldDataValue>(),
+                FollowUpFields = new List<IFollowUpField>(), LinkIdValues = new List<string>()
+            };
+            var form = new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
+            var formViewModel = container.Resolve<FieldDataFormViewModel>(
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", (object)null),
+                new ParameterOverride("ownerId", "stop-1"), new ParameterOverride("stopType", StopTypes.NONE));
+
+            var fieldViewModel = formViewModel.Fields[0];
+            fieldViewModel.Values[0].Value = value;
+
+            Assert.Equal(valid, fieldViewModel.Validate(true));
+            Assert.Equal(valid, string.IsNullOrEmpty(fieldViewModel.ValidationMessage));
+        }
+    }
+}
