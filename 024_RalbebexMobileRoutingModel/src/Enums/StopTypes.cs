@@ -154,5 +154,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         Unload = 1076,
         UnplannedCustomerStop = 1077,
         WirelessGPS = 1078,
+        ReconcilePickup = 1079,
     }
 }

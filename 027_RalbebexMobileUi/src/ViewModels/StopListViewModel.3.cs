@@ -482,7 +482,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   // A 2020-mode depot with no valid confirmed load time and load confirmation
                   // enabled opens the confirm load page instead of completing. The page is pushed
                   // on the main thread and not awaited.
-                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.Depot && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
+                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.STARTDEPOT && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
                      Xamarin.Forms.Device.BeginInvokeOnMainThread (async delegate {
                         await base.Navigation.PushAsync <Ralbebex.Mobile.Ui.Views.ConfirmLoadPage> ();
                      });
