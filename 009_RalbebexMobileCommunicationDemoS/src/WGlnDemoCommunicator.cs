@@ -457,7 +457,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 					{
 					Servers = new SyncResponseServers()
 						{
-						Server = new SyncResponseServer[]
+						Server = new List<SyncResponseServer>
 							{
 							new SyncResponseServer()
 								{
