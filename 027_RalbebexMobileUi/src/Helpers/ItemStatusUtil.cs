@@ -144,7 +144,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             switch (option)
             {
                 case RoutingStatus.COMPLETE:
-                    Routing.UpdateLastActionForItem(item, option);
+                    Routing.UpdateLastActionForItem(item, option, (int)ItemStatusUtil.CompleteOption.ALLITEMS);
                     await CompleteReconcileItem(item);
                     break;
                 case RoutingStatus.EXCEPTION:

@@ -116,8 +116,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				// group can be made from the checked stops.
 				return !IsResequenceMode &&
 					!TripNotStarted &&
-					((stopModel != null && HasStatusOptions(stopModel.Stop)) ||
-					(groupStopModels.Any() && groupStopModels.All(g => HasStatusOptions(g.Stop))) ||
+					((stopModel != null && CanNavigateSelected(stopModel.Stop)) ||
+					(groupStopModels.Any() && groupStopModels.All(g => CanNavigateSelected(g.Stop))) ||
 					(stopModel != null && Config.ExternalFormsEnabled && Util.ExternalFormsUtil.GetStopUrlKeys(stopModel.Stop).Any()) ||
 					ShowCartOption());
 			}
@@ -424,9 +424,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     bool allItemsSelected = stopClickCount == itemCount;
                     dialog.AddOption(
                         Localization.GetString(
-                            resourceKey:
+                            key:
                             allItemsSelected ? "Common_DeselectAll" : "Common_SelectAll",
-                            debug:
+                            logMissing:
                             false),
                         () => SelectAllItems(!allItemsSelected));
 
@@ -722,6 +722,23 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 					(hasDrafts ? "Common_OptionForms_Tagged" : "Common_OptionForms") :
 					(hasDrafts ? "Common_OptionStopForms_Tagged" : "Common_OptionStopForms");
 				AddOptionalFormOption(key2, false, hasDrafts);
+			}
+
+			// Like the job list's review forms entry: a tagged drafts entry goes to the top.
+			void AddOptionalFormOption(string optionText, bool finishedOnly, bool setOnTop)
+			{
+				async void clickedAction()
+				{
+					await new ReviewFormsDialog(entityObj, FDFormInstanceType.Optional, finishedOnly).ShowAsyncOnUI();
+				}
+				if (setOnTop)
+				{
+					dialog.InsertOption(0, optionText, clickedAction);
+				}
+				else
+				{
+					dialog.AddOption(optionText, clickedAction);
+				}
 			}
 		}
     }

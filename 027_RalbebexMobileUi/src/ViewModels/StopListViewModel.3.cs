@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.UiControls.Enums;
 
@@ -180,6 +181,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                return stop.IsUnloadCartMember;
             case global::MobileLink.Core.Ui.Enums.StopMenuFilter.PausedStops:
                return 203 == (int)stop.Status;
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.Customer:
+               return stop.IsCustomerStop;
             }
          }
          // Tiers that are not stops, and any filter value not listed, are hidden.
@@ -257,14 +260,14 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             break;
          case ButtonActionType.ARRIVE:
             await this.WarnIfLoadCartEnabled ((ButtonActionType)actionType, stm.Stop, async () => {
-               await this.SetEnroute (stm);
+               await this.StopUtil.SetArrive (stm.Stop, () => this.OnStopUpdateDone (stm));
             });
             break;
          case ButtonActionType.MISS:
             // The stop is flagged busy before the confirmation is shown.
             stm.Stop.StatusUpdateInProgress = true;
             this.ConfirmAction ("StopDetail_MissConfirm", delegate {
-               this.Routing.SetStopMissed (stm.Stop, false, false);
+               this.Routing.SetMissForStop (stm.Stop);
                this.Trigger (ChangeAction.MISS, null);
                this.DoRefreshTier (stm);
             }, null);
@@ -274,13 +277,12 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                stm.Stop.StatusUpdateInProgress = isBusy;
             };
             this.ConfirmAction (base.Config.JobServiceTime != Ralbebex.Mobile.Core.Enums.CaptureJobServiceTime.None ? "StopDetail_SkipConfirmationRequireBegin" : "StopDetail_SkipConfirmation", async delegate {
-               await this.StopUtil.SetSkipped (stm, new Action (this.PausedOrCompleteAction));
+               await this.StopUtil.OnSkipStop (stm.Stop, new Action (this.PausedOrCompleteAction), setBusy);
             }, null);
             break;
          case ButtonActionType.PAUSE:
-            this.ConfirmAction ("StopDetail_PauseConfirm", delegate {
-               this.Routing.SetStopPaused (stm.Stop);
-               this.StopUtil.ProcessPausedStatus (stm.Stop);
+            this.ConfirmAction ("StopDetail_PauseConfirm", async delegate {
+               await this.StopUtil.SetPause (stm.Stop, null);
                this.Trigger (ChangeAction.MODIFY, null);
                this.DoRefreshTier (stm);
             }, null);
@@ -292,8 +294,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             geosenseService2.PauseProgressTimer (true);
             if (this.OkToResume (stm.Stop)) {
                this.ConfirmAction ("StopDetail_ResumeConfirm", async delegate {
-                  this.StopUtil.ResumeJobs (stm.Stop);
-                  this.StopUtil.StopsTimerResumes (stm.Stop, 203, 203);
+                  await this.StopUtil.EndPause (stm.Stop, null);
                   await this.DoRefreshTier (stm);
                }, delegate {
                   geosenseService2.PauseProgressTimer (false);
@@ -347,9 +348,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                      }.Show ();
                   } else {
                      this.ConfirmAction ("StopDetail_VoidConfirm", delegate {
-                        this.StopUtil.SetVoid (stm.Stop);
+                        this.Routing.SetVoidForStop (stm.Stop);
                         this.Trigger (ChangeAction.MODIFY, null);
-                        this.StartOfflineRouteStatusServiceIfNeeded ();
                         this.OnStopUpdateDone (stm);
                      }, null);
                   }
@@ -493,5 +493,56 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
          }
       }
+
+      #region Status change follow-ups
+
+      /// <summary>
+      /// Kinds of change the list is told about after a status action.
+      /// </summary>
+      enum ChangeAction { MISS, MODIFY }
+
+      /// <summary>
+      /// En route to the stop; with showLocation the stop's location instructions are shown
+      /// first, when it has any.
+      /// </summary>
+      private async Task SetEnroute (Ralbebex.Mobile.Ui.Models.StopTierModel stm, bool showLocation = false)
+      {
+         if (showLocation && this.IsLocationInstructionExpressionTrue (stm.Stop)) {
+            this.DisplayLocationInstructionDialog (stm.Stop, async () => await this.StopUtil.SetEnroute (stm.Stop, () => this.OnStopUpdateDone (stm)));
+            return;
+         }
+         await this.StopUtil.SetEnroute (stm.Stop, () => this.OnStopUpdateDone (stm));
+      }
+
+      /// <summary>
+      /// The list's counts and bars follow the route after a status change.
+      /// </summary>
+      private void Trigger (ChangeAction action, object data)
+      {
+         this.UpdateBindings ();
+      }
+
+      private Task DoRefreshTier (Ralbebex.Mobile.Ui.Models.StopTierModel stm)
+      {
+         this.OnStopUpdateDone (stm);
+         return Task.CompletedTask;
+      }
+
+      // After the status change the selected stop's row is refreshed.
+      private void PausedOrCompleteAction () => this.RefreshSelectedStop ();
+      private void BeginAction () => this.RefreshSelectedStop ();
+      private void DelayAction () => this.RefreshSelectedStop ();
+      private void ArriveAction () => this.RefreshSelectedStop ();
+      private void AcceptedAction () => this.RefreshSelectedStop ();
+      private void RejectAction () => this.RefreshSelectedStop ();
+
+      private void RefreshSelectedStop ()
+      {
+         if (this.Route.SelectedStop != null && this.Items?.GetById (this.Route.SelectedStop.Id) is Ralbebex.Mobile.Ui.Models.StopTierModel stm) {
+            this.OnStopUpdateDone (stm);
+         }
+      }
+
+      #endregion
    }
 }

@@ -4,6 +4,7 @@ using GARVEVEX.Foundation.Scanning;
 using GARVEVEX.Foundation.Ui.Core.Interfaces;
 using GARVEVEX.Foundation.Ui.Dialogs;
 using GARVEVEX.Foundation.Ui.Dialogs.Interfaces;
+using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Core;
 using Ralbebex.Mobile.Core.Services;
 using Ralbebex.Mobile.Core.Interfaces;
@@ -271,7 +272,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // progress bar, so the stop is not completed a second time.
             if (autoCompleteFinalDepotInProgress && Route.ServicedTrip.Stops.Count > 0)
             {
-                IStop lastStop = Route.ServicedTrip.Stops.LastOrDefault();
+                Stop lastStop = Route.ServicedTrip.Stops.LastOrDefault();
 
                 if (lastStop != null)
                 {
@@ -697,7 +698,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
             };
 
-            candidates.ForEach(stop => dialog.Add(new PopupListDialogItem(stop.Description, stop.StopName)
+            candidates.ForEach(stop => dialog.Add(new PopupListDialogItem(stop.Address, stop.StopName)
             {
                 OnClick =
                     () =>
@@ -798,7 +799,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // Config.IsMerchandiser.
                 if (_currentStopFilter == null)
                 {
-                    _currentStopFilter = Config.IsMerchandiser ? StopMenuFilter.Customer : StopMenuFilter.All;
+                    _currentStopFilter = Config.IsMerchandiser ? StopMenuFilter.Customer : StopMenuFilter.AllStops;
                 }
 
                 return _currentStopFilter.Value;

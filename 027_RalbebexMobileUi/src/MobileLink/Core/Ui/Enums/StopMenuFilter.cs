@@ -5,6 +5,8 @@ namespace MobileLink.Core.Ui.Enums
     /// </summary>
     public enum StopMenuFilter
     {
-        IncompleteStops, AllStops, PendingStops, CompletedStops, UnloadCart, PausedStops
+        IncompleteStops, AllStops, PendingStops, CompletedStops, UnloadCart, PausedStops,
+        // The merchandiser's list: customer stops only.
+        Customer
     }
 }
