@@ -22,6 +22,7 @@ namespace GARVEVEX.Foundation.Core
             Resolver.RegisterSingleton<ILoggerService>(new LoggerService());
             Resolver.RegisterSingleton<ILocalizationService>(new LocalizationService(dictionaries));
             Resolver.RegisterSingleton<IEventUtil, EventUtil>();
+            Resolver.RegisterSingleton<IEventBrokerService, EventBrokerService>();
         }
     }
 }

@@ -362,6 +362,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
         }
 
         /// <summary>
+        /// Ends the trip of the current route.
+        /// </summary>
+        public async Task EndRoute()
+        {
+            await EndTrip(Container.Resolve<IRoute>());
+        }
+
+        /// <summary>
         /// Will end the trip. If odometer recording is turned off, it won't ask for the odometer reading.
         /// </summary>
         /// <param name="route"></param>

@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
+using Unity;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
@@ -70,7 +71,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     if (stm.Stop.IsAdHocDepot)
                     {
-                        SetBusy();
+                        SetBusy(false);
                         Navigation.LaunchPageOnMainThread<AdHocDepotDashboardView>();
                         return;
                     }
@@ -117,7 +118,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                                 if (GetJobIsCurrentTierToBeStarted(Items, PrimaryLocation.CustomerStop,
                                     out TierModelBase jtm))
                                 {
-                                    SetSelectedStopByObject(((Job)jtm.Model).ParentStop);
+                                    SetSelectedStopByTierId(((Job)jtm.DataObj).ParentStop.Id);
                                 }
                                 OnStopUpdateDone(stm);
                             }
@@ -158,7 +159,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                                 if (GetJobIsCurrentTierToBeStarted(Items, PrimaryLocation.CustomerStop,
                                     out TierModelBase jtm))
                                 {
-                                    SetSelectedStopByObject(((Job)jtm.Model).ParentStop);
+                                    SetSelectedStopByTierId(((Job)jtm.DataObj).ParentStop.Id);
                                 }
                                 OnStopUpdateDone(stm);
                                 break;
@@ -228,6 +229,29 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
 
 
+        /// <summary>
+        /// Where a job row stands.
+        /// </summary>
+        private enum PrimaryLocation { CustomerStop }
+
+        /// <summary>
+        /// The first listed job of a customer stop that has not been begun, if any.
+        /// </summary>
+        private bool GetJobIsCurrentTierToBeStarted(TierModelBaseCollection items, PrimaryLocation location, out TierModelBase jobTier)
+        {
+            jobTier = items?.FirstOrDefault(t => t.DataObj is Job job && job.ParentStop.IsCustomerStop && !job.IsBeginMessageAlreadySent);
+            return jobTier != null;
+        }
+
+        /// <summary>
+        /// A start depot that is completed with its items: the stop is begun and its item list
+        /// opened for picking.
+        /// </summary>
+        private async Task UpdateStopToPicking(StopTierModel stm)
+        {
+            await StopUtil.BeginItemLevelStop(stm.Stop);
+        }
+
         private void BeginItemLevelStop(Stop stop)
         {
             Device.BeginInvokeOnMainThread(
@@ -239,7 +263,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             await StopUtil.SetEnroute(stm.Stop, () =>
                 {
                     OnStopUpdateDone(stm);
-                }, automatic: false);
+                }, isAutoEnroute: false);
         }
 
         /// <summary>
@@ -329,46 +353,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected async Task CompleteStop(StopTierModel stm, bool isAutoComplete = false)
         {
-            if (Config.AllowPieceOdometerUpdate)
-            {
-                if (stm != null && stm.Stop != null && stm.Stop.CurrentScanCount > 0)
-                {
-                    // Worked example: a reading to complete of 1000, 12 scans and a factor of 0.5
-                    // set the stop odometer to 1006. Stops with no scans keep their odometer and
-                    // trigger no resend.
-                    stm.Stop.Odometer = Router.OdometerReadingToComplete + (stm.Stop.CurrentScanCount * Config.PieceCountOdometerFactor);
-                    await Router.SaveResendOdometer();
-                    Messenger.Send(new OdometerUpdateMessage(true));
-                }
-            }
-            var optionsFactory = new StatusOptionsFactory();
-            // An open pause is given the status time override as its time, so it closes at the
-            // completion time.
-            if (stm.Stop.OngoingPauseEvent != null)
-            {
-                stm.Stop.OngoingPauseEvent.EventDatetime = StatusDateTimeOverride.DateTimeToSet;
-            }
-
             await StopUtil.SetComplete(stm.Stop, () =>
             {
                 try
                 {
-                    if (Container.Resolve<IPlatformSpecificService>().IsAtForegroundService())
-                    {
-                        // When running as a foreground service and no trip in this route has an
-                        // incomplete stop left, the route list is opened.
-                        var thisRouteTasksRemain = Router.Home.Trips.Sum(trip => trip.Value.IncompleteStops.Count()) > 0;
-                        if (!thisRouteTasksRemain)
-                        {
-                            Navigation.LaunchPageOnMainThread<RouteListView>();
-                        }
-                    }
-
                     Items.ClearCheckedItems();
                     // The list is refreshed through the current page's view model, which may not
                     // be this instance. Nothing is refreshed when that page is bound to something
                     // else.
-                    var vm = Navigation.CurrentPage.BindingContext as StopListViewModel;
+                    var vm = Navigation.GetCurrentPage().BindingContext as StopListViewModel;
                     vm?.UpdateBindings();
                     vm?.ResetList();
                 }
@@ -376,11 +369,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     Logger.Error("OnStopUpdateDone error on complete stop");
                 }
-            }, optionsFactory.Get(), isAutoComplete);
+            }, null, null, isAutoComplete);
             // Timers and form alerts are reset after the completion call returns, whether or not
             // its callback ran.
             StopTimers();
-            FDUtil.ResetShowAlerts();
         }
 
         private bool IsOnStopDetailsPage => Navigation.GetCurrentPage() is StopDetailPage;
@@ -541,20 +533,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         async () =>
                         {
                             await RouteUtil.EndRoute();
-                            // Upload of events is queued without waiting, so ending the trip is
-                            // not held up by the network. Whether events are accumulated decides
-                            // which send is used.
-                            Task.Run(async () =>
-                            {
-                                if (Config.AccumulateEvents)
-                                {
-                                    await communicationService.SendToServer();
-                                }
-                                else
-                                {
-                                    await communicationService.SendMessagesToServer();
-                                }
-                            }).RunAndForget();
                         },
                         null);
                 },
@@ -673,13 +651,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         Route.SelectedStop = stop;
                         if (Route.SelectedStop != null && Route.SelectedStop.StopType == StopTypes.GeoDepot)
                         {
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Select);
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Arrive);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.Select);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.ARRIVE);
                         }
                         else if ((Route.SelectedStop != null & Route.SelectedStop.StopType == StopTypes.CustomerStop))
                         {
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Select);
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Arrive);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.Select);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.ARRIVE);
                         }
 
                         TripStarted();
@@ -697,11 +675,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                         if (Route.SelectedStop != null && Route.SelectedStop.StopType == StopTypes.GeoDepot)
                         {
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Select);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.Select);
                         }
                         else if ((Route.SelectedStop != null & Route.SelectedStop.StopType == StopTypes.CustomerStop))
                         {
-                            ActionButtonClick(Route.SelectedStop.Id, (int)ActionButtonType.Select);
+                            ActionButtonClick(Route.SelectedStop.Id, (int)ButtonActionType.Select);
                         }
 
                         TripStarted();
@@ -720,9 +698,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             Action starting() => () =>
             {
                 SetLastUserActionTimeStamp();
-                // Guards against a second tap while the background start work is still running.
-                // The flag is cleared only when starting throws, so later taps stay ignored after
-                // a successful start.
+                // Guards against a second tap while the start is still running. The flag is
+                // cleared when the start is done or cancelled (OnTripStartDone,
+                // OnTripStartCancelled) and when starting throws.
                 if (isTripStarting)
                 {
                     Logger.Debug("Start trip button already has been pressed");
@@ -733,70 +711,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     isTripStarting = true;
                     Resolver.Resolve<IPlatformSpecificService>().DisableAnimationsTemporary();
-                    // Sending pending messages and publishing the trip-starting event run off the
-                    // UI thread. A failure in the send is logged and does not stop the start from
-                    // being published.
-                    Task.Run(async () =>
-                    {
-                        try
-                        {
-                            await communicationService.SendMessagesToServer();
-                        }
-                        catch (Exception ex)
-                        {
-                            Logger.Error(ex, "Send Messages To Server error");
-                        }
-                        try
-                        {
-                            if (Config.Is2020Mode && Config.CartManagementScreenOnEnd)
-                            {
-                                // When the next cart mode is load and a cart screen is configured
-                                // on start, only the trip-started message is dispatched. The
-                                // starting event is then left to that flow.
-                                if (Router.GetNextCartMode() == CartMode.Load
-                                    && Config.CartManagementScreenOnStart)
-
-                                {
-                                    await Util.DispatchMessageToMainThread(new GenericMessage<int>(0, Constants.Messages.TripStartedMessage));
-                                    return;
-                                }
-
-                                Device.BeginInvokeOnMainThread(async () => await UpdateBindingsAsync());
-
-                                var cartMode = Router.GetCurrentCartMode();
-                                // The trip-starting event is published only when the cart is
-                                // closed and a load is expected next. Otherwise only a log entry
-                                // is written and the refresh still runs.
-                                if (cartMode == CartMode.Closed)
-                                {
-                                    Logger.Help($"No Unload Detected");
-                                    if (Router.GetNextCartMode() == CartMode.Load)
-                                    {
-                                        Logger.Help($"Closed Cart Detected and Load was Expected, Start Trip Proceeding");
-                                        Container.Resolve<IEventBrokerService>().PublishEvent(null, Constants.EventBrokerEvents.TRIP_STARTING);
-                                    }
-                                    else
-                                    {
-                                        Logger.Help($"Incorrect Post Return, Unload cannot be done after the start of a trip");
-                                    }
-                                }
-                                Device.BeginInvokeOnMainThread(
-                                    async () =>
-                                {
-                                    await Util.DispatchMessageToMainThread(new UiMessage(CartMessageRelay.NotifyRefreshState));
-                                    await UpdateBindingsAsync();
-                                });
-                            }
-                            else
-                            {
-                                Container.Resolve<IEventBrokerService>().PublishEvent(null, Constants.EventBrokerEvents.TRIP_STARTING);
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            Logger.Error(ex, "Starting trip error.");
-                        }
-                    });
+                    Container.Resolve<IEventBrokerService>().PublishEvent(null, Constants.EventBrokerEvents.TRIP_STARTING);
 
                     StartTimers();
                 }
@@ -856,13 +771,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case TimeBaseAlert.Arrive:
                 case TimeBaseAlert.Depart:
                 case TimeBaseAlert.ArriveOrDepart:
-                    ChangeColor(configuredLowerLabel, Formatter.GetArriveColor(stop), disableColor);
-                    ChangeColor(configuredHigherLabel, Formatter.GetDepartColor(stop), disableColor);
+                    ChangeColor(configuredLowerLabel, Formatter.GetArriveColor(stop, true), disableColor);
+                    ChangeColor(configuredHigherLabel, Formatter.GetDepartColor(stop, true), disableColor);
                     break;
                 case TimeBaseAlert.ConfiguredHoursAfter:
                 case TimeBaseAlert.ConfiguredHoursBeforeOrAfter:
-                    ChangeColor(configuredLowerLabel, Formatter.GetStopConfLowColor(stop), disableColor);
-                    ChangeColor(configuredHigherLabel, Formatter.GetStopConfHighColor(stop), disableColor);
+                    ChangeColor(configuredLowerLabel, Formatter.GetStopConfLowColor(stop, true), disableColor);
+                    ChangeColor(configuredHigherLabel, Formatter.GetStopConfHighColor(stop, true), disableColor);
                     break;
             }
         }

@@ -45,6 +45,21 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
         }
 
+        /// <summary>
+        /// The start trip button publishes TRIP_STARTING; the trip is started here, on the
+        /// visible list: odometer, start-of-trip forms, then the routing service's start.
+        /// </summary>
+        [GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker.SubscribesTo(Resources.Constants.Constants.EventBrokerEvents.TRIP_STARTING)]
+        public async void OnTripStarting(object sender, System.EventArgs e)
+        {
+            if (!IsCurrentPage)
+            {
+                return;
+            }
+
+            await RouteUtil.StartTrip(Route, SetBusy, OnTripStartDone, OnTripStartCancelled);
+        }
+
         void OnTripStartDone()
         {
             // The flag is cleared before TripStarted runs and also on cancel, so a new start is

@@ -238,7 +238,8 @@ namespace Ralbebex.Mobile.UiControls.Enums
         TRIGGER_EXTERNAL_FORMS,
         Undepart,
         View,
-        View_Forms
+        View_Forms,
+        Select
     }
 
 }
