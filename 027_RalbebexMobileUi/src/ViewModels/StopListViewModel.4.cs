@@ -3,6 +3,7 @@ using GARVEVEX.Foundation.Core;
 using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using Unity;
+using Ralbebex.Mobile.UiControls.Enums;
 using GARVEVEX.Foundation.Core.Models;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;

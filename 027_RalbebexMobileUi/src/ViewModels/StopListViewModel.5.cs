@@ -88,7 +88,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		private async Task CreateUnloadCartGroup(List<StopTierModel> stms)
 		{
 			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_UNLOAD_CART);
-			await CreateCartGroup(Container.Resolve<UnloadCartUtil>(), stms);
+			await CreateCartGroup(Resolver.Resolve<UnloadCartUtil>(), stms);
 			CurrentStopFilter = StopMenuFilter.UnloadCart;
 			ResetItems();
 			OnPropertyChanged(nameof(StatusIconIsVisible));
@@ -97,7 +97,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		private async Task CreateLoadCartGroup(List<StopTierModel> stms)
 		{
 			Resolver.Resolve<IAppCenterReporterService>().TrackFeature(AppFeatures.FT_LOAD_CART);
-			var lcu = Container.Resolve<LoadCartUtil>();
+			var lcu = Resolver.Resolve<LoadCartUtil>();
 			await CreateCartGroup(lcu, stms);
 			OnPropertyChanged(nameof(LoadCartVisible));
 			await lcu.StartLoadingCart();
@@ -448,15 +448,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 			bool TryGotoParentAsStop()
 			{
-				if (matches.All(item => item is Pickup) )
+				if (matches.All(item => IsPickup(item)) )
 				{
-					var parentStop = Route.ServicedTrip.Stops.FirstOrDefault(stop=>((EntityBase)stop).Id == matches.First().ParentStopId);
+					var parentStop = Route.ServicedTrip.Stops.FirstOrDefault(stop=>((EntityBase)stop).Id == matches.First().ParentStop?.Id);
 					if (parentStop != null)
 					{
 						GotoStopEntry(parentStop as Stop);
 						// The parent stop is opened even when the result is false, which happens
 						// when some matches belong to other stops.
-						return matches.All(i => i.ParentStopId == parentStop.Id);
+						return matches.All(i => i.ParentStop?.Id == parentStop.Id);
 					}
 				}
 				return false;
@@ -464,9 +464,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 			bool TryGotoParentAsPath()
 			{
-				if (matches.All(item => item is Pickup))
+				if (matches.All(item => IsPickup(item)))
 				{
-					// Searches by item containment, not by ParentStopId. First throws if some
+					// Searches by item containment, not by the parent stop. First throws if some
 					// match belongs to no stop's Items.
 					var parentStops = matches.Select(x => (Route.ServicedTrip.Stops.First(s => s.Items.Contains(x))));
 					if (parentStops.All(ps => ps == parentStops.First()))
@@ -478,68 +478,42 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				return false;
 			}
 
-			void GotoItem(Item item)
+			// An item of a pickup job (or of a pickup stop, for items with no job).
+			bool IsPickup(Item item) => (item.ParentJob?.JobType ?? item.ParentStop.StopType).IsPickup();
+
+			// The stop is selected and opened as a tap on its row would.
+			async void GotoStopEntry(Stop stop)
 			{
-				Delegate nextAction = null;
-				var parentStopEntry = Route.ServicedTrip.Stops.First(s => s.Items.Contains(item));
-				Route.SelectedStop = parentStopEntry;
-				var parentStopVm = CreateSwipeModel(parentStopEntry) as StopTierModel;
-				// Deliveries are shown by opening their path instead of the stop row; other items
-				// open the stop row.
-				parentStopVm.IsExpanded = !(item is Delivery);
-				if (item is Delivery)
-				{
-					var path = Route.ServicedTrip.Paths.First(p => p.Deliveries.Contains(item as Delivery));
-					var pathVm = parentStopVm.Paths.AsEnumerable()
-								.FirstOrDefault(p => ((EntityBase)p.Entity).Id == ((EntityBase)path).Id);
-					if (pathVm != null)
-					{
-						pathVm.IsExpanded = true;
-						parentStopVm.IsSelected = true;
-						// Scrolling waits for the UI to go idle so the expanded rows exist before
-						// they are scrolled to.
-						UiDispatcher.QueueForIdle(reset);
-					}
-				}
-				void reset()
-				{
-					ResetList();
-					parentStopVm.ScrollTo(scr => scr.IsSelected).Animated();
-				}
-				ShowStopListPageAndCall(nextAction);
+				await StopUtil.NavigateToPage(Route, stop.Id);
+			}
+
+			// The item's stop and job are selected and its item list opened.
+			async void GotoItem(Item item)
+			{
+				await StopUtil.NavigateToItemListPage(Route, item);
 			}
 
 			void ShowScanError()
 			{
-				Confirm($"{Localization.GetString("StopList_MatchErrorMessage")} \"{matchValue}\"",
-						Localization.GetString("StopList_MatchErrorCaption"),
-						Localization.GetString("Common_Ok"),
-						null,
-						Ignore);
+				Alert($"{Localization.GetString("StopList_MatchErrorMessage")} \"{matchValue}\"",
+						"StopList_MatchErrorCaption");
 			}
 
 			void ShowMatchPrompt()
 			{
-				Confirm(GetMultipleItemMatchDisplayText(matches),
-						Localization.GetString("StopList_MultipleMatchesCaption"),
-						Localization.GetString("Common_Yes"),
-						Localization.GetString("Common_No"),
-						ExpandItems);
+				new YesNoDialog
+				{
+					Title = "StopList_MultipleMatchesCaption",
+					RawMessage = string.Join(Environment.NewLine, matches.Select(m => m.ItemName ?? m.ItemId)),
+					OnYes = ExpandItems
+				}.Show();
 			}
 
 			void ExpandItems()
 			{
-				// Builds the rows for each distinct path holding a matched delivery, then rebuilds
-				// the list so every matching item can be marked.
-				matches.OfType<Delivery>()
-					.Select(d => Route.ServicedTrip.Paths.First(p => p.Deliveries.Contains(d)))
-					.Distinct()
-					.ForEach(
-						path =>
-							Route.ServicedTrip.Stops.First(s => s.Paths.Contains(path))
-								.CreateSurrogateSwipeModel(this, Container, Config, Localization));
+				// The rows of the stops holding a match are checked.
 				ResetList();
-				Items.MarkItemsMatching(mim => mim.Model.Match(matchValue));
+				Items.OfType<StopTierModel>().Where(t => matches.Any(m => m.ParentStop == t.Stop)).ForEach(t => t.IsSelected = true);
 			}
 		}
 
@@ -595,25 +569,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 						{
 							dialog.Clear();
 						}
-						dialog.AddOption(Config.ExternalFormsLabel, () =>
+						dialog.AddOption(Config.ExternalFormsLabel, async () =>
 						{
 							SetLastUserActionTimeStamp();
 
-							var pagejson = new JObject
-							{
-								{ "Ignore", "Popup" }
-								
-							};
-
-							var stopJson = new JObject
-							{
-								{ "StopId", stop.Id }
-							};
-
-							// Puts the stop id into the page parameters marked "Ignore": "Popup".
-							var navParameters = (JObject)stopJson.DeepMergeInto(pagejson);
-
-							NavigateToStopFormsTabsPage(StopTabType.Forms, navParameters);
+							await ExternalFormsUtil.TriggerForms(stop);
 						}, false);
 					}
 				}
@@ -654,14 +614,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		}
 
 		#endregion
-
-		private void RefreshOwner()
-		{
-			new TabsSharedProperties(Config).OwnerProperties = PaymentUtil.PaymentHolders.ToDictionary(
-				model => model.Id, model => model.Name);
-			OnPropertyChanged(nameof(Items));
-			ResetItems();
-		}
 
 		private void ReturnToDashboard()
 		{
