@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using GARVEVEX.Foundation.Core.Extensions;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.Utils;
@@ -504,7 +505,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				new YesNoDialog
 				{
 					Title = "StopList_MultipleMatchesCaption",
-					RawMessage = string.Join(Environment.NewLine, matches.Select(m => m.ItemName ?? m.ItemId)),
+					RawMessage = string.Join(System.Environment.NewLine, matches.Select(m => m.ItemName ?? m.ItemId)),
 					OnYes = ExpandItems
 				}.Show();
 			}
