@@ -33,6 +33,23 @@ namespace Ralbebex.Mobile.UiControls.Enums
         /// <summary>
         ///     Represents the DVSC Summary layout type.
         /// </summary>
-        DVSC_SUMMARYROW
+        DVSC_SUMMARYROW,
+
+        /// <summary>
+        ///     The names the Android swipe list uses for the tier layouts above.
+        /// </summary>
+        StopTier = STOPTIERMODEL,
+        Job = JOBTIERMODEL,
+        ItemTier = ITEMTIERMODEL,
+        DVSCSummaryRow = DVSC_SUMMARYROW,
+
+        /// <summary>
+        ///     Stop rows by the kind of stop, and the one-row text and two-row DVSC layouts.
+        /// </summary>
+        Break,
+        Delivery,
+        Pickup,
+        SingleRowText,
+        TwoRowDVSC
     }
 }

@@ -18,6 +18,14 @@ namespace Ralbebex.Mobile.UiControls.SwipeElements
 
         #endregion
 
+        /// <summary>
+        /// The action types a swipe list compares a button's ActionType with.
+        /// </summary>
+        public static class ActionTypeEnum
+        {
+            public const int Undo = (int)ButtonActionType.UNDO;
+        }
+
         #region Constructors
 
 

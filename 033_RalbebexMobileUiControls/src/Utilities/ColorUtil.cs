@@ -28,7 +28,7 @@ namespace Ralbebex.Mobile.UiControls.Utilities
         /// </summary>
         /// <param name="color">the color</param>
         /// <param name="ratio">The darker ratio. Must be between 0 and 1</param>
-        public static Color DarkerColor(Color color, double ratio)
+        public static Color DarkerColor(this Color color, double ratio)
         {
             // A ratio outside (0, 1] returns the color unchanged; 1 gives black.
             if ((ratio <= 0) || (ratio > 1))

@@ -27,6 +27,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Math = Java.Lang.Math;
 using Stopwatch = System.Diagnostics.Stopwatch;
+using Activity = Android.App.Activity;
 using View = Android.Views.View;
 using ListView = Android.Widget.ListView;
 using Orientation = Android.Content.Res.Orientation;

@@ -19,5 +19,17 @@ namespace GARVEVEX.Foundation.Ui.Controls.Droid.Helpers
                 .WithEndAction(new Java.Lang.Runnable(() => onEnd?.Invoke()))
                 .Start();
         }
+
+        /// <summary>
+        /// Fades the view out; onEnd runs when it is gone.
+        /// </summary>
+        public static void AnimateViewDisapear(View view, Action onEnd)
+        {
+            view.Animate()
+                .Alpha(0)
+                .SetDuration(DurationMs)
+                .WithEndAction(new Java.Lang.Runnable(() => onEnd?.Invoke()))
+                .Start();
+        }
     }
 }

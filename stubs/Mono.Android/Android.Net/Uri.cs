@@ -1,7 +1,7 @@
 // Stand-in for the Android runtime (Mono.Android): android.net.Uri over System.Uri.
 namespace Android.Net
 {
-	public class Uri : Java.Lang.Object
+	public class Uri : Java.Lang.Object, Android.OS.IParcelable
 	{
 		readonly string text;
 

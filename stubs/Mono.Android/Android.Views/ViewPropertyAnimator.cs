@@ -6,6 +6,7 @@ namespace Android.Views
 	public partial class View
 	{
 		public float TranslationX { get; set; }
+		public float Alpha { get; set; } = 1;
 
 		public ViewPropertyAnimator Animate () => new ViewPropertyAnimator (this);
 	}
@@ -13,7 +14,7 @@ namespace Android.Views
 	public sealed class ViewPropertyAnimator : Java.Lang.Object
 	{
 		readonly View view;
-		float? translationX;
+		float? translationX, alpha;
 		Java.Lang.IRunnable endAction;
 
 		internal ViewPropertyAnimator (View view)
@@ -22,6 +23,7 @@ namespace Android.Views
 		}
 
 		public ViewPropertyAnimator TranslationX (float value) { translationX = value; return this; }
+		public ViewPropertyAnimator Alpha (float value) { alpha = value; return this; }
 		public ViewPropertyAnimator SetDuration (long duration) => this;
 		public ViewPropertyAnimator WithEndAction (Java.Lang.IRunnable runnable) { endAction = runnable; return this; }
 
@@ -29,6 +31,8 @@ namespace Android.Views
 		{
 			if (translationX.HasValue)
 				view.TranslationX = translationX.Value;
+			if (alpha.HasValue)
+				view.Alpha = alpha.Value;
 			if (endAction != null)
 				ActivityThread.Post (endAction.Run);
 		}

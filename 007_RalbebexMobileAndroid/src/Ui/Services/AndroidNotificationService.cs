@@ -9,6 +9,7 @@ using Android.Content;
 using Android.OS;
 using Ralbebex.Mobile.Ui.Services;
 using Ralbebex.Mobile.Core.Interfaces;
+using GARVEVEX.Foundation.Core.Interfaces;
 using Ralbebex.Mobile.Ui.Enums;
 using Ralbebex.Mobile.Android.Ui.Activities;
 
