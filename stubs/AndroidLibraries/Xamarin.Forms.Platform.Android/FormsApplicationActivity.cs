@@ -10,7 +10,7 @@ namespace Xamarin.Forms.Platform.Android
 	public class FormsApplicationActivity : Activity
 	{
 		Xamarin.Forms.Application application;
-		bool started;
+		bool started, stopped;
 		Page visiblePage;
 
 		protected void LoadApplication (Xamarin.Forms.Application application)
@@ -109,27 +109,30 @@ namespace Xamarin.Forms.Platform.Android
 			base.OnCreate (savedInstanceState);
 		}
 
+		/// <summary>The first start starts the Forms application; a start after a stop resumes it.</summary>
 		protected override void OnStart ()
 		{
 			base.OnStart ();
-			if (application != null && !started) {
+			if (application == null)
+				return;
+			if (!started) {
 				started = true;
 				application.SendStart ();
 				UpdateVisiblePage ();
-			}
-		}
-
-		protected override void OnResume ()
-		{
-			base.OnResume ();
-			if (application != null && started)
+			} else if (stopped) {
 				application.SendResume ();
+			}
+			stopped = false;
 		}
 
-		protected override void OnPause ()
+		/// <summary>The activity out of sight: the Forms application sleeps.</summary>
+		protected override void OnStop ()
 		{
-			base.OnPause ();
-			application?.SendSleep ();
+			base.OnStop ();
+			if (application == null || !started)
+				return;
+			stopped = true;
+			application.SendSleep ();
 		}
 
 		protected override void OnDestroy ()
