@@ -152,7 +152,7 @@ namespace Android.App
 		static Service GetService (Intent intent, bool create)
 		{
 			var type = intent.ComponentType;
-			if (type == null || !typeof (Service).IsAssignableFrom (type))
+			if (!IsService (intent))
 				return null;
 			lock (services) {
 				if (!services.TryGetValue (type, out var service) && create) {
@@ -164,12 +164,12 @@ namespace Android.App
 			}
 		}
 
+		/// <summary>The service starts (created when it is not running) and hears of the intent, on the main thread.</summary>
 		public static ComponentName StartService (Intent intent)
 		{
-			var service = GetService (intent, true);
-			if (service == null)
+			if (!IsService (intent))
 				return null;
-			service.OnStartCommand (intent, 0, Interlocked.Increment (ref startId));
+			Post (() => GetService (intent, true).OnStartCommand (intent, 0, Interlocked.Increment (ref startId)));
 			return intent.Component;
 		}
 
@@ -190,18 +190,23 @@ namespace Android.App
 			service.OnDestroy ();
 		}
 
-		/// <summary>Creates the service when asked (AutoCreate) and hands its binder to the connection on the main thread.</summary>
+		/// <summary>On the main thread: creates the service when asked (AutoCreate) and hands its binder to the connection.</summary>
 		public static bool BindService (Intent intent, IServiceConnection connection, Bind flags)
 		{
-			var service = GetService (intent, flags.HasFlag (Bind.AutoCreate));
-			if (service == null)
+			if (!IsService (intent))
 				return false;
-			lock (connections)
-				connections [connection] = service;
-			var binder = service.OnBind (intent);
-			Post (() => connection.OnServiceConnected (intent.Component, binder));
+			Post (() => {
+				var service = GetService (intent, flags.HasFlag (Bind.AutoCreate));
+				if (service == null)
+					return;
+				lock (connections)
+					connections [connection] = service;
+				connection.OnServiceConnected (intent.Component, service.OnBind (intent));
+			});
 			return true;
 		}
+
+		static bool IsService (Intent intent) => intent.ComponentType != null && typeof (Service).IsAssignableFrom (intent.ComponentType);
 
 		public static void UnbindService (IServiceConnection connection)
 		{
