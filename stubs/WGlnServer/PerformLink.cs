@@ -10,19 +10,28 @@ namespace WGlnServer
 {
     public static partial class Program
     {
-        /// <summary>
-        /// Reads the (gzip) request named by xxx-pl-syncType and answers with the reply element of
-        /// that sync type for the request's organisation and message, holding the record lists of
-        /// data/performlink/&lt;type&gt;.xml when the file exists; gzip again when the device asked so.
-        /// </summary>
         static void PerformLink(HttpListenerContext context)
         {
             var request = context.Request;
-            bool compress = request.Headers["xxx-pl-compress"] == "1";
-            string syncType = (request.Headers["xxx-pl-syncType"] ?? "").ToLowerInvariant();
-            Stream body = compress ? new GZipStream(request.InputStream, CompressionMode.Decompress) : request.InputStream;
+            byte[] bytes = PerformLink(request.Headers["xxx-pl-syncType"], request.Headers["xxx-pl-compress"] == "1", request.InputStream);
+            context.Response.StatusCode = 200;
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// Reads the (gzip) request of the sync type and answers with the reply element of that
+        /// sync type for the request's organisation and message, holding the record lists of
+        /// data/performlink/&lt;type&gt;.xml when the file exists; gzip again when the device asked so.
+        /// </summary>
+        public static byte[] PerformLink(string syncType, bool compress, Stream input)
+        {
+            syncType = (syncType ?? "").ToLowerInvariant();
+            Stream body = compress ? new GZipStream(input, CompressionMode.Decompress) : input;
             string xml = new StreamReader(body, Encoding.UTF8).ReadToEnd();
-            Console.WriteLine($"POST {request.Url.AbsolutePath} {syncType}: {xml}");
+            Console.WriteLine($"POST sync/performlink {syncType}: {xml}");
             var plRequest = XElement.Parse(xml);
             string root;
             switch (syncType)
@@ -44,18 +53,12 @@ namespace WGlnServer
             string text = reply.ToString(SaveOptions.DisableFormatting);
             Console.WriteLine($"=> {text}");
             byte[] bytes = Encoding.UTF8.GetBytes(text);
-            if (compress)
-            {
-                var zipped = new MemoryStream();
-                using (var gzip = new GZipStream(zipped, CompressionMode.Compress))
-                    gzip.Write(bytes, 0, bytes.Length);
-                bytes = zipped.ToArray();
-            }
-            context.Response.StatusCode = 200;
-            context.Response.ContentType = "application/octet-stream";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            if (!compress)
+                return bytes;
+            var zipped = new MemoryStream();
+            using (var gzip = new GZipStream(zipped, CompressionMode.Compress))
+                gzip.Write(bytes, 0, bytes.Length);
+            return zipped.ToArray();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace WGlnServer
             GetProfile = 50, DeviceConnect = 53, VerifyPhoneNumber = 58, ScanRouteSubmit = 200, ScanRouteValidate = 201;
         const string OK = "0", NOT_OK = "1", ROUTE_NOT_FOUND = "14", MSG_ATTACHED = "9";
 
-        static string dataFolder;
+        static string dataFolder = Path.Combine(AppContext.BaseDirectory, "data");
 
         /// <summary>
         /// Usage: WGlnServer [--port N] [--data FOLDER]; listens on http://127.0.0.1:N/ until stopped.
@@ -24,7 +24,7 @@ namespace WGlnServer
         public static void Main(string[] args)
         {
             string port = Arg(args, "--port") ?? "8085";
-            dataFolder = Arg(args, "--data") ?? Path.Combine(AppContext.BaseDirectory, "data");
+            dataFolder = Arg(args, "--data") ?? dataFolder;
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             listener.Start();
@@ -135,8 +135,12 @@ namespace WGlnServer
                         resp.Add(new XAttribute("Name", (string)mlw.Attribute("Id") ?? ""), new XAttribute("OrgName", "Stand-in Org"),
                             new XAttribute("GroupName", "Stand-in Group"));
                     resp.Add(Config(mlw));
+                    // A first sync brings each list the device keeps in a file: one enabled module,
+                    // no licences and no receipt formats.
                     if (cmd == Sync)
-                        resp.Add(ServerMetaData(authority), RestServices(authority));
+                        resp.Add(ServerMetaData(authority), RestServices(authority),
+                            new XElement("Modules", new XElement("Module", new XAttribute("Name", "Routing"), new XAttribute("Enabled", "true"))),
+                            new XElement("Licenses"), new XElement("ReceiptFormats"));
                     break;
                 case AuthTicket:
                     resp.Add(new XAttribute("UTCOffset", "0"), new XElement("AuthTicket",

@@ -153,7 +153,7 @@ namespace GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker
                 foreach (var ifaceEvent in iface.GetEvents())
                 {
                     var add = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, ifaceEvent.GetAddMethod())];
-                    var evt = EventsOf(type).First(e => e.GetAddMethod(true) == add);
+                    var evt = EventsOf(type).First(e => e.GetAddMethod(true)?.MethodHandle == add.MethodHandle);
                     foreach (var attr in ifaceEvent.GetCustomAttributes<PublishesAttribute>())
                         members.Events.Add((evt, attr.EventName));
                 }
