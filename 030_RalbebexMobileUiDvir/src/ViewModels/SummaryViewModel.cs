@@ -8,6 +8,7 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Models;
 using Ralbebex.Mobile.Dvir.Model.Enums;
 using Ralbebex.Mobile.Dvir.Model.Models;
+using static Ralbebex.Mobile.Dvir.Model.Enums.ModelEnums;
 using Ralbebex.Mobile.Ui.Core.Views;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
 using Ralbebex.Mobile.Ui.Dvir.Models;
@@ -94,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
         public Command SignatureCommand => new Command(async o => await OnSignatureButtonClicked());
 
-        public XButtonStyle SignatureButtonStyle => (HasSignature) ? XButtonStyle.Success : XButtonStyle.Danger;
+        public XButtonStyle SignatureButtonStyle => (HasSignature) ? XButtonStyle.Primary : XButtonStyle.Destructive;
 
         bool hasSignature;
 
@@ -198,7 +199,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
             switch (actionType)
             {
-                case ButtonActionType.Replace:
+                case ButtonActionType.REPLACE:
                     DialogBase replacedialog = new ConfirmationDialog();
                     replacedialog.Message = "Summary_ReplaceAsset";
                     replacedialog.OnOk = () =>
@@ -216,7 +217,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
                     replacedialog.Show();
 
                     break;
-                case ButtonActionType.Remove:
+                case ButtonActionType.REMOVE:
                     if (assetType == AssetTypeEnum.Truck)
                     {
                         var removedialog = new YesNoDialog
