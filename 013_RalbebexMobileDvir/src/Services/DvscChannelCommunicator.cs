@@ -27,9 +27,10 @@ namespace Ralbebex.Mobile.Dvir.Services
         } 
 
         /// <summary>
-        /// Server metadata is looked up by the base channel name, not by the "DVSC" override.
+        /// Server metadata is the REST channel of this communicator's name ("DVSC") in the sync's
+        /// server list.
         /// </summary>
-        public override SyncResponseServerMetaDataBase MetaData => Config.ServerData.GetChannel(base.Channel);
+        public override SyncResponseServerMetaDataBase MetaData => Config.ServerData.GetChannel(Channel);
 
         /// <summary>
         /// Only these three commands go out as JSON; every other command takes the non-JSON path of

@@ -59,11 +59,13 @@ namespace Ralbebex.Tests.Communication
             var config = CommTestContainer.Start(new StandInServer());
             config.ApplicationInfo.Environment = Mobile.Core.Enums.Environment.Production;
             config.ServerData = StandInServer.ServerData();
+            Mobile.Dvir.Services.DvscRegistrar.RegisterServices();
             var balancer = Resolver.Resolve<ILoadBalancer>();
 
             Assert.Equal("https://prod.mobilehost.example/Enterprise/LocateService/dochandler.aspx", balancer.GetServerUrlForCommand(Commands.Sync));
             Assert.Equal("http://127.0.0.1:8085/MLW/dochandler.aspx", balancer.GetServerUrlForCommand(Commands.Arrive));
             Assert.Equal("http://127.0.0.1:8085/Tracking/dochandler.aspx", balancer.GetServerUrlForCommand(Commands.TrackingGps));
+            Assert.Equal("http://127.0.0.1:8085/dvsc/Security/Login", balancer.GetServerUrlForCommand(Commands.AltLogin));
             Assert.Throws<NotImplementedException>(() => balancer.GetServerUrlForCommand(Commands.VoidStop));
             Assert.False(balancer.QueueMessage(Commands.Login));
             Assert.True(balancer.QueueMessage(Commands.Arrive));
