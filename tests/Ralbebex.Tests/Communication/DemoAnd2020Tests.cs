@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using GARVEVEX.Foundation.Core.Interfaces;
+using GARVEVEX.Foundation.Core.UnityExt;
+using GARVEVEX.Foundation.Core.Xml;
+using Ralbebex.Mobile.Communication.Enums;
+using Ralbebex.Mobile.Communication.Helpers;
+using Ralbebex.Mobile.Communication.Interfaces;
+using Ralbebex.Mobile.Communication.Messages;
+using Ralbebex.Mobile.Core.Enums;
+using Ralbebex.Mobile.Routing.Interfaces;
+using Ralbebex.Mobile.Routing.Messages;
+using Ralbebex.Mobile.Routing.Services;
+using Ralbebex.Tests.CoreModel;
+using Xunit;
+
+namespace Ralbebex.Tests.Communication
+{
+    [Collection("Resolver")]
+    public class DemoAnd2020Tests
+    {
+        [Fact]
+        public async Task InDemoModeTheLoginAndRouteAreAnsweredFromTheDriversDemoFiles()
+        {
+            var server = new StandInServer();
+            var config = CommTestContainer.Start(server);
+            config.ApplicationInfo.Environment = Mobile.Core.Enums.Environment.Demo;
+            config.DeviceInfo.DriverId = "demo";
+            var demoFolder = Directory.CreateDirectory(Path.Combine(CoreModelContainer.Folder, "Demo", "demo")).FullName;
+            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Demo", "demo")))
+                File.Copy(file, Path.Combine(demoFolder, Path.GetFileName(file)));
+            Resolver.RegisterSingleton(Stub<IPermissionService>.Create(name => name == "HasStoragePermission" ? true : null));
+            CoreModelContainer.Files.AddPublicDemoFolder();
+            var events = Resolver.Resolve<CommEvents>();
+            var comm = Resolver.Resolve<ICommunicator>();
+
+            await comm.SendMessage(new LoginRequest { Id = "demo" }, false);
+            await comm.SendMessage(new RequestRouteRequest { Id = "demo" }, false);
+
+            Assert.True(await Wait.Until(() => events.Received.Count == 3));
+            Assert.Equal(File.ReadAllText(Path.Combine(demoFolder, "AdminConfig.xml")), events.Received[0].ResponseBody);
+            Assert.True(comm.ValidateResponse(Serializer.Deserialize<LoginResponse>(events.Received[0].ResponseBody), Commands.Login));
+            Assert.Contains("<MLRoute Id=\"R100\"", events.Received[1].ResponseBody);
+            Assert.Contains("<FieldData>", events.Received[2].ResponseBody);
+            Assert.Empty(server.Posts);
+        }
+
+        [Fact]
+        public async Task In2020ModeALoginIsAnsweredOnTheDeviceAfterTheAdminSync()
+        {
+            var server = new StandInServer();
+            var config = CommTestContainer.Start(server, "<wGlnResponseCfg t2020serverurl=\"http://127.0.0.1:8085\" />");
+            config.ApplicationInfo.ApplicationMode = ApplicationMode.T2020;
+            Resolver.RegisterSingleton<IDriverOptionsService, DriverOptionsService>();
+            Resolver.RegisterSingleton<IRoutingService, RoutingService>();
+            Resolver.RegisterSingleton<IPollService, MLPollService>();
+            Resolver.RegisterSingleton<Mobile.Persistence.Routing.Services.IRoutingDatabaseService, Mobile.Persistence.Routing.Services.RoutingDatabaseService>();
+            var events = Resolver.Resolve<CommEvents>();
+
+            await Resolver.Resolve<ICommunicator>().SendMessage(new LoginRequest { Id = "D1", SyncRequired = true }, false);
+
+            Assert.True(await Wait.Until(() => events.Received.Count == 1));
+            Assert.Equal(Commands.Login, events.Received[0].Command);
+            Assert.True(WGlnCommHelper.IsValidResponse(Serializer.Deserialize<LoginResponse>(events.Received[0].ResponseBody), Commands.Login));
+            Assert.Equal(("http://127.0.0.1:8085/sync/performlink", "admin"), server.Posts.Single());
+        }
+    }
+}
