@@ -21,6 +21,11 @@ namespace Ralbebex.Mobile.Ui.Models
     [System.Diagnostics.DebuggerDisplay("{ToString()}")]
     public class ItemTierModel : SwipeTierModelBase, ICacheableSwipeTierModel
     {
+        /// <summary>
+        /// How the 2020 pallet count page is opened: to pick a count, or to take the whole pallet.
+        /// </summary>
+        public enum T2020ViewMode { PICKUP, FORCE_DELIVERY }
+
         #region Constructor
         public ItemTierModel(Item item)
         {

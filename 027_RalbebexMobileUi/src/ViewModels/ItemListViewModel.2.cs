@@ -70,10 +70,14 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 itemsToService = new List<ItemTierModel> {itModel};
             }
 
+            // The items of the set that the action applies to.
+            List<Item> GetClosingAction(ButtonActionType action) =>
+                itemsToService.Select(i => i.Item).Where(i => GetAvailableStatusesForItem(i).Contains(action)).ToList();
+
             switch ((ButtonActionType)actionType)
             {
                 case ButtonActionType.Service:
-                    SetBusy(true, serviceAllChecked ? Localization.GetString("Common_ProcessingItems", debug: false) : null);
+                    SetBusy(true, serviceAllChecked ? Localization.GetString("Common_ProcessingItems", logMissing: false) : null);
                     // The busy indicator is set at once, and the completion is posted to the main
                     // thread because it can open dialogs.
                     Device.BeginInvokeOnMainThread(() => CompleteOrShowBarcodeMessage(itemsToService, null));
@@ -85,72 +89,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         i => FDUtil.ItemFDExist(i, "View")))
                         break;
 
+                    // Each checked item's View forms are shown in turn, once its job has begun.
                     Task.Run(async () => await BeginJobIfRequired(itemsToService.First().Item.ParentJob, async () =>
                     {
-                        var opts = new List<Option>();
-                        List<FieldDataForm> forms = new List<FieldDataForm>();
-
-                        foreach (var item in itemsToService)
+                        foreach (var item in itemsToService.Where(i => FDUtil.ItemFDExist(i.Item, "View")))
                         {
-                            string parentNo = item.Item.ParentStop?.OrderNumber + "/" + item.Item.ParentJob.JobNumber + (!string.IsNullOrEmpty(item.Item.ParentStop?.StopName) ? " @ " + item.Item.ParentStop?.StopName : string.Empty);
-                            // opts is reassigned on every pass, so after the loop it holds only
-                            // the last item's forms, while forms collects the forms of every item.
-                            opts = (await FDFormUtil.FDFormsForItemAsync(item.Item, FormAction.View)).Select(x => new Option(x.FormName, 0, false, parentNo, itemsToService.Count > 1)).ToList();
-                            forms.AddRange((await FDFormUtil.FDFormsForItemAsync(item.Item, FormAction.View)));
+                            await FDUtil.ShowItemFD(item.Item, "View", null);
                         }
-                        if (forms.Count == 0)
-                        {
-                            DialogService.ShowAlert(Localization.GetString("NoFormsAssociated"));
-                        }
-                        else
-                        {
-                            // Walks from the end so RemoveAt(i) never shifts an index still to be
-                            // visited. An entry is dropped when another entry has the same text,
-                            // which leaves the lowest-index copy of each duplicate. With texts A,
-                            // B, A, i = 2 matches k = 0 and index 2 goes, giving A, B.
-                            for (int i = opts.Count - 1; i >= 0; i--)
-                            {
-                                for (int k = 0; k < opts.Count; k++)
-                                {
-                                    var x = opts[i].ToString();
-                                    var y = opts[k].ToString();
-                                    if (k != i && string.Compare(x, y, StringComparison.Ordinal) == 0)
-                                    {
-                                        opts.RemoveAt(i);
-                                        // forms is trimmed at the same index as opts, so a picked
-                                        // OptionIndex can still be used to index forms.
-                                        forms.RemoveAt(i);
-                                        break;
-                                    }
-                                }
-                            }
-
-                            var picker = new OptionPickerDialog(opts)
-                            {
-                                Title = "FieldData_Forms",
-                                OnSelection = new Action<List<Option>>((options) =>
-                                {
-                                    if (options?.Count > 0)
-                                    {
-                                        // OptionIndex is used directly as an index into forms, so
-                                        // it must match the position of the form after the
-                                        // duplicate removal above.
-                                        var form = forms[options[0].OptionIndex];
-                                        // The chosen form is applied to every checked item that
-                                        // carries a View form with that name, not just to the item
-                                        // it was listed under.
-                                        foreach (var item in itemsToService.Where(i => FDFormUtil.ItemHasFDForm(i.Item, FormAction.View, form.FormName)))
-                                        {
-                                            ItemStatusUtil.SendFormsForApproval(item.Item, FormAction.View, null);
-                                            FormPickerUtil.ExecuteFormAction(form.FormName, item.Item.ParentJob, item.Item, FormAction.View, false, this);
-                                        }
-                                    }
-                                })
-                            };
-
-                            await picker.ShowAsyncOnUI();
-                        }
-
                     },null));
                     break;
                 case ButtonActionType.Depart:
@@ -171,10 +116,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     break;
 
                 case ButtonActionType.T2020LoadOrUnloadPallet:
-                    BeginJobIfRequired(itModel.Item.ParentJob, ()=> GoToAddItemPalletCountPage(ItemModel.T2020ViewMode.PICKUP, itModel), null);
+                    BeginJobIfRequired(itModel.Item.ParentJob, ()=> GoToAddItemPalletCountPage(ItemTierModel.T2020ViewMode.PICKUP, itModel), null);
                     break;
                 case ButtonActionType.T2020UnloadAllPallet:
-                    BeginJobIfRequired(itModel.Item.ParentJob, () => GoToAddItemPalletCountPage(ItemModel.T2020ViewMode.FORCE_DELIVERY, itModel), null);
+                    BeginJobIfRequired(itModel.Item.ParentJob, () => GoToAddItemPalletCountPage(ItemTierModel.T2020ViewMode.FORCE_DELIVERY, itModel), null);
                     break;
                 case ButtonActionType.T2020PalletBreak:
 
@@ -187,7 +132,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case ButtonActionType.RunOut:
                     // Only the last entry of itemsToService gets the RunOut status. With
                     // service-all, the other checked items are left unchanged.
-                    BeginJobIfRequired(itModel.Item.ParentJob, () => SetStatus(ItemStatusUtil, itemsToService.Last().Item, RoutingStatus.RunOut, new CompleteOption()), null);
+                    BeginJobIfRequired(itModel.Item.ParentJob, () => ItemStatusUtil.SetItemStatus(itemsToService.Last().Item, RoutingStatus.RunOut), null);
                     break;
                 case ButtonActionType.View_Forms:
                     ReviewForms(itModel);
@@ -236,6 +181,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     ResetList();
                 }
             }.ShowAsyncOnUI();
+        }
+
+        /// <summary>
+        /// The count of a pallet to load or unload is taken on the split item page; unloading the
+        /// whole pallet leaves no count to choose.
+        /// </summary>
+        private void GoToAddItemPalletCountPage(ItemTierModel.T2020ViewMode mode, ItemTierModel itModel)
+        {
+            Navigation.LaunchPageOnMainThread(SplitItemPage.Resolve(Container, itModel.Item, mode == ItemTierModel.T2020ViewMode.PICKUP, this));
         }
 
         private void ReviewForms(ItemTierModel itModel)
@@ -584,7 +538,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     }
                     else
                     {
-                        PlatformSpecificService.GoodBeep(shouldVibrate: true);
+                        PlatformSpecificService.GoodBeep();
                     }
                     
                     var dialog = BreakOrServicePalletPopup(itemTM,true);
