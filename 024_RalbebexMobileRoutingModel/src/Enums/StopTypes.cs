@@ -155,5 +155,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         UnplannedCustomerStop = 1077,
         WirelessGPS = 1078,
         ReconcilePickup = 1079,
+        PickUpDropOff = 1080,
     }
 }

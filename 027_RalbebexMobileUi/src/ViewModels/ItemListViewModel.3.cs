@@ -241,7 +241,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // When aggressive tones are on and every counted item now has a final status, a second
             // good beep marks the stop as fully scanned; reconcile stops count only items of
             // reconcile-pickup jobs.
-            if (Config.EnableAggressiveTones && (Route.SelectedStop.IsReconcileStop ? Route.SelectedStop.Jobs.Where(j => j.ParentJob.JobType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.ReconcilePickup) : Route.SelectedStop.Jobs).SelectMany(j => j.Items).All(i => i.HasFinalStatus))
+            if (Config.EnableAggressiveTones && (Route.SelectedStop.IsReconcileStop ? Route.SelectedStop.Jobs.Where(j => j.JobType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.ReconcilePickup) : Route.SelectedStop.Jobs).SelectMany(j => j.Items).All(i => i.HasFinalStatus))
             {
                 // The second beep is posted to the main thread so it sounds after the first
                 // instead of overlapping it on the calling thread.
@@ -258,7 +258,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         RefreshList();
                     }
-                }, showForm: showPurposeForm);
+                }, showPurposeForm: showPurposeForm);
             }
             else
             {
@@ -761,9 +761,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     SetBusy(true, "StopDetail_CompletingStop");
 
                     // The completion runs off the UI thread while the busy indicator is shown.
-                    await Task.Run(() =>
+                    await Task.Run(async () =>
                     {
-                        Routing.Routing.SetComplete(Route.SelectedStop, ((SessionService)Session).Unit);
+                        await Routing.SetCompleteForStop(Route.SelectedStop);
                         return Route.SelectedStop.Jobs;
                     });
 
@@ -778,8 +778,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     DoneIsEnabled = false;
                     KeepBusy = true;
                     await stopUtil.SetComplete(Route.SelectedStop,
-                        OnCloseStopSuccess: () => OnSetCompleteFinished(true),
-                        OnCloseStopFailure: () => CloseStopFail());
+                        uiAction: () => OnSetCompleteFinished(true),
+                        onCancel: () => CloseStopFail());
                 }
                 else
                 {

@@ -234,7 +234,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                 // The items are rebuilt after the filter may have changed, so the list shows the
                 // pallet's children instead of the pallet.
-                ResetItems(resetFilteredItems: true);
+                ResetItems(reloadUnfiltered: true);
                 RefreshList();
                 SetBusy(false);
             });
@@ -401,7 +401,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     ResetItems(true);
                     RefreshList();
 
-                    selectedItemsToRestore.ForEach((i) => GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve<IEventAggregatorService>().Publish(new EditItemsSubmittedArgs() { Item = i }));
                 };
                 dlg.OnCancel = () =>
                 {
@@ -589,7 +588,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // can call it later with the same values.
             void ProcessUnknownBarcode()
             {
-                if (stop.IsReconciling)
+                if (stop.IsReconcileStop)
                 {
                     ProcessUnknownReconcileBarcode(stop, barcode, isScanned);
                 }

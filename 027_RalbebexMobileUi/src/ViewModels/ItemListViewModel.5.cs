@@ -302,6 +302,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // QR codes still select items, but they are not reported to ItemScanNotFound as a
                 // scanned barcode.
                 bool isScanned = result.Symbology != Symbology.QrCode;
+                // A matched row is handled as a scan of it.
+                Task TouchItem(ItemTierModel model) => OnItemScanned(model, scanValue);
                 bool found = false;
                 ItemTierModel foundItem = null;
                 ItemTierModel foundNotPending = null;
@@ -351,7 +353,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             }
                             // A wrong customer only blocks items that are not scanned yet. If scan
                             // warnings are off, it beeps and carries on as if it matched.
-                            if (Config.ValidateCustomer && !IsExpectedCustomer(parserResult.CustomerNumber))
+                            if (Config.ValidateCustomer && !IsScannedForCurrentCustomer(parserResult.CustomerNumber))
                             {
                                 if (!itModel.Item.IsScanned)
                                 {
@@ -379,7 +381,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         if (!string.IsNullOrEmpty(itModel.Item.GTIN) && Config.GS1ScanRequired)
                         {
                             var gtinResult = (item as T2020ItemTierModel).MatchGTIN(result.Barcode);
-                            if (!gtinResult.valid)
+                            if (!gtinResult.Item2)
                             {
                                 BadBeep();
                                 var gtinDialog = new WarningDialog
@@ -392,7 +394,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                                 // can tell this case apart from "not found", which returns null.
                                 return itModel.Item;
                             }
-                            found = gtinResult.scanned;
+                            found = gtinResult.Item1;
                             foundItem = itModel;
                         }
                         else
@@ -542,7 +544,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         public bool CanAddItems
         {
-            get { return Route == null || Route.SelectedStop == null || Route.SelectedStop.StopType != StopType.PickUpDropOff; }
+            get { return Route == null || Route.SelectedStop == null || Route.SelectedStop.StopType != StopTypes.PickUpDropOff; }
         }
 
         public bool KeepBusy { get; set; } = false;
@@ -636,7 +638,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             return dialog;
         }
 
-        private readonly bool _doneIsEnabled = true;
+        private bool _doneIsEnabled = true;
 
         public ItemListViewModel() : base()
         {

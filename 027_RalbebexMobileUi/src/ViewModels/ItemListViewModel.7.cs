@@ -227,7 +227,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 AddItem(null, barcode, false, isScanned, true);
                 return;
             }
-            if(IsLoadCart && GetCartItem(barcode, out var existingItem)) {
+            if(IsLoadCart && TryFindItem(barcode, out var existingItem)) {
                 var loadCart = new WarningDialog();
                 loadCart.PlayBadBeep = true;
                 loadCart.RawMessage = Localization.Format("LoadCart_BarcodeFoundOnOtherStop", existingItem.ParentStop.StopName, barcode);

@@ -52,6 +52,18 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		[ExcludeFromCodeCoverage]
 		public void OnCustomerNumberScanned(string scanValue, bool isScanned, IItemView page)
 		{
+			// The row matching the scan; else, in load-cart mode, the matching item of the cart
+			// group's stops; else the scan is reported as not found.
+			ItemTierModel GetFromScannedDataItem(string value, IItemView view) =>
+				UnfilteredItems.OfType<ItemTierModel>().FirstOrDefault(i => i.Match(value));
+			ItemTierModel GetScannedDataItem(ItemTierModel model, string value, bool scanned, IItemView view) =>
+				IsLoadCart && TryFindItem(value, out var item) ? ItemTierModelFactory.Create(item, Container, Config, null) : model;
+			Task DataScannedDataItem(string value, IItemView view)
+			{
+				ItemScanNotFound(value, isScanned);
+				return Task.CompletedTask;
+			}
+
 			var itModel = GetFromScannedDataItem(scanValue, page);
 
 			async Task onProcess(ItemTierModel itModel)

@@ -576,7 +576,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // one item selected.
                 Items.ClearCheckedItems();
 
-                OnPropertyChanged(nameof(BaseViewModel.StatusIconIsVisible));
+                OnPropertyChanged(nameof(StatusIconIsVisible));
                 // this forces an update to the UI
                 OnListEntryCheckUpdate();
 
