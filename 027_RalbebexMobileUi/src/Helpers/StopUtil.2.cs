@@ -328,8 +328,6 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         ? stop.ParentTrip.ParentRoute.RouteStartedTime
                         : GetMaxServiceEndTime(stop);
 
-                    FormUtils.CheckSubmitFormPayload(stop.HasFd, isAutoEnroute, FDUtil.ApplyFormDataToStop, stop);
-
                     await Task.Factory.StartNew(() => { Routing.SetEnrouteForStop(stop); });
 
                     uiAction();
@@ -359,8 +357,6 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     try
                     {
                         await Task.Factory.StartNew(() => { Routing.SetEnrouteForStop(stop); });
-
-                        GeosenseService.SafeAutoArrive(route);
 
                         uiAction();
                     }
@@ -543,6 +539,25 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         break;
                 }
             }
+        }
+
+        /// <summary>
+        /// After the en route time of a stop that is not the start depot: one second past the
+        /// latest departure from a finished stop, or the route start when none is finished.
+        /// </summary>
+        private DateTime GetMaxServiceEndTime(Stop stop)
+        {
+            var route = stop.ParentTrip.ParentRoute;
+            var validStops = route.ServicedTrip.Stops.Where(s => s.HasFinalStatus);
+            return validStops.Any() ? validStops.Max(s => s.DepartTime).AddSeconds(1) : route.RouteStartedTime;
+        }
+
+        /// <summary>
+        /// The arrive is applied, then the stop list is told of it (PostAutoArriveUpdate).
+        /// </summary>
+        private void FinalizeArriveStatus(Stop stop, AutoStatusEndEventArgs args)
+        {
+            ApplyArrive(stop, false, () => PostUpdateUIUpdateEvent?.Invoke(this, args), true);
         }
 
         public async Task OnArrive(Stop stop, bool invokeManualArriveFD, bool isAutoArrive = false)

@@ -114,18 +114,18 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // normally on a background thread.
             if ((openStops = OpenStopsAtFinalDepot(stop)) == null)
             {
-                await Task.Run(() => Arrive(stop, onComplete));
+                await Task.Run(() => CheckArrive(stop, onComplete));
             }
             else if (FDFormInstanceUtil.GetInstancesWithState(FormState.DRAFT).Any())
             {
                 var fdDialog = new YesNoDialog() {
                         Title = "OptionalForms_NotSubmitted_Title",
                         Message = "OptionalForms_NotSubmitted_Text",
-                        OnYes = () => DoKeepOpenStop(stop,onComplete,openStops)
+                        OnYes = () => CheckForMissRemainingStops(stop, onComplete, openStops.ToList())
                 };
                 fdDialog.Show();
             } else {
-                CheckForMissRemainingStops(stop, onComplete, openStops);
+                CheckForMissRemainingStops(stop, onComplete, openStops.ToList());
             }
         }
 
@@ -193,6 +193,35 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
         }
 
+        /// <summary>
+        /// The stop's jobs not yet begun are begun, then the UI follows.
+        /// </summary>
+        private async Task StartDeliveryStop(Stop stop, Action uiAction)
+        {
+            await Task.Run(() => stop.Jobs.Where(j => !j.IsBeginMessageAlreadySent).ForEach(Routing.SetBeginForJob));
+            Device.BeginInvokeOnMainThread(() => uiAction?.Invoke());
+        }
+
+        /// <summary>
+        /// After a 2020 completion: an authorised signer visit keeps the stop open, the caller's
+        /// action runs, or else the driver is back on the stop list.
+        /// </summary>
+        private void StopComplete(Stop stop, Action authStopCompleteAction, bool authSignerVisitDone)
+        {
+            if (authSignerVisitDone)
+            {
+                DepartAndKeepOpenAuthStop(stop);
+            }
+            else if (authStopCompleteAction != null)
+            {
+                authStopCompleteAction();
+            }
+            else
+            {
+                Navigation.ReturnToPage<StopListPage>(false);
+            }
+        }
+
         public void SetAccept(Stop stop, Action postAcceptAction)
         {
             Routing.SetAcceptForStop(stop, Config.Is2020Mode);
@@ -206,7 +235,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (stop != null && Config.Is2020Mode && Config.RejectOrder)
             {
                 var closeStopReasonViewPage = CloseStopReasonPage.Resolve(Container, new List<Stop> { stop }, RoutingStatus.COMPLETE);
-                closeStopReasonViewPage.OnSubmit = () => OnCloseStopReasonViewPageSubmit(postRejectAction);
+                closeStopReasonViewPage.OnSubmit = () => RejectStop(postRejectAction);
                 await Navigation.PushAsync(closeStopReasonViewPage);
             }
         }
@@ -239,7 +268,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                 if (!Config.EnableGeoStops)
                 {
-                    await FDUtil.ShowStopFD(stop, MissFormAction(casualMiss), () => MissFinalState(stop, uiAction, casualMiss));
+                    await FDUtil.ShowStopFD(stop, MissFormAction(casualMiss), () => ApplyMiss(!casualMiss, stop, uiAction, true));
                     return;
                 }
 
@@ -273,7 +302,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 MissFormAction(casualMiss), 
                 stop, 
                 applyToAllGeo, 
-                () => MissFinalState(stop, uiAction, casualMiss, applyToAllGeo), 
+                () => ApplyMiss(!casualMiss, stop, uiAction, !applyToAllGeo), 
                 singleAction ?? !applyToAllGeo, 
                 uiAction);
 
@@ -310,9 +339,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     setBusy(true);
                     var ru = new RestoreUtil(Container);
-                    // Form data and the open stop are deleted only for stops that were not added
-                    // on the device.
-                    ru.RestoreStop(stop, deleteFormData: !stop.IsAdded, deleteOpenStop: !stop.IsAdded);
+                    ru.RestoreStop(stop);
                     SetSkipForStop(stop);
                     uiAction?.Invoke();
                     setBusy(false);
@@ -361,8 +388,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Without override reasons the screen is not shown and only an error is logged.
             if (new ReasonUtil(Config).HaveSignatureOverrideReasons())
             {
-                var viewModel = new SignatureOverrideReasonViewModel(stop).BuildUp();
-                var view = new SignatureOverrideReasonsPage(viewModel).BuildUp();
+                var viewModel = Container.BuildUp(new SignatureOverrideReasonViewModel(stop));
+                var view = Container.BuildUp(new SignatureOverrideReasonsPage(viewModel));
                 view.OnSubmit = () => Complete2020Stop(stop);
                 Navigation.PushAsync(view);
             }
@@ -519,8 +546,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             stop, 
                             ReceiptFormatType.FINAL_PAYMENTS,
                             () => Task.Run(async () => {
-                                await new StopUpdateRequestBuilder()
-                                    .BuildUp()
+                                await Container.BuildUp(new StopUpdateRequestBuilder())
                                     .SendPaymentsReconcileRequest(stop);
                                 Navigation.PopAsyncOnMainThread();
                                 action();
@@ -680,11 +706,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public async Task CheckForKeepOpenAndCompleteStop(Stop stop, bool checkOdC, Action authStopCompleteAction = null)
         {
             bool authSignerVisitDone = false;
-            // The keep-open page is awaited before completion so any kept-open state is settled
-            // before the stop is completed.
-            await Task.Run(async () => await ShowKeepOpenStopPage(stop));
 
-            await Task.Run(() => CompleteStop2020Async(stop, checkOdC));
+            await Task.Run(() => Routing.SetCompleteForStop(stop, checkOdC));
 
             // authSignerVisitDone is never changed here, so StopComplete always receives false
             // from this path.

@@ -261,6 +261,17 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// Confirm stop finish: in case of one route - complete a stop, in case of several routes - complete all of them depend on the last stop
         /// </summary>
         /// <returns></returns>
+        /// <summary>
+        /// Completes the stops one after the other.
+        /// </summary>
+        public async Task SetCompleteSuccess(List<Stop> stops, Func<Stop, Task> completeStop)
+        {
+            foreach (var stop in stops)
+            {
+                await completeStop(stop);
+            }
+        }
+
         public async Task SetMultiComplete(List<Stop> stops, Action uiAction = null, bool isAutoComplete = false)
         {
             // An empty or null list completes nothing and shows no odometer prompt.
@@ -272,7 +283,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Breaks never ask for the odometer, even when the config asks for it on completion.
             OdometerService.CheckOdometer(checkOdC && !stops.First().IsBreak,
                 Formatter.GetStopOdometerLabel(stops.First().ParentTrip.ParentRoute, "Odometer_End"),
-                () => SetCompleteSuccess(stops, stop => SetComplete(stop, checkOdC, isAutoComplete, uiAction))
+                () => SetCompleteSuccess(stops, stop => SetCompleteSuccess(stop, stop.Status, checkOdC, uiAction, isAutoComplete))
             );
         }
 
@@ -311,7 +322,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 var route = stop.ParentTrip.ParentRoute;
                 bool checkOd = OdometerUtil.CheckEndTrip(Config);
                 var routeUtil = new RouteUtil(Container);
-                routeUtil.CheckForPostTripSafetyCheck(route, () => CheckOdometerValues(checkOd, route));
+                routeUtil.CheckForPostTripSafetyCheck(route, () => OdometerService.CheckOdometer(checkOd,
+                    Formatter.GetStopOdometerLabel(route, "Odometer_End"), () => EndTripAndPopToRoot(route, checkOd)));
             }
         }
 
@@ -333,7 +345,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             // The end-trip message is sent in the background and this method returns without
             // waiting for it.
-            Task.Factory.StartNew(() => _sendEndTripMessage(checkOd, route));
+            Task.Factory.StartNew(() => RouteUtil.EndTrip(Routing, route, false, checkOd));
         }
 
         /// <summary>
@@ -346,14 +358,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // The delay steps run as the callback of the geo field-data check.
             await CheckGeoFd("On_Delay", stop, Config.EnableGeoStops, () =>
                 {
-                    RaiseDelayEvent((s) =>
-                    {
-                        // Returning true from the delay event callback reports that the delay was
-                        // started for that stop.
-                        Routing.StartDelay(s);
-                        return true;
-                    });
-                    OdometerService.CheckOdometer(OdometerUtil.CheckOnDelay(Config), Formatter.GetStopOdometerLabel(stop.ParentTrip.ParentRoute, Rl.On_Delay));
+                    // The delay is started for the stop and every geo stop of it, as EndDelay
+                    // completes it.
+                    stop.GeoStops.ForEach(s => Routing.StartDelay(s));
                     Device.BeginInvokeOnMainThread(uiAction);
                 });
         }

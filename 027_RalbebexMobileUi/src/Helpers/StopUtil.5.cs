@@ -10,6 +10,7 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Model.Enums;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Services;
 using Xamarin.Forms;
@@ -26,7 +27,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // The stop is read by reflection from a private "_stop" field on the delegate's target
             // object; if the target has no such field or it is not a Stop, the current stop is
             // used.
-            var stop = uiAction?.Target?.GetType().GetField("_stop")?.GetValue(uiAction.Target) as Stop ?? Routing?.CurrentStop;
+            var stop = uiAction?.Target?.GetType().GetField("_stop")?.GetValue(uiAction.Target) as Stop ?? Resolver.Resolve<IRoute>()?.SelectedStop;
 
             if (stop == null)
                 return;
@@ -44,7 +45,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // Depot stops, and stops whose trip has no stop list, enroute every stop of
                     // the route; others enroute only the stops of their own trip.
                     if (stop.StopType == StopTypes.STARTDEPOT || stop.ParentTrip?.Stops == null)
-                        goStops.AddRange(Routing?.Stops);
+                        goStops.AddRange(Resolver.Resolve<IRoute>()?.ServicedTrip?.Stops ?? new List<Stop>());
                     else
                         goStops.AddRange(stop.ParentTrip.Stops);
 
@@ -72,9 +73,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 }, CancellationToken.None, TaskCreationOptions.DenyChildAttach, TaskScheduler.Default);
             }
 
-            // Geosense stops, or geosense stops with GPS later on the trip, are not enrouted here;
-            // their time is cleared and the caller's action runs instead.
-            if (!Stop.IsGeosenseOrGeosenceGpsLaterTrip(stop))
+            // Stops that geosense arrives at are not enrouted here; their time is cleared and the
+            // caller's action runs instead.
+            if (!(stop.IsDepot ? Config.EnableAutoArriveAtDepots : Config.EnableAutoArriveAtCustomerStops))
             {
                 stop.EnroutedTime = DateTime.Now;
                 Device.BeginInvokeOnMainThread(async () =>
@@ -83,7 +84,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 });
                 // This status event is sent right after the enroute work is queued, so it can fire
                 // before SetEnrouteAsync has finished.
-                SendUIUpdateStatusEvent();
+                PostUpdateUIUpdateEvent?.Invoke(this, new AutoStatusEndEventArgs { StopsToStatus = new List<Stop> { stop } });
             }
             else
             {
@@ -103,12 +104,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 foreach (var stop in stops)
                 {
-                    // Casual or info stops report an empty stop list to the UI update; other stops
-                    // report their trip's stops, which can be null.
-                    var args = new AutoStatusEndEventArgs() { Stops = stop.IsCasualStopOrInfoStop ? new List<Stop>() : stop.ParentTrip?.Stops };
-                    // Auto arrive needs a location that is not casual and the GeoDepGeosenseManuel
-                    // flag; a stop without a location gives false.
-                    var isAutoArrive = (!stop.Location?.CasualStop ?? false) && stop.GeoDepGeosenseManuel;
+                    // The UI update reports the stop's trip stops, which can be null.
+                    var args = new AutoStatusEndEventArgs() { StopsToStatus = stop.ParentTrip?.Stops };
+                    var isAutoArrive = false;
 
                     if (Config.ApplicationInfo.ApplicationMode == ApplicationMode.ThinClient)
                     {

@@ -18,7 +18,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// </summary>
         public async void EndOfTripScoring(Route route, bool checkOd)
         {
-            await FDUtil.ShowGeoFD(route.Stops, "On_Complete", () =>
+            await FDUtil.ShowGeoFD(route.ServicedTrip.Stops, "On_Complete", () =>
             {
                 Util.ScoreCardUtil.OpenScoreCard(() =>
                 {

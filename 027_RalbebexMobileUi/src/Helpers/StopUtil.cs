@@ -546,7 +546,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 		public void StartItemListPageForAuthSigner(Stop stop, Contact signee)
 		{
 			stop.Signee = new Signee(signee);
-			Routing.SaveSignee(stop, doRefresh: false);
+			Routing.SaveSignee(stop);
 			StartItemListPage();
 		}
 
@@ -616,8 +616,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				restorePointDictionary.RemovePoint(changedStop.Id);
 				iDatabaseService.Update(restorePoint);
 				iDatabaseService.Update(changedStop);
-				restorePointDictionary.Add(changedStop, saveRestorePoint: false);
-				restorePointDictionary.Add(restorePoint, saveRestorePoint: false);
+				restorePointDictionary.Add(changedStop);
+				restorePointDictionary.Add(restorePoint);
 				// Geo stops are rebuilt and the route is registered again, so later resolves see
 				// the trip with the swapped stop.
 				Routing.SetGeoStops(restorePoint.ParentTrip.ParentRoute);
