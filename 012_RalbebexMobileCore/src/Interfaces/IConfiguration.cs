@@ -574,6 +574,11 @@ namespace Ralbebex.Mobile.Core.Interfaces
 		List<string> DefaultTextMessageRecipients { get; }
 		List<string> DefaultTextMessageSubjects { get; }
 		bool FieldDataDraftMode { get; }
+		// No server setting carries these: field-data screens are shown, and the 2020 item filter
+		// page offers purposes and item options.
+		bool ShowScreens { get; }
+		bool ShowPurpose { get; }
+		bool IncludeItemOption { get; }
 		bool RejectOrder { get; }
 		bool EvsanixEnabled { get; }
 		bool UseImageStore { get; }

@@ -522,6 +522,9 @@ namespace Ralbebex.Mobile.Core.Models
         public List<string> DefaultTextMessageRecipients { get; internal set; }
         public List<string> DefaultTextMessageSubjects { get; internal set; }
         public bool FieldDataDraftMode { get; set; }
+        public bool ShowScreens { get; set; } = true;
+        public bool ShowPurpose { get; set; } = true;
+        public bool IncludeItemOption { get; set; } = true;
         public bool RejectOrder { get; internal set; }
         public bool EvsanixEnabled { get; internal set; }
         public bool UsewGLNForms { get; internal set; }

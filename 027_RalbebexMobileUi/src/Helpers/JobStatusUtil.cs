@@ -82,7 +82,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             }
             else
             {
-                job.ParentStop.UpdateLastActionForStop(status);
+                Routing.UpdateLastActionForStop(job.ParentStop, status);
                 // For a miss every item is restatused; for complete or exception only items
                 // without a final status are touched, so items already finalised keep their
                 // result.
@@ -101,7 +101,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                 //Exception & Complete messages are not generally able to be sent on break stops so we have to send them immediatly.
                 // Other command status messages (begin,bd,is,eor?) are sent on start break/stop.
-                if (job.ParentStop.IsBreakStop && job.ParentStop.CanSendJobServiceRequest)
+                if (job.ParentStop.IsBreak)
                 {
                     await Routing.SendJobRequest(job, new MessageConfig(Commands.Goods, null, true, true));
                 }
@@ -110,7 +110,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // Field-data forms are skipped when the caller asks for none, when screens are
                 // disabled, or on break and reconcile stops; then page handling and the change
                 // callback run at once.
-                if (noFD || !Config.ShowScreens || job.ParentStop.IsBreakStop || job.ParentStop.IsReconcileStop)
+                if (noFD || !Config.ShowScreens || job.ParentStop.IsBreak || job.ParentStop.IsReconcileStop)
                 {
                     StatusChange.Invoke(job);
                     JobStatusChanged?.Invoke();

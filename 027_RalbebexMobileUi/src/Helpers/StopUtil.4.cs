@@ -360,7 +360,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     // The delay is started for the stop and every geo stop of it, as EndDelay
                     // completes it.
-                    stop.GeoStops.ForEach(s => Routing.StartDelay(s));
+                    stop.GeoStops.ForEach(s => Routing.StartStopDelay(s));
                     Device.BeginInvokeOnMainThread(uiAction);
                 });
         }

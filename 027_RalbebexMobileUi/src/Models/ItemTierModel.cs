@@ -56,7 +56,7 @@ namespace Ralbebex.Mobile.Ui.Models
 
         public override SwipeListCellLayoutType CellLayoutType
         {
-            get { return SwipeListCellLayoutType.Layout_3_Columns_Item; }
+            get { return SwipeListCellLayoutType.ITEMTIERMODEL; }
         }
         #region Image Icons
 

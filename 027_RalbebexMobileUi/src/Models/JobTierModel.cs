@@ -41,7 +41,7 @@ namespace Ralbebex.Mobile.Ui.Models
         #region Common
         public override SwipeListCellLayoutType CellLayoutType
         {
-            get { return SwipeListCellLayoutType.Layout_2_Columns_Job; }
+            get { return SwipeListCellLayoutType.JOBTIERMODEL; }
         }
 
         public override object DataObj

@@ -45,7 +45,7 @@ namespace Ralbebex.Mobile.Ui.Models
         /// <summary>
         /// Get the Swipe Cell type for Routes uses Context Menu for Task Status.
         /// </summary>
-        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.BasicInfoAndStatusContextMenu;
+        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.ROUTETIERMODEL;
         /// <summary>
         /// Get the CheckBox image for Unchecked status
         /// </summary>

@@ -12,7 +12,7 @@ namespace Ralbebex.Mobile.Ui.Models
         /// <summary>
         /// Swipe Cell type for scanned route entries.
         /// </summary>
-        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.BasicInfo;
+        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.COMMON;
 
         /// <summary>
         /// Get the CheckBox image for Stop Unchecked status

@@ -70,7 +70,7 @@ namespace Ralbebex.Mobile.Ui.Models
         public override object DataObj => Stop;
         public override string TierId => Stop.Id;
 
-        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.MultiLine;
+        public override SwipeListCellLayoutType CellLayoutType => SwipeListCellLayoutType.STOPTIERMODEL;
 
         public override bool HasDraftFD => FDFormInstanceUtil.HasDrafts(Stop, FDFormInstanceType.FormSet);
 

@@ -69,7 +69,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                     if (Items[0].ParentStop.IsDepot)
                     {
-                        if (Items[0].ParentStop.StopType == StopTypes.EndOfRoute)
+                        if (Items[0].ParentStop.StopType == StopTypes.FINALDEPOT)
                             return reasonUtil.GetItemReconcileReasons(commonPurposeId);
                         return reasonUtil.GetItemArrivalReconcileReasons(commonPurposeId);
                     }

@@ -185,7 +185,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public void ConfirmExpectedMeasure()
         {
-            if (StringUtil.ToDouble(MeasureValue, out double measureDbl))
+            double measureDbl = 0;
+            if (StringUtil.ToDouble(MeasureValue, ref measureDbl))
             {
                 decimal value;
                 try

@@ -778,8 +778,12 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     DoneIsEnabled = false;
                     KeepBusy = true;
                     await stopUtil.SetComplete(Route.SelectedStop,
-                        uiAction: () => OnSetCompleteFinished(true),
-                        onCancel: () => CloseStopFail());
+                        uiAction: OnStopCloseFinished,
+                        onCancel: () =>
+                        {
+                            DoneIsEnabled = true;
+                            KeepBusy = false;
+                        });
                 }
                 else
                 {

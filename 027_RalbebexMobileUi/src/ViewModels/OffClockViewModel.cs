@@ -82,7 +82,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         public void SaveOdometer()
         {
             var odometerValues = Container.Resolve<List<double>>("Odometers");
-            if (StringUtil.ToDouble(Odometer, out double currentOdometerValue))
+            double currentOdometerValue = 0;
+            if (StringUtil.ToDouble(Odometer, ref currentOdometerValue))
             {
                 odometerValues.Add(currentOdometerValue);
 
@@ -115,7 +116,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             if (IsRefuelSelected)
             {
                 var odometerValues = Container.Resolve<List<double>>("Odometers");
-                if (StringUtil.ToDouble(Odometer, out double currentOdon))
+                double currentOdon = 0;
+                if (StringUtil.ToDouble(Odometer, ref currentOdon))
                 {
                     if (odometerValues.Any() && odometerValues.Last() > currentOdon)
                     {

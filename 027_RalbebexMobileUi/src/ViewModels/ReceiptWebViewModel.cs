@@ -35,7 +35,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public ReceiptFormatType ReceiptTypeForStop
         {
-            get { return SelectedStop.ReceiptTypeForStop(); }
+            get { return StopUtil.ReceiptTypeForStop(SelectedStop); }
         }
 
         public IEnumerable<SyncResponseReceiptFormat> ReceiptsForCurrentStop

@@ -338,7 +338,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private bool InvalidResponse(ScanRouteJobEventArgs e)
         {
-            bool invalid = e.ResponseCode == Result.InvalidResponse;
+            bool invalid = e.ResponseCode == Result.INVALID_MESSAGE_SYNTAX;
             if (invalid)
                 new AlertDialog {Message = "ScanRoute_InvalidResponse"}.Show();
             return invalid;
@@ -346,7 +346,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         private bool InvalidVehicle(ScanRouteJobEventArgs e)
         {
-            bool invalid = e.ResponseCode == Result.InvalidVehicle;
+            bool invalid = e.ResponseCode == Result.RES_ERROR_NO_TRUCK_IN_SCAN_ROUTE;
             if (invalid)
             {
                 new AlertDialog

@@ -16,6 +16,7 @@ using GARVEVEX.Foundation.Core.UnityExt;
 
 using Ralbebex.Mobile.Ui.UiElements;
 using Ralbebex.Mobile.Ui.Core;
+using Ralbebex.Mobile.Ui.Core.Extensions;
 using Ralbebex.Mobile.UiControls.Events;
 using Ralbebex.Mobile.Ui.ViewModels;
 using Ralbebex.Mobile.Ui.Models;

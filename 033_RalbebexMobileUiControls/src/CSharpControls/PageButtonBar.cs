@@ -80,6 +80,16 @@ namespace Ralbebex.Mobile.UiControls.CSharpControls
             LastButton = AddButton("PageButtonBar_Done", label ?? "Common_Done", "ic_action_accept.png", onClick, visiblePath: isVisibleBindingPath, enabledPath: isEnabledBindingPath);
             return LastButton;
         }
+        // The list pages' standard buttons, bound to the list view model's visibility flags.
+        public View AddFindButton(Action onClick) => AddButton("Common_Find", "action_search.png", onClick, "IsFindButtonVisible");
+
+        public View AddActionButton(Action onClick) => AddButton("Common_Action", "ic_action_event.png", onClick, "StatusIconIsVisible");
+
+        public View AddDetailsButton(Action onClick) => AddButton("Common_Details", "List.png", onClick, "DrillDownVisible");
+
+        public View AddCountButton(Action onClick, string isVisibleBindingPath = null) => AddButton("ItemCountView_Title", "itemcount.png", onClick, isVisibleBindingPath);
+
+        public bool HasButtons() => Children.Count > 0;
         #endregion Add Buttons
     }
 }

@@ -161,6 +161,32 @@ namespace Ralbebex.Mobile.UiControls.Models
 
     public class XListTierModelCollection : CustomObservableCollection<XListTierModel>
     {
+        private bool blockNotification;
+
+        /// <summary>
+        /// While set, changes are not reported; clearing it reports them as one reset.
+        /// </summary>
+        public bool BlockNotification
+        {
+            get { return blockNotification; }
+            set
+            {
+                blockNotification = value;
+                if (!value)
+                {
+                    OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+                }
+            }
+        }
+
+        protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            if (!blockNotification)
+            {
+                base.OnCollectionChanged(e);
+            }
+        }
+
         /// <summary>
         /// Null models are dropped silently instead of being added to the collection.
         /// </summary>

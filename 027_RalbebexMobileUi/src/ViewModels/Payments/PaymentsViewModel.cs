@@ -113,7 +113,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels.Payments
                 stop.Status = RoutingStatus.DEPART;
                 var request = builder.BuildCompleteStopRequest(stop, new MessageConfig(Commands.BROADCASTSTATUSUPDATE));
 
-                Container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(stop, request, MessageBroadcastType.BroadcastType.Intent);
+                Container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(stop, request, MessageBroadcastType.BroadcastType.Payment);
                 stop.Status = savedStatus;
             }
         }

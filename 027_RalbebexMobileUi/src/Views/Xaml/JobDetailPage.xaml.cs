@@ -173,19 +173,19 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             };
             // The names of localization members are passed as keys, so the grid looks up the text
             // itself.
-            bGrid.SetAutomationId(bGrid.AddHeaderRow(nameof(Localization.StopCarouselPage_BusinessHoursLabel)), "Detail_BusinessHours_Heading");
+            bGrid.SetAutomationId(bGrid.AddHeaderRow("StopCarouselPage_BusinessHoursLabel"), "Detail_BusinessHours_Heading");
            
             // Each pair of rows is added when either value in the pair is set. A blank partner is
             // still shown as its own row.
             if (!string.IsNullOrWhiteSpace(tierModel.BeginTime) || !string.IsNullOrWhiteSpace(tierModel.CompleteTime))
             {
-            bGrid.SetAutomationId(bGrid.AddDataRow(nameof(Localization.JobCarouselPage_Begin), tierModel.BeginTime), "Detail_BeginTime_Label", "Detail_BeginTime");
-            bGrid.SetAutomationId(bGrid.AddDataRow(nameof(Localization.JobCarouselPage_Complete), tierModel.CompleteTime), "Detail_CompleteTime_Label", "Detail_CompleteTime");
+            bGrid.SetAutomationId(bGrid.AddDataRow("JobCarouselPage_Begin", tierModel.BeginTime), "Detail_BeginTime_Label", "Detail_BeginTime");
+            bGrid.SetAutomationId(bGrid.AddDataRow("JobCarouselPage_Complete", tierModel.CompleteTime), "Detail_CompleteTime_Label", "Detail_CompleteTime");
             }
             if (!string.IsNullOrWhiteSpace(tierModel.Open) || !string.IsNullOrWhiteSpace(tierModel.Close))
             {
-            bGrid.SetAutomationId(bGrid.AddDataRow(nameof(Localization.JobCarouselPage_Open), tierModel.Open), "Detail_OpenTime_Label", "Detail_OpenTime");
-            bGrid.SetAutomationId(bGrid.AddDataRow(nameof(Localization.JobCarouselPage_Close), tierModel.Close), "Detail_CloseTime_Label", "Detail_CloseTime");
+            bGrid.SetAutomationId(bGrid.AddDataRow("JobCarouselPage_Open", tierModel.Open), "Detail_OpenTime_Label", "Detail_OpenTime");
+            bGrid.SetAutomationId(bGrid.AddDataRow("JobCarouselPage_Close", tierModel.Close), "Detail_CloseTime_Label", "Detail_CloseTime");
             }
             return bGrid;
         }
