@@ -215,7 +215,7 @@ namespace Ralbebex.Mobile.Ui.Views
 			buttonBar.AddActionButton(ShowStatusMenu);
 			buttonBar.AddDetailsButton(DrillDown);
 			buttonBar.AddCountButton(() => Navigation.PushAsync(
-											this.BuildUp(new ItemCountView(ViewModel)))
+											Container.BuildUp(new ItemCountView(ViewModel)))
 									, nameof(ItemListViewModel.ItemCountVisible));
 			buttonBar.AddDoneButton(OnDoneClicked);
 
