@@ -629,11 +629,11 @@ namespace Ralbebex.Mobile.Communication.Util
             catch (Exception er)
             {
                 var logger = Resolver.Resolve<ILoggerService>();
-                // The failure is logged as a warning on iOS and an error on Android; UWP logs
+                // The failure is logged as a warning on iOS and an error on Android; other platforms log
                 // nothing. Receipt errors never fail the config update.
                 ExtDevice.OnPlatform(iOS: () => { logger.Warning("Unable to save receipt JS and images. Error[" + er.Message + "]"); },
                     Android: () => { logger.Error(er, "Unable to save receipt JS and images."); },
-                    UWP: null);
+                    Others: null);
             }
         }
         private bool SaveReceiptFormatJS(IMLFileSystemService fileSystem, SyncResponseReceiptFormats formats)
