@@ -41,5 +41,21 @@ namespace GARVEVEX.Foundation.Scanning.Interfaces
     public interface IBluetoothScanningService : IScanningService
     {
         bool IsDisconnected();
+
+        event EventHandler ConnectionEstablished;
+        event EventHandler ConnectionLost;
+
+        /// <summary>The names of the paired devices the scanner can be.</summary>
+        System.Collections.Generic.List<string> PossibleDevices();
+
+        /// <summary>The device the service connects to when enabled.</summary>
+        string SelectedDeviceName { get; set; }
+
+        void Disconnect(bool forgetDevice);
+
+        /// <summary>Opens the system's pairing screen.</summary>
+        void NavigateToPairingScreen();
+
+        string CurrentStateDescription();
     }
 }
