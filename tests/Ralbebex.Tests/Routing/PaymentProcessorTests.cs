@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GARVEVEX.Foundation.Core.UnityExt;
+using Ralbebex.Mobile.Communication.Enums;
+using Ralbebex.Mobile.Core.Messages;
+using Ralbebex.Mobile.Routing.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Models.Payments;
+using Ralbebex.Mobile.Routing.Payments.Processor;
+using Unity;
+using Xunit;
+
+namespace Ralbebex.Tests.Routing
+{
+    [Collection("Resolver")]
+    public class PaymentProcessorTests : IDisposable
+    {
+        // One order: 4 pieces at 2.50 with 10% tax, packs of 10, and a 10% allowance on the order.
+        const string RouteXml = @"<wGlnResponse Type=""2"" Res=""0"" RouteExists=""true"">
+  <MLRoute Id=""R200"" TStamp=""2024-01-02T06:00:00"">
+    <Trip Id=""T200"" Name=""Route 200"" Seq=""1"" Status=""1"">
+      <Stop Id=""S1"" Name=""Corner Market"" Seq=""1"" Type=""3"" Status=""1"" CustNo=""C1001"">
+        <Job Id=""J1"" JKey=""J1"" Name=""Order 1001"" Type=""3"" Status=""1"" Pcs=""4"">
+          <JobExpectedPayment Amount=""0"" PaymentRequired=""true"">
+            <ExpectedPaymentAdjustments><ExpectedPaymentAdjustment Id=""A1"" Type=""1"" Method=""Percent"" Amount=""0.10"" /></ExpectedPaymentAdjustments>
+          </JobExpectedPayment>
+          <Item Id=""I1"" Key=""I1"" IKey=""SKU-100"" Name=""Water"" Status=""1"" Pcs=""4"" PurposeId=""P1"">
+            <ItemExpectedPayment Code=""SKU-100"" ProductName=""Water"" UnitOfMeasure=""CS"" Amount=""2.50"">
+              <Taxes><Tax Rate=""0.10"" Code=""VAT"" /></Taxes>
+              <PackagingInfo Quantity=""10"" />
+            </ItemExpectedPayment>
+          </Item>
+        </Job>
+      </Stop>
+    </Trip>
+  </MLRoute>
+</wGlnResponse>";
+
+        public void Dispose() => RoutingApp.Close();
+
+        [Fact]
+        public void OrderTotalHasTaxAllowanceAndPartialCredit()
+        {
+            var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
+            // Master data: the item's purpose is a sale (credit type 1).
+            container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
+            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = 1 } } });
+            container.Resolve<IRoutingService>().RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml);
+            var route = Resolver.Resolve<IRoute>();
+            var stop = route.SelectedStop = route.ServicedTrip.Stops.Single();
+            var job = stop.Jobs.Single();
+            var item = job.Items.Single();
+            item.ActualPcs = 4;
+            item.PartialCredit = new ItemPartialCredit { Count = 2 };
+
+            PaymentProcessor.Create(container).FillJobsList();
+
+            // 4 x 2.50 = 10.00, less 2/10 of a pack (0.50) = 9.50, plus 10% tax (0.95), less the 10% allowance (1.00) on the 10.00 of product.
+            var receipt = job.JobInvoice.JobServiceReceipt;
+            Assert.Equal(0.95m, receipt.TaxDue);
+            Assert.Equal(1.00m, receipt.Allowances);
+            Assert.Equal(9.45m, receipt.TotalDue);
+        }
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Ralbebex.Mobile.Communication.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Enums;
+using GARVEVEX.Foundation.Core.UnityExt;
+using Ralbebex.Mobile.Communication.Enums;
+using Ralbebex.Mobile.Routing.Interfaces;
+using Ralbebex.Mobile.Routing.Messages;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Models;
+using Unity;
+using Xunit;
+
+namespace Ralbebex.Tests.Routing
+{
+    [Collection("Resolver")]
+    public class RoutingServiceTests : IDisposable
+    {
+        const string RouteXml = @"<wGlnResponse Type=""2"" Res=""0"" RouteExists=""true"">
+  <MLRoute Id=""R100"" TStamp=""2024-01-02T06:00:00"">
+    <Trip Id=""T100"" Name=""Route 100"" Seq=""1"" Status=""1"">
+      <Stop Id=""S0"" Name=""Central Depot"" Seq=""0"" Type=""0"" Status=""1"" LocationKey=""D1"" />
+      <Stop Id=""S1"" Name=""Corner Market"" Seq=""1"" Type=""3"" Status=""1"" CustNo=""C1001"">
+        <Job Id=""J1"" JKey=""J1"" Name=""Order 1001"" Type=""3"" Status=""1"" Pcs=""6"">
+          <Item Id=""I1"" Key=""I1"" IKey=""SKU-100"" Name=""Water"" Status=""1"" Pcs=""4"" />
+        </Job>
+      </Stop>
+      <Stop Id=""S2"" Name=""Harbor Cafe"" Seq=""2"" Type=""3"" Status=""1"" CustNo=""C1002"" />
+      <Stop Id=""S3"" Name=""Central Depot"" Seq=""3"" Type=""1"" Status=""1"" LocationKey=""D1"" />
+    </Trip>
+  </MLRoute>
+</wGlnResponse>";
+
+        readonly IUnityContainer container;
+        readonly SentMessages comm;
+        readonly IRoutingService routing;
+
+        public RoutingServiceTests()
+        {
+            container = RoutingApp.Build(out comm);
+            routing = container.Resolve<IRoutingService>();
+        }
+
+        public void Dispose() => RoutingApp.Close();
+
+        IRoute ReceiveRoute()
+        {
+            routing.RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml);
+            return Resolver.Resolve<IRoute>();
+        }
+
+        /// <summary>
+        /// Keeps what the broker hands to a subscriber of the event.
+        /// </summary>
+        class Listener
+        {
+            public Route Received;
+
+            [GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker.SubscribesTo("RouteReceived", typeof(System.EventHandler<Ralbebex.Mobile.Routing.Events.RouteReceivedArgs>))]
+            public void OnRouteReceived(object sender, Ralbebex.Mobile.Routing.Events.RouteReceivedArgs e) => Received = e.Route;
+
+            public bool TripEnded, UpdatePending;
+
+            [GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker.SubscribesTo("TripEnded")]
+            public void OnTripEnded(object sender, EventArgs e) => TripEnded = true;
+
+            [GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker.SubscribesTo("RouteUpdatePending", typeof(EventHandler<Ralbebex.Mobile.Routing.Events.RouteUpdatePendingEventArgs>))]
+            public void OnRouteUpdatePending(object sender, Ralbebex.Mobile.Routing.Events.RouteUpdatePendingEventArgs e) => UpdatePending = true;
+        }
+
+        [Fact]
+        public void RequestRouteReplyIsSavedAndPublished()
+        {
+            var listener = container.BuildUp(new Listener());
+            var route = ReceiveRoute();
+            Assert.Same(route, listener.Received);
+            Assert.Contains(comm.Requests, r => r is RequestRouteRequest);
+            Assert.Equal("R100", route.RouteId);
+            Assert.Equal(4, route.ServicedTrip.Stops.Count);
+            var stored = routing.RetrieveRouteFromDb();
+            Assert.Equal(new[] { "S0", "S1", "S2", "S3" }, stored.ServicedTrip.Stops.Select(s => s.StopId));
+        }
+    
+        /// <summary>
+        /// The first request of the type sent, waiting up to five seconds for one sent in the background.
+        /// </summary>
+        T Sent<T>() where T : class, IRequest
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                lock (comm.Requests)
+                {
+                    var r = comm.Requests.OfType<T>().FirstOrDefault();
+                    if (r != null) return r;
+                }
+                Thread.Sleep(100);
+            }
+            throw new Xunit.Sdk.XunitException(typeof(T).Name + " was not sent");
+        }
+
+        Stop CustomerStop(IRoute route, string id) => route.ServicedTrip.Stops.First(s => s.StopId == id);
+
+        [Fact]
+        public async Task ArriveCompleteAndMissSendTheirStopRequests()
+        {
+            var route = ReceiveRoute();
+            var s1 = CustomerStop(route, "S1");
+            await routing.SetArriveForStop(s1);
+            Assert.Equal(RoutingStatus.ARRIVE, s1.Status);
+            Assert.Equal("7", Sent<ArriveStopRequest>().Cmd);
+
+            await routing.SetCompleteForStop(s1);
+            Assert.Equal(RoutingStatus.COMPLETE, s1.Status);
+            var complete = Sent<CompleteStopRequest>();
+            Assert.Equal("8", complete.Cmd);
+            Assert.Equal("S1", complete.StopId);
+
+            var s2 = CustomerStop(route, "S2");
+            routing.SetMissForStop(s2);
+            Assert.Equal(RoutingStatus.MISSED, s2.Status);
+            Assert.Equal("9", Sent<MissStopRequest>().Cmd);
+        }
+
+        static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 50 && !done(); i++) Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void StartTripAndForcedEndOfTrip()
+        {
+            var listener = container.BuildUp(new Listener());
+            var route = ReceiveRoute();
+            routing.StartTrip(route, DateTime.Now);
+            Assert.Equal("R100", Sent<StartTripRequest>().RouteId);
+
+            routing.ForceEndOfTrip(route, false);
+            Assert.Equal("19", Sent<EndOfTripRequest>().Cmd);
+            Assert.All(route.ServicedTrip.Stops.Where(s => s.IsCustomerStop), s => Assert.Equal(RoutingStatus.MISSED, s.Status));
+            WaitUntil(() => listener.TripEnded);
+            Assert.True(listener.TripEnded);
+            Assert.False(route.IsRouteInService);
+        }
+
+        [Fact]
+        public void RouteUpdateIsMergedIntoTheRoute()
+        {
+            var listener = container.BuildUp(new Listener());
+            var route = ReceiveRoute();
+            var update = RouteXml.Replace("wGlnResponse Type=\"2\"", "wGlnResponse Type=\"1\"")
+                .Replace("<Stop Id=\"S3\"", "<Stop Id=\"S4\" Name=\"New Stop\" Seq=\"3\" Type=\"3\" Status=\"1\" CustNo=\"C1004\" />\n      <Stop Id=\"S3\"");
+            comm.Reply(Commands.Poll, update);
+            Assert.True(listener.UpdatePending);
+
+            routing.ApplyPendingRouteUpdate(false, true, false);
+            var merged = Resolver.Resolve<IRoute>();
+            Assert.Contains(merged.ServicedTrip.Stops, s => s.StopId == "S4");
+            Assert.Contains(routing.RetrieveRouteFromDb().ServicedTrip.Stops, s => s.StopId == "S4");
+        }
+
+        [Fact]
+        public async Task GroupAndResequenceSendTheirRequests()
+        {
+            var route = ReceiveRoute();
+            var s1 = CustomerStop(route, "S1");
+            var s2 = CustomerStop(route, "S2");
+            await routing.GroupStops(s1, new System.Collections.Generic.List<Stop> { s2 });
+            Assert.NotNull(Sent<GroupStopsRequest>());
+
+            await routing.CommitStopSequence(new[] { s2, s1 });
+            Assert.NotNull(Sent<StopResequenceRequest>());
+        }
+    }
+}
