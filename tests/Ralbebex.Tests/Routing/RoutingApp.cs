@@ -43,6 +43,7 @@ namespace Ralbebex.Tests.Routing
             Resolver.RegisterSingleton<IFileService>(new DataFolder());
             Resolver.RegisterSingleton<IPlatformService>(new Device());
             Resolver.RegisterSingleton<IPermissionService>(new DefaultPermissionService());
+            Resolver.RegisterSingleton<IPictureService>(new Pictures());
             Resolver.RegisterSingleton<Mobile.Core.Interfaces.IMLFileSystemService, AppFiles>();
             CoreRegistrar.RegisterServices(new ILocalizationDictionary[0]);
             comm = new SentMessages();
@@ -114,6 +115,21 @@ namespace Ralbebex.Tests.Routing
             public override string GetReceiptPrintPath() => Path.Combine(DataDir, "ReceiptPrint");
             public override void DeleteReceiptPrintDir() => Directory.Delete(GetReceiptPrintPath(), true);
             public override string GetSharedMessagesDir() => Directory.CreateDirectory(Path.Combine(DataDir, "Messages")).FullName;
+        }
+
+        /// <summary>
+        /// The device's pictures: images are kept as they come, already small enough.
+        /// </summary>
+        private class Pictures : IPictureService
+        {
+            public byte[] ScaleImage(byte[] image, int maxSizeKb, int maxPixelSize, int stepSize) => image;
+            public byte[] ScalePngImage(byte[] image, int maxPixelSize) => image;
+            public bool SaveJpgImageToFile(byte[] image, string filePath) { File.WriteAllBytes(filePath, image); return true; }
+            public byte[] GetThumbFromImage(byte[] image, bool rotate = false) => image;
+            public void ImportImage(string filePath, ref byte[] image, ref byte[] thumb, int resolution, bool rotate, bool compress) => image = thumb = File.ReadAllBytes(filePath);
+            public void ImportImage(string filePath, out byte[] image, out byte[] thumb, int resolution) => image = thumb = File.ReadAllBytes(filePath);
+            public void RemoveImageFile(string filePath) => File.Delete(filePath);
+            public byte[] ConvertTextToImage(string text, int width, int height, string colorHex) => System.Text.Encoding.UTF8.GetBytes(text);
         }
 
         /// <summary>
