@@ -21,7 +21,7 @@ namespace Ralbebex.Tests.Routing
     /// </summary>
     internal static class RoutingApp
     {
-        public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "ralbebex-routing-tests");
+        static readonly string DataDir = Core.CoreTestContainer.NewFolder();
 
         static readonly AppMainThread MainThread = new AppMainThread();
         static Xamarin.Forms.Internals.IPlatformServices FormsPlatform;
@@ -33,15 +33,14 @@ namespace Ralbebex.Tests.Routing
 
         public static IUnityContainer Build(out SentMessages comm, Mobile.Core.Messages.SyncResponseCfg adminConfig = null)
         {
-            Directory.CreateDirectory(DataDir);
             Foundation.FormsTestPlatform.Init();
             FormsPlatform = Xamarin.Forms.Device.PlatformServices;
             Xamarin.Forms.Device.PlatformServices = MainThread;
             var container = new UnityContainer().AddNewExtension<SimpleEventBrokerExtension>();
             Resolver.SetResolver(container);
             container.RegisterInstance<IUnityContainer>(container);
-            Resolver.RegisterSingleton<IFileService>(new DataFolder());
-            Resolver.RegisterSingleton<IPlatformService>(new Device());
+            Resolver.RegisterSingleton<IFileService>(new Core.CoreTestContainer.TempFileService(DataDir));
+            Resolver.RegisterSingleton<IPlatformService>(new Core.CoreTestContainer.TestPlatformService());
             Resolver.RegisterSingleton<IPermissionService>(new DefaultPermissionService());
             Resolver.RegisterSingleton<IPictureService>(new Pictures());
             Resolver.RegisterSingleton<Mobile.Core.Interfaces.IMLFileSystemService, AppFiles>();
@@ -81,6 +80,8 @@ namespace Ralbebex.Tests.Routing
             Resolver.RegisterSingleton<Mobile.Routing.Interfaces.ITextMessageService, Mobile.Routing.Services.TextMessageService>();
             Resolver.RegisterSingleton<Mobile.Routing.Interfaces.IOdometerConfigService, Mobile.Routing.Services.OdometerConfigService>();
             Resolver.RegisterSingleton<Mobile.Routing.Interfaces.IDriverOptionsService, Mobile.Routing.Services.DriverOptionsService>();
+            // The start's database version check opens the app's database and its tables.
+            container.Resolve<IDatabaseService>();
             return container;
         }
 
@@ -133,33 +134,6 @@ namespace Ralbebex.Tests.Routing
         }
 
         /// <summary>
-        /// The device: the app's name, offline.
-        /// </summary>
-        private class Device : IPlatformService
-        {
-            public string AppName => "RalbebexRoutingTests";
-            public string PackageName => "com.ralbebex.tests";
-            public string DeviceInfo => "test";
-            public string OSInfo => "test";
-            public int ActiveThreadCount => 1;
-            public GARVEVEX.Foundation.Core.Enums.DeviceOrientation DeviceOrientation => default;
-            public bool IsGpsEnabled => false;
-            public bool IsNetworkConnected => false;
-            public bool IsTelephonyAvailable => false;
-            public bool IsAndroid => true;
-            public bool IsIOS => false;
-            public double AvailableMemory => 0;
-            public double AppConsumedMemory => 0;
-            public IBatteryMonitor BatteryMonitor => null;
-            public void CallNumber(string number) { }
-            public void OpenAppByLink(string url) { }
-            public void CloseApp() { }
-            public void OpenGpsSettings() { }
-            public void OpenNFCSettings() { }
-            public void OpenTimeSettings() { }
-        }
-
-        /// <summary>
         /// App Center reporting without keys: nothing leaves the device.
         /// </summary>
         private class Reports : GARVEVEX.Foundation.Core.Utils.AppCenterReporter
@@ -183,24 +157,6 @@ namespace Ralbebex.Tests.Routing
             public override void ShutdownScanner() { }
         }
 
-        /// <summary>
-        /// The device's private and public storage, both in the tests' data folder.
-        /// </summary>
-        private class DataFolder : IFileService
-        {
-            public string GetPrivatePath() => DataDir;
-            public string GetPublicPath() => DataDir;
-            public string GetPublicPath(string dirName, bool create) => Path.Combine(DataDir, dirName);
-            public void CreateAbsPath(string absPath) => Directory.CreateDirectory(absPath);
-            public string ReadAllText(string path) => File.ReadAllText(path);
-            public void WriteAllText(string path, string contents) => File.WriteAllText(path, contents);
-            public bool FileExists(string path) => File.Exists(path);
-            public byte[] ReadFileContent(string path) => File.ReadAllBytes(path);
-            public string ReadAllTextFromAsset(string path) => File.ReadAllText(path);
-            public void DeleteDirectoryFiles(string dirPath) { foreach (var f in Directory.GetFiles(dirPath)) File.Delete(f); }
-            public void PackFiles(string zipFile, List<string> dirs, string filePattern, int maxZipFileSize) { }
-            public void PackFiles(string zipFile, List<string> files, int maxZipFileSize, bool isFileList) { }
-        }
     }
 
     /// <summary>
