@@ -34,6 +34,7 @@ using Orientation = Android.Content.Res.Orientation;
 using PropertyChangingEventArgs = Xamarin.Forms.PropertyChangingEventArgs;
 using Android.App;
 
+[assembly: ExportRenderer(typeof(SwipeListView), typeof(Ralbebex.Mobile.UiControls.Droid.SwipeList.SwipeListViewRenderer))]
 namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
 {
 	/// <summary>
