@@ -119,6 +119,8 @@ namespace AndroidHost
 					Console.WriteLine (result);
 				main.WaitIdle (TimeSpan.FromSeconds (30));
 				Show ();
+				if (ActivityThread.Activities.Count == 0)
+					break; // the app closed itself
 			}
 			main.Post (_ => {
 				foreach (var activity in ActivityThread.Activities.Reverse ())
