@@ -135,12 +135,8 @@ namespace WGlnServer
                         resp.Add(new XAttribute("Name", (string)mlw.Attribute("Id") ?? ""), new XAttribute("OrgName", "Stand-in Org"),
                             new XAttribute("GroupName", "Stand-in Group"));
                     resp.Add(Config(mlw));
-                    // A first sync brings each list the device keeps in a file: one enabled module,
-                    // no licences and no receipt formats.
                     if (cmd == Sync)
-                        resp.Add(ServerMetaData(authority), RestServices(authority),
-                            new XElement("Modules", new XElement("Module", new XAttribute("Name", "Routing"), new XAttribute("Enabled", "true"))),
-                            new XElement("Licenses"), new XElement("ReceiptFormats"));
+                        resp.Add(ServerMetaData(authority), RestServices(authority));
                     break;
                 case AuthTicket:
                     resp.Add(new XAttribute("UTCOffset", "0"), new XElement("AuthTicket",

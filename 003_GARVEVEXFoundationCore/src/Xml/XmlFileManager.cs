@@ -23,13 +23,14 @@ namespace GARVEVEX.Foundation.Core.Xml
         }
 
         /// <summary>
-        /// False when the file is missing, unreadable or holds nothing.
+        /// A new object when there is no file yet; false when the file is unreadable or holds
+        /// nothing.
         /// </summary>
         public bool TryReadNoNull(out T content)
         {
             try
             {
-                content = Read();
+                content = File.Exists(Filename) ? Read() : new T();
             }
             catch
             {
