@@ -196,7 +196,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             var button = new XButton
             {
-                ButtonStyle = XButtonStyle.Secondary,
+                ButtonStyle = XButtonStyle.Neutral,
                 Text = Localization.GetString(text),
                 Command = cancel,
                 VerticalOptions = LayoutOptions.Start,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Scanning.Enums;
 using GARVEVEX.Foundation.Scanning.Models;
@@ -40,22 +41,14 @@ namespace GARVEVEX.Foundation.Scanning.Interfaces
     /// <summary>A scanner paired over Bluetooth, which can drop its connection.</summary>
     public interface IBluetoothScanningService : IScanningService
     {
-        bool IsDisconnected();
-
         event EventHandler ConnectionEstablished;
         event EventHandler ConnectionLost;
-
-        /// <summary>The names of the paired devices the scanner can be.</summary>
-        System.Collections.Generic.List<string> PossibleDevices();
-
-        /// <summary>The device the service connects to when enabled.</summary>
+        /// <summary>The paired device the scanner connects to.</summary>
         string SelectedDeviceName { get; set; }
-
-        void Disconnect(bool forgetDevice);
-
-        /// <summary>Opens the system's pairing screen.</summary>
-        void NavigateToPairingScreen();
-
+        IEnumerable<string> PossibleDevices();
         string CurrentStateDescription();
+        bool IsDisconnected();
+        void Disconnect(bool forgetDevice);
+        void NavigateToPairingScreen();
     }
 }
