@@ -86,6 +86,10 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
     {
         public static readonly BindableProperty FieldTextProperty = BindablePropertyUtil.Create<string>(
             nameof(FieldText), typeof(XFormEntryField), BindingMode.TwoWay, propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Text = (string)n);
+        public static readonly BindableProperty PlaceholderProperty = BindablePropertyUtil.Create<string>(
+            nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = (string)n);
+        public static readonly BindableProperty KeyboardProperty = BindablePropertyUtil.Create<Keyboard>(
+            nameof(Keyboard), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Keyboard = (Keyboard)n);
 
         private readonly SelectAllOnFocusEntry entry = new SelectAllOnFocusEntry();
 
@@ -104,8 +108,16 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             set => SetValue(FieldTextProperty, value);
         }
 
-        public string Placeholder { get => entry.Placeholder; set => entry.Placeholder = value; }
-        public Keyboard Keyboard { get => entry.Keyboard; set => entry.Keyboard = value; }
+        public string Placeholder
+        {
+            get => (string)GetValue(PlaceholderProperty);
+            set => SetValue(PlaceholderProperty, value);
+        }
+        public Keyboard Keyboard
+        {
+            get => (Keyboard)GetValue(KeyboardProperty);
+            set => SetValue(KeyboardProperty, value);
+        }
         public bool IsPassword { get => entry.IsPassword; set => entry.IsPassword = value; }
         public int MaxLength { get => entry.MaxLength; set => entry.MaxLength = value; }
         public bool SelectAllOnFocus { get => entry.SelectAllOnFocus; set => entry.SelectAllOnFocus = value; }
@@ -151,6 +163,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             set => SetValue(FieldTextProperty, value);
         }
 
+        [TypeConverter(typeof(FontSizeConverter))]
         public double FieldFontSize { get => Field.FontSize; set => Field.FontSize = value; }
 
         protected override void OnFieldColor(Color color) => Field.TextColor = color;
