@@ -336,15 +336,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
             else
             {
                 var route = stop.ParentTrip.ParentRoute;
-                // Only stops with a final status count. For example, if the latest depart time is
-                // 10:15:00, en route becomes 10:15:01, so the en route time sorts strictly after
-                // that departure. With no final stops, the route start time is used.
-                var validStops = route.ServicedTrip.Stops.Where(s => s.HasFinalStatus);
                 stop.EnroutedTime = stop.IsStartDepot
                     ? route.RouteStartedTime
-                    : validStops.Any()
-                        ? validStops.Max(s => s.DepartTime).AddSeconds(1)
-                        : route.RouteStartedTime;
+                    : GetMaxServiceEndTime(stop);
 
                 if (Config.EnableAutoArriveAtCustomerStops ||
                     Config.EnableAutoArriveAtDepots
@@ -542,8 +536,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
         }
 
         /// <summary>
-        /// After the en route time of a stop that is not the start depot: one second past the
-        /// latest departure from a finished stop, or the route start when none is finished.
+        /// The en route time of a stop that is not the start depot. Only stops with a final
+        /// status count: if the latest depart time is 10:15:00, en route becomes 10:15:01, so it
+        /// sorts strictly after that departure. With no final stops, the route start time is used.
         /// </summary>
         private DateTime GetMaxServiceEndTime(Stop stop)
         {
