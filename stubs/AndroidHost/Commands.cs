@@ -38,6 +38,8 @@ namespace AndroidHost
 			var page = Screen.CurrentPage;
 			if (page == null)
 				return "no page";
+			if (Screen.All (page).OfType<Ralbebex.Mobile.UiControls.CSharpControls.SwipeListView> ().Any (list => SwipeRows.TapButton (list, text)))
+				return null;
 			var item = Screen.ToolbarItems (page).FirstOrDefault (t => Same (t.Text, text));
 			if (item != null) {
 				((IMenuItemController) item).Activate ();
@@ -126,6 +128,13 @@ namespace AndroidHost
 				return dialog.Choose (n - 1) ? null : "no item " + n;
 			var page = Screen.CurrentPage;
 			var list = page == null ? null : Screen.All (page).OfType<ListView> ().FirstOrDefault ();
+			if (list is Ralbebex.Mobile.UiControls.CSharpControls.SwipeListView swipe) {
+				var tier = SwipeRows.Rows (swipe).Skip (n - 1).FirstOrDefault ();
+				if (tier == null)
+					return "no row " + n;
+				SwipeRows.Tap (swipe, tier);
+				return null;
+			}
 			var row = list == null ? default : Screen.Rows (list).Skip (n - 1).FirstOrDefault ();
 			if (row.Cell == null)
 				return "no row " + n;

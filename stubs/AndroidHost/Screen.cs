@@ -91,6 +91,11 @@ namespace AndroidHost
 			case Picker picker:
 				text.AppendLine ($"<{picker.Title}: {picker.SelectedItem}>");
 				return;
+			case Ralbebex.Mobile.UiControls.CSharpControls.SwipeListView swipe:
+				var row = 0;
+				foreach (var tier in SwipeRows.Rows (swipe))
+					text.AppendLine (SwipeRows.Text (tier, ++row));
+				return;
 			case ListView list:
 				var n = 0;
 				foreach (var (cell, _, _) in Rows (list))

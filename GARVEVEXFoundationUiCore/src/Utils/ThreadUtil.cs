@@ -16,9 +16,14 @@ namespace GARVEVEX.Foundation.Ui.Core.Utils
 
         public static bool IsOnMainThread => Thread.CurrentThread.ManagedThreadId == mainThreadId;
 
+        /// <summary>Runs the action at once on the main thread, else posts it there (callers such as
+        /// the busy indicator wait for it from the main thread).</summary>
         public static void BeginInvokeOnMainThread(Action action)
         {
-            Device.BeginInvokeOnMainThread(action);
+            if (IsOnMainThread)
+                action();
+            else
+                Device.BeginInvokeOnMainThread(action);
         }
 
         /// <summary>
