@@ -31,6 +31,9 @@ namespace AndroidHost
 			var head = Assembly.LoadFrom (Path.Combine (AppContext.BaseDirectory, HeadAssembly + ".dll"));
 			Install (head, dataDir);
 			main.Crashed += Crash;
+			// HOST_TRACE set: every exception thrown in the app, caught or not, goes to standard error.
+			if (Environment.GetEnvironmentVariable ("HOST_TRACE") != null)
+				AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine ("FIRST CHANCE: " + e.Exception.GetType ().Name + ": " + e.Exception.Message + "\n" + e.Exception.StackTrace?.Split ('\n').FirstOrDefault ());
 
 			main.Post (_ => Start (head), null);
 			new Thread (ReadCommands) { IsBackground = true, Name = "input" }.Start ();

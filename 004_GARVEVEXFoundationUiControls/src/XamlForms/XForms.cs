@@ -22,8 +22,23 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
 
     public class XFormDataBlock : XFormBlock, XFormLabelOwner, XFormFieldOwner
     {
-        public Color LabelColor { get; set; }
-        public Color FieldColor { get; set; }
+        // Bindable: the pages set them from dynamic resources (the theme's text colour).
+        public static readonly BindableProperty LabelColorProperty = BindablePropertyUtil.Create<Color>(
+            nameof(LabelColor), typeof(XFormDataBlock), defaultValue: Color.Default);
+        public static readonly BindableProperty FieldColorProperty = BindablePropertyUtil.Create<Color>(
+            nameof(FieldColor), typeof(XFormDataBlock), defaultValue: Color.Default);
+
+        public Color LabelColor
+        {
+            get => (Color)GetValue(LabelColorProperty);
+            set => SetValue(LabelColorProperty, value);
+        }
+
+        public Color FieldColor
+        {
+            get => (Color)GetValue(FieldColorProperty);
+            set => SetValue(FieldColorProperty, value);
+        }
     }
 
     public class XFormFooterBlock : XFormBlock

@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.Android: Forms.Init hands Xamarin.Forms its platform services on the app's main thread (Application.SynchronizationContext).
 using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -27,6 +29,28 @@ namespace Xamarin.Forms
 			Device.PlatformServices = new AndroidPlatformServices ();
 			Device.SetIdiom (TargetIdiom.Phone);
 			DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider> ();
+			DependencyService.Register<IDeserializer, Deserializer> ();
+		}
+
+		/// <summary>Application.Properties, kept in the app's files folder between runs.</summary>
+		class Deserializer : IDeserializer
+		{
+			static string PropertyStore => Path.Combine (global::Android.App.Application.Context.FilesDir.Path, "PropertyStore.forms");
+
+			public Task<IDictionary<string, object>> DeserializePropertiesAsync ()
+			{
+				if (!File.Exists (PropertyStore))
+					return Task.FromResult<IDictionary<string, object>> (null);
+				using (var stream = File.OpenRead (PropertyStore))
+					return Task.FromResult ((IDictionary<string, object>) new DataContractSerializer (typeof (Dictionary<string, object>)).ReadObject (stream));
+			}
+
+			public Task SerializePropertiesAsync (IDictionary<string, object> properties)
+			{
+				using (var stream = File.Create (PropertyStore))
+					new DataContractSerializer (typeof (Dictionary<string, object>)).WriteObject (stream, new Dictionary<string, object> (properties));
+				return Task.CompletedTask;
+			}
 		}
 
 		class AndroidSystemResourcesProvider : ISystemResourcesProvider
