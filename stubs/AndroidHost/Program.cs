@@ -101,7 +101,7 @@ namespace AndroidHost
 
 		static void ReadCommands ()
 		{
-			main.WaitIdle (TimeSpan.FromSeconds (60));
+			Settle (TimeSpan.FromSeconds (60));
 			Show ();
 			string line;
 			while ((line = Console.ReadLine ()) != null) {
@@ -120,7 +120,7 @@ namespace AndroidHost
 				}, null);
 				if (result != null)
 					Console.WriteLine (result);
-				main.WaitIdle (TimeSpan.FromSeconds (30));
+				Settle (TimeSpan.FromSeconds (30));
 				Show ();
 				if (ActivityThread.Activities.Count == 0)
 					break; // the app closed itself
@@ -131,6 +131,21 @@ namespace AndroidHost
 			}, null);
 			main.WaitIdle (TimeSpan.FromSeconds (10));
 			main.Stop ();
+		}
+
+		/// <summary>Waits as a user would: until the app is idle and shows no busy overlay (at most the timeout).</summary>
+		static void Settle (TimeSpan timeout)
+		{
+			var end = DateTime.UtcNow + timeout;
+			do {
+				main.WaitIdle (end - DateTime.UtcNow);
+			} while (Screen.UserDialogs.Any (d => d.Kind == "Loading" && d.Buttons.Count == 0) && DateTime.UtcNow < end && Sleep ());
+		}
+
+		static bool Sleep ()
+		{
+			Thread.Sleep (100);
+			return true;
 		}
 
 		static void Show ()

@@ -55,5 +55,19 @@ namespace Ralbebex.Tests.Start
             Assert.Matches(@"(?m)^\d+\. Activate", output);
             Assert.True(Directory.Exists(Path.Combine(data, "files")), output);
         }
+
+        [Fact]
+        public void StartsActivatedAfterADemoActivation()
+        {
+            var data = Directory.CreateTempSubdirectory("start").FullName;
+            var activate = Run(data, "pick 1\ntap Production\npick 3\ntap Activate\nquit\n");
+            Assert.True(activate.ExitCode == 0, activate.Output);
+
+            var (exitCode, output) = Run(data, "quit\n");
+
+            Assert.True(exitCode == 0, output);
+            Assert.Matches(@"(?m)^\d+\. Login", output);
+            Assert.DoesNotMatch(@"(?m)^\d+\. Activate", output);
+        }
     }
 }
