@@ -86,6 +86,8 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
     {
         public static readonly BindableProperty FieldTextProperty = BindablePropertyUtil.Create<string>(
             nameof(FieldText), typeof(XFormEntryField), BindingMode.TwoWay, propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Text = (string)n);
+        public static readonly BindableProperty PlaceholderProperty = BindablePropertyUtil.Create<string>(
+            nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = (string)n);
 
         private readonly SelectAllOnFocusEntry entry = new SelectAllOnFocusEntry();
 
@@ -104,7 +106,11 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             set => SetValue(FieldTextProperty, value);
         }
 
-        public string Placeholder { get => entry.Placeholder; set => entry.Placeholder = value; }
+        public string Placeholder
+        {
+            get => (string)GetValue(PlaceholderProperty);
+            set => SetValue(PlaceholderProperty, value);
+        }
         public Keyboard Keyboard { get => entry.Keyboard; set => entry.Keyboard = value; }
         public bool IsPassword { get => entry.IsPassword; set => entry.IsPassword = value; }
         public int MaxLength { get => entry.MaxLength; set => entry.MaxLength = value; }

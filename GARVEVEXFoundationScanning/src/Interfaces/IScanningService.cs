@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Scanning.Enums;
 using GARVEVEX.Foundation.Scanning.Models;
@@ -40,6 +41,14 @@ namespace GARVEVEX.Foundation.Scanning.Interfaces
     /// <summary>A scanner paired over Bluetooth, which can drop its connection.</summary>
     public interface IBluetoothScanningService : IScanningService
     {
+        event EventHandler ConnectionEstablished;
+        event EventHandler ConnectionLost;
+        /// <summary>The paired device the scanner connects to.</summary>
+        string SelectedDeviceName { get; set; }
+        IEnumerable<string> PossibleDevices();
+        string CurrentStateDescription();
         bool IsDisconnected();
+        void Disconnect(bool forgetDevice);
+        void NavigateToPairingScreen();
     }
 }

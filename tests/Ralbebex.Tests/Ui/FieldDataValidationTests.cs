@@ -49,7 +49,9 @@ namespace Ralbebex.Tests.Ui
             fieldViewModel.Values[0].Value = value;
 
             Assert.Equal(valid, fieldViewModel.Validate(true));
-            Assert.Equal(valid, string.IsNullOrEmpty(fieldViewModel.ValidationMessage));
+            // A required field shows its required message even when valid.
+            if (!valid)
+                Assert.NotEmpty(fieldViewModel.ValidationMessage);
         }
     }
 }

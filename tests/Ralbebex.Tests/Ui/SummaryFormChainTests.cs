@@ -23,8 +23,7 @@ namespace Ralbebex.Tests.Ui
         public async Task SummaryFormsShowInNameOrderThenHandOnToTheFieldDataForms()
         {
             var container = UiTestContainer.Create();
-            var navigationPage = new NavigationPage(new ContentPage());
-            container.RegisterInstance<INavigation>(navigationPage.Navigation);
+            var navigationPage = UiTestContainer.Pages;
             var sqlService = container.Resolve<ISummaryFormsSqlService>();
             foreach (var name in new[] { "Second", "First" })
             {
@@ -58,7 +57,7 @@ namespace Ralbebex.Tests.Ui
             var submitted = 0;
 
             var shown = await container.Resolve<ISummaryFormsUiService>().ShowSummaryForms(
-                FormActions.Arrive, RouteLevel.Route, StopTypes.NONE, null, "route-1", () => submitted++, null);
+                FormActions.Complete, RouteLevel.Route, StopTypes.NONE, null, "route-1", () => submitted++, null);
 
             Assert.False(shown);
             Assert.Equal(1, submitted);

@@ -1,22 +1,36 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Services;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Core.UnityExt.EventBrokerExtension;
+using GARVEVEX.Foundation.Geolocation.Interfaces;
+using GARVEVEX.Foundation.Geolocation.Services;
 using GARVEVEX.Foundation.Scanning.Enums;
+using GARVEVEX.Foundation.Scanning.Interfaces;
+using GARVEVEX.Foundation.Scanning.Models;
+using GARVEVEX.Foundation.Scanning.Services;
+using Ralbebex.Mobile.Communication.Interfaces;
+using Ralbebex.Mobile.Communication.Services;
 using Ralbebex.Mobile.Core.Constants;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Models;
 using Ralbebex.Mobile.Core.Services;
+using Ralbebex.Mobile.GlympseInterfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Persistence.Services;
 using Ralbebex.Mobile.Persistence.SummaryForms.Services;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.App.Container;
 using Ralbebex.Tests.Core;
 using Ralbebex.Tests.Foundation;
+using GARVEVEX.Foundation.Ui.Core.Interfaces;
+using GARVEVEX.Foundation.Ui.Core.Services;
 using Unity;
+using Xamarin.Forms;
 
 namespace Ralbebex.Tests.Ui
 {
@@ -28,11 +42,21 @@ namespace Ralbebex.Tests.Ui
     {
         readonly string folder = CoreTestContainer.NewFolder();
 
+        /// <summary>The page stack the app's navigation pushes onto.</summary>
+        public static NavigationPage Pages { get; private set; }
+
         public static IUnityContainer Create()
         {
             FormsTestPlatform.Init();
             var container = new UnityContainer().AddNewExtension<SimpleEventBrokerExtension>();
             new UiTestContainer().InitContainer(container);
+            // The navigation XNavigation.Setup registers when the app starts, on a plain root page.
+            Pages = new NavigationPage(new ContentPage());
+            var navigation = new PageNavigation(Pages.Navigation);
+            container.RegisterInstance<INavigation>(navigation);
+            container.RegisterInstance<IPageNavigation>(navigation);
+            // A received route, registered as RoutingService does.
+            container.RegisterInstance<IRoute>(new Route { Id = "route-1" });
             return container;
         }
 
@@ -47,12 +71,37 @@ namespace Ralbebex.Tests.Ui
             Resolver.RegisterSingleton<ISummaryFormsDatabaseService, SummaryFormsDatabaseService>();
             Resolver.RegisterSingleton<IFieldDataDatabaseService, FieldDataDatabaseService>();
             Resolver.RegisterSingleton<IKeyValueStoreService, KeyValueStoreService>();
+            Resolver.RegisterSingleton<INetworkService>(new NetworkService());
+            Resolver.RegisterSingleton<HttpClientHandler>(new HttpClientHandler());
+            Resolver.RegisterSingleton<IScanningService, TestScanner>();
+            Resolver.RegisterSingleton<IGpsListener, NoGpsListener>();
+            Resolver.RegisterSingleton<IGlympseEnrouteFactory, TestGlympseFactory>();
+            Resolver.RegisterSingleton<IGlympseFactory, TestGlympseFactory>();
         }
 
         protected override void AddPlatformInfo(ApplicationInfo applicationInfo, DeviceInfo deviceInfo, SystemInfo systemInfo, IUnityContainer container)
         {
             applicationInfo.AppVersion = "1.0.0";
             deviceInfo.DeviceId = "TEST-DEVICE";
+        }
+
+        class TestGlympseFactory : IGlympseEnrouteFactory, IGlympseFactory
+        {
+            public Glympse.EnRoute.GEnRouteManager CreateManager() => new Glympse.EnRoute.Android.EnRouteFactory(null).createEnRouteManager();
+            public Glympse.GGlympseFactory CreateFactory() => new Glympse.EnRoute.Android.GlympseFactory(null);
+        }
+
+        class TestScanner : AbstractScanningService
+        {
+            public override string ServiceName => "Test";
+            public override void ConnectScanner() { }
+            public override void DisconnectScanner() { }
+            public override bool EnableScanner(bool enable) => true;
+            public override bool HasPhysicalScanner() => false;
+            public override bool IsEnabled() => true;
+            public override void ShutdownScanner() { }
+            public override SymbologyConfig GetSymbologyConfig() => null;
+            public override void SetSymbologyConfig(SymbologyConfig symbologyConfig) { }
         }
 
         class TestFileSystemService : MLFileSystemService

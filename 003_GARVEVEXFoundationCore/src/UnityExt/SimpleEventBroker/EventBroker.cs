@@ -152,9 +152,13 @@ namespace GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker
 
                 foreach (var ifaceEvent in iface.GetEvents())
                 {
+                    var attrs = ifaceEvent.GetCustomAttributes<PublishesAttribute>().ToList();
+                    if (attrs.Count == 0)
+                        continue;
+                    // Compared by handle: an event declared on a base class reflects another type.
                     var add = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, ifaceEvent.GetAddMethod())];
-                    var evt = EventsOf(type).First(e => e.GetAddMethod(true) == add);
-                    foreach (var attr in ifaceEvent.GetCustomAttributes<PublishesAttribute>())
+                    var evt = EventsOf(type).First(e => e.GetAddMethod(true)?.MethodHandle == add.MethodHandle);
+                    foreach (var attr in attrs)
                         members.Events.Add((evt, attr.EventName));
                 }
             }
