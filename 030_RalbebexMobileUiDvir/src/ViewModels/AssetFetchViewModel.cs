@@ -46,12 +46,10 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
             Device.BeginInvokeOnMainThread(async () =>
             {
-                if (!string.IsNullOrEmpty(e.AssetErrorDescription))
-                {
-                    SetBusy(false);
-                    OnAssetFailed(AssetKey, e.AssetErrorDescription);
-                }
-                else if (e.ReviewInspectionRecord?.ReviewablePoints?.Count > 0)
+                if (Failed(e.AssetErrorDescription))
+                    return;
+
+                if (e.ReviewInspectionRecord?.ReviewablePoints?.Count > 0)
                 {
                     SetBusy(false);
                     await DvscUiService.NavigateToAssetRepairReview();
@@ -72,12 +70,8 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
             Device.BeginInvokeOnMainThread(async () =>
             {
-                if (!string.IsNullOrEmpty(e.AssetErrorDescription))
-                {
-                    SetBusy(false);
-                    OnAssetFailed(AssetKey, e.AssetErrorDescription);
+                if (Failed(e.AssetErrorDescription))
                     return;
-                }
 
                 await RequestWithTimeout(DvirPollService.GetAssetLifeCycle(e.AssetKey, SyncCancelTokenSource.GetToken()));
             });
@@ -94,6 +88,19 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
                 SetBusy(false);
                 await OnAssetInspectionFormReceived();
             });
+        }
+
+        /// <summary>
+        /// A reply that carries an error ends the fetch: busy off, and the subclass is told.
+        /// </summary>
+        private bool Failed(string error)
+        {
+            if (string.IsNullOrEmpty(error))
+                return false;
+
+            SetBusy(false);
+            OnAssetFailed(AssetKey, error);
+            return true;
         }
 
         /// <summary>
