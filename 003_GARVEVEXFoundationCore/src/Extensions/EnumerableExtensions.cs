@@ -7,10 +7,15 @@ namespace GARVEVEX.Foundation.Core.Extensions
 {
     public static class EnumerableExtensions
     {
-        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        /// <summary>
+        /// Runs the action on each item and returns the items, enumerated once.
+        /// </summary>
+        public static List<T> ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
-            foreach (var item in items)
+            var list = items.ToList();
+            foreach (var item in list)
                 action(item);
+            return list;
         }
 
         /// <summary>
@@ -58,11 +63,23 @@ namespace GARVEVEX.Foundation.Core.Extensions
         }
 
         /// <summary>
-        /// Waits for the task at most the given time; false when the time ran out first.
+        /// Waits for the task at most the given time; a TimeoutException when the time ran out
+        /// first.
         /// </summary>
-        public static async Task<bool> AwaitFor(this Task task, int timeoutMilliseconds)
+        public static async Task AwaitFor(this Task task, int timeoutMilliseconds)
         {
-            return await Task.WhenAny(task, Task.Delay(timeoutMilliseconds)) == task;
+            if (await Task.WhenAny(task, Task.Delay(timeoutMilliseconds)) != task)
+                throw new TimeoutException();
+            await task;
+        }
+
+        /// <summary>
+        /// The task's result, if it comes within the given time; else a TimeoutException.
+        /// </summary>
+        public static async Task<T> AwaitFor<T>(this Task<T> task, int timeoutMilliseconds)
+        {
+            await ((Task)task).AwaitFor(timeoutMilliseconds);
+            return await task;
         }
     }
 }

@@ -196,7 +196,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
         private List<string> GetFieldDataOwnerIds(string stopId) {
             var orderMap = Container.BuildUp(new StopOrderMap());
             var orderItemMap = Container.BuildUp(new OrderItemMap());
-            var orderList = orderMap.GetList(stopId.Parse());
+            var orderList = orderMap.GetList(stopId.ToInt());
             // The stop id comes first, followed by the item ids of every order on the stop; the
             // orders' own ids are not included.
             var ownerIdList = new List<string>() { stopId };
@@ -800,7 +800,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
             // Loop through the jobs added
             foreach (var job in req.Stop.Jobs) {
                 // Jobs whose parsed id matches an order that is already loaded are skipped.
-                if (!recs.ContainsKey(job.JobId.Parse())) {
+                if (!recs.ContainsKey(job.JobId.ToInt())) {
                     var orderRec = new OrderRecord {
                         scheduleEntry_LUID = stopRec.luid,
                         contactId = stopRec.contactId,

@@ -154,5 +154,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         Unload = 1076,
         UnplannedCustomerStop = 1077,
         WirelessGPS = 1078,
+        ReconcilePickup = 1079,
+        PickUpDropOff = 1080,
     }
 }

@@ -136,7 +136,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             var selectedItems = new List<SwipeTierModelBase> { itModel };
 
-            if (actionType == (int)ButtonActionType.Remove)
+            if (actionType == (int)ButtonActionType.REMOVE)
             {
                 RemoveFromMap(selectedItems);
                 RemoveItems(selectedItems);
@@ -167,7 +167,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             RemoveItems(selectedItems);
         }
 
-        internal void RemoveItems(List<SwipeTierModelBase> tierList)
+        internal void RemoveItems(List<SwipeTierModelBase> tierList = null)
         {
             if (tierList == null)
                 tierList = Items.CheckedEntries;
@@ -228,7 +228,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private ActionButtonCollection BuildSwipeButtonList(SwipeListTierBase tmb)
         {
             var swipeButtons = new ActionButtonCollection();
-            swipeButtons.AddButtonAction(ButtonActionType.Remove);
+            swipeButtons.AddButtonAction(ButtonActionType.REMOVE);
 
             return swipeButtons;
         }

@@ -219,7 +219,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 tierList.Add(tm);
             }
 
-            if (actionType == (int)ButtonActionType.Delete)
+            if (actionType == (int)ButtonActionType.DELETE)
             {
                 RemoveItems(tierList);
             }
@@ -282,7 +282,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             return true;
         }
 
-        internal void RemoveItems(List<SwipeTierModelBase> tierList)
+        internal void RemoveItems(List<SwipeTierModelBase> tierList = null)
         {
             // A null list means remove all checked rows.
             if (tierList == null)
@@ -314,7 +314,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private ActionButtonCollection BuildSwipeButtonList(SwipeListTierBase tmb)
         {
             ActionButtonCollection ret = new ActionButtonCollection(new ButtonActionType[] { });        // Empty list
-            ret.AddButtonAction(ButtonActionType.Delete);
+            ret.AddButtonAction(ButtonActionType.DELETE);
             return ret;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Ralbebex.Mobile.Routing.Model.Enums;
 using Ralbebex.Mobile.UiControls.Enums;
 
@@ -180,6 +181,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                return stop.IsUnloadCartMember;
             case global::MobileLink.Core.Ui.Enums.StopMenuFilter.PausedStops:
                return 203 == (int)stop.Status;
+            case global::MobileLink.Core.Ui.Enums.StopMenuFilter.Customer:
+               return stop.IsCustomerStop;
             }
          }
          // Tiers that are not stops, and any filter value not listed, are hidden.
@@ -246,85 +249,83 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          }
          this.SetLastUserActionTimeStamp ();
          switch ((ButtonActionType)actionType) {
-         case ButtonActionType.StartTrip:
+         case ButtonActionType.STARTTRIP:
             this.StartTrip ();
             break;
-         case ButtonActionType.Enroute:
+         case ButtonActionType.ENROUTE:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Routing.Interfaces.IGeosenseService> ().AllowAutoEnroutePendingStops ();
             await this.WarnIfLoadCartEnabled ((ButtonActionType)actionType, stm.Stop, async () => {
                await this.SetEnroute (stm, this.ShowLocationOnEnroute (stm.Stop));
             });
             break;
-         case ButtonActionType.Arrive:
+         case ButtonActionType.ARRIVE:
             await this.WarnIfLoadCartEnabled ((ButtonActionType)actionType, stm.Stop, async () => {
-               await this.SetEnroute (stm);
+               await this.StopUtil.SetArrive (stm.Stop, () => this.OnStopUpdateDone (stm));
             });
             break;
-         case ButtonActionType.Miss:
+         case ButtonActionType.MISS:
             // The stop is flagged busy before the confirmation is shown.
             stm.Stop.StatusUpdateInProgress = true;
             this.ConfirmAction ("StopDetail_MissConfirm", delegate {
-               this.Routing.SetStopMissed (stm.Stop, false, false);
+               this.Routing.SetMissForStop (stm.Stop);
                this.Trigger (ChangeAction.MISS, null);
                this.DoRefreshTier (stm);
             }, null);
             break;
-         case ButtonActionType.Skip:
+         case ButtonActionType.SKIP:
             Action<bool> setBusy = delegate(bool isBusy) {
                stm.Stop.StatusUpdateInProgress = isBusy;
             };
             this.ConfirmAction (base.Config.JobServiceTime != Ralbebex.Mobile.Core.Enums.CaptureJobServiceTime.None ? "StopDetail_SkipConfirmationRequireBegin" : "StopDetail_SkipConfirmation", async delegate {
-               await this.StopUtil.SetSkipped (stm, new Action (this.PausedOrCompleteAction));
+               await this.StopUtil.OnSkipStop (stm.Stop, new Action (this.PausedOrCompleteAction), setBusy);
             }, null);
             break;
-         case ButtonActionType.Pause:
-            this.ConfirmAction ("StopDetail_PauseConfirm", delegate {
-               this.Routing.SetStopPaused (stm.Stop);
-               this.StopUtil.ProcessPausedStatus (stm.Stop);
+         case ButtonActionType.PAUSE:
+            this.ConfirmAction ("StopDetail_PauseConfirm", async delegate {
+               await this.StopUtil.SetPause (stm.Stop, null);
                this.Trigger (ChangeAction.MODIFY, null);
                this.DoRefreshTier (stm);
             }, null);
             break;
-         case ButtonActionType.Resume:
+         case ButtonActionType.RESUME:
             // The progress timer is paused before the resume check. Cancelling the confirmation
             // starts it again.
             var geosenseService2 = GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Routing.Interfaces.IGeosenseService> ();
             geosenseService2.PauseProgressTimer (true);
             if (this.OkToResume (stm.Stop)) {
                this.ConfirmAction ("StopDetail_ResumeConfirm", async delegate {
-                  this.StopUtil.ResumeJobs (stm.Stop);
-                  this.StopUtil.StopsTimerResumes (stm.Stop, 203, 203);
+                  await this.StopUtil.EndPause (stm.Stop, null);
                   await this.DoRefreshTier (stm);
                }, delegate {
                   geosenseService2.PauseProgressTimer (false);
                });
             }
             return;
-         case ButtonActionType.Complete:
+         case ButtonActionType.COMPLETE:
             // When several geo stops are checked, they are completed together instead of only the
             // tapped stop.
             var geoStops = this.GetMultipleGeoStopsChecked ();
             await this.OnComplete (stm, geoStops, false);
             break;
-         case ButtonActionType.Begin:
+         case ButtonActionType.BEGIN:
             await this.StopUtil.SetBegin (stm.Stop, new Action (this.BeginAction));
             break;
-         case ButtonActionType.Delay:
+         case ButtonActionType.DELAY:
             await this.StopUtil.SetDelay (stm.Stop, new Action (this.DelayAction));
             break;
-         case ButtonActionType.EndDelay:
+         case ButtonActionType.COMPLETEDELAY:
             await this.StopUtil.EndDelay (stm.Stop, new Action (this.ArriveAction));
             break;
-         case ButtonActionType.Accept:
+         case ButtonActionType.ACCEPT:
             this.StopUtil.SetAccept (stm.Stop, new Action (this.AcceptedAction));
             break;
-         case ButtonActionType.Reject:
+         case ButtonActionType.REJECT:
             await this.StopUtil.SetReject (stm.Stop, new Action (this.RejectAction));
             break;
          case ButtonActionType.Correct:
             await this.ShowCorrectList (tierId);
             break;
-         case ButtonActionType.Void:
+         case ButtonActionType.VOID:
             // The void checks run in a fixed order and the first that applies shows its alert:
             // synced without permission, then arrive reconciled, then an item whose status code is
             // 202. Only when none applies is confirmation asked.
@@ -347,42 +348,41 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                      }.Show ();
                   } else {
                      this.ConfirmAction ("StopDetail_VoidConfirm", delegate {
-                        this.StopUtil.SetVoid (stm.Stop);
+                        this.Routing.SetVoidForStop (stm.Stop);
                         this.Trigger (ChangeAction.MODIFY, null);
-                        this.StartOfflineRouteStatusServiceIfNeeded ();
                         this.OnStopUpdateDone (stm);
                      }, null);
                   }
                }
             }
             break;
-         case ButtonActionType.Receipt:
+         case ButtonActionType.RECEIPT:
             await base.Navigation.PushAsync (Ralbebex.Mobile.Ui.Views.ReceiptWebView.CreateReceiptView (base.Container, stm.Stop, Ralbebex.Mobile.Core.Messages.ReceiptFormatType.Stop, async delegate {
                this.Trigger (ChangeAction.MODIFY, null);
                await this.DoRefreshTier (stm);
             }, true, false));
             break;
-         case ButtonActionType.Revisit:
+         case ButtonActionType.REVISIT:
             this.RevisitStop ();
             break;
-         case ButtonActionType.AddItems:
+         case ButtonActionType.ADD_ITEM:
             this.StopUtil.AddItemsToStop (stm.Stop);
             break;
-         case ButtonActionType.AddToUnloadCart:
+         case ButtonActionType.ADD_TO_UNLOAD_CART:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Services.UnloadCartUtil> ().AddStopToGroup (stm.Stop);
             this.RefreshStopCartProps (stm);
             break;
-         case ButtonActionType.AddToLoadCart:
+         case ButtonActionType.ADD_TO_LOAD_CART:
             GARVEVEX.Foundation.Core.UnityExt.Resolver.Resolve <Ralbebex.Mobile.Ui.Helpers.LoadCartUtil> ().AddStopToGroup (stm.Stop);
             this.RefreshStopCartProps (stm);
             break;
-         case ButtonActionType.ReviewForms:
+         case ButtonActionType.REVIEW_FORMS:
             await this.ReviewForms (stm);
             break;
-         case ButtonActionType.ResumeDraft:
+         case ButtonActionType.RESUME_DRAFT:
             this.ResumeDraft (stm);
             break;
-         case ButtonActionType.DiscardDraft:
+         case ButtonActionType.DISCARD_DRAFT:
             await this.DiscardDraft (stm);
             break;
          default:
@@ -437,7 +437,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          // a depot stop. The action must be Enroute, or Arrive while en-route status is not
          // captured. In every other case the action runs at once. Answering no to the prompt means
          // the action never runs.
-         if ((!base.Config.Is2020Mode || !lcUtil.IsGroupCreated) || !stop.IsDepot || (action != ButtonActionType.Enroute && (action != ButtonActionType.Arrive || base.Config.CaptureEnrouteStatus))) {
+         if ((!base.Config.Is2020Mode || !lcUtil.IsGroupCreated) || !stop.IsDepot || (action != ButtonActionType.ENROUTE && (action != ButtonActionType.ARRIVE || base.Config.CaptureEnrouteStatus))) {
             await onDone ();
          } else {
             new GARVEVEX.Foundation.Ui.Dialogs.YesNoDialog {
@@ -482,7 +482,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                   // A 2020-mode depot with no valid confirmed load time and load confirmation
                   // enabled opens the confirm load page instead of completing. The page is pushed
                   // on the main thread and not awaited.
-                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.Depot && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
+                  if (stm.Stop.StopType == Ralbebex.Mobile.Routing.Model.Enums.StopTypes.STARTDEPOT && !GARVEVEX.Foundation.Core.Utils.DateTimeExtension.IsValidDateTime (this.Route.ConfirmLoadTime) && Ralbebex.Mobile.Core.Enums.Extensions.IsEnabled (base.Config.ConfirmLoad)) {
                      Xamarin.Forms.Device.BeginInvokeOnMainThread (async delegate {
                         await base.Navigation.PushAsync <Ralbebex.Mobile.Ui.Views.ConfirmLoadPage> ();
                      });
@@ -493,5 +493,56 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
          }
       }
+
+      #region Status change follow-ups
+
+      /// <summary>
+      /// Kinds of change the list is told about after a status action.
+      /// </summary>
+      enum ChangeAction { MISS, MODIFY }
+
+      /// <summary>
+      /// En route to the stop; with showLocation the stop's location instructions are shown
+      /// first, when it has any.
+      /// </summary>
+      private async Task SetEnroute (Ralbebex.Mobile.Ui.Models.StopTierModel stm, bool showLocation = false)
+      {
+         if (showLocation && this.IsLocationInstructionExpressionTrue (stm.Stop)) {
+            this.DisplayLocationInstructionDialog (stm.Stop, async () => await this.StopUtil.SetEnroute (stm.Stop, () => this.OnStopUpdateDone (stm)));
+            return;
+         }
+         await this.StopUtil.SetEnroute (stm.Stop, () => this.OnStopUpdateDone (stm));
+      }
+
+      /// <summary>
+      /// The list's counts and bars follow the route after a status change.
+      /// </summary>
+      private void Trigger (ChangeAction action, object data)
+      {
+         this.UpdateBindings ();
+      }
+
+      private Task DoRefreshTier (Ralbebex.Mobile.Ui.Models.StopTierModel stm)
+      {
+         this.OnStopUpdateDone (stm);
+         return Task.CompletedTask;
+      }
+
+      // After the status change the selected stop's row is refreshed.
+      private void PausedOrCompleteAction () => this.RefreshSelectedStop ();
+      private void BeginAction () => this.RefreshSelectedStop ();
+      private void DelayAction () => this.RefreshSelectedStop ();
+      private void ArriveAction () => this.RefreshSelectedStop ();
+      private void AcceptedAction () => this.RefreshSelectedStop ();
+      private void RejectAction () => this.RefreshSelectedStop ();
+
+      private void RefreshSelectedStop ()
+      {
+         if (this.Route.SelectedStop != null && this.Items?.GetById (this.Route.SelectedStop.Id) is Ralbebex.Mobile.Ui.Models.StopTierModel stm) {
+            this.OnStopUpdateDone (stm);
+         }
+      }
+
+      #endregion
    }
 }

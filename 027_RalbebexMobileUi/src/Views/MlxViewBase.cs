@@ -67,10 +67,10 @@ namespace Ralbebex.Mobile.Ui.Views
             // The binding paths are null when there is no view model, and in that case no binding
             // is made.
             if(ScanIsVisibleBindingPath != null)
-              SetBinding(ScanningEnabledProperty, ScanIsVisibleBindingPath);
+              this.SetBinding(ScanningEnabledProperty, ScanIsVisibleBindingPath);
 
             if (BluetoothScanningService != null && ConnectIsVisibleBindingPath != null)
-              SetBinding(ConnectEnabledProperty, ConnectIsVisibleBindingPath);
+              this.SetBinding(ConnectEnabledProperty, ConnectIsVisibleBindingPath);
         }
 
         #region ReusedUIVariable
@@ -196,7 +196,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             var button = new XButton
             {
-                ButtonStyle = XButtonStyle.Neutral,
+                ButtonStyle = XButtonStyle.Secondary,
                 Text = Localization.GetString(text),
                 Command = cancel,
                 VerticalOptions = LayoutOptions.Start,
