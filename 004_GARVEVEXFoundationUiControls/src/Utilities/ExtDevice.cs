@@ -10,14 +10,14 @@ namespace GARVEVEX.Foundation.Ui.Controls.Utilities
 
         private static bool Android => Device.RuntimePlatform == Device.Android;
 
-        public static void OnPlatform(Action iOS = null, Action Android = null, Action UWP = null)
+        public static void OnPlatform(Action iOS = null, Action Android = null, Action Others = null)
         {
-            (ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : UWP)?.Invoke();
+            (ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : Others)?.Invoke();
         }
 
-        public static T OnPlatform<T>(T iOS = default, T Android = default, T UWP = default)
+        public static T OnPlatform<T>(T iOS = default, T Android = default, T Others = default)
         {
-            return ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : UWP;
+            return ExtDevice.iOS ? iOS : ExtDevice.Android ? Android : Others;
         }
     }
 

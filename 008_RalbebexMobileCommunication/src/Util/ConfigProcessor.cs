@@ -633,7 +633,7 @@ namespace Ralbebex.Mobile.Communication.Util
                 // nothing. Receipt errors never fail the config update.
                 ExtDevice.OnPlatform(iOS: () => { logger.Warning("Unable to save receipt JS and images. Error[" + er.Message + "]"); },
                     Android: () => { logger.Error(er, "Unable to save receipt JS and images."); },
-                    UWP: null);
+                    Others: null);
             }
         }
         private bool SaveReceiptFormatJS(IMLFileSystemService fileSystem, SyncResponseReceiptFormats formats)

@@ -28,11 +28,11 @@ namespace Ralbebex.Mobile.Ui.FieldData.Validations
                     return false;
                 }
 
-                double itemValue;
+                double itemValue = 0;
                 // A "." is swapped for the culture's decimal separator so that "1.5" also parses
                 // under a comma culture.
                 if (
-                    !(StringUtil.ToDouble(item.Values.First().Value.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out itemValue)))
+                    !(StringUtil.ToDouble(item.Values.First().Value.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), ref itemValue)))
                 {
                     item.ValidationMessage = Localization.GetString("FD_Number");
                     return false;
