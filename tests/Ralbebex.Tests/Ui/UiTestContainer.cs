@@ -40,16 +40,24 @@ namespace Ralbebex.Tests.Ui
     /// </summary>
     class UiTestContainer : RegisteredBaseAppContainer
     {
-        readonly string folder = CoreTestContainer.NewFolder();
+        readonly string folder;
+        static string version;
 
         /// <summary>The page stack the app's navigation pushes onto.</summary>
         public static NavigationPage Pages { get; private set; }
 
-        public static IUnityContainer Create()
+        UiTestContainer(string folder) { this.folder = folder; }
+
+        /// <summary>
+        /// A start of the app; a folder of an earlier start keeps its data, and the version is the
+        /// installed one.
+        /// </summary>
+        public static IUnityContainer Create(string folder = null, string installedVersion = "1.0.0")
         {
             FormsTestPlatform.Init();
+            version = installedVersion;
             var container = new UnityContainer().AddNewExtension<SimpleEventBrokerExtension>();
-            new UiTestContainer().InitContainer(container);
+            new UiTestContainer(folder ?? CoreTestContainer.NewFolder()).InitContainer(container);
             // The navigation XNavigation.Setup registers when the app starts, on a plain root page.
             Pages = new NavigationPage(new ContentPage());
             var navigation = new PageNavigation(Pages.Navigation);
@@ -81,7 +89,7 @@ namespace Ralbebex.Tests.Ui
 
         protected override void AddPlatformInfo(ApplicationInfo applicationInfo, DeviceInfo deviceInfo, SystemInfo systemInfo, IUnityContainer container)
         {
-            applicationInfo.AppVersion = "1.0.0";
+            applicationInfo.AppVersion = version;
             deviceInfo.DeviceId = "TEST-DEVICE";
         }
 
@@ -116,7 +124,7 @@ namespace Ralbebex.Tests.Ui
             public bool IsDualApp() => false;
             public void CallNumber(string uri) { }
             public string GetDeviceName() => "Test";
-            public string MLVersionFull() => "1.0.0";
+            public string MLVersionFull() => version;
             public void GoodBeep(bool aggressive = false) { }
             public void BadBeep(bool aggressive = false) { }
             public void CompleteBeep() { }
