@@ -6,8 +6,6 @@ namespace Ralbebex.Mobile.Ui.Core.Views
     public enum XButtonStyle
     {
         Default,
-        // The cancel buttons' name for the plain style.
-        Neutral = Default,
         Primary,
         Secondary,
         Destructive
