@@ -88,6 +88,8 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             nameof(FieldText), typeof(XFormEntryField), BindingMode.TwoWay, propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Text = (string)n);
         public static readonly BindableProperty PlaceholderProperty = BindablePropertyUtil.Create<string>(
             nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = (string)n);
+        public static readonly BindableProperty KeyboardProperty = BindablePropertyUtil.Create<Keyboard>(
+            nameof(Keyboard), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Keyboard = (Keyboard)n);
 
         private readonly SelectAllOnFocusEntry entry = new SelectAllOnFocusEntry();
 
@@ -111,7 +113,11 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             get => (string)GetValue(PlaceholderProperty);
             set => SetValue(PlaceholderProperty, value);
         }
-        public Keyboard Keyboard { get => entry.Keyboard; set => entry.Keyboard = value; }
+        public Keyboard Keyboard
+        {
+            get => (Keyboard)GetValue(KeyboardProperty);
+            set => SetValue(KeyboardProperty, value);
+        }
         public bool IsPassword { get => entry.IsPassword; set => entry.IsPassword = value; }
         public int MaxLength { get => entry.MaxLength; set => entry.MaxLength = value; }
         public bool SelectAllOnFocus { get => entry.SelectAllOnFocus; set => entry.SelectAllOnFocus = value; }
@@ -157,6 +163,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             set => SetValue(FieldTextProperty, value);
         }
 
+        [TypeConverter(typeof(FontSizeConverter))]
         public double FieldFontSize { get => Field.FontSize; set => Field.FontSize = value; }
 
         protected override void OnFieldColor(Color color) => Field.TextColor = color;
