@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using GARVEVEX.Foundation.Core.Interfaces;
+using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Controls.CSharpControls;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
 using GARVEVEX.Foundation.Ui.Controls.XamlForms.Interfaces;
@@ -61,7 +63,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
     public abstract class XFormField : StackLayout, XFormLabelOwner, XFormFieldOwner
     {
         public static readonly BindableProperty LabelTextProperty = BindablePropertyUtil.Create<string>(
-            nameof(LabelText), typeof(XFormField), propertyChanged: (b, o, n) => ((XFormField)b).Label.Text = (string)n);
+            nameof(LabelText), typeof(XFormField), propertyChanged: (b, o, n) => ((XFormField)b).Label.Text = Localize((string)n));
         public static readonly BindableProperty LabelColorProperty = BindablePropertyUtil.Create<Color>(
             nameof(LabelColor), typeof(XFormField), propertyChanged: (b, o, n) => ((XFormField)b).Label.TextColor = (Color)n, defaultValue: Color.Default);
         public static readonly BindableProperty FieldColorProperty = BindablePropertyUtil.Create<Color>(
@@ -94,6 +96,9 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
         }
 
         protected abstract void OnFieldColor(Color color);
+
+        /// <summary>The view models hand the fields resource keys (a text that is no key stays as it is).</summary>
+        protected static string Localize(string key) => key == null ? null : Resolver.Resolve<ILocalizationService>()?.GetString(key, false) ?? key;
     }
 
     /// <summary>A labelled entry; FieldText is its text, both ways.</summary>
@@ -102,7 +107,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
         public static readonly BindableProperty FieldTextProperty = BindablePropertyUtil.Create<string>(
             nameof(FieldText), typeof(XFormEntryField), BindingMode.TwoWay, propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Text = (string)n);
         public static readonly BindableProperty PlaceholderProperty = BindablePropertyUtil.Create<string>(
-            nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = (string)n);
+            nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = Localize((string)n));
         public static readonly BindableProperty KeyboardProperty = BindablePropertyUtil.Create<Keyboard>(
             nameof(Keyboard), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Keyboard = (Keyboard)n);
 
@@ -247,10 +252,10 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
 
         private void Show(string selected)
         {
-            menu.Title = Title;
+            menu.Title = Localize(Title);
             menu.SelectedItem = selected;
             if (string.IsNullOrEmpty(selected))
-                menu.Text = Title;
+                menu.Text = menu.Title;
         }
 
         protected override void OnFieldColor(Color color) => menu.TextColor = color;

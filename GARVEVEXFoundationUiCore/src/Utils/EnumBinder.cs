@@ -42,7 +42,7 @@ namespace GARVEVEX.Foundation.Ui.Core.Utils
 
         public List<string> GetOptions(Func<T, bool> filter = null)
         {
-            return Enum.GetValues(typeof(T)).Cast<T>().Where(v => filter == null || filter(v)).Select(Name).ToList();
+            return Enum.GetValues(typeof(T)).Cast<T>().Where(v => filter == null || filter(v)).Select(Name).Distinct().ToList();
         }
 
         private string Name(T value) => localization?.GetEnumString(value) ?? value.ToString();

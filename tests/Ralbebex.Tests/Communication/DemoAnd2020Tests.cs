@@ -27,17 +27,17 @@ namespace Ralbebex.Tests.Communication
             var server = new StandInServer();
             var config = CommTestContainer.Start(server);
             config.ApplicationInfo.Environment = Mobile.Core.Enums.Environment.Demo;
-            config.DeviceInfo.DriverId = "demo";
-            var demoFolder = Directory.CreateDirectory(Path.Combine(CoreModelContainer.Folder, "Demo", "demo")).FullName;
-            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Demo", "demo")))
+            config.DeviceInfo.DriverId = "19696919demo";
+            var demoFolder = Directory.CreateDirectory(Path.Combine(CoreModelContainer.Folder, "Demo", "19696919demo")).FullName;
+            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Demo", "19696919demo")))
                 File.Copy(file, Path.Combine(demoFolder, Path.GetFileName(file)));
             Resolver.RegisterSingleton(Stub<IPermissionService>.Create(name => name == "HasStoragePermission" ? true : null));
             CoreModelContainer.Files.AddPublicDemoFolder();
             var events = Resolver.Resolve<CommEvents>();
             var comm = Resolver.Resolve<ICommunicator>();
 
-            await comm.SendMessage(new LoginRequest { Id = "demo" }, false);
-            await comm.SendMessage(new RequestRouteRequest { Id = "demo" }, false);
+            await comm.SendMessage(new LoginRequest { Id = "19696919demo" }, false);
+            await comm.SendMessage(new RequestRouteRequest { Id = "19696919demo" }, false);
 
             Assert.True(await Wait.Until(() => events.Received.Count == 3));
             Assert.Equal(File.ReadAllText(Path.Combine(demoFolder, "AdminConfig.xml")), events.Received[0].ResponseBody);
