@@ -75,6 +75,7 @@ namespace AndroidHost
 			ActivityThread.Label = label != null && label.StartsWith ("@string/") && texts.TryGetValue (label.Substring (8), out var name) ? name : label;
 
 			Device.Load (Path.Combine (dataDir, "device.xml"));
+			Camera.Install ();
 		}
 
 		/// <summary>The app's process starts: its Application, then its launcher activity.</summary>
