@@ -29,38 +29,45 @@ namespace GARVEVEX.Foundation.Scanning.Droid
 
 		/// <summary>
 		/// A device scanner, once registered, stays; otherwise the camera scanner is registered
-		/// (once) and activated with the licence key, when one is given.
+		/// (once) and activated with the licence key, when one is given. The container builds the
+		/// service, so that its scan events reach the pages through the event broker.
 		/// </summary>
 		public static void RegisterServices(DroidScannerType scannerType, CameraScanningServiceType serviceType, string licenseKey)
 		{
-			var current = Resolver.IsRegistered(typeof(IScanningService)) ? Resolver.Resolve<IScanningService>() : null;
+			var current = Resolver.Resolve<IScanningService>();
 			if (current != null && !(current is EvsanixScanningService))
 				return;
 
-			var deviceScanner = CreateDeviceScanner();
-			if (deviceScanner != null)
+			if (current == null)
 			{
-				Resolver.RegisterSingleton<IScanningService>(deviceScanner);
-				return;
+				// The device scanner is made now: its SDK connects in the background, ready before
+				// the first page asks for it.
+				if (RegisterDeviceScanner())
+				{
+					Resolver.Resolve<IScanningService>();
+					return;
+				}
+				Resolver.RegisterSingleton<IScanningService, EvsanixScanningService>();
+				current = Resolver.Resolve<IScanningService>();
+				Resolver.RegisterSingleton<IEvsanixScanningService>((EvsanixScanningService)current);
 			}
 
-			var camera = current as EvsanixScanningService ?? new EvsanixScanningService();
 			if (serviceType == CameraScanningServiceType.Evsanix && !string.IsNullOrEmpty(licenseKey))
-				camera.Activate(licenseKey);
-			Resolver.RegisterSingleton<IScanningService>(camera);
-			Resolver.RegisterSingleton<IEvsanixScanningService>(camera);
+				current.Activate(licenseKey);
 		}
 
-		private static IScanningService CreateDeviceScanner()
+		private static bool RegisterDeviceScanner()
 		{
 			var manufacturer = Build.Manufacturer?.Trim().ToLowerInvariant() ?? "";
 			if (manufacturer.Contains("honeywell"))
-				return new HoneywellScanningService();
-			if (manufacturer.Contains("datalogic"))
-				return new DatalogicScanningService();
-			if (manufacturer.Contains("panasonic"))
-				return new PanasonicScanningService();
-			return null;
+				Resolver.RegisterSingleton<IScanningService, HoneywellScanningService>();
+			else if (manufacturer.Contains("datalogic"))
+				Resolver.RegisterSingleton<IScanningService, DatalogicScanningService>();
+			else if (manufacturer.Contains("panasonic"))
+				Resolver.RegisterSingleton<IScanningService, PanasonicScanningService>();
+			else
+				return false;
+			return true;
 		}
 	}
 }
