@@ -1,0 +1,28 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Ralbebex.Mobile.Ui.Dvir.ViewModels;
+using Unity;
+using Xunit;
+
+namespace Ralbebex.Tests.Ui
+{
+    [Collection("Resolver")]
+    public class DvscDashboardTests
+    {
+        /// <summary>
+        /// On a device that is not activated the safety-check dashboard offers activation and no
+        /// inspection.
+        /// </summary>
+        [Fact]
+        public async Task ANewDeviceIsOfferedActivationAndNoInspection()
+        {
+            var viewModel = UiTestContainer.Create().Resolve<DVSCDashboardViewModel>();
+
+            await viewModel.UpdateItems();
+
+            var items = viewModel.Items.Select(i => i.TextResourceId).ToList();
+            Assert.Contains("Dashboard_Activate", items);
+            Assert.DoesNotContain("Dashboard_SafetyCheck", items);
+        }
+    }
+}
