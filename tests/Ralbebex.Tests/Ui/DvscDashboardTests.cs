@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Threading.Tasks;
+using Ralbebex.Mobile.Dvir.Interfaces;
 using Ralbebex.Mobile.Ui.Dvir.ViewModels;
+using Ralbebex.Mobile.Ui.Dvir.Views;
 using Unity;
 using Xunit;
 
@@ -23,6 +25,22 @@ namespace Ralbebex.Tests.Ui
             var items = viewModel.Items.Select(i => i.TextResourceId).ToList();
             Assert.Contains("Dashboard_Activate", items);
             Assert.DoesNotContain("Dashboard_SafetyCheck", items);
+        }
+
+        /// <summary>
+        /// The inspection pages open from their XAML as DvscUiService pushes them.
+        /// </summary>
+        [Fact]
+        public async Task AssetSelectionAddAssetAndSignaturePagesOpen()
+        {
+            var ui = UiTestContainer.Create().Resolve<IDvscUiService>();
+
+            await ui.NavigateToAssetSelectionView();
+            Assert.IsType<SelectAssetView>(UiTestContainer.Pages.CurrentPage);
+            await ui.NavigateToAddAssetView();
+            Assert.IsType<AddAssetView>(UiTestContainer.Pages.CurrentPage);
+            await ui.NavigateToSignatureView();
+            Assert.IsType<SignatureView>(UiTestContainer.Pages.CurrentPage);
         }
     }
 }
