@@ -14,7 +14,8 @@ namespace WGlnServer
         // wGLN command numbers (the app's Commands enum) and result codes.
         const int Login = 1, RequestRoute = 2, Poll = 3, TextMessage = 25, AuthTicket = 40, Sync = 42,
             GetProfile = 50, DeviceConnect = 53, VerifyPhoneNumber = 58, ScanRouteSubmit = 200, ScanRouteValidate = 201;
-        const string OK = "0", NOT_OK = "1", ROUTE_NOT_FOUND = "14", MSG_ATTACHED = "9";
+        const string OK = "0", NOT_OK = "1", INVALID_PASSWORD = "6", ROUTE_NOT_FOUND = "14", MSG_ATTACHED = "9",
+            PASSWORD_REQUIRED = "15", PASSWORD_SET = "17";
 
         static string dataFolder = Path.Combine(AppContext.BaseDirectory, "data");
 
@@ -69,7 +70,7 @@ namespace WGlnServer
                 {
                     string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
                     Console.WriteLine($"{request.HttpMethod} {request.Url.AbsolutePath}: {body}");
-                    reply = Answer(XElement.Parse(body), request.Url.Authority).ToString(SaveOptions.DisableFormatting);
+                    reply = Answer(XElement.Parse(body), request.Url.Authority, request.Headers).ToString(SaveOptions.DisableFormatting);
                 }
                 Console.WriteLine($"=> {reply}");
                 Write(context.Response, 200, reply, contentType);
@@ -113,7 +114,7 @@ namespace WGlnServer
         /// Builds the reply to one MLW request: its type is the request's command and its
         /// organisation the request's.
         /// </summary>
-        public static XElement Answer(XElement mlw, string authority)
+        public static XElement Answer(XElement mlw, string authority, System.Collections.Specialized.NameValueCollection headers = null)
         {
             int cmd = int.Parse((string)mlw.Attribute("Cmd"));
             var resp = new XElement("wGlnResponse",
@@ -126,6 +127,9 @@ namespace WGlnServer
                 case DeviceConnect:
                     resp.Add(new XAttribute("DevId", (string)mlw.Attribute("HardwareId") ?? Guid.NewGuid().ToString("N")),
                         new XAttribute("GroupId", "1"), new XAttribute("GroupName", "Stand-in Group"));
+                    break;
+                case Login when PasswordCheck(mlw, headers) is string res:
+                    resp.SetAttributeValue("Res", res);
                     break;
                 case Sync:
                 case Login:
@@ -212,6 +216,35 @@ namespace WGlnServer
                 new XElement("PrimaryURL", $"http://{authority}/images"),
                 new XElement("BackupURL", $"http://{authority}/images"),
                 new XElement("UseImageStore", "true")));
+
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> passwordsSet = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
+        /// <summary>
+        /// The refusal of a login by the driver's password (null: accepted). data/passwords.txt
+        /// holds "driverId password" lines; a driver not listed needs none, one listed without a
+        /// password must set one first (its hash comes in xxx-ml-Header2 and is kept while the
+        /// server runs). The app sends base64 SHA-256 hashes of the passwords.
+        /// </summary>
+        static string PasswordCheck(XElement mlw, System.Collections.Specialized.NameValueCollection headers)
+        {
+            var file = Path.Combine(dataFolder, "passwords.txt");
+            string id = (string)mlw.Attribute("Id") ?? "";
+            var line = File.Exists(file) ? File.ReadLines(file).Select(l => l.Trim().Split(' ', 2)).FirstOrDefault(l => l[0] == id) : null;
+            if (line == null)
+                return null;
+            string given = headers?["xxx-ml-Header1"], newHash = headers?["xxx-ml-Header2"];
+            string hash = line.Length > 1 && line[1].Trim() != ""
+                ? Convert.ToBase64String(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(line[1].Trim())))
+                : passwordsSet.TryGetValue(id, out var set) ? set : null;
+            if (hash == null)
+            {
+                if (newHash == null)
+                    return PASSWORD_SET;
+                passwordsSet[id] = newHash;
+                return null;
+            }
+            return given == null ? PASSWORD_REQUIRED : given == hash ? null : INVALID_PASSWORD;
+        }
 
         static XElement DataFile(string name)
         {
