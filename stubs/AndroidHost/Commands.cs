@@ -98,8 +98,8 @@ namespace AndroidHost
 			foreach (var element in Screen.All (page)) {
 				if (element is Label label)
 					lastLabel = Screen.Text (label)?.Trim ();
-				if (!(element is InputView input))
-					continue;
+				if (!(element is InputView input) || !input.IsEnabled)
+					continue; // a disabled field takes no typing
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
 				var name = new [] { placeholder, lastLabel }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
 				if (name == null)

@@ -166,10 +166,12 @@ namespace WGlnServer
                         resp.Add(fieldData.Elements());
                     break;
                 case VerifyPhoneNumber:
-                    // A passcode is asked for first; the one in passcode.txt then verifies the number.
+                    // A number without a passcode is answered "passcode sent" (9); the one in
+                    // passcode.txt then verifies the number.
                     var code = File.Exists(Path.Combine(dataFolder, "passcode.txt"))
                         ? File.ReadAllText(Path.Combine(dataFolder, "passcode.txt")).Trim() : null;
-                    resp.SetAttributeValue("Res", code != null && (string)mlw.Attribute("SecretCode") == code ? OK : NOT_OK);
+                    string secret = (string)mlw.Attribute("SecretCode");
+                    resp.SetAttributeValue("Res", string.IsNullOrEmpty(secret) ? MSG_ATTACHED : code != null && secret == code ? OK : NOT_OK);
                     break;
                 case ScanRouteSubmit:
                 case ScanRouteValidate:

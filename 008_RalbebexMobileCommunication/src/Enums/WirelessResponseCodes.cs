@@ -51,12 +51,13 @@ namespace Ralbebex.Mobile.Communication.Enums
 
         // Other names the code uses for the codes above.
         Success = OK, Ok = OK, WR_OK = OK, Normal = OK, OperationSuccess = OK,
-        GenerallyUndefinedError = NOT_OK, OperationFailed = NOT_OK, NoError = NOT_OK, InvalidResponse = NOT_OK,
+        GenerallyUndefinedError = NOT_OK, OperationFailed = NOT_OK, InvalidResponse = NOT_OK,
         VehicleAssignedToAnother = ANOTHER_DEVICE_HAVE_ROUTE,
         InvalidLoginName = DRIVER_NOT_FOUND,
         InvalidPasswordDriver = INVALID_PASSWORD, InvalidCredentials = INVALID_PASSWORD,
         InternalError = INTERNAL_ERROR, WLN_RESPONSE_CODE_ERROR = INTERNAL_ERROR,
-        ConfigurationSuccess = MSG_ATTACHED,
+        // A phone number accepted with a passcode sent to it (the only valid reply besides OK).
+        ConfigurationSuccess = MSG_ATTACHED, NoError = MSG_ATTACHED,
         RES_ERROR_NO_TRUCK_IN_SCAN_ROUTE = PRIMARY_ASSET_NOT_FOUND, InvalidVehicle = PRIMARY_ASSET_NOT_FOUND,
         InvalidOrg = ORGANIZATION_MISMATCH,
         RequestError = ROUTE_NOT_FOUND, WLN_RESPONSE_CODE_NO_CHANGE_IN_ROUTE = ROUTE_NOT_FOUND,
