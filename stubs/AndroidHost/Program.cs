@@ -76,6 +76,7 @@ namespace AndroidHost
 
 			Device.Load (Path.Combine (dataDir, "device.xml"));
 			Camera.Install ();
+			Browser.Install ();
 		}
 
 		/// <summary>The app's process starts: its Application, then its launcher activity.</summary>
@@ -84,6 +85,7 @@ namespace AndroidHost
 			var types = head.GetTypes ();
 			var appType = types.Single (t => t.GetCustomAttribute<ApplicationAttribute> () != null);
 			var launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			ActivityThread.ActivityTypes.AddRange (types.Where (t => typeof (Activity).IsAssignableFrom (t)));
 			var app = (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 			Application.Context = app;
 			app.OnCreate ();

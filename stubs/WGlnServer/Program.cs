@@ -68,6 +68,9 @@ namespace WGlnServer
                 }
                 else
                 {
+                    string bearer = request.Headers["Authorization"];
+                    if (bearer != null && bearer.StartsWith("Bearer ") && !SsoTicketLive(bearer.Substring(7)))
+                        throw new StatusException(401, "");
                     string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
                     Console.WriteLine($"{request.HttpMethod} {request.Url.AbsolutePath}: {body}");
                     reply = Answer(XElement.Parse(body), request.Url.Authority, request.Headers).ToString(SaveOptions.DisableFormatting);
@@ -77,7 +80,9 @@ namespace WGlnServer
             }
             catch (StatusException e)
             {
-                Console.WriteLine($"=> {e.Status} {e.Message}");
+                Console.WriteLine($"=> {e.Status} {e.Location} {e.Message}");
+                if (e.Location != null)
+                    context.Response.RedirectLocation = e.Location;
                 Write(context.Response, e.Status, e.Message, "application/xml");
             }
             catch (Exception e)
@@ -94,9 +99,13 @@ namespace WGlnServer
         {
             public int Status { get; }
 
-            public StatusException(int status, string body) : base(body)
+            /// <summary>Where a redirect (3xx) points.</summary>
+            public string Location { get; }
+
+            public StatusException(int status, string body, string location = null) : base(body)
             {
                 Status = status;
+                Location = location;
             }
         }
 

@@ -164,6 +164,8 @@ namespace Ralbebex.Mobile.Android.Ui
 			Resolver.RegisterSingleton(notificationService);
 			Resolver.RegisterSingleton<NavigationService>(new AndroidNavigationService(container));
 			Resolver.RegisterType<ISsoAuthenticator, Ralbebex.Mobile.Android.Sso.AndroidSsoAuthenticator>();
+			// The SSO deep links (login, logout) come back through the scheme of CustomUrlSchemeInterceptorActivity's intent filter.
+			GARVEVEX.Foundation.Comms.CommsRegistrar.Initialize("com.ralbebex.mobilelink");
             Resolver.RegisterSingleton<IFieldEncryptKeyStore, AndroidEncryptKeyStore>();
 		}
 

@@ -30,6 +30,11 @@ namespace Android.App
 		public static PackageManager PackageManager { get; } = new PackageManager ();
 		public static AssetManager Assets { get; set; } = new AssetManager (null);
 
+		/// <summary>The app's activities (the manifest's), among which an implicit intent finds its target by their intent filters.</summary>
+		public static List<Type> ActivityTypes { get; } = new List<Type> ();
+		/// <summary>The other apps of the device: each takes (true) or leaves an implicit intent that no activity of the app filters.</summary>
+		public static List<Func<Intent, bool>> OtherApps { get; } = new List<Func<Intent, bool>> ();
+
 		/// <summary>The activities that are alive, the one in front last.</summary>
 		public static IReadOnlyList<Activity> Activities => activities.ToList ();
 		public static Activity Current => activities.LastOrDefault ();
@@ -73,6 +78,16 @@ namespace Android.App
 		/// <summary>Starts the activity the intent names, on the main thread, as the system does after the caller's callback returns.</summary>
 		public static void StartActivity (Context from, Intent intent)
 		{
+			if (intent.ComponentType == null && intent.Data != null) {
+				// An implicit intent: the app's activity whose intent filter takes its action and scheme, else another app.
+				var filtered = ActivityTypes.FirstOrDefault (t => t.GetCustomAttributes<IntentFilterAttribute> ().Any (f =>
+					f.Actions.Contains (intent.Action) && (f.DataSchemes ?? new [] { f.DataScheme }).Contains (intent.Data.Scheme)));
+				if (filtered == null) {
+					OtherApps.Any (app => app (intent));
+					return;
+				}
+				intent.SetClass (from, filtered);
+			}
 			if (intent.ComponentType == null || !typeof (Activity).IsAssignableFrom (intent.ComponentType))
 				return; // an activity of another app: none is installed here
 			Post (() => Launch (intent));
