@@ -50,6 +50,9 @@ namespace WGlnServer
             var records = DataFile(Path.Combine("performlink", syncType + ".xml"));
             if (records != null)
                 reply.Add(records.Elements());
+            // The records that carry the server's clock get the time of this reply.
+            foreach (var time in reply.Descendants("CurrentServerTime"))
+                time.Value = now;
             string text = reply.ToString(SaveOptions.DisableFormatting);
             Console.WriteLine($"=> {text}");
             byte[] bytes = Encoding.UTF8.GetBytes(text);

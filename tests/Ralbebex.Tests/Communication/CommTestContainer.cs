@@ -12,53 +12,93 @@ using System.Xml.Linq;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.Services;
 using GARVEVEX.Foundation.Core.UnityExt;
+using GARVEVEX.Foundation.Core.UnityExt.EventBrokerExtension;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using GARVEVEX.Foundation.Core.Xml;
-using Ralbebex.Mobile.Communication.Demo.Services;
+using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Events;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
-using Ralbebex.Mobile.Communication.Perform.Services;
 using Ralbebex.Mobile.Communication.Services;
 using Ralbebex.Mobile.Core.Events;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Messages;
-using Ralbebex.Mobile.Persistence.Entities;
+using Ralbebex.Mobile.Core.Models;
+using Ralbebex.Mobile.Core.Services;
+using Ralbebex.Mobile.GlympseInterfaces;
+using Ralbebex.Mobile.Persistence.FieldData.Services;
 using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Persistence.Services;
-using Ralbebex.Tests.CoreModel;
+using Ralbebex.Mobile.Persistence.SummaryForms.Services;
+using Ralbebex.Mobile.Ui.App.Container;
+using Ralbebex.Tests.Core;
+using Ralbebex.Tests.Foundation;
+using GARVEVEX.Foundation.Geolocation.Interfaces;
+using GARVEVEX.Foundation.Scanning.Interfaces;
+using GARVEVEX.Foundation.Ui.Core.Interfaces;
+using GARVEVEX.Foundation.Ui.Core.Services;
+using Unity;
+using Xamarin.Forms;
 
 namespace Ralbebex.Tests.Communication
 {
     /// <summary>
-    /// The communication registrations of BaseAppContainer on the core model container; the
-    /// platform's HttpClientHandler hands each post to the wGLN server stand-in.
+    /// The app's container as RegisteredBaseAppContainer builds it, with AppContainer's platform
+    /// part on a temp folder: the network is up and the HttpClientHandler hands each post to the
+    /// wGLN server stand-in.
     /// </summary>
-    static class CommTestContainer
+    class CommTestContainer : RegisteredBaseAppContainer
     {
-        public static IConfiguration Start(StandInServer server, string adminConfigXml = null)
+        readonly HttpClientHandler server;
+
+        public static string Folder { get; private set; }
+
+        public static IMLFileSystemService Files => Resolver.Resolve<IMLFileSystemService>();
+
+        CommTestContainer(HttpClientHandler server) { this.server = server; }
+
+        public static IConfiguration Start(StandInServer server)
         {
-            var config = CoreModelContainer.Start(adminConfigXml);
-            Resolver.RegisterSingleton<HttpClientHandler>(server);
-            Resolver.RegisterSingleton<IDatabaseService, DatabaseService>();
-            Resolver.RegisterSingleton<IKeyValueStoreService, KeyValueStoreService>();
-            Resolver.RegisterSingleton<INetworkService>(new NetworkService());
+            FormsTestPlatform.Init();
+            Folder = CoreTestContainer.NewFolder();
+            var container = new UnityContainer().AddNewExtension<SimpleEventBrokerExtension>();
+            // The navigation the shown dashboard hands its view model, on a plain root page.
+            container.RegisterInstance<IPageNavigation>(new PageNavigation(new NavigationPage(new ContentPage()).Navigation));
+            new CommTestContainer(server).InitContainer(container);
+            return Resolver.Resolve<IConfiguration>();
+        }
+
+        protected override void RegisterPlatformTypes(IUnityContainer container)
+        {
+            Resolver.RegisterSingleton<IFileService>(new CoreTestContainer.TempFileService(Folder));
+            Resolver.RegisterSingleton<IPlatformService>(new CoreTestContainer.TestPlatformService());
             Resolver.RegisterSingleton(Stub<IPlatformSpecificService>.Create(name =>
                 name == "NetworkIsConnected" ? true : name == "MLVersionFull" ? "1.0.0" : null));
+            Resolver.RegisterSingleton<IMLFileSystemService, TestFileSystemService>();
+            Resolver.RegisterSingleton<IDatabaseService, DatabaseService>();
+            Resolver.RegisterSingleton<IRoutingDatabaseService, RoutingDatabaseService>();
+            Resolver.RegisterSingleton<ISummaryFormsDatabaseService, SummaryFormsDatabaseService>();
+            Resolver.RegisterSingleton<IFieldDataDatabaseService, FieldDataDatabaseService>();
+            Resolver.RegisterSingleton<IKeyValueStoreService, KeyValueStoreService>();
+            Resolver.RegisterSingleton<INetworkService>(new NetworkService());
+            Resolver.RegisterSingleton(server);
+            Resolver.RegisterSingleton(Stub<IScanningService>.Create());
+            Resolver.RegisterSingleton(Stub<IGpsListener>.Create());
+            Resolver.RegisterSingleton(Stub<IGlympseEnrouteFactory>.Create());
+            Resolver.RegisterSingleton(Stub<IGlympseFactory>.Create());
             Resolver.RegisterSingleton(Stub<IAppCenterReporterService>.Create());
+        }
 
-            Resolver.RegisterSingleton<ICommunicator, WGlnCommunicator<MessageQueueEntity>>("WGlnCommunicator");
-            Resolver.RegisterSingletonByName<ICommunicator, WGlnDemoCommunicator>();
-            Resolver.RegisterSingleton<ICommunicator, Communicator>();
-            Resolver.RegisterSingletonByName<ICommunicator, PerformLinkCommunicator>();
-            Resolver.RegisterSingleton<I2020DatabaseService, T2020DatabaseService>();
-            Resolver.RegisterSingleton<IDemoService, DemoService>();
-            Resolver.RegisterSingleton<ILoadBalancer, LoadBalancer>();
-            Resolver.RegisterSingleton<IActivationService, ActivationService>();
-            Resolver.RegisterSingleton<ILoginService, LoginService>();
-            Resolver.RegisterSingleton<ISyncService, SyncService>();
-            Resolver.RegisterSingleton<IAdditionalInfoService, AdditionalInfoService>();
-            return config;
+        protected override void AddPlatformInfo(ApplicationInfo applicationInfo, DeviceInfo deviceInfo, SystemInfo systemInfo, IUnityContainer container)
+        {
+            applicationInfo.AppVersion = "1.0.0";
+        }
+
+        class TestFileSystemService : MLFileSystemService
+        {
+            public override string GetReceiptPrintPath() => Path.Combine(privatePath, "ReceiptPrint");
+            public override void DeleteReceiptPrintDir() { }
+            public override string GetSharedMessagesDir() => Path.Combine(privatePath, "Messages");
         }
     }
 
@@ -120,6 +160,12 @@ namespace Ralbebex.Tests.Communication
         {
             lock (Received)
                 Received.Add(e);
+        }
+
+        public MessageEventArgs Reply(Commands command)
+        {
+            lock (Received)
+                return Received.FirstOrDefault(e => e.Command == command);
         }
 
         [SubscribesTo("SyncSuccessful")]

@@ -10,10 +10,8 @@ using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
 using Ralbebex.Mobile.Core.Enums;
-using Ralbebex.Mobile.Routing.Interfaces;
+using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Routing.Messages;
-using Ralbebex.Mobile.Routing.Services;
-using Ralbebex.Tests.CoreModel;
 using Xunit;
 
 namespace Ralbebex.Tests.Communication
@@ -28,11 +26,11 @@ namespace Ralbebex.Tests.Communication
             var config = CommTestContainer.Start(server);
             config.ApplicationInfo.Environment = Mobile.Core.Enums.Environment.Demo;
             config.DeviceInfo.DriverId = "demo";
-            var demoFolder = Directory.CreateDirectory(Path.Combine(CoreModelContainer.Folder, "Demo", "demo")).FullName;
+            var demoFolder = Directory.CreateDirectory(Path.Combine(CommTestContainer.Folder, "Demo", "demo")).FullName;
             foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Demo", "demo")))
                 File.Copy(file, Path.Combine(demoFolder, Path.GetFileName(file)));
             Resolver.RegisterSingleton(Stub<IPermissionService>.Create(name => name == "HasStoragePermission" ? true : null));
-            CoreModelContainer.Files.AddPublicDemoFolder();
+            CommTestContainer.Files.AddPublicDemoFolder();
             var events = Resolver.Resolve<CommEvents>();
             var comm = Resolver.Resolve<ICommunicator>();
 
@@ -51,20 +49,18 @@ namespace Ralbebex.Tests.Communication
         public async Task In2020ModeALoginIsAnsweredOnTheDeviceAfterTheAdminSync()
         {
             var server = new StandInServer();
-            var config = CommTestContainer.Start(server, "<wGlnResponseCfg t2020serverurl=\"http://127.0.0.1:8085\" />");
+            var config = CommTestContainer.Start(server);
+            config.MlConfiguration = Serializer.Deserialize<SyncResponseCfg>("<wGlnResponseCfg t2020serverurl=\"http://127.0.0.1:8085\" />");
             config.ApplicationInfo.ApplicationMode = ApplicationMode.T2020;
-            Resolver.RegisterSingleton<IDriverOptionsService, DriverOptionsService>();
-            Resolver.RegisterSingleton<IRoutingService, RoutingService>();
-            Resolver.RegisterSingleton<IPollService, MLPollService>();
-            Resolver.RegisterSingleton<Mobile.Persistence.Routing.Services.IRoutingDatabaseService, Mobile.Persistence.Routing.Services.RoutingDatabaseService>();
             var events = Resolver.Resolve<CommEvents>();
 
             await Resolver.Resolve<ICommunicator>().SendMessage(new LoginRequest { Id = "D1", SyncRequired = true }, false);
 
-            Assert.True(await Wait.Until(() => events.Received.Count == 1));
-            Assert.Equal(Commands.Login, events.Received[0].Command);
-            Assert.True(WGlnCommHelper.IsValidResponse(Serializer.Deserialize<LoginResponse>(events.Received[0].ResponseBody), Commands.Login));
-            Assert.Equal(("http://127.0.0.1:8085/sync/performlink", "admin"), server.Posts.Single());
+            Assert.True(await Wait.Until(() => events.Reply(Commands.Login) != null));
+            var reply = Serializer.Deserialize<LoginResponse>(events.Reply(Commands.Login).ResponseBody);
+            Assert.True(WGlnCommHelper.IsValidResponse(reply, Commands.Login));
+            Assert.Equal(("http://127.0.0.1:8085/sync/performlink", "admin"), server.Posts[0]);
+            Assert.Equal("TRUCK1", reply.Assets.Asset.Single().Key);
         }
     }
 }

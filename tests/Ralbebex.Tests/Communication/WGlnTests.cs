@@ -12,7 +12,6 @@ using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
 using Ralbebex.Mobile.Communication.Services;
 using Ralbebex.Mobile.Persistence.Entities;
-using Ralbebex.Tests.CoreModel;
 using Xunit;
 
 namespace Ralbebex.Tests.Communication
@@ -37,9 +36,9 @@ namespace Ralbebex.Tests.Communication
             Assert.Equal(("MLW", "53", "HW-1", "77"), (connect.Name.LocalName, (string)connect.Attribute("Cmd"),
                 (string)connect.Attribute("HardwareId"), (string)connect.Attribute("OrgId")));
             Assert.Equal("42", (string)XElement.Parse(server.Posts[1].Body).Attribute("Cmd"));
-            var activation = CoreModelContainer.Files.ReadActivationFile().Split('|');
+            var activation = CommTestContainer.Files.ReadActivationFile().Split('|');
             Assert.Equal(("HW-1", "77", "1"), (activation[0], activation[2], activation[6]));
-            Assert.Equal("DELIVERY", CoreModelContainer.Files.ReadMLConfig().appMode);
+            Assert.Equal("DELIVERY", CommTestContainer.Files.ReadMLConfig().appMode);
             Assert.Equal("stand-in", config.ServerData.CurrentServer.Name);
         }
 
