@@ -31,6 +31,9 @@ namespace AndroidHost
 			var head = Assembly.LoadFrom (Path.Combine (AppContext.BaseDirectory, HeadAssembly + ".dll"));
 			Install (head, dataDir);
 			main.Crashed += Crash;
+			// HOST_TRACE set: every exception thrown in the app, caught or not, goes to standard error.
+			if (Environment.GetEnvironmentVariable ("HOST_TRACE") != null)
+				AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine ("FIRST CHANCE: " + e.Exception.GetType ().Name + ": " + e.Exception.Message + "\n" + e.Exception.StackTrace?.Split ('\n').FirstOrDefault ());
 
 			main.Post (_ => Start (head), null);
 			new Thread (ReadCommands) { IsBackground = true, Name = "input" }.Start ();
@@ -72,6 +75,7 @@ namespace AndroidHost
 			ActivityThread.Label = label != null && label.StartsWith ("@string/") && texts.TryGetValue (label.Substring (8), out var name) ? name : label;
 
 			Device.Load (Path.Combine (dataDir, "device.xml"));
+			Camera.Install ();
 		}
 
 		/// <summary>The app's process starts: its Application, then its launcher activity.</summary>
@@ -98,7 +102,7 @@ namespace AndroidHost
 
 		static void ReadCommands ()
 		{
-			main.WaitIdle (TimeSpan.FromSeconds (60));
+			Settle (TimeSpan.FromSeconds (60));
 			Show ();
 			string line;
 			while ((line = Console.ReadLine ()) != null) {
@@ -117,7 +121,7 @@ namespace AndroidHost
 				}, null);
 				if (result != null)
 					Console.WriteLine (result);
-				main.WaitIdle (TimeSpan.FromSeconds (30));
+				Settle (TimeSpan.FromSeconds (30));
 				Show ();
 				if (ActivityThread.Activities.Count == 0)
 					break; // the app closed itself
@@ -128,6 +132,21 @@ namespace AndroidHost
 			}, null);
 			main.WaitIdle (TimeSpan.FromSeconds (10));
 			main.Stop ();
+		}
+
+		/// <summary>Waits as a user would: until the app is idle and shows no busy overlay (at most the timeout).</summary>
+		static void Settle (TimeSpan timeout)
+		{
+			var end = DateTime.UtcNow + timeout;
+			do {
+				main.WaitIdle (end - DateTime.UtcNow);
+			} while (Screen.UserDialogs.Any (d => d.Kind == "Loading" && d.Buttons.Count == 0) && DateTime.UtcNow < end && Sleep ());
+		}
+
+		static bool Sleep ()
+		{
+			Thread.Sleep (100);
+			return true;
 		}
 
 		static void Show ()
