@@ -368,7 +368,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         Verified = 1100,
         Visited = 1101,
         Voided = 1102,
-        WarnedPending = 1103,
         WorkComplete = 1104,
         WrongAddress = 1105,
         COLLECTED_AS_LOOSE = 1106,

@@ -286,7 +286,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (Stop.Status)
             {
-                case RoutingStatus.WarnedPending:
+                case RoutingStatus.PENDING:
                     // A pending break can start only when no other stop on the trip is in
                     // progress.
                     if(StopsInProgress == false)
@@ -411,7 +411,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (Stop.Status)
             {
-                case RoutingStatus.WarnedPending:
+                case RoutingStatus.PENDING:
                     AddEnrouteOrArrive();
                     AddMiss();
                     if (Config.IsDeliveryMode)
@@ -597,7 +597,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     canMiss = false;
                 }
-                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.WarnedPending || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
+                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.PENDING || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
                 {
                     if (Stop.AllowMiss && !Stop.IsStartOrFinalDepot && Stop.StopType != StopTypes.GeoStop)
                     {
