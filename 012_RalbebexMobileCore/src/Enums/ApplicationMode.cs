@@ -18,7 +18,6 @@ namespace Ralbebex.Mobile.Core.Enums
         Driver = TRACKDRIVER,
         Routing = DELIVERY, LMD_Delivery = DELIVERY,
         MultiStopModification = MERCHANDISER,
-        InspectOnly = DVSC,
 
         // Modes that no name above stands for.
         TEST = 6,
@@ -31,5 +30,6 @@ namespace Ralbebex.Mobile.Core.Enums
         Themeless,
         ThinClient,
         SingleServerWithGroups,
+        InspectOnly,
     };
 }
