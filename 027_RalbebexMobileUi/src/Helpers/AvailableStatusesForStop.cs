@@ -440,6 +440,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     Add(ButtonActionType.EndBreak);
                     break;
                 case RoutingStatus.PAUSED:
+                case RoutingStatus.DELAYED:
                     AddResume();
                     if (Config.Is2020Mode)
                     {
