@@ -269,7 +269,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
             // A non-normal stop cannot be added or acted on until the start depot has departed; a
             // missing start depot does not block it.
-            if (Stop.StopType != StopTypes.Normal)
+            if (Stop.StopType != StopTypes.STARTDEPOT)
             {
                 Stop startDepot = Stop.ParentTrip.ParentRoute.ServicedTrip.StartDepot;
                 if (startDepot != null && startDepot.Status != RoutingStatus.DEPART)
@@ -481,7 +481,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         private void AddStartTrip()
         {
             Route route = Stop.ParentTrip.ParentRoute;
-            if (route.ServicedTrip.StartDepot != null && !route.IsTripStarted && Stop.StopType == StopTypes.Normal)
+            if (route.ServicedTrip.StartDepot != null && !route.IsTripStarted && Stop.StopType == StopTypes.STARTDEPOT)
             {
                 Add(ButtonActionType.STARTTRIP);
             }

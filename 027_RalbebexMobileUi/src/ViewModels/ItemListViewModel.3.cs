@@ -459,10 +459,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         // reconciliation setting.
                         switch (stop.StopType)
                         {
-                            case StopTypes.Normal:
+                            case StopTypes.STARTDEPOT:
                                 addItemVisible = false;
                                 break;
-                            case StopTypes.References:
+                            case StopTypes.FINALDEPOT:
                                 addItemVisible = Config.EnableFinalDepotReconciliationAddItem && !HasCheckedItems && CanReceive;
                                 break;
                         }
@@ -643,7 +643,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // valid context and the driver is sent back to the stop list.
                 if (Route.SelectedStop == null ||
                     Route.SelectedJob == null ||
-                    Route.SelectedStop.StopType == StopTypes.References)
+                    Route.SelectedStop.StopType == StopTypes.FINALDEPOT)
                 {
                     if (Device.RuntimePlatform == Device.iOS)
                     {
