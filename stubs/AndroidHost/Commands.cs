@@ -72,7 +72,7 @@ namespace AndroidHost
 			send.Invoke (tap, new object [] { view });
 		}
 
-		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), or by the label just before it.</summary>
+		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), by the label just before it, or by the text it shows.</summary>
 		static string Type (string rest)
 		{
 			var prompt = Screen.UserDialogs.LastOrDefault (d => d.Text != null);
@@ -101,14 +101,22 @@ namespace AndroidHost
 				if (!(element is InputView input))
 					continue;
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
-				var name = new [] { placeholder, lastLabel }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
+				var name = new [] { placeholder, lastLabel, input.Text }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
 				if (name == null)
 					continue;
+				Focus (input);
 				input.Text = rest.Substring (name.Length).Trim ();
 				(input as IEntryController)?.SendCompleted ();
 				return null;
 			}
 			return "no field for: " + rest;
+		}
+
+		/// <summary>The user's touch on a field before typing: it takes the focus (its Focused handlers run).</summary>
+		static void Focus (VisualElement field)
+		{
+			var key = (BindablePropertyKey) typeof (VisualElement).GetField ("IsFocusedPropertyKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue (null);
+			((IVisualElementController) field).SetValueFromRenderer (key, true);
 		}
 
 		static System.Collections.Generic.IEnumerable<Android.Views.View> Native (Android.Views.View view)
