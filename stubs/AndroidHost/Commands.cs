@@ -47,12 +47,13 @@ namespace AndroidHost
 			}
 			foreach (var element in Screen.All (page)) {
 				switch (element) {
-				case Button button when Same (button.Text, text) && button.IsEnabled:
+				case Button button when Same (Screen.Name (button), text) && button.IsEnabled:
 					((IButtonController) button).SendClicked ();
 					return null;
-				case View view when view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any () && Same (Screen.Text (view), text):
-					foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer> ())
-						Tapped (tap, view);
+				case View view when view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any () && Same (Screen.Name (view), text):
+					TapView (view);
+					return null;
+				case ListView list when TapInRow (list, text):
 					return null;
 				case Switch toggle when Same ("switch", text):
 					toggle.IsToggled = !toggle.IsToggled;
@@ -63,6 +64,29 @@ namespace AndroidHost
 				}
 			}
 			return "nothing to tap: " + text;
+		}
+
+		static void TapView (View view)
+		{
+			if (view is Button button)
+				((IButtonController) button).SendClicked ();
+			else
+				foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer> ())
+					Tapped (tap, view);
+		}
+
+		/// <summary>"N:name": the button or tappable view of that name in the list's row N.</summary>
+		static bool TapInRow (ListView list, string text)
+		{
+			var colon = text.IndexOf (':');
+			if (colon < 1 || !int.TryParse (text.Substring (0, colon), out var n))
+				return false;
+			var row = Screen.Rows (list).Skip (n - 1).FirstOrDefault ().Cell as ViewCell;
+			var view = row?.View == null ? null : Screen.Tappables (row.View).FirstOrDefault (v => Same (Screen.Name (v), text.Substring (colon + 1)));
+			if (view == null)
+				return false;
+			TapView (view);
+			return true;
 		}
 
 		/// <summary>A tap on the view: the recognizer's command and Tapped handlers run.</summary>

@@ -80,7 +80,7 @@ namespace AndroidHost
 				text.AppendLine ($"<{editor.Placeholder}: {editor.Text}>");
 				return;
 			case Button button:
-				text.AppendLine ($"[{button.Text}]");
+				text.AppendLine ($"[{Name (button)}]");
 				return;
 			case Switch toggle:
 				text.AppendLine ($"[switch {(toggle.IsToggled ? "on" : "off")}]");
@@ -98,12 +98,14 @@ namespace AndroidHost
 				return;
 			case ListView list:
 				var n = 0;
-				foreach (var (cell, _, _) in Rows (list))
-					text.AppendLine ($"{++n}. {CellText (cell)}");
+				foreach (var (cell, _, _) in Rows (list)) {
+					var parts = (cell as ViewCell)?.View == null ? "" : string.Concat (Tappables (((ViewCell) cell).View).Select (v => $" [{n + 1}:{Name (v)}]"));
+					text.AppendLine ($"{++n}. {CellText (cell)}{parts}");
+				}
 				return;
 			}
-			if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any ()) {
-				text.AppendLine ("[" + Text (view) + "]");
+			if (element is View view && Tappable (view) && !All (view).Skip (1).Any (e => e is InputView || e is Button || e is ListView || e is View v && Tappable (v))) {
+				text.AppendLine ("[" + Name (view) + "]");
 				return;
 			}
 			foreach (var child in Children (element))
@@ -127,6 +129,9 @@ namespace AndroidHost
 			}
 		}
 
+		/// <summary>A view the user taps as a whole (one that holds fields, buttons or lists is shown through).</summary>
+		static bool Tappable (View view) => view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any ();
+
 		public static IEnumerable<Element> Children (Element element) => ((IElementController) element).LogicalChildren;
 
 		/// <summary>Every element of the page, depth first (visible ones).</summary>
@@ -148,6 +153,19 @@ namespace AndroidHost
 			Button button => button.Text,
 			_ => string.Join (" ", All (element).Skip (1).OfType<Label> ().Select (LabelText).Where (t => !string.IsNullOrWhiteSpace (t)).Select (t => t.Trim ())),
 		};
+
+		/// <summary>What names a button or a tappable view: its text, else the file of its icon.</summary>
+		public static string Name (View view)
+		{
+			var text = Text (view)?.Trim ();
+			if (!string.IsNullOrEmpty (text))
+				return text;
+			var icon = view is Button button ? button.ImageSource : All (view).OfType<Image> ().FirstOrDefault ()?.Source;
+			return (icon as FileImageSource)?.File ?? "";
+		}
+
+		/// <summary>The buttons and tappable views inside a view (a list row), as they show.</summary>
+		public static IEnumerable<View> Tappables (View view) => All (view).Skip (1).OfType<View> ().Where (v => v is Button || Tappable (v));
 
 		public static string CellText (Cell cell) => cell switch {
 			TextCell textCell => string.Join (" - ", new [] { textCell.Text, textCell.Detail }.Where (t => !string.IsNullOrEmpty (t))),

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
 using GARVEVEX.Foundation.Ui.Controls.Utilities;
@@ -158,21 +159,22 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
     }
 
     /// <summary>
-    /// A stack of views made by ItemTemplate for each item of ItemsSource; a tap on one sets
-    /// SelectedItem and runs SelectedCommand with the item.
+    /// A stack of views made by ItemTemplate for each item of ItemsSource (a single object stands
+    /// for itself), made again when the collection changes; a tap on one sets SelectedItem and runs
+    /// SelectedCommand with the item.
     /// </summary>
     public class ItemsStack : StackLayout
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindablePropertyUtil.Create<IEnumerable>(
-            nameof(ItemsSource), typeof(ItemsStack), propertyChanged: (b, o, n) => ((ItemsStack)b).Build());
+        public static readonly BindableProperty ItemsSourceProperty = BindablePropertyUtil.Create<object>(
+            nameof(ItemsSource), typeof(ItemsStack), propertyChanged: (b, o, n) => ((ItemsStack)b).OnItemsSourceChanged(o, n));
         public static readonly BindableProperty ItemTemplateProperty = BindablePropertyUtil.Create<DataTemplate>(
             nameof(ItemTemplate), typeof(ItemsStack), propertyChanged: (b, o, n) => ((ItemsStack)b).Build());
         public static readonly BindableProperty SelectedItemProperty = BindablePropertyUtil.Create<object>(nameof(SelectedItem), typeof(ItemsStack), BindingMode.TwoWay);
         public static readonly BindableProperty SelectedCommandProperty = BindablePropertyUtil.Create<ICommand>(nameof(SelectedCommand), typeof(ItemsStack));
 
-        public IEnumerable ItemsSource
+        public object ItemsSource
         {
-            get => (IEnumerable)GetValue(ItemsSourceProperty);
+            get => GetValue(ItemsSourceProperty);
             set => SetValue(ItemsSourceProperty, value);
         }
 
@@ -194,12 +196,23 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
             set => SetValue(SelectedCommandProperty, value);
         }
 
+        private void OnItemsSourceChanged(object oldValue, object newValue)
+        {
+            if (oldValue is INotifyCollectionChanged oldItems)
+                oldItems.CollectionChanged -= OnCollectionChanged;
+            if (newValue is INotifyCollectionChanged newItems)
+                newItems.CollectionChanged += OnCollectionChanged;
+            Build();
+        }
+
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Build();
+
         private void Build()
         {
             Children.Clear();
             if (ItemsSource == null || ItemTemplate == null)
                 return;
-            foreach (var item in ItemsSource)
+            foreach (var item in ItemsSource as IEnumerable ?? new[] { ItemsSource })
             {
                 var template = ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, this) : ItemTemplate;
                 var content = template.CreateContent();
