@@ -38,9 +38,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
 
         /// <summary>
-        /// Whether the page shows its scan button.
+        /// Whether the page scans now and shows its scan button; pages that scan only at times
+        /// override it (the page's ScanningEnabled binds to it).
         /// </summary>
-        public virtual bool ScanIsVisible => false;
+        public virtual bool ScanIsVisible => true;
 
         /// <summary>
         /// Whether the page shows the button that connects a Bluetooth scanner.
