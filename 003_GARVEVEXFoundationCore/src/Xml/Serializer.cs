@@ -8,7 +8,8 @@ namespace GARVEVEX.Foundation.Core.Xml
 {
     /// <summary>
     /// XML text to objects and back, without XML declaration and namespaces. A read object that
-    /// is an IXmlValidator is told so once it is complete.
+    /// is an IXmlValidator is told so once it is complete. No text (the body of a message that
+    /// was not answered) reads as no object: the callers read it before they check the message.
     /// </summary>
     public static class Serializer
     {
@@ -38,6 +39,8 @@ namespace GARVEVEX.Foundation.Core.Xml
 
         public static T Deserialize<T>(this string xml, XmlAttributeOverrides overrides = null)
         {
+            if (string.IsNullOrEmpty(xml))
+                return default(T);
             var serializer = overrides == null ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), overrides);
             using (var reader = new StringReader(xml))
                 return Validated((T)serializer.Deserialize(reader));
