@@ -47,12 +47,13 @@ namespace AndroidHost
 			}
 			foreach (var element in Screen.All (page)) {
 				switch (element) {
-				case Button button when Same (button.Text, text) && button.IsEnabled:
+				case Button button when Same (Screen.Name (button), text) && button.IsEnabled:
 					((IButtonController) button).SendClicked ();
 					return null;
-				case View view when view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any () && Same (Screen.Text (view), text):
-					foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer> ())
-						Tapped (tap, view);
+				case View view when view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any () && Same (Screen.Name (view), text):
+					TapView (view);
+					return null;
+				case ListView list when TapInRow (list, text):
 					return null;
 				case Switch toggle when Same ("switch", text):
 					toggle.IsToggled = !toggle.IsToggled;
@@ -65,6 +66,29 @@ namespace AndroidHost
 			return "nothing to tap: " + text;
 		}
 
+		static void TapView (View view)
+		{
+			if (view is Button button)
+				((IButtonController) button).SendClicked ();
+			else
+				foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer> ())
+					Tapped (tap, view);
+		}
+
+		/// <summary>"N:name": the button or tappable view of that name in the list's row N.</summary>
+		static bool TapInRow (ListView list, string text)
+		{
+			var colon = text.IndexOf (':');
+			if (colon < 1 || !int.TryParse (text.Substring (0, colon), out var n))
+				return false;
+			var row = Screen.Rows (list).Skip (n - 1).FirstOrDefault ().Cell as ViewCell;
+			var view = row?.View == null ? null : Screen.Tappables (row.View).FirstOrDefault (v => Same (Screen.Name (v), text.Substring (colon + 1)));
+			if (view == null)
+				return false;
+			TapView (view);
+			return true;
+		}
+
 		/// <summary>A tap on the view: the recognizer's command and Tapped handlers run.</summary>
 		static void Tapped (TapGestureRecognizer tap, View view)
 		{
@@ -72,7 +96,7 @@ namespace AndroidHost
 			send.Invoke (tap, new object [] { view });
 		}
 
-		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), or by the label just before it.</summary>
+		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), by the label just before it, or by the text it shows.</summary>
 		static string Type (string rest)
 		{
 			var prompt = Screen.UserDialogs.LastOrDefault (d => d.Text != null);
@@ -101,14 +125,22 @@ namespace AndroidHost
 				if (!(element is InputView input) || !input.IsEnabled)
 					continue; // a disabled field takes no typing
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
-				var name = new [] { placeholder, lastLabel }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
+				var name = new [] { placeholder, lastLabel, input.Text }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
 				if (name == null)
 					continue;
+				Focus (input);
 				input.Text = rest.Substring (name.Length).Trim ();
 				(input as IEntryController)?.SendCompleted ();
 				return null;
 			}
 			return "no field for: " + rest;
+		}
+
+		/// <summary>The user's touch on a field before typing: it takes the focus (its Focused handlers run).</summary>
+		static void Focus (VisualElement field)
+		{
+			var key = (BindablePropertyKey) typeof (VisualElement).GetField ("IsFocusedPropertyKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue (null);
+			((IVisualElementController) field).SetValueFromRenderer (key, true);
 		}
 
 		static System.Collections.Generic.IEnumerable<Android.Views.View> Native (Android.Views.View view)
