@@ -149,7 +149,7 @@ namespace WGlnServer
                             new XAttribute("GroupName", "Stand-in Group"));
                     resp.Add(Config(mlw));
                     if (cmd == Sync)
-                        resp.Add(ServerMetaData(authority), RestServices(authority));
+                        resp.Add(DataFile("MasterData.xml"), ServerMetaData(authority), RestServices(authority));
                     break;
                 case AuthTicket:
                     resp.Add(new XAttribute("UTCOffset", "0"), new XElement("AuthTicket",

@@ -11,7 +11,7 @@ namespace Ralbebex.Tests.Start
     /// </summary>
     public class StartTests
     {
-        static string Host()
+        internal static string Host()
         {
             var bin = new DirectoryInfo(AppContext.BaseDirectory);
             var configuration = bin.Parent.Name;
