@@ -160,8 +160,85 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // until that check is handled.
             routeUtil.CheckForPreTripSafetyCheck(stop.ParentTrip.ParentRoute, () =>
             {
-                DoStopReconciliation(stop);
+                CompleteStop(stop, onCancel, uiAction, isAutoComplete);
             });
+        }
+
+        public void CompleteStop(Stop stop, Action onCancel, Action uiAction, bool isAutoComplete)
+        {
+            var checkOdC = OdometerUtil.CheckOnCompleteStop(stop,Config);
+            var previousStatus = stop.Status;
+
+            stop.DepartTime = DateTime.Now;
+            stop.Status = RoutingStatus.COMPLETE;
+
+            // Puts back the depart time and status set below, then calls the caller's cancel.
+            // Every step in the chain uses this one handler.
+            void OnCancel()
+            {
+                stop.DepartTime = default(DateTime);
+                stop.Status = previousStatus;
+
+                onCancel?.Invoke();
+            }
+
+            // Reconciliation runs on a worker thread while the busy indicator shows. If it throws,
+            // the indicator is not cleared.
+            async Task OnSuccess()
+            {
+                var busyIndicator = Resolver.Resolve<IProgressIndicator>();
+                busyIndicator.SetBusy(true, "StopDetail_CompletingStop", false);
+
+                await Task.Run(() => DoStopReconciliation(stop));
+
+                busyIndicator.SetBusy(false);
+
+                await SetCompleteSuccess(stop, previousStatus, checkOdC, uiAction, isAutoComplete);
+            }
+
+            // The steps run in a fixed order: odometer, driver count, On_Complete forms, then geo
+            // forms when they apply, then unload cart forms, then OnSuccess. A cancel at any step
+            // undoes the stop.
+            OdometerService.CheckOdometer(checkOdC && !stop.IsBreak, Formatter.GetStopOdometerLabel(stop.ParentTrip.ParentRoute, "Odometer_End"),
+                async () =>
+                {
+                    await ShowDriverCountPage(stop,
+                        async () =>
+                        {
+                            await FDUtil.ShowStopFD(stop, "On_Complete",
+                                async () =>
+                                {
+                                    // Geo forms come only for a customer stop with geo stops
+                                    // enabled, and only when every other stop at the same place is
+                                    // final or has no status.
+                                    if (stop.IsCustomerStop && Config.EnableGeoStops &&
+                                        stop.GeoStops.Where(s => s.Id != stop.Id)
+                                            .All(s => s.HasFinalStatus || s.Status == RoutingStatus.UNKNOWN))
+                                    {
+                                        stop.GeostopFutureStatus = RoutingStatus.COMPLETE;
+
+                                        var geostops =
+                                            stop.GeoStops.Where(s => s.OkToSendGeoStopStatus || s.Id == stop.Id).ToList();
+
+                                        await FieldDataService.ShowFieldDataForms("On_GeoComplete",
+                                            RouteLevel.OnGeoCompleted, geostops,
+                                            async () =>
+                                            {
+                                                await TriggerUnloadCartFD(stop, OnSuccess, OnCancel, false);
+                                            },
+                                            OnCancel,
+                                            false);
+                                    }
+                                    else
+                                    {
+                                        await TriggerUnloadCartFD(stop, OnSuccess, OnCancel, false);
+                                    }
+                                },
+                                OnCancel);
+                        },
+                        OnCancel);
+                },
+                OnCancel);
         }
 
         private void DoStopReconciliation(Stop stop)
