@@ -10,7 +10,7 @@ namespace AndroidHost
 {
 	static class Commands
 	{
-		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | quit";
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | wait SECONDS | quit";
 
 		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
 		public static string Run (string line)

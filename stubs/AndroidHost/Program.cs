@@ -111,14 +111,23 @@ namespace AndroidHost
 					continue;
 				if (line == "quit")
 					break;
+				if (line.StartsWith ("wait ") && double.TryParse (line.Substring (5), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds)) {
+					Thread.Sleep (TimeSpan.FromSeconds (seconds)); // the user waits (the app ignores a second tap on a list within 2 s)
+					continue;
+				}
 				string result = null;
-				main.Send (_ => {
-					try {
-						result = Commands.Run (line);
-					} catch (Exception e) {
-						Crash (e);
-					}
-				}, null);
+				// A user waits for the dialog they mean to answer (an answer from the server comes a moment later).
+				for (var wait = DateTime.UtcNow.AddSeconds (10); ; Thread.Sleep (100)) {
+					main.Send (_ => {
+						try {
+							result = Commands.Run (line);
+						} catch (Exception e) {
+							Crash (e);
+						}
+					}, null);
+					if (result == null || !result.StartsWith ("no dialog button") || DateTime.UtcNow > wait)
+						break;
+				}
 				if (result != null)
 					Console.WriteLine (result);
 				Settle (TimeSpan.FromSeconds (30));
