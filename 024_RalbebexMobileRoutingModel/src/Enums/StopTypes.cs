@@ -150,7 +150,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         TryDelivery = 1074,
         Unknown = 1075,
         Unload = 1076,
-        UnplannedCustomerStop = 1077,
         WirelessGPS = 1078,
         ReconcilePickup = 1079,
         PickUpDropOff = 1080,
