@@ -78,7 +78,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return stops.ToList();
             }
 
-            var topStop = route.ServicedTrip.Stops.Where(s => s.Status == RoutingStatus.Planned).OrderBy(s => s.Sequence).FirstOrDefault();
+            var topStop = route.ServicedTrip.Stops.Where(s => s.Status == RoutingStatus.PENDING).OrderBy(s => s.Sequence).FirstOrDefault();
             // AttemptedAutoEnroute makes each stop auto-enrouted at most once until
             // AllowAutoEnroutePendingStops resets it.
             if (topStop != null && !topStop.AttemptedAutoEnroute && !topStop.IsFinalDepot && !topStop.IsBreak)
@@ -271,7 +271,7 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 return;
             }
-            trip.Stops?.Where(stop => stop.Status == RoutingStatus.Planned).ToList().ForEach(s => s.AttemptedAutoEnroute = false);
+            trip.Stops?.Where(stop => stop.Status == RoutingStatus.PENDING).ToList().ForEach(s => s.AttemptedAutoEnroute = false);
         }
 
         public void PauseProgressTimer(bool pause)
@@ -411,7 +411,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 return false;
             }
 
-            if (stop.Status != RoutingStatus.ENROUTE && stop.Status != RoutingStatus.Planned)
+            if (stop.Status != RoutingStatus.ENROUTE && stop.Status != RoutingStatus.PENDING)
             {
                 return false;
             }

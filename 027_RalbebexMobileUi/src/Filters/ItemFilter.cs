@@ -50,7 +50,7 @@ namespace Ralbebex.Mobile.Ui.Filters
             PurposeFilterByCategory = filterByCategory;
 
             // New filters start on planned items with every pallet and every purpose.
-            Status = RoutingStatus.Planned;
+            Status = RoutingStatus.PENDING;
             ItemOption = ALL_ITEMS;
             PurposeId = ALL_PURPOSES;
 
@@ -153,7 +153,7 @@ namespace Ralbebex.Mobile.Ui.Filters
         public void ChangeFilterToViewPendingItem(Item item)
         {
             if (Status != ItemFilter.ALL_STATUSES)
-                Status = RoutingStatus.Planned;
+                Status = RoutingStatus.PENDING;
             if (ItemOption != ItemFilter.ALL_ITEMS && ItemOption != item.PalletId)
                 ItemOption = ItemFilter.ALL_ITEMS;
             if (PurposeId != ItemFilter.ALL_PURPOSES)

@@ -195,7 +195,7 @@ namespace Ralbebex.Mobile.Ui.Filters
         {
             var statuses = new List<RoutingStatus>();
             statuses.Add(ItemFilter.ALL_STATUSES);
-            statuses.Add(RoutingStatus.Planned);
+            statuses.Add(RoutingStatus.PENDING);
             statuses.Add(RoutingStatus.COMPLETE);
             statuses.Add(RoutingStatus.ManuallyModified);
             return statuses;

@@ -193,7 +193,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // must be set before several items are evaluated in 2020 mode.
                     if (Container.Resolve<IRoute>().SelectedStop.ReconcileType != ReconcileType.None)
                     {
-                        filtered.Add(ButtonActionType.ServiceFinished);
+                        filtered.Add(ButtonActionType.COMPLETE);
                     }
 
                     // Close is dropped only when at least one selected item has no purpose and
@@ -360,7 +360,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (ItemStatusUtil.ItemCompleteEnabled(item, Config) && ItemStatusUtil.ItemManualCompleteEnabled(item)
                  && !item.HasFinalStatus)
             {
-                Add(ButtonActionType.ServiceFinished);
+                Add(ButtonActionType.COMPLETE);
             }
         }
 

@@ -201,7 +201,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 job.ServiceLevel != JobServiceLevel.Level2 ||
                 !job.HasPendingItems)
             {
-                Add(ButtonActionType.ServiceFinished);
+                Add(ButtonActionType.COMPLETE);
             }
         }
 

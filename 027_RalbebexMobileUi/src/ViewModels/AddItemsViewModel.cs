@@ -631,7 +631,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // item shows nothing left to do.
             if (AddPendingItems)
             {
-                item.Status = RoutingStatus.Planned;
+                item.Status = RoutingStatus.PENDING;
                 item.RemainingPcs = qty;
             }
             else
@@ -653,7 +653,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 ItemId = ItemKey,
                 ItemKey = ItemKey,
                 Measures = new Measures { MeasureItems = new List<Measure>() },
-                Status = RoutingStatus.Planned,
+                Status = RoutingStatus.PENDING,
             };
 
             // Measures are only filled in when one value was supplied for each item-level measure

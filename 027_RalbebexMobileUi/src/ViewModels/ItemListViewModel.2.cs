@@ -76,11 +76,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             switch ((ButtonActionType)actionType)
             {
-                case ButtonActionType.Service:
+                case ButtonActionType.COMPLETE:
                     SetBusy(true, serviceAllChecked ? Localization.GetString("Common_ProcessingItems", logMissing: false) : null);
-                    // The busy indicator is set at once, and the completion is posted to the main
-                    // thread because it can open dialogs.
-                    Device.BeginInvokeOnMainThread(() => CompleteOrShowBarcodeMessage(itemsToService, null));
+                    // The busy indicator is set at once and ends with the completion, which is
+                    // posted to the main thread because it can open dialogs.
+                    Device.BeginInvokeOnMainThread(() => CompleteOrShowBarcodeMessage(itemsToService, () => SetBusy(false)));
                     break;
                 case ButtonActionType.View:
                     // Unless bypassed, a checked set that contains View forms stops here, and
@@ -98,7 +98,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         }
                     },null));
                     break;
-                case ButtonActionType.Depart:
+                case ButtonActionType.CLOSE:
                     if (!Config.BypassFormsWhenStatusingMultipleItems && ItemStatusUtil.CheckedItemsContainsFD(
                         itemsToService, i => FDUtil.ItemFDExist(i, "On_Complete")
                                              || FDUtil.ItemFDExist(i, "On_ManualComplete"))
@@ -111,7 +111,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     CloseItems(GetClosingAction((ButtonActionType)actionType));
                     break;
 
-                case ButtonActionType.Undepart:
+                case ButtonActionType.REOPEN:
                     VerifyReopenItems(GetClosingAction((ButtonActionType)actionType));
                     break;
 
@@ -121,7 +121,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case ButtonActionType.T2020UnloadAllPallet:
                     BeginJobIfRequired(itModel.Item.ParentJob, () => GoToAddItemPalletCountPage(ItemTierModel.T2020ViewMode.FORCE_DELIVERY, itModel), null);
                     break;
-                case ButtonActionType.T2020PalletBreak:
+                case ButtonActionType.BREAK_PALLET:
 
                     BreakPallets(itemsToService);
                     break;
@@ -134,7 +134,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     // service-all, the other checked items are left unchanged.
                     BeginJobIfRequired(itModel.Item.ParentJob, () => ItemStatusUtil.SetItemStatus(itemsToService.Last().Item, RoutingStatus.RunOut), null);
                     break;
-                case ButtonActionType.View_Forms:
+                case ButtonActionType.REVIEW_FORMS:
                     ReviewForms(itModel);
                     break;
                 case ButtonActionType.RESUME_DRAFT:

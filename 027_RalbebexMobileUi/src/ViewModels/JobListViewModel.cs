@@ -258,7 +258,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 case RoutingStatus.BEGIN:
                     return "On_Begin";
-                case RoutingStatus.Finished:
+                case RoutingStatus.COMPLETE:
                     return "On_Complete";
                 case RoutingStatus.EXCEPTION:
                     return "On_Exception";
@@ -355,7 +355,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case JobMenuFilter.MISSED:
                     return (job.Status == RoutingStatus.MISSED) ? true : false;
                 case JobMenuFilter.COMPLETE:
-                    return (job.Status == RoutingStatus.Finished) ? true : false;
+                    return (job.Status == RoutingStatus.COMPLETE) ? true : false;
                 // ALL is forced by LoadItems when the whole stop was skipped or missed, because
                 // otherwise the default filter would hide every job whose status was copied from
                 // the stop.
@@ -404,7 +404,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     Route.SelectedJob = tmb.Job;
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.COMPLETE);
                     ResetItems();
                 });
             }
@@ -486,8 +486,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case ButtonActionType.SKIP:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.SKIP);
                     break;
-                case ButtonActionType.Finish:
-                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
+                case ButtonActionType.COMPLETE:
+                    await SetJobStatus(Route.SelectedJob, RoutingStatus.COMPLETE);
                     break;
                 case ButtonActionType.EXCEPTION:
                     await SetJobStatus(Route.SelectedJob, RoutingStatus.EXCEPTION);
@@ -589,7 +589,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     case RoutingStatus.EXCEPTION:
                         valueChanged = ShowFDWarning(jobs, (Job j) => "On_Exception", "Common_CheckedJobsContainsFD");
                         break;
-                    case RoutingStatus.Finished:
+                    case RoutingStatus.COMPLETE:
                         // The completion trigger depends on the job, so each job is asked for its
                         // own complete-form action.
                         valueChanged = ShowFDWarning(jobs, (Job j) => JobStatusUtil.IdentifyCompleteFD(j), "Common_CheckedJobsContainsFD");
@@ -703,8 +703,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     case ButtonActionType.BEGIN:
                         dialog.AddOption("Common_Begin", async () => await SetJobStatus(jobs, RoutingStatus.BEGIN), false);
                         break;
-                    case ButtonActionType.Finish:
-                        dialog.AddOption("Common_Complete", async () => await SetJobStatus(jobs, RoutingStatus.Finished), false);
+                    case ButtonActionType.COMPLETE:
+                        dialog.AddOption("Common_Complete", async () => await SetJobStatus(jobs, RoutingStatus.COMPLETE), false);
                         break;
                     case ButtonActionType.EXCEPTION:
                         dialog.AddOption("Common_Exception", async () => await SetJobStatus(jobs, RoutingStatus.EXCEPTION), false);
@@ -887,7 +887,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // Jobs can be statused only at an arrived or finished stop.
                 return Route?.SelectedStop != null
-                    && (Route.SelectedStop.Status == RoutingStatus.ARRIVE || Route.SelectedStop.Status == RoutingStatus.Finished);
+                    && (Route.SelectedStop.Status == RoutingStatus.ARRIVE || Route.SelectedStop.Status == RoutingStatus.COMPLETE);
             }
         }
 
@@ -1000,7 +1000,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // If the form check refuses the batch, its toast is the only feedback and no
                 // dialog opens.
-                if (!MultipleJobsHaveFdForms(jobs, RoutingStatus.Finished))
+                if (!MultipleJobsHaveFdForms(jobs, RoutingStatus.COMPLETE))
                 {
                     YesNoDialog completeAllDialog = new YesNoDialog
                     {
@@ -1011,7 +1011,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             // Hiding Done before the async update stops the stop from being
                             // completed twice.
                             HideDoneButton = true;
-                            await SetJobsStatusAsync(jobs, RoutingStatus.Finished, () =>
+                            await SetJobsStatusAsync(jobs, RoutingStatus.COMPLETE, () =>
                             {
                                 // The last job stands for the stop: when the stop is not final
                                 // yet, the all-jobs-completed check runs through it.
@@ -1073,7 +1073,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 job.IsScanned = true;
                 // The status runs off the UI thread; on success it beeps and refreshes the list
                 // back on the main thread.
-                await Task.Factory.StartNew(() => JobStatusUtil.SetJobStatus(job, RoutingStatus.Finished, OnScanSuccess));
+                await Task.Factory.StartNew(() => JobStatusUtil.SetJobStatus(job, RoutingStatus.COMPLETE, OnScanSuccess));
             }
 
         }
@@ -1176,7 +1176,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                             switch (Config.MeasureChangeAction)
                             {
                                 case MeasureChangeAction.Finish:
-                                    await SetJobStatus(Route.SelectedJob, RoutingStatus.Finished);
+                                    await SetJobStatus(Route.SelectedJob, RoutingStatus.COMPLETE);
                                     break;
                                 case MeasureChangeAction.Exception:
                                     await SetJobStatus(Route.SelectedJob, RoutingStatus.EXCEPTION);
