@@ -267,12 +267,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 return false;
             }
 
-            // A non-normal stop cannot be added or acted on until the start depot has departed; a
-            // missing start depot does not block it.
+            // No stop but the start depot can be added or acted on until the start depot is done
+            // (completed or departed); a missing start depot does not block it.
             if (Stop.StopType != StopTypes.STARTDEPOT)
             {
                 Stop startDepot = Stop.ParentTrip.ParentRoute.ServicedTrip.StartDepot;
-                if (startDepot != null && startDepot.Status != RoutingStatus.DEPART)
+                if (startDepot != null && !startDepot.HasFinalStatus)
                 {
                     Add(ButtonActionType.CannotAddStop);
                     return false;
