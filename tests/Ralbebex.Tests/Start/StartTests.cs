@@ -21,7 +21,7 @@ namespace Ralbebex.Tests.Start
             return Path.Combine(root.FullName, "stubs", "AndroidHost", "bin", configuration, bin.Name, "AndroidHost.dll");
         }
 
-        static (int ExitCode, string Output) Run(string dataFolder, string commands)
+        internal static (int ExitCode, string Output) Run(string dataFolder, string commands)
         {
             var start = new ProcessStartInfo("dotnet")
             {

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using Ralbebex.Tests.Start;
+using Xunit;
+
+namespace Ralbebex.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 4-8 run the README way (stubs/AndroidHost): the device is activated in demo mode, the
+    /// driver "jobs" logs in, and the demo files of Demo/19696919jobs in the public storage answer
+    /// the app with the settings of the test. One class a job, so that the jobs run side by side.
+    /// </summary>
+    static class DemoDriver
+    {
+        const string Activate = "pick 1\ntap Production\npick 3\ntap Activate\nquit\n";
+        const string Login = "pick 1\ntype Driver ID jobs\ntap Login\n";
+
+        public const string Vehicles = "<RouteTemplates><RouteTemplate Id=\"R100\" Key=\"R100\" /></RouteTemplates>"
+            + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
+
+        /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "")
+        {
+            var data = Directory.CreateTempSubdirectory("jobs").FullName;
+            // The first start wipes the storage of an app it finds new, so the files come after it.
+            Assert.Equal(0, StartTests.Run(data, Activate).ExitCode);
+            var demo = Directory.CreateDirectory(Path.Combine(data, "external", "Demo", "19696919jobs")).FullName;
+            var shipped = Path.Combine(AppContext.BaseDirectory, "Demo", "19696919demo");
+            File.Copy(Path.Combine(shipped, "FD.xml"), Path.Combine(demo, "FD.xml"));
+            File.Copy(Path.Combine(shipped, "Route.xml"), Path.Combine(demo, "Route.xml"));
+            File.WriteAllText(Path.Combine(demo, "AdminConfig.xml"), "<wGlnResponse Type=\"1\" Res=\"9\" OrgId=\"01010101\" Name=\"Demo Driver\" TStamp=\"2024-01-02T06:00:00\">"
+                + "<Cfg Ver=\"1\" TStamp=\"2024-01-02T06:00:00\" " + settings + " />" + extra + "</wGlnResponse>");
+
+            var (exitCode, output) = StartTests.Run(data, Login + commands + "\nquit\n");
+
+            Assert.True(exitCode == 0, output);
+            var sent = string.Concat(Directory.GetFiles(Path.Combine(data, "external", "Log"), "*.txt", SearchOption.AllDirectories).Select(File.ReadAllText));
+            return (output, sent);
+        }
+
+        /// <summary>The screen after the last command.</summary>
+        public static string Last(string output) => output.Substring(output.LastIndexOf("== ", StringComparison.Ordinal));
+    }
+
+    public class GetRouteTests
+    {
+        [Fact]
+        public void ARouteRequestedByNameIsReceived()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" manualRouteEntry=\"1\"", "pick 1\ntype Route name R100\ntap Done\nanswer OK\nshow");
+
+            Assert.Contains("New route", output);
+            Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"2\"", sent);
+        }
+    }
+
+    public class VehicleTests
+    {
+        [Fact]
+        public void InTheTwentyTwentyModeTheVehicleIsChosenThenChanged()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" tripdate=\"true\"",
+                "pick 1\npick 1\ntap Done\npick 1\ntap Done\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
+
+            Assert.Contains("== Vehicle select ==", output);
+            Assert.Contains("== Trip date page ==", output);
+            Assert.Contains("== Vehicle change ==", output);
+            Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"303\"", sent);
+        }
+    }
+
+    public class ScanRouteTests
+    {
+        [Fact]
+        public void ScannedJobsAreValidatedAndSubmittedAndTheRouteComes()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\nscan J1\nscan J2\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
+
+            Assert.Matches(@"(?m)^2\. J2 \| Validated", output);
+            Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
+        }
+    }
+
+    public class WorkRouteTests
+    {
+        [Fact]
+        public void InTheTwentyTwentyModeTheStopsOpenOnceTheStartDepotIsDone()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\"",
+                "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nshow", DemoDriver.Vehicles);
+
+            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING(?!.*Enroute).*$", output);
+            Assert.Matches(@"(?m)^1\. Depot: Central Depot, STARTDEPOT \| Complete", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING  \[2:Enroute\]", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"11\"", sent);
+        }
+    }
+
+    public class WorkStopTests
+    {
+        [Fact]
+        public void AStopIsWorkedAndEachStatusIsQueuedForTheServer()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
+                + "tap 2:SKIP\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
+
+            Assert.Matches(@"(?m)^1\. Corner Market \| Delayed .*\[1:Resume\]", output);
+            // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
+            foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
+                Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
+        }
+    }
+}
