@@ -119,7 +119,7 @@ namespace AndroidHost
 			if (page == null)
 				return "no page";
 			string lastLabel = null;
-			foreach (var element in Screen.All (page)) {
+			foreach (var element in Screen.AllWithRows (page)) {
 				if (element is Label label)
 					lastLabel = Screen.Text (label)?.Trim ();
 				if (!(element is InputView input) || !input.IsEnabled)

@@ -99,7 +99,8 @@ namespace AndroidHost
 			case ListView list:
 				var n = 0;
 				foreach (var (cell, _, _) in Rows (list)) {
-					var parts = (cell as ViewCell)?.View == null ? "" : string.Concat (Tappables (((ViewCell) cell).View).Select (v => $" [{n + 1}:{Name (v)}]"));
+					var parts = (cell as ViewCell)?.View == null ? "" : string.Concat (Tappables (((ViewCell) cell).View).Select (v => $" [{n + 1}:{Name (v)}]"))
+						+ string.Concat (All (((ViewCell) cell).View).OfType<Entry> ().Select (e => $" <{e.Placeholder}: {e.Text}>"));
 					text.AppendLine ($"{++n}. {CellText (cell)}{parts}");
 				}
 				return;
@@ -143,6 +144,19 @@ namespace AndroidHost
 			foreach (var child in Children (element))
 				foreach (var e in All (child))
 					yield return e;
+		}
+
+		/// <summary>Every element of the page and of its lists' rows, depth first (visible ones).</summary>
+		public static IEnumerable<Element> AllWithRows (Element element)
+		{
+			foreach (var e in All (element)) {
+				yield return e;
+				if (e is ListView list)
+					foreach (var (cell, _, _) in Rows (list))
+						if (cell is ViewCell viewCell && viewCell.View != null)
+							foreach (var inRow in All (viewCell.View))
+								yield return inRow;
+			}
 		}
 
 		static string LabelText (Label label) => label.FormattedText != null ? string.Concat (label.FormattedText.Spans.Select (s => s.Text)) : label.Text;
