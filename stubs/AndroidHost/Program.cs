@@ -134,13 +134,13 @@ namespace AndroidHost
 			main.Stop ();
 		}
 
-		/// <summary>Waits as a user would: until the app is idle and shows no busy overlay (at most the timeout).</summary>
+		/// <summary>Waits as a user would: until the app is idle and shows no busy overlay, or a dialog over it asks (at most the timeout).</summary>
 		static void Settle (TimeSpan timeout)
 		{
 			var end = DateTime.UtcNow + timeout;
 			do {
 				main.WaitIdle (end - DateTime.UtcNow);
-			} while (Screen.UserDialogs.Any (d => d.Kind == "Loading" && d.Buttons.Count == 0) && DateTime.UtcNow < end && Sleep ());
+			} while (Screen.UserDialogs.Any (d => d.Kind == "Loading" && d.Buttons.Count == 0) && !Screen.AlertDialogs.Any () && DateTime.UtcNow < end && Sleep ());
 		}
 
 		static bool Sleep ()
