@@ -16,17 +16,19 @@ namespace Ralbebex.Mobile.Core.Enums
         [XmlEnum("1")]
         Select,
         SelectRoute = Select,
+        RouteTemplate = Select,
         [XmlEnum("2")]
         Manual,
         ByRouteId = Manual,
+        // The 2020 names: entry enabled is the manual entry, the enhanced one adds transfers
+        // (the manual entry page shows Transfer for it); an automatic route is requested.
+        Enabled = Manual,
         [XmlEnum("3")]
         ManualPlusXfer,
+        Enhanced = ManualPlusXfer,
         // Values that only callers name.
-        Enabled = 4,
         Auto = 5,
-        Enhanced = 6,
+        SendWirelessRequest = Auto,
         ByLocationNumber = 7,
-        RouteTemplate = 8,
-        SendWirelessRequest = 9,
     }
 }
