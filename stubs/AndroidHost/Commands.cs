@@ -10,7 +10,7 @@ namespace AndroidHost
 {
 	static class Commands
 	{
-		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | wait SECONDS | quit";
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | wait SECONDS | intent ACTION [KEY=VALUE...] | quit";
 
 		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
 		public static string Run (string line)
@@ -26,6 +26,7 @@ namespace AndroidHost
 			case "answer": return Answer (rest);
 			case "scan": return Scan (rest);
 			case "gps": return Gps (rest);
+			case "intent": return StartIntent (rest);
 			case "show": return null;
 			default: return Help;
 			}
@@ -220,6 +221,20 @@ namespace AndroidHost
 			Com.Honeywell.Aidc.AidcManager.PullTrigger (data);
 			Com.Datalogic.Decode.BarcodeManager.PullTrigger (data);
 			Com.Panasonic.Toughpad.Android.Api.ToughpadApi.PullTrigger (data);
+			return null;
+		}
+
+		/// <summary>Another app starts the app's launcher activity with an intent of this action and these string extras (adb's am start -a ACTION --es KEY VALUE).</summary>
+		static string StartIntent (string rest)
+		{
+			var parts = rest.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0 || parts.Skip (1).Any (p => p.IndexOf ('=') <= 0))
+				return Help;
+			var intent = new Android.Content.Intent (parts [0]);
+			foreach (var extra in parts.Skip (1))
+				intent.PutExtra (extra.Substring (0, extra.IndexOf ('=')), extra.Substring (extra.IndexOf ('=') + 1));
+			intent.SetClass (Android.App.Application.Context, Program.Launcher);
+			Android.App.Application.Context.StartActivity (intent);
 			return null;
 		}
 

@@ -18,6 +18,8 @@ namespace AndroidHost
 		const string HeadAssembly = "Ralbebex.Mobile.Android";
 		static readonly MainLoop main = new MainLoop ();
 		static int exitCode;
+		/// <summary>The app's launcher activity (the manifest's MAIN/LAUNCHER one).</summary>
+		public static Type Launcher { get; private set; }
 
 		static int Main (string [] args)
 		{
@@ -84,12 +86,12 @@ namespace AndroidHost
 		{
 			var types = head.GetTypes ();
 			var appType = types.Single (t => t.GetCustomAttribute<ApplicationAttribute> () != null);
-			var launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			Launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
 			ActivityThread.ActivityTypes.AddRange (types.Where (t => typeof (Activity).IsAssignableFrom (t)));
 			var app = (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 			Application.Context = app;
 			app.OnCreate ();
-			var intent = new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetClass (app, launcher);
+			var intent = new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetClass (app, Launcher);
 			app.StartActivity (intent);
 		}
 
