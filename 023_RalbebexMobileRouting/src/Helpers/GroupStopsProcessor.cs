@@ -112,11 +112,11 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 }
 
                 // Emptying the source stops means a job or pallet cannot remain in two stops, and
-                // CONSOLIDATE marks the stop as merged.
+                // GROUPED marks the stop as merged.
                 s.Jobs = null;
                 s.PalletSurrogates = null;
 
-                s.Status = RoutingStatus.CONSOLIDATE;
+                s.Status = RoutingStatus.GROUPED;
             }
 
             //move the jobs

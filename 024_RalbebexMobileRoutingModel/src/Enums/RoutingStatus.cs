@@ -283,7 +283,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         COMPLETE_WITH_EXCEPTION = 1015,
         CompleteCancelStop = 1016,
         CompleteFinaldepot = 1017,
-        CONSOLIDATE = 1018,
         Created = 1019,
         Deferred = 1020,
         DelayEnded = 1021,
