@@ -15,24 +15,28 @@ namespace AndroidHost
 		public static IEnumerable<ActionButton> Buttons (SwipeListTierBase row) =>
 			(row.SwipeButtonCollection ?? Enumerable.Empty<ActionButton> ()).TakeWhile (b => b.ActionType != GestureActionTypes.DISABLE_SWIPE && !b.IsToast);
 
-		/// <summary>"N. texts  [N:button] ..."</summary>
+		/// <summary>"N. [x] texts  [N:button] ..." ([x] when the row is checked)</summary>
 		public static string Text (SwipeListTierBase row, int n)
 		{
 			var texts = new [] { row.MainText, row.InfoText1, row.InfoText2, row.StatusText }.Where (t => !string.IsNullOrWhiteSpace (t)).Select (t => t.Trim ());
 			var buttons = Buttons (row).Select (b => $"[{n}:{b.ActionButtonText}]");
-			return $"{n}. {string.Join (" | ", texts)}  {string.Join (" ", buttons)}".TrimEnd ();
+			return $"{n}. {(row.IsSelected ? "[x] " : "")}{string.Join (" | ", texts)}  {string.Join (" ", buttons)}".TrimEnd ();
 		}
 
 		/// <summary>A tap on the row's middle column.</summary>
 		public static void Tap (SwipeListView list, SwipeListTierBase row) => list.OnMiddleColumnSingleClick (row.TierId, false);
 
-		/// <summary>"N:button": the row is swiped open and the button tapped; false when there is no such button.</summary>
+		/// <summary>"N:button": the row is swiped open and the button tapped ("N:check" ticks or clears its check box); false when there is no such button.</summary>
 		public static bool TapButton (SwipeListView list, string text)
 		{
 			var colon = text.IndexOf (':');
 			if (colon < 1 || !int.TryParse (text.Substring (0, colon), out var n))
 				return false;
 			var row = Rows (list).Skip (n - 1).FirstOrDefault ();
+			if (row != null && string.Equals (text.Substring (colon + 1).Trim (), "check", System.StringComparison.OrdinalIgnoreCase)) {
+				list.OnLeftColumnClick (row.TierId, !row.IsSelected); // the row's check box
+				return true;
+			}
 			var button = row == null ? null : Buttons (row).FirstOrDefault (b => string.Equals (b.ActionButtonText, text.Substring (colon + 1).Trim (), System.StringComparison.OrdinalIgnoreCase));
 			if (button == null)
 				return false;
