@@ -287,6 +287,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             switch (Stop.Status)
             {
                 case RoutingStatus.PENDING:
+                case RoutingStatus.NEW:
                     // A pending break can start only when no other stop on the trip is in
                     // progress.
                     if(StopsInProgress == false)
@@ -412,6 +413,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             switch (Stop.Status)
             {
                 case RoutingStatus.PENDING:
+                case RoutingStatus.NEW:
                     AddEnrouteOrArrive();
                     AddMiss();
                     if (Config.IsDeliveryMode)
@@ -598,7 +600,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     canMiss = false;
                 }
-                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.PENDING || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
+                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status.IsPending() || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
                 {
                     if (Stop.AllowMiss && !Stop.IsStartOrFinalDepot && Stop.StopType != StopTypes.GeoStop)
                     {
