@@ -169,6 +169,7 @@ namespace Ralbebex.Tests.Routing
             var s2 = CustomerStop(route, "S2");
             await routing.GroupStops(s1, new System.Collections.Generic.List<Stop> { s2 });
             Assert.NotNull(Sent<GroupStopsRequest>());
+            Assert.True(s2.HasFinalStatus, "a stop merged into another is done");
 
             await routing.CommitStopSequence(new[] { s2, s1 });
             Assert.NotNull(Sent<StopResequenceRequest>());
