@@ -63,6 +63,13 @@ namespace AndroidHost
 					return null;
 				}
 			}
+			// A text shown inside a tappable view (a row that holds other tappables): the nearest such view is tapped.
+			foreach (var label in Screen.All (page).OfType<Label> ().Where (l => Same (Screen.Text (l), text)))
+				for (var e = label.Parent; e != null && e != page; e = e.Parent)
+					if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer> ().Any ()) {
+						TapView (view);
+						return null;
+					}
 			return "nothing to tap: " + text;
 		}
 

@@ -176,6 +176,8 @@ namespace AndroidHost
 			if (Get ("night", "no") == "yes")
 				Resources.System.Configuration.UiMode = UiMode.TypeNormal | UiMode.NightYes;
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));
+			if (Plugin.Connectivity.CrossConnectivity.Current is Plugin.Connectivity.ConnectivityImplementation network)
+				network.DeviceLinkType = Get ("network", "wifi") == "cellular" ? Plugin.Connectivity.Abstractions.ConnectionType.Cellular : Plugin.Connectivity.Abstractions.ConnectionType.WiFi;
 		}
 	}
 }

@@ -39,11 +39,14 @@ namespace Plugin.Connectivity
 
         public bool IsConnected => NetworkInterface.GetIsNetworkAvailable();
 
+        /// <summary>The type a device reports for each of the machine's links that is up (a phone's is WiFi or Cellular); null: the interface's own type.</summary>
+        public ConnectionType? DeviceLinkType { get; set; }
+
         public IEnumerable<ConnectionType> ConnectionTypes =>
             NetworkInterface.GetAllNetworkInterfaces()
                 .Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
-                .Select(n => n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 ? ConnectionType.WiFi
-                    : n.NetworkInterfaceType == NetworkInterfaceType.Ethernet ? ConnectionType.Desktop : ConnectionType.Other)
+                .Select(n => DeviceLinkType ?? (n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 ? ConnectionType.WiFi
+                    : n.NetworkInterfaceType == NetworkInterfaceType.Ethernet ? ConnectionType.Desktop : ConnectionType.Other))
                 .Distinct().ToList();
 
         /// <summary>Pings the host (a name or an address) once.</summary>
