@@ -10,7 +10,7 @@ namespace AndroidHost
 {
 	static class Commands
 	{
-		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | quit";
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | wait SECONDS | intent ACTION [KEY=VALUE...] | quit";
 
 		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
 		public static string Run (string line)
@@ -26,6 +26,7 @@ namespace AndroidHost
 			case "answer": return Answer (rest);
 			case "scan": return Scan (rest);
 			case "gps": return Gps (rest);
+			case "intent": return StartIntent (rest);
 			case "show": return null;
 			default: return Help;
 			}
@@ -103,7 +104,7 @@ namespace AndroidHost
 			send.Invoke (tap, new object [] { view });
 		}
 
-		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), or by the label just before it.</summary>
+		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), by the label just before it, or by the text it shows.</summary>
 		static string Type (string rest)
 		{
 			var prompt = Screen.UserDialogs.LastOrDefault (d => d.Text != null);
@@ -126,20 +127,28 @@ namespace AndroidHost
 			if (page == null)
 				return "no page";
 			string lastLabel = null;
-			foreach (var element in Screen.All (page)) {
+			foreach (var element in Screen.AllWithRows (page)) {
 				if (element is Label label)
 					lastLabel = Screen.Text (label)?.Trim ();
-				if (!(element is InputView input))
-					continue;
+				if (!(element is InputView input) || !input.IsEnabled)
+					continue; // a disabled field takes no typing
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
-				var name = new [] { placeholder, lastLabel }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
+				var name = new [] { placeholder, lastLabel, input.Text }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
 				if (name == null)
 					continue;
+				Focus (input);
 				input.Text = rest.Substring (name.Length).Trim ();
 				(input as IEntryController)?.SendCompleted ();
 				return null;
 			}
 			return "no field for: " + rest;
+		}
+
+		/// <summary>The user's touch on a field before typing: it takes the focus (its Focused handlers run).</summary>
+		static void Focus (VisualElement field)
+		{
+			var key = (BindablePropertyKey) typeof (VisualElement).GetField ("IsFocusedPropertyKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue (null);
+			((IVisualElementController) field).SetValueFromRenderer (key, true);
 		}
 
 		static System.Collections.Generic.IEnumerable<Android.Views.View> Native (Android.Views.View view)
@@ -219,6 +228,20 @@ namespace AndroidHost
 			Com.Honeywell.Aidc.AidcManager.PullTrigger (data);
 			Com.Datalogic.Decode.BarcodeManager.PullTrigger (data);
 			Com.Panasonic.Toughpad.Android.Api.ToughpadApi.PullTrigger (data);
+			return null;
+		}
+
+		/// <summary>Another app starts the app's launcher activity with an intent of this action and these string extras (adb's am start -a ACTION --es KEY VALUE).</summary>
+		static string StartIntent (string rest)
+		{
+			var parts = rest.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0 || parts.Skip (1).Any (p => p.IndexOf ('=') <= 0))
+				return Help;
+			var intent = new Android.Content.Intent (parts [0]);
+			foreach (var extra in parts.Skip (1))
+				intent.PutExtra (extra.Substring (0, extra.IndexOf ('=')), extra.Substring (extra.IndexOf ('=') + 1));
+			intent.SetClass (Android.App.Application.Context, Program.Launcher);
+			Android.App.Application.Context.StartActivity (intent);
 			return null;
 		}
 

@@ -18,6 +18,8 @@ namespace AndroidHost
 		const string HeadAssembly = "Ralbebex.Mobile.Android";
 		static readonly MainLoop main = new MainLoop ();
 		static int exitCode;
+		/// <summary>The app's launcher activity (the manifest's MAIN/LAUNCHER one).</summary>
+		public static Type Launcher { get; private set; }
 
 		static int Main (string [] args)
 		{
@@ -76,6 +78,7 @@ namespace AndroidHost
 
 			Device.Load (Path.Combine (dataDir, "device.xml"));
 			Camera.Install ();
+			Browser.Install ();
 		}
 
 		/// <summary>The app's process starts: its Application, then its launcher activity.</summary>
@@ -83,11 +86,12 @@ namespace AndroidHost
 		{
 			var types = head.GetTypes ();
 			var appType = types.Single (t => t.GetCustomAttribute<ApplicationAttribute> () != null);
-			var launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			Launcher = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			ActivityThread.ActivityTypes.AddRange (types.Where (t => typeof (Activity).IsAssignableFrom (t)));
 			var app = (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 			Application.Context = app;
 			app.OnCreate ();
-			var intent = new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetClass (app, launcher);
+			var intent = new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetClass (app, Launcher);
 			app.StartActivity (intent);
 		}
 
@@ -111,14 +115,23 @@ namespace AndroidHost
 					continue;
 				if (line == "quit")
 					break;
+				if (line.StartsWith ("wait ") && double.TryParse (line.Substring (5), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds)) {
+					Thread.Sleep (TimeSpan.FromSeconds (seconds)); // the user waits (the app ignores a second tap on a list within 2 s)
+					continue;
+				}
 				string result = null;
-				main.Send (_ => {
-					try {
-						result = Commands.Run (line);
-					} catch (Exception e) {
-						Crash (e);
-					}
-				}, null);
+				// A user waits for the dialog they mean to answer (an answer from the server comes a moment later).
+				for (var wait = DateTime.UtcNow.AddSeconds (10); ; Thread.Sleep (100)) {
+					main.Send (_ => {
+						try {
+							result = Commands.Run (line);
+						} catch (Exception e) {
+							Crash (e);
+						}
+					}, null);
+					if (result == null || !result.StartsWith ("no dialog button") || DateTime.UtcNow > wait)
+						break;
+				}
 				if (result != null)
 					Console.WriteLine (result);
 				Settle (TimeSpan.FromSeconds (30));

@@ -267,12 +267,12 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 return false;
             }
 
-            // A non-normal stop cannot be added or acted on until the start depot has departed; a
-            // missing start depot does not block it.
-            if (Stop.StopType != StopTypes.Normal)
+            // No stop but the start depot can be added or acted on until the start depot is done
+            // (completed or departed); a missing start depot does not block it.
+            if (Stop.StopType != StopTypes.STARTDEPOT)
             {
                 Stop startDepot = Stop.ParentTrip.ParentRoute.ServicedTrip.StartDepot;
-                if (startDepot != null && startDepot.Status != RoutingStatus.DEPART)
+                if (startDepot != null && !startDepot.HasFinalStatus)
                 {
                     Add(ButtonActionType.CannotAddStop);
                     return false;
@@ -286,7 +286,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (Stop.Status)
             {
-                case RoutingStatus.WarnedPending:
+                case RoutingStatus.PENDING:
                     // A pending break can start only when no other stop on the trip is in
                     // progress.
                     if(StopsInProgress == false)
@@ -411,7 +411,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             switch (Stop.Status)
             {
-                case RoutingStatus.WarnedPending:
+                case RoutingStatus.PENDING:
                     AddEnrouteOrArrive();
                     AddMiss();
                     if (Config.IsDeliveryMode)
@@ -440,6 +440,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     Add(ButtonActionType.EndBreak);
                     break;
                 case RoutingStatus.PAUSED:
+                case RoutingStatus.DELAYED:
                     AddResume();
                     if (Config.Is2020Mode)
                     {
@@ -480,7 +481,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         private void AddStartTrip()
         {
             Route route = Stop.ParentTrip.ParentRoute;
-            if (route.ServicedTrip.StartDepot != null && !route.IsTripStarted && Stop.StopType == StopTypes.Normal)
+            if (route.ServicedTrip.StartDepot != null && !route.IsTripStarted && Stop.StopType == StopTypes.STARTDEPOT)
             {
                 Add(ButtonActionType.STARTTRIP);
             }
@@ -597,7 +598,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 {
                     canMiss = false;
                 }
-                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.WarnedPending || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
+                else if (Config.ShowMiss.AllowMissStop() || (Config.EnableMWA && (Stop.Status == RoutingStatus.PENDING || Stop.Status == RoutingStatus.ENROUTE || Stop.Status == RoutingStatus.SKIP)))
                 {
                     if (Stop.AllowMiss && !Stop.IsStartOrFinalDepot && Stop.StopType != StopTypes.GeoStop)
                     {
