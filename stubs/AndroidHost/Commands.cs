@@ -10,7 +10,7 @@ namespace AndroidHost
 {
 	static class Commands
 	{
-		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | show | wait SECONDS | quit";
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | sign | show | wait SECONDS | quit";
 
 		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
 		public static string Run (string line)
@@ -26,6 +26,7 @@ namespace AndroidHost
 			case "answer": return Answer (rest);
 			case "scan": return Scan (rest);
 			case "gps": return Gps (rest);
+			case "sign": return Sign ();
 			case "show": return null;
 			default: return Help;
 			}
@@ -134,6 +135,16 @@ namespace AndroidHost
 				return null;
 			}
 			return "no field for: " + rest;
+		}
+
+		/// <summary>sign: the user's finger draws a stroke on the page's signature pad.</summary>
+		static string Sign ()
+		{
+			var pad = Screen.CurrentPage == null ? null : Screen.All (Screen.CurrentPage).OfType<SignaturePad.Forms.SignaturePadView> ().FirstOrDefault ();
+			if (pad == null)
+				return "no signature pad";
+			pad.Strokes = new [] { new [] { new Point (10, 40), new Point (40, 10), new Point (70, 40), new Point (100, 10) } };
+			return null;
 		}
 
 		/// <summary>The user's touch on a field before typing: it takes the focus (its Focused handlers run).</summary>

@@ -184,6 +184,9 @@ namespace AndroidHost
 			metrics.HeightPixels = int.Parse (Get ("height", "1280"));
 			metrics.Density = metrics.ScaledDensity = float.Parse (Get ("density", "2"), System.Globalization.CultureInfo.InvariantCulture);
 			Resources.System.Configuration.Locale = new Java.Util.Locale (Get ("language", "en"), Get ("country", "US"));
+			// As on the phone, the app's .NET culture is the device's locale (numbers, dates, currency).
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture =
+				System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo (Get ("language", "en") + "-" + Get ("country", "US"));
 			if (Get ("night", "no") == "yes")
 				Resources.System.Configuration.UiMode = UiMode.TypeNormal | UiMode.NightYes;
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));

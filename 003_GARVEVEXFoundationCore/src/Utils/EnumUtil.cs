@@ -38,9 +38,12 @@ namespace GARVEVEX.Foundation.Core.Utils
             return Parse(value, defaultValue).ToString();
         }
 
+        /// <summary>
+        /// Each value once: names that stand for the same value are one option.
+        /// </summary>
         public static IEnumerable<T> ToEnumerable<T>() where T : struct
         {
-            return Enum.GetValues(typeof(T)).Cast<T>();
+            return Enum.GetValues(typeof(T)).Cast<T>().Distinct();
         }
 
         /// <summary>

@@ -28,8 +28,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("3")]
         JobNotOnStop = 3,
         Order = JobNotOnStop,
-        // Values that only callers name.
-        AdHoc = 4,
-        PaymentType = 5,
+        AdHoc = JobNotOnStop,
+        PaymentType = EntireStop,
     }
 }
