@@ -189,6 +189,7 @@ namespace AndroidHost
 			if (Get ("night", "no") == "yes")
 				Resources.System.Configuration.UiMode = UiMode.TypeNormal | UiMode.NightYes;
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));
+			Apps.Install (device);
 		}
 	}
 }

@@ -6,12 +6,14 @@ namespace Ralbebex.Mobile.Core.Enums
     public enum ApplicationStatus
     {
         Started,
+        // The start's sync runs once the app has started with a network (DashboardView calls
+        // OnStartup only then), which ActivationService reads under this name.
+        OnConnectivityChange = Started,
         Stopped,
         Cleanup,
         Paused,
         Resumed,
         ACTIVATED = Resumed,
-        Minimized,
-        OnConnectivityChange
+        Minimized
     }
 }

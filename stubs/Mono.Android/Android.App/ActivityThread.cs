@@ -83,14 +83,33 @@ namespace Android.App
 				var filtered = ActivityTypes.FirstOrDefault (t => t.GetCustomAttributes<IntentFilterAttribute> ().Any (f =>
 					f.Actions.Contains (intent.Action) && (f.DataSchemes ?? new [] { f.DataScheme }).Contains (intent.Data.Scheme)));
 				if (filtered == null) {
-					OtherApps.Any (app => app (intent));
+					if (!OtherApps.Any (app => app (intent)))
+						ToInstalledApp (intent);
 					return;
 				}
 				intent.SetClass (from, filtered);
 			}
-			if (intent.ComponentType == null || !typeof (Activity).IsAssignableFrom (intent.ComponentType))
-				return; // an activity of another app: none is installed here
+			if (intent.ComponentType == null || !typeof (Activity).IsAssignableFrom (intent.ComponentType)) {
+				ToInstalledApp (intent);
+				return;
+			}
 			Post (() => Launch (intent));
+		}
+
+		/// <summary>An activity of another app: the installed app the intent is for takes it (from a chooser, the first app that takes the chosen intent, as the user picks it).</summary>
+		static void ToInstalledApp (Intent intent)
+		{
+			var target = intent.Action == Intent.ActionChooser ? intent.Extras?.Get (Intent.ExtraIntent) as Intent ?? intent : intent;
+			var app = InstalledApp.For (target, a => a.Activities).FirstOrDefault ();
+			if (app?.Receive != null)
+				Post (() => app.Receive (target));
+		}
+
+		public static void Broadcast (Intent intent, string receiverPermission)
+		{
+			foreach (var app in InstalledApp.For (intent, a => a.Receivers).Where (a => receiverPermission == null || a.Permissions.Contains (receiverPermission)))
+				if (app.Receive != null)
+					Post (() => app.Receive (intent));
 		}
 
 		static void Launch (Intent intent)
@@ -208,8 +227,13 @@ namespace Android.App
 		/// <summary>On the main thread: creates the service when asked (AutoCreate) and hands its binder to the connection.</summary>
 		public static bool BindService (Intent intent, IServiceConnection connection, Bind flags)
 		{
-			if (!IsService (intent))
-				return false;
+			if (!IsService (intent)) {
+				// A service of another app: the installed app the intent names hands over its binder.
+				var binder = intent.Package == null ? null : InstalledApp.Named (intent.Package)?.Bind?.Invoke (intent);
+				if (binder != null)
+					Post (() => connection.OnServiceConnected (new ComponentName (intent.Package, intent.Action), binder));
+				return binder != null;
+			}
 			Post (() => {
 				var service = GetService (intent, flags.HasFlag (Bind.AutoCreate));
 				if (service == null)

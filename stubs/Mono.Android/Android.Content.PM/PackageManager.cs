@@ -1,6 +1,7 @@
-// Stand-in for the Android runtime (Mono.Android): android.content.pm; only this app is installed on the machine.
+// Stand-in for the Android runtime (Mono.Android): android.content.pm; besides this app, the device has the other apps the host installs (InstalledApp).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 
@@ -15,18 +16,22 @@ namespace Android.Content.PM
 			return new PackageInfo { PackageName = packageName, VersionName = ActivityThread.VersionName };
 		}
 
-		public Intent GetLaunchIntentForPackage (string packageName) => null;
+		public Intent GetLaunchIntentForPackage (string packageName) =>
+			InstalledApp.Named (packageName)?.Activities.Contains (Intent.ActionMain) == true ? new Intent (Intent.ActionMain).AddCategory (Intent.CategoryLauncher).SetPackage (packageName) : null;
 
 		/// <summary>The machine has none of the phone's hardware features (telephony, NFC, camera).</summary>
 		public bool HasSystemFeature (string featureName) => false;
 
 		public string GetApplicationLabel (ApplicationInfo info) => info.Label;
 
-		public IList<ResolveInfo> QueryBroadcastReceivers (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
+		public IList<ResolveInfo> QueryBroadcastReceivers (Intent intent, PackageInfoFlags flags) =>
+			InstalledApp.For (intent, a => a.Receivers).Select (a => new ResolveInfo { ActivityInfo = a.Component ("Receiver") }).ToList ();
 
-		public IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags) => new List<ResolveInfo> ();
+		public IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags) =>
+			InstalledApp.For (intent, a => a.Activities).Select (a => new ResolveInfo { ActivityInfo = a.Component ("Main") }).ToList ();
 
-		public Permission CheckPermission (string permName, string packageName) => packageName == ActivityThread.PackageName ? Permission.Granted : Permission.Denied;
+		public Permission CheckPermission (string permName, string packageName) =>
+			packageName == ActivityThread.PackageName || InstalledApp.Named (packageName)?.Permissions.Contains (permName) == true ? Permission.Granted : Permission.Denied;
 
 		public class NameNotFoundException : Java.Lang.Exception
 		{

@@ -44,14 +44,10 @@ namespace Android.Content
 
 		public virtual void UnbindService (IServiceConnection conn) => ActivityThread.UnbindService (conn);
 
-		/// <summary>No other app listens on this machine: the broadcast reaches no receiver.</summary>
-		public virtual void SendBroadcast (Intent intent, string receiverPermission)
-		{
-		}
+		/// <summary>The broadcast reaches the receivers of the installed apps that take it and hold the permission (the app itself registers none).</summary>
+		public virtual void SendBroadcast (Intent intent, string receiverPermission) => ActivityThread.Broadcast (intent, receiverPermission);
 
-		public virtual void SendBroadcast (Intent intent)
-		{
-		}
+		public virtual void SendBroadcast (Intent intent) => ActivityThread.Broadcast (intent, null);
 
 		public virtual void GrantUriPermission (string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the Android runtime (Mono.Android): android.content.Intent, ComponentName and the service-connection callback.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.OS;
 using Android.Runtime;
 
@@ -103,8 +104,12 @@ namespace Android.Content
 		public int GetIntExtra (string name, int defaultValue) => extras.Get (name) is int value ? value : defaultValue;
 		public IParcelable [] GetParcelableArrayExtra (string name) => extras.Get (name) as IParcelable [];
 
-		/// <summary>No activity of another app answers on this machine, so only the app's own named classes resolve.</summary>
-		public ComponentName ResolveActivity (Android.Content.PM.PackageManager pm) => ComponentType != null ? Component : null;
+		/// <summary>The app's own named class, else the activity of the installed app that takes the intent.</summary>
+		public ComponentName ResolveActivity (Android.Content.PM.PackageManager pm)
+		{
+			var other = ComponentType == null ? pm.QueryIntentActivities (this, 0).FirstOrDefault ()?.ActivityInfo : null;
+			return ComponentType != null ? Component : other == null ? null : new ComponentName (other.PackageName, other.Name);
+		}
 
 		public static Intent CreateChooser (Intent target, string title)
 		{
