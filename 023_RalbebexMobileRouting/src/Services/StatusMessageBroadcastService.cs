@@ -672,7 +672,7 @@ namespace Ralbebex.Mobile.Routing.Services
             // do not send command code
             stopEntity.Status = Enum.GetName(typeof(Commands), int.Parse(stopEntity.Cmd));
 
-            stopEntity.StartDepot = CreateDepotElement(stop.ParentTrip.StartDepot);
+            stopEntity.StartDepot = CreateDepotElement(stop);
             stopEntity.StopName = stop.StopName;
             stopEntity.CustomerNumber = stop.CustomerNumber;
             stopEntity.LocationAddress = stop.Address;

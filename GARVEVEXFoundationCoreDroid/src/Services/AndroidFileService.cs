@@ -28,7 +28,15 @@ namespace GARVEVEX.Foundation.Core.Droid.Services
 
         public string ReadAllText(string path) => File.ReadAllText(path);
 
-        public void WriteAllText(string path, string contents) => File.WriteAllText(path, contents);
+        /// <summary>
+        /// Makes the file's folder when it is not there yet (the shared stop messages go to a
+        /// folder that nothing else makes).
+        /// </summary>
+        public void WriteAllText(string path, string contents)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, contents);
+        }
 
         public bool FileExists(string path) => File.Exists(path);
 
