@@ -52,6 +52,10 @@ namespace AndroidHost
 				if (dialog.Buttons.Count > 0)
 					text.AppendLine (string.Join (" ", dialog.Buttons.Select (b => "[" + b + "]")));
 			}
+			// The status bar: the app's notifications on show.
+			var notifications = Android.App.ActivityThread.GetSystemService (Android.Content.Context.NotificationService) as Android.App.NotificationManager;
+			foreach (var notification in notifications.Active.Values)
+				text.AppendLine ($"-- notification: {notification.Title}: {notification.Text} --");
 			return text.ToString ().TrimEnd ();
 		}
 

@@ -11,9 +11,9 @@ namespace Android.Content.PM
 	{
 		public PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags)
 		{
-			if (packageName != ActivityThread.PackageName)
+			if (packageName != ActivityThread.PackageName && InstalledApp.Named (packageName) == null)
 				throw new NameNotFoundException (packageName);
-			return new PackageInfo { PackageName = packageName, VersionName = ActivityThread.VersionName };
+			return new PackageInfo { PackageName = packageName, VersionName = packageName == ActivityThread.PackageName ? ActivityThread.VersionName : "1.0" };
 		}
 
 		public Intent GetLaunchIntentForPackage (string packageName) =>
