@@ -194,6 +194,7 @@ namespace AndroidHost
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));
 			if (Plugin.Connectivity.CrossConnectivity.Current is Plugin.Connectivity.ConnectivityImplementation network)
 				network.DeviceLinkType = Get ("network", "wifi") == "cellular" ? Plugin.Connectivity.Abstractions.ConnectionType.Cellular : Plugin.Connectivity.Abstractions.ConnectionType.WiFi;
+			Apps.Install (device);
 		}
 	}
 }
