@@ -14,7 +14,7 @@ namespace Ralbebex.Tests.Jobs
     static class DemoDriver
     {
         const string Activate = "pick 1\ntap Production\npick 3\ntap Activate\nquit\n";
-        const string Login = "pick 1\ntype Driver ID jobs\ntap Login\n";
+        const string Login = "pick 1\ntype Driver ID jobs\ntap Login\nwait 2\n"; // the menu takes no second tap within 2 s
 
         public const string Vehicles = "<RouteTemplates><RouteTemplate Id=\"R100\" Key=\"R100\" /></RouteTemplates>"
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
