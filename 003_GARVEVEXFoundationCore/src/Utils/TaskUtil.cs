@@ -20,5 +20,14 @@ namespace GARVEVEX.Foundation.Core.Utils
             else
                 onTimeout?.Invoke();
         }
+
+        /// <summary>
+        /// The task runs on and nothing waits for it; a fault it ends with is observed, so it is
+        /// not raised again as unobserved.
+        /// </summary>
+        public static void RunAndForget(this Task task)
+        {
+            task.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
+        }
     }
 }

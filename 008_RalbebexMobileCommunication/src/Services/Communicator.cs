@@ -56,6 +56,22 @@ namespace Ralbebex.Mobile.Communication.Services
         /// These carry no command, so in 2020 mode they read from the live communicator, not the
         /// 2020 one.
         /// </summary>
+        /// <summary>
+        /// The messages waiting in the live communicator's queue are sent now: its queue task is
+        /// started, and it stops by itself once the queue is empty. The demo and 2020
+        /// communicators keep no queue.
+        /// </summary>
+        public Task SendMessagesToServer()
+        {
+            (getComm() as WGlnCommunicator<Persistence.Entities.MessageQueueEntity>)?.StartQueueTask();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Accumulated events stand in the same message queue, so they are sent the same way.
+        /// </summary>
+        public Task SendToServer() => SendMessagesToServer();
+
         public long? Latency => getComm().Latency;
         public int? MessageQueueCount => getComm().MessageQueueCount;
         public DateTime LastSendTime => getComm().LastSendTime;

@@ -433,6 +433,11 @@ namespace Ralbebex.Mobile.Core.Interfaces
 		bool XrsEnabled { get; }
 
 		/// <summary>
+		/// Events are held and sent together at the end of the trip.
+		/// </summary>
+		bool AccumulateEvents { get; }
+
+		/// <summary>
 		/// Off, Optional or Required.
 		/// </summary>
 		ConfirmLoadMode ConfirmLoad { get; }

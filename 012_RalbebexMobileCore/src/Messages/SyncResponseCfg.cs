@@ -675,6 +675,9 @@ namespace Ralbebex.Mobile.Core.Messages
         public string xrsEnabled { get; set; }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string accumulateEvents { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
         public string buildreconlist { get; set; }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]

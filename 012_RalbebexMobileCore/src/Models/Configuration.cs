@@ -390,6 +390,7 @@ namespace Ralbebex.Mobile.Core.Models
         public String StopPrintReceiptExpr { get; internal set; }
         public String MobiPrintCompanyCode { get; internal set; }
         public bool XrsEnabled { get; internal set; }
+        public bool AccumulateEvents { get; internal set; }
         public ConfirmLoadMode ConfirmLoad { get; internal set; }
         /// <summary>
         /// Finds a master-data set by name, ignoring case through lower-casing both sides. The

@@ -650,6 +650,7 @@ namespace Ralbebex.Mobile.Core.Util
         protected void SetXrsOptions()
         {
             Config.XrsEnabled = ParseBool(SyncConfig.xrsEnabled);
+            Config.AccumulateEvents = ParseBool(SyncConfig.accumulateEvents);
         }
 
         private void SetReconciliationOptions()

@@ -534,6 +534,20 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         async () =>
                         {
                             await RouteUtil.EndRoute();
+                            // Upload of events is queued without waiting, so ending the trip is
+                            // not held up by the network. Whether events are accumulated decides
+                            // which send is used.
+                            Task.Run(async () =>
+                            {
+                                if (Config.AccumulateEvents)
+                                {
+                                    await communicationService.SendToServer();
+                                }
+                                else
+                                {
+                                    await communicationService.SendMessagesToServer();
+                                }
+                            }).RunAndForget();
                         },
                         null);
                 },
@@ -712,7 +726,28 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     isTripStarting = true;
                     Resolver.Resolve<IPlatformSpecificService>().DisableAnimationsTemporary();
-                    Container.Resolve<IEventBrokerService>().PublishEvent(null, Constants.EventBrokerEvents.TRIP_STARTING);
+                    // Sending pending messages and publishing the trip-starting event run off the
+                    // UI thread. A failure in the send is logged and does not stop the start from
+                    // being published.
+                    Task.Run(async () =>
+                    {
+                        try
+                        {
+                            await communicationService.SendMessagesToServer();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(ex, "Send Messages To Server error");
+                        }
+                        try
+                        {
+                            Container.Resolve<IEventBrokerService>().PublishEvent(null, Constants.EventBrokerEvents.TRIP_STARTING);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(ex, "Starting trip error.");
+                        }
+                    });
 
                     StartTimers();
                 }

@@ -50,14 +50,18 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// visible list: odometer, start-of-trip forms, then the routing service's start.
         /// </summary>
         [GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker.SubscribesTo(Resources.Constants.Constants.EventBrokerEvents.TRIP_STARTING)]
-        public async void OnTripStarting(object sender, System.EventArgs e)
+        public void OnTripStarting(object sender, System.EventArgs e)
         {
-            if (!IsCurrentPage)
+            // The start button publishes the event off the UI thread; the start runs on it.
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
             {
-                return;
-            }
+                if (!IsCurrentPage)
+                {
+                    return;
+                }
 
-            await RouteUtil.StartTrip(Route, SetBusy, OnTripStartDone, OnTripStartCancelled);
+                await RouteUtil.StartTrip(Route, SetBusy, OnTripStartDone, OnTripStartCancelled);
+            });
         }
 
         void OnTripStartDone()

@@ -248,6 +248,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public FieldDataUtil FDUtil => Resolver.Resolve<FieldDataUtil>();
 
+        private Ralbebex.Mobile.Communication.Services.Communicator communicationService => Resolver.Resolve<Ralbebex.Mobile.Communication.Interfaces.ICommunicator>() as Ralbebex.Mobile.Communication.Services.Communicator;
+
         public IRoute Route
         {
             get { return Resolver.Resolve<IRoute>(); }
