@@ -534,6 +534,23 @@ namespace Ralbebex.Mobile.Ui.Helpers
             return item.ParentJob != null && FieldDataService.ItemFdExists(actionStr, RouteLevel.Item, item.ParentJob.JobType, item.Id);
         }
 
+        /// <summary>
+        /// The item's forms for the action, as ItemFDExist finds them; an item with no job has
+        /// none.
+        /// </summary>
+        public Task<List<Persistence.FieldData.Entities.FieldDataForm>> FDFormsForItemAsync(Item item, String actionStr)
+        {
+            return Task.Run(() => item.ParentJob == null
+                ? new List<Persistence.FieldData.Entities.FieldDataForm>()
+                : Resolver.Resolve<IFieldDataSqlService>().GetFieldDataForms(actionStr, RouteLevel.Item, item.ParentJob.JobType, item.Id)
+                    .OfType<Persistence.FieldData.Entities.FieldDataForm>().ToList());
+        }
+
+        public bool ItemHasFDForm(Item item, String actionStr, string formName)
+        {
+            return FDFormsForItemAsync(item, actionStr).Result.Any(f => f.Name == formName);
+        }
+
         public bool RouteFDExist(IRoute route, String actionStr)
         {            
             return FieldDataService.RouteFDExists(actionStr, route.Id);

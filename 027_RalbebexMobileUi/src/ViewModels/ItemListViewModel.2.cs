@@ -15,6 +15,7 @@ using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Core.Interfaces;
 using Ralbebex.Mobile.Core.Util;
 using Ralbebex.Mobile.FieldData.Entities;
+using Ralbebex.Mobile.FieldData.Constants;
 using Ralbebex.Mobile.Persistence.FieldData.Utils;
 using Ralbebex.Mobile.Routing.Enums;
 using Ralbebex.Mobile.Routing.Helpers;
@@ -89,13 +90,71 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         i => FDUtil.ItemFDExist(i, "View")))
                         break;
 
-                    // Each checked item's View forms are shown in turn, once its job has begun.
                     Task.Run(async () => await BeginJobIfRequired(itemsToService.First().Item.ParentJob, async () =>
                     {
-                        foreach (var item in itemsToService.Where(i => FDUtil.ItemFDExist(i.Item, "View")))
+                        var opts = new List<Option>();
+                        List<FieldDataForm> forms = new List<FieldDataForm>();
+
+                        foreach (var item in itemsToService)
                         {
-                            await FDUtil.ShowItemFD(item.Item, "View", null);
+                            string parentNo = item.Item.ParentStop?.Sequence + "/" + item.Item.ParentJob.JobName + (!string.IsNullOrEmpty(item.Item.ParentStop?.StopName) ? " @ " + item.Item.ParentStop?.StopName : string.Empty);
+                            // opts is reassigned on every pass, so after the loop it holds only
+                            // the last item's forms, while forms collects the forms of every item.
+                            opts = (await FDUtil.FDFormsForItemAsync(item.Item, FormActions.View)).Select(x => new Option(x.Name, 0, false, parentNo, itemsToService.Count > 1)).ToList();
+                            forms.AddRange((await FDUtil.FDFormsForItemAsync(item.Item, FormActions.View)));
                         }
+                        if (forms.Count == 0)
+                        {
+                            Alert("NoFormsAssociated");
+                        }
+                        else
+                        {
+                            // Walks from the end so RemoveAt(i) never shifts an index still to be
+                            // visited. An entry is dropped when another entry has the same text,
+                            // which leaves the lowest-index copy of each duplicate. With texts A,
+                            // B, A, i = 2 matches k = 0 and index 2 goes, giving A, B.
+                            for (int i = opts.Count - 1; i >= 0; i--)
+                            {
+                                for (int k = 0; k < opts.Count; k++)
+                                {
+                                    var x = opts[i].ToString();
+                                    var y = opts[k].ToString();
+                                    if (k != i && string.Compare(x, y, StringComparison.Ordinal) == 0)
+                                    {
+                                        opts.RemoveAt(i);
+                                        // forms is trimmed at the same index as opts, so a picked
+                                        // OptionIndex can still be used to index forms.
+                                        forms.RemoveAt(i);
+                                        break;
+                                    }
+                                }
+                            }
+
+                            var picker = new OptionPickerDialog(opts)
+                            {
+                                Title = "FieldData_Forms",
+                                OnSelection = new Action<List<Option>>((options) =>
+                                {
+                                    if (options?.Count > 0)
+                                    {
+                                        // OptionIndex is used directly as an index into forms, so
+                                        // it must match the position of the form after the
+                                        // duplicate removal above.
+                                        var form = forms[options[0].OptionIndex];
+                                        // The chosen form is applied to every checked item that
+                                        // carries a View form with that name, not just to the item
+                                        // it was listed under.
+                                        foreach (var item in itemsToService.Where(i => FDUtil.ItemHasFDForm(i.Item, FormActions.View, form.Name)))
+                                        {
+                                            FDUtil.ShowItemFD(item.Item, FormActions.View, null, singleFormWithName: form.Name);
+                                        }
+                                    }
+                                })
+                            };
+
+                            await picker.ShowAsyncOnUI();
+                        }
+
                     },null));
                     break;
                 case ButtonActionType.CLOSE:

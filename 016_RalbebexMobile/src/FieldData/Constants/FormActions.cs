@@ -1,6 +1,7 @@
 namespace Ralbebex.Mobile.FieldData.Constants {
 	public static class FormActions {
 		public const string NONE = "On_None";
+		public const string View = "View";
 		public const string OptionalSent = "OptionalSent";
 		public const string RequestRoute = "On_RequestRoute";
 		public const string Depart = "On_Depart";
