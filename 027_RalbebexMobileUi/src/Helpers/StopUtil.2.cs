@@ -336,9 +336,15 @@ namespace Ralbebex.Mobile.Ui.Helpers
             else
             {
                 var route = stop.ParentTrip.ParentRoute;
+                // Only stops with a final status count. For example, if the latest depart time is
+                // 10:15:00, en route becomes 10:15:01, so the en route time sorts strictly after
+                // that departure. With no final stops, the route start time is used.
+                var validStops = route.ServicedTrip.Stops.Where(s => s.HasFinalStatus);
                 stop.EnroutedTime = stop.IsStartDepot
                     ? route.RouteStartedTime
-                    : GetMaxServiceEndTime(stop);
+                    : validStops.Any()
+                        ? validStops.Max(s => s.DepartTime).AddSeconds(1)
+                        : route.RouteStartedTime;
 
                 if (Config.EnableAutoArriveAtCustomerStops ||
                     Config.EnableAutoArriveAtDepots
@@ -536,9 +542,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         }
 
         /// <summary>
-        /// The en route time of a stop that is not the start depot. Only stops with a final
-        /// status count: if the latest depart time is 10:15:00, en route becomes 10:15:01, so it
-        /// sorts strictly after that departure. With no final stops, the route start time is used.
+        /// The en route time of a stop that is not the start depot, as the branch without en
+        /// route capture works it out.
         /// </summary>
         private DateTime GetMaxServiceEndTime(Stop stop)
         {

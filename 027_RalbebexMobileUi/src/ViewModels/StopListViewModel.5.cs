@@ -496,18 +496,20 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
 			void ShowScanError()
 			{
-				Alert($"{Localization.GetString("StopList_MatchErrorMessage")} \"{matchValue}\"",
-						"StopList_MatchErrorCaption");
+				Confirm($"{Localization.GetString("StopList_MatchErrorMessage")} \"{matchValue}\"",
+						Localization.GetString("StopList_MatchErrorCaption"),
+						Localization.GetString("Common_OK"),
+						null,
+						Ignore);
 			}
 
 			void ShowMatchPrompt()
 			{
-				new YesNoDialog
-				{
-					Title = "StopList_MultipleMatchesCaption",
-					RawMessage = string.Join(System.Environment.NewLine, matches.Select(m => m.ItemName ?? m.ItemId)),
-					OnYes = ExpandItems
-				}.Show();
+				Confirm(GetMultipleItemMatchDisplayText(matches),
+						Localization.GetString("StopList_MultipleMatchesCaption"),
+						Localization.GetString("Common_Yes"),
+						Localization.GetString("Common_No"),
+						ExpandItems);
 			}
 
 			void ExpandItems()
@@ -516,6 +518,33 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 				ResetList();
 				Items.OfType<StopTierModel>().Where(t => matches.Any(m => m.ParentStop == t.Stop)).ForEach(t => t.IsSelected = true);
 			}
+		}
+
+		/// <summary>
+		/// A question in texts already localized; onYes runs on its first button. With no second
+		/// button it is an alert whose button runs onYes.
+		/// </summary>
+		private void Confirm(string message, string title, string yesText, string noText, Action onYes)
+		{
+			if (noText == null)
+				new AlertDialog { RawMessage = message, Title = title, OkText = yesText, OnOk = onYes }.Show();
+			else
+				new YesNoDialog { RawMessage = message, Title = title, OkText = yesText, CancelText = noText, OnYes = onYes }.Show();
+		}
+
+		/// <summary>
+		/// The dialog is only dismissed.
+		/// </summary>
+		private void Ignore()
+		{
+		}
+
+		/// <summary>
+		/// The matched items, one a line.
+		/// </summary>
+		private string GetMultipleItemMatchDisplayText(IEnumerable<Item> matches)
+		{
+			return string.Join(System.Environment.NewLine, matches.Select(m => m.ItemName ?? m.ItemId));
 		}
 
 		#endregion
