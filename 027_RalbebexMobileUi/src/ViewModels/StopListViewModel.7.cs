@@ -207,6 +207,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
 
 
+        public Action<Stop> BeginItemLevelStop { get; set; }
+
         public async void StartDepotComplete(StopTierModel stm)
         {
             await StopUtil.SetComplete(Route.ServicedTrip.StartDepot, () => Navigation.ReturnToPage<StopListPage>());

@@ -302,5 +302,68 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             dialog.Show();
         }
 
+        async void EndTrip()
+        {
+            StopTimers();
+            if (Config.Is2020Mode)
+            {
+                // The end-of-shift stop is searched in the unfiltered list so that filtering the
+                // view cannot hide it.
+                var depotStop = (StopTierModel)UnfilteredItems.FirstOrDefault(s => ((StopTierModel)s).Stop.StopType == StopTypes.ENDOFSHIFT);
+                //complete depot stop
+                if (depotStop != null)
+                {
+                    // An already finished depot stop only needs the trip ended. Otherwise the
+                    // customer stops still open are marked missed and the depot stop is selected
+                    // and completed before the trip ends.
+                    if (depotStop.Stop.HasFinalStatus)
+                    {
+                        StopUtil.EndTripAndPopToRoot(Route);
+                    }
+                    else
+                    {
+                        Routing.MissRemainingCustomerStops(Route);
+
+                        Route.SelectedStop = depotStop.Stop;
+
+                        await CompleteStop(depotStop).ConfigureAwait(true);
+
+                        StopUtil.EndTripAndPopToRoot(Route);
+                    }
+                }
+            }
+            else
+            {
+                if (ForcedEndTripVisible)
+                {
+                    await RouteUtil.ForcedEndTrip(Route, SetBusy).ConfigureAwait(true);
+                }
+                else
+                {
+                    await RouteUtil.EndTrip(Route, SetBusy, () =>
+                    {
+                        _navigationUtil.PopOrNavigateFromMap(Route);
+                        View.FocusFirstField();
+                    }).ConfigureAwait(true);
+                }
+            }
+        }
+
+        async Task StartTrip()
+        {
+            // Returns early while a start is in progress, after the start timer has finished, or
+            // when the odometer is not ready. Both callbacks clear isTripStarting so a later
+            // attempt is not blocked.
+            if (isTripStarting || TripStartTimerFinished || !RouteUtil.OdometerIsReady(Route)) return;
+
+            await RouteUtil.StartTrip(Route, SetBusy, () =>
+            {
+                isTripStarting = false;
+                TripStarted();
+            }, () =>
+            {
+                isTripStarting = false;
+            }).ConfigureAwait(true);
+        }
     }
 }
