@@ -26,9 +26,10 @@ namespace Ralbebex.Mobile.Core.Enums
         [XmlEnum("3")]
         ManualPlusXfer,
         Enhanced = ManualPlusXfer,
+        // The second manual entry the 2020 route entry opens the manual entry page for.
+        ByLocationNumber = ManualPlusXfer,
         // Values that only callers name.
         Auto = 5,
         SendWirelessRequest = Auto,
-        ByLocationNumber = 7,
     }
 }
