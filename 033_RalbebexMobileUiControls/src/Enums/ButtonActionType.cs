@@ -206,10 +206,12 @@ namespace Ralbebex.Mobile.UiControls.Enums
 
         // Actions only callers name.
         AddStop = 301,
-        CannotAddStop,
-        CannotArriveEnroute,
-        CannotChangeStatus,
-        Correct,
+        // The messages a stop's row shows in place of its actions: the start depot is not done,
+        // another stop is being worked, the stop is complete.
+        CannotAddStop = HOME_DEPOT_NOT_COMPLETE_MESSAGE,
+        CannotArriveEnroute = NOT_AT_THIS_STOP_MESSAGE,
+        CannotChangeStatus = COMPLETE_STATUS_MESSAGE,
+        Correct = 305,
         DELIVER_STOP,
         DEPART_DEPOT_NOT_COMPLETE,
         Defer,
