@@ -61,7 +61,7 @@ namespace Ralbebex.Mobile.Dvir.Model.Enums
             Approved = 14,
             NotApproved = 15,
             PartiallyApproved = 16,
-            Rejected = 17,
+            Rejected = UNSAFE,
         }
 
         public enum AssetTypeEnum
