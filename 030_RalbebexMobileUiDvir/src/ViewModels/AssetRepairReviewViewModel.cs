@@ -446,8 +446,8 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
 		/// <summary>
 		/// Only points that were critical and are now fixed are counted. The check passes only when
-		/// none of them is in the NoDefect state. The message shows the count of points not in
-		/// NoDefect against the total, for example 2 of 3.
+		/// none of them is still unchecked (NoValueOrNA). The message shows the count of points
+		/// checked against the total, for example 2 of 3.
 		/// </summary>
 		public void ValidateEntries(ReviewableRecord record)
 		{
@@ -457,7 +457,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
 			if (Critical != null && Critical.Any())
 			{
-				var defectStatusCount = Critical.Count(p => p.CurrentPointStatus.ToEnum<ModelEnums.DefectState>() == ModelEnums.DefectState.NoDefect);
+				var defectStatusCount = Critical.Count(p => p.CurrentPointStatus.ToEnum<ModelEnums.DefectState>() == ModelEnums.DefectState.NoValueOrNA);
 				var criticalCount = Critical.Count();
 
 				Validate(defectStatusCount == 0, Localization.Format("InspectionPoint_CompleteAllSafetyChecks", criticalCount - defectStatusCount, criticalCount), "");
