@@ -25,6 +25,13 @@ namespace GARVEVEX.Foundation.Scanning.Evsanix.Views
             base.OnCreate(savedInstanceState);
 
             scanningService = Resolver.Resolve<IScanningService>() as EvsanixScanningService;
+            // Without a context the SDK is not licensed (Activate failed or was never called), so
+            // the camera has nothing to show and reads nothing.
+            if (scanningService.DataCaptureContext == null)
+            {
+                Finish();
+                return;
+            }
             var layout = new RelativeLayout(this);
             layout.AddView(scanningService.SetupView(DataCaptureView.Create(this, scanningService.DataCaptureContext)));
             scanningService.OnScanDone += OnScanDone;
