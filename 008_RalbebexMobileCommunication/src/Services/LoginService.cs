@@ -299,9 +299,6 @@ namespace Ralbebex.Mobile.Communication.Services
             {
                 DvscLoginService.IsLoggedIn = false;
             }
-
-            // Reset all driver data (ID and password if the configuration file dictates it
-            ResetDriverData(!Config.RememberDriverID);
         }
 
         public void PublishLogoutEvent(bool offline = false)

@@ -779,7 +779,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // app.
                 if (!e.IsFromOutside && Config.HOSSSOEnabled)  
                 {  
-                    new HOSUtil().Logout(Config.DeviceInfo.DriverId);  
+                    new HOSUtil().Logout(e.DriverId);  
                 }  
 
                 LoggedIn = false;
