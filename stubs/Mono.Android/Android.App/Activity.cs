@@ -90,8 +90,8 @@ namespace Android.App
 
 		public Application Application => Application.Context as Application;
 
-		/// <summary>The notification the service shows while in the foreground (null when it is not).</summary>
-		public Notification ForegroundNotification { get; private set; }
+		/// <summary>The id of the notification the service shows while in the foreground (0 when it is not).</summary>
+		int foregroundId;
 
 		public abstract IBinder OnBind (Intent intent);
 
@@ -101,12 +101,15 @@ namespace Android.App
 
 		public virtual StartCommandResult OnStartCommand (Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
 
-		public void StartForeground (int id, Notification notification) => ForegroundNotification = notification;
+		static NotificationManager Notifications => (NotificationManager) ActivityThread.GetSystemService (Context.NotificationService);
+
+		/// <summary>As on the phone, the service's notification is on show while it runs in the foreground.</summary>
+		public void StartForeground (int id, Notification notification) => Notifications.Notify (foregroundId = id, notification);
 
 		public void StopForeground (bool removeNotification)
 		{
-			if (removeNotification)
-				ForegroundNotification = null;
+			if (removeNotification && foregroundId != 0)
+				Notifications.Cancel (foregroundId);
 		}
 
 		public void StopSelf () => ActivityThread.StopService (this);

@@ -222,6 +222,7 @@ namespace Android.App
 					return;
 			}
 			service.OnDestroy ();
+			service.StopForeground (true); // a stopped service's notification goes with it
 		}
 
 		/// <summary>On the main thread: creates the service when asked (AutoCreate) and hands its binder to the connection.</summary>
