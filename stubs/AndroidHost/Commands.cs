@@ -65,6 +65,16 @@ namespace AndroidHost
 					return null;
 				}
 			}
+			// A switch or check box in a list's row (a form's yes/no field).
+			var inRow = Screen.AllWithRows (page).FirstOrDefault (e => e is Switch && Same ("switch", text) || e is CheckBox && Same ("check", text));
+			if (inRow is Switch rowSwitch && rowSwitch.IsEnabled) {
+				rowSwitch.IsToggled = !rowSwitch.IsToggled;
+				return null;
+			}
+			if (inRow is CheckBox rowCheck && rowCheck.IsEnabled) {
+				rowCheck.IsChecked = !rowCheck.IsChecked;
+				return null;
+			}
 			// A text shown inside a tappable view (a row that holds other tappables): the nearest such view is tapped.
 			foreach (var label in Screen.All (page).OfType<Label> ().Where (l => Same (Screen.Text (l), text)))
 				for (var e = label.Parent; e != null && e != page; e = e.Parent)
@@ -105,7 +115,7 @@ namespace AndroidHost
 			send.Invoke (tap, new object [] { view });
 		}
 
-		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), by the label just before it, or by the text it shows.</summary>
+		/// <summary>type FIELD TEXT: the field is named by its placeholder (or hint), by a label between it and the field before, or by the text it shows.</summary>
 		static string Type (string rest)
 		{
 			var prompt = Screen.UserDialogs.LastOrDefault (d => d.Text != null);
@@ -127,14 +137,16 @@ namespace AndroidHost
 			var page = Screen.CurrentPage;
 			if (page == null)
 				return "no page";
-			string lastLabel = null;
+			var labels = new System.Collections.Generic.List<string> (); // the labels between the previous field and this one
 			foreach (var element in Screen.AllWithRows (page)) {
 				if (element is Label label)
-					lastLabel = Screen.Text (label)?.Trim ();
+					labels.Add (Screen.Text (label)?.Trim ());
 				if (!(element is InputView input) || !input.IsEnabled)
 					continue; // a disabled field takes no typing
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
-				var name = new [] { placeholder, lastLabel, input.Text }.FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
+				var before = labels;
+				labels = new System.Collections.Generic.List<string> ();
+				var name = new [] { placeholder }.Concat (Enumerable.Reverse (before)).Append (input.Text).FirstOrDefault (n => !string.IsNullOrEmpty (n) && rest.StartsWith (n, StringComparison.OrdinalIgnoreCase));
 				if (name == null)
 					continue;
 				Focus (input);

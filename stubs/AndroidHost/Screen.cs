@@ -104,7 +104,8 @@ namespace AndroidHost
 				var n = 0;
 				foreach (var (cell, _, _) in Rows (list)) {
 					var parts = (cell as ViewCell)?.View == null ? "" : string.Concat (Tappables (((ViewCell) cell).View).Select (v => $" [{n + 1}:{Name (v)}]"))
-						+ string.Concat (All (((ViewCell) cell).View).OfType<Entry> ().Select (e => $" <{e.Placeholder}: {e.Text}>"));
+						+ string.Concat (All (((ViewCell) cell).View).OfType<Entry> ().Select (e => $" <{e.Placeholder}: {e.Text}>"))
+						+ string.Concat (All (((ViewCell) cell).View).OfType<Switch> ().Select (s => $" [switch {(s.IsToggled ? "on" : "off")}]"));
 					text.AppendLine ($"{++n}. {CellText (cell)}{parts}");
 				}
 				return;
