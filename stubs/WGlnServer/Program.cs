@@ -167,6 +167,7 @@ namespace WGlnServer
                     {
                         resp.Add(new XAttribute("UTCOffset", "0"), new XAttribute("RouteExists", "true"));
                         resp.Add(route.Elements());
+                        resp.Add(DataFile("FD.xml")?.Elements()); // the forms (FieldData, SummaryData) come with the route
                     }
                     break;
                 case GetProfile:
