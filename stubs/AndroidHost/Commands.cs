@@ -131,6 +131,11 @@ namespace AndroidHost
 			foreach (var element in Screen.AllWithRows (page)) {
 				if (element is Label label)
 					lastLabel = Screen.Text (label)?.Trim ();
+				if (element is Picker picker && picker.IsEnabled && !string.IsNullOrEmpty (lastLabel) && rest.StartsWith (lastLabel, StringComparison.OrdinalIgnoreCase)
+					&& picker.Items.IndexOf (rest.Substring (lastLabel.Length).Trim ()) is var choice && choice >= 0) {
+					picker.SelectedIndex = choice; // the picker's wheel stops on that value
+					return null;
+				}
 				if (!(element is InputView input) || !input.IsEnabled)
 					continue; // a disabled field takes no typing
 				var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;

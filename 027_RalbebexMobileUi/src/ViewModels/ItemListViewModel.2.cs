@@ -129,6 +129,15 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case ButtonActionType.RESTORE:
                     RestoreItems(GetClosingAction((ButtonActionType)actionType));
                     break;
+                case ButtonActionType.ADJUST:
+                    AdjustItem(itModel);
+                    break;
+                case ButtonActionType.PARTIAL_CREDIT:
+                    PartialCreditItem(itModel);
+                    break;
+                case ButtonActionType.REMOVE:
+                    RemoveItem(itModel.Item);
+                    break;
                 case ButtonActionType.RunOut:
                     // Only the last entry of itemsToService gets the RunOut status. With
                     // service-all, the other checked items are left unchanged.

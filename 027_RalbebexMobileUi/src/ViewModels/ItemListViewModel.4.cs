@@ -317,10 +317,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             else if (nonPartialCreditItems.Count == itemsToClose.Count)
             {
                 // 1+ item(s) only
-                BeginJobIfRequired(nonPartialCreditItems.First().ParentJob, () =>
-                {
-                    ReturnToItemCountOrList();
-                });
+                CloseNonPartialCreditItems(nonPartialCreditItems);
             }
             else
             {
@@ -328,13 +325,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 // Let the user decide to partially credit all, or clear their decisions
                 var d = (DialogBase)new ConfirmationDialog();
                 d.Message = "Item_PartialCreditMultipleItems";
-                d.OnOk = () =>
-                {
-                    BeginJobIfRequired(nonPartialCreditItems.First().ParentJob, () =>
-                    {
-                        ReturnToItemCountOrList();
-                    });
-                };
+                d.OnOk = () => CloseNonPartialCreditItems(nonPartialCreditItems);
                 d.Show();
             }
         }
