@@ -150,7 +150,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			
 			var mgr = TierModelCollectionManager;
 			// The manager's filter is set before AddRange so that added models are filtered as
-			// they go in.
+			// they go in; they take the place of the rows of an earlier appearance.
 			mgr.OwnerInfo = GetType().Name;
 			mgr.Filter = ItemListFilter;
 
@@ -161,7 +161,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 			if (items.Any())
 			{
 				filterChangedDialog = CheckForPurposeFilterChange(items, false);
-				mgr.AddRange(items);
+				mgr.AddRange(items, true);
 			}
 
 			Items.ClearOneCheckedEntry();
