@@ -399,9 +399,16 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 var route = stop.ParentTrip.ParentRoute;
                 bool checkOd = OdometerUtil.CheckEndTrip(Config);
                 var routeUtil = new RouteUtil(Container);
-                routeUtil.CheckForPostTripSafetyCheck(route, () => OdometerService.CheckOdometer(checkOd,
-                    Formatter.GetStopOdometerLabel(route, "Odometer_End"), () => EndTripAndPopToRoot(route, checkOd)));
+                routeUtil.CheckForPostTripSafetyCheck(route, () => CheckOdometerValues(checkOd, route));
             }
+        }
+
+        /// <summary>
+        /// The end odometer is asked for when checkOd is set, then the trip is ended.
+        /// </summary>
+        private void CheckOdometerValues(bool checkOd, IRoute route)
+        {
+            OdometerService.CheckOdometer(checkOd, Formatter.GetStopOdometerLabel(route, "Odometer_End"), () => EndTripAndPopToRoot(route, checkOd));
         }
 
         /// <summary>
