@@ -34,9 +34,13 @@ namespace GARVEVEX.Foundation.Core.Utils
             return RoundCurrency(amount).ToString("F" + Precision, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// An amount as the server writes it ("12.50") or as ToCurrency shows it ("$12.50"); 0 if neither.
+        /// </summary>
         public static decimal ToDecimal(string amount)
         {
-            return StringUtil.ToDecimal(amount, 0m);
+            return StringUtil.ToDecimal(amount, out decimal value)
+                || decimal.TryParse(amount?.Trim(), NumberStyles.Currency, CultureInfo.CurrentCulture, out value) ? value : 0m;
         }
     }
 }
