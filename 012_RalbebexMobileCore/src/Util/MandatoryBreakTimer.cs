@@ -50,7 +50,8 @@ namespace Ralbebex.Mobile.Core.Util
             {
                 return false;
             }
-            long remaining = (endTicks - DateTime.UtcNow.Ticks) / TimeSpan.TicksPerMillisecond;
+            // Whole seconds, as the dashboard counts the break down a second at a time.
+            long remaining = (endTicks - DateTime.UtcNow.Ticks) / TimeSpan.TicksPerSecond * 1000;
             if (remaining <= 0)
             {
                 CancelTimer();

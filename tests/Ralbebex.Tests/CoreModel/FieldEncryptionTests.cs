@@ -35,10 +35,10 @@ namespace Ralbebex.Tests.CoreModel
             protected override string DeviceId => "test";
         }
 
-        static readonly byte[] Key7 = RandomNumberGenerator.GetBytes(32);
+        internal static readonly byte[] Key7 = RandomNumberGenerator.GetBytes(32);
 
         /// <summary>"^0" + key number (big-endian), IV and the AES-CBC text, as the key service's values.</summary>
-        static string Encrypt(uint keyNo, byte[] key, string text)
+        internal static string Encrypt(uint keyNo, byte[] key, string text)
         {
             using (var aes = Aes.Create())
             {
@@ -53,7 +53,7 @@ namespace Ralbebex.Tests.CoreModel
         }
 
         /// <summary>A key service holding key 7 only; it records the requests.</summary>
-        static HttpListener KeyService(List<string> requests, out string url)
+        internal static HttpListener KeyService(List<string> requests, out string url)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
