@@ -173,7 +173,7 @@ namespace WGlnServer
                 case GetProfile:
                     var fieldData = DataFile("FD.xml");
                     if (fieldData != null && mlw.Descendants("Name").Any(n => n.Value == "FieldData"))
-                        resp.Add(fieldData.Elements());
+                        resp.Add(new XElement("Profiles", new XElement("Profile", new XElement("Name", "FieldData"), fieldData.Elements())));
                     break;
                 case VerifyPhoneNumber:
                     // A number without a passcode is answered "passcode sent" (9); the one in
