@@ -103,6 +103,10 @@ namespace Ralbebex.Mobile.Routing.Interfaces
 
         bool IsTripInProgress { get; }
 
+        Stop CurrentStop { get; }
+
+        List<Stop> Stops { get; }
+
         Route RetrieveRouteFromDb();
 
         Route RestoreRoute();

@@ -238,6 +238,11 @@ namespace Ralbebex.Mobile.Routing.Services
 			get { return Container.ResolveOrNull<IRoute>()?.IsTripInProgress ?? RouteDbReader.IsTripInProgress; }
 		}
 
+		public Stop CurrentStop => Container.ResolveOrNull<IRoute>()?.SelectedStop;
+
+		// Every stop of the route, all its trips.
+		public List<Stop> Stops => Container.ResolveOrNull<IRoute>()?.Trip?.Where(t => t.Stops != null).SelectMany(t => t.Stops).ToList() ?? new List<Stop>();
+
 		public RouteDbWriter RouteDbWriter => _routeDbWriter ?? (_routeDbWriter = Container.BuildUp(new RouteDbWriter()));
 
 		public RouteDbReader RouteDbReader => _routeDbReader ?? (_routeDbReader = Container.BuildUp(new RouteDbReader()));

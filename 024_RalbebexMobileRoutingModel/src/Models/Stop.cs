@@ -923,6 +923,15 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 		[Ignore]
 		public bool IsCustomerStop => !IsDepot && !IsBreak;
 
+		/// <summary>
+		/// True where geosense arrives at this kind of stop (depot or customer stop, as configured).
+		/// </summary>
+		public static bool IsGeosenseOrGeosenceGpsLaterTrip(Stop stop)
+		{
+			var config = Resolver.Resolve<IConfiguration>();
+			return (stop.IsDepot && config.EnableAutoArriveAtDepots) || (stop.IsCustomerStop && config.EnableAutoArriveAtCustomerStops);
+		}
+
 		[XmlIgnore]
 		public bool IsAutoArrive { get; set; }
 		[XmlIgnore]

@@ -10,7 +10,6 @@ using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Extensions;
 using Ralbebex.Mobile.Routing.Events;
 using Ralbebex.Mobile.Routing.Model.Enums;
-using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.Services;
 using Xamarin.Forms;
@@ -27,7 +26,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // The stop is read by reflection from a private "_stop" field on the delegate's target
             // object; if the target has no such field or it is not a Stop, the current stop is
             // used.
-            var stop = uiAction?.Target?.GetType().GetField("_stop")?.GetValue(uiAction.Target) as Stop ?? Resolver.Resolve<IRoute>()?.SelectedStop;
+            var stop = uiAction?.Target?.GetType().GetField("_stop")?.GetValue(uiAction.Target) as Stop ?? Routing?.CurrentStop;
 
             if (stop == null)
                 return;
@@ -45,7 +44,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // Depot stops, and stops whose trip has no stop list, enroute every stop of
                     // the route; others enroute only the stops of their own trip.
                     if (stop.StopType == StopTypes.STARTDEPOT || stop.ParentTrip?.Stops == null)
-                        goStops.AddRange(Resolver.Resolve<IRoute>()?.ServicedTrip?.Stops ?? new List<Stop>());
+                        goStops.AddRange(Routing?.Stops);
                     else
                         goStops.AddRange(stop.ParentTrip.Stops);
 
@@ -73,9 +72,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 }, CancellationToken.None, TaskCreationOptions.DenyChildAttach, TaskScheduler.Default);
             }
 
-            // Stops that geosense arrives at are not enrouted here; their time is cleared and the
-            // caller's action runs instead.
-            if (!(stop.IsDepot ? Config.EnableAutoArriveAtDepots : Config.EnableAutoArriveAtCustomerStops))
+            // Geosense stops, or geosense stops with GPS later on the trip, are not enrouted here;
+            // their time is cleared and the caller's action runs instead.
+            if (!Stop.IsGeosenseOrGeosenceGpsLaterTrip(stop))
             {
                 stop.EnroutedTime = DateTime.Now;
                 Device.BeginInvokeOnMainThread(async () =>
@@ -84,7 +83,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 });
                 // This status event is sent right after the enroute work is queued, so it can fire
                 // before SetEnrouteAsync has finished.
-                PostUpdateUIUpdateEvent?.Invoke(this, new AutoStatusEndEventArgs { StopsToStatus = new List<Stop> { stop } });
+                SendUIUpdateStatusEvent();
             }
             else
             {
@@ -95,6 +94,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 });
             }
         }
+
+        // Tells the stop list of the current stop's status (PostAutoArriveUpdate).
+        private void SendUIUpdateStatusEvent() => PostUpdateUIUpdateEvent?.Invoke(this, new AutoStatusEndEventArgs { StopsToStatus = new List<Stop> { Routing.CurrentStop } });
         /// <summary>
         /// Sets the arrive.
         /// </summary>
