@@ -830,6 +830,14 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 		[Ignore]
 		public bool CanVoidStatus => (Status == RoutingStatus.COMPLETE || HasMissedStatus) && !IsDepot;
 
+		/// <summary>
+		/// Job service requests are sent when job service times are captured.
+		/// </summary>
+		[XmlIgnore]
+		[Ignore]
+		[JsonIgnore]
+		public bool CanSendJobServiceRequest => Resolver.Resolve<IConfiguration>().JobServiceTime != CaptureJobServiceTime.Never;
+
 		[XmlIgnore]
 		[Ignore]
 		public bool HasFinalStatus => (Status == RoutingStatus.COMPLETE

@@ -101,7 +101,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                 //Exception & Complete messages are not generally able to be sent on break stops so we have to send them immediatly.
                 // Other command status messages (begin,bd,is,eor?) are sent on start break/stop.
-                if (job.ParentStop.IsBreak)
+                if (job.ParentStop.IsBreak && job.ParentStop.CanSendJobServiceRequest)
                 {
                     await Routing.SendJobRequest(job, new MessageConfig(Commands.Goods, null, true, true));
                 }
