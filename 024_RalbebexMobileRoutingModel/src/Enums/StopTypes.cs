@@ -150,6 +150,9 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         TryDelivery = 1074,
         Unknown = 1075,
         Unload = 1076,
+        // The customer stop the add-stop page builds: its configured fields and the jobs the
+        // driver adds (the page's Accident case), retyped by those jobs when it is added.
+        UnplannedCustomerStop = Accident,
         WirelessGPS = 1078,
         ReconcilePickup = 1079,
         PickUpDropOff = 1080,

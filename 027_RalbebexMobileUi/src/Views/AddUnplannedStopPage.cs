@@ -361,7 +361,7 @@ namespace Ralbebex.Mobile.Ui.Views
                 // type menu when AddCustomerStop is set.
                 ViewModel.StopType = Config.IsMerchandiser
                     ? StopTypes.MerchandiserCustomerStop
-                    : StopTypes.UNPLANNED;
+                    : StopTypes.UnplannedCustomerStop;
             }
             else
             {
