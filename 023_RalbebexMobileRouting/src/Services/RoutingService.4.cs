@@ -333,14 +333,14 @@ namespace Ralbebex.Mobile.Routing.Services
     }
 
     /// <summary>
-    /// Stops that have already departed are always marked missed. The MWA flag only affects stops
-    /// that have not departed.
+    /// Stops the driver has arrived at are always marked missed. The MWA flag only affects stops
+    /// not yet reached.
     /// </summary>
     public void MissRemainingCustomerStops(IRoute route, bool MWA)
     {
       Utility.ForEach<Stop>(route.ServicedTrip.Stops.Where<Stop>((Func<Stop, bool>) (s => !s.HasFinalStatus && s != route.ServicedTrip.FinalDepot)), (Action<Stop>) (stop =>
       {
-        if (stop.Status == RoutingStatus.DEPART || !MWA)
+        if (stop.Status == RoutingStatus.ARRIVE || !MWA)
           this.SetMissForStop(stop, true);
         else
           this.SetMWAForStop(stop, true);
@@ -374,7 +374,7 @@ namespace Ralbebex.Mobile.Routing.Services
     /// </summary>
     public void StartStopDelay(Stop stop)
     {
-      if (stop == null || stop.Status != RoutingStatus.DEPART)
+      if (stop == null || stop.Status != RoutingStatus.ARRIVE)
         return;
       TimeSpentAtStopUtil.StopTimer(stop, false);
       this.SendStopDelayRequest(stop, true);
@@ -382,7 +382,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
     public void CompleteStopDelay(Stop stop)
     {
-      if (stop == null || stop.Status != RoutingStatus.PAUSEDSTOP)
+      if (stop == null || stop.Status != RoutingStatus.DELAYED)
         return;
       TimeSpentAtStopUtil.StartTimer(stop, true);
       this.SendStopDelayRequest(stop, false);
@@ -411,14 +411,14 @@ namespace Ralbebex.Mobile.Routing.Services
 
     private void SendStopDelayRequest(Stop stop, bool isDelayed)
     {
-      stop.Status = isDelayed ? RoutingStatus.PAUSEDSTOP : RoutingStatus.DEPART;
+      stop.Status = isDelayed ? RoutingStatus.DELAYED : RoutingStatus.ARRIVE;
       this.DbService.Update<Stop>(stop);
       this.SendDelayRequest(stop, isDelayed);
     }
 
     private void SendStopDelayRequestForPause(Stop stop, bool isDelayed)
     {
-      stop.Status = isDelayed ? RoutingStatus.PAUSEDINROUTE : RoutingStatus.DEPART;
+      stop.Status = isDelayed ? RoutingStatus.PAUSED : RoutingStatus.ARRIVE;
       this.DbService.Update<Stop>(stop);
       this.SendDelayRequestForPause(stop, isDelayed);
     }
@@ -440,9 +440,9 @@ namespace Ralbebex.Mobile.Routing.Services
 
     public void SetEnrouteForStop(Stop stop, bool isAutoEnroute = false)
     {
-      // Stops that are final, departed or already en route are left as they are. This keeps the
+      // Stops that are final, arrived or already en route are left as they are. This keeps the
       // status from going backwards and avoids sending duplicate messages.
-      if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.DEPART || stop.Status == RoutingStatus.ENROUTE)
+      if (stop == null || stop.HasFinalStatus || stop.Status == RoutingStatus.ARRIVE || stop.Status == RoutingStatus.ENROUTE)
         return;
       this.LogInfo("Enroute stop: " + stop?.ToString() + ", mode: " + (isAutoEnroute ? ServiceMode.Geosensing : ServiceMode.Manual).ToString());
       if (isAutoEnroute && stop.IsCustomerStop)

@@ -332,8 +332,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         Open = 1065,
         OUT_LOADING = 1066,
         PartialSuccess = 1067,
-        PAUSEDINROUTE = 1068,
-        PAUSEDSTOP = 1069,
         Planned = 1070,
         PreTrip = 1071,
         R4 = 1072,
