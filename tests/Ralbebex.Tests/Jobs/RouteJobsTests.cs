@@ -20,7 +20,7 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "")
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", bool dvscAssets = false)
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
             // The first start wipes the storage of an app it finds new, so the files come after it.
@@ -29,6 +29,8 @@ namespace Ralbebex.Tests.Jobs
             var shipped = Path.Combine(AppContext.BaseDirectory, "Demo", "19696919demo");
             File.Copy(Path.Combine(shipped, "FD.xml"), Path.Combine(demo, "FD.xml"));
             File.Copy(Path.Combine(shipped, "Route.xml"), Path.Combine(demo, "Route.xml"));
+            foreach (var asset in dvscAssets ? Directory.GetFiles(Path.Combine(shipped, "..", "19696919dvsc"), "*_*") : new string[0]) // the assets' forms, last inspections and reviews
+                File.Copy(asset, Path.Combine(demo, Path.GetFileName(asset)));
             File.WriteAllText(Path.Combine(demo, "AdminConfig.xml"), "<wGlnResponse Type=\"1\" Res=\"9\" OrgId=\"01010101\" Name=\"Demo Driver\" TStamp=\"2024-01-02T06:00:00\">"
                 + "<Cfg Ver=\"1\" TStamp=\"2024-01-02T06:00:00\" " + settings + " />" + extra + "</wGlnResponse>");
 

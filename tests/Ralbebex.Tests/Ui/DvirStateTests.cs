@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ralbebex.Mobile.Dvir.Model.Models;
 using Ralbebex.Mobile.Ui.Dvir.Helpers;
+using Ralbebex.Mobile.UiControls.Enums;
 using Unity;
 using Xunit;
 using static Ralbebex.Mobile.Dvir.Model.Enums.ModelEnums;
@@ -44,6 +46,24 @@ namespace Ralbebex.Tests.Ui
             record.TemporaryAssetStatus = AssetState.Approved;
             point.CurrentPointStatus = DefectState.Critical.ToString();
             Assert.Equal(AssetState.Approved, util.UpdateReviewableAssetTemporaryStatus(record).TemporaryAssetStatus);
+        }
+
+        [Fact]
+        public void AFormWithACriticalDefectIsUnsafeAndTheSummaryOffersToRemoveOrReplaceIt()
+        {
+            var util = UiTestContainer.Create().Resolve<AssetStateUtil>();
+            var point = new InspectionPoint { CurrentInspectionPointState = DefectState.Critical.ToString() };
+            var form = new InspectionForm { ListZones = new ListZones { Zones = new List<Zone> { new Zone { ListInspectionPoints = new ListInspectionPoints { InspectionPoints = new List<InspectionPoint> { point } } } } } };
+            var record = new InspectionRecord { InspectionRecordType = InspectionType.PreTrip };
+
+            form.AssetState = util.GetAssetState(form).ToString();
+            Assert.Equal(new[] { ButtonActionType.REMOVE, ButtonActionType.REPLACE, ButtonActionType.CANCEL },
+                new AvailableStatusesForInspectionForm(record, form).Select(b => (ButtonActionType)b.ActionType));
+            Assert.Equal("bad.png", util.AssetStateImage(form));
+
+            point.CurrentInspectionPointState = DefectState.WarningStatus.ToString();
+            form.AssetState = util.GetAssetState(form).ToString();
+            Assert.Empty(new AvailableStatusesForInspectionForm(record, form));
         }
     }
 }
