@@ -167,12 +167,13 @@ namespace WGlnServer
                     {
                         resp.Add(new XAttribute("UTCOffset", "0"), new XAttribute("RouteExists", "true"));
                         resp.Add(route.Elements());
+                        resp.Add(DataFile("FD.xml")?.Elements()); // the forms (FieldData, SummaryData) come with the route
                     }
                     break;
                 case GetProfile:
                     var fieldData = DataFile("FD.xml");
                     if (fieldData != null && mlw.Descendants("Name").Any(n => n.Value == "FieldData"))
-                        resp.Add(fieldData.Elements());
+                        resp.Add(new XElement("Profiles", new XElement("Profile", new XElement("Name", "FieldData"), fieldData.Elements())));
                     break;
                 case VerifyPhoneNumber:
                     // A number without a passcode is answered "passcode sent" (9); the one in
