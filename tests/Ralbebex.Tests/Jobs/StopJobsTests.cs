@@ -1,0 +1,61 @@
+using Xunit;
+
+namespace Ralbebex.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 9-12 at a 2020 customer stop with priced items (the shipped route of Demo/19696919t2020):
+    /// the driver takes the vehicle, does the start depot and arrives at Corner Market.
+    /// </summary>
+    static class PricedStop
+    {
+        public const string Settings = "appMode=\"T2020\" routeentryoption=\"1\" paymentenabled=\"1\" paymentcashallowed=\"1\" paymentcheckallowed=\"1\" "
+            + "paymentpartialcreditenabled=\"1\" paymentadjustmentsenabled=\"1\" signaturecaptmode=\"2\" signaturecust=\"1\"";
+
+        public const string Extra = DemoDriver.Vehicles
+            + "<Purposes><Purpose Id=\"P1\" Key=\"DEL\" Name=\"Delivery\" PurposeCategoryId=\"C1\" /></Purposes>"
+            + "<PurposeCategories><PurposeCategory Id=\"C1\" Key=\"SALE\" Code=\"SALE\" CreditType=\"1\" /></PurposeCategories>"
+            + "<Reasons><Reason Id=\"R4\" ReasonCategoryId=\"22\" Code=\"DMG\" Label=\"Damaged\" /><Reason Id=\"R6\" ReasonCategoryId=\"23\" Code=\"REF\" Label=\"Refused\" /></Reasons>";
+
+        /// <summary>From the login to the item list of Corner Market.</summary>
+        public const string Items = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\n"
+            + "tap 1:Complete\nwait 1\ntap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n";
+
+        /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
+        public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
+
+        public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, "19696919t2020");
+    }
+
+    public class DeliverItemsTests
+    {
+        [Fact]
+        public void AnItemIsAdjustedAndAnotherClosedWithTheirReasons()
+        {
+            var (output, _) = PricedStop.Run(PricedStop.Items + "tap 1:Adjust\ntype Adjustment quantity -1\nshow\ntap Done\ntap Done\nwait 1\ntap 2:Close\ntap Done\nwait 1\nshow");
+
+            Assert.Contains("== Adjust reason ==", output);
+            Assert.Matches(@"Total adjusted\s+3", output);
+            Assert.Contains("== Close reason ==", output);
+            var last = DemoDriver.Last(output);
+            Assert.Matches(@"(?m)^1\. Water 24 pack \| SKU-100 \| PENDING", last);
+            Assert.DoesNotMatch(@"(?m)^2\. ", last);
+            Assert.Contains("of 2 items done", last);
+        }
+    }
+
+    public class TakePaymentTests
+    {
+        [Fact]
+        public void TheDueWithTaxIsPaidByCheckAndCash()
+        {
+            var (output, _) = PricedStop.Run(PricedStop.Payments + "show\ntap Add\nwait 1\ntap None\npick 2\ntype Amount 10.00\ntype Check number 1234\ntap Done\nwait 1\n"
+                + "show\ntap Add\nwait 1\ntap None\npick 1\ntype Amount 9.00\ntap Done\nwait 1\ntap Done\nwait 1\nshow");
+
+            // 4 x 2.50 with 10% tax and 2 x 4.00.
+            Assert.Matches(@"== Payment list ==\s+Total\s+\$19\.00\s+Due\s+\$19\.00", output);
+            // With money due the list offers no Done.
+            Assert.Matches(@"1\. \$19\.00 \$9\.00\s+2\. Check #1234 \$10\.00\s+Corner Market\s+\[Review items\]\s+\[Add\]\s+== ", output);
+            Assert.Matches(@"== Payment review ==\s+Total\s+\$19\.00\s+Due\s+\$0\.00[\s\S]*3\. Cash \$9\.00", DemoDriver.Last(output));
+        }
+    }
+}
