@@ -149,6 +149,21 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void TheDriversLoginAndLogoutReachTheInCabXrsApp()
+        {
+            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" xrsEnabled=\"1\" />");
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device><app package=\"com.allera.ignition\" activities=\"android.intent.action.MAIN\"/></device>");
+
+            Run(Activate + "?^1\\. Login\n");
+            // The start's sync connects to the XRS app's service.
+            var output = Run("?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^5\\. Logout\npick 5\n?^1\\. Login\n");
+
+            Assert.Contains("(com.allera.ignition) cmd=login;did=42;mode=silent", output);
+            Assert.Contains("Login started", output);
+            Assert.Contains("(com.allera.ignition) cmd=logout", output);
+        }
+
+        [Fact]
         public void DemoActivationAndLoginReachTheRouteOfTheDemoFiles()
         {
             var output = Run("pick 1\ntap Production\npick 3\ntap Activate\n?^1\\. Login\npick 1\ntype Driver ID nobody\ntap Login\n?ID not recognized\n"

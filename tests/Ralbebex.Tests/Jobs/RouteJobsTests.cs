@@ -20,15 +20,16 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "")
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", string device = "", Func<string, string> route = null)
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device>" + device + "</device>");
             // The first start wipes the storage of an app it finds new, so the files come after it.
             Assert.Equal(0, StartTests.Run(data, Activate).ExitCode);
             var demo = Directory.CreateDirectory(Path.Combine(data, "external", "Demo", "19696919jobs")).FullName;
             var shipped = Path.Combine(AppContext.BaseDirectory, "Demo", "19696919demo");
             File.Copy(Path.Combine(shipped, "FD.xml"), Path.Combine(demo, "FD.xml"));
-            File.Copy(Path.Combine(shipped, "Route.xml"), Path.Combine(demo, "Route.xml"));
+            File.WriteAllText(Path.Combine(demo, "Route.xml"), (route ?? (r => r))(File.ReadAllText(Path.Combine(shipped, "Route.xml"))));
             File.WriteAllText(Path.Combine(demo, "AdminConfig.xml"), "<wGlnResponse Type=\"1\" Res=\"9\" OrgId=\"01010101\" Name=\"Demo Driver\" TStamp=\"2024-01-02T06:00:00\">"
                 + "<Cfg Ver=\"1\" TStamp=\"2024-01-02T06:00:00\" " + settings + " />" + extra + "</wGlnResponse>");
 

@@ -1,0 +1,71 @@
+using Xunit;
+
+namespace Ralbebex.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 23, 24, 27 and 29 through the host on the demo driver (see DemoDriver): the device's
+    /// camera, GPS, live-ETA tickets and the apps beside this one. One class a job, so that they
+    /// run side by side.
+    /// </summary>
+    static class DeviceRoute
+    {
+        /// <summary>The first customer stop with a phone number and a 200 m geofence.</summary>
+        public static string Customer(string route) => route.Replace("CustNo=\"C1001\"",
+            "CustNo=\"C1001\" PNum=\"5551234\" LocationType=\"1\" Geofence=\"200\" GeofenceUnits=\"Meters\"");
+
+        public const string StartTrip = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\n";
+    }
+
+    public class CameraScanTests
+    {
+        [Fact]
+        public void WithoutTheCameraSdksLicenceScanReadsNothingAndTheCodeIsTyped()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\ntap Scan\ntap Add job\ntype J1\nanswer OK\nshow", device: "<manufacturer>Samsung</manufacturer>");
+
+            Assert.Contains("[Scan]", output);
+            Assert.Matches(@"(?m)^1\. J1 \| PENDING", DemoDriver.Last(output));
+        }
+    }
+
+    public class GeosenseTests
+    {
+        [Fact]
+        public void AFixInsideTheGeofenceArrivesTheStopAfterTheDwellTime()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
+                DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 3\nshow", route: DeviceRoute.Customer);
+
+            Assert.Contains("== Jobs ==", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
+        }
+    }
+
+    public class GlympseTests
+    {
+        [Fact]
+        public void AStopEnRouteSendsItsCustomerATicketThatEndsOnArrival()
+        {
+            var (_, sent) = DemoDriver.Run("appMode=\"DELIVERY\" gly=\"1\" glyurl=\"http://127.0.0.1:9\" glykey=\"K1\" glyntf=\"1\" glysms=\"@stop.pnum\" glydeptime=\"0\"",
+                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 1\ntap 1:Arrive\nwait 1", route: DeviceRoute.Customer);
+
+            Assert.Contains("Glympse service: Sending ticket...[OK][stop: \"Stop id:S1", sent);
+            Assert.Contains("Glympse service: Ticket expired [stop: \"S1\"]", sent);
+        }
+    }
+
+    public class PlatformTests
+    {
+        [Fact]
+        public void TheHosAppFollowsTheDriversLoginAndLogoutAndTheMainServiceShowsItsNotification()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" hossso=\"1\"", "show\npick 6\nwait 2",
+                device: "<app package=\"com.ralbebex.smartfleet\" activities=\"android.intent.action.MAIN\"/>");
+
+            Assert.Contains("-- notification: App is running", output);
+            Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGIN DRIVER_ID=19696919jobs", output);
+            Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGOUT DRIVER_ID=19696919jobs", output);
+        }
+    }
+}
