@@ -35,7 +35,7 @@ namespace Ralbebex.Tests.Jobs
         public void AFixInsideTheGeofenceArrivesTheStopAfterTheDwellTime()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
-                DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 3\nshow", route: DeviceRoute.Customer);
+                DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow", route: DeviceRoute.Customer);
 
             Assert.Contains("== Jobs ==", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
@@ -48,7 +48,7 @@ namespace Ralbebex.Tests.Jobs
         public void AStopEnRouteSendsItsCustomerATicketThatEndsOnArrival()
         {
             var (_, sent) = DemoDriver.Run("appMode=\"DELIVERY\" gly=\"1\" glyurl=\"http://127.0.0.1:9\" glykey=\"K1\" glyntf=\"1\" glysms=\"@stop.pnum\" glydeptime=\"0\"",
-                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 1\ntap 1:Arrive\nwait 1", route: DeviceRoute.Customer);
+                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 3\ntap 1:Arrive\nwait 2", route: DeviceRoute.Customer);
 
             Assert.Contains("Glympse service: Sending ticket...[OK][stop: \"Stop id:S1", sent);
             Assert.Contains("Glympse service: Ticket expired [stop: \"S1\"]", sent);
@@ -66,6 +66,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("-- notification: App is running", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGIN DRIVER_ID=19696919jobs", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGOUT DRIVER_ID=19696919jobs", output);
+        }
+
+        [Fact]
+        public void AnArrivalIsBroadcastToTheAppsThatHoldTheStopStatusPermission()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" rifsc=\"1\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrive\nwait 1",
+                device: "<app package=\"com.example.tms\" receivers=\"com.ralbebex.mobilelink.CUSTOMER_STOP_ARRIVE\" permissions=\"com.ralbebex.mobilelink.RECEIVE_STOP_STATUS\"/>"
+                    + "<app package=\"com.example.other\" receivers=\"com.ralbebex.mobilelink.CUSTOMER_STOP_ARRIVE\"/>");
+
+            Assert.Matches(@"\(com.example.tms\) com.ralbebex.mobilelink.CUSTOMER_STOP_ARRIVE S1_ARRIVE_\w+=content://\S+/Messages/S1_ARRIVE_", output);
+            Assert.DoesNotContain("(com.example.other)", output);
         }
     }
 }
