@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Ralbebex.Tests.Jobs
@@ -9,9 +10,9 @@ namespace Ralbebex.Tests.Jobs
     /// </summary>
     static class DeviceRoute
     {
-        /// <summary>The first customer stop with a phone number and a 200 m geofence.</summary>
-        public static string Customer(string route) => route.Replace("CustNo=\"C1001\"",
-            "CustNo=\"C1001\" PNum=\"5551234\" LocationType=\"1\" Geofence=\"200\" GeofenceUnits=\"Meters\"");
+        /// <summary>The first customer stop gets a phone number and a 200 m geofence.</summary>
+        public static void Customer(string demo) => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml"))
+            .Replace("CustNo=\"C1001\"", "CustNo=\"C1001\" PNum=\"5551234\" LocationType=\"1\" Geofence=\"200\" GeofenceUnits=\"Meters\""));
 
         public const string StartTrip = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\n";
     }
@@ -35,7 +36,7 @@ namespace Ralbebex.Tests.Jobs
         public void AFixInsideTheGeofenceArrivesTheStopAfterTheDwellTime()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
-                DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow", route: DeviceRoute.Customer);
+                DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow", demoFiles: DeviceRoute.Customer);
 
             Assert.Contains("== Jobs ==", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
@@ -48,7 +49,7 @@ namespace Ralbebex.Tests.Jobs
         public void AStopEnRouteSendsItsCustomerATicketThatEndsOnArrival()
         {
             var (_, sent) = DemoDriver.Run("appMode=\"DELIVERY\" gly=\"1\" glyurl=\"http://127.0.0.1:9\" glykey=\"K1\" glyntf=\"1\" glysms=\"@stop.pnum\" glydeptime=\"0\"",
-                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 3\ntap 1:Arrive\nwait 2", route: DeviceRoute.Customer);
+                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 3\ntap 1:Arrive\nwait 2", demoFiles: DeviceRoute.Customer);
 
             Assert.Contains("Glympse service: Sending ticket...[OK][stop: \"Stop id:S1", sent);
             Assert.Contains("Glympse service: Ticket expired [stop: \"S1\"]", sent);
