@@ -20,9 +20,10 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo")
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "")
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device>" + device + "</device>");
             // The first start wipes the storage of an app it finds new, so the files come after it.
             Assert.Equal(0, StartTests.Run(data, Activate).ExitCode);
             var demo = Directory.CreateDirectory(Path.Combine(data, "external", "Demo", "19696919jobs")).FullName;

@@ -23,7 +23,7 @@ namespace Ralbebex.Tests.Jobs
         /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
 
-        public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, "19696919t2020");
+        public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, route: "19696919t2020");
     }
 
     public class DeliverItemsTests
