@@ -1,6 +1,7 @@
 using System;
 using GARVEVEX.Foundation.Core.UnityExt.SimpleEventBroker;
 using Ralbebex.Mobile.Routing.Model.Models;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
 using GARVEVEX.Foundation.Core.Enums;
 using GARVEVEX.Foundation.Geolocation.Interfaces;
 using GARVEVEX.Foundation.Geolocation.Models;
@@ -91,5 +92,7 @@ namespace Ralbebex.Mobile.Routing.Interfaces
         /// Tells whether the stop is the next candidate for an automatic arrive or enroute.
         /// </summary>
         bool IsStopToBeArrivedOrEnroutedAt(Stop possibleStop);
+
+        void SafeAutoArrive(IRoute route);
     }
 }

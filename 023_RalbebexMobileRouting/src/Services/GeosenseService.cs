@@ -318,6 +318,18 @@ namespace Ralbebex.Mobile.Routing.Services
             completeDwellTimer = null;
         }
 
+        /// <summary>
+        /// Auto arrive on the stops the last fix found inside their geofence, where auto arrive is
+        /// on and the route has a trip in service.
+        /// </summary>
+        public void SafeAutoArrive(IRoute route)
+        {
+            if ((Config.EnableAutoArriveAtCustomerStops || Config.EnableAutoArriveAtDepots) && route?.ServicedTrip?.Stops != null)
+            {
+                AutoArriveAttempt(route);
+            }
+        }
+
         private void AutoArriveAttempt(IRoute route)
         {
             if (autoStatus)

@@ -358,6 +358,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     {
                         await Task.Factory.StartNew(() => { Routing.SetEnrouteForStop(stop); });
 
+                        GeosenseService.SafeAutoArrive(route);
+
                         uiAction();
                     }
                     catch (Exception)
