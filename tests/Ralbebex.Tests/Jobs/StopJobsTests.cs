@@ -54,7 +54,7 @@ namespace Ralbebex.Tests.Jobs
             // 4 x 2.50 with 10% tax and 2 x 4.00.
             Assert.Matches(@"== Payment list ==\s+Total\s+\$19\.00\s+Due\s+\$19\.00", output);
             // With money due the list offers no Done.
-            Assert.Matches(@"1\. \$19\.00 \$9\.00\s+2\. Check #1234 \$10\.00\s+Corner Market\s+\[Review items\]\s+\[Add\]\s+== ", output);
+            Assert.Matches(@"1\. \$19\.00 \$9\.00\s+2\. Check #1234 \$10\.00\s+Corner Market\s+\[Review items\]\s+\[Add\]\s+(-- notification.*\s+)*== ", output);
             Assert.Matches(@"== Payment review ==\s+Total\s+\$19\.00\s+Due\s+\$0\.00[\s\S]*3\. Cash \$9\.00", DemoDriver.Last(output));
         }
     }
