@@ -630,7 +630,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             if (DepartScreenRequired(stop))
             {
                 var viewModel = Resolver.Resolve<DepartViewModel>();
-                viewModel.ConfirmDepart = callback;
+                viewModel.ConfirmDepart = () => DepartStop(stop, callback);
                 viewModel.Stop = stop;
                 await Navigation.PushAsync<DepartPage>();
             }
