@@ -55,6 +55,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"2\"", sent);
         }
+
+        [Fact]
+        public void InTheTwentyTwentyModeTheEnhancedEntryOpensTheManualEntryPageWithTransfer()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"3\"",
+                "pick 1\npick 1\ntap Done\ntype Route name R100\ntap Done\nanswer OK\nshow", DemoDriver.Vehicles);
+
+            Assert.Contains("[Transfer route]", output);
+            Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
+        }
     }
 
     public class VehicleTests
@@ -99,6 +109,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^2\. Corner Market \| PENDING  \[2:Enroute\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"11\"", sent);
         }
+
+        [Fact]
+        public void AnUnplannedCustomerStopWithAJobIsAddedToTheRoute()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" eaus=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ngps 40.7128 -74.0060\ntap Add stop\npick 1\ntype Name Bob Shop\ntap Add job\n"
+                + "tap UnplannedCustomerStop\npick 1\ntype Item name Widget\ntype Key W1\ntap Add\nwait 1\ntap Done\nwait 1\ntap Done\npick 2\nwait 1\nshow");
+
+            Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"48\"", sent);
+        }
     }
 
     public class WorkStopTests
@@ -106,11 +127,14 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void AStopIsWorkedAndEachStatusIsQueuedForTheServer()
         {
-            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\"",
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\" delay=\"1\"",
                 "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
+                + "tap 1:Delayed\ntap 1:Resume\nanswer Yes\n"
                 + "tap 2:SKIP\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
 
             Assert.Matches(@"(?m)^1\. Corner Market \| Delayed .*\[1:Resume\]", output);
+            // Pause and resume, delay and resume.
+            Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(sent, "<MLW Cmd=\"41\"").Count);
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
