@@ -58,4 +58,21 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"== Payment review ==\s+Total\s+\$19\.00\s+Due\s+\$0\.00[\s\S]*3\. Cash \$9\.00", DemoDriver.Last(output));
         }
     }
+
+    public class ProofOfDeliveryTests
+    {
+        [Fact]
+        public void TheCustomerSignsAndANewContactSignsForTheStop()
+        {
+            var (output, _) = PricedStop.Run(PricedStop.Payments + "tap Add\nwait 1\ntap None\npick 1\ntype Amount 19.00\ntap Done\nwait 1\ntap Done\nwait 1\ntap Done\nwait 2\n"
+                + "tap Done\nanswer OK\nsign\ntap Done\nwait 1\ntap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\nshow");
+
+            // An empty pad is refused; the signed summary asks who signed.
+            Assert.Contains("== Stop summary ==", output);
+            Assert.Contains("Not sign alert", output);
+            Assert.Contains("== Signee select ==", output);
+            Assert.Contains("== Add contact ==", output);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
+        }
+    }
 }
