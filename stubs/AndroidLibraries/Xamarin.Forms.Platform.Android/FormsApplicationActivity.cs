@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing); page alerts and action sheets become AlertDialogs.
+// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing, a web view's HTML loaded); page alerts and action sheets become AlertDialogs.
 using System;
 using System.Linq;
 using Android.App;
@@ -46,8 +46,22 @@ namespace Xamarin.Forms.Platform.Android
 			}
 			if (element is MultiPage<Page> tabs)
 				tabs.CurrentPageChanged += (s, e) => UpdateVisiblePage ();
+			if (element is WebView web) {
+				web.PropertyChanged -= SourceChanged; // an element is shown again with its parent
+				web.PropertyChanged += SourceChanged;
+			}
 			foreach (var child in ((IElementController) element).LogicalChildren)
 				Show (child);
+		}
+
+		/// <summary>A web view's HTML has loaded (no script engine runs it): the view hears Navigated, and an app web view that
+		/// takes the page's HTML back (its FinalHtml action) gets it as it was loaded.</summary>
+		static void SourceChanged (object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName != nameof (WebView.Source) || !(sender is WebView web) || !(web.Source is HtmlWebViewSource html))
+				return;
+			(web.GetType ().GetProperty ("FinalHtml")?.GetValue (web) as Action<string>)?.Invoke (html.Html);
+			((IWebViewController) web).SendNavigated (new WebNavigatedEventArgs (WebNavigationEvent.NewPage, html, html.BaseUrl, WebNavigationResult.Success));
 		}
 
 		/// <summary>The page in front: the top modal page, else the main page, down through navigation and tabs.</summary>
