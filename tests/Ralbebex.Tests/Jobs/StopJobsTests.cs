@@ -75,4 +75,22 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
         }
     }
+
+    public class ReceiptTests
+    {
+        [Fact]
+        public void TheStopsReceiptIsShownAndSavedAfterTheSignature()
+        {
+            var format = "<ReceiptFormats><ReceiptFormat Id=\"RF1\" Name=\"Delivery receipt\" ReceiptFormatTypeId=\"1\"><Template>PGRpdj57e3N0b3AuU3RvcE5hbWV9fTwvZGl2Pg==</Template></ReceiptFormat></ReceiptFormats>";
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " printReceiptForStop=\"1\"", PricedStop.Payments
+                + "tap Add\nwait 1\ntap None\npick 1\ntype Amount 19.00\ntap Done\nwait 1\ntap Done\nwait 1\ntap Done\nwait 2\n"
+                + "sign\ntap Done\nwait 1\ntap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\nshow\ntap Continue\nwait 2\nshow",
+                PricedStop.Extra + format, "19696919t2020");
+
+            Assert.Contains("== Receipt ==", output);
+            Assert.DoesNotContain("Html not loaded", output);
+            Assert.Contains("Receipt -- printing using format Delivery receipt", sent);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
+        }
+    }
 }
