@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Ralbebex.Tests.Jobs
@@ -47,6 +48,23 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Contains("Complete all safety checks: 0, 1", output);
             Assert.Matches(@"TRAILER1\n(\[\]\n)*\[delete.png\]\nAdd truck", DemoDriver.Last(output));
+        }
+    }
+
+    public class StatusPagesTests
+    {
+        [Fact]
+        public void TheGpsCommAboutAndDemoConfigPagesShowAndKeepWhatTheDriverSets()
+        {
+            // GPS status with a fix; comm status; About tapped 7 times asks for the developer PIN;
+            // demo config: auto arrive at customer stops switched on, then the geofence options.
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 2\ngps 45.5 -73.6\nwait 2\nshow\nback\nwait 2\npick 3\nback\nwait 2\npick 4\n"
+                + string.Concat(Enumerable.Repeat("tap MobileLink X\n", 7)) + "answer OK 1234\nback\ntap More\npick 1\npick 1\ntap Done\ntap More\npick 1\ntap Geofence button\nshow");
+
+            Assert.Matches(@"(?m)^Latitude\n45\.500000\nLongitude\n-73\.600000", output);
+            Assert.Matches(@"(?m)^== Communication ==\nEnvironment\n.*\nNetwork\nAvailable", output);
+            Assert.Contains("Wrong developer PIN", output);
+            Assert.Contains("Disable GPS warning", DemoDriver.Last(output));
         }
     }
 }
