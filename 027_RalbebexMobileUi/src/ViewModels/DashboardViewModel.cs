@@ -1618,6 +1618,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         currentItem.IsSelected = item.IsSelected;
                         currentItem.IsEnabled = item.IsEnabled;
                         currentItem.OnItemSelected = item.OnItemSelected;
+                        // The status rows that RefreshDashboard updates are the ones on show.
+                        GPSMenuItem = GPSMenuItem == item ? currentItem : GPSMenuItem;
+                        NetworkMenuItem = NetworkMenuItem == item ? currentItem : NetworkMenuItem;
+                        MsgCountMenuItem = MsgCountMenuItem == item ? currentItem : MsgCountMenuItem;
                     }
                     else
                     {

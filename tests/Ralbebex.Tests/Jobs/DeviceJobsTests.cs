@@ -41,6 +41,14 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("== Jobs ==", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
         }
+
+        [Fact]
+        public void TheMainMenuShowsTheLatestFixWhileTheRouteIsPolled()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\ngps 40.7306 -73.9866\nwait 4\nshow");
+
+            Assert.Matches(@"(?m)^2\. GPS status GPS: GPS lat lon: 40\.730600, -73\.986600", DemoDriver.Last(output));
+        }
     }
 
     public class GlympseTests
