@@ -78,6 +78,16 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void AnotherAppLogsTheDriverInAndOutByIntent()
+        {
+            const string Intent = "intent android.intent.action.MAIN DRIVER_ID=19696919jobs ACTION=";
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", $"pick 5\nwait 3\n{Intent}LOGIN\nwait 3\nshow\n{Intent}LOGOUT\nwait 3\nshow");
+
+            Assert.Matches(@"(?m)^5\. Logout Logout: Demo Driver[\s\S]*^1\. Login Login[\s\S]*^5\. Logout Logout: Demo Driver", output);
+            Assert.Matches(@"(?m)^1\. Login Login", DemoDriver.Last(output));
+        }
+
+        [Fact]
         public void AnArrivalIsBroadcastToTheAppsThatHoldTheStopStatusPermission()
         {
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" rifsc=\"1\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrive\nwait 1",
