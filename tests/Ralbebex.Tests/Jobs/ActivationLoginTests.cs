@@ -17,12 +17,12 @@ namespace Ralbebex.Tests.Jobs
     /// </summary>
     public class ActivationLoginTests : IDisposable
     {
-        const string Activate = "pick 1\ntype Organisation ID 123456789\ntype Activation key KEY1\ntap Activate\n";
+        internal const string Activate = "pick 1\ntype Organisation ID 123456789\ntype Activation key KEY1\ntap Activate\n";
         readonly string data = Directory.CreateTempSubdirectory("jobs").FullName;
-        readonly string serverData = Directory.CreateTempSubdirectory("wgln").FullName;
-        readonly StringBuilder serverLog = new StringBuilder();
+        internal readonly string serverData = Directory.CreateTempSubdirectory("wgln").FullName;
+        internal readonly StringBuilder serverLog = new StringBuilder();
         readonly Process server;
-        readonly string host;
+        internal readonly string host;
 
         public ActivationLoginTests()
         {
@@ -52,7 +52,7 @@ namespace Ralbebex.Tests.Jobs
         /// again for at most a minute, until the screen shown last matches, as a user waits for the
         /// server's answer.
         /// </summary>
-        string Run(string commands, bool live = true)
+        internal string Run(string commands, bool live = true)
         {
             var start = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             start.ArgumentList.Add(StartTests.Host());
@@ -87,7 +87,7 @@ namespace Ralbebex.Tests.Jobs
             return output.ToString();
         }
 
-        void Serve(string file, string text) => File.WriteAllText(Path.Combine(serverData, file), text);
+        internal void Serve(string file, string text) => File.WriteAllText(Path.Combine(serverData, file), text);
 
         string Saved(string file) => File.ReadAllText(Path.Combine(data, "files", file));
 
