@@ -830,6 +830,14 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 		[Ignore]
 		public bool CanVoidStatus => (Status == RoutingStatus.COMPLETE || HasMissedStatus) && !IsDepot;
 
+		/// <summary>
+		/// Job service requests are sent when job service times are captured.
+		/// </summary>
+		[XmlIgnore]
+		[Ignore]
+		[JsonIgnore]
+		public bool CanSendJobServiceRequest => Resolver.Resolve<IConfiguration>().JobServiceTime != CaptureJobServiceTime.Never;
+
 		[XmlIgnore]
 		[Ignore]
 		public bool HasFinalStatus => (Status == RoutingStatus.COMPLETE
@@ -922,6 +930,15 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 		[XmlIgnore]
 		[Ignore]
 		public bool IsCustomerStop => !IsDepot && !IsBreak;
+
+		/// <summary>
+		/// True where geosense arrives at this kind of stop (depot or customer stop, as configured).
+		/// </summary>
+		public static bool IsGeosenseOrGeosenceGpsLaterTrip(Stop stop)
+		{
+			var config = Resolver.Resolve<IConfiguration>();
+			return (stop.IsDepot && config.EnableAutoArriveAtDepots) || (stop.IsCustomerStop && config.EnableAutoArriveAtCustomerStops);
+		}
 
 		[XmlIgnore]
 		public bool IsAutoArrive { get; set; }

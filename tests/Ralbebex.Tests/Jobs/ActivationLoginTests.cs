@@ -17,12 +17,12 @@ namespace Ralbebex.Tests.Jobs
     /// </summary>
     public class ActivationLoginTests : IDisposable
     {
-        const string Activate = "pick 1\ntype Organisation ID 123456789\ntype Activation key KEY1\ntap Activate\n";
+        internal const string Activate = "pick 1\ntype Organisation ID 123456789\ntype Activation key KEY1\ntap Activate\n";
         readonly string data = Directory.CreateTempSubdirectory("jobs").FullName;
-        readonly string serverData = Directory.CreateTempSubdirectory("wgln").FullName;
-        readonly StringBuilder serverLog = new StringBuilder();
+        internal readonly string serverData = Directory.CreateTempSubdirectory("wgln").FullName;
+        internal readonly StringBuilder serverLog = new StringBuilder();
         readonly Process server;
-        readonly string host;
+        internal readonly string host;
 
         public ActivationLoginTests()
         {
@@ -52,7 +52,7 @@ namespace Ralbebex.Tests.Jobs
         /// again for at most a minute, until the screen shown last matches, as a user waits for the
         /// server's answer.
         /// </summary>
-        string Run(string commands, bool live = true)
+        internal string Run(string commands, bool live = true)
         {
             var start = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             start.ArgumentList.Add(StartTests.Host());
@@ -87,7 +87,7 @@ namespace Ralbebex.Tests.Jobs
             return output.ToString();
         }
 
-        void Serve(string file, string text) => File.WriteAllText(Path.Combine(serverData, file), text);
+        internal void Serve(string file, string text) => File.WriteAllText(Path.Combine(serverData, file), text);
 
         string Saved(string file) => File.ReadAllText(Path.Combine(data, "files", file));
 
@@ -146,6 +146,21 @@ namespace Ralbebex.Tests.Jobs
             var log = serverLog.ToString();
             Assert.Contains("=> 302 com.ralbebex.mobilelink://login?authTicket=", log);
             Assert.Contains("<SsoLogoutResponse>", log);
+        }
+
+        [Fact]
+        public void TheDriversLoginAndLogoutReachTheInCabXrsApp()
+        {
+            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" xrsEnabled=\"1\" />");
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device><app package=\"com.allera.ignition\" activities=\"android.intent.action.MAIN\"/></device>");
+
+            Run(Activate + "?^1\\. Login\n");
+            // The start's sync connects to the XRS app's service.
+            var output = Run("?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^5\\. Logout\npick 5\n?^1\\. Login\n");
+
+            Assert.Contains("(com.allera.ignition) cmd=login;did=42;mode=silent", output);
+            Assert.Contains("Login started", output);
+            Assert.Contains("(com.allera.ignition) cmd=logout", output);
         }
 
         [Fact]
