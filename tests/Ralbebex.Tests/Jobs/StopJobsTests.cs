@@ -85,7 +85,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, sent) = DemoDriver.Run(PricedStop.Settings + " printReceiptForStop=\"1\"", PricedStop.Payments
                 + "tap Add\nwait 1\ntap None\npick 1\ntype Amount 19.00\ntap Done\nwait 1\ntap Done\nwait 1\ntap Done\nwait 2\n"
                 + "sign\ntap Done\nwait 1\ntap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\nshow\ntap Continue\nwait 2\nshow",
-                PricedStop.Extra + format, "19696919t2020");
+                PricedStop.Extra + format, route: "19696919t2020");
 
             Assert.Contains("== Receipt ==", output);
             Assert.DoesNotContain("Html not loaded", output);
