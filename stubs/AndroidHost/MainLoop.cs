@@ -18,7 +18,14 @@ namespace AndroidHost
 		/// <summary>An exception that escaped an action (the app crashed).</summary>
 		public event Action<Exception> Crashed;
 
-		public override void Post (SendOrPostCallback d, object state) => queue.Add (() => d (state));
+		public override void Post (SendOrPostCallback d, object state)
+		{
+			// As a looper that has quit, the stopped loop drops what is posted to it (an app timer may still fire).
+			try {
+				queue.Add (() => d (state));
+			} catch (InvalidOperationException) {
+			}
+		}
 
 		public override void Send (SendOrPostCallback d, object state)
 		{
