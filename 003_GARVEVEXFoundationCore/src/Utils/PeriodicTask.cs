@@ -5,7 +5,9 @@ using System.Threading.Tasks;
 namespace GARVEVEX.Foundation.Core.Utils
 {
     /// <summary>
-    /// Runs an action again and again, the period apart, until the token is cancelled.
+    /// Runs an action again and again, the period apart, until the token is cancelled; the action
+    /// runs on the thread pool, as callers that block on their work (the message queue) or hand
+    /// UI work to the main thread expect.
     /// </summary>
     public static class PeriodicTask
     {
@@ -24,7 +26,7 @@ namespace GARVEVEX.Foundation.Core.Utils
             {
                 while (!cancellationToken.IsCancellationRequested)
                 {
-                    await Task.Delay(period, cancellationToken);
+                    await Task.Delay(period, cancellationToken).ConfigureAwait(false);
                     if (!cancellationToken.IsCancellationRequested)
                         await action();
                 }
