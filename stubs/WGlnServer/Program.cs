@@ -190,6 +190,7 @@ namespace WGlnServer
                     break;
                 case TextMessage:
                     resp.Add(new XElement("MLText", new XAttribute("DriverKey", (string)mlw.Attribute("Id") ?? ""),
+                        new XAttribute("TStamp", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss")), new XAttribute("MessageKey", Guid.NewGuid().ToString("N")),
                         new XAttribute("Subject", "Re"), new XAttribute("Body", (string)mlw.Attribute("Text") ?? mlw.Value)));
                     break;
             }

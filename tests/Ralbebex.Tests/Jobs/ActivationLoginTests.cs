@@ -149,6 +149,18 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void ALiveDriversTextIsSentAndTheAnswerListed()
+        {
+            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" mail=\"1\" />");
+
+            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^4\\. Text messages\nwait 2\npick 4\n?== Text\n"
+                + "type Enter message Gate code please\ntap Send\n?New message received\nanswer OK\nshow\n");
+
+            Assert.Matches(@"(?m)^1\. Gate code please .*Sent To: Manager\r?\n2\. Gate code please Subject: Re .*Received", LastScreen(output));
+            Assert.Contains("<MLW Cmd=\"25\"", serverLog.ToString());
+        }
+
+        [Fact]
         public void DemoActivationAndLoginReachTheRouteOfTheDemoFiles()
         {
             var output = Run("pick 1\ntap Production\npick 3\ntap Activate\n?^1\\. Login\npick 1\ntype Driver ID nobody\ntap Login\n?ID not recognized\n"

@@ -9,7 +9,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 13-15, 25 and 26 through the host on the demo driver of RouteJobsTests (DemoDriver).
+    /// Jobs 13, 14, 25 and 26 through the host on the demo driver of RouteJobsTests (DemoDriver); job 15 is live, in ActivationLoginTests.
     /// </summary>
     public class OdometerTests
     {
@@ -39,18 +39,6 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches("<MLW Cmd=\"206\"[^>]* Reason=\"R2\" Odometer=\"5000\" Fuel=\"40\"", sent);
             Assert.Contains("Mandatory break prompt: 00:30:00", DemoDriver.Last(output));
-        }
-    }
-
-    public class TextMessagingTests
-    {
-        [Fact]
-        public void ASentMessageIsListedAndQueuedForTheServer()
-        {
-            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" mail=\"1\"", "pick 4\ntype Enter message Gate code please\ntap Send\nshow");
-
-            Assert.Matches(@"(?m)^1\. Gate code please .*Sent To: Manager", DemoDriver.Last(output));
-            Assert.Matches("<MLW Cmd=\"25\"[^>]* Text=\"Gate code please\" RecipientName=\"Manager\"", sent);
         }
     }
 
