@@ -103,6 +103,8 @@ namespace AndroidHost
 			case ListView list:
 				var n = 0;
 				foreach (var (cell, _, _) in Rows (list)) {
+					if (Appeared.Add (cell))
+						cell.SendAppearing (); // a row on the screen has appeared, once, as the list view shows it
 					var parts = (cell as ViewCell)?.View == null ? "" : string.Concat (Tappables (((ViewCell) cell).View).Select (v => $" [{n + 1}:{Name (v)}]"))
 						+ string.Concat (All (((ViewCell) cell).View).OfType<Entry> ().Select (e => $" <{e.Placeholder}: {e.Text}>"))
 						+ string.Concat (All (((ViewCell) cell).View).OfType<Switch> ().Select (s => $" [switch {(s.IsToggled ? "on" : "off")}]"));
@@ -191,6 +193,8 @@ namespace AndroidHost
 			ViewCell viewCell => viewCell.View == null ? "" : Text (viewCell.View),
 			_ => cell?.ToString (),
 		};
+
+		static readonly HashSet<Cell> Appeared = new HashSet<Cell> ();
 
 		/// <summary>The rows of a list, with their group and their place in it.</summary>
 		public static IEnumerable<(Cell Cell, int Group, int Index)> Rows (ListView list)

@@ -149,14 +149,15 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
-        public void ALiveDriversTextIsSentAndTheAnswerListed()
+        public void ALiveDriversTextIsSentAndTheAnswerListedAndRead()
         {
             Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" mail=\"1\" />");
 
             var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^4\\. Text messages\nwait 2\npick 4\n?== Text\n"
-                + "type Enter message Gate code please\ntap Send\n?New message received\nanswer OK\nshow\n");
+                + "type Enter message Gate code please\ntap Send\n?New message received\nanswer OK\nshow\nback\n?^4\\. Text messages Message count: 0\n");
 
-            Assert.Matches(@"(?m)^1\. Gate code please .*Sent To: Manager\r?\n2\. Gate code please Subject: Re .*Received", LastScreen(output));
+            Assert.Matches(@"(?m)^1\. Gate code please .*Sent To: Manager\r?\n2\. Gate code please Subject: Re .*Received", output);
+            Assert.Matches(@"(?m)^4\. Text messages Message count: 0", LastScreen(output)); // read once shown
             Assert.Contains("<MLW Cmd=\"25\"", serverLog.ToString());
         }
 
