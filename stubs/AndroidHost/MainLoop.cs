@@ -18,7 +18,14 @@ namespace AndroidHost
 		/// <summary>An exception that escaped an action (the app crashed).</summary>
 		public event Action<Exception> Crashed;
 
-		public override void Post (SendOrPostCallback d, object state) => queue.Add (() => d (state));
+		/// <summary>A post after the loop has stopped (the process ending, a timer still ticking) is dropped.</summary>
+		public override void Post (SendOrPostCallback d, object state)
+		{
+			try {
+				queue.Add (() => d (state));
+			} catch (InvalidOperationException) {
+			}
+		}
 
 		public override void Send (SendOrPostCallback d, object state)
 		{
