@@ -41,6 +41,14 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("== Jobs ==", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
         }
+
+        [Fact]
+        public void TheMainMenuShowsTheLatestFixWhileTheRouteIsPolled()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\ngps 40.7306 -73.9866\nwait 4\nshow");
+
+            Assert.Matches(@"(?m)^2\. GPS status GPS: GPS lat lon: 40\.730600, -73\.986600", DemoDriver.Last(output));
+        }
     }
 
     public class GlympseTests
@@ -67,6 +75,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("-- notification: App is running", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGIN DRIVER_ID=19696919jobs", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGOUT DRIVER_ID=19696919jobs", output);
+        }
+
+        [Fact]
+        public void AnotherAppLogsTheDriverInAndOutByIntent()
+        {
+            const string Intent = "intent android.intent.action.MAIN DRIVER_ID=19696919jobs ACTION=";
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", $"pick 5\nwait 3\n{Intent}LOGIN\nwait 3\nshow\n{Intent}LOGOUT\nwait 3\nshow");
+
+            Assert.Matches(@"(?m)^5\. Logout Logout: Demo Driver[\s\S]*^1\. Login Login[\s\S]*^5\. Logout Logout: Demo Driver", output);
+            Assert.Matches(@"(?m)^1\. Login Login", DemoDriver.Last(output));
         }
 
         [Fact]
