@@ -26,7 +26,7 @@ namespace Ralbebex.Tests.Jobs
             // Safety check, pre-trip, TRUCK1; the Mirrors' previous defect; Horn good, Mirrors a
             // defect with a note and a photo; the next zone; the summary signed and completed.
             var (output, sent) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\n"
-                + "type Odometer place holder 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
+                + "type Odometer 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
                 + $"tap 2:note.png\ntype Driver notes Mirror cracked\ntap CameraPlus.png\ntype file {photo}\nanswer Use\nwait 1\ntap Save\nwait 3\n"
                 + "tap ic_action_next_item_white.png\nwait 1\ntap 1:empty.png\nwait 3\ntap ic_action_next_item_white.png\nwait 1\n"
                 + "tap Sign\ntype Demo Driver\nanswer Save\nwait 1\ntap Accept signature\nwait 1\ntap Complete\nwait 4\nshow", demoFiles: Dvir.Assets);
