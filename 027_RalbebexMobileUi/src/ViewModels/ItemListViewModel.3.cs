@@ -761,9 +761,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     SetBusy(true, "StopDetail_CompletingStop");
 
                     // The completion runs off the UI thread while the busy indicator is shown.
-                    await Task.Run(async () =>
+                    await Task.Run(() =>
                     {
-                        await Routing.SetCompleteForStop(Route.SelectedStop);
+                        Route.SelectedStop.Jobs.ForEach(Routing.SetCompleteForJob);
                         return Route.SelectedStop.Jobs;
                     });
 

@@ -104,7 +104,7 @@ namespace Ralbebex.Tests.Jobs
     public class PerformLinkTests
     {
         [Fact]
-        public void TheTwentyTwentyRouteComesBySyncIsWorkedOnTheDeviceAndItsRecordsGoBack()
+        public void TheTwentyTwentyRouteComesBySyncIsWorkedOnTheDeviceAndItsRecordsAndFormGoBack()
         {
             using var live = new ActivationLoginTests();
             live.Serve("Cfg.xml", $"<Cfg Ver=\"1\" appMode=\"T2020\" t2020serverurl=\"{live.host}\" />");
@@ -113,14 +113,15 @@ namespace Ralbebex.Tests.Jobs
 
             var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Center C1\ntype Driver ID D1\ntap Login\n?^1\\. Request route\npick 1\n?TRUCK1\npick 1\ntap Done\n"
                 + "?Route manual entry\ntype Route name R100\ntap Done\n?Route received\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 2\n"
-                + "tap More\npick 4\nwait 2\ntap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\n");
+                + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\ntype Notes hello\ntap Submit\n?Stop summary\nsign\ntap Done\n"
+                + "?Signee select\ntap Add contact\ntype First name Ann\ntype Last name Lee\ntap Done\n?== Stop page\ntap More\npick 4\nwait 3\n");
 
             var log = live.serverLog.ToString();
             foreach (var sync in new[] { "admin", "route", "init" })
                 Assert.Contains("POST sync/performlink " + sync, log);
-            Assert.Matches("POST sync/performlink otaviaupdate: .*<ScheduleEntries>.*<ActualStartDateTime>", log);
             Assert.Matches(@"(?m)^1\. Case of water", output);
-            Assert.Contains("== Delivery check ==", output);
+            // The worked stops and the stop's form go back with the update sync.
+            Assert.Matches("POST sync/performlink otaviaupdate: .*<ScheduleEntries>.*<ActualStartDateTime>.*<StopWorkflowData>Notes=hello,", log);
         }
     }
 }
