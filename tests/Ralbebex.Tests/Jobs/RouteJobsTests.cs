@@ -20,13 +20,14 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null)
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "")
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device>" + device + "</device>");
             // The first start wipes the storage of an app it finds new, so the files come after it.
             Assert.Equal(0, StartTests.Run(data, Activate).ExitCode);
             var demo = Directory.CreateDirectory(Path.Combine(data, "external", "Demo", "19696919jobs")).FullName;
-            var shipped = Path.Combine(AppContext.BaseDirectory, "Demo", "19696919demo");
+            var shipped = Path.Combine(AppContext.BaseDirectory, "Demo", route);
             File.Copy(Path.Combine(shipped, "FD.xml"), Path.Combine(demo, "FD.xml"));
             File.Copy(Path.Combine(shipped, "Route.xml"), Path.Combine(demo, "Route.xml"));
             File.WriteAllText(Path.Combine(demo, "AdminConfig.xml"), "<wGlnResponse Type=\"1\" Res=\"9\" OrgId=\"01010101\" Name=\"Demo Driver\" TStamp=\"2024-01-02T06:00:00\">"
@@ -54,6 +55,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("New route", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"2\"", sent);
+        }
+
+        [Fact]
+        public void InTheTwentyTwentyModeTheEnhancedEntryOpensTheManualEntryPageWithTransfer()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"3\"",
+                "pick 1\npick 1\ntap Done\ntype Route name R100\ntap Done\nanswer OK\nshow", DemoDriver.Vehicles);
+
+            Assert.Contains("[Transfer route]", output);
+            Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
         }
     }
 
@@ -99,6 +110,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^2\. Corner Market \| PENDING  \[2:Enroute\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"11\"", sent);
         }
+
+        [Fact]
+        public void AnUnplannedCustomerStopWithAJobIsAddedToTheRoute()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" eaus=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ngps 40.7128 -74.0060\ntap Add stop\npick 1\ntype Name Bob Shop\ntap Add job\n"
+                + "tap UnplannedCustomerStop\npick 1\ntype Item name Widget\ntype Key W1\ntap Add\nwait 1\ntap Done\nwait 1\ntap Done\npick 2\nwait 1\nshow");
+
+            Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"48\"", sent);
+        }
     }
 
     public class WorkStopTests
@@ -106,11 +128,14 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void AStopIsWorkedAndEachStatusIsQueuedForTheServer()
         {
-            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\"",
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\" delay=\"1\"",
                 "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
+                + "tap 1:Delayed\ntap 1:Resume\nanswer Yes\n"
                 + "tap 2:SKIP\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
 
             Assert.Matches(@"(?m)^1\. Corner Market \| Delayed .*\[1:Resume\]", output);
+            // Pause and resume, delay and resume.
+            Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(sent, "<MLW Cmd=\"41\"").Count);
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
