@@ -18,7 +18,11 @@ namespace AndroidHost
 		/// <summary>An exception that escaped an action (the app crashed).</summary>
 		public event Action<Exception> Crashed;
 
-		public override void Post (SendOrPostCallback d, object state) => queue.Add (() => d (state));
+		/// <summary>A looper that has quit drops what is posted to it, as Android's does.</summary>
+		public override void Post (SendOrPostCallback d, object state)
+		{
+			try { queue.Add (() => d (state)); } catch (InvalidOperationException) { }
+		}
 
 		public override void Send (SendOrPostCallback d, object state)
 		{
