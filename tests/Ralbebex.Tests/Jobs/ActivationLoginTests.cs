@@ -180,7 +180,7 @@ namespace Ralbebex.Tests.Jobs
         public void DemoActivationAndLoginReachTheRouteOfTheDemoFiles()
         {
             var output = Run("pick 1\ntap Production\npick 3\ntap Activate\n?^1\\. Login\npick 1\ntype Driver ID nobody\ntap Login\n?ID not recognized\n"
-                + "type Driver ID demo\ntap Login\n?^1\\. Request route\npick 1\n?Route received\nanswer OK\n?^1\\. R100\n", live: false);
+                + "type Driver ID demo\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\nanswer OK\n?^1\\. R100\n", live: false);
 
             Assert.Contains("ID not recognized", output);
             Assert.Matches(@"(?m)^\d+\. Logout Logout: Demo Driver, 19696919demo", output);

@@ -90,7 +90,7 @@ namespace Ralbebex.Tests.Jobs
             Forms.Stock(live, "Route.xml");
             live.Serve("FD.xml", Forms.File(Forms.Field(1, "Notes", "TEXT", "/") + Forms.Field(2, "Photo", "IMAGE", "/")));
 
-            live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^1\\. Request route\npick 1\n?Route received\n"
+            live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\n"
                 + Forms.WorkStop.Replace("pick 1\nanswer OK\n", "answer OK\n") + $"?== Delivery check\ntype Notes hello\ntap FD_Camera.png\ntype file {Forms.Picture()}\nanswer Use\ntap Submit\n?== Stop page\nwait 2\n");
 
             var log = live.serverLog.ToString();
@@ -111,7 +111,7 @@ namespace Ralbebex.Tests.Jobs
             Forms.Stock(live, "performlink/admin.xml", "performlink/route.xml", "performlink/init.xml");
             live.Serve("FD.xml", Forms.File(Forms.Field(1, "Notes", "TEXT", "/")));
 
-            var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Center C1\ntype Driver ID D1\ntap Login\n?^1\\. Request route\npick 1\n?TRUCK1\npick 1\ntap Done\n"
+            var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Center C1\ntype Driver ID D1\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?TRUCK1\npick 1\ntap Done\n"
                 + "?Route manual entry\ntype Route name R100\ntap Done\n?Route received\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 2\n"
                 + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\ntype Notes hello\ntap Submit\n?Stop summary\nsign\ntap Done\n"
                 + "?Signee select\ntap Add contact\ntype First name Ann\ntype Last name Lee\ntap Done\n?== Stop page\ntap More\npick 4\nwait 3\n");
