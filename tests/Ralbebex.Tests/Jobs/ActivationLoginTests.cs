@@ -125,7 +125,7 @@ namespace Ralbebex.Tests.Jobs
             Serve("passwords.txt", "42 secret1\n");
 
             var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password wrong\ntap Login\n?Password invalid\nanswer OK\n"
-                + "type Password secret1\ntap Login\n?^5\\. Logout\npick 5\n?^1\\. Login\n");
+                + "type Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
             Assert.Contains("Password invalid", output);
             Assert.Matches(@"(?m)^5\. Logout Logout: 42", output);
@@ -139,7 +139,7 @@ namespace Ralbebex.Tests.Jobs
             Serve("Cfg.xml", $"<Cfg Ver=\"1\" appMode=\"DELIVERY\" ssoServiceUrl=\"{host}\" ssoDomain=\"stand-in\" />");
             Serve("sso.txt", "saml2");
 
-            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID anna\ntap Login\n?^5\\. Logout\npick 5\n?^1\\. Login\n");
+            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID anna\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
             Assert.Matches(@"(?m)^5\. Logout Logout: anna@stand-in", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));
@@ -169,7 +169,7 @@ namespace Ralbebex.Tests.Jobs
 
             Run(Activate + "?^1\\. Login\n");
             // The start's sync connects to the XRS app's service.
-            var output = Run("?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^5\\. Logout\npick 5\n?^1\\. Login\n");
+            var output = Run("?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
             Assert.Contains("(com.allera.ignition) cmd=login;did=42;mode=silent", output);
             Assert.Contains("Login started", output);
