@@ -11,7 +11,8 @@ namespace GARVEVEX.Foundation.Scanning.Droid
 {
 	/// <summary>
 	/// Registers the scanner the device has: the maker's own scanner SDK on Honeywell, Datalogic
-	/// and Panasonic devices, else the camera scanner, which reads once it is licensed.
+	/// and Panasonic devices, else the camera scanner, which reads once it is licensed, and a paired
+	/// Bluetooth scanner.
 	/// </summary>
 	public static class DroidScanningRegistrar
 	{
@@ -50,6 +51,8 @@ namespace GARVEVEX.Foundation.Scanning.Droid
 				Resolver.RegisterSingleton<IScanningService, EvsanixScanningService>();
 				current = Resolver.Resolve<IScanningService>();
 				Resolver.RegisterSingleton<IEvsanixScanningService>((EvsanixScanningService)current);
+				// Without a built-in scanner, a paired Bluetooth scanner can be chosen as well.
+				Resolver.RegisterSingleton<IBluetoothScanningService, BluetoothScanningService>();
 			}
 
 			if (serviceType == CameraScanningServiceType.Evsanix && !string.IsNullOrEmpty(licenseKey))

@@ -256,6 +256,7 @@ namespace AndroidHost
 			Com.Honeywell.Aidc.AidcManager.PullTrigger (data);
 			Com.Datalogic.Decode.BarcodeManager.PullTrigger (data);
 			Com.Panasonic.Toughpad.Android.Api.ToughpadApi.PullTrigger (data);
+			Android.Bluetooth.BluetoothAdapter.PullTrigger (data);
 			return null;
 		}
 

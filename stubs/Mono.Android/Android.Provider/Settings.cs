@@ -6,5 +6,6 @@ namespace Android.Provider
 		public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
 		public const string ActionNfcSettings = "android.settings.NFC_SETTINGS";
 		public const string ActionDateSettings = "android.settings.DATE_SETTINGS";
+		public const string ActionBluetoothSettings = "android.settings.BLUETOOTH_SETTINGS";
 	}
 }
