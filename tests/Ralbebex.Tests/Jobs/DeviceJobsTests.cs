@@ -4,9 +4,9 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 23, 24, 27 and 29 through the host on the demo driver (see DemoDriver): the device's
-    /// camera, GPS, live-ETA tickets and the apps beside this one. One class a job, so that they
-    /// run side by side.
+    /// Jobs 16, 23, 24, 27 and 29 through the host on the demo driver (see DemoDriver): the device's
+    /// Bluetooth scanner, camera, GPS, live-ETA tickets and the apps beside this one. One class a
+    /// job, so that they run side by side.
     /// </summary>
     static class DeviceRoute
     {
@@ -26,6 +26,20 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\ntap Scan\ntap Add job\ntype J1\nanswer OK\nshow", device: "<manufacturer>Samsung</manufacturer>");
 
             Assert.Contains("[Scan]", output);
+            Assert.Matches(@"(?m)^1\. J1 \| PENDING", DemoDriver.Last(output));
+        }
+    }
+
+    public class BluetoothScannerTests
+    {
+        [Fact]
+        public void APairedScannerChosenFromTheMenuConnectsAndItsScanLandsInTheScannablePage()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" pairExtScanner=\"1\" scanOrdersToBuildRoute=\"1\"",
+                "pick 4\nwait 1\npick 1\nwait 1\nback\nwait 2\npick 1\nwait 1\nscan J1\nwait 1\nshow",
+                device: "<manufacturer>Samsung</manufacturer><bluetooth name=\"Scanner 1\"/>");
+
+            Assert.Contains("Connected to Scanner 1", output);
             Assert.Matches(@"(?m)^1\. J1 \| PENDING", DemoDriver.Last(output));
         }
     }
