@@ -380,6 +380,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 UpdateStopLocation(sourceStop, diff.ToList());
             } else
             {
+                if (sourceStop.Contacts == null) sourceStop.Contacts = new Contacts();
                 sourceStop.Contacts.Clear();
                 foreach(var conJob in diff)
                 {
