@@ -511,9 +511,7 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
 						}
 					};
 
-				// The reply is published as a poll event rather than a text-message event, so it
-				// shows up like a message delivered on the next poll.
-				this.PublishEvent( Commands.CMD_MSG_POLL, request, resp.SerializeBody() );
+				this.PublishEvent( cmd, request, resp.SerializeBody() );
 				} );
 			}
 

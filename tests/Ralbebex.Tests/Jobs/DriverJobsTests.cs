@@ -9,7 +9,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 13, 14, 25 and 26 through the host on the demo driver of RouteJobsTests (DemoDriver); job 15 is live, in ActivationLoginTests.
+    /// Jobs 13, 14, 25 and 26 through the host on the demo driver of RouteJobsTests (DemoDriver); job 15 is live, in ActivationLoginTests, and answered by the demo here.
     /// </summary>
     public class OdometerTests
     {
@@ -39,6 +39,18 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches("<MLW Cmd=\"206\"[^>]* Reason=\"R2\" Odometer=\"5000\" Fuel=\"40\"", sent);
             Assert.Contains("Mandatory break prompt: 00:30:00", DemoDriver.Last(output));
+        }
+    }
+
+    public class DemoTextMessageTests
+    {
+        [Fact]
+        public void TheDemoAnswersTheDriversText()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" mail=\"1\"", "pick 4\ntype Enter message 1\ntap Send\nanswer OK\nshow");
+
+            Assert.Matches(@"(?m)^2\. 1_Response Subject: Subject .*Received", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"25\"", sent);
         }
     }
 
