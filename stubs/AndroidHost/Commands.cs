@@ -57,6 +57,9 @@ namespace AndroidHost
 					return null;
 				case ListView list when TapInRow (list, text):
 					return null;
+				case WebView web when Screen.Links (web).FirstOrDefault (l => Same (l.Text, text)).Href is string href:
+					Xamarin.Forms.Platform.Android.FormsApplicationActivity.Navigate (web, href); // a tap on the page's link
+					return null;
 				case Switch toggle when Same ("switch", text):
 					toggle.IsToggled = !toggle.IsToggled;
 					return null;

@@ -3,7 +3,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using AlertDialog = Android.App.AlertDialog;
@@ -100,6 +102,11 @@ namespace AndroidHost
 				foreach (var tier in SwipeRows.Rows (swipe))
 					text.AppendLine (SwipeRows.Text (tier, ++row));
 				return;
+			case WebView web when Xamarin.Forms.Platform.Android.FormsApplicationActivity.Pages.TryGetValue (web, out var html):
+				foreach (var line in Regex.Split (Regex.Replace (Regex.Replace (html, "(?is)<(head|script|style)\\b.*?</\\1>", ""), "(?is)<a\\b[^>]*>(.*?)</a>", "[$1]"), "<[^>]*>"))
+					if (!string.IsNullOrWhiteSpace (line))
+						text.AppendLine (WebUtility.HtmlDecode (line).Trim ());
+				return;
 			case ListView list:
 				var n = 0;
 				foreach (var (cell, _, _) in Rows (list)) {
@@ -165,6 +172,11 @@ namespace AndroidHost
 								yield return inRow;
 			}
 		}
+
+		/// <summary>The links of the page a web view shows: text and address.</summary>
+		public static IEnumerable<(string Text, string Href)> Links (WebView web) =>
+			!Xamarin.Forms.Platform.Android.FormsApplicationActivity.Pages.TryGetValue (web, out var html) ? Enumerable.Empty<(string, string)> ()
+			: Regex.Matches (html, "(?is)<a\\b[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>").Select (m => (WebUtility.HtmlDecode (Regex.Replace (m.Groups [2].Value, "<[^>]*>", "")).Trim (), WebUtility.HtmlDecode (m.Groups [1].Value)));
 
 		static string LabelText (Label label) => label.FormattedText != null ? string.Concat (label.FormattedText.Spans.Select (s => s.Text)) : label.Text;
 

@@ -60,6 +60,11 @@ namespace WGlnServer
                     reply = Sso(request, path);
                 else if (path.StartsWith("/geotab/"))
                     reply = Geotab(request);
+                else if (path.StartsWith("/scorecard"))
+                {
+                    reply = ScoreCard(request);
+                    contentType = "text/html";
+                }
                 else if (path.StartsWith("/dvsc/"))
                     reply = Dvsc(request, path, ref contentType);
                 else if (request.QueryString["tid"] != null)

@@ -1,6 +1,8 @@
-// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing, a web view's HTML loaded); page alerts and action sheets become AlertDialogs.
+// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing, a web view's HTML or URL loaded); page alerts and action sheets become AlertDialogs.
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
 using Android.App;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -49,19 +51,54 @@ namespace Xamarin.Forms.Platform.Android
 			if (element is WebView web) {
 				web.PropertyChanged -= SourceChanged; // an element is shown again with its parent
 				web.PropertyChanged += SourceChanged;
+				if (web.Source is UrlWebViewSource url && !Pages.TryGetValue (web, out _))
+					Load (web, url.Url);
 			}
 			foreach (var child in ((IElementController) element).LogicalChildren)
 				Show (child);
 		}
 
-		/// <summary>A web view's HTML has loaded (no script engine runs it): the view hears Navigated, and an app web view that
+		/// <summary>A web view's URL loads (below); its HTML has loaded (no script engine runs it): the view hears Navigated, and an app web view that
 		/// takes the page's HTML back (its FinalHtml action) gets it as it was loaded.</summary>
 		static void SourceChanged (object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName != nameof (WebView.Source) || !(sender is WebView web) || !(web.Source is HtmlWebViewSource html))
+			if (e.PropertyName != nameof (WebView.Source) || !(sender is WebView web))
+				return;
+			if (web.Source is UrlWebViewSource url)
+				Load (web, url.Url);
+			if (!(web.Source is HtmlWebViewSource html))
 				return;
 			(web.GetType ().GetProperty ("FinalHtml")?.GetValue (web) as Action<string>)?.Invoke (html.Html);
 			((IWebViewController) web).SendNavigated (new WebNavigatedEventArgs (WebNavigationEvent.NewPage, html, html.BaseUrl, WebNavigationResult.Success));
+		}
+
+		/// <summary>The HTML of the page each web view has loaded from a URL.</summary>
+		public static readonly ConditionalWeakTable<WebView, string> Pages = new ConditionalWeakTable<WebView, string> ();
+
+		/// <summary>The web view goes to the address, as a tap on a link does: the app hears Navigating first and may cancel it.</summary>
+		public static void Navigate (WebView web, string url)
+		{
+			var navigating = new WebNavigatingEventArgs (WebNavigationEvent.NewPage, web.Source, url);
+			((IWebViewController) web).SendNavigating (navigating);
+			if (!navigating.Cancel)
+				Load (web, url);
+		}
+
+		/// <summary>Loads the page over HTTP (no script runs it) and sends Navigated.</summary>
+		static async void Load (WebView web, string url)
+		{
+			Pages.AddOrUpdate (web, ""); // blank while it loads
+			var result = WebNavigationResult.Success;
+			string html;
+			try {
+				using (var client = new HttpClient ())
+					html = await client.GetStringAsync (url);
+			} catch (Exception) {
+				html = "";
+				result = WebNavigationResult.Failure;
+			}
+			Pages.AddOrUpdate (web, html);
+			((IWebViewController) web).SendNavigated (new WebNavigatedEventArgs (WebNavigationEvent.NewPage, web.Source, url, result));
 		}
 
 		/// <summary>The page in front: the top modal page, else the main page, down through navigation and tabs.</summary>

@@ -141,4 +141,23 @@ namespace Ralbebex.Tests.Jobs
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
         }
     }
+
+    public class ScoreCardTests
+    {
+        [Fact]
+        public void AtTheEndOfTheTripTheScoreCardShowsTheRouteForTheSsoTicketAndItsDoneLinkEndsTheTrip()
+        {
+            using var live = new ActivationLoginTests();
+            live.Serve("Cfg.xml", $"<Cfg Ver=\"1\" appMode=\"DELIVERY\" missop=\"3\" ssoServiceUrl=\"{live.host}\" ssoDomain=\"stand-in\" geotab=\"1\" endRouteScorecardUrl=\"{live.host}/scorecard\" />");
+            live.Serve("sso.txt", "saml2");
+            live.Serve("Route.xml", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "Route.xml")).Replace("DId=\"demo\"", "DId=\"demo\" OrgId=\"123456789\" TruckId=\"TRK1\""));
+
+            var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Driver ID anna\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\nanswer OK\nwait 2\npick 1\n"
+                + "tap Start trip\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\n?\\[Done\\]\ntap Done\nwait 2\n");
+
+            Assert.Matches(@"== Score card ==\r?\nScorecard of anna@stand-in\r?\nOrganisation 123456789, route .*, asset TRK1\r?\n.*\r?\n\[Done\]", output);
+            // The trip ends once the page's Done link has closed it.
+            Assert.Matches("(?s)GET [^\n]*/scorecard\\?.*<MLW Cmd=\"19\"", live.serverLog.ToString());
+        }
+    }
 }
