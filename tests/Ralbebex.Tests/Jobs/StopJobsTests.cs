@@ -76,6 +76,20 @@ namespace Ralbebex.Tests.Jobs
         }
     }
 
+    public class TurnstyleTests
+    {
+        [Fact]
+        public void GoingBackFromTheAdHocPaymentsSignatureAsksFirstNoReopensItAndYesLeaves()
+        {
+            var (output, _) = PricedStop.Run("pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap More\npick 1\nwait 1\ntap Select customer button default\npick 2\n"
+                + "type Job J9\ntap None\npick 1\ntype Amount 5.00\ntap Done\nwait 2\ntype Ann Lee\nanswer Save\nwait 1\nback\nanswer No\nwait 1\nback\nanswer Yes\nwait 1\nshow");
+
+            // No: the signature page opens again, still signed.
+            Assert.Matches(@"Discard signature warning\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Heading for ad hoc payment ==\s+\[Change sign\]", output);
+            Assert.StartsWith("== Payment add ==", DemoDriver.Last(output));
+        }
+    }
+
     public class ReceiptTests
     {
         [Fact]
