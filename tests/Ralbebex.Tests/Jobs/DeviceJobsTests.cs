@@ -11,8 +11,10 @@ namespace Ralbebex.Tests.Jobs
     static class DeviceRoute
     {
         /// <summary>The first customer stop gets a phone number and a 200 m geofence.</summary>
-        public static void Customer(string demo) => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml"))
-            .Replace("CustNo=\"C1001\"", "CustNo=\"C1001\" PNum=\"5551234\" LocationType=\"1\" Geofence=\"200\" GeofenceUnits=\"Meters\""));
+        public static void Customer(string demo) => Customer(demo, "");
+
+        public static void Customer(string demo, string more) => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml"))
+            .Replace("CustNo=\"C1001\"", "CustNo=\"C1001\" PNum=\"5551234\" LocationType=\"1\" Geofence=\"200\" GeofenceUnits=\"Meters\"" + more));
 
         public const string StartTrip = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\n";
     }

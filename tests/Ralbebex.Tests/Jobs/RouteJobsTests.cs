@@ -123,6 +123,50 @@ namespace Ralbebex.Tests.Jobs
         }
     }
 
+    public class GroupStopsTests
+    {
+        [Fact]
+        public void TheJobOfAGroupedStopsOwnCustomerIsUngroupedIntoAStopOfItsOwn()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" groupstops=\"3\"", PricedStop.DepotDone
+                + "tap 2:check\ntap Group stops\npick 1\nwait 1\npick 1\ntap Done\nanswer OK\nwait 2\nshow\n"
+                + "tap 2:check\ntap Group stops\npick 1\nwait 1\npick 2\ntap Done\nanswer OK\nwait 2\nshow", DemoDriver.Vehicles, route: "19696919t2020");
+
+            Assert.Matches(@"(?m)^3\. Harbor Cafe \| GROUPED", output);
+            // The stops have no contacts; J2 leaves Corner Market for a stop at Harbor Cafe.
+            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING[\s\S]*^4\. Harbor Cafe \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"33\"[^>]* FCode=\"1\"", sent);
+        }
+    }
+
+    public class StopReasonTests
+    {
+        [Fact]
+        public void AnEarlyAutoArriveAsksForTheReasonItSends()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" arrearly=\"1\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
+                PricedStop.DepotDone + "tap 2:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R7\" ReasonCategoryId=\"27\" Code=\"EARLY\" Label=\"Customer ready\" /></Reasons>",
+                demo => DeviceRoute.Customer(demo, " PlanArr=\"2099-01-01T10:00:00\""), route: "19696919t2020");
+
+            Assert.Matches(@"(?m)^1\. Customer ready\s+\[Find\]\s+\[Done\]", output);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Arrive", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\" ReasonId=\"R7\"", sent);
+        }
+
+        [Fact]
+        public void GoingToTheFinalDepotClosesTheOpenStopsWithAReason()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" allowmissonenroute=\"1\"",
+                PricedStop.DepotDone + "tap 4:Enroute\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>", route: "19696919t2020");
+
+            Assert.Matches(@"(?m)^1\. Shop closed\s+\[Find\]\s+\[Done\]", output);
+            Assert.Matches(@"(?m)^3\. Harbor Cafe \| Missed\s+4\. Depot: Central Depot, FINALDEPOT \| Enroute", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S2\" ReasonId=\"R9\"", sent);
+        }
+    }
+
     public class WorkStopTests
     {
         [Fact]

@@ -16,9 +16,12 @@ namespace Ralbebex.Tests.Jobs
             + "<PurposeCategories><PurposeCategory Id=\"C1\" Key=\"SALE\" Code=\"SALE\" CreditType=\"1\" /></PurposeCategories>"
             + "<Reasons><Reason Id=\"R4\" ReasonCategoryId=\"22\" Code=\"DMG\" Label=\"Damaged\" /><Reason Id=\"R6\" ReasonCategoryId=\"23\" Code=\"REF\" Label=\"Refused\" /></Reasons>";
 
+        /// <summary>From the login to the stop list with the start depot done.</summary>
+        public const string DepotDone = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\n"
+            + "tap 1:Complete\nwait 1\n";
+
         /// <summary>From the login to the item list of Corner Market.</summary>
-        public const string Items = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\n"
-            + "tap 1:Complete\nwait 1\ntap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n";
+        public const string Items = DepotDone + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n";
 
         /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
@@ -40,6 +43,22 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. Water 24 pack \| SKU-100 \| PENDING", last);
             Assert.DoesNotMatch(@"(?m)^2\. ", last);
             Assert.Contains("of 2 items done", last);
+        }
+    }
+
+    public class DispositionTests
+    {
+        [Fact]
+        public void AnAdjustmentWhoseReasonAsksForADispositionTakesOneAndLowersTheDue()
+        {
+            var extra = PricedStop.Extra.Replace("Label=\"Damaged\"", "Label=\"Damaged\" DispositionEnabled=\"true\"")
+                + "<Dispositions><Disposition Id=\"D1\" Code=\"RTS\" Label=\"Return to stock\" /></Dispositions>";
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 1:Adjust\ntype Adjustment quantity -1\ntap Done\ntap Done\nwait 1\n"
+                + "tap Done\nwait 2\n" + PricedStop.Payments.Substring(PricedStop.Items.Length) + "show", extra, route: "19696919t2020");
+
+            Assert.Matches(@"== Disposition select page ==\s+1\. Return to stock", output);
+            // One water pack less: 3 x 2.50 with 10% tax and 2 x 4.00.
+            Assert.Matches(@"== Payment list ==\s+Total\s+\$16\.25", DemoDriver.Last(output));
         }
     }
 
