@@ -348,7 +348,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                      }.Show ();
                   } else {
                      this.ConfirmAction ("StopDetail_VoidConfirm", delegate {
-                        this.Routing.SetVoidForStop (stm.Stop);
+                        this.StopUtil.SetVoidForStop (stm.Stop, null);
                         this.Trigger (ChangeAction.MODIFY, null);
                         this.OnStopUpdateDone (stm);
                      }, null);
