@@ -165,6 +165,18 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^3\. Harbor Cafe \| Missed\s+4\. Depot: Central Depot, FINALDEPOT \| Enroute", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S2\" ReasonId=\"R9\"", sent);
         }
+
+        [Fact]
+        public void AMissedStopIsVoidedWithAReasonAndOpenAgain()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" missop=\"3\" enablevoidstops=\"1\"",
+                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" /></Reasons>", route: "19696919t2020");
+
+            Assert.Matches(@"(?m)^1\. Wrong stop\s+\[Find\]\s+\[Done\]", output);
+            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
+        }
     }
 
     public class WorkStopTests
