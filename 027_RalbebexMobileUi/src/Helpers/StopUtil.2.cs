@@ -536,6 +536,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             // Only the first stop is arrived at. If StopsToStatus is null, the
                             // stop passed on is null.
                             var stop = e.StopsToStatus?.First();
+                            stop.ArrivedTime = e.StatusTime;
                             await OnArrive(stop, false, true);
                         });
                         break;
