@@ -23,14 +23,14 @@ namespace GARVEVEX.Foundation.Core.Xml
         }
 
         /// <summary>
-        /// A new object when there is no file yet; false when the file is unreadable or holds
-        /// nothing.
+        /// A new object when there is no file yet, as an empty file would read (its lists empty,
+        /// not null); false when the file is unreadable or holds nothing.
         /// </summary>
         public bool TryReadNoNull(out T content)
         {
             try
             {
-                content = File.Exists(Filename) ? Read() : new T();
+                content = File.Exists(Filename) ? Read() : Serializer.Deserialize<T>(Serializer.Serialize(new T()));
             }
             catch
             {
