@@ -49,13 +49,13 @@ namespace Ralbebex.Tests.Jobs
     public class GeosenseTests
     {
         [Fact]
-        public void AFixInsideTheGeofenceArrivesTheStopAfterTheDwellTime()
+        public void AFixInsideTheGeofenceArrivesTheStopAfterTheDwellTimeAtTheTimeItEntered()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
                 DeviceRoute.StartTrip + "tap 1:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow", demoFiles: DeviceRoute.Customer);
 
             Assert.Contains("== Jobs ==", DemoDriver.Last(output));
-            Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
+            Assert.Matches("<MLW Cmd=\"7\" TStamp=\"2\\d{3}-[^>]* StopId=\"S1\" mode=\"geosensing\"><GPS [^>]*Latitude=\"40.7306\"", sent);
         }
 
         [Fact]

@@ -151,7 +151,17 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"(?m)^1\. Customer ready\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| Arrive", DemoDriver.Last(output));
-            Assert.Matches("<MLW Cmd=\"7\"[^>]* StopId=\"S1\" mode=\"geosensing\" ReasonId=\"R7\"", sent);
+            Assert.Matches("<MLW Cmd=\"7\" TStamp=\"2\\d{3}-[^>]* StopId=\"S1\" mode=\"geosensing\" ReasonId=\"R7\"", sent);
+        }
+
+        [Fact]
+        public void AnEarlyAutoArriveWithNoReasonsConfiguredShowsAnEmptyReasonList()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" arrearly=\"1\" autoarrivecust=\"1\" dwelltimecuststop=\"1\"",
+                PricedStop.DepotDone + "tap 2:Enroute\ngps 40.7306 -73.9866\nwait 4\nshow", DemoDriver.Vehicles,
+                demo => DeviceRoute.Customer(demo, " PlanArr=\"2099-01-01T10:00:00\""), route: "19696919t2020");
+
+            Assert.Matches(@"^== MobileLink X ==\s+\[Find\]\s+\[Add note\]", DemoDriver.Last(output));
         }
 
         [Fact]
