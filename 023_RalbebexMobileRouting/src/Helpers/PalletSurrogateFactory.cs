@@ -42,14 +42,14 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 {
                     surrogate = new PalletSurrogate(pallet);
                     surrogate.Initialize(item.ParentStop);
-                    ((Item)surrogate).Status = item.HasFinishedStatus ? RoutingStatus.Finished : RoutingStatus.Closed;
+                    ((Item)surrogate).Status = item.HasFinishedStatus ? RoutingStatus.COMPLETE : RoutingStatus.PENDING;
                     surrogate.ReconcileType = ReconcileType;
                     map.Add(pallet, surrogate);
                 }
                 else
                 {
                     if (!item.HasFinishedStatus)
-                        ((Item)surrogate).Status = RoutingStatus.Closed;
+                        ((Item)surrogate).Status = RoutingStatus.PENDING;
                 }
 
                 // Items are added even when the surrogate already exists, so Items holds every
