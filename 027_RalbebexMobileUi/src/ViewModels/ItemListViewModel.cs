@@ -153,7 +153,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// Photos are offered only on non-iOS devices in 2020 mode with a positive image limit, on
         /// a started customer-style stop that has items and at least one non-empty item.
         /// </summary>
-        public bool PhotosVisible => !ExtDevice.iOS && Config.Is2020Mode && Config.MaxImagesPerStop > 0 && Route.SelectedStop.Status == RoutingStatus.Started &&
+        public bool PhotosVisible => !ExtDevice.iOS && Config.Is2020Mode && Config.MaxImagesPerStop > 0 && Route.SelectedStop.Status == RoutingStatus.ARRIVE &&
             !Route.SelectedStop.IsStartOrFinalDepot && Route.SelectedStop.HasItems &&
             !Route.SelectedStop.Jobs.All(j => j.Items.All(i => i.IsEmpty));
 
@@ -194,7 +194,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     // Items can be serviced when the stop is started or a load cart is active, and
                     // never when the selected job is cancelled.
-                    return ((Route.SelectedStop.Status == RoutingStatus.Started || IsLoadCart) && Route?.SelectedJob?.Status != RoutingStatus.Cancelled);
+                    return ((Route.SelectedStop.Status == RoutingStatus.ARRIVE || IsLoadCart) && Route?.SelectedJob?.Status != RoutingStatus.Cancelled);
                 }
                 return false;
             }
@@ -395,7 +395,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // Only a not-started item with swipe undo on gets this flag, and only while its
                 // stop is started.
-                ret.AlwaysAllowSwipe = stop.Status == RoutingStatus.Started;
+                ret.AlwaysAllowSwipe = stop.Status == RoutingStatus.ARRIVE;
             }
 
             return ret;
