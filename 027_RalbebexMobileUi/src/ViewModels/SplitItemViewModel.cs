@@ -73,7 +73,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // Service, Restore and Adjust are allowed only while the selected stop is Serving;
                 // Select ignores this and depends on AllowSelect.
-                bAllowService = Route.SelectedStop.Status == RoutingStatus.Serving;
+                bAllowService = Route.SelectedStop.Status == RoutingStatus.ARRIVE;
                 // These flags must be set before the tables are built, because their values are
                 // copied into table entries at init time.
                 bAllowRestore = false;
@@ -113,7 +113,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     // every operation.
                     if (pi.Status == RoutingStatus.COMPLETE || pi.Status == RoutingStatus.WorkComplete)
                         return complete.GetEntry(state, operation);
-                    else if (pi.Status == RoutingStatus.NEW)
+                    else if (pi.Status.IsPending())
                         return pending.GetEntry(state, operation);
                 }
                 catch (Exception e)
