@@ -513,7 +513,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     .Where(s => (s.StopId == ParentStop.OriginalStopId || s.OriginalStopId == ParentStop.OriginalStopId) && s.HasItems && s.HasFinalStatus)
                     .SelectMany(s => s.Jobs)
                     .SelectMany(j => j.Items)
-                    .Where(i => i.Status == RoutingStatus.Actual)
+                    .Where(i => i.Status == RoutingStatus.COMPLETE)
                     .ToDictionary(i => i, i => EntryToApply(i));
                 if (items != null && items.Any())
                 {
@@ -636,7 +636,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
             else
             {
-                item.Status = RoutingStatus.Actual;
+                item.Status = RoutingStatus.COMPLETE;
                 item.ActualPcs = qty;
             }
 
