@@ -110,6 +110,8 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
             nameof(Placeholder), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Placeholder = Localize((string)n));
         public static readonly BindableProperty KeyboardProperty = BindablePropertyUtil.Create<Keyboard>(
             nameof(Keyboard), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.Keyboard = (Keyboard)n);
+        public static readonly BindableProperty SelectAllOnFocusProperty = BindablePropertyUtil.Create<bool>(
+            nameof(SelectAllOnFocus), typeof(XFormEntryField), propertyChanged: (b, o, n) => ((XFormEntryField)b).entry.SelectAllOnFocus = (bool)n);
 
         private readonly SelectAllOnFocusEntry entry = new SelectAllOnFocusEntry();
 
@@ -140,7 +142,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
         }
         public bool IsPassword { get => entry.IsPassword; set => entry.IsPassword = value; }
         public int MaxLength { get => entry.MaxLength; set => entry.MaxLength = value; }
-        public bool SelectAllOnFocus { get => entry.SelectAllOnFocus; set => entry.SelectAllOnFocus = value; }
+        public bool SelectAllOnFocus { get => (bool)GetValue(SelectAllOnFocusProperty); set => SetValue(SelectAllOnFocusProperty, value); }
 
         public new bool Focus() => entry.Focus();
 
