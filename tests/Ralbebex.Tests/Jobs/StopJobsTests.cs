@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Ralbebex.Tests.Jobs
@@ -27,6 +29,20 @@ namespace Ralbebex.Tests.Jobs
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
 
         public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, route: "19696919t2020");
+
+        /// <summary>Puts each text before its anchor in the shipped route.</summary>
+        public static Action<string> Route(params string[] anchorsAndTexts) => demo =>
+        {
+            var path = Path.Combine(demo, "Route.xml");
+            var route = File.ReadAllText(path);
+            for (var i = 0; i < anchorsAndTexts.Length; i += 2)
+                route = route.Replace(anchorsAndTexts[i], anchorsAndTexts[i + 1] + anchorsAndTexts[i]);
+            File.WriteAllText(path, route);
+        };
+
+        /// <summary>Two of the four water packs on pallet PAL-1, the water's barcode 0100.</summary>
+        public static readonly Action<string> Pallet = Route("</Trip>", "<Pallets><Pallet Id=\"PL1\" PalletKey=\"PAL-1\" BreakType=\"1\"><PalletItem JobId=\"J1\" ItemId=\"I1\" Pcs=\"2\" /></Pallet></Pallets>",
+            "<ItemExpectedPayment Code=\"SKU-100\"", "<Barcodes><Barcode Key=\"0100\" /></Barcodes>");
     }
 
     public class DeliverItemsTests
@@ -124,6 +140,78 @@ namespace Ralbebex.Tests.Jobs
             Assert.DoesNotContain("Html not loaded", output);
             Assert.Contains("Receipt -- printing using format Delivery receipt", sent);
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
+        }
+    }
+
+    public class PalletTests
+    {
+        [Fact]
+        public void APalletShowsItsContentAndBrokenGivesUpItsItems()
+        {
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "show\npick 1\nwait 1\nshow\nback\nwait 2\ntap 1:Break pallet\nanswer Yes\nwait 1\nshow", PricedStop.Extra, PricedStop.Pallet, "19696919t2020");
+
+            Assert.Matches(@"(?m)^1\. PAL-1 .*\| PENDING  \[1:Break pallet\]", output);
+            Assert.Matches(@"== Pallet content ==[^=]*1\. Water 24 pack \| SKU-100 \| PENDING", output);
+            Assert.Matches(@"(?m)^1\. Water 24 pack [^=]*^2\. Water 24 pack [^=]*^3\. Juice 12 pack", DemoDriver.Last(output));
+        }
+    }
+
+    public class SplitItemTests
+    {
+        [Fact]
+        public void AScannedSplitItemShowsItsPartsAndItsLoosePartIsDelivered()
+        {
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "scan 0100\nwait 1\npick 1\nshow\ntap Service\nwait 2\nshow", PricedStop.Extra, PricedStop.Pallet, "19696919t2020");
+
+            Assert.Matches(@"== Split item page ==[^=]*1\. Loose item PENDING 0 of 2 accepted\s+2\. PAL-1 PENDING 0 of 2 accepted\s+\[Adjust\]\s+\[Select\]\s+\[Service\]", output);
+            var last = DemoDriver.Last(output);
+            Assert.Matches(@"(?m)^1\. PAL-1 [^=]*^2\. Juice 12 pack", last);
+            Assert.DoesNotContain("Water", last);
+        }
+    }
+
+    public class AddItemsTests
+    {
+        [Fact]
+        public void AnItemAddedWithItsReasonCountsAsDone()
+        {
+            var extra = PricedStop.Extra.Replace("Name=\"Delivery\"", "Name=\"Delivery\" AddItemEnabled=\"true\"")
+                .Replace("</Reasons>", "<Reason Id=\"R8\" ReasonCategoryId=\"24\" Code=\"EXTRA\" Label=\"Extra order\" /></Reasons>");
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap Add item\nwait 1\ntap Reason select button default\npick 1\n"
+                + "type Key SKU-500\ntype Item quantity 3\ntap Add\nwait 1\nshow\ntap Done\nwait 2\nshow", extra, route: "19696919t2020");
+
+            Assert.Contains("1. Unscheduled item | SKU-500 | Complete", output);
+            Assert.Contains("1 of 3 items done", DemoDriver.Last(output));
+        }
+    }
+
+    public class ConfirmLoadTests
+    {
+        [Fact]
+        public void TheStartDepotsLoadIsConfirmedByScansAndSent()
+        {
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 9999\nwait 1\nshow\n"
+                + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra,
+                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-100\"", "<Barcodes><Barcode Key=\"0100\" /></Barcodes>"), "19696919t2020");
+
+            Assert.Matches(@"== Confirm load ==[^=]*Successfully\s+1\s+Unsuccessfully\s+1", output);
+            Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
+            Assert.Matches(@"(?m)^1\. Depot: Central Depot, STARTDEPOT \| Complete", DemoDriver.Last(output));
+        }
+    }
+
+    public class ConfirmMeasureTests
+    {
+        [Fact]
+        public void AnItemWithAMeasureIsCompletedWithTheConfirmedValue()
+        {
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra,
+                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures>"), "19696919t2020");
+
+            Assert.Matches(@"== Measure confirm ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
+            var last = DemoDriver.Last(output);
+            Assert.StartsWith("== Items ==", last);
+            Assert.DoesNotContain("Juice", last);
         }
     }
 }
