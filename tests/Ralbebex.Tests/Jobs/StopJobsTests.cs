@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Ralbebex.Tests.Jobs
@@ -26,7 +28,18 @@ namespace Ralbebex.Tests.Jobs
         /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
 
+        /// <summary>Paid in cash, signed, and the new contact Ann Lee named as the signee.</summary>
+        public const string Signed = "tap Add\nwait 1\ntap None\npick 1\ntype Amount 19.00\ntap Done\nwait 1\ntap Done\nwait 1\ntap Done\nwait 2\n"
+            + "sign\ntap Done\nwait 1\ntap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\n";
+
         public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, route: "19696919t2020");
+
+        /// <summary>The shipped route with one change.</summary>
+        public static Action<string> Route(string from, string to) => demo =>
+        {
+            var path = Path.Combine(demo, "Route.xml");
+            File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
+        };
     }
 
     public class DeliverItemsTests
@@ -123,6 +136,36 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("== Receipt ==", output);
             Assert.DoesNotContain("Html not loaded", output);
             Assert.Contains("Receipt -- printing using format Delivery receipt", sent);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
+        }
+    }
+
+    public class CreditAuthorisationTests
+    {
+        [Fact]
+        public void TheDueTakenOnCreditAsksForTheAuthorisationCodeThatGoesWithTheStop()
+        {
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings, PricedStop.Payments + "tap Done\nwait 1\nanswer Yes\nwait 2\ntype Auth code 7788\ntap Done\nwait 2\n"
+                + "tap Done\nwait 2\n" + PricedStop.Signed.Substring(PricedStop.Signed.IndexOf("sign", StringComparison.Ordinal)), PricedStop.Extra, PricedStop.Route("PaymentRequired=\"true\" />",
+                "PaymentRequired=\"true\"><AuthorizedPayments><AuthorizedPayment Type=\"5\" AuthRequired=\"true\" /></AuthorizedPayments></JobExpectedPayment>"), "19696919t2020");
+
+            Assert.Contains("== Payment credit auth ==", output);
+            Assert.Contains("<StopInvoice CreditAuthNumber=\"7788\">", sent);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
+        }
+    }
+
+    public class ReceiptPrintTests
+    {
+        [Fact]
+        public void TheStopsReceiptIsHandedToTheInstalledPrintApp()
+        {
+            var format = "<ReceiptFormats><ReceiptFormat Id=\"RF1\" Name=\"Delivery receipt\" ReceiptFormatTypeId=\"1\"><Template>PGRpdj57e3N0b3AuU3RvcE5hbWV9fTwvZGl2Pg==</Template></ReceiptFormat></ReceiptFormats>";
+            var (output, _) = DemoDriver.Run(PricedStop.Settings + " printReceiptForStop=\"1\" mobiPrintCompanyCode=\"ACME\"", PricedStop.Payments + PricedStop.Signed
+                + "tap Print\nwait 2\nanswer Yes\nwait 1\nanswer Yes\nwait 2\nshow", PricedStop.Extra + format, PricedStop.Route("CustNo=\"C1001\"", "CustNo=\"C1001\" PrintReceipt=\"true\""),
+                "19696919t2020", "<app package=\"com.mobiprintpro.ralbebex.android\" activities=\"android.intent.action.SEND\"/>");
+
+            Assert.Matches(@"\(com\.mobiprintpro\.ralbebex\.android\) android\.intent\.action\.SEND companyCode=ACME .* htmlURL=\S+_final_receipt\.html", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
         }
     }
