@@ -294,7 +294,7 @@ namespace Ralbebex.Mobile.Ui.Views
                     TopBlock.IsVisible = false;
                 }
 
-                Entry entry = (Entry)FindBar.Children[1];
+                Entry entry = (Entry)((StackLayout)FindBar.Children[0]).Children[1];
                 entry.Unfocus();
             }
             else
@@ -302,7 +302,7 @@ namespace Ralbebex.Mobile.Ui.Views
                 TopBlock.Children.Insert(0, FindBar);
                 TopBlock.IsVisible = true;
 
-                Entry entry = (Entry)FindBar.Children[1];
+                Entry entry = (Entry)((StackLayout)FindBar.Children[0]).Children[1];
                 entry.Focus();
 
                 ApplyFilter();
