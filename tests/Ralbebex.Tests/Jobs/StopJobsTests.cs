@@ -169,4 +169,20 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
         }
     }
+
+    public class AuthorisedSignersTests
+    {
+        [Fact]
+        public void ACompletedStopThatNeedsAnAuthorisedSignerListsOnlyItsAuthorisedContacts()
+        {
+            var paid = PricedStop.Signed.Substring(0, PricedStop.Signed.IndexOf("sign", StringComparison.Ordinal));
+            var (output, _) = DemoDriver.Run(PricedStop.Settings + " authSigners=\"1\"", PricedStop.Payments + paid + "sign\ntap Done\nwait 1\nanswer Yes\nwait 2\npick 2\nwait 2\nshow",
+                PricedStop.Extra, PricedStop.Route("<Job Id=\"J1\"", "<Contacts><Contact Id=\"K1\" FName=\"Ann\" LName=\"Lee\" AuthorizationIds=\"C1\" />"
+                + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
+
+            Assert.Contains("Verify stop complete", output);
+            Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann, Lee\n(?!2\. )", DemoDriver.Last(output));
+            Assert.DoesNotContain("Ray", DemoDriver.Last(output));
+        }
+    }
 }
