@@ -28,21 +28,28 @@ namespace Ralbebex.Tests.Jobs
         /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
 
+        /// <summary>Paid in cash, signed, and the new contact Ann Lee named as the signee.</summary>
+        public const string Signed = "tap Add\nwait 1\ntap None\npick 1\ntype Amount 19.00\ntap Done\nwait 1\ntap Done\nwait 1\ntap Done\nwait 2\n"
+            + "sign\ntap Done\nwait 1\ntap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\n";
+
         public static (string Output, string Sent) Run(string commands) => DemoDriver.Run(Settings, commands, Extra, route: "19696919t2020");
 
-        /// <summary>Puts each text before its anchor in the shipped route.</summary>
-        public static Action<string> Route(params string[] anchorsAndTexts) => demo =>
+        /// <summary>The shipped route with one change.</summary>
+        public static Action<string> Route(string from, string to) => demo =>
         {
             var path = Path.Combine(demo, "Route.xml");
-            var route = File.ReadAllText(path);
-            for (var i = 0; i < anchorsAndTexts.Length; i += 2)
-                route = route.Replace(anchorsAndTexts[i], anchorsAndTexts[i + 1] + anchorsAndTexts[i]);
-            File.WriteAllText(path, route);
+            File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
         };
 
+        /// <summary>The water's barcode 0100.</summary>
+        public static readonly Action<string> Barcode = Route("<ItemExpectedPayment Code=\"SKU-100\"", "<Barcodes><Barcode Key=\"0100\" /></Barcodes><ItemExpectedPayment Code=\"SKU-100\"");
+
         /// <summary>Two of the four water packs on pallet PAL-1, the water's barcode 0100.</summary>
-        public static readonly Action<string> Pallet = Route("</Trip>", "<Pallets><Pallet Id=\"PL1\" PalletKey=\"PAL-1\" BreakType=\"1\"><PalletItem JobId=\"J1\" ItemId=\"I1\" Pcs=\"2\" /></Pallet></Pallets>",
-            "<ItemExpectedPayment Code=\"SKU-100\"", "<Barcodes><Barcode Key=\"0100\" /></Barcodes>");
+        public static readonly Action<string> Pallet = demo =>
+        {
+            Route("</Trip>", "<Pallets><Pallet Id=\"PL1\" PalletKey=\"PAL-1\" BreakType=\"1\"><PalletItem JobId=\"J1\" ItemId=\"I1\" Pcs=\"2\" /></Pallet></Pallets></Trip>")(demo);
+            Barcode(demo);
+        };
     }
 
     public class DeliverItemsTests
@@ -191,8 +198,7 @@ namespace Ralbebex.Tests.Jobs
         public void TheStartDepotsLoadIsConfirmedByScansAndSent()
         {
             var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 9999\nwait 1\nshow\n"
-                + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra,
-                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-100\"", "<Barcodes><Barcode Key=\"0100\" /></Barcodes>"), "19696919t2020");
+                + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra, PricedStop.Barcode, "19696919t2020");
 
             Assert.Matches(@"== Confirm load ==[^=]*Successfully\s+1\s+Unsuccessfully\s+1", output);
             Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
@@ -206,12 +212,58 @@ namespace Ralbebex.Tests.Jobs
         public void AnItemWithAMeasureIsCompletedWithTheConfirmedValue()
         {
             var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra,
-                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures>"), "19696919t2020");
+                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures><ItemExpectedPayment Code=\"SKU-200\""), "19696919t2020");
 
             Assert.Matches(@"== Measure confirm ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
             var last = DemoDriver.Last(output);
             Assert.StartsWith("== Items ==", last);
             Assert.DoesNotContain("Juice", last);
+        }
+    }
+
+    public class CreditAuthorisationTests
+    {
+        [Fact]
+        public void TheDueTakenOnCreditAsksForTheAuthorisationCodeThatGoesWithTheStop()
+        {
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings, PricedStop.Payments + "tap Done\nwait 1\nanswer Yes\nwait 2\ntype Auth code 7788\ntap Done\nwait 2\n"
+                + "tap Done\nwait 2\n" + PricedStop.Signed.Substring(PricedStop.Signed.IndexOf("sign", StringComparison.Ordinal)), PricedStop.Extra, PricedStop.Route("PaymentRequired=\"true\" />",
+                "PaymentRequired=\"true\"><AuthorizedPayments><AuthorizedPayment Type=\"5\" AuthRequired=\"true\" /></AuthorizedPayments></JobExpectedPayment>"), "19696919t2020");
+
+            Assert.Contains("== Payment credit auth ==", output);
+            Assert.Contains("<StopInvoice CreditAuthNumber=\"7788\">", sent);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
+        }
+    }
+
+    public class ReceiptPrintTests
+    {
+        [Fact]
+        public void TheStopsReceiptIsHandedToTheInstalledPrintApp()
+        {
+            var format = "<ReceiptFormats><ReceiptFormat Id=\"RF1\" Name=\"Delivery receipt\" ReceiptFormatTypeId=\"1\"><Template>PGRpdj57e3N0b3AuU3RvcE5hbWV9fTwvZGl2Pg==</Template></ReceiptFormat></ReceiptFormats>";
+            var (output, _) = DemoDriver.Run(PricedStop.Settings + " printReceiptForStop=\"1\" mobiPrintCompanyCode=\"ACME\"", PricedStop.Payments + PricedStop.Signed
+                + "tap Print\nwait 2\nanswer Yes\nwait 1\nanswer Yes\nwait 2\nshow", PricedStop.Extra + format, PricedStop.Route("CustNo=\"C1001\"", "CustNo=\"C1001\" PrintReceipt=\"true\""),
+                "19696919t2020", "<app package=\"com.mobiprintpro.ralbebex.android\" activities=\"android.intent.action.SEND\"/>");
+
+            Assert.Matches(@"\(com\.mobiprintpro\.ralbebex\.android\) android\.intent\.action\.SEND companyCode=ACME .* htmlURL=\S+_final_receipt\.html", output);
+            Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
+        }
+    }
+
+    public class AuthorisedSignersTests
+    {
+        [Fact]
+        public void ACompletedStopThatNeedsAnAuthorisedSignerListsOnlyItsAuthorisedContacts()
+        {
+            var paid = PricedStop.Signed.Substring(0, PricedStop.Signed.IndexOf("sign", StringComparison.Ordinal));
+            var (output, _) = DemoDriver.Run(PricedStop.Settings + " authSigners=\"1\"", PricedStop.Payments + paid + "sign\ntap Done\nwait 1\nanswer Yes\nwait 2\npick 2\nwait 2\nshow",
+                PricedStop.Extra, PricedStop.Route("<Job Id=\"J1\"", "<Contacts><Contact Id=\"K1\" FName=\"Ann\" LName=\"Lee\" AuthorizationIds=\"C1\" />"
+                + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
+
+            Assert.Contains("Verify stop complete", output);
+            Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann, Lee\n(?!2\. )", DemoDriver.Last(output));
+            Assert.DoesNotContain("Ray", DemoDriver.Last(output));
         }
     }
 }
