@@ -170,7 +170,7 @@ namespace GARVEVEX.Foundation.Ui.Controls.XamlForms
     public class XFormStaticField : XFormField
     {
         public static readonly BindableProperty FieldTextProperty = BindablePropertyUtil.Create<string>(
-            nameof(FieldText), typeof(XFormStaticField), propertyChanged: (b, o, n) => ((XFormStaticField)b).Field.Text = (string)n);
+            nameof(FieldText), typeof(XFormStaticField), propertyChanged: (b, o, n) => ((XFormStaticField)b).Field.Text = Localize((string)n));
 
         protected Label Field { get; } = new Label();
 

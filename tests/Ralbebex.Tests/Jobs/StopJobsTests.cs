@@ -215,6 +215,7 @@ namespace Ralbebex.Tests.Jobs
                 PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures><ItemExpectedPayment Code=\"SKU-200\""), "19696919t2020");
 
             Assert.Matches(@"== Measure confirm ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
+            Assert.DoesNotContain("MeasureConfirm_", output);
             var last = DemoDriver.Last(output);
             Assert.StartsWith("== Items ==", last);
             Assert.DoesNotContain("Juice", last);
