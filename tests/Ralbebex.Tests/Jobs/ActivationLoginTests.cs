@@ -112,9 +112,9 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains(host.Substring(7), Saved("Servers.xml"));
             Assert.Matches(@"(?m)^\d+\. Login", LastScreen(activation));
 
-            var login = Run("pick 1\ntype Driver ID 42\ntap Login\n?Logout: 42\n");
+            var login = Run("pick 1\ntype Driver ID 42\ntap Login\n?Logout 42\n");
 
-            Assert.Matches(@"(?m)^\d+\. Logout Logout: 42", LastScreen(login));
+            Assert.Matches(@"(?m)^\d+\. Logout 42", LastScreen(login));
             Assert.Contains("POST /MLW/dochandler.aspx: <MLW Cmd=\"1\"", serverLog.ToString());
         }
 
@@ -128,7 +128,7 @@ namespace Ralbebex.Tests.Jobs
                 + "type Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
             Assert.Contains("Password invalid", output);
-            Assert.Matches(@"(?m)^5\. Logout Logout: 42", output);
+            Assert.Matches(@"(?m)^5\. Logout 42", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));
             Assert.Contains("<MLW Cmd=\"32\"", serverLog.ToString());
         }
@@ -141,7 +141,7 @@ namespace Ralbebex.Tests.Jobs
 
             var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID anna\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
-            Assert.Matches(@"(?m)^5\. Logout Logout: anna@stand-in", output);
+            Assert.Matches(@"(?m)^5\. Logout anna@stand-in", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));
             var log = serverLog.ToString();
             Assert.Contains("=> 302 com.ralbebex.mobilelink://login?authTicket=", log);
@@ -154,10 +154,10 @@ namespace Ralbebex.Tests.Jobs
             Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" mail=\"1\" />");
 
             var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^4\\. Text messages\nwait 2\npick 4\n?== Text\n"
-                + "type Enter message Gate code please\ntap Send\n?New message received\nanswer OK\nshow\nback\n?^4\\. Text messages Message count: 0\n");
+                + "type Enter message Gate code please\ntap Send\n?New message received\nanswer OK\nshow\nback\n?^4\\. Text messages 0 new messages\n");
 
             Assert.Matches(@"(?m)^1\. Gate code please .*Sent To: Manager\r?\n2\. Gate code please Subject: Re .*Received", output);
-            Assert.Matches(@"(?m)^4\. Text messages Message count: 0", LastScreen(output)); // read once shown
+            Assert.Matches(@"(?m)^4\. Text messages 0 new messages", LastScreen(output)); // read once shown
             Assert.Contains("<MLW Cmd=\"25\"", serverLog.ToString());
         }
 
@@ -183,8 +183,8 @@ namespace Ralbebex.Tests.Jobs
                 + "type Driver ID demo\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\nanswer OK\n?^1\\. R100\n", live: false);
 
             Assert.Contains("ID not recognized", output);
-            Assert.Matches(@"(?m)^\d+\. Logout Logout: Demo Driver, 19696919demo", output);
-            Assert.Matches(@"(?m)^1\. R100 Stop count: 0, 2", LastScreen(output));
+            Assert.Matches(@"(?m)^\d+\. Logout Demo Driver \(19696919demo\)", output);
+            Assert.Matches(@"(?m)^1\. R100 0 of 2 stops done", LastScreen(output));
         }
     }
 }

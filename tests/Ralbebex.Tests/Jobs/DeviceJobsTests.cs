@@ -28,7 +28,7 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\ntap Scan\ntap Add job\ntype J1\nanswer OK\nshow", device: "<manufacturer>Samsung</manufacturer>");
 
             Assert.Contains("[Scan]", output);
-            Assert.Matches(@"(?m)^1\. J1 \| PENDING", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^1\. J1 \| Pending", DemoDriver.Last(output));
         }
     }
 
@@ -42,7 +42,7 @@ namespace Ralbebex.Tests.Jobs
                 device: "<manufacturer>Samsung</manufacturer><bluetooth name=\"Scanner 1\"/>");
 
             Assert.Contains("Connected to Scanner 1", output);
-            Assert.Matches(@"(?m)^1\. J1 \| PENDING", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^1\. J1 \| Pending", DemoDriver.Last(output));
         }
     }
 
@@ -63,7 +63,7 @@ namespace Ralbebex.Tests.Jobs
         {
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\ngps 40.7306 -73.9866\nwait 4\nshow");
 
-            Assert.Matches(@"(?m)^2\. GPS status GPS: GPS lat lon: 40\.730600, -73\.986600", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. GPS status GPS: 40\.730600, -73\.986600", DemoDriver.Last(output));
         }
     }
 
@@ -88,7 +88,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" hossso=\"1\"", "show\npick 6\nwait 2",
                 device: "<app package=\"com.ralbebex.smartfleet\" activities=\"android.intent.action.MAIN\"/>");
 
-            Assert.Contains("-- notification: App is running", output);
+            Assert.Contains("-- notification: MobileLink X is running", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGIN DRIVER_ID=19696919jobs", output);
             Assert.Contains("(com.ralbebex.smartfleet) android.intent.action.MAIN ACTION=LOGOUT DRIVER_ID=19696919jobs", output);
         }
@@ -99,7 +99,7 @@ namespace Ralbebex.Tests.Jobs
             const string Intent = "intent android.intent.action.MAIN DRIVER_ID=19696919jobs ACTION=";
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", $"pick 5\nwait 3\n{Intent}LOGIN\nwait 3\nshow\n{Intent}LOGOUT\nwait 3\nshow");
 
-            Assert.Matches(@"(?m)^5\. Logout Logout: Demo Driver[\s\S]*^1\. Login Login[\s\S]*^5\. Logout Logout: Demo Driver", output);
+            Assert.Matches(@"(?m)^5\. Logout Demo Driver[\s\S]*^1\. Login Login[\s\S]*^5\. Logout Demo Driver", output);
             Assert.Matches(@"(?m)^1\. Login Login", DemoDriver.Last(output));
         }
 

@@ -20,7 +20,7 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
                 + "tap End trip\nanswer Yes\ntype Enter 1100\nanswer OK\ntype Enter 1250\nwait 1");
 
-            Assert.Contains("Min value: 1200", output);
+            Assert.Contains("The value must be 1200 or more.", output);
             Assert.Matches("<MLW Cmd=\"11\"[^>]* Odometer=\"1200\"", sent);
             Assert.Matches("<MLW Cmd=\"19\"[^>]* EndOdometer=\"1250\"", sent);
         }
@@ -38,7 +38,7 @@ namespace Ralbebex.Tests.Jobs
                 + "<Reason Id=\"R2\" ReasonCategoryId=\"14\" Code=\"FUEL\" Label=\"Refuel\" /></Reasons>");
 
             Assert.Matches("<MLW Cmd=\"206\"[^>]* Reason=\"R2\" Odometer=\"5000\" Fuel=\"40\"", sent);
-            Assert.Contains("Mandatory break prompt: 00:30:00", DemoDriver.Last(output));
+            Assert.Contains("Take your mandatory break of 00:30:00 now?", DemoDriver.Last(output));
         }
     }
 
@@ -89,7 +89,7 @@ namespace Ralbebex.Tests.Jobs
                     "pick 1\nanswer OK\nwait 4\npick 1\nshow", demoFiles: demo => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml"))
                         .Replace("\"Corner Market\"", "\"" + FieldEncryptionTests.Encrypt(7, FieldEncryptionTests.Key7, "Secret Market") + "\"")));
 
-                Assert.Matches(@"(?m)^1\. Secret Market \| PENDING", DemoDriver.Last(output));
+                Assert.Matches(@"(?m)^1\. Secret Market \| Pending", DemoDriver.Last(output));
                 Assert.StartsWith("7 Basic ", Assert.Single(requests));
             }
         }

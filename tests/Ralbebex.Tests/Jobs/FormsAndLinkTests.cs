@@ -55,7 +55,7 @@ namespace Ralbebex.Tests.Jobs
                 demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(fields)));
 
             Assert.Contains("Required value", output);
-            Assert.Contains("Max value: 9", output);
+            Assert.Contains("The value must be 9 or less.", output);
             var complete = Regex.Match(sent, "<MLW Cmd=\"8\".*").Value;
             foreach (var (id, value) in new[] { (2, "hello"), (3, "5"), (4, "2.5"), (5, "long text"), (6, "Damaged"), (7, "True"), (9, "S123"), (10, "T1") })
                 Assert.Matches($"FId=\"{id}\"[^>]* Value=\"{value}\"", complete);
@@ -91,7 +91,7 @@ namespace Ralbebex.Tests.Jobs
             live.Serve("FD.xml", Forms.File(Forms.Field(1, "Notes", "TEXT", "/") + Forms.Field(2, "Photo", "IMAGE", "/")));
 
             live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\n"
-                + Forms.WorkStop.Replace("pick 1\nanswer OK\n", "answer OK\n") + $"?== Delivery check\ntype Notes hello\ntap FD_Camera.png\ntype file {Forms.Picture()}\nanswer Use\ntap Submit\n?== Stop page\nwait 2\n");
+                + Forms.WorkStop.Replace("pick 1\nanswer OK\n", "answer OK\n") + $"?== Delivery check\ntype Notes hello\ntap FD_Camera.png\ntype file {Forms.Picture()}\nanswer Use\ntap Submit\n?== Stops\nwait 2\n");
 
             var log = live.serverLog.ToString();
             foreach (var command in new[] { "11", "6", "7" })
@@ -114,7 +114,7 @@ namespace Ralbebex.Tests.Jobs
             var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Center C1\ntype Driver ID D1\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?TRUCK1\npick 1\ntap Done\n"
                 + "?Route manual entry\ntype Route name R100\ntap Done\n?Route received\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 2\n"
                 + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\ntype Notes hello\ntap Submit\n?Stop summary\nsign\ntap Done\n"
-                + "?Signee select\ntap Add contact\ntype First name Ann\ntype Last name Lee\ntap Done\n?== Stop page\ntap More\npick 4\nwait 3\n");
+                + "?Signee select\ntap Add contact\ntype First name Ann\ntype Last name Lee\ntap Done\n?== Stops\ntap More\npick 4\nwait 3\n");
 
             var log = live.serverLog.ToString();
             foreach (var sync in new[] { "admin", "route", "init" })

@@ -77,7 +77,7 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\npick 1\ntap Done\npick 1\ntap Done\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
 
             Assert.Contains("== Vehicle select ==", output);
-            Assert.Contains("== Trip date page ==", output);
+            Assert.Contains("== Trip date ==", output);
             Assert.Contains("== Vehicle change ==", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
@@ -105,9 +105,9 @@ namespace Ralbebex.Tests.Jobs
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\"",
                 "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nshow", DemoDriver.Vehicles);
 
-            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING(?!.*Enroute).*$", output);
-            Assert.Matches(@"(?m)^1\. Depot: Central Depot, STARTDEPOT \| Complete", DemoDriver.Last(output));
-            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING  \[2:Enroute\]", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| Pending(?!.*Enroute).*$", output);
+            Assert.Matches(@"(?m)^1\. Central Depot \(Start depot\) \| Complete", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| Pending  \[2:Enroute\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"11\"", sent);
         }
 
@@ -118,7 +118,7 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ngps 40.7128 -74.0060\ntap Add stop\npick 1\ntype Name Bob Shop\ntap Add job\n"
                 + "tap UnplannedCustomerStop\npick 1\ntype Item name Widget\ntype Key W1\ntap Add\nwait 1\ntap Done\nwait 1\ntap Done\npick 2\nwait 1\nshow");
 
-            Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^3\. Bob Shop \| Pending", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
         }
     }
@@ -132,9 +132,9 @@ namespace Ralbebex.Tests.Jobs
                 + "tap 2:check\ntap Group stops\npick 1\nwait 1\npick 1\ntap Done\nanswer OK\nwait 2\nshow\n"
                 + "tap 2:check\ntap Group stops\npick 1\nwait 1\npick 2\ntap Done\nanswer OK\nwait 2\nshow", DemoDriver.Vehicles, route: "19696919t2020");
 
-            Assert.Matches(@"(?m)^3\. Harbor Cafe \| GROUPED", output);
+            Assert.Matches(@"(?m)^3\. Harbor Cafe \| Grouped", output);
             // The stops have no contacts; J2 leaves Corner Market for a stop at Harbor Cafe.
-            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING[\s\S]*^4\. Harbor Cafe \| PENDING", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| Pending[\s\S]*^4\. Harbor Cafe \| Pending", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"33\"[^>]* FCode=\"1\"", sent);
         }
     }
@@ -172,7 +172,7 @@ namespace Ralbebex.Tests.Jobs
                 DemoDriver.Vehicles + "<Reasons><Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>", route: "19696919t2020");
 
             Assert.Matches(@"(?m)^1\. Shop closed\s+\[Find\]\s+\[Done\]", output);
-            Assert.Matches(@"(?m)^3\. Harbor Cafe \| Missed\s+4\. Depot: Central Depot, FINALDEPOT \| Enroute", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^3\. Harbor Cafe \| Missed\s+4\. Central Depot \(Final depot\) \| Enroute", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S2\" ReasonId=\"R9\"", sent);
         }
 
@@ -184,7 +184,7 @@ namespace Ralbebex.Tests.Jobs
                 DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" /></Reasons>", route: "19696919t2020");
 
             Assert.Matches(@"(?m)^1\. Wrong stop\s+\[Find\]\s+\[Done\]", output);
-            Assert.Matches(@"(?m)^2\. Corner Market \| PENDING", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| Pending", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
         }
     }
@@ -197,7 +197,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\" delay=\"1\"",
                 "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
                 + "tap 1:Delayed\ntap 1:Resume\nanswer Yes\n"
-                + "tap 2:SKIP\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
+                + "tap 2:Skip\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
 
             Assert.Matches(@"(?m)^1\. Corner Market \| Delayed .*\[1:Resume\]", output);
             // Pause and resume, delay and resume.

@@ -33,7 +33,7 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Contains("Left mirror scratched", output);
             Assert.Matches(@"(?m)^1\.  \[1:delete.png\]", output);
-            Assert.Contains("== DVSC dashboard view ==", DemoDriver.Last(output));
+            Assert.Contains("== Vehicle inspection ==", DemoDriver.Last(output));
             Assert.Matches("<InspectionPoint Name=\"Mirrors\" ID=\"2\" CurrentState=\"DEFECT\" DriverNotes=\"Mirror cracked\" Active=\"true\"><DefectImages><DefectImage ImageTid=", sent);
             Assert.Contains("<UserSignatureTid ImageTid=", sent);
         }
@@ -46,7 +46,7 @@ namespace Ralbebex.Tests.Jobs
         {
             var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRAILER1\ntap Submit\nwait 5\ntap empty.png\ntap good.png\ntap bad.png\nshow\ntap empty.png\nwait 3\ntap Continue\nwait 5\nshow", demoFiles: Dvir.Assets);
 
-            Assert.Contains("Complete all safety checks: 0, 1", output);
+            Assert.Contains("Complete all safety checks: 0 of 1 done.", output);
             Assert.Matches(@"TRAILER1\n(\[\]\n)*\[delete.png\]\nAdd truck", DemoDriver.Last(output));
         }
     }
@@ -59,12 +59,12 @@ namespace Ralbebex.Tests.Jobs
             // GPS status with a fix; comm status; About tapped 7 times asks for the developer PIN;
             // demo config: auto arrive at customer stops switched on, then the geofence options.
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 2\ngps 45.5 -73.6\nwait 2\nshow\nback\nwait 2\npick 3\nback\nwait 2\npick 4\n"
-                + string.Concat(Enumerable.Repeat("tap MobileLink X\n", 7)) + "answer OK 1234\nback\ntap More\npick 1\npick 1\ntap Done\ntap More\npick 1\ntap Geofence button\nshow");
+                + string.Concat(Enumerable.Repeat("tap MobileLink X\n", 7)) + "answer OK 1234\nback\ntap More\npick 1\npick 1\ntap Done\ntap More\npick 1\ntap Geofence\nshow");
 
             Assert.Matches(@"(?m)^Latitude\n45\.500000\nLongitude\n-73\.600000", output);
             Assert.Matches(@"(?m)^== Communication ==\nEnvironment\n.*\nNetwork\nAvailable", output);
             Assert.Contains("Wrong developer PIN", output);
-            Assert.Contains("Disable GPS warning", DemoDriver.Last(output));
+            Assert.Contains("Turn off the GPS to send a test geofence event.", DemoDriver.Last(output));
         }
     }
 }

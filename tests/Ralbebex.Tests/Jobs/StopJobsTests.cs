@@ -63,7 +63,7 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"Total adjusted\s+3", output);
             Assert.Contains("== Close reason ==", output);
             var last = DemoDriver.Last(output);
-            Assert.Matches(@"(?m)^1\. Water 24 pack \| SKU-100 \| PENDING", last);
+            Assert.Matches(@"(?m)^1\. Water 24 pack \| SKU-100 \| Pending", last);
             Assert.DoesNotMatch(@"(?m)^2\. ", last);
             Assert.Contains("of 2 items done", last);
         }
@@ -79,7 +79,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 1:Adjust\ntype Adjustment quantity -1\ntap Done\ntap Done\nwait 1\n"
                 + "tap Done\nwait 2\n" + PricedStop.Payments.Substring(PricedStop.Items.Length) + "show", extra, route: "19696919t2020");
 
-            Assert.Matches(@"== Disposition select page ==\s+1\. Return to stock", output);
+            Assert.Matches(@"== Disposition ==\s+1\. Return to stock", output);
             // One water pack less: 3 x 2.50 with 10% tax and 2 x 4.00.
             Assert.Matches(@"== Payment list ==\s+Total\s+\$16\.25", DemoDriver.Last(output));
         }
@@ -111,7 +111,7 @@ namespace Ralbebex.Tests.Jobs
 
             // An empty pad is refused; the signed summary asks who signed.
             Assert.Contains("== Stop summary ==", output);
-            Assert.Contains("Not sign alert", output);
+            Assert.Contains("Please sign before you continue.", output);
             Assert.Contains("== Signee select ==", output);
             Assert.Contains("== Add contact ==", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
@@ -123,11 +123,11 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void GoingBackFromTheAdHocPaymentsSignatureAsksFirstNoReopensItAndYesLeaves()
         {
-            var (output, _) = PricedStop.Run("pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap More\npick 1\nwait 1\ntap Select customer button default\npick 2\n"
+            var (output, _) = PricedStop.Run("pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap More\npick 1\nwait 1\ntap Select a customer\npick 2\n"
                 + "type Job J9\ntap None\npick 1\ntype Amount 5.00\ntap Done\nwait 2\ntype Ann Lee\nanswer Save\nwait 1\nback\nanswer No\nwait 1\nback\nanswer Yes\nwait 1\nshow");
 
             // No: the signature page opens again, still signed.
-            Assert.Matches(@"Discard signature warning\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Heading for ad hoc payment ==\s+\[Change sign\]", output);
+            Assert.Matches(@"Discard the signature\?\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Payment signature ==\s+\[Change sign\]", output);
             Assert.StartsWith("== Payment add ==", DemoDriver.Last(output));
         }
     }
@@ -157,8 +157,8 @@ namespace Ralbebex.Tests.Jobs
         {
             var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "show\npick 1\nwait 1\nshow\nback\nwait 2\ntap 1:Break pallet\nanswer Yes\nwait 1\nshow", PricedStop.Extra, PricedStop.Pallet, "19696919t2020");
 
-            Assert.Matches(@"(?m)^1\. PAL-1 .*\| PENDING  \[1:Break pallet\]", output);
-            Assert.Matches(@"== Pallet content ==[^=]*1\. Water 24 pack \| SKU-100 \| PENDING", output);
+            Assert.Matches(@"(?m)^1\. PAL-1 .*\| Pending  \[1:Break pallet\]", output);
+            Assert.Matches(@"== Pallet content ==[^=]*1\. Water 24 pack \| SKU-100 \| Pending", output);
             Assert.Matches(@"(?m)^1\. Water 24 pack [^=]*^2\. Water 24 pack [^=]*^3\. Juice 12 pack", DemoDriver.Last(output));
         }
     }
@@ -170,7 +170,7 @@ namespace Ralbebex.Tests.Jobs
         {
             var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "scan 0100\nwait 1\npick 1\nshow\ntap Service\nwait 2\nshow", PricedStop.Extra, PricedStop.Pallet, "19696919t2020");
 
-            Assert.Matches(@"== Split item page ==[^=]*1\. Loose item PENDING 0 of 2 accepted\s+2\. PAL-1 PENDING 0 of 2 accepted\s+\[Adjust\]\s+\[Select\]\s+\[Service\]", output);
+            Assert.Matches(@"== Split item ==[^=]*1\. Loose item Pending 0 of 2 accepted\s+2\. PAL-1 Pending 0 of 2 accepted\s+\[Adjust\]\s+\[Select\]\s+\[Service\]", output);
             var last = DemoDriver.Last(output);
             Assert.Matches(@"(?m)^1\. PAL-1 [^=]*^2\. Juice 12 pack", last);
             Assert.DoesNotContain("Water", last);
@@ -184,7 +184,7 @@ namespace Ralbebex.Tests.Jobs
         {
             var extra = PricedStop.Extra.Replace("Name=\"Delivery\"", "Name=\"Delivery\" AddItemEnabled=\"true\"")
                 .Replace("</Reasons>", "<Reason Id=\"R8\" ReasonCategoryId=\"24\" Code=\"EXTRA\" Label=\"Extra order\" /></Reasons>");
-            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap Add item\nwait 1\ntap Reason select button default\npick 1\n"
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap Add item\nwait 1\ntap Select a reason\npick 1\n"
                 + "type Key SKU-500\ntype Item quantity 3\ntap Add\nwait 1\nshow\ntap Done\nwait 2\nshow", extra, route: "19696919t2020");
 
             Assert.Contains("1. Unscheduled item | SKU-500 | Complete", output);
@@ -202,7 +202,7 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"== Confirm load ==[^=]*Successfully\s+1\s+Unsuccessfully\s+1", output);
             Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
-            Assert.Matches(@"(?m)^1\. Depot: Central Depot, STARTDEPOT \| Complete", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^1\. Central Depot \(Start depot\) \| Complete", DemoDriver.Last(output));
         }
     }
 
@@ -214,7 +214,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra,
                 PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures><ItemExpectedPayment Code=\"SKU-200\""), "19696919t2020");
 
-            Assert.Matches(@"== Measure confirm ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
+            Assert.Matches(@"== Confirm measure ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
             Assert.DoesNotContain("MeasureConfirm_", output);
             var last = DemoDriver.Last(output);
             Assert.StartsWith("== Items ==", last);
@@ -263,7 +263,7 @@ namespace Ralbebex.Tests.Jobs
                 + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
 
             Assert.Contains("Verify stop complete", output);
-            Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann, Lee\n(?!2\. )", DemoDriver.Last(output));
+            Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann Lee\n(?!2\. )", DemoDriver.Last(output));
             Assert.DoesNotContain("Ray", DemoDriver.Last(output));
         }
     }
