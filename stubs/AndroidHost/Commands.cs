@@ -144,9 +144,13 @@ namespace AndroidHost
 			foreach (var element in Screen.AllWithRows (page)) {
 				if (element is Label label)
 					labels.Add (Screen.Text (label)?.Trim ());
-				if (element is Picker picker && picker.IsEnabled && labels.LastOrDefault () is string lastLabel && !string.IsNullOrEmpty (lastLabel) && rest.StartsWith (lastLabel, StringComparison.OrdinalIgnoreCase)
-					&& picker.Items.IndexOf (rest.Substring (lastLabel.Length).Trim ()) is var choice && choice >= 0) {
+				var value = labels.LastOrDefault () is string lastLabel && !string.IsNullOrEmpty (lastLabel) && rest.StartsWith (lastLabel, StringComparison.OrdinalIgnoreCase) ? rest.Substring (lastLabel.Length).Trim () : null;
+				if (element is Picker picker && picker.IsEnabled && value != null && picker.Items.IndexOf (value) is var choice && choice >= 0) {
 					picker.SelectedIndex = choice; // the picker's wheel stops on that value
+					return null;
+				}
+				if (element is DatePicker date && date.IsEnabled && DateTime.TryParseExact (value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var day)) {
+					date.Date = day; // the picker's calendar stops on that day
 					return null;
 				}
 				if (!(element is InputView input) || !input.IsEnabled)

@@ -97,6 +97,9 @@ namespace AndroidHost
 			case Picker picker:
 				text.AppendLine ($"<{picker.Title}: {picker.SelectedItem}>");
 				return;
+			case DatePicker date:
+				text.AppendLine ($"<date: {date.Date:yyyy-MM-dd}>");
+				return;
 			case Ralbebex.Mobile.UiControls.CSharpControls.SwipeListView swipe:
 				var row = 0;
 				foreach (var tier in SwipeRows.Rows (swipe))

@@ -71,13 +71,15 @@ namespace Ralbebex.Tests.Jobs
     public class VehicleTests
     {
         [Fact]
-        public void InTheTwentyTwentyModeTheVehicleIsChosenThenChanged()
+        public void InTheTwentyTwentyModeTheVehicleAndTripDateAreChosenThenTheVehicleChanged()
         {
+            var day = DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd");
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" tripdate=\"true\"",
-                "pick 1\npick 1\ntap Done\npick 1\ntap Done\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
+                $"pick 1\npick 1\ntap Done\npick 1\ntap Done\ntype Trip date page {day}\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
 
             Assert.Contains("== Vehicle select ==", output);
-            Assert.Contains("== Trip date page ==", output);
+            Assert.Matches($@"== Trip date page ==\r?\nTrip date page\r?\n<date: {day}>", output);
+            Assert.Matches($"<MLW Cmd=\"2\"[^>]* TripDate=\"{day}\"", sent);
             Assert.Contains("== Vehicle change ==", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
