@@ -10,6 +10,7 @@ namespace Xamarin.Android.Net
 	public class AndroidClientHandler : HttpClientHandler
 	{
 		bool configured;
+		readonly object setUp = new object ();
 
 		protected virtual TrustManagerFactory ConfigureTrustManagerFactory (KeyStore keyStore) => null;
 
@@ -17,15 +18,16 @@ namespace Xamarin.Android.Net
 
 		protected override Task<HttpResponseMessage> SendAsync (HttpRequestMessage request, CancellationToken cancellationToken)
 		{
-			if (!configured) {
-				configured = true;
-				ConfigureTrustManagerFactory (null);
-				var certificates = ConfigureKeyManagerFactory (null)?.KeyStore?.Certificates;
-				if (certificates != null && certificates.Count > 0) {
-					ClientCertificateOptions = ClientCertificateOption.Manual;
-					ClientCertificates.AddRange (certificates);
+			lock (setUp) // set up once, before any request is sent (the handler's settings are fixed by the first)
+				if (!configured) {
+					configured = true;
+					ConfigureTrustManagerFactory (null);
+					var certificates = ConfigureKeyManagerFactory (null)?.KeyStore?.Certificates;
+					if (certificates != null && certificates.Count > 0) {
+						ClientCertificateOptions = ClientCertificateOption.Manual;
+						ClientCertificates.AddRange (certificates);
+					}
 				}
-			}
 			return base.SendAsync (request, cancellationToken);
 		}
 	}

@@ -52,7 +52,7 @@ namespace Ralbebex.Tests.CoreModel
             }
         }
 
-        /// <summary>A key service holding key 7 only; it records the requests.</summary>
+        /// <summary>A key service holding keys 7 and 9 (both Key7); it records the requests.</summary>
         internal static HttpListener KeyService(List<string> requests, out string url)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -69,9 +69,9 @@ namespace Ralbebex.Tests.CoreModel
                     var context = listener.GetContext();
                     lock (requests)
                         requests.Add(context.Request.QueryString["key"] + " " + context.Request.Headers["Authorization"]);
-                    var seven = context.Request.QueryString["key"] == "7";
-                    context.Response.StatusCode = seven ? 200 : 404;
-                    var body = Encoding.UTF8.GetBytes(seven ? Convert.ToBase64String(Key7) : "");
+                    var held = context.Request.QueryString["key"] is "7" or "9";
+                    context.Response.StatusCode = held ? 200 : 404;
+                    var body = Encoding.UTF8.GetBytes(held ? Convert.ToBase64String(Key7) : "");
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }

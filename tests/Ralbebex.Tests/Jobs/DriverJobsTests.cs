@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Ralbebex.Tests.CoreModel;
@@ -76,7 +77,7 @@ namespace Ralbebex.Tests.Jobs
     public class FieldDecryptionTests
     {
         [Fact]
-        public void EncryptedStopFieldsShowDecryptedWithTheKeyFromTheKeyService()
+        public void EncryptedStopFieldsShowDecryptedWithTheKeysFromTheKeyService()
         {
             var cert = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pfx");
             using (var rsa = RSA.Create(2048))
@@ -87,10 +88,13 @@ namespace Ralbebex.Tests.Jobs
             {
                 var (output, _) = DemoDriver.Run($"appMode=\"DELIVERY\" fieldEncryptServiceUrl=\"{url}\" fieldEncryptClientCert=\"{cert}\" fieldEncryptPassword=\"pw\"",
                     "pick 1\nanswer OK\nwait 4\npick 1\nshow", demoFiles: demo => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml"))
-                        .Replace("\"Corner Market\"", "\"" + FieldEncryptionTests.Encrypt(7, FieldEncryptionTests.Key7, "Secret Market") + "\"")));
+                        .Replace("\"Corner Market\"", "\"" + FieldEncryptionTests.Encrypt(7, FieldEncryptionTests.Key7, "Secret Market") + "\"")
+                        .Replace("\"Harbor Cafe\"", "\"" + FieldEncryptionTests.Encrypt(9, FieldEncryptionTests.Key7, "Secret Cafe") + "\"")));
 
-                Assert.Matches(@"(?m)^1\. Secret Market \| PENDING", DemoDriver.Last(output));
-                Assert.StartsWith("7 Basic ", Assert.Single(requests));
+                // The two keys are fetched side by side on the one client-certificate handler, which is set up before either is sent.
+                Assert.Matches(@"(?m)^1\. Secret Market \| PENDING\s+2\. Secret Cafe \| PENDING", DemoDriver.Last(output));
+                Assert.DoesNotContain("Decryption failed", output);
+                Assert.Equal(new[] { "7 Basic", "9 Basic" }, requests.Select(r => r.Substring(0, 7)).OrderBy(r => r));
             }
         }
     }
