@@ -359,7 +359,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
         Unassigned = 1094,
         Undeliverable = 1095,
         Undelivered = 1096,
-        UndeliveredServiceFailed = 1097,
         Updated = 1098,
         Validated = 1099,
         Verified = 1100,

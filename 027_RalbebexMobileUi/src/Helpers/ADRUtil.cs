@@ -155,7 +155,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Helper methods to access different state information
             bool singleEnded(Item i) => !i.ParentJob.HasDependencies;
             bool isReconciledReconcileItem(Item i) => i.ParentStop.IsDepot && i.Status == RoutingStatus.COMPLETE;
-            bool isUndelivered(Item i) => i.Status == RoutingStatus.Undelivered || i.Status == RoutingStatus.UndeliveredServiceFailed;
+            bool isUndelivered(Item i) => i.Status == RoutingStatus.PENDING || i.Status == RoutingStatus.MISSED;
             bool reconcileDisabled() => !Resolver.Resolve<IConfiguration>().BuildReconcileList;
             bool isDoubleEndedOrMultitaskOrder(Item i) => i.ParentJob.HasDependencies;
             var startDepot = Resolver.Resolve<IRoute>().ServicedTrip.StartDepot;
@@ -199,7 +199,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // from the map, i.e. whose pickup job has no dependencies.
             bool isUndelivered(Item i, DependencyMap dMap) =>
                 dMap.Value[itm.ItemId]
-                .All(di => di.Status == RoutingStatus.Undelivered || di.Status == RoutingStatus.UndeliveredServiceFailed);
+                .All(di => di.Status == RoutingStatus.PENDING || di.Status == RoutingStatus.MISSED);
 
             // Pickup item counts only when completed. With dependencies it also needs
             // includeDependentItems (the stop flag) and every paired delivery item still

@@ -121,6 +121,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
         }
+
+        [Fact]
+        public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap More\npick 3\ntap ADR\nshow",
+                demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
+                    + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
+
+            Assert.Matches(@"== Route summary ==\s+Route: R100\s+\[ADR\]", output);
+            Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
+        }
     }
 
     public class GroupStopsTests
