@@ -71,13 +71,15 @@ namespace Ralbebex.Tests.Jobs
     public class VehicleTests
     {
         [Fact]
-        public void InTheTwentyTwentyModeTheVehicleIsChosenThenChanged()
+        public void InTheTwentyTwentyModeTheVehicleAndTripDateAreChosenThenTheVehicleChanged()
         {
+            var day = DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd");
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" tripdate=\"true\"",
-                "pick 1\npick 1\ntap Done\npick 1\ntap Done\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
+                $"pick 1\npick 1\ntap Done\npick 1\ntap Done\ntype Date of the trip {day}\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
 
             Assert.Contains("== Vehicle select ==", output);
-            Assert.Contains("== Trip date ==", output);
+            Assert.Matches($@"== Trip date ==\r?\nDate of the trip\r?\n<date: {day}>", output);
+            Assert.Matches($"<MLW Cmd=\"2\"[^>]* TripDate=\"{day}\"", sent);
             Assert.Contains("== Vehicle change ==", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
@@ -120,6 +122,17 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"(?m)^3\. Bob Shop \| Pending", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
+        }
+
+        [Fact]
+        public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap More\npick 3\ntap ADR\nshow",
+                demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
+                    + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
+
+            Assert.Matches(@"== Route summary ==\s+Route: R100\s+\[ADR\]", output);
+            Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
         }
     }
 
