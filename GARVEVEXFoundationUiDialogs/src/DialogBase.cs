@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
@@ -25,7 +27,7 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
         public string Message { get; set; }
         /// <summary>Message text shown as it is; wins over Message.</summary>
         public string RawMessage { get; set; }
-        /// <summary>A value, or an object[] of values, for the placeholders of Message.</summary>
+        /// <summary>A value, or an object[] or list of values, for the placeholders of Message.</summary>
         public object MessageData { get; set; }
         public string OkText { get => okText ?? "Common_OK"; set => okText = value; }
         public string CancelText { get => cancelText ?? "Common_Cancel"; set => cancelText = value; }
@@ -117,7 +119,9 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
                 return Message;
             if (MessageData == null)
                 return localization.GetString(Message);
-            return MessageData is object[] args ? localization.Format(Message, args) : localization.Format(Message, MessageData);
+            if (MessageData is IList<object> list)
+                return localization.Format(Message, list.ToArray());
+            return localization.Format(Message, MessageData);
         }
 
         public void FormatMessage(string messageKey, string data)

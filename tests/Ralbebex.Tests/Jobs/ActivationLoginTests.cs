@@ -124,10 +124,10 @@ namespace Ralbebex.Tests.Jobs
             Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" loginauth=\"1\" />");
             Serve("passwords.txt", "42 secret1\n");
 
-            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password wrong\ntap Login\n?Password invalid\nanswer OK\n"
+            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password wrong\ntap Login\n?The password is not correct\nanswer OK\n"
                 + "type Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
-            Assert.Contains("Password invalid", output);
+            Assert.Contains("The password is not correct.", output);
             Assert.Matches(@"(?m)^5\. Logout 42", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));
             Assert.Contains("<MLW Cmd=\"32\"", serverLog.ToString());
@@ -179,10 +179,10 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void DemoActivationAndLoginReachTheRouteOfTheDemoFiles()
         {
-            var output = Run("pick 1\ntap Production\npick 3\ntap Activate\n?^1\\. Login\npick 1\ntype Driver ID nobody\ntap Login\n?ID not recognized\n"
+            var output = Run("pick 1\ntap Production\npick 3\ntap Activate\n?^1\\. Login\npick 1\ntype Driver ID nobody\ntap Login\n?The driver ID is not recognized\n"
                 + "type Driver ID demo\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?Route received\nanswer OK\n?^1\\. R100\n", live: false);
 
-            Assert.Contains("ID not recognized", output);
+            Assert.Contains("The driver ID is not recognized.", output);
             Assert.Matches(@"(?m)^\d+\. Logout Demo Driver \(19696919demo\)", output);
             Assert.Matches(@"(?m)^1\. R100 0 of 2 stops done", LastScreen(output));
         }

@@ -99,8 +99,8 @@ namespace Ralbebex.Tests.Jobs
             const string Intent = "intent android.intent.action.MAIN DRIVER_ID=19696919jobs ACTION=";
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", $"pick 5\nwait 3\n{Intent}LOGIN\nwait 3\nshow\n{Intent}LOGOUT\nwait 3\nshow");
 
-            Assert.Matches(@"(?m)^5\. Logout Demo Driver[\s\S]*^1\. Login Login[\s\S]*^5\. Logout Demo Driver", output);
-            Assert.Matches(@"(?m)^1\. Login Login", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^5\. Logout Demo Driver[\s\S]*^1\. Login Log in with your driver ID[\s\S]*^5\. Logout Demo Driver", output);
+            Assert.Matches(@"(?m)^1\. Login Log in with your driver ID", DemoDriver.Last(output));
         }
 
         [Fact]

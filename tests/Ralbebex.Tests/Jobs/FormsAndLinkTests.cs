@@ -54,7 +54,7 @@ namespace Ralbebex.Tests.Jobs
                 + $"tap FD_Camera.png\ntype file {Forms.Picture()}\nanswer Use\ntap FD_Sign.png\ntype Ann Lee\nanswer Save\ntap Submit\nwait 1",
                 demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(fields)));
 
-            Assert.Contains("Required value", output);
+            Assert.Contains("A value is required", output);
             Assert.Contains("The value must be 9 or less.", output);
             var complete = Regex.Match(sent, "<MLW Cmd=\"8\".*").Value;
             foreach (var (id, value) in new[] { (2, "hello"), (3, "5"), (4, "2.5"), (5, "long text"), (6, "Damaged"), (7, "True"), (9, "S123"), (10, "T1") })

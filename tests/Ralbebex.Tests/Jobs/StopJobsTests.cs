@@ -127,7 +127,7 @@ namespace Ralbebex.Tests.Jobs
                 + "type Job J9\ntap None\npick 1\ntype Amount 5.00\ntap Done\nwait 2\ntype Ann Lee\nanswer Save\nwait 1\nback\nanswer No\nwait 1\nback\nanswer Yes\nwait 1\nshow");
 
             // No: the signature page opens again, still signed.
-            Assert.Matches(@"Discard the signature\?\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Payment signature ==\s+\[Change sign\]", output);
+            Assert.Matches(@"Discard the signature\?\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Payment signature ==\s+\[Sign again\]", output);
             Assert.StartsWith("== Payment add ==", DemoDriver.Last(output));
         }
     }
@@ -144,7 +144,7 @@ namespace Ralbebex.Tests.Jobs
                 PricedStop.Extra + format, route: "19696919t2020");
 
             Assert.Contains("== Receipt ==", output);
-            Assert.DoesNotContain("Html not loaded", output);
+            Assert.DoesNotContain("The receipt could not be loaded.", output);
             Assert.Contains("Receipt -- printing using format Delivery receipt", sent);
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete  \[2:Receipt\]", DemoDriver.Last(output));
         }
@@ -200,7 +200,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 9999\nwait 1\nshow\n"
                 + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra, PricedStop.Barcode, "19696919t2020");
 
-            Assert.Matches(@"== Confirm load ==[^=]*Successfully\s+1\s+Unsuccessfully\s+1", output);
+            Assert.Matches(@"== Confirm load ==[^=]*Scanned\s+1\s+Not recognized\s+1", output);
             Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
             Assert.Matches(@"(?m)^1\. Central Depot \(Start depot\) \| Complete", DemoDriver.Last(output));
         }
@@ -208,17 +208,29 @@ namespace Ralbebex.Tests.Jobs
 
     public class ConfirmMeasureTests
     {
+        /// <summary>The juice's planned weight 12.5.</summary>
+        static readonly Action<string> Weight = PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures><ItemExpectedPayment Code=\"SKU-200\"");
+
         [Fact]
         public void AnItemWithAMeasureIsCompletedWithTheConfirmedValue()
         {
-            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra,
-                PricedStop.Route("<ItemExpectedPayment Code=\"SKU-200\"", "<Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures><ItemExpectedPayment Code=\"SKU-200\""), "19696919t2020");
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra, Weight, "19696919t2020");
 
             Assert.Matches(@"== Confirm measure ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
             Assert.DoesNotContain("MeasureConfirm_", output);
             var last = DemoDriver.Last(output);
             Assert.StartsWith("== Items ==", last);
             Assert.DoesNotContain("Juice", last);
+        }
+
+        [Fact]
+        public void AMeasureOverTheMaximumIsRefusedWithTheValuesInTheMessage()
+        {
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\ntype Weight: 20000\nwait 2\nshow", PricedStop.Extra, Weight, "19696919t2020");
+
+            // The 2020 mode's measure maximum is 10000.
+            Assert.Contains("Weight: 20000 is not valid. The value must be below 10000.", output);
+            Assert.StartsWith("== Confirm measure ==", DemoDriver.Last(output));
         }
     }
 
@@ -262,7 +274,7 @@ namespace Ralbebex.Tests.Jobs
                 PricedStop.Extra, PricedStop.Route("<Job Id=\"J1\"", "<Contacts><Contact Id=\"K1\" FName=\"Ann\" LName=\"Lee\" AuthorizationIds=\"C1\" />"
                 + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
 
-            Assert.Contains("Verify stop complete", output);
+            Assert.Contains("Complete the stop, signed for by", output);
             Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann Lee\n(?!2\. )", DemoDriver.Last(output));
             Assert.DoesNotContain("Ray", DemoDriver.Last(output));
         }
