@@ -18,9 +18,11 @@ namespace Ralbebex.Tests.Jobs
             + "<PurposeCategories><PurposeCategory Id=\"C1\" Key=\"SALE\" Code=\"SALE\" CreditType=\"1\" /></PurposeCategories>"
             + "<Reasons><Reason Id=\"R4\" ReasonCategoryId=\"22\" Code=\"DMG\" Label=\"Damaged\" /><Reason Id=\"R6\" ReasonCategoryId=\"23\" Code=\"REF\" Label=\"Refused\" /></Reasons>";
 
+        /// <summary>From the login to the stop list.</summary>
+        public const string StopList = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\n";
+
         /// <summary>From the login to the stop list with the start depot done.</summary>
-        public const string DepotDone = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\n"
-            + "tap 1:Complete\nwait 1\n";
+        public const string DepotDone = StopList + "tap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 1\n";
 
         /// <summary>From the login to the item list of Corner Market.</summary>
         public const string Items = DepotDone + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n";
@@ -98,6 +100,23 @@ namespace Ralbebex.Tests.Jobs
             // With money due the list offers no Done.
             Assert.Matches(@"1\. \$19\.00 \$9\.00\s+2\. Check #1234 \$10\.00\s+Corner Market\s+\[Review items\]\s+\[Add\]\s+(-- notification.*\s+)*== ", output);
             Assert.Matches(@"== Payment review ==\s+Total\s+\$19\.00\s+Due\s+\$0\.00[\s\S]*3\. Cash \$9\.00", DemoDriver.Last(output));
+        }
+
+        [Fact]
+        public void AdHocPaymentsOfANewAndOfARouteCustomerAreSentAndACheckNumberIsTakenOnce()
+        {
+            const string collect = "tap More\npick 1\nwait 1\ntap Select customer button default\n";
+            const string signed = "tap Done\nwait 2\ntype Ann Lee\nanswer Save\nwait 1\ntap Accept signature\nwait 2\n"
+                + "tap Add contact\nwait 1\ntype First name Ann\ntype Last name Lee\ntap Done\nwait 2\n";
+            var (output, sent) = PricedStop.Run(PricedStop.StopList + collect + "pick 1\nwait 1\ntype Name New Shop\ntype Number C9001\ntap Done\nwait 1\n"
+                + "type Job J9\ntap None\npick 2\ntype Amount 5.00\ntype Check number 555\n" + signed + collect
+                + "pick 2\ntype Job J10\ntap None\npick 2\ntype Amount 7.00\ntype Check number 555\ntap Done\nanswer OK\ntype Check number 556\n" + signed + "show");
+
+            // The second payment's check number 555 is the first's.
+            Assert.Contains("Check number exists", output);
+            Assert.Matches(@"<MLW Cmd=""306"".*CheckNumber=""555""[^>]*><Splits><Split JobDispId=""J9"" Amount=""5.00"" /></Splits><Customer Number=""C9001"" Name=""New Shop"" /><Contact .*FName=""Ann""", sent);
+            Assert.Matches(@"<MLW Cmd=""306"".*CheckNumber=""556""[^>]*><Splits><Split JobDispId=""J10"" Amount=""7.00"" /></Splits><Customer Number=""C1001"" Name=""Corner Market"" /><Contact ", sent);
+            Assert.StartsWith("== Stop page ==", DemoDriver.Last(output));
         }
     }
 

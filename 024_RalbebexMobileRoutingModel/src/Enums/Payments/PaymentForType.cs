@@ -14,7 +14,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("1")]
         EntireStop = 1,
         Stop = EntireStop,
-        Customer = EntireStop,
         /// <summary>
         /// Payment for the Job on a Stop.
         /// </summary>
@@ -29,6 +28,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         JobNotOnStop = 3,
         Order = JobNotOnStop,
         AdHoc = JobNotOnStop,
+        Customer = JobNotOnStop,
         PaymentType = EntireStop,
     }
 }
