@@ -127,7 +127,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap More\npick 3\ntap ADR\nshow",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
                 demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
                     + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
 
