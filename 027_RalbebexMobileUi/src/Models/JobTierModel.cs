@@ -254,7 +254,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 // Assumes a parent stop exists; job values go first and stop values second to the
                 // alert formatter.
                 string stopOpen = Job.ParentStop.Open  ?? "";
-                return Formatter.FormatAlertTime(jobOpen.Trim(), stopOpen.Trim());
+                return Formatter.FormatAlertTime(jobOpen.Trim(), stopOpen.Trim(), "{0}");
             }
         }
         public string Close
@@ -263,7 +263,7 @@ namespace Ralbebex.Mobile.Ui.Models
             {
                 string jobClose = Job.Close ?? "";
                 string stopClose = Job.ParentStop.Close ?? "";
-                return Formatter.FormatAlertTime(jobClose.Trim(), stopClose.Trim());
+                return Formatter.FormatAlertTime(jobClose.Trim(), stopClose.Trim(), "{0}");
             }
         }
 
