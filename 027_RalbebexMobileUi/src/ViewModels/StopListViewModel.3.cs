@@ -266,10 +266,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
          case ButtonActionType.MISS:
             // The stop is flagged busy before the confirmation is shown.
             stm.Stop.StatusUpdateInProgress = true;
-            this.ConfirmAction ("StopDetail_MissConfirm", delegate {
-               this.Routing.SetMissForStop (stm.Stop);
-               this.Trigger (ChangeAction.MISS, null);
-               this.DoRefreshTier (stm);
+            this.ConfirmAction ("StopDetail_MissConfirm", async delegate {
+               await this.StopUtil.SetMiss (stm.Stop, delegate {
+                  this.Trigger (ChangeAction.MISS, null);
+                  this.DoRefreshTier (stm);
+               });
             }, null);
             break;
          case ButtonActionType.SKIP:
