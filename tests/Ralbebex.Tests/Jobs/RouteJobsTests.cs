@@ -177,14 +177,17 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
-        public void AMissedStopIsVoidedWithAReasonAndOpenAgain()
+        public void AStopMissedWithItsReasonIsVoidedWithAnotherAndOpenAgain()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" missop=\"3\" enablevoidstops=\"1\"",
-                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
-                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" /></Reasons>", route: "19696919t2020");
+                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" />"
+                + "<Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>", route: "19696919t2020");
 
+            Assert.Matches(@"(?m)^1\. Shop closed\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^1\. Wrong stop\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\" ReasonId=\"R9\"", sent);
             Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
         }
     }
@@ -205,6 +208,20 @@ namespace Ralbebex.Tests.Jobs
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
+        }
+    }
+
+    public class MissFormTests
+    {
+        [Fact]
+        public void AMissShowsTheStopsMissFormAndSendsItsValueWithTheMiss()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\"", DeviceRoute.StartTrip + "tap 1:Missed\nanswer Yes\nwait 1\ntype Why Shop closed\ntap Submit\nwait 1\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(Forms.Field(1, "Why", "TEXT", "/")).Replace("On_Complete", "On_Miss")));
+
+            Assert.Contains("== Delivery check ==", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\"><FieldData [^>]*><Field FId=\"1\"[^>]* Value=\"Shop closed\"", sent);
         }
     }
 
