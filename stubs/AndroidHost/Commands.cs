@@ -10,7 +10,7 @@ namespace AndroidHost
 {
 	static class Commands
 	{
-		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | sign | show | wait SECONDS | intent ACTION [KEY=VALUE...] | quit";
+		public const string Help = "commands: tap TEXT | type FIELD TEXT | pick N | back | answer BUTTON [TEXT] | scan DATA | gps LAT LON | nfc FILE | sign | show | wait SECONDS | intent ACTION [KEY=VALUE...] | quit";
 
 		/// <summary>Runs one command on the main thread; gives a message for the user, or null.</summary>
 		public static string Run (string line)
@@ -26,6 +26,7 @@ namespace AndroidHost
 			case "answer": return Answer (rest);
 			case "scan": return Scan (rest);
 			case "gps": return Gps (rest);
+			case "nfc": return Nfc (rest);
 			case "intent": return StartIntent (rest);
 			case "sign": return Sign ();
 			case "show": return null;
@@ -274,6 +275,24 @@ namespace AndroidHost
 				intent.PutExtra (extra.Substring (0, extra.IndexOf ('=')), extra.Substring (extra.IndexOf ('=') + 1));
 			intent.SetClass (Android.App.Application.Context, Program.Launcher);
 			Android.App.Application.Context.StartActivity (intent);
+			return null;
+		}
+
+		/// <summary>nfc FILE: the phone is held to another. The app's push callback gives the NDEF message, which goes to the file (the other phone), and the push completes; without one, the message in the file comes to the app.</summary>
+		static string Nfc (string path)
+		{
+			var adapter = Android.Nfc.NfcAdapter.GetDefaultAdapter (Android.App.Application.Context);
+			if (path.Length == 0 || adapter == null)
+				return path.Length == 0 ? Help : "no NFC on this device";
+			var message = adapter.Push (ActivityThread.Current);
+			if (message != null) {
+				System.IO.File.WriteAllBytes (path, message.ToByteArray ());
+				adapter.PushComplete (ActivityThread.Current);
+				return null;
+			}
+			if (!System.IO.File.Exists (path))
+				return "no NDEF message in " + path;
+			adapter.Discover (new Android.Nfc.NdefMessage (System.IO.File.ReadAllBytes (path)));
 			return null;
 		}
 

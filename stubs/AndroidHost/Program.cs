@@ -194,6 +194,8 @@ namespace AndroidHost
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));
 			if (Plugin.Connectivity.CrossConnectivity.Current is Plugin.Connectivity.ConnectivityImplementation network)
 				network.DeviceLinkType = Get ("network", "wifi") == "cellular" ? Plugin.Connectivity.Abstractions.ConnectionType.Cellular : Plugin.Connectivity.Abstractions.ConnectionType.WiFi;
+			if (Get ("nfc", "off") == "on")
+				Android.Nfc.NfcAdapter.Install ();
 			foreach (var paired in device.Elements ("bluetooth"))
 				Android.Bluetooth.BluetoothAdapter.Pair ((string) paired.Attribute ("name"));
 			Apps.Install (device);

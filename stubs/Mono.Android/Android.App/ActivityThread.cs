@@ -78,10 +78,10 @@ namespace Android.App
 		/// <summary>Starts the activity the intent names, on the main thread, as the system does after the caller's callback returns.</summary>
 		public static void StartActivity (Context from, Intent intent)
 		{
-			if (intent.ComponentType == null && intent.Data != null) {
-				// An implicit intent: the app's activity whose intent filter takes its action and scheme, else another app.
+			if (intent.ComponentType == null && (intent.Data != null || intent.Type != null)) {
+				// An implicit intent: the app's activity whose intent filter takes its action and scheme (or MIME type), else another app.
 				var filtered = ActivityTypes.FirstOrDefault (t => t.GetCustomAttributes<IntentFilterAttribute> ().Any (f =>
-					f.Actions.Contains (intent.Action) && (f.DataSchemes ?? new [] { f.DataScheme }).Contains (intent.Data.Scheme)));
+					f.Actions.Contains (intent.Action) && (intent.Data == null ? f.DataMimeType == intent.Type : (f.DataSchemes ?? new [] { f.DataScheme }).Contains (intent.Data.Scheme))));
 				if (filtered == null) {
 					if (!OtherApps.Any (app => app (intent)))
 						ToInstalledApp (intent);

@@ -98,6 +98,7 @@ namespace Android.Content
 		public Intent PutExtra (string name, bool value) { extras.Put (name, value); return this; }
 		public Intent PutExtra (string name, int value) { extras.Put (name, value); return this; }
 		public Intent PutExtra (string name, IParcelable value) { extras.Put (name, value); return this; }
+		public Intent PutExtra (string name, IParcelable [] value) { extras.Put (name, value); return this; }
 		public Intent PutExtra (string name, Java.Lang.ICharSequence value) { extras.Put (name, value); return this; }
 
 		public string GetStringExtra (string name) => extras.GetString (name);
