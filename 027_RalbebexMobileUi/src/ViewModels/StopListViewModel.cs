@@ -263,7 +263,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected void RouteChanged()
         {
-            ResetItems();
+            // The update brings stops the list does not hold yet, so the list is loaded again.
+            ResetItems(true);
 
             UpdateBindings();
 

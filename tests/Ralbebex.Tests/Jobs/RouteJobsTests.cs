@@ -139,6 +139,26 @@ namespace Ralbebex.Tests.Jobs
         }
     }
 
+    public class TransferStopsTests
+    {
+        [Fact]
+        public void StopsBeamedOverNfcLeaveTheFirstRouteAndJoinTheSecond()
+        {
+            const string Settings = "appMode=\"T2020\" routeentryoption=\"1\" transferStops=\"1\"";
+            var beam = Path.Combine(Directory.CreateTempSubdirectory("nfc").FullName, "stops.ndef");
+
+            var (first, firstSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap 3:check\ntap More\npick 5\nwait 1\nnfc {beam}\nanswer Yes\nwait 2\nshow",
+                DemoDriver.Vehicles, PricedStop.Route("Harbor Cafe", "Dock Diner"), "19696919t2020", "<nfc>on</nfc>");
+            var (second, secondSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap More\npick 3\nwait 1\nnfc {beam}\nanswer OK\nwait 2\nanswer OK\nwait 2\nshow",
+                DemoDriver.Vehicles, route: "19696919t2020", device: "<nfc>on</nfc>");
+
+            Assert.Matches(@"(?m)^3\. Dock Diner \| TROUT", DemoDriver.Last(first));
+            Assert.Contains("<MLW Cmd=\"311\"", firstSent);
+            Assert.Matches(@"(?m)^4\. Dock Diner \| OnTrip", DemoDriver.Last(second));
+            Assert.Contains("<MLW Cmd=\"310\"", secondSent);
+        }
+    }
+
     public class StopReasonTests
     {
         [Fact]
