@@ -566,7 +566,6 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // and not on the original.
             var stop = Route.SelectedStop = Route.SelectedStop.CloneStop(true);
             stop.IsRevisit = true;
-            Routing.SaveStop(stop);
             if (stop.HasJobs)
             {
                 stop.Jobs.ForEach(j =>

@@ -97,7 +97,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             OnPropertyChanged("LoadCartVisible");
 
-            ResetItems();
+            ResetItems(true);
         }
 
         [SubscribesTo("RouteUpdated")]

@@ -121,6 +121,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
         }
+
+        [Fact]
+        public void AMissedStopIsRevisitedAsAPendingCopyWithItsJobPendingAgain()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" erv=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Missed\nanswer Yes\nwait 1\ntap 1:Revisit\nwait 1\npick 2\nwait 2\nshow");
+
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed[\s\S]*^3\. Corner Market.* \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"48\".*<Job Action=\"Add\"[^>]* JobId=\"J1\"[^>]* Status=\"1\"><Item [^>]*Status=\"1\"", sent);
+        }
     }
 
     public class GroupStopsTests
