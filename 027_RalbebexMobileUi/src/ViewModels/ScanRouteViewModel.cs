@@ -175,9 +175,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
         
         /// <summary>
-        /// Swaps the Sequence of the job with its neighbour, then moves the row. Sequence is kept
-        /// equal to the list index, which BuildSwipeButtonList and the MoveUp/MoveDown enabled
-        /// checks rely on. Example: moving index 2 up swaps sequences 2 and 1 and moves row 2 to 1.
+        /// Swaps the Sequence of the job with its neighbour, puts the jobs in Sequence order (the
+        /// order that validate and submit send and the reloaded list shows), then moves the row.
+        /// Sequence is kept equal to the list index, which BuildSwipeButtonList and the
+        /// MoveUp/MoveDown enabled checks rely on. Example: moving index 2 up swaps sequences 2 and 1
+        /// and moves row 2 to 1.
         /// </summary>
         private void MoveJob(ScanRouteJobTierModel model, MoveDirection direction)
         {
@@ -198,6 +200,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     int seq = job1.Sequence;
                     job1.Sequence = job2.Sequence;
                     job2.Sequence = seq;
+                    jobs.Sort((j1, j2) => j1.Sequence.CompareTo(j2.Sequence));
                     // Both jobs are persisted off the UI thread. The in-memory order and the list
                     // update happen immediately, without waiting for the saves.
                     Task.Run(() =>

@@ -87,12 +87,14 @@ namespace Ralbebex.Tests.Jobs
     public class ScanRouteTests
     {
         [Fact]
-        public void ScannedJobsAreValidatedAndSubmittedAndTheRouteComes()
+        public void ScannedJobsAreValidatedAndSubmittedInTheOrderSetAndTheRouteComes()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
-                "pick 1\nscan J1\nscan J2\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\nscan J1\nscan J2\ntap 2:MOVE UP\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
 
-            Assert.Matches(@"(?m)^2\. J2 \| Validated", output);
+            // J2, moved up, keeps its place after the validation and goes first in both requests.
+            Assert.Matches(@"(?m)^1\. J2 \| Validated", output);
+            Assert.Matches("<MLW Cmd=\"201\".*<Job Key=\"J2\" /><Job Key=\"J1\" />[\\s\\S]*<MLW Cmd=\"200\".*<Job Key=\"J2\" /><Job Key=\"J1\" />", sent);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
         }
     }
