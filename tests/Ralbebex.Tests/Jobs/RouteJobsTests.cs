@@ -89,12 +89,14 @@ namespace Ralbebex.Tests.Jobs
     public class ScanRouteTests
     {
         [Fact]
-        public void ScannedJobsAreValidatedAndSubmittedAndTheRouteComes()
+        public void ScannedJobsAreValidatedAndSubmittedInTheOrderSetAndTheRouteComes()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
-                "pick 1\nscan J1\nscan J2\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\nscan J1\nscan J2\ntap 2:MOVE UP\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
 
-            Assert.Matches(@"(?m)^2\. J2 \| Validated", output);
+            // J2, moved up, keeps its place after the validation and goes first in both requests.
+            Assert.Matches(@"(?m)^1\. J2 \| Validated", output);
+            Assert.Matches("<MLW Cmd=\"201\".*<Job Key=\"J2\" /><Job Key=\"J1\" />[\\s\\S]*<MLW Cmd=\"200\".*<Job Key=\"J2\" /><Job Key=\"J1\" />", sent);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
         }
     }
@@ -122,6 +124,16 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
+        }
+
+        [Fact]
+        public void AMissedStopIsRevisitedAsAPendingCopyWithItsJobPendingAgain()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" erv=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Missed\nanswer Yes\nwait 1\ntap 1:Revisit\nwait 1\npick 2\nwait 2\nshow");
+
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed[\s\S]*^3\. Corner Market.* \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"48\".*<Job Action=\"Add\"[^>]* JobId=\"J1\"[^>]* Status=\"1\"><Item [^>]*Status=\"1\"", sent);
         }
 
         [Fact]
