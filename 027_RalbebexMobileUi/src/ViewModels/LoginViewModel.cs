@@ -707,6 +707,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                     Config.DeviceInfo.DriverPassword = value;
                     OnPropertyChanged("Password");
+                    ClearErrors();
                 }
             }
         }
@@ -797,6 +798,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                 if (!string.IsNullOrEmpty(DriverId))
                 {
+                    driverIdIsValid = !Config.IsDemoMode; // a live ID is checked by the server
                     //For Demo Mode, the driver id is hard coded with DEMOPREFIX
                     if (Config.IsDemoMode)
                     {

@@ -33,7 +33,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             get => "VehicleValidation_VehicleIdLabel";
         }
 
-        public string VehicleId { get; set; }
+        public string VehicleId
+        {
+            get => vehicleId;
+            set
+            {
+                vehicleId = value;
+                ClearErrors();
+            }
+        }
+        private string vehicleId;
 
         public string VehicleIdPlaceholder
         {

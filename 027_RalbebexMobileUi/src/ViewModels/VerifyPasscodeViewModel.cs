@@ -41,7 +41,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         public string FormattedPhoneNumber { get; set; }
 
-        public string Passcode { get; set; }
+        public string Passcode
+        {
+            get => passcode;
+            set
+            {
+                passcode = value;
+                Validate();
+            }
+        }
+        private string passcode;
 
         public Command SubmitButtonCommand
         {

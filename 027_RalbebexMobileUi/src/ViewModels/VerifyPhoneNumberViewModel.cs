@@ -55,7 +55,16 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// <summary>
         /// The PhoneNumber number.
         /// </summary>
-        public string PhoneNumber { get; set; }
+        public string PhoneNumber
+        {
+            get => phoneNumber;
+            set
+            {
+                phoneNumber = value;
+                ClearErrors();
+            }
+        }
+        private string phoneNumber;
 
         /// <summary>
         /// The formatted phone number.

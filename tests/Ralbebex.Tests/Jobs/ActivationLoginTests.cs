@@ -101,10 +101,12 @@ namespace Ralbebex.Tests.Jobs
             Serve("MasterData.xml", "<MasterData><DataSet Name=\"CannedMessages\"><Item message=\"On my way\" /></DataSet></MasterData>");
             Serve("passcode.txt", "123456");
 
-            var activation = Run(Activate + "?^1\\. Verify phone number\npick 1\ntap United States\npick 12\ntype + 6502530000\ntap Submit\n"
-                + "?passcode sent\ntype Enter the passcode sent to +1 650-253-0000 999999\ntap Submit\n?Passcode mismatched\nanswer OK\n"
+            var activation = Run(Activate + "?^1\\. Verify phone number\npick 1\ntap Submit\n?Enter phone number\ntap United States\npick 12\ntype + 6502530000\ntap Submit\n"
+                + "?passcode sent\ntap Submit\n?Enter passcode\ntype Enter the passcode sent to +1 650-253-0000 999999\ntap Submit\n?Passcode mismatched\nanswer OK\n"
                 + "type Enter the passcode sent to +1 650-253-0000 123456\ntap Submit\n?^1\\. Login\n");
 
+            Assert.Contains("Enter phone number", activation);
+            Assert.Contains("Enter passcode", activation);
             Assert.Contains("Passcode mismatched", activation);
             Assert.Matches(@"\|123456789\|DELIVERY\|.*\|\+16502530000\|", Saved("activation.txt"));
             Assert.Contains("phoneNumberRequired=\"1\"", Saved("AdminConfig.xml"));
@@ -121,12 +123,15 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void LiveLoginTakesOnlyTheDriversPasswordAndLogsOut()
         {
-            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" loginauth=\"1\" />");
+            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" loginauth=\"1\" loginpasswordminlength=\"6\" />");
             Serve("passwords.txt", "42 secret1\n");
 
-            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password wrong\ntap Login\n?Password invalid\nanswer OK\n"
-                + "type Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
+            var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password abc\ntap Login\n?needs at least 6 characters\n"
+                + "type Password wrong1\ntap Login\n?Password invalid\nanswer OK\ntype Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
+            Assert.Contains("needs at least 6 characters", output);
+            // The short password is refused on the device: only the two others are posted.
+            Assert.Equal(2, Regex.Matches(serverLog.ToString(), "<MLW Cmd=\"1\"").Count);
             Assert.Contains("Password invalid", output);
             Assert.Matches(@"(?m)^5\. Logout Logout: 42", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));

@@ -82,6 +82,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
         }
+
+        [Fact]
+        public void AnEmptyVehicleIdIsRefusedAndTheRoutesTruckThenOpensTheStops()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" validateVehicle=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Submit\nwait 2\ntype Vehicle ID TRK1\ntap Submit\nwait 2\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml")).Replace("DId=\"demo\"", "DId=\"demo\" TruckId=\"TRK1\"")));
+
+            Assert.Contains("Enter vehicle ID", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| PENDING", DemoDriver.Last(output));
+        }
     }
 
     public class ScanRouteTests
