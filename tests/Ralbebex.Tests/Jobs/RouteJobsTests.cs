@@ -71,13 +71,15 @@ namespace Ralbebex.Tests.Jobs
     public class VehicleTests
     {
         [Fact]
-        public void InTheTwentyTwentyModeTheVehicleIsChosenThenChanged()
+        public void InTheTwentyTwentyModeTheVehicleAndTripDateAreChosenThenTheVehicleChanged()
         {
+            var day = DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd");
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" tripdate=\"true\"",
-                "pick 1\npick 1\ntap Done\npick 1\ntap Done\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
+                $"pick 1\npick 1\ntap Done\npick 1\ntap Done\ntype Trip date page {day}\ntap Done\nanswer OK\ntap More\npick 4\npick 2\ntap Done\nshow", DemoDriver.Vehicles);
 
             Assert.Contains("== Vehicle select ==", output);
-            Assert.Contains("== Trip date page ==", output);
+            Assert.Matches($@"== Trip date page ==\r?\nTrip date page\r?\n<date: {day}>", output);
+            Assert.Matches($"<MLW Cmd=\"2\"[^>]* TripDate=\"{day}\"", sent);
             Assert.Contains("== Vehicle change ==", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
@@ -132,6 +134,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^3\. Bob Shop \| PENDING", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"48\"", sent);
         }
+
+        [Fact]
+        public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+                demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
+                    + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
+
+            Assert.Matches(@"== Route summary ==\s+Route: R100\s+\[ADR\]", output);
+            Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
+        }
     }
 
     public class GroupStopsTests
@@ -147,6 +160,26 @@ namespace Ralbebex.Tests.Jobs
             // The stops have no contacts; J2 leaves Corner Market for a stop at Harbor Cafe.
             Assert.Matches(@"(?m)^2\. Corner Market \| PENDING[\s\S]*^4\. Harbor Cafe \| PENDING", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"33\"[^>]* FCode=\"1\"", sent);
+        }
+    }
+
+    public class TransferStopsTests
+    {
+        [Fact]
+        public void StopsBeamedOverNfcLeaveTheFirstRouteAndJoinTheSecond()
+        {
+            const string Settings = "appMode=\"T2020\" routeentryoption=\"1\" transferStops=\"1\"";
+            var beam = Path.Combine(Directory.CreateTempSubdirectory("nfc").FullName, "stops.ndef");
+
+            var (first, firstSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap 3:check\ntap More\npick 5\nwait 1\nnfc {beam}\nanswer Yes\nwait 2\nshow",
+                DemoDriver.Vehicles, PricedStop.Route("Harbor Cafe", "Dock Diner"), "19696919t2020", "<nfc>on</nfc>");
+            var (second, secondSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap More\npick 3\nwait 1\nnfc {beam}\nanswer OK\nwait 2\nanswer OK\nwait 2\nshow",
+                DemoDriver.Vehicles, route: "19696919t2020", device: "<nfc>on</nfc>");
+
+            Assert.Matches(@"(?m)^3\. Dock Diner \| TROUT", DemoDriver.Last(first));
+            Assert.Contains("<MLW Cmd=\"311\"", firstSent);
+            Assert.Matches(@"(?m)^4\. Dock Diner \| OnTrip", DemoDriver.Last(second));
+            Assert.Contains("<MLW Cmd=\"310\"", secondSent);
         }
     }
 
@@ -188,14 +221,17 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
-        public void AMissedStopIsVoidedWithAReasonAndOpenAgain()
+        public void AStopMissedWithItsReasonIsVoidedWithAnotherAndOpenAgain()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" missop=\"3\" enablevoidstops=\"1\"",
-                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
-                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" /></Reasons>", route: "19696919t2020");
+                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" />"
+                + "<Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>", route: "19696919t2020");
 
+            Assert.Matches(@"(?m)^1\. Shop closed\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^1\. Wrong stop\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| PENDING", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\" ReasonId=\"R9\"", sent);
             Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
         }
     }
@@ -216,6 +252,20 @@ namespace Ralbebex.Tests.Jobs
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
+        }
+    }
+
+    public class MissFormTests
+    {
+        [Fact]
+        public void AMissShowsTheStopsMissFormAndSendsItsValueWithTheMiss()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\"", DeviceRoute.StartTrip + "tap 1:Missed\nanswer Yes\nwait 1\ntype Why Shop closed\ntap Submit\nwait 1\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(Forms.Field(1, "Why", "TEXT", "/")).Replace("On_Complete", "On_Miss")));
+
+            Assert.Contains("== Delivery check ==", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\"><FieldData [^>]*><Field FId=\"1\"[^>]* Value=\"Shop closed\"", sent);
         }
     }
 
