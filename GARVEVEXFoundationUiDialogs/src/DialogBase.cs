@@ -15,6 +15,8 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
     public abstract class DialogBase
     {
         public static bool ToneEnabled { get; set; }
+        /// <summary>Plays the bad beep; the platform's dialog registrar sets it to its tone service.</summary>
+        public static Action BadBeep { get; set; }
 
         private string okText;
         private string cancelText;
@@ -44,6 +46,8 @@ namespace GARVEVEX.Foundation.Ui.Dialogs
         public virtual void Show()
         {
             PreShow();
+            if (PlayBadBeep && ToneEnabled)
+                BadBeep?.Invoke();
             DialogService.Show(this);
         }
 

@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using Android.App;
 using GARVEVEX.Foundation.AcrExt.UserDialogs;
 using GARVEVEX.Foundation.AcrExt.UserDialogs.Droid;
+using GARVEVEX.Foundation.Core.Droid.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
 using GARVEVEX.Foundation.Ui.Dialogs.XamForms;
 
@@ -9,7 +10,8 @@ namespace GARVEVEX.Foundation.Ui.Dialogs.Droid
 {
     /// <summary>
     /// Registers the dialog services on Android: the Xamarin.Forms dialogs and busy indicator,
-    /// the user dialogs they show through, and the extended (native) dialogs.
+    /// the user dialogs they show through, the extended (native) dialogs, and the bad beep of an
+    /// alert through the tone service.
     /// </summary>
     public static class DroidDialogRegistrar
     {
@@ -25,6 +27,7 @@ namespace GARVEVEX.Foundation.Ui.Dialogs.Droid
             XamDialogRegistrar.RegisterXamServices();
             Resolver.RegisterSingleton<IUserDialogs>(UserDialogs.Instance);
             Resolver.RegisterSingleton<IExtUserDialogService, ExtUserDialogService>();
+            DialogBase.BadBeep = () => Resolver.Resolve<IDroidToneService>().BadBeep();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): android.media SoundPool and ToneGenerator; the machine has no speaker, so sounds load and play silently.
+// Stand-in for the Android runtime (Mono.Android): android.media SoundPool and ToneGenerator; the machine has no speaker, so sounds load and play silently (with HOST_TRACE set, each tone the tone generator plays is written to standard error).
 using Android.Content;
 
 namespace Android.Media
@@ -37,6 +37,11 @@ namespace Android.Media
 		{
 		}
 
-		public bool StartTone (Tone toneType, int durationMs) => true;
+		public bool StartTone (Tone toneType, int durationMs)
+		{
+			if (System.Environment.GetEnvironmentVariable ("HOST_TRACE") != null)
+				System.Console.Error.WriteLine ($"TONE: {toneType} {durationMs} ms");
+			return true;
+		}
 	}
 }

@@ -195,12 +195,15 @@ namespace Ralbebex.Tests.Jobs
     public class ConfirmLoadTests
     {
         [Fact]
-        public void TheStartDepotsLoadIsConfirmedByScansAndSent()
+        public void TheStartDepotsLoadIsConfirmedByScansAndSentAndARepeatedScanIsRefusedWithTheBadBeep()
         {
-            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 9999\nwait 1\nshow\n"
-                + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra, PricedStop.Barcode, "19696919t2020");
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 0100\nanswer OK\nscan 9999\nwait 1\nshow\n"
+                + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra, PricedStop.Barcode, "19696919t2020", trace: true);
 
             Assert.Matches(@"== Confirm load ==[^=]*Successfully\s+1\s+Unsuccessfully\s+1", output);
+            // The alert of the repeated scan plays the bad beep, as the unknown barcode does.
+            Assert.Contains("Already scanned: 0100", output);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "(?m)^TONE: PropNack").Count);
             Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
             Assert.Matches(@"(?m)^1\. Depot: Central Depot, STARTDEPOT \| Complete", DemoDriver.Last(output));
         }

@@ -21,7 +21,7 @@ namespace Ralbebex.Tests.Start
             return Path.Combine(root.FullName, "stubs", "AndroidHost", "bin", configuration, bin.Name, "AndroidHost.dll");
         }
 
-        internal static (int ExitCode, string Output) Run(string dataFolder, string commands)
+        internal static (int ExitCode, string Output) Run(string dataFolder, string commands, bool trace = false)
         {
             var start = new ProcessStartInfo("dotnet")
             {
@@ -32,6 +32,8 @@ namespace Ralbebex.Tests.Start
             };
             start.ArgumentList.Add(Host());
             start.ArgumentList.Add(dataFolder);
+            if (trace)
+                start.Environment["HOST_TRACE"] = "1"; // the host's trace comes after the screens
             using (var host = Process.Start(start))
             {
                 host.StandardInput.Write(commands);
