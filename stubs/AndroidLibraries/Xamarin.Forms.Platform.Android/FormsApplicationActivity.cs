@@ -1,8 +1,9 @@
-// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing, a web view's HTML or URL loaded); page alerts and action sheets become AlertDialogs.
+// Stand-in for Xamarin.Forms.Platform.Android: FormsApplicationActivity runs the Forms Application with the activity's lifecycle, as the platform puts each element on screen (enabled, the page in front appearing, a web view's HTML or URL loaded, its scripts run by no engine); page alerts and action sheets become AlertDialogs.
 using System;
 using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -51,8 +52,12 @@ namespace Xamarin.Forms.Platform.Android
 			if (element is WebView web) {
 				web.PropertyChanged -= SourceChanged; // an element is shown again with its parent
 				web.PropertyChanged += SourceChanged;
+				((IWebViewController) web).EvaluateJavaScriptRequested -= Evaluate;
+				((IWebViewController) web).EvaluateJavaScriptRequested += Evaluate;
 				if (web.Source is UrlWebViewSource url && !Pages.TryGetValue (web, out _))
 					Load (web, url.Url);
+				if (web.Source is HtmlWebViewSource && !Loaded.TryGetValue (web, out _))
+					SourceChanged (web, new System.ComponentModel.PropertyChangedEventArgs (nameof (WebView.Source))); // its HTML, set before it showed, loads now
 			}
 			foreach (var child in ((IElementController) element).LogicalChildren)
 				Show (child);
@@ -68,12 +73,24 @@ namespace Xamarin.Forms.Platform.Android
 				Load (web, url.Url);
 			if (!(web.Source is HtmlWebViewSource html))
 				return;
+			Loaded.AddOrUpdate (web, html);
 			(web.GetType ().GetProperty ("FinalHtml")?.GetValue (web) as Action<string>)?.Invoke (html.Html);
 			((IWebViewController) web).SendNavigated (new WebNavigatedEventArgs (WebNavigationEvent.NewPage, html, html.BaseUrl, WebNavigationResult.Success));
 		}
 
 		/// <summary>The HTML of the page each web view has loaded from a URL.</summary>
 		public static readonly ConditionalWeakTable<WebView, string> Pages = new ConditionalWeakTable<WebView, string> ();
+
+		/// <summary>The HTML source each web view has loaded.</summary>
+		static readonly ConditionalWeakTable<WebView, HtmlWebViewSource> Loaded = new ConditionalWeakTable<WebView, HtmlWebViewSource> ();
+
+		/// <summary>No script engine runs the page: a script the app evaluates on it gives no result (with HOST_TRACE set it is written to standard error).</summary>
+		static Task<string> Evaluate (string script)
+		{
+			if (Environment.GetEnvironmentVariable ("HOST_TRACE") != null)
+				Console.Error.WriteLine ("SCRIPT: " + script);
+			return Task.FromResult<string> (null);
+		}
 
 		/// <summary>The web view goes to the address, as a tap on a link does: the app hears Navigating first and may cancel it.</summary>
 		public static void Navigate (WebView web, string url)

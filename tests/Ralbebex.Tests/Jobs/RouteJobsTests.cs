@@ -125,6 +125,19 @@ namespace Ralbebex.Tests.Jobs
         }
     }
 
+    public class MapTests
+    {
+        [Fact]
+        public void TheMapIsHandedTheStopsWithTheirPositionsAndActualFocusesTheCurrentStop()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\ntap Map page\nwait 1\ntap Actual\nwait 1", trace: true);
+
+            Assert.Matches("(?m)^SCRIPT: setData\\(\\[\\{[^}]*\"name\":\"Corner Market\",\"lat\":40.7306,\"lon\":-73.9866,\"status\":\"pending\"\\},"
+                + "\\{[^}]*\"name\":\"Harbor Cafe\",\"lat\":40.7033,\"lon\":-74.0170,\"status\":\"enroute\"\\}\\]", output);
+            Assert.Contains("SCRIPT: focus(40.7033,-74.0170)", output);
+        }
+    }
+
     public class GroupStopsTests
     {
         [Fact]
