@@ -97,7 +97,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             OnPropertyChanged("LoadCartVisible");
 
-            ResetItems();
+            ResetItems(true);
         }
 
         [SubscribesTo("RouteUpdated")]
@@ -263,7 +263,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         protected void RouteChanged()
         {
-            ResetItems();
+            // The update brings stops the list does not hold yet, so the list is loaded again.
+            ResetItems(true);
 
             UpdateBindings();
 
