@@ -20,7 +20,7 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "")
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "", bool trace = false)
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
             File.WriteAllText(Path.Combine(data, "device.xml"), "<device>" + device + "</device>");
@@ -34,7 +34,7 @@ namespace Ralbebex.Tests.Jobs
                 + "<Cfg Ver=\"1\" TStamp=\"2024-01-02T06:00:00\" " + settings + " />" + extra + "</wGlnResponse>");
             demoFiles?.Invoke(demo);
 
-            var (exitCode, output) = StartTests.Run(data, Login + commands + "\nquit\n");
+            var (exitCode, output) = StartTests.Run(data, Login + commands + "\nquit\n", trace);
 
             Assert.True(exitCode == 0, output);
             var sent = string.Concat(Directory.GetFiles(Path.Combine(data, "external", "Log"), "*.txt", SearchOption.AllDirectories).Select(File.ReadAllText));
@@ -84,17 +84,30 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"303\"", sent);
         }
+
+        [Fact]
+        public void AnEmptyVehicleIdIsRefusedAndTheRoutesTruckThenOpensTheStops()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" validateVehicle=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Submit\nwait 2\ntype Vehicle ID TRK1\ntap Submit\nwait 2\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "Route.xml"), File.ReadAllText(Path.Combine(demo, "Route.xml")).Replace("DId=\"demo\"", "DId=\"demo\" TruckId=\"TRK1\"")));
+
+            Assert.Contains("Enter vehicle ID", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| Pending", DemoDriver.Last(output));
+        }
     }
 
     public class ScanRouteTests
     {
         [Fact]
-        public void ScannedJobsAreValidatedAndSubmittedAndTheRouteComes()
+        public void ScannedJobsAreValidatedAndSubmittedInTheOrderSetAndTheRouteComes()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
-                "pick 1\nscan J1\nscan J2\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\nscan J1\nscan J2\ntap 2:Move up\ntap Validate jobs\ntap Done\nscan TRK1\ntap Submit\nanswer Yes\nanswer OK\nshow");
 
-            Assert.Matches(@"(?m)^2\. J2 \| Validated", output);
+            // J2, moved up, keeps its place after the validation and goes first in both requests.
+            Assert.Matches(@"(?m)^1\. J2 \| Validated", output);
+            Assert.Matches("<MLW Cmd=\"201\".*<Job Key=\"J2\" /><Job Key=\"J1\" />[\\s\\S]*<MLW Cmd=\"200\".*<Job Key=\"J2\" /><Job Key=\"J1\" />", sent);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
         }
     }
@@ -125,14 +138,37 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void AMissedStopIsRevisitedAsAPendingCopyWithItsJobPendingAgain()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" erv=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Missed\nanswer Yes\nwait 1\ntap 1:Revisit\nwait 1\npick 2\nwait 2\nshow");
+
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed[\s\S]*^3\. Corner Market.* \| Pending", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"48\".*<Job Action=\"Add\"[^>]* JobId=\"J1\"[^>]* Status=\"1\"><Item [^>]*Status=\"1\"", sent);
+        }
+
+        [Fact]
         public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap More\npick 3\ntap ADR\nshow",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
                 demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
                     + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
 
             Assert.Matches(@"== Route summary ==\s+Route: R100\s+\[ADR\]", output);
             Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
+        }
+    }
+
+    public class MapTests
+    {
+        [Fact]
+        public void TheMapIsHandedTheStopsWithTheirPositionsAndActualFocusesTheCurrentStop()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\ntap Map page\nwait 1\ntap Actual\nwait 1", trace: true);
+
+            Assert.Matches("(?m)^SCRIPT: setData\\(\\[\\{[^}]*\"name\":\"Corner Market\",\"lat\":40.7306,\"lon\":-73.9866,\"status\":\"pending\"\\},"
+                + "\\{[^}]*\"name\":\"Harbor Cafe\",\"lat\":40.7033,\"lon\":-74.0170,\"status\":\"enroute\"\\}\\]", output);
+            Assert.Contains("SCRIPT: focus(40.7033,-74.0170)", output);
         }
     }
 
@@ -149,6 +185,26 @@ namespace Ralbebex.Tests.Jobs
             // The stops have no contacts; J2 leaves Corner Market for a stop at Harbor Cafe.
             Assert.Matches(@"(?m)^2\. Corner Market \| Pending[\s\S]*^4\. Harbor Cafe \| Pending", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"33\"[^>]* FCode=\"1\"", sent);
+        }
+    }
+
+    public class TransferStopsTests
+    {
+        [Fact]
+        public void StopsBeamedOverNfcLeaveTheFirstRouteAndJoinTheSecond()
+        {
+            const string Settings = "appMode=\"T2020\" routeentryoption=\"1\" transferStops=\"1\"";
+            var beam = Path.Combine(Directory.CreateTempSubdirectory("nfc").FullName, "stops.ndef");
+
+            var (first, firstSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap 3:check\ntap More\npick 5\nwait 1\nnfc {beam}\nanswer Yes\nwait 2\nshow",
+                DemoDriver.Vehicles, PricedStop.Route("Harbor Cafe", "Dock Diner"), "19696919t2020", "<nfc>on</nfc>");
+            var (second, secondSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap More\npick 3\nwait 1\nnfc {beam}\nanswer OK\nwait 2\nanswer OK\nwait 2\nshow",
+                DemoDriver.Vehicles, route: "19696919t2020", device: "<nfc>on</nfc>");
+
+            Assert.Matches(@"(?m)^3\. Dock Diner \| TROUT", DemoDriver.Last(first));
+            Assert.Contains("<MLW Cmd=\"311\"", firstSent);
+            Assert.Matches(@"(?m)^4\. Dock Diner \| OnTrip", DemoDriver.Last(second));
+            Assert.Contains("<MLW Cmd=\"310\"", secondSent);
         }
     }
 
@@ -190,14 +246,17 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
-        public void AMissedStopIsVoidedWithAReasonAndOpenAgain()
+        public void AStopMissedWithItsReasonIsVoidedWithAnotherAndOpenAgain()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" missop=\"3\" enablevoidstops=\"1\"",
-                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
-                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" /></Reasons>", route: "19696919t2020");
+                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\ntap 2:VOID\nanswer Yes\nwait 1\nshow\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R3\" ReasonCategoryId=\"4\" Code=\"WRONG\" Label=\"Wrong stop\" />"
+                + "<Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>", route: "19696919t2020");
 
+            Assert.Matches(@"(?m)^1\. Shop closed\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^1\. Wrong stop\s+\[Find\]\s+\[Done\]", output);
             Assert.Matches(@"(?m)^2\. Corner Market \| Pending", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\" ReasonId=\"R9\"", sent);
             Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
         }
     }
@@ -218,6 +277,20 @@ namespace Ralbebex.Tests.Jobs
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
+        }
+    }
+
+    public class MissFormTests
+    {
+        [Fact]
+        public void AMissShowsTheStopsMissFormAndSendsItsValueWithTheMiss()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\"", DeviceRoute.StartTrip + "tap 1:Missed\nanswer Yes\nwait 1\ntype Why Shop closed\ntap Submit\nwait 1\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(Forms.Field(1, "Why", "TEXT", "/")).Replace("On_Complete", "On_Miss")));
+
+            Assert.Contains("== Delivery check ==", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| Missed", DemoDriver.Last(output));
+            Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\"><FieldData [^>]*><Field FId=\"1\"[^>]* Value=\"Shop closed\"", sent);
         }
     }
 
