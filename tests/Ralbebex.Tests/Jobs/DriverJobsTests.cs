@@ -18,8 +18,8 @@ namespace Ralbebex.Tests.Jobs
         public void TheStartAndEndReadingsGoWithTheTripAndALowerEndReadingIsRefused()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" odometer=\"110\" missop=\"3\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
-                + "tap End trip\nanswer Yes\ntype Enter 1100\nanswer OK\ntype Enter 1250\nwait 1");
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter the odometer 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
+                + "tap End trip\nanswer Yes\ntype Enter the odometer 1100\nanswer OK\ntype Enter the odometer 1250\nwait 1");
 
             Assert.Contains("The value must be 1200 or more.", output);
             Assert.Matches("<MLW Cmd=\"11\"[^>]* Odometer=\"1200\"", sent);

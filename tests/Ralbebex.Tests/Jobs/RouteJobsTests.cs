@@ -164,7 +164,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void TheMapIsHandedTheStopsWithTheirPositionsAndActualFocusesTheCurrentStop()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\ntap Map page\nwait 1\ntap Actual\nwait 1", trace: true);
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\ntap Map\nwait 1\ntap Actual\nwait 1", trace: true);
 
             Assert.Matches("(?m)^SCRIPT: setData\\(\\[\\{[^}]*\"name\":\"Corner Market\",\"lat\":40.7306,\"lon\":-73.9866,\"status\":\"pending\"\\},"
                 + "\\{[^}]*\"name\":\"Harbor Cafe\",\"lat\":40.7033,\"lon\":-74.0170,\"status\":\"enroute\"\\}\\]", output);

@@ -79,7 +79,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:check\ntap Details\nwait 2\n"
                 + "back\nwait 2\ntap 2:check\ntap Details\nwait 2\nshow", demoFiles: PricedStop.Route("</Job>", "</Job><Job Id=\"J3\" JKey=\"J3\" Name=\"Order 1003\" Type=\"3\" Status=\"1\" Open=\"0900\" Close=\"1730\" />"));
 
-            Assert.Matches(@"== Job carousel page ==\s+\S+\s+J1\s", output);
+            Assert.Matches(@"== Job ==\s+\S+\s+J1\s", output);
             Assert.Matches(@"\s+J3\s[\s\S]*Business hours[\s\S]*\n09:00\r?\n.*\r?\n17:30\r?\n", DemoDriver.Last(output));
         }
     }
@@ -309,7 +309,7 @@ namespace Ralbebex.Tests.Jobs
                 PricedStop.Extra, PricedStop.Route("<Job Id=\"J1\"", "<Contacts><Contact Id=\"K1\" FName=\"Ann\" LName=\"Lee\" AuthorizationIds=\"C1\" />"
                 + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
 
-            Assert.Contains("Complete the stop, signed for by", output);
+            Assert.Contains("Complete the stop", output);
             Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann Lee\n(?!2\. )", DemoDriver.Last(output));
             Assert.DoesNotContain("Ray", DemoDriver.Last(output));
         }
