@@ -201,9 +201,9 @@ namespace Ralbebex.Tests.Jobs
             var (second, secondSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap More\npick 3\nwait 1\nnfc {beam}\nanswer OK\nwait 2\nanswer OK\nwait 2\nshow",
                 DemoDriver.Vehicles, route: "19696919t2020", device: "<nfc>on</nfc>");
 
-            Assert.Matches(@"(?m)^3\. Dock Diner \| TROUT", DemoDriver.Last(first));
+            Assert.Matches(@"(?m)^3\. Dock Diner \| Transferred out", DemoDriver.Last(first));
             Assert.Contains("<MLW Cmd=\"311\"", firstSent);
-            Assert.Matches(@"(?m)^4\. Dock Diner \| OnTrip", DemoDriver.Last(second));
+            Assert.Matches(@"(?m)^4\. Dock Diner \| On trip", DemoDriver.Last(second));
             Assert.Contains("<MLW Cmd=\"310\"", secondSent);
         }
     }
