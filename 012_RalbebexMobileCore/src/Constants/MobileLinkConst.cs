@@ -9,6 +9,7 @@ namespace Ralbebex.Mobile.Core.Constants
         CUSTOMER_STOP_FINALIZED = 1,
         StopCompleted = CUSTOMER_STOP_FINALIZED,
         CUSTOMER_STOP_FINALIZED_WITH_ROUTE = 2,
+        BroadcastStopIntentAction = CUSTOMER_STOP_FINALIZED_WITH_ROUTE,
         CUSTOMER_STOP_ARRIVE = 3,
         StopArrived = CUSTOMER_STOP_ARRIVE,
         CUSTOMER_PAYMENT_COMPLETED = 4,
@@ -17,8 +18,6 @@ namespace Ralbebex.Mobile.Core.Constants
         DepotArrived = DEPOT_ARRIVE,
         DEPOT_FINALIZED = 6,
         DepotCompleted = DEPOT_FINALIZED,
-        // Values that only callers name.
-        BroadcastStopIntentAction = 7,
     }
 
     public static class MobileLinkConst

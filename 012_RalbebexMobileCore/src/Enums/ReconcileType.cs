@@ -19,6 +19,8 @@ namespace Ralbebex.Mobile.Core.Enums
 		ReconcileArrive = Arrive,
 		ArrivalReconcile = Arrive,
 		DepotArrive = Arrive,
+		End = Arrive,
+		SERECV = Arrive,
         [XmlEnum("2")]
 		Depart = 2,
 		RECONCILEDEPART = Depart,
@@ -26,15 +28,13 @@ namespace Ralbebex.Mobile.Core.Enums
 		Departure = Depart,
 		DepartureReconcile = Depart,
 		DepotDepart = Depart,
+		Start = Depart,
         [XmlEnum("3")]
 		Undefined = 3,
 		UNDEFINED = Undefined,
 		// Values that only callers name.
-		Start = 4,
-		End = 5,
 		Swap = 6,
 		Delivery = 7,
 		Convert = 8,
-		SERECV = 9,
     }
 }

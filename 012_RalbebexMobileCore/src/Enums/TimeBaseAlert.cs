@@ -14,17 +14,23 @@ namespace Ralbebex.Mobile.Core.Enums
 		[System.Xml.Serialization.XmlEnumAttribute("1")]
 		OpenClose = 1,
 		TimeWindow = OpenClose,
+		Closed = OpenClose,
+		NoFlexibility = OpenClose,
 		[System.Xml.Serialization.XmlEnumAttribute("2")]
 		EarliestLatest = 2,
+		Late = EarliestLatest,
+		Backwards = EarliestLatest,
 		[System.Xml.Serialization.XmlEnumAttribute("3")]
 		ProjArrDep = 3,
 		Projected = ProjArrDep,
 		ProjectedStop = ProjArrDep,
+		Early = ProjArrDep,
 		[System.Xml.Serialization.XmlEnumAttribute("4")]
 		PlanArrDep = 4,
 		Planned = PlanArrDep,
 		PlannedTime = PlanArrDep,
 		PlannedVsActual = PlanArrDep,
+		NoGeoLocation = PlanArrDep,
 		[System.Xml.Serialization.XmlEnumAttribute("5")]
 		ProjBegComp = 5,
 		[System.Xml.Serialization.XmlEnumAttribute("6")]
@@ -39,12 +45,6 @@ namespace Ralbebex.Mobile.Core.Enums
 		BORDER_BOLD_CHANGE = 13,
 		INLINE = 14,
 		INLINE_BOLD = 15,
-		Late = 16,
-		Closed = 17,
-		Early = 18,
-		NoFlexibility = 19,
-		Backwards = 20,
-		NoGeoLocation = 21,
 		FpTime = 22,
 		PpTime = 23,
 	}

@@ -25,13 +25,13 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
       [XmlEnum("4")]
       SignatureOverride,
       OverrideSignature = SignatureOverride,
+      AcceptedWithNote = SignatureOverride,
 
       [XmlEnum("5")]
       Reject,
       TripRejectStop = Reject,
       // Values that only callers name.
       Accepted = 6,
-      AcceptedWithNote = 7,
       Exception = 8,
    }
 }

@@ -29,10 +29,10 @@ namespace Ralbebex.Mobile.Routing.Model.Enums
       ItemLevel = Item,
       ITEM_SERVICE = Item,
       RL_ItemDetail = Item,
+      Service = Item,
       // Values that only callers name.
       Unknown = 4,
       Undefined = Unknown,
-      Service = 5,
       LEVEL_CARD = 6,
       OnGeoCompleted = 7,
       OnTripComplete = 8,

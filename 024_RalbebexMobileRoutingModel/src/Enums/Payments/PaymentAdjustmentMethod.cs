@@ -23,6 +23,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("1")]
         Flat,
         Value = Flat,
+        GallonsShrOwnrAC = Flat,
         /// <summary>
         /// Something being charged, transacted, or adjusted by a per unit measure; such as mileage.
         /// Possible Usage: mileage, 
@@ -31,6 +32,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         PerUnit,
         Unit = PerUnit,
         UnitOfMeasure = PerUnit,
+        SummaryAC = PerUnit,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total of the entire stop payment: 
         /// stop flat amount plus total of non-tax adjustments and total of tax adjustments.
@@ -39,6 +41,7 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("3")]
         NetAmountDue,
         Total = NetAmountDue,
+        NetDueDuring = NetAmountDue,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total of the entire transaction (commonly a stop): 
         /// stop flat amount plus total of non-tax adjustments only.
@@ -47,17 +50,13 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("4")]
         NetAmountDueNoTax,
         TotalMinusTax = NetAmountDueNoTax,
+        NetDueLater = NetAmountDueNoTax,
         /// <summary>
         /// Indicated that the adjustment calculation amount should be based on the total product config amount.
         /// </summary>
         [XmlEnum("5")]
         ProductTotal,
-        // Values that only callers name.
-        Percent = 6,
+        Percent = ProductTotal,
         CalculatePercentage = Percent,
-        NetDueDuring = 7,
-        NetDueLater = 8,
-        GallonsShrOwnrAC = 9,
-        SummaryAC = 10,
     }
 }

@@ -18,6 +18,6 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         // Values that only callers name.
         PaymentType = 5,
         BatchUnallocated = 6,
-        MultiOrder = 7,
+        MultiOrder = BatchUnallocated,
     }
 }

@@ -37,8 +37,8 @@ namespace Ralbebex.Mobile.Routing.Model.Enums.Payments
         [XmlEnum("6")]
         CreditMemo = 6,
         PaymentMemo = CreditMemo,
+        Charge = CreditMemo,
         // Values that only callers name.
-        Charge = 7,
         AdHoc = 8,
         Delivery = 9,
         ManualEntry = 10,
