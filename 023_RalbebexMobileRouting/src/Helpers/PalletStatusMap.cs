@@ -34,14 +34,14 @@ namespace Ralbebex.Mobile.Routing.Helpers
                     // an Open rollup never downgrades an earlier entry.
                     switch (newStatus)
                     {
-                        case RoutingStatus.Finished:
+                        case RoutingStatus.COMPLETE:
                         case RoutingStatus.Closed:
                             map[surrogate.PalletId] = newStatus;
                             break;
                         case RoutingStatus.SKIP:
                             // Skipped must not overwrite Finished; it may overwrite Skipped or a
                             // missing entry.
-                            if (palletStatus != RoutingStatus.Finished)
+                            if (palletStatus != RoutingStatus.COMPLETE)
                                 map[surrogate.PalletId] = newStatus;
                             break;
                     }

@@ -172,7 +172,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 return false;
             }
 
-            if (status == RoutingStatus.Finished) //for closed items that are reconciled on arrival, they shouldn't be available at depart reconcile or to edit them (departure only reconcile is used when the closer can't reconcile and mark delivered in the field i.e. to do a return)
+            if (status == RoutingStatus.COMPLETE) //for closed items that are reconciled on arrival, they shouldn't be available at depart reconcile or to edit them (departure only reconcile is used when the closer can't reconcile and mark delivered in the field i.e. to do a return)
             {
                 // For a finished departure purpose only an item delivered short, e.g. 3 of 5
                 // pieces, stays open; pallets pass no item and get false.

@@ -1561,7 +1561,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     result = CreateFdForBypassedStop(stop, FormActions.MissedWithoutAttempt);
                     break;
 
-                case RoutingStatus.Break:             // on break:
+                case RoutingStatus.BEGIN:             // on break:
                     result = new List<MessageFieldDatasElement>();
                     // A break sends both begin and break forms.
                     AttachFDForAction(FormActions.Begin, stop, result);

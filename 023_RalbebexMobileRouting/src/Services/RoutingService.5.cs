@@ -241,7 +241,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 stop.GeoStops.ForEach(s => s.SkippedInGeoFence = s.IsInGeoFence);
                 SendDelayRequestForPause(Route, isPaused);
             }
-            else if (stop.Jobs?.Any(j => j.Status == RoutingStatus.InProgress) == false)
+            else if (stop.Jobs?.Any(j => j.Status == RoutingStatus.BEGIN) == false)
             {
                 // With no job in progress the whole stop is marked Delayed or back to Arrive, and
                 // the route-level delay request is sent.
@@ -477,7 +477,7 @@ namespace Ralbebex.Mobile.Routing.Services
             // A null stops list yields an empty set. Null Jobs or Items lists inside it would
             // throw.
             return new HashSet<string>(stops?.SelectMany(s => s.Jobs).SelectMany(j => j.Items)
-                .Where(i => i.Status == RoutingStatus.ExceptionOnStop)
+                .Where(i => i.Status == RoutingStatus.EXCEPTION)
                 .Select(i => i.ItemId).Distinct() ?? Enumerable.Empty<string>());
         }
 
@@ -611,7 +611,7 @@ namespace Ralbebex.Mobile.Routing.Services
                 if (stop.Jobs.All(j => !j.IsReconcileJob))
                 {
                     stop.Jobs
-                        .Where(j => j.Status.IsPending() || j.Status == RoutingStatus.InProgress)
+                        .Where(j => j.Status.IsPending() || j.Status == RoutingStatus.BEGIN)
                         .ForEach(
                     j =>
                     {

@@ -125,7 +125,7 @@ namespace Ralbebex.Mobile.Routing.Services
                             case RoutingStatus.MISSED:
                                 cmd = Commands.ARRIVEGEOSTOP;
                                 break;
-                            case RoutingStatus.INC:
+                            case RoutingStatus.InComplete:
                                 cmd = Commands.INCOMPLETEGEOSTOPWITHFIELDDATA;
                                 break;
                         }

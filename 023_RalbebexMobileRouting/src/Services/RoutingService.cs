@@ -708,7 +708,7 @@ namespace Ralbebex.Mobile.Routing.Services
 					if (mirrorStop.IsStarted)
 					{
 						// Goes from arrived to completed...
-						if (stop.Status == RoutingStatus.Delivered)
+						if (stop.Status == RoutingStatus.COMPLETE)
 						{
 							mirrorStop.Status = stop.Status;
 						}

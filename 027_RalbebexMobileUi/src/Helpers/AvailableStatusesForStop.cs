@@ -297,7 +297,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     }
                     break;
                 case RoutingStatus.ARRIVE:
-                case RoutingStatus.BreakStarted:
+                case RoutingStatus.BEGIN:
                     // Completing an arrived or started break ignores the usual completion rules.
                     AddComplete(true);
                     break;

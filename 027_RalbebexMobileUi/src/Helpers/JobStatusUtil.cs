@@ -138,7 +138,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // Completion runs only once every job in the set is final, or, for a begin,
                     // once every job has its begin message sent. Otherwise the chain ends without
                     // calling completion.
-                    bool allJobsHaveFinalStatus = jobs.All(j => j.HasFinalStatus) || action == RoutingStatus.Entered && jobs.All(j => j.IsBeginMessageAlreadySent);
+                    bool allJobsHaveFinalStatus = jobs.All(j => j.HasFinalStatus) || action == RoutingStatus.BEGIN && jobs.All(j => j.IsBeginMessageAlreadySent);
                     if (allJobsHaveFinalStatus) completion?.Invoke();
                 };
                 // Jobs are statused one at a time: each job's changed or cancelled callback starts
@@ -193,7 +193,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 case RoutingStatus.EXCEPTION:
                     task = ServiceExceptionJob(job);
                     break;
-                case RoutingStatus.Entered:
+                case RoutingStatus.BEGIN:
                     task = ServiceBeginJob(job);
                     break;
                 default:

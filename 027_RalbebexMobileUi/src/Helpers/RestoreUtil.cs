@@ -176,7 +176,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                         // A finished parent job is reopened without touching its other items, so
                         // the restored item is not left under a closed job.
-                        if (item.ParentJob != null && item.ParentJob.Status != RoutingStatus.PENDING && item.ParentJob.Status != RoutingStatus.Active)
+                        if (item.ParentJob != null && item.ParentJob.Status != RoutingStatus.PENDING && item.ParentJob.Status != RoutingStatus.BEGIN)
                         {
                             RestoreJob(item.ParentJob, false, false);
                         }

@@ -39,7 +39,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // Unload cart and paused options appear only when at least one stop on the trip
             // qualifies for them.
             if (!route.ServicedTrip.Stops.Any(s => s.IsUnloadCartMember)) filters.Remove(StopMenuFilter.UnloadCart);
-            if (!route.ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.Suspended)) filters.Remove(StopMenuFilter.PausedStops);
+            if (!route.ServicedTrip.Stops.Any(s => s.Status == RoutingStatus.PAUSED)) filters.Remove(StopMenuFilter.PausedStops);
 
             foreach (var opt in filters)
             {
@@ -127,7 +127,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     FilterCountMap.Increment(StopMenuFilter.UnloadCart);
                 }
 
-                if (stop.Status == RoutingStatus.Suspended)
+                if (stop.Status == RoutingStatus.PAUSED)
                 {
                     FilterCountMap.Increment(StopMenuFilter.PausedStops);
                 }

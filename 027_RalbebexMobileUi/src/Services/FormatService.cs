@@ -307,7 +307,7 @@ namespace Ralbebex.Mobile.Ui.Services
             switch (status)
             {
                 case RoutingStatus.ARRIVE:
-                case RoutingStatus.InProgress:
+                case RoutingStatus.BEGIN:
                     return GetColor("RoutingStatusBox_InProgress_Color");
                 default:
                     return GetColor("RoutingStatusBox_Default_Color");

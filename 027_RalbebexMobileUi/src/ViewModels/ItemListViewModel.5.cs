@@ -103,7 +103,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// </summary>
         protected async Task BeginJobIfRequired(Job job, Action done, Action cancel = null)
         {
-            if (job != null && JobUtil.BeginRequired() && job.Status == RoutingStatus.Scheduled
+            if (job != null && JobUtil.BeginRequired() && job.Status == RoutingStatus.PENDING
             && !job.BeginTime.IsValidDateTime() && !job.ParentStop.IsStartOrFinalDepot)
             {
                 var util = new JobStatusUtil(this.Container);
@@ -648,7 +648,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         /// Automatic purpose switching applies only in 2020 mode, with a scheduled status filter,
         /// at a customer stop.
         /// </summary>
-        protected bool AllowAutomaticPurposeFilterChange(Stop stop) { return Config.Is2020Mode && ItemFilter.Status == RoutingStatus.Scheduled && stop != null && stop.IsCustomerStop; }
+        protected bool AllowAutomaticPurposeFilterChange(Stop stop) { return Config.Is2020Mode && ItemFilter.Status == RoutingStatus.PENDING && stop != null && stop.IsCustomerStop; }
 
         private void OnGoBackClicked()
         {
@@ -658,7 +658,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         private IEnumerable<Job> OnSendAllClicked()
         {
             return Route.SelectedStop.Jobs
-                .Where(j => j.Status == RoutingStatus.Scheduled)
+                .Where(j => j.Status == RoutingStatus.PENDING)
                 .ForEach(job =>
                 {
                     this.Routing.SetCompleteForJob(job);

@@ -602,7 +602,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 						(status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
-						(status == RoutingStatus.Suspended)))
+						(status == RoutingStatus.PAUSED)))
 					{
 						transferAllowed = false;
 					}
@@ -642,7 +642,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 					if ((status == RoutingStatus.PENDING) ||
 						(status == RoutingStatus.Visited) ||
 						(status == RoutingStatus.NotVisited) ||
-						(status == RoutingStatus.Suspended))
+						(status == RoutingStatus.PAUSED))
 					{
 						stops.Add(stpModel.Stop);
 					}

@@ -579,7 +579,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
                     // Only update those Stops that aren't done or missed
                 case FormActions.OnGeoArrive:
                 case FormActions.OnGeoComplete:
-                    return st != RoutingStatus.Done && !st.IsMissed();
+                    return st != RoutingStatus.COMPLETE && !st.IsMissed();
             }
             return true;
         }

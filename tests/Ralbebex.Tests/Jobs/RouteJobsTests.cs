@@ -217,6 +217,16 @@ namespace Ralbebex.Tests.Jobs
             foreach (var command in new[] { "11", "6", "7", "41", "10", "9", "19" })
                 Assert.Contains($"<MLW Cmd=\"{command}\"", sent);
         }
+
+        [Fact]
+        public void WithServiceTimeCapturedFromTheBeginAJobIsBegunAndThenCompleted()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" captureJobServiceTime=\"2\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:Begin\nwait 3\nshow");
+
+            Assert.Matches(@"(?m)^1\. J1 \| Corner Market \| Begin  \[1:Complete\]", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"46\"", sent);
+        }
     }
 
     public class ScoreCardTests
