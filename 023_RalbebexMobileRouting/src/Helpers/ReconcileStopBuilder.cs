@@ -90,7 +90,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                         Add2020ArriveReconcileItems(stop);
                     }
                     return;
-                case StopTypes.IntermediateDepot:
+                case StopTypes.ADHOCDEPOT:
                     // Intermediate depots follow their own reconcile type; any other type adds
                     // nothing.
                     if (stop.ReconcileType == ReconcileType.Arrival) Add2020ArriveReconcileItems(stop);
@@ -331,13 +331,13 @@ namespace Ralbebex.Mobile.Routing.Helpers
             {
                 // Pickup stops count only when they carry at least one delivery-type job; only
                 // those jobs are copied.
-                if (stop.Sequence > reconcileStop.Sequence && stop.Sequence < untilSeq && (stop.StopType == StopTypes.Stop || (stop.StopType == StopTypes.PICKUP && stop.Jobs.Any(j => j.JobType == StopTypes.Stop))))
+                if (stop.Sequence > reconcileStop.Sequence && stop.Sequence < untilSeq && (stop.StopType == StopTypes.DELIVERY || (stop.StopType == StopTypes.PICKUP && stop.Jobs.Any(j => j.JobType == StopTypes.DELIVERY))))
                 {
                     if (stop.HasJobs)
                     {
                         foreach (var job in stop.Jobs)
                         {
-                            if (job.JobType == StopTypes.Stop && job.HasItems)
+                            if (job.JobType == StopTypes.DELIVERY && job.HasItems)
                             {
                                 Job reconcileJob = job.CloneJob(reconcileStop);
                                 List<Item> items = new List<Item>();

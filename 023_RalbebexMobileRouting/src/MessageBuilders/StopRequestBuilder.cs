@@ -1658,7 +1658,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
         { 
             if(Config.Is2020Mode)
             {
-                if (stop.StopType == StopTypes.OutboundHomeDepot) //center
+                if (stop.StopType == StopTypes.FINALDEPOT) //center
                 {
                     return CreateFdForAction(MobileFormActions.ArriveAtFinalDepot, stop);
                 }
@@ -1692,11 +1692,11 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             if(Config.Is2020Mode)
             { 
                 // Outbound home depot completion sends no forms in 2020 mode.
-                if(stop.StopType == StopTypes.InboundHomeDepot)
+                if(stop.StopType == StopTypes.STARTDEPOT)
                 {
                     ret.AddRange(CreateFdForAction(MobileFormActions.DepartCenter, stop));
                 }
-                else if (stop.StopType != StopTypes.OutboundHomeDepot)
+                else if (stop.StopType != StopTypes.FINALDEPOT)
                 {
                     ret.AddRange(CreateFdForAction(MobileFormActions.StopDone, stop));
                     ret.AddRange(CreateFdForAction(MobileFormActions.StopEnd, stop));

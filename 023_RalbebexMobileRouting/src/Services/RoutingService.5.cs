@@ -120,7 +120,7 @@ namespace Ralbebex.Mobile.Routing.Services
             _ = Task.Run(async () => await SendStopRequest(stop, messageConfig));
 
             // invoke AutoFinalDepot complete timer
-            if (invokeFinalDepotAutoComplete && stop.StopType == StopTypes.RouteEnd)
+            if (invokeFinalDepotAutoComplete && stop.StopType == StopTypes.FINALDEPOT)
             {
                 Container.Resolve<IGeosenseService>().StartFinalDepotAutoComplete(stop);
             }
@@ -551,7 +551,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
             LogInfo($"Complete stop: {stop}, mode: {(isAutoComplete ? ServiceMode.Geosensing : ServiceMode.Manual)}");
 
-            if (stop.StopType == StopTypes.RouteEnd)
+            if (stop.StopType == StopTypes.FINALDEPOT)
             {
                 Container.Resolve<IGeosenseService>().CancelAutoCompleteFinalDepot();
                 AcceptRouteUpdates(false);

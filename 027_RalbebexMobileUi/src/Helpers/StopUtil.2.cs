@@ -220,8 +220,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                         CheckArriveOperation(stop, Config.FinalDepoArriveOperation);
                         break;
 
-                    case StopTypes.ProofOfDelivery:
-                    case StopTypes.ProofOfPickUp:
+                    case StopTypes.DELIVERY:
+                    case StopTypes.PICKUP:
                     case StopTypes.Convenience:
                     case StopTypes.BOTH:
                         CheckArriveOperation(stop, Config.CustomerStopArriveOperation);

@@ -217,14 +217,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			}
 			switch (stop.StopType)
 			{
-			case StopTypes.CustomerDelivery:
+			case StopTypes.DELIVERY:
 			case StopTypes.LoadCartMemberDelivery:
 				if (config.CustomerStopArriveOperation == ArriveOperation.Auto)
 				{
 					return false;
 				}
 				return BlockCompleteUnfinishedPickupStop(stop, config);
-			case StopTypes.CustomerPickup:
+			case StopTypes.PICKUP:
 			case StopTypes.LoadCartMemberPickup:
 				if (config.CustomerStopArriveOperation == ArriveOperation.Auto)
 				{

@@ -623,7 +623,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 case StopTypes.FINALDEPOT:
                     ProcessUnknownArriveReconcileBarcode(barcode, isScanned, Config.EnableFinalDepotReconciliationAddItem);
                     break;
-                case StopTypes.IntermediateDepot:
+                case StopTypes.ADHOCDEPOT:
                     if (stop.ReconcileType == ReconcileType.ArrivalReconcile)
                     {
                         ProcessUnknownArriveReconcileBarcode(barcode, isScanned, Config.AdHocDepotArriveAddItemsEnabled);

@@ -160,11 +160,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
                         break;
 
-                    case StopTypes.RouteStart:
+                    case StopTypes.STARTDEPOT:
                         imageName = "Depot_start.png";
                         break;
 
-                    case StopTypes.RouteEnd:
+                    case StopTypes.FINALDEPOT:
                     // Any unlisted depot type shares the route-end icon.
                     default:
                         imageName = "Depot_end.png";

@@ -227,6 +227,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. J1 \| Corner Market \| Begin  \[1:Complete\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"46\"", sent);
         }
+
+        [Fact]
+        public void ADeliveryStopConfiguredToCompleteOnArrivalIsCompletedWhenTheDriverArrives()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" arriveopcust=\"2\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 3\ntap Submit\nwait 3\nshow");
+
+            Assert.Contains("== Delivery notes ==", output);
+            Assert.Matches(@"(?m)^1\. R100 Stop count: 1, 2", DemoDriver.Last(output));
+            Assert.Contains("<MLW Cmd=\"8\"", sent);
+        }
     }
 
     public class ScoreCardTests
