@@ -270,7 +270,7 @@ namespace Ralbebex.Tests.Jobs
         public void WithServiceTimeCapturedFromTheBeginAJobIsBegunAndThenCompleted()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" captureJobServiceTime=\"2\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:Begin\nwait 3\nshow");
+                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:Begin\nwait 3\nshow");
 
             Assert.Matches(@"(?m)^1\. J1 \| Corner Market \| Begin  \[1:Complete\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"46\"", sent);
@@ -280,7 +280,7 @@ namespace Ralbebex.Tests.Jobs
         public void ADeliveryStopConfiguredToCompleteOnArrivalIsCompletedWhenTheDriverArrives()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" arriveopcust=\"2\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 3\ntap Submit\nwait 3\nshow");
+                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 3\ntap Submit\nwait 3\nshow");
 
             Assert.Contains("== Delivery notes ==", output);
             Assert.Matches(@"(?m)^1\. R100 Stop count: 1, 2", DemoDriver.Last(output));
