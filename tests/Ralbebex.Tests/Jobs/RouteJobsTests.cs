@@ -296,7 +296,7 @@ namespace Ralbebex.Tests.Jobs
                 "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 3\ntap Submit\nwait 3\nshow");
 
             Assert.Contains("== Delivery notes ==", output);
-            Assert.Matches(@"(?m)^1\. R100 Stop count: 1, 2", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^1\. R100 1 of 2 stops done", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"8\"", sent);
         }
     }
