@@ -25,6 +25,7 @@ namespace GARVEVEX.Foundation.Core.Services
         private readonly List<ResourceManager> _resourceManagers;
         private Dictionary<string, string> _serverStrings = new Dictionary<string, string>();
         private string _timeStamp;
+        private HashSet<string> _texts;
 
         public LocalizationService(IEnumerable<ILocalizationDictionary> dictionaries)
         {
@@ -49,9 +50,22 @@ namespace GARVEVEX.Foundation.Core.Services
                     return value;
             }
 
-            if (logMissing)
+            if (logMissing && IsKeyName(key))
                 Resolver.Resolve<ILoggerService>()?.Warning("Localization - no string for key {0}", key);
             return key;
+        }
+
+        /// <summary>
+        /// A key is a name of letters, digits and underscores; a text handed in again once translated
+        /// (a table's value, or one with spaces or signs) comes back as it is, with no warning.
+        /// </summary>
+        private bool IsKeyName(string key)
+        {
+            if (key.Length == 0 || !char.IsLetter(key[0]) || !key.All(c => char.IsLetterOrDigit(c) || c == '_'))
+                return false;
+            _texts ??= new HashSet<string>(_resourceManagers.SelectMany(r =>
+                r.GetResourceSet(CultureInfo.InvariantCulture, true, true).Cast<DictionaryEntry>().Select(e => e.Value as string)));
+            return !_texts.Contains(key);
         }
 
         public string Format(string key, params object[] args)
