@@ -102,12 +102,12 @@ namespace Ralbebex.Tests.Jobs
             Serve("passcode.txt", "123456");
 
             var activation = Run(Activate + "?^1\\. Verify phone number\npick 1\ntap Submit\n?Enter phone number\ntap United States\npick 12\ntype + 6502530000\ntap Submit\n"
-                + "?passcode sent\ntap Submit\n?Enter passcode\ntype Enter the passcode sent to +1 650-253-0000 999999\ntap Submit\n?Passcode mismatched\nanswer OK\n"
+                + "?passcode sent\ntap Submit\n?Enter passcode\ntype Enter the passcode sent to +1 650-253-0000 999999\ntap Submit\n?The passcode is not correct\nanswer OK\n"
                 + "type Enter the passcode sent to +1 650-253-0000 123456\ntap Submit\n?^1\\. Login\n");
 
             Assert.Contains("Enter phone number", activation);
             Assert.Contains("Enter passcode", activation);
-            Assert.Contains("Passcode mismatched", activation);
+            Assert.Contains("The passcode is not correct.", activation);
             Assert.Matches(@"\|123456789\|DELIVERY\|.*\|\+16502530000\|", Saved("activation.txt"));
             Assert.Contains("phoneNumberRequired=\"1\"", Saved("AdminConfig.xml"));
             Assert.Contains("On my way", Saved("MasterData.xml"));
@@ -177,7 +177,7 @@ namespace Ralbebex.Tests.Jobs
             var output = Run("?^1\\. Login\npick 1\ntype Driver ID 42\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
 
             Assert.Contains("(com.allera.ignition) cmd=login;did=42;mode=silent", output);
-            Assert.Contains("Login started", output);
+            Assert.Contains("Logging in to XRS.", output);
             Assert.Contains("(com.allera.ignition) cmd=logout", output);
         }
 

@@ -110,6 +110,15 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches("<MLW Cmd=\"201\".*<Job Key=\"J2\" /><Job Key=\"J1\" />[\\s\\S]*<MLW Cmd=\"200\".*<Job Key=\"J2\" /><Job Key=\"J1\" />", sent);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
         }
+
+        [Fact]
+        public void SubmittingTheVehiclePageEmptyAsksWhetherToGoOnWithoutAVehicle()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\"",
+                "pick 1\nscan J1\ntap Validate jobs\ntap Done\ntap Submit\nshow");
+
+            Assert.Contains("No vehicle ID was entered. Go on without a vehicle?", DemoDriver.Last(output));
+        }
     }
 
     public class WorkRouteTests
@@ -201,6 +210,7 @@ namespace Ralbebex.Tests.Jobs
             var (second, secondSent) = DemoDriver.Run(Settings, PricedStop.DepotDone + $"tap More\npick 3\nwait 1\nnfc {beam}\nanswer OK\nwait 2\nanswer OK\nwait 2\nshow",
                 DemoDriver.Vehicles, route: "19696919t2020", device: "<nfc>on</nfc>");
 
+            Assert.Contains("The stops were sent. Mark them as transferred out?", first);
             Assert.Matches(@"(?m)^3\. Dock Diner \| Transferred out", DemoDriver.Last(first));
             Assert.Contains("<MLW Cmd=\"311\"", firstSent);
             Assert.Matches(@"(?m)^4\. Dock Diner \| On trip", DemoDriver.Last(second));

@@ -63,7 +63,7 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"(?m)^Latitude\n45\.500000\nLongitude\n-73\.600000", output);
             Assert.Matches(@"(?m)^== Communication ==\nEnvironment\n.*\nNetwork\nAvailable", output);
-            Assert.Contains("Wrong developer PIN", output);
+            Assert.Contains("The developer PIN is not correct.", output);
             Assert.Contains("Turn off the GPS to send a test geofence event.", DemoDriver.Last(output));
         }
     }
