@@ -47,7 +47,7 @@ namespace Ralbebex.Tests.Jobs
             var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRAILER1\ntap Submit\nwait 5\ntap empty.png\ntap good.png\ntap bad.png\nshow\ntap empty.png\nwait 3\ntap Continue\nwait 5\nshow", demoFiles: Dvir.Assets);
 
             Assert.Contains("Complete all safety checks: 0 of 1 done.", output);
-            Assert.Matches(@"TRAILER1\n(\[\]\n)*\[delete.png\]\nAdd truck", DemoDriver.Last(output));
+            Assert.Matches(@"TRAILER1\n(\[\]\n)*\[delete.png\]\nAdd a truck\.", DemoDriver.Last(output));
         }
     }
 

@@ -310,7 +310,7 @@ namespace Ralbebex.Tests.Jobs
                 + "<Contact Id=\"K2\" FName=\"Bob\" LName=\"Ray\" /></Contacts><Job AuthSignerRequired=\"true\" Id=\"J1\""), "19696919t2020");
 
             Assert.Contains("Complete the stop", output);
-            Assert.Matches(@"== Auth signers ==[\s\S]*\n1\. .*Ann Lee\n(?!2\. )", DemoDriver.Last(output));
+            Assert.Matches(@"== Authorised signers ==[\s\S]*\n1\. .*Ann Lee\n(?!2\. )", DemoDriver.Last(output));
             Assert.DoesNotContain("Ray", DemoDriver.Last(output));
         }
     }
