@@ -73,7 +73,7 @@ namespace Ralbebex.Tests.Jobs
         public void AStopEnRouteSendsItsCustomerATicketThatEndsOnArrival()
         {
             var (_, sent) = DemoDriver.Run("appMode=\"DELIVERY\" gly=\"1\" glyurl=\"http://127.0.0.1:9\" glykey=\"K1\" glyntf=\"1\" glysms=\"@stop.pnum\" glydeptime=\"0\"",
-                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 3\ntap 1:Arrive\nwait 2", demoFiles: DeviceRoute.Customer);
+                DeviceRoute.StartTrip + "tap 1:Enroute\nwait 3\ntap 1:Arrived\nwait 2", demoFiles: DeviceRoute.Customer);
 
             Assert.Contains("Glympse service: Sending ticket...[OK][stop: \"Stop id:S1", sent);
             Assert.Contains("Glympse service: Ticket expired [stop: \"S1\"]", sent);
@@ -106,7 +106,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void AnArrivalIsBroadcastToTheAppsThatHoldTheStopStatusPermission()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" rifsc=\"1\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrive\nwait 1",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" rifsc=\"1\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrived\nwait 1",
                 device: "<app package=\"com.example.tms\" receivers=\"com.ralbebex.mobilelink.CUSTOMER_STOP_ARRIVE\" permissions=\"com.ralbebex.mobilelink.RECEIVE_STOP_STATUS\"/>"
                     + "<app package=\"com.example.other\" receivers=\"com.ralbebex.mobilelink.CUSTOMER_STOP_ARRIVE\"/>");
 

@@ -13,7 +13,7 @@ namespace Ralbebex.Tests.Jobs
     /// </summary>
     static class Forms
     {
-        public const string WorkStop = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\ntap 1:Complete\ntap Done\n";
+        public const string WorkStop = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 2\npick 1\ntap 1:Complete\ntap Done\n";
 
         public static string File(string fields, string summary = "") => "<wGlnResponse Type=\"50\" Res=\"0\"><FieldData>"
             + "<Form Name=\"Delivery check\" Level=\"1\" Action=\"On_Complete\" StopType=\"3\">" + fields + "</Form></FieldData>" + summary + "</wGlnResponse>";
@@ -112,8 +112,8 @@ namespace Ralbebex.Tests.Jobs
             live.Serve("FD.xml", Forms.File(Forms.Field(1, "Notes", "TEXT", "/")));
 
             var output = live.Run(ActivationLoginTests.Activate + "?^1\\. Login\npick 1\ntype Center C1\ntype Driver ID D1\ntap Login\n?^1\\. Request route\nwait 2\npick 1\n?TRUCK1\npick 1\ntap Done\n"
-                + "?Route manual entry\ntype Route name R100\ntap Done\n?Route received\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 2\n"
-                + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\ntype Notes hello\ntap Submit\n?Stop summary\nsign\ntap Done\n"
+                + "?Route manual entry\ntype Route name R100\ntap Done\n?Route received\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrived\ntap 1:Complete\nwait 2\n"
+                + "tap 2:Enroute\ntap 2:Arrived\nwait 2\npick 2\n?Case of water\ntap 1:Complete\ntap Done\n?== Delivery check\ntype Notes hello\ntap Submit\n?Stop summary\nsign\ntap Done\n"
                 + "?Signee select\ntap Add contact\ntype First name Ann\ntype Last name Lee\ntap Done\n?== Stops\ntap More\npick 4\nwait 3\n");
 
             var log = live.serverLog.ToString();

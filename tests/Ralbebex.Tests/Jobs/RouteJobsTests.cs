@@ -118,7 +118,7 @@ namespace Ralbebex.Tests.Jobs
         public void InTheTwentyTwentyModeTheStopsOpenOnceTheStartDepotIsDone()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\"",
-                "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nshow", DemoDriver.Vehicles);
+                "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\ntap 1:Start trip\ntap 1:Enroute\ntap 1:Arrived\ntap 1:Complete\nshow", DemoDriver.Vehicles);
 
             Assert.Matches(@"(?m)^2\. Corner Market \| Pending(?!.*Enroute).*$", output);
             Assert.Matches(@"(?m)^1\. Central Depot \(Start depot\) \| Complete", DemoDriver.Last(output));
@@ -219,7 +219,7 @@ namespace Ralbebex.Tests.Jobs
                 demo => DeviceRoute.Customer(demo, " PlanArr=\"2099-01-01T10:00:00\""), route: "19696919t2020");
 
             Assert.Matches(@"(?m)^1\. Customer ready\s+\[Find\]\s+\[Done\]", output);
-            Assert.Matches(@"(?m)^2\. Corner Market \| Arrive", DemoDriver.Last(output));
+            Assert.Matches(@"(?m)^2\. Corner Market \| Arrived", DemoDriver.Last(output));
             Assert.Matches("<MLW Cmd=\"7\" TStamp=\"2\\d{3}-[^>]* StopId=\"S1\" mode=\"geosensing\" ReasonId=\"R7\"", sent);
         }
 
@@ -267,11 +267,13 @@ namespace Ralbebex.Tests.Jobs
         public void AStopIsWorkedAndEachStatusIsQueuedForTheServer()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" skipop=\"3\" pausestop=\"1\" delay=\"1\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\ntap 1:Pause\nanswer Yes\nshow\ntap 1:Resume\nanswer Yes\n"
                 + "tap 1:Delayed\ntap 1:Resume\nanswer Yes\n"
                 + "tap 2:Skip\nanswer Yes\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\ntap End trip\nanswer Yes\nwait 1\nshow");
 
             Assert.Matches(@"(?m)^1\. Corner Market \| Delayed .*\[1:Resume\]", output);
+            // End trip asks the question that its Yes answers.
+            Assert.Matches(@"End the trip\?\s+\[Yes\] \[No\]", output);
             // Pause and resume, delay and resume.
             Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(sent, "<MLW Cmd=\"41\"").Count);
             // Start trip, en route, arrive, pause and resume, skip, miss, end of trip.
@@ -283,7 +285,7 @@ namespace Ralbebex.Tests.Jobs
         public void WithServiceTimeCapturedFromTheBeginAJobIsBegunAndThenCompleted()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" captureJobServiceTime=\"2\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:Begin\nwait 3\nshow");
+                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 2\npick 1\nwait 2\ntap 1:Begin\nwait 3\nshow");
 
             Assert.Matches(@"(?m)^1\. J1 \| Corner Market \| Begin  \[1:Complete\]", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"46\"", sent);
@@ -293,7 +295,7 @@ namespace Ralbebex.Tests.Jobs
         public void ADeliveryStopConfiguredToCompleteOnArrivalIsCompletedWhenTheDriverArrives()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" arriveopcust=\"2\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrive\nwait 3\ntap Submit\nwait 3\nshow");
+                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 3\ntap Submit\nwait 3\nshow");
 
             Assert.Contains("== Delivery notes ==", output);
             Assert.Matches(@"(?m)^1\. R100 1 of 2 stops done", DemoDriver.Last(output));

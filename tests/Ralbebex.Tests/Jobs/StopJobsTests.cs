@@ -22,10 +22,10 @@ namespace Ralbebex.Tests.Jobs
         public const string StopList = "pick 1\npick 1\ntap Done\npick 1\ntap Done\nanswer OK\nwait 2\npick 1\n";
 
         /// <summary>From the login to the stop list with the start depot done.</summary>
-        public const string DepotDone = StopList + "tap 1:Start trip\ntap 1:Enroute\ntap 1:Arrive\ntap 1:Complete\nwait 1\n";
+        public const string DepotDone = StopList + "tap 1:Start trip\ntap 1:Enroute\ntap 1:Arrived\ntap 1:Complete\nwait 1\n";
 
         /// <summary>From the login to the item list of Corner Market.</summary>
-        public const string Items = DepotDone + "tap 2:Enroute\ntap 2:Arrive\nwait 2\npick 2\n";
+        public const string Items = DepotDone + "tap 2:Enroute\ntap 2:Arrived\nwait 2\npick 2\n";
 
         /// <summary>Both items delivered, the stop's notes form sent: the payment list.</summary>
         public const string Payments = Items + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 2\ntap Submit\nwait 2\n";
@@ -76,7 +76,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void DetailsOpenAJobWithoutOpeningTimesAndShowAnothersAsTimes()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrive\nwait 2\npick 1\nwait 2\ntap 1:check\ntap Details\nwait 2\n"
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrived\nwait 2\npick 1\nwait 2\ntap 1:check\ntap Details\nwait 2\n"
                 + "back\nwait 2\ntap 2:check\ntap Details\nwait 2\nshow", demoFiles: PricedStop.Route("</Job>", "</Job><Job Id=\"J3\" JKey=\"J3\" Name=\"Order 1003\" Type=\"3\" Status=\"1\" Open=\"0900\" Close=\"1730\" />"));
 
             Assert.Matches(@"== Job ==\s+\S+\s+J1\s", output);
@@ -126,7 +126,7 @@ namespace Ralbebex.Tests.Jobs
                 + "pick 2\ntype Job J10\ntap None\npick 2\ntype Amount 7.00\ntype Check number 555\ntap Done\nanswer OK\ntype Check number 556\n" + signed + "show");
 
             // The second payment's check number 555 is the first's.
-            Assert.Contains("Check number exists", output);
+            Assert.Contains("A payment with this check number already exists.", output);
             Assert.Matches(@"<MLW Cmd=""306"".*CheckNumber=""555""[^>]*><Splits><Split JobDispId=""J9"" Amount=""5.00"" /></Splits><Customer Number=""C9001"" Name=""New Shop"" /><Contact .*FName=""Ann""", sent);
             Assert.Matches(@"<MLW Cmd=""306"".*CheckNumber=""556""[^>]*><Splits><Split JobDispId=""J10"" Amount=""7.00"" /></Splits><Customer Number=""C1001"" Name=""Corner Market"" /><Contact ", sent);
             Assert.StartsWith("== Stops ==", DemoDriver.Last(output));
@@ -160,7 +160,7 @@ namespace Ralbebex.Tests.Jobs
 
             // No: the signature page opens again, still signed.
             Assert.Matches(@"Discard the signature\?\s+\[Yes\] \[No\]\s+(-- notification.*\s+)*== Payment signature ==\s+\[Sign again\]", output);
-            Assert.StartsWith("== Payment add ==", DemoDriver.Last(output));
+            Assert.StartsWith("== Add payment ==", DemoDriver.Last(output));
         }
     }
 
@@ -278,7 +278,9 @@ namespace Ralbebex.Tests.Jobs
                 + "tap Done\nwait 2\n" + PricedStop.Signed.Substring(PricedStop.Signed.IndexOf("sign", StringComparison.Ordinal)), PricedStop.Extra, PricedStop.Route("PaymentRequired=\"true\" />",
                 "PaymentRequired=\"true\"><AuthorizedPayments><AuthorizedPayment Type=\"5\" AuthRequired=\"true\" /></AuthorizedPayments></JobExpectedPayment>"), "19696919t2020");
 
-            Assert.Contains("== Payment credit auth ==", output);
+            // Done with money still due asks whether to apply a credit; Yes opens the authorisation page.
+            Assert.Matches(@"Money is still due\. Apply a credit for the rest\?\s+\[Yes\] \[No\]", output);
+            Assert.Contains("== Credit authorization ==", output);
             Assert.Contains("<StopInvoice CreditAuthNumber=\"7788\">", sent);
             Assert.Matches(@"(?m)^2\. Corner Market \| Complete", DemoDriver.Last(output));
         }
