@@ -94,6 +94,7 @@ namespace Ralbebex.Tests.Jobs
                 // The two keys are fetched side by side on the one client-certificate handler, which is set up before either is sent.
                 Assert.Matches(@"(?m)^1\. Secret Market \| Pending\s+2\. Secret Cafe \| Pending", DemoDriver.Last(output));
                 Assert.DoesNotContain("Decryption failed", output);
+                Assert.DoesNotContain("could not be decrypted", output);
                 Assert.Equal(new[] { "7 Basic", "9 Basic" }, requests.Select(r => r.Substring(0, 7)).OrderBy(r => r));
             }
         }

@@ -52,7 +52,7 @@ namespace Ralbebex.Tests.Jobs
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" manualRouteEntry=\"1\"", "pick 1\ntype Route name R100\ntap Done\nanswer OK\nshow");
 
-            Assert.Contains("New route", output);
+            Assert.Contains("A new route was received.", output);
             Assert.Matches(@"(?m)^1\. R100", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"2\"", sent);
         }
