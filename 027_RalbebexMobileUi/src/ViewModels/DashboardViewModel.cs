@@ -1420,6 +1420,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     }
                 );
             }
+            else
+            {
+                GPSMenuItem = null;
+            }
 
             if (isActivated)
             {
@@ -1440,6 +1444,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 NetworkMenuItem = null;
             }
 
+            MsgCountMenuItem = null;
             if (anyModeLoggedIn && Config.EnableTextMessage && !is2020ModeReceiverOnly)
             {
                 // In 2020 mode, messaging is offered only while a route is in service.

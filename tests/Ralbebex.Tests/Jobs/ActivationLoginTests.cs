@@ -123,18 +123,21 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void LiveLoginTakesOnlyTheDriversPasswordAndLogsOut()
         {
-            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" loginauth=\"1\" loginpasswordminlength=\"6\" />");
+            Serve("Cfg.xml", "<Cfg Ver=\"1\" appMode=\"DELIVERY\" loginauth=\"1\" loginpasswordminlength=\"6\" mail=\"1\" />");
             Serve("passwords.txt", "42 secret1\n");
 
             var output = Run(Activate + "?^1\\. Login\npick 1\ntype Driver ID 42\ntype Password abc\ntap Login\n?needs at least 6 characters\n"
-                + "type Password wrong1\ntap Login\n?The password is not correct\nanswer OK\ntype Password secret1\ntap Login\n?^5\\. Logout\nwait 2\npick 5\n?^1\\. Login\n");
+                + "type Password wrong1\ntap Login\n?The password is not correct\nanswer OK\ntype Password secret1\ntap Login\n?^6\\. Logout\nwait 2\npick 6\n?^1\\. Login\nwait 4\nshow\n");
 
             Assert.Contains("needs at least 6 characters", output);
             // The short password is refused on the device: only the two others are posted.
             Assert.Equal(2, Regex.Matches(serverLog.ToString(), "<MLW Cmd=\"1\"").Count);
             Assert.Contains("The password is not correct.", output);
-            Assert.Matches(@"(?m)^5\. Logout 42", output);
+            Assert.Matches(@"(?m)^4\. Text messages", output);
+            Assert.Matches(@"(?m)^6\. Logout 42", output);
             Assert.Matches(@"(?m)^1\. Login", LastScreen(output));
+            // The rows refreshed after the logout keep their own text.
+            Assert.Matches(@"(?m)^4\. About Version and device details", LastScreen(output));
             Assert.Contains("<MLW Cmd=\"32\"", serverLog.ToString());
         }
 
