@@ -225,7 +225,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             SetBusy(busyTitle);
 
                         item.FieldDataCollected = true;
-                        serviceItemTask?.Invoke();
+                        if (serviceItemTask != null)
+                            await serviceItemTask();
                         ItemStatusChanged();
                         // The job is completed only when no item of the job is still PEND. With
                         // FIRSTITEM there is no job task, so the job is never completed here.

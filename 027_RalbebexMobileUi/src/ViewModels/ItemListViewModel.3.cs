@@ -608,6 +608,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 OnPropertyChanged(nameof(DrillDownVisible));
                 OnPropertyChanged(nameof(ScanIsVisible));
                 OnPropertyChanged(nameof(DoneIsVisible));
+                OnPropertyChanged(nameof(RightInfo));
             }
 
             // The embedded scan layout is closed once no pending item remains, since there is

@@ -249,13 +249,14 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void AnItemWithAMeasureIsCompletedWithTheConfirmedValue()
         {
-            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 4\nshow", PricedStop.Extra, Weight, "19696919t2020");
+            var (output, _) = DemoDriver.Run(PricedStop.Settings, PricedStop.Items + "tap 2:Complete\nwait 2\nshow\ntype Weight: 13\nwait 2\nshow", PricedStop.Extra, Weight, "19696919t2020");
 
             Assert.Matches(@"== Confirm measure ==\s+Item\s+Juice 12 pack[^=]*Weight:\s+<: 12\.5>", output);
             Assert.DoesNotContain("MeasureConfirm_", output);
             var last = DemoDriver.Last(output);
             Assert.StartsWith("== Items ==", last);
             Assert.DoesNotContain("Juice", last);
+            Assert.Contains("1 of 2 items done", last);
         }
 
         [Fact]
