@@ -24,9 +24,9 @@ namespace Ralbebex.Mobile.Android.Sso
 
             try
             {
-                var auth2 = new SsoWebRedirectAuthenticator(initialUrl, redirectUrl);
+                var authenticator = new SsoWebRedirectAuthenticator(initialUrl, redirectUrl);
                 var presenter = new OAuthLoginPresenter();
-                presenter.Login(auth2);
+                presenter.Login(authenticator);
             }
             catch (Exception ex)
             {

@@ -92,11 +92,11 @@ namespace Ralbebex.Mobile.Expressions
                     // Each present unit takes the whole units that fit in what is left, so 3725
                     // seconds with "hh:mm:ss" gives 01, 02 and 05. A unit left out of the pattern
                     // is not subtracted, so "mm:ss" on 3725 seconds gives 62:05.
-                    int vall = (int)(total / step);
+                    int units = (int)(total / step);
                     // Values below 10 get a leading zero, so 5 minutes becomes "05"; 10 and above,
                     // including hours past 99, are written as is.
-                    res[i] = vall >= 10 ? vall.ToString() : "0" + vall.ToString();
-                    total -= vall * step;
+                    res[i] = units >= 10 ? units.ToString() : "0" + units.ToString();
+                    total -= units * step;
                 }
                 // The step is divided after every slot, even a skipped one, so it is always 3600,
                 // 60 and 1 for hours, minutes and seconds.

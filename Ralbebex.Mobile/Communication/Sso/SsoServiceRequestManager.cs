@@ -115,8 +115,8 @@ namespace Ralbebex.Mobile.Communication.Sso
 			{
 				try
 				{
-					var obj1 = Serializer.Deserialize<GlnSoapEnvelope>(respStr);
-					soapError = obj1?.Body?.Fault?.Detail;
+					var envelope = Serializer.Deserialize<GlnSoapEnvelope>(respStr);
+					soapError = envelope?.Body?.Fault?.Detail;
 					if (soapError != null && soapError.IsValid)
 					{
 						// A valid GLN fault is logged by itself, so the exception log is skipped.

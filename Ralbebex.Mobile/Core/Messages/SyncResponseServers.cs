@@ -123,8 +123,8 @@ namespace Ralbebex.Mobile.Core.Messages
             {
                 return null;
             }
-            var group1 = ServiceGroups.FirstOrDefault(g => g.ServiceName.ToLower() == group.ToLower());
-            var services = group1.Service;
+            var serviceGroup = ServiceGroups.FirstOrDefault(g => g.ServiceName.ToLower() == group.ToLower());
+            var services = serviceGroup.Service;
 
             return services?.FirstOrDefault(s => s.Name.ToLower() == service.ToLower());
         }

@@ -572,11 +572,11 @@ namespace Ralbebex.Mobile.Dvir.Services
 			InspectionRecord inspectionRecord = await GetCurrentInspectionRecordAndForms();
 
 			//Hold a reference to the odometer readings in the forms 
-			var odomerList = inspectionRecord.ListInspectionForms.InspectionForms;
+			var inspectionForms = inspectionRecord.ListInspectionForms.InspectionForms;
 			var odo = new Dictionary<string, string>();
-			if ( odomerList.Count != 0 )
+			if ( inspectionForms.Count != 0 )
 			{
-				foreach ( InspectionForm iForm in odomerList )
+				foreach ( InspectionForm iForm in inspectionForms )
 				{
 					// Empty readings and "0" are not kept, so such forms keep their reset value.
 					// If two forms share an asset key, the last reading wins.
@@ -592,10 +592,10 @@ namespace Ralbebex.Mobile.Dvir.Services
 			DeleteSignature( inspectionRecord );
 
 			//Restore the odometer values
-			odomerList = inspectionRecord.ListInspectionForms.InspectionForms;
-			if ( odomerList.Count != 0 )
+			inspectionForms = inspectionRecord.ListInspectionForms.InspectionForms;
+			if ( inspectionForms.Count != 0 )
 			{
-				foreach ( InspectionForm iForm in odomerList )
+				foreach ( InspectionForm iForm in inspectionForms )
 				{
 					if ( odo.TryGetValue( iForm.AssetKey, out string previous ) )
 					{

@@ -547,10 +547,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
             {
                 if (navigateToRoot)
                 {
-                    var d1 = Container.Resolve<DashboardView>();
+                    var dashboard = Container.Resolve<DashboardView>();
                     // The request is deferred until the dashboard reappears, so that it is sent
                     // after the pop to root.
-                    d1.ViewModel.OnAppearingAction = () => { SendRequestRoute(viewModel); };
+                    dashboard.ViewModel.OnAppearingAction = () => { SendRequestRoute(viewModel); };
                     await Navigation.PopToRootAsync();
                 }
                 else

@@ -96,7 +96,7 @@ namespace Ralbebex.Mobile.Ui.Models
     public void UpdateList()
     {
       // Save the preupdated count
-      int presErvedCount = this.ExpectedCount;
+      int preservedCount = this.ExpectedCount;
       int postServicedCount = this.ServicedCount;
       int postRemainingCount = this.RemainingCount;
 
@@ -121,7 +121,7 @@ namespace Ralbebex.Mobile.Ui.Models
       }
 
       // Update bindings if required
-      if (this.ExpectedCount != presErvedCount)
+      if (this.ExpectedCount != preservedCount)
       {
         this.OnPropertyChanged("Expected");
       }

@@ -96,7 +96,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
 
         [SimpleEventBroker.SubscribesToAttribute("RouteUpdated")]
-        public void OnRouteUpdate(object sented, EventArgs e)
+        public void OnRouteUpdate(object sender, EventArgs e)
         {
             // The route object is replaced on update, so the pending stop is pointed at the new
             // serviced trip and its id.

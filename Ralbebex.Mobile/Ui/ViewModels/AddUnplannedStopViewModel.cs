@@ -563,7 +563,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// newly created instance of the stop is set to current route.
 		/// </summary>
 		[SubscribesTo("RouteUpdated")]
-		public void OnRouteUpdate(object sented, EventArgs e)
+		public void OnRouteUpdate(object sender, EventArgs e)
 		{
 			Logger.Information($"{GetType().FullName} Route updated - subscribed RouteUpdatedEvent");
 			Route = Resolver.Resolve<IRoute>();

@@ -849,7 +849,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         }
 
         [SubscribesTo("RouteUpdated")]
-        public void OnRouteUpdate(object sented, EventArgs e)
+        public void OnRouteUpdate(object sender, EventArgs e)
         {
             RouteUpdateUiManager.ClearRouteUpdateInProgress();
             Logger.Information(GetType().FullName + "Route updated - subscribed RouteUpdatedEvent" );

@@ -588,8 +588,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // A new helper is created on every call, so it keeps no state between highlight
                 // updates.
-                HighlighterHelper hulp = new HighlighterHelper();
-                hulp.UpdateHighlights(Config.FlagExp, level);
+                HighlighterHelper highlighter = new HighlighterHelper();
+                highlighter.UpdateHighlights(Config.FlagExp, level);
             }
         }
 

@@ -201,13 +201,13 @@ namespace Ralbebex.Mobile.Xrs.Services
       {
         i += pwdToken.Length;
         var j = msg.IndexOf(";", i);
-        var msg1 = msg.Substring(0, i) + "*REMOVED*";
+        var masked = msg.Substring(0, i) + "*REMOVED*";
         if (j > i)
         {
-          msg1 += msg.Substring(j);
+          masked += msg.Substring(j);
         }
 
-        return msg1;
+        return masked;
       }
 
       return msg;

@@ -272,20 +272,20 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
                         // local changes.
                         plReq.RequestTables = BuildRequestTablesList();
 
-                        var monsterReturn = Resolver.Resolve<IPerformLinkMessenger>().PostRequest(syncData1, syncData2, plReq);
+                        var response = Resolver.Resolve<IPerformLinkMessenger>().PostRequest(syncData1, syncData2, plReq);
                         // Sent records are reconciled before the status is checked, so uploaded
                         // records are updated even when the server returns an error.
-                        UpdateSentRecords(monsterReturn.UpdatedTables);
-                        if (monsterReturn.StatusCode == AefStatusCode.OK)
+                        UpdateSentRecords(response.UpdatedTables);
+                        if (response.StatusCode == AefStatusCode.OK)
                         {
                             // A save failure after a successful post is reported as a distinct
                             // code from a transport or server error.
-                            if (ProcessResponse(monsterReturn.XmlResp) == false)
+                            if (ProcessResponse(response.XmlResp) == false)
                                 result = AefStatusCode.ERROR_MLX_SYNC_DATA_SAVE_FAILED;
                         }
                         else
                         {
-                            result = monsterReturn.StatusCode;
+                            result = response.StatusCode;
                         }
                     }
                     else

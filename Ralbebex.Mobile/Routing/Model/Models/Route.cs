@@ -446,8 +446,8 @@ namespace Ralbebex.Mobile.Routing.Model.Models
                 {
                     // Dependencies are grouped per depended-on stop. Each job met for that stop is
                     // added to the group's job list.
-                    DepStopInfo tmp = depStopInfo.FirstOrDefault(e => e.stopId.Equals(dep.DepStopId));
-                    if (tmp == null)
+                    DepStopInfo existing = depStopInfo.FirstOrDefault(e => e.stopId.Equals(dep.DepStopId));
+                    if (existing == null)
                     {
                         DepStopInfo dInfo = new DepStopInfo();
                         List<Job> jds = new List<Job>();
@@ -467,7 +467,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
                     }
                     else
                     {
-                        DepStopInfo dInfo = tmp;
+                        DepStopInfo dInfo = existing;
                         Stop s = ServicedTrip.Stops.FirstOrDefault(e => e.StopId.Equals(dep.DepStopId));
                         dInfo.stopName = s.StopName;
                         dInfo.stopStatus = s.Status.ToString();

@@ -310,9 +310,9 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
                     break;
 
                 case Layout<View> layout:
-                    foreach (View veii in layout.Children)
+                    foreach (View child in layout.Children)
                     {
-                        SetBindingRecursive(veii, bindValue);
+                        SetBindingRecursive(child, bindValue);
                     }
 
                     break;

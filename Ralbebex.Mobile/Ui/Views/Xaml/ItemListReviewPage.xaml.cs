@@ -53,7 +53,7 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             ViewModel.DrillDown(e.Id);
         }
 
-        internal void ActionButtonClick(object senter, ClickEventArgs e)
+        internal void ActionButtonClick(object sender, ClickEventArgs e)
         {
             ViewModel.ProcessActionButtonClick(e.ActionType, e.Id);
         }
