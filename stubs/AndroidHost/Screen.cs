@@ -221,7 +221,7 @@ namespace AndroidHost
 				yield break;
 			}
 			for (var g = 0; g < items.Count; g++) {
-				var group = ((ITemplatedItemsList<Cell>) items).GetGroup (g);
+				var group = items.GetGroup (g);
 				for (var i = 0; i < group.Count; i++)
 					yield return (group [i], g, i);
 			}

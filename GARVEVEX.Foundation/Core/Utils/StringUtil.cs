@@ -19,7 +19,7 @@ namespace GARVEVEX.Foundation.Core.Utils
         {
             return int.TryParse(value?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) && (isValid == null || isValid(result))
                 ? result
-                : (int?)null;
+                : null;
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace GARVEVEX.Foundation.Core.Utils
 
         public static decimal? ToNullableDecimal(this string value)
         {
-            return ToDecimal(value, out decimal result) ? result : (decimal?)null;
+            return ToDecimal(value, out decimal result) ? result : null;
         }
 
         /// <summary>

@@ -347,8 +347,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
             //get MF formaction
             if (Config.Is2020Mode && !UseMF)
             {
-                RouteLevel level1 = default;
-                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, out level1);
+                var r = EntityUtil.GetOwnerById(Resolver.Resolve<IRoute>(), ownerDbId, out _);
                 formAction = MobileFormActions.ConvertToFDAction(formAction, r);
             }
 

@@ -21,7 +21,7 @@ namespace Ralbebex.Mobile.Routing.Messages
         public string AltitudeXml
         {
             get { return Altitude == null ? null : XmlConvert.ToString(Altitude.Value); }
-            set { Altitude = string.IsNullOrEmpty(value) ? (double?)null : XmlConvert.ToDouble(value); }
+            set { Altitude = string.IsNullOrEmpty(value) ? null : XmlConvert.ToDouble(value); }
         }
 
         /// <summary>

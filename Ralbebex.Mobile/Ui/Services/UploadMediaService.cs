@@ -268,9 +268,8 @@ namespace Ralbebex.Mobile.Ui.Services
         [SimpleEventBroker.SubscribesTo("CommMessageReceived", typeof(EventHandler<MessageEventArgs>))]
         public void OnMessageReceived(object sender, MessageEventArgs e)
         {
-            // The command enum is compared as an int because the two values are of different enum
-            // types. Only SendImage responses are handled here.
-            if (e != null && (int)e.Command == (int)Commands.UploadImageMedia)
+            // Only image upload responses are handled here.
+            if (e != null && e.Command == Commands.UploadImageMedia)
             {
                 if (e.IsValid)
                 {

@@ -278,7 +278,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		/// <summary>
 		/// Status is compared as an int on both sides.
 		/// </summary>
-		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => (int)s.Status == (int)RoutingStatus.NEW);
+		public int NewStopCount => Route.ServicedTrip.Stops.Count(s => s.Status == RoutingStatus.NEW);
 
 		#region MoveUp and MoveDown related methods and properties
 

@@ -4,9 +4,9 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 16, 23, 24, 27 and 29 through the host on the demo driver (see DemoDriver): the device's
-    /// Bluetooth scanner, camera, GPS, live-ETA tickets and the apps beside this one. One class a
-    /// job, so that they run side by side.
+    /// Through the host on the demo driver (see DemoDriver): the device's Bluetooth scanner,
+    /// camera, GPS, live-ETA tickets and the apps beside this one. One class a job, so that they
+    /// run side by side.
     /// </summary>
     static class DeviceRoute
     {

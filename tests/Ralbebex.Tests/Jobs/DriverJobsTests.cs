@@ -10,7 +10,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 13, 14, 25 and 26 through the host on the demo driver of RouteJobsTests (DemoDriver); job 15 is live, in ActivationLoginTests, and answered by the demo here.
+    /// Through the host on the demo driver of RouteJobsTests (DemoDriver); text messaging is also tested live, in ActivationLoginTests, and answered by the demo here.
     /// </summary>
     public class OdometerTests
     {

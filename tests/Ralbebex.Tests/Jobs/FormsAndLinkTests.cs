@@ -7,7 +7,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 18, 19, 21 and 22 through the host: field-data and summary forms on the demo driver
+    /// Through the host: field-data and summary forms on the demo driver
     /// (DemoDriver), the server's messages and the 2020 PerformLink mode against the stand-in
     /// server (ActivationLoginTests).
     /// </summary>

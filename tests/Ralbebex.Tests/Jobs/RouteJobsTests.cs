@@ -7,7 +7,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 4-8 run the README way (stubs/AndroidHost): the device is activated in demo mode, the
+    /// The jobs run through stubs/AndroidHost: the device is activated in demo mode, the
     /// driver "jobs" logs in, and the demo files of Demo/19696919jobs in the public storage answer
     /// the app with the settings of the test. One class a job, so that the jobs run side by side.
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace Ralbebex.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 9-12 at a 2020 customer stop with priced items (the shipped route of Demo/19696919t2020):
+    /// At a 2020 customer stop with priced items (the shipped route of Demo/19696919t2020):
     /// the driver takes the vehicle, does the start depot and arrives at Corner Market.
     /// </summary>
     static class PricedStop

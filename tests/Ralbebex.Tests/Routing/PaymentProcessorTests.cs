@@ -5,6 +5,7 @@ using GARVEVEX.Foundation.Core.UnityExt;
 using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Routing.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Enums.Payments;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
 using Ralbebex.Mobile.Routing.Payments.Processor;
@@ -43,9 +44,9 @@ namespace Ralbebex.Tests.Routing
         public void OrderTotalHasTaxAllowanceAndPartialCredit()
         {
             var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
-            // Master data: the item's purpose is a sale (credit type 1).
+            // Master data: the item's purpose is a sale.
             container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
-            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = 1 } } });
+            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
             container.Resolve<IRoutingService>().RequestRoute();
             comm.Reply(Commands.RequestRoute, RouteXml);
             var route = Resolver.Resolve<IRoute>();

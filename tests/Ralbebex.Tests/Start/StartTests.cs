@@ -6,7 +6,7 @@ using Xunit;
 namespace Ralbebex.Tests.Start
 {
     /// <summary>
-    /// The app started as README says (stubs/AndroidHost on an empty data folder): the
+    /// The app started through stubs/AndroidHost on an empty data folder: the
     /// application, the splash screen and the main activity run and the dashboard shows.
     /// </summary>
     public class StartTests

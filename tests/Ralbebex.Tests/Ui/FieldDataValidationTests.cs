@@ -42,7 +42,7 @@ namespace Ralbebex.Tests.Ui
             };
             var form = new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
             var formViewModel = container.Resolve<FieldDataFormViewModel>(
-                new ParameterOverride("dbForm", form), new ParameterOverride("owner", (object)null),
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
                 new ParameterOverride("ownerId", "stop-1"), new ParameterOverride("stopType", StopTypes.NONE));
 
             var fieldViewModel = formViewModel.Fields[0];

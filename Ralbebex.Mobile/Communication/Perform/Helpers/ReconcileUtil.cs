@@ -137,8 +137,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             {
                 //for reconciling the same item at the same stop, just add the quantities
                 UpdateAggregateQty(recExp);
-                // Existing records are written with op 4 and new ones with op 2. Line 185 follows
-                // the same split.
+                // Existing records are written with op 4 and new ones with op 2. The actual
+                // record written below follows the same split.
                 recExpStore.UpsertRecord(recExp, 4);
             }
             else {

@@ -44,10 +44,10 @@ namespace Ralbebex.Mobile.Routing.Messages.IntentSharedMessages
         [XmlAttribute] public int Pcs { get; set; }
         [XmlIgnore] public int? OrderedPcs { get; set; }
         [XmlAttribute("OrderedPcs")]
-        public string OrderedPcsStr { get => OrderedPcs?.ToString(); set => OrderedPcs = int.TryParse(value, out var v) ? v : (int?)null; }
+        public string OrderedPcsStr { get => OrderedPcs?.ToString(); set => OrderedPcs = int.TryParse(value, out var v) ? v : null; }
         [XmlIgnore] public int? ActualPcs { get; set; }
         [XmlAttribute("ActualPcs")]
-        public string ActualPcsStr { get => ActualPcs?.ToString(); set => ActualPcs = int.TryParse(value, out var v) ? v : (int?)null; }
+        public string ActualPcsStr { get => ActualPcs?.ToString(); set => ActualPcs = int.TryParse(value, out var v) ? v : null; }
         [XmlAttribute] public bool ServicedOnPallet { get; set; }
         [XmlElement] public ItemExpectedPayment ExpectedPayment { get; set; }
         [XmlElement("Measures")] public List<SharedMessageMeasureElement> Measures { get; set; }
