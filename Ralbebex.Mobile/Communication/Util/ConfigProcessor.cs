@@ -538,7 +538,6 @@ namespace Ralbebex.Mobile.Communication.Util
                         symbologyConfig = defaultSymbologyConfig;
                     }
 
-                    //fixed mantis 63709
                     scanningService.SetSymbologyConfig(symbologyConfig);
                 }
             }

@@ -243,7 +243,7 @@ namespace Ralbebex.Mobile.Core.Util
                     }
                 }
 
-                // 10/22-2018 - EmptyJob should be allowed in Pickup list(CAP back, PCU-1030)
+                // 10/22-2018 - EmptyJob should be allowed in Pickup list(CAP back)
                 if (categoryIds.Contains(PurposeCategory.PickupId))
                 {
                     // Added even if the map holds no purpose with this id, so GetById may still

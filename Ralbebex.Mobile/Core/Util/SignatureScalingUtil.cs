@@ -48,7 +48,7 @@ namespace Ralbebex.Mobile.Core.Util
 
 
         /// <summary>
-        /// Method to reduce the size of the image generated on food mode docs.  DXF-11688
+        /// Method to reduce the size of the image generated on food mode docs.
         /// </summary>
         /// <param name="imageBytes">PNG format only - food mode uses PNG format and this would corrupt other formats</param>
         /// <param name="maxPixels">If zero use SCALING_MAX_PIXEL_SIZE_KB (800) else use whatever is passed.</param>

@@ -130,7 +130,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                 }
                 request.OriginalStopId = stop?.OriginalStopId;
                 //Chaged according to new FFO addition in Wireless Entry API
-                if (messageConfig.Command != Commands.Stop_Arrive)  //EDGE-89257 EDGE-89895
+                if (messageConfig.Command != Commands.Stop_Arrive)
                 {
                     request.LocationKey = stop.LocationKey;
                 }

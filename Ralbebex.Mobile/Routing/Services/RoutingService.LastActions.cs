@@ -49,7 +49,6 @@ namespace Ralbebex.Mobile.Routing.Services
             // Use the item's IsScanned flag as a sort of low-tech transaction
             // that in the event of a crash, can force a rescan. It does not help
             // with the atomicity of the captured data so that's a separate issue
-            // See US17367
             item.LastStatusIsScanned = item.IsScanned;
 
             // All three recovery fields are persisted in one update; changing them without this

@@ -70,7 +70,7 @@ namespace Ralbebex.Mobile.Routing.Services
         }
 
         /// <summary>
-        /// Remove any empty Depots from the initial route - Ticket #91905
+        /// Remove any empty Depots from the initial route
         /// </summary>
         /// <param name="route"></param>
         private void HandleEmptyDepots(Route route)

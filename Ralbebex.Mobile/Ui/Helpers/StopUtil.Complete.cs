@@ -425,7 +425,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 return;
             }
 
-            ((Navigation.GetCurrentPage() as MlxViewBase)?.MlxViewModel as StopListViewModel)?.FinishingTrip();  // close any route menus : Issue#54588
+            ((Navigation.GetCurrentPage() as MlxViewBase)?.MlxViewModel as StopListViewModel)?.FinishingTrip();  // close any route menus
 
             // The end-trip message is sent in the background and this method returns without
             // waiting for it.

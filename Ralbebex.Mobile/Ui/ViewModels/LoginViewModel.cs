@@ -319,7 +319,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 (bool isSucceed, string errorMessage) = await DvscLoginService.Login(DriverId);
 
-                //id-22067 DVIC: set busy false right now, otherwise the busy indicator might popup later in the next page
+                //DVIC: set busy false right now, otherwise the busy indicator might popup later in the next page
                 SetBusy(false);
 
                 if (isSucceed)

@@ -95,7 +95,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             // The reset and its change notice are posted to the UI thread, since the dialog
             // callback may not run there.
-            Device.BeginInvokeOnMainThread(() => // XRS-960 - UWP crash with hamburger menu
+            Device.BeginInvokeOnMainThread(() => // UWP crash with hamburger menu
             {
                 VehicleId = OriginalVehicleId;
                 OnPropertyChanged(nameof(VehicleId));

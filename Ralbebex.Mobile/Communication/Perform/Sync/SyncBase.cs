@@ -129,7 +129,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
             syncParams.CenterNumber = Config.DeviceInfo.CenterKey;
             syncParams.DeviceSerialNumber = Config.DeviceInfo.DeviceId;
             syncParams.WGlnDeviceId = Config.DeviceInfo.DeviceId;
-            syncParams.ClientId = Config.DeviceInfo.DeviceId; // MLX-2359
+            syncParams.ClientId = Config.DeviceInfo.DeviceId;
             syncParams.PerformVersion = "19.06";
             string rev = Resolver.Resolve<IPlatformSpecificService>().MLVersionFull();
             if (string.IsNullOrEmpty(rev)) rev = Config.ApplicationInfo.AppVersion;

@@ -234,7 +234,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Services
                             var parentStop = owner.ParentStop;
                             IEnumerable<Item> items = null;
 
-                            //LDSCC-469. It grouped items so there's all kind of things inside
+                            //It grouped items so there's all kind of things inside
                             //and the item we got from SUSPEND has the LinkId of the parent 
                             //of the item that actually contains the fvalue.
                             if (parentStop.OriginalStopId != null) //Grouped item, retreive relevant items

@@ -35,7 +35,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
             this.Clear();
 
             // used to track the last multiplier used in the amount.
-            // JET-41147: an amount is can be an accumulating amount - so we can't just use what was
+            // an amount is can be an accumulating amount - so we can't just use what was
             // last passed in - we need the multiplier used. New value [-1] to reflect no pay to count.
             decimal lastMultiplier = decimal.MinusOne;
 

@@ -937,7 +937,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                     AddValue(ResolveExpression(Default ?? Text ?? ""));
                     break;
                 case ControlTypes.Combo:
-                    //added so users can have an empty pick list - DE134894
+                    //added so users can have an empty pick list
                     if (!Settings.Any() || (Resolver.Resolve<IConfiguration>().Is2020Mode && string.IsNullOrEmpty(Default)))
                     {
                         var none = Container.Resolve<IFieldDataValue>();
@@ -1089,7 +1089,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
             //In case of the pallet and the container qty fields
             var controlType = ControlTypes.GetControlType(this);
 
-            //FOOD-8835: ValidateOn is empty. Allow user to scan for changing quantities.
+            //ValidateOn is empty. Allow user to scan for changing quantities.
             if (controlType == ControlTypes.ComplexListControl && current == null)
             {
                 //If value doesnt exists it will be placed as a new value
