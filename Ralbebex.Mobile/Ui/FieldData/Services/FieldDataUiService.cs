@@ -685,7 +685,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Services
 
         private void SendIntentBeforeFD(object owner, string action)
         {
-            // (send MIO "Complete"  if stop to be marked a "Completed" with FD). This needs to happen before FD is shown 
+            // Send MIO "Complete" if stop to be marked a "Completed" with FD. This needs to happen before FD is shown 
             // as any data entered in the FD would be replaced by updated data arriving from MIO.
             try
             {
