@@ -626,11 +626,12 @@ namespace GARVEVEX.Foundation.Core.Services
         /// <param name="type">Data type to count.</param>
         public int GetRecordCount(Type type)
         {
-            // Runs without Locker and returns 0 on any error, including a missing table.
+            // Runs under Locker and returns 0 on any error, including a missing table.
             try
             {
                 string command = $"SELECT COUNT(*) FROM {GetTableName(type)}";
-                return primaryConnection.ExecuteScalar<int>(command);
+                lock (Locker)
+                    return primaryConnection.ExecuteScalar<int>(command);
             }
             catch (Exception ex)
             {
