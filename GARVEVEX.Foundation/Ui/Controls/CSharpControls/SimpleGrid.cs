@@ -42,11 +42,11 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
                 ColumnCount = colIndx + 1;
             }
 
-            // RowCount is not raised here, so a later AddChild to the same row adds its definition
-            // again; only AddRow advances it.
-            if (rowIndx >= RowCount)
+            // RowCount is not raised here, so missing row definitions are counted from RowDefinitions;
+            // only AddRow advances RowCount.
+            if (rowIndx >= RowDefinitions.Count)
             {
-                for (int numRow = RowCount; numRow <= rowIndx; numRow++)
+                for (int numRow = RowDefinitions.Count; numRow <= rowIndx; numRow++)
                 {
                     RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 }
