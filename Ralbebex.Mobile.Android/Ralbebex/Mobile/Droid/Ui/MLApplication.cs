@@ -100,8 +100,8 @@ namespace Ralbebex.Mobile.Droid.Ui
                     {
                         if ((certificate.Subject == certificate.Issuer) && (status.Status == X509ChainStatusFlags.UntrustedRoot))
                         {
-                            // Self-signed certificates with an untrusted root are valid. 
-                            continue;
+                            // Self-signed certificates with an untrusted root are not valid.
+                            return false;
                         }
                         else
                         {
@@ -114,7 +114,7 @@ namespace Ralbebex.Mobile.Droid.Ui
                         }
                     }
                 }
-                return true;
+                return false;
             }
 
             return false;
