@@ -222,7 +222,7 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
 					{
 						// Keep waiting for the app to be in the foreground
 						int loop = 0;
-						while (inBackground = IsAppInTheBackground() && loop++ < 20)
+						while ((inBackground = IsAppInTheBackground()) && loop++ < 20)
 							await Task.Delay(1000);
 					}
 
@@ -390,9 +390,7 @@ namespace Ralbebex.Mobile.Android.Ui.Activities
 					return;
 				}
 				var driverId = deviceInfo.DriverId;
-				var driverPassword = deviceInfo.DriverPassword;
 				outState.PutString("DriverId", driverId);
-				outState.PutString("DriverPassword", driverPassword);
 
 				// Save last visited page
 				var navigation = AppContainer.Container.ResolveOrNull<Xamarin.Forms.INavigation>();
