@@ -174,7 +174,7 @@ namespace Ralbebex.Mobile.Android.Ui
 			applicationInfo.AppVersion = Resolver.Resolve<IPlatformSpecificService>().MLVersionFull();
 
 			var region = global::Android.App.Application.Context.Resources.Configuration.Locale.Country;
-			deviceInfo.CurrentRegion = new System.Globalization.RegionInfo(region);
+			deviceInfo.CurrentRegion = string.IsNullOrEmpty(region) ? System.Globalization.RegionInfo.CurrentRegion : new System.Globalization.RegionInfo(region);
 			deviceInfo.DeviceType = "Xamarin-Android";
 
 			screenHeight = new Lazy<int>(() =>
