@@ -43,6 +43,8 @@ namespace Ralbebex.Mobile.Android.Ui.Renderers
 		protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
         {
             base.OnElementChanged(e);
+			if (e.NewElement == null)
+				return;
 		
 			var oldBg = Control.Background;
 
