@@ -33,7 +33,7 @@ namespace Ralbebex.Mobile.Android.Ui.Renderers
 
 			FixDoneButton();
 
-			if (!Control.Enabled)
+			if (e.NewElement != null && !Control.Enabled && !e.NewElement.TextColor.IsDefault)
             {
 				((TextView)Control).SetTextColor(e.NewElement.TextColor.ToAndroid());
 			}
