@@ -76,7 +76,7 @@ namespace Ralbebex.Mobile.Android.Ui.Services
         {
             // https://developers.google.com/maps/documentation/android/urlscheme?hl=fr#directions
             // Zoom could be an option, 16 is the best.
-            return $"{BaseURL}?q={latitude},{longitude}({Uri.Encode(label)})&z={16}";
+            return $"{BaseURL}?q={latitude.ToString(System.Globalization.CultureInfo.InvariantCulture)},{longitude.ToString(System.Globalization.CultureInfo.InvariantCulture)}({Uri.Encode(label)})&z={16}";
         }
 
         #endregion
