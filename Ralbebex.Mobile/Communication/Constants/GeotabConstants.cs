@@ -10,7 +10,7 @@ namespace Ralbebex.Mobile.Communication.Constants
         /// Named groups take a key and its value from a query string, with an optional "&amp;"
         /// after each pair.
         /// </summary>
-        public const string URL_REGEX = @"(?<" + GROUP_KEY + @">[A-Z,a-z,\=]*)(?<" + GROUP_VALUE + @">[@,a-z,A-Z,_,.}]*)([&])?";
+        public const string URL_REGEX = @"(?<" + GROUP_KEY + @">[A-Z,a-z]*)\=?(?<" + GROUP_VALUE + @">[@,a-z,A-Z,0-9,_,.}]*)([&])?";
         /// <summary>
         /// Text shown when no value is present.
         /// </summary>
