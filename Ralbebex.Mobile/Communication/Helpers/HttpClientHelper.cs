@@ -39,7 +39,7 @@ namespace Ralbebex.Mobile.Communication.Helpers
 
 				if (httpClient.Timeout != newTimeout)
 				{
-					// The first change is applied to the current client in place, assuming no
+					// The first change is applied to the current client in place if no
 					// request has been sent yet; later changes switch clients.
 					if (!timeoutHasBeenSet)
 					{
@@ -120,6 +120,7 @@ namespace Ralbebex.Mobile.Communication.Helpers
 		public Task<HttpResponseMessage> SendAsync(HttpRequestMessage request)
 		{
 			Logger.Debug($"{nameof(SendAsync)} -- timeout (secs): {httpClient.Timeout.TotalSeconds}");
+			timeoutHasBeenSet = true;
 			return httpClient.SendAsync(request);
 		}
 
