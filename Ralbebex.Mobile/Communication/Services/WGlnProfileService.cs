@@ -59,7 +59,7 @@ namespace Ralbebex.Mobile.Communication.Services
         }
 
         /// <summary>
-        /// Builds a two-profile request, but never passes it to SendRequest.
+        /// Builds a two-profile request and passes it to SendRequest.
         /// </summary>
         public void SendFDandSFProfileRequest()
         {
@@ -67,6 +67,7 @@ namespace Ralbebex.Mobile.Communication.Services
                 CreateProfile(ProfileType.FieldData, tStamp),
                 CreateProfile(ProfileType.SummaryForm, tStamp)
                 );
+            SendRequest(request);
         }
 
         public void SendLocaleRequest(string value)
