@@ -52,8 +52,8 @@ namespace Ralbebex.Mobile.Communication.Sso
 			string[] versionParts = Resolver.Resolve<IPlatformSpecificService>().MLVersionFull().Split('.');
 			var shortVersion = String.Join(".", versionParts.Take(2));
 			var url = new System.Text.StringBuilder(GetServiceUrl(SsoConst.PreambleRequestHandler));
-			// The username is appended without URL encoding.
-			url.Append("?username=" + username);
+			// The username is URL encoded before it is appended.
+			url.Append("?username=" + Uri.EscapeDataString(username ?? string.Empty));
 			url.Append("&appSymbol=mlx");
 			url.Append("&appVersion=" + shortVersion);
 			// Production builds send no indicator; others send P or T depending on
