@@ -257,10 +257,10 @@ namespace Ralbebex.Mobile.Communication.Demo.Services
         {
             if (_httpClient == null)
             {
-                // A registered handler is used if the container has one; otherwise HttpClient gets
-                // null.
+                // A registered handler is used if the container has one; otherwise HttpClient uses
+                // its default handler.
                 System.Net.Http.HttpClientHandler httpClientHandler = Container.ResolveOrNull<System.Net.Http.HttpClientHandler>();
-                _httpClient = new System.Net.Http.HttpClient(httpClientHandler);
+                _httpClient = httpClientHandler != null ? new System.Net.Http.HttpClient(httpClientHandler) : new System.Net.Http.HttpClient();
                 _httpClient.Timeout = TimeSpan.FromSeconds(10);
             }
 
