@@ -175,6 +175,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
 		public static void Update(string ownerId, string fieldId, string value)
 		{
+			InitFieldDataMap();
 			Update(map, ownerId, fieldId, value);
 		}
 
