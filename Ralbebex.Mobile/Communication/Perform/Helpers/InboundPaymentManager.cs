@@ -35,7 +35,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             // immediately.
             this.PaymentAdjStore = MemTableStore.getRecordStore<PaymentAdjustmentRecord>();
             // Logger is a property-injected dependency, so an invalid record met here is logged
-            // only if injection has already happened; otherwise the call throws.
+            // only if injection has already happened; otherwise it is dropped silently.
             this.BuildMaps();
         }
 
@@ -164,7 +164,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 }
                 else
                 {
-                    this.Logger.Error("Invalid PaymentAdjustmentRecord: " + pa.paymentAdjustmentId.ToString());
+                    this.Logger?.Error("Invalid PaymentAdjustmentRecord: " + pa.paymentAdjustmentId.ToString());
                 }
             }
         }
