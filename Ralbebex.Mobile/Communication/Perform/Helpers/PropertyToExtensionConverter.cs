@@ -131,7 +131,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 {
                     // Since following ProDesk syntax, all properties must be
                     // bound by double quotes if they contain a comma.
-                    bool needsQuotes = ext.Value.Contains(SP.ToString());
+                    bool needsQuotes = ext.Value.Contains(SP.ToString())
+                        && !(ext.Value.Length > 1 && ext.Value[0] == VS && ext.Value[ext.Value.Length - 1] == VS);
                     
                     if (builder.Length > 0)
                     {
