@@ -89,7 +89,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             Logger.Prefix = ReconcileTypeName + " reconcile";
             Logger.Debug("initialize");
 
-            schedule = GetScheduleRecord();
+            var sched = GetScheduleRecord();
           
             recExpStore = MemTableStore.getRecordStore<ReconcileExpectedRecord>();
             recActStore = MemTableStore.getRecordStore<ReconcileActualRecord>();
@@ -100,6 +100,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 itemToRecExpMap = new ItemToRecExpMap(ReconcileTypeId);
                 recExpToRecActMap = new RecExpToRecActMap();
             }
+
+            schedule = sched;
         }
 
         /// <summary>
@@ -136,7 +138,9 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             if (recExp != null)
             {
                 //for reconciling the same item at the same stop, just add the quantities
-                UpdateAggregateQty(recExp);
+                var aq = StringUtil.ToInt(recExp.aggregatedQuantity, 0);
+                aq += StringUtil.ToInt(item.ActualPcs.ToString(), 0);
+                recExp.aggregatedQuantity = aq.ToString();
                 // Existing records are written with op 4 and new ones with op 2. The actual
                 // record written below follows the same split.
                 recExpStore.UpsertRecord(recExp, 4);
