@@ -975,7 +975,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
             var fieldID = ie.FieldId + "#DRAW";
             if (!string.IsNullOrEmpty(ie.StopId)) {
                 var isMobileForm = ie.LCode.Parse(RouteLevel.Undefined) == RouteLevel.Service;
-                if ((ie.StopId != StartDepotStopId) && (ie.StopId != FinalDepotStopId)) {
+                if ((ie.StopId != StartDepotStopId) && (ie.StopId != FinalDepotStopId) &&
+                        !ie.StopId.StartsWith("ADHOCDEPOT_", StringComparison.InvariantCultureIgnoreCase)) {
                     // This must be a customer stop
                     if (isMobileForm) {
                         Logger.Debug("Updating an item Service MF '" + ie.OwnerId + "' with an image");
@@ -1071,7 +1072,9 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers {
             } else {
                 // Updated order is specified like an ungroup
                 foreach (var order in jobs) {
-                    UpdateOrderID(order);
+                    if (order != null) {
+                        UpdateOrderID(order);
+                    }
                 }
             }
             if (movedOrders.Count > 0) {
