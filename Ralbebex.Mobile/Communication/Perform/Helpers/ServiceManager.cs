@@ -249,7 +249,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                 }
                 else
                 {
-                    contactLuid = dbCustomer.GetLuid();
+                    contactLuid = match.GetLuid();
                     adHocPayment.ContactId = adHocPayment.Contact.ContactId;
                 }
             }
