@@ -134,8 +134,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         }
 
         /// <summary>
-        /// Synced, stored, written to the CSV dump and added to the receipt dictionary like any
-        /// other text field.
+        /// Synced and stored like any other text field; left blank in the CSV dump and the
+        /// receipt dictionary.
         /// </summary>
         [XmlElement("Password")]
         public string password { get; set; }
@@ -245,7 +245,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
             sb.Append(emailAddressType2);
             sb.Append(location);
             sb.Append(lastSignedDateTime);
-            sb.Append(password);
+            sb.Append(string.Empty);
             sb.Append(purposeCategoryIds);
             sb.Append(alternateCustomers);
             sb.Append(printReceiptFl);
@@ -285,7 +285,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
                 { "84", emailAddress2 },
                 { "116", location },
                 { "110", lastSignedDateTime },
-                { "162", password },
+                { "162", string.Empty },
                 { "182", purposeCategoryIds },
                 { "26", alternateCustomers },
                 { "178", printReceiptFl },
