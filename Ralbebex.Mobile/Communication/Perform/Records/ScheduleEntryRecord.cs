@@ -549,13 +549,13 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
         }
     
 	/// <summary>
-	/// Not a separate value: it reads and writes numOfDeliveries, so setting one overwrites the
-	/// other. Having no XmlIgnore, XmlSerializer may also emit it as an element.
+	/// A separate value with its own storage, independent of numOfDeliveries.
+	/// Having no XmlIgnore, XmlSerializer may also emit it as an element.
 	/// </summary>
 	public int originalStopLuid
 	{
-		get { return numOfDeliveries; }
-		set { numOfDeliveries = value; }
+		get;
+		set;
 	}
 
     }
