@@ -168,8 +168,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
             return new Dictionary<string, object>
             {
                 {"223", luid},
-                {"222", luid},
-                {"215", serviceId_LUID},
+                {"222", serviceReceiptId},
+                {"215", serviceId},
                 {"216", serviceId_LUID},
                 {"140", orderItemId},
                 {"141", orderItemId_LUID},
