@@ -168,7 +168,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Records
             return new Dictionary<string, object>
             {
                 {"216", luid},
-                {"215", luid},
+                {"215", serviceId},
                 {"207", scheduleEntryId},
                 {"208", scheduleEntryId_LUID},
                 {"127", note},
