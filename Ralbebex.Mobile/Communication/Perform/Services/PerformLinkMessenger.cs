@@ -112,6 +112,10 @@ namespace Ralbebex.Mobile.Communication.Perform.Services
                         Logger.Debug(requestType + " syncStatusCode: " + syncStatusCode);
                         ProcessError(respData);
                     }
+                    else if (respData.XmlResp == null)
+                    {
+                        respData.SetErrorStatus(AefStatusCode.ERROR_HTTP_ERROR);
+                    }
                 }
                 else
                 {
