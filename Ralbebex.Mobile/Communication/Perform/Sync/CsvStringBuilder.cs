@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 
 namespace Ralbebex.Mobile.Communication.Perform.Sync
 {
@@ -23,6 +24,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
 
         protected StringBuilder sb = new StringBuilder();
 
+        private bool hasFields = false;
+
         public override string ToString() {
             return sb.ToString();
         }
@@ -34,7 +37,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
 
         public void Append( double val ) {
             this.AppendDelimiterIfNeeded();
-            sb.Append( val );
+            sb.Append( val.ToString( CultureInfo.InvariantCulture ) );
         }
 
         public void Append( short val ) {
@@ -60,8 +63,8 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
             else
             {
                 // The non-ISO format uses a 12-hour clock with AM/PM and a two-digit year, and it
-                // follows the current culture's designators.
-                sb.Append( val.ToString( "M/d/yy hh:mm:ss tt" ) );
+                // uses the invariant culture's separators and designators.
+                sb.Append( val.ToString( "M/d/yy hh:mm:ss tt", CultureInfo.InvariantCulture ) );
             }
         }
 
@@ -92,13 +95,14 @@ namespace Ralbebex.Mobile.Communication.Perform.Sync
         }
 
         /// <summary>
-        /// A delimiter is written whenever the buffer is not empty. An empty string appended first
-        /// therefore adds no leading comma, which shifts every later field by one.
+        /// A delimiter is written whenever the buffer is not empty or a field has already been
+        /// appended, so an empty first field still counts as a field.
         /// </summary>
         public void AppendDelimiterIfNeeded() {
-            if ( sb.Length > 0 ) {
+            if ( sb.Length > 0 || hasFields ) {
                 sb.Append( DELIMITER );
             }
+            hasFields = true;
         }
     }
 }
