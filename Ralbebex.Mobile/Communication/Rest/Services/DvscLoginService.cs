@@ -131,10 +131,11 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
             // Cleared once the reply arrives, so a reply that comes after this point is ignored.
             LoginResult = null;
 
+            IsLoginSuccessful = false;
             if (dvscResponse != null && dvscResponse.DvscResponse != null)
             {
                 // Only a Success result code counts as logged in. A null response or a null
-                // DvscResponse leaves the previous IsLoginSuccessful value in place.
+                // DvscResponse counts as a failed login.
                 IsLoginSuccessful = dvscResponse.DvscResponse.Res == WirelessResponseCodes.Success;
                 if (IsLoginSuccessful)
                 {
