@@ -286,7 +286,7 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
                         if (!publishResponse.ResponseBody.ToLower().Contains("<processinglog>"))
                         {
                             var indexOfErrorMessage = publishResponse.ResponseBody.ToLower().IndexOf("</processinglog>");
-                            strErrorresponse = publishResponse.ResponseBody.Substring(0, indexOfErrorMessage);
+                            strErrorresponse = indexOfErrorMessage < 0 ? publishResponse.ResponseBody : publishResponse.ResponseBody.Substring(0, indexOfErrorMessage);
                             HandleResponse(strErrorresponse.Deserialize<Entities.GeotabErrorResponse.Envelope>(), publishResponse);
                         }
                         else
@@ -306,6 +306,7 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
             if (logs.error != null)
             {
                 HandleErrorMessages(logs.error, true);
+                return;
             }
             else if (logs.warning != null)
             {
