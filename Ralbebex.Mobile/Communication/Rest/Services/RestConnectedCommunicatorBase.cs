@@ -93,8 +93,8 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
 
             try
             {
-                // Cancellation before any work throws, while cancellation after URL lookup returns
-                // OK below, so the caller sees success without a request being sent.
+                // Cancellation before any work throws, as does cancellation after URL lookup below,
+                // so a request that was never sent is not reported as success.
                 cancellationToken.ThrowIfCancellationRequested();
 
                 SetHttpTimeout();
@@ -106,8 +106,8 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    // Reporting OK means the caller treats a cancelled send as delivered.
-                    return HttpStatusCode.OK;
+                    // Throwing here keeps the caller from treating a cancelled send as delivered.
+                    cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 var time = new Stopwatch();
