@@ -32,15 +32,14 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                // The handler with the cookie is built but never given to the HttpClient, so the
-                // cookie is not sent.
+                // The handler with the cookie is given to the HttpClient, so the cookie is sent.
                 var cookieContainerHandler = new HttpClientHandler { CookieContainer = new CookieContainer() };
                 // RequestBody must be an absolute URI; it is used both as the cookie domain and as
                 // the request address.
                 cookieContainerHandler.CookieContainer.Add(new Uri(request.RequestBody), new Cookie("glnAuthCookie", Resolver.Resolve<ISsoService>().AuthTicket));
 
                 // A new client is made on every call and replaces the field.
-                httpClient = new HttpClient();
+                httpClient = new HttpClient(cookieContainerHandler);
 
                 Logger.Information("SendHttpRequest");
 
