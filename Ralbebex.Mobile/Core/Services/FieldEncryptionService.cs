@@ -60,7 +60,7 @@ namespace Ralbebex.Mobile.Core.Services
             byte[] certificate = null;
             try
             {
-                stream = new FileStream(Config.FieldEncryptClientCert, FileMode.Open);
+                stream = new FileStream(Config.FieldEncryptClientCert, FileMode.Open, FileAccess.Read);
 
                 // The cast limits the certificate file to int.MaxValue bytes.
                 int streamLength = (int)stream.Length;
@@ -122,13 +122,16 @@ namespace Ralbebex.Mobile.Core.Services
             // holds decrypted data.
             if (Config.FieldEncryptEnabled )
             { 
+                DecryptionTransaction dropped;
                 lock (this)
                 {
                     // Dropping the reference ends the current transaction: isActive becomes false
                     // for it, so running work stops queueing decryption and a pending retry loop
                     // reports success.
+                    dropped = currentDecryptionTransaction as DecryptionTransaction;
                     currentDecryptionTransaction = null;
                 }
+                dropped?.Cancel();
                 Logger?.Information("FES - GC.Collect");
                 // The collection is forced so the dropped transaction and its decrypted values are
                 // reclaimed promptly.
@@ -383,19 +386,19 @@ namespace Ralbebex.Mobile.Core.Services
                         if (lastTransaction != null && lastTransaction.keyStates.ContainsKey(keyNo)
                             &&lastTransaction.keyStates[keyNo].Item1 == KeyState.Local)
                         {
-                            keyStates[keyNo] =lastTransaction.keyStates[keyNo];
+                            lock (keyStates) { keyStates[keyNo] =lastTransaction.keyStates[keyNo]; }
                         } else
                         { 
                             IFieldCrypter fc = mKeyStore.ForKey(clientCert, null, credentials, keyNo, null, null, "MobileLinkX", ref lastError);
                             // An error text marks the key Failed so it is fetched again next
                             // attempt; no error with a null crypter means NotFound, which is never
                             // retried.
-                            keyStates[keyNo] = string.IsNullOrEmpty(lastError) ? (fc == null ? NotFoundKey() : DownloadedKey(fc)) : FailedKey(lastError);
+                            lock (keyStates) { keyStates[keyNo] = string.IsNullOrEmpty(lastError) ? (fc == null ? NotFoundKey() : DownloadedKey(fc)) : FailedKey(lastError); }
                         }
                     }
                     catch (Exception e)
                     {
-                        keyStates[keyNo] = FailedKey(e.Message);
+                        lock (keyStates) { keyStates[keyNo] = FailedKey(e.Message); }
                     }
                     finally
                     {
@@ -471,9 +474,11 @@ namespace Ralbebex.Mobile.Core.Services
             /// </summary>
             bool NeedsDecrypting(string encValue)
             {
+                if (!isActive)
+                    return false;
                 lock (this)
                 {
-                    return isActive && !decryptedMap.ContainsKey(encValue);
+                    return !decryptedMap.ContainsKey(encValue);
                 }
             }
 
@@ -499,6 +504,7 @@ namespace Ralbebex.Mobile.Core.Services
             private bool shouldShowDecryptionMessage = false;
             private bool showingDecryptMessage = false;
             private bool decrypting = false;
+            private bool cancelled = false;
 
             public void DecryptCollectedProperties(Func<bool> requestRetry)
             {
@@ -565,19 +571,21 @@ namespace Ralbebex.Mobile.Core.Services
                     {
                         if (!decryptSuccess) {
 
+                            bool wasCancelled;
                              lock (this)
                             {
                                 // A failed attempt blocks here until ShowDecryptionMessage on this
-                                // transaction sets the flag and pulses, so the retry prompt is
-                                // only raised once the app has reported it is waiting for the
-                                // data.
-                                while (!this.shouldShowDecryptionMessage)
+                                // transaction sets the flag and pulses, or the service drops the
+                                // transaction, so the retry prompt is only raised once the app has
+                                // reported it is waiting for the data.
+                                while (!this.shouldShowDecryptionMessage && !this.cancelled)
                                     Monitor.Wait(this);
+                                wasCancelled = this.cancelled;
                             }
 
                             // A true from requestRetry loops for another attempt; false ends the
                             // loop, and any exception from the prompt also ends it.
-                            decryptSuccess = !requestRetry();
+                            decryptSuccess = wasCancelled || !requestRetry();
                         }
 
                     } catch (Exception)
@@ -605,7 +613,7 @@ namespace Ralbebex.Mobile.Core.Services
                 this.mLogger.Information("FES - Decryption Attempt {0} ({1})", currentAttemptNo, this.transactionId);
 
                 List<Task> tasks = new List<Task>();
-                foreach (var keyState in this.keyStates)
+                foreach (var keyState in this.keyStates.ToList())
                 {
                     KeyState state = keyState.Value.Item1;
                     uint keyNo = keyState.Key;
@@ -747,6 +755,15 @@ namespace Ralbebex.Mobile.Core.Services
                     // Elapsed time runs from BeginDecryptionTransaction, so it includes collecting
                     // and any retry prompts.
                     mLogger.Information($"FES - Decryption time to complete {elapsedTime?.TotalSeconds ?? -1 :00.00}s");
+                }
+            }
+
+            internal void Cancel()
+            {
+                lock (this)
+                {
+                    this.cancelled = true;
+                    Monitor.Pulse(this);
                 }
             }
 
