@@ -390,7 +390,7 @@ namespace Ralbebex.Mobile.Core.Util
                 // An entry with no "@" mapping gets an empty mapping placed in front, so the
                 // fields line up. For example, "Notes" cannot get this far because it has only one
                 // part, but "Notes:x" becomes ["", "Notes", "x"] and is then named "Notes".
-                if (addStopFieldInfo[0][0] != '@')
+                if (addStopFieldInfo[0].Length > 0 && addStopFieldInfo[0][0] != '@')
                 {
                     addStopFieldInfo.Insert(0, string.Empty);
                 }
@@ -401,7 +401,7 @@ namespace Ralbebex.Mobile.Core.Util
                     case "!":
                         unplannedStop.Required = true;
                         unplannedStop.ReadOnly = false;
-                        unplannedStop.Name = addStopFieldInfo[2];
+                        unplannedStop.Name = addStopFieldInfo.Count > 2 ? addStopFieldInfo[2] : string.Empty;
                         unplannedStopConfiguration.Add(unplannedStop);
                         break;
                     case "?":
