@@ -151,16 +151,15 @@ namespace Ralbebex.Mobile.Dvir.Services
 		}
 
 		/// <summary>
-		/// This awaits nothing. It tests the Task returned by GetCurrentInspectionRecordAndForms,
-		/// which is never null, so the result follows only from the task status at the moment of
-		/// the check.
+		/// This awaits nothing. It reads the current inspection record synchronously, so the result
+		/// follows from whether a current record exists.
 		/// </summary>
 		public bool IsInspectionInProgress
 		{
 			get
 			{
-				var inspection = GetCurrentInspectionRecordAndForms();
-				if ( inspection != null && inspection.Status != TaskStatus.RanToCompletion )
+				var inspection = GetCurrentInspectionRecord();
+				if ( inspection != null )
 				{
 					return true;
 				}
@@ -861,13 +860,14 @@ namespace Ralbebex.Mobile.Dvir.Services
 		}
 
 		/// <summary>
-		/// Returns null when either key is empty. Note that the SQL call takes assetId before
-		/// assetType.
+		/// Returns null when either key is empty or no current form is stored. Note that the SQL
+		/// call takes assetId before assetType.
 		/// </summary>
 		public async Task<InspectionForm> GetCurrentInspectionForm( string assetType, string assetId )
 		{
 			if ( String.IsNullOrEmpty( assetType ) || String.IsNullOrEmpty( assetId ) ) return null;
 			InspectionForm form = await DvirSqlService.GetCurrentInspectionForm( assetId, assetType );
+			if ( form == null ) return null;
 
 			// Works for the new scenario as well - since the pass is added at the time of the new session and ready to be instantiated with the assetId.
 			var zones = await GetZones( form.Id );
@@ -1561,8 +1561,8 @@ namespace Ralbebex.Mobile.Dvir.Services
 			if ( asset == DefaultTruckAssetId )
 			{
 				IsDefaultTruckAssetNotSafe = isUnsafe;
-				// This sets the trailer flag, not the truck flag.
-				IsDefaultTrailerAssetIgnored = !isUnsafe; // we only want to set it to ignored if they didn't choose a new truck
+				// This sets the truck flag.
+				IsDefaultTruckAssetIgnored = !isUnsafe; // we only want to set it to ignored if they didn't choose a new truck
 				if ( NeedToExitDvscOnUnsafeAsset( isUnsafe, out string exitReason ) )
 				{
 					SafetyCheckCanceled?.Invoke();
