@@ -24,7 +24,7 @@ namespace Ralbebex.Mobile.Dvir.Services
         public bool IsInspectionInProgress { get { return false; } }
         public Task AbandonInspection()
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         public void AddCustomerSignature(byte[] signatureBytes, InspectionRecord inspectionRecord)
@@ -47,7 +47,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public async Task<InspectionRecord> CreateSafetyCheckInspectionRecord(string inspectionReportId)
         {
-            return await new Task<InspectionRecord>(() => {
+            return await Task.Factory.StartNew<InspectionRecord>(() => {
                 return null;
 
             });
@@ -63,7 +63,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<IEnumerable<LastInspectionRecord>> GetAllLastInspectionRecords()
         {
-            return new Task<IEnumerable<LastInspectionRecord>>(() =>
+            return Task.Factory.StartNew<IEnumerable<LastInspectionRecord>>(() =>
             {
                 return new List<LastInspectionRecord>();
             });
@@ -139,7 +139,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<InspectionForm> GetCurrentInspectionForm(string assetType, string assetId)
         {
-            return new Task<InspectionForm>(() =>
+            return Task.Factory.StartNew<InspectionForm>(() =>
             {
                 return null;
             });
@@ -147,7 +147,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<List<InspectionForm>> GetCurrentInspectionForms()
         {
-            return new Task<List<InspectionForm>>(() =>
+            return Task.Factory.StartNew<List<InspectionForm>>(() =>
             {
                 return new List<InspectionForm>();
             });
@@ -155,7 +155,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public async Task<List<InspectionForm>> GetAllCompleteTemplateInspectionForms(string filter = null)
         {
-            return await new Task<List<InspectionForm>>(() => {
+            return await Task.Factory.StartNew<List<InspectionForm>>(() => {
                 return null;
             });
         }
@@ -169,7 +169,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public async Task<List<InspectionForm>> GetAllTemplateInspectionForms(string filter = null)
         {
-            return await new Task<List<InspectionForm>>(() => {
+            return await Task.Factory.StartNew<List<InspectionForm>>(() => {
                 return null;
             });
         }
@@ -191,7 +191,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<InspectionRecord> GetCurrentInspectionRecordAndForms()
         {
-            return new Task<InspectionRecord>(()=>
+            return Task.Factory.StartNew<InspectionRecord>(()=>
             {
                 return null;
             });
@@ -211,7 +211,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<List<LastInspectionRecord>> GetOnlyCurrentAssetLastInspectionRecords(bool isLocal = false)
         {
-            return new Task<List<LastInspectionRecord>>(() =>
+            return Task.Factory.StartNew<List<LastInspectionRecord>>(() =>
             {
                 return new List<LastInspectionRecord>();
             });
@@ -227,7 +227,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<List<LastInspectionRecord>> LoadLastInspectionRecords(string filter = null)
         {
-            return new Task<List<LastInspectionRecord>>(()=>
+            return Task.Factory.StartNew<List<LastInspectionRecord>>(()=>
             {
                 return new List<LastInspectionRecord>();
             });
@@ -247,7 +247,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<Zone> GetZone(string parentId, string zoneName)
         {
-            return null;
+            return Task.FromResult<Zone>(null);
         }
 
         public Task<List<InspectionPoint>> GetZoneInspectionPoints(Zone zone)
@@ -260,7 +260,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<List<Zone>> GetZones(string parentId)
         {
-            return new Task<List<Zone>>(() =>
+            return Task.Factory.StartNew<List<Zone>>(() =>
             {
                 return new List<Zone>();
             });
@@ -325,7 +325,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public async Task<List<InspectionForm>> CompleteInformalInspectionRecord()
         {
-            return await new Task<List<InspectionForm>>(() => {
+            return await Task.Factory.StartNew<List<InspectionForm>>(() => {
                 return new List<InspectionForm>();
             });
         }
@@ -345,7 +345,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public Task<InspectionRecord> ResetCurrentInspectionRecord()
         {
-            return new Task<InspectionRecord>(() =>
+            return Task.Factory.StartNew<InspectionRecord>(() =>
             {
                 return null;
             });
@@ -405,7 +405,7 @@ namespace Ralbebex.Mobile.Dvir.Services
 
         public async Task<IEnumerable<InspectionForm>> HandleTransitionForTemplateInspectionForms(bool istransitive)
         {
-            return await new Task<List<InspectionForm>>(() => {
+            return await Task.Factory.StartNew<List<InspectionForm>>(() => {
                 return new List<InspectionForm>();
 
             });
