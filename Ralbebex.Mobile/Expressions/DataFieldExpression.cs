@@ -71,7 +71,7 @@ namespace Ralbebex.Mobile.Expressions
 
                         foreach (var item in collection)
                         {
-                            var val = GetPropertyValue(item, field);
+                            var val = item == null ? null : GetPropertyValue(item, field);
 
                             if (val != null)
                             {
