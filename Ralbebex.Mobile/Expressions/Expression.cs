@@ -99,12 +99,11 @@ namespace Ralbebex.Mobile.Expressions
         }
 
         /// <summary>
-        /// The check is on the expression text and not on result, so a null result passes through
-        /// here unchanged.
+        /// The check is on result, so a null result raises ExpressionExpected here.
         /// </summary>
         private static Expression EnsureResult(Expression result, string expression, int index)
         {
-            if (expression == null)
+            if (result == null)
                 throw new ExpressionException(ExpressionError.ExpressionExpected, expression, index);
             return result;
         }
@@ -185,19 +184,19 @@ namespace Ralbebex.Mobile.Expressions
             index++;
             switch (char.ToUpper(last))
             {
-                case 'B': return byte.Parse(number);
-                // Parsing uses the current culture, so a '.' inside the number relies on that
-                // culture's decimal separator.
-                case 'I': return int.Parse(number);
-                case 'L': return long.Parse(number);
-                case 'F': return float.Parse(number);
-                case 'D': return double.Parse(number);
-                case 'M': return decimal.Parse(number);
+                case 'B': return byte.Parse(number, CultureInfo.InvariantCulture);
+                // Parsing uses the invariant culture, so a '.' inside the number is always the
+                // decimal separator.
+                case 'I': return int.Parse(number, CultureInfo.InvariantCulture);
+                case 'L': return long.Parse(number, CultureInfo.InvariantCulture);
+                case 'F': return float.Parse(number, CultureInfo.InvariantCulture);
+                case 'D': return double.Parse(number, CultureInfo.InvariantCulture);
+                case 'M': return decimal.Parse(number, CultureInfo.InvariantCulture);
                 default:
                     index--;
                     if (isFloat)
-                        return double.Parse(number);
-                    return long.Parse(number);
+                        return double.Parse(number, CultureInfo.InvariantCulture);
+                    return long.Parse(number, CultureInfo.InvariantCulture);
             }
         }
 
@@ -549,8 +548,8 @@ namespace Ralbebex.Mobile.Expressions
                     previous = index;
                 }
             }
-            // An empty or blank input raises ExpressionExpected only through the check on the
-            // text, so it may return null.
+            // An empty or blank input raises ExpressionExpected through the check on the result,
+            // so it never returns null.
             return EnsureResult(result, expression, index);
         }
 
