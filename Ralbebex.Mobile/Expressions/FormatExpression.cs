@@ -108,9 +108,9 @@ namespace Ralbebex.Mobile.Expressions
 
         private TimeSpan ToTimeSpan(dynamic val, dynamic format)
         {
-            // Parsed without a culture, while the caller formatted the value with this.Culture, so
-            // decimal separators can differ.
-            var value = double.Parse(val);
+            // Parsed with this.Culture, the same culture the caller formatted the value with, so
+            // decimal separators match.
+            var value = double.Parse(val, this.Culture);
             TimeSpan result;
 
             switch (format as string)
