@@ -77,8 +77,8 @@ namespace Ralbebex.Mobile.Expressions
             var typeIndex = index.GetType();
             var typeContext = context.GetType();
 
-            var property = typeContext.GetProperty("Item");
-            if (property != null)
+            foreach (var property in typeContext.GetProperties())
+            if (property.Name == "Item")
             {
                 foreach (var param in property.GetIndexParameters())
                 {
