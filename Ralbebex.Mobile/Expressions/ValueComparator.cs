@@ -27,7 +27,13 @@ namespace Ralbebex.Mobile.Expressions
 			else if (value1 == null)
 				return value2 != null ? -value2.CompareTo(value1) : 0;
 			else if (IsNumeric(value1) || IsNumeric(value2))
+			{
+				if (value1 is decimal && (value2 is double || value2 is float))
+					value1 = Convert.ToDouble(value1);
+				else if (value2 is decimal && (value1 is double || value1 is float))
+					value2 = Convert.ToDouble(value2);
 				return value1 < value2 ? -1 : (value1 > value2 ? 1 : 0);
+			}
 			else
 				return value1 != null ? value1.CompareTo(value2) : (value2 != null ? -value2.CompareTo(value1) : 0);
 		}
