@@ -9,9 +9,9 @@ namespace Ralbebex.Mobile.FieldData.Constants {
 		public const string SelectAllFieldDataFields = "select * from FD_Field where ParentId is not null";
 		public const string SelectFieldDataFields = "select * from FD_Field where ParentId = ?";
 		/// <summary>
-		/// The single placeholder receives the whole list of ids.
+		/// {0} takes one placeholder per id, joined by commas, and each id is bound to its own.
 		/// </summary>
-		public const string SelectFieldDataFieldsByIds = "select * from FD_Field where Id in ?";
+		public const string SelectFieldDataFieldsByIds = "select * from FD_Field where Id in ({0})";
 		public const string SelectFieldDataFieldsByLinkId = "select * from FD_Field where LinkId = ?";
 		
 		//Follow Ups
