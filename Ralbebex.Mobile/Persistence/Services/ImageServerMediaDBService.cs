@@ -32,7 +32,7 @@ namespace Ralbebex.Mobile.Persistence.Services
         /// </summary>
         private readonly string SelectNextUploadImageServerMedia = $"SELECT * FROM {nameof(ImageServerMedia)} WHERE {nameof(ImageServerMedia.ReadyToSend)} == 1 AND {nameof(ImageServerMedia.IsUploading)} == 0 AND {nameof(ImageServerMedia.RetryCount)} <= {MAX_UPLOAD_RETRY_COUNT} ORDER BY {nameof(ImageServerMedia.Priority)} LIMIT 1";
         private const string SelectImageServerMediasByOwnerId = "SELECT * FROM ImageServerMedia WHERE OwnerId = ?";
-        private const string SelectFailedToSentImageServerMedia = "SELECT * FROM ImageServerMedia WHERE OwnerId NOT IN ((SELECT Id FROM DVSC_InspectionPoint) AND (SELECT Id FROM DVSC_InspectionRecord))";
+        private const string SelectFailedToSentImageServerMedia = "SELECT * FROM ImageServerMedia WHERE OwnerId NOT IN (SELECT Id FROM DVSC_InspectionPoint) AND OwnerId NOT IN (SELECT Id FROM DVSC_InspectionRecord)";
         /// <summary>
         /// Rows left marked as uploading, for example after the app stopped mid-upload, go back to
         /// the queue with one more retry counted.
