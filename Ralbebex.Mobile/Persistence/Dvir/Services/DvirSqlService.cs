@@ -362,7 +362,7 @@ namespace Ralbebex.Mobile.Persistence.Dvir.Services
         }
       }
 
-      return FeedFormsToRecord(result.First());
+      return result.Any() ? FeedFormsToRecord(result.First()) : null;
     }
 
     /// <summary>
@@ -468,9 +468,9 @@ namespace Ralbebex.Mobile.Persistence.Dvir.Services
       var records = DatabaseService.Query<InspectionRecord>("select * from DVSC_InspectionRecord where IsInspectionInProgress = 0")
         .Where(r => r.InspectionStartTime > DateTime.MinValue && r.InspectionEndTime > r.InspectionStartTime).ToList();
 
-      records.ForEach(async record =>
+      records.ForEach(record =>
       {
-        await DeleteInspectionRecordAndChildren(record.Id);
+        DeleteInspectionRecordAndChildren(record.Id).GetAwaiter().GetResult();
       });
     }
 
@@ -564,7 +564,7 @@ namespace Ralbebex.Mobile.Persistence.Dvir.Services
           "select * from DVSC_InspectionForm where AssetId = ? and AssetType = ? and ActiveAsset == 1 and IsTemplate == 0",
           assetId, assetType).FirstOrDefault();
         // Zones, points and defect images are loaded into the form before it is returned.
-        result = FeedFormsWithDefectImages(result);
+        result = result == null ? null : FeedFormsWithDefectImages(result);
         return result;
       }).ConfigureAwait(false);
     }
@@ -741,7 +741,7 @@ namespace Ralbebex.Mobile.Persistence.Dvir.Services
                                                                  "inner join DVSC_Zone z on if.Id = z.ParentId " +
                                                                  "inner join DVSC_InspectionPoint ip on z.Id = ip.ParentId " +
                                                                  "where ip.InspectionPointID = ? and if.AssetId = ? and lir.IsLocal = ?;",
-        current.InspectionPointID, currentForm.AssetId, local).FirstOrDefault();
+        current.InspectionPointID, currentForm?.AssetId, local).FirstOrDefault();
       return previousPoint;
     }
     
