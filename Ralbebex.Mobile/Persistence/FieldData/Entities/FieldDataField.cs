@@ -267,9 +267,9 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Entities
                     if(field.Multiline) { ret.Type = "MEMO"; }
                     else if (!string.IsNullOrEmpty(field.MinVal) || !string.IsNullOrEmpty(field.MaxVal) || (field.ValidChars == "cisla"))
                     {
-						// Reached with a min or max but null ValidChars, this Contains call
-						// throws. A comma or dot in the allowed characters selects DECIMAL.
-						if (field.ValidChars.Contains(",") || field.ValidChars.Contains("."))
+						// With no allowed characters set the field is NUMERIC. A comma or dot in
+						// the allowed characters selects DECIMAL.
+						if (field.ValidChars != null && (field.ValidChars.Contains(",") || field.ValidChars.Contains(".")))
 						{
 							ret.Type = "DECIMAL";
 						}
@@ -395,6 +395,10 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Entities
                        VerifySingleItem = VerifySingleItem,
                        UseWorkflowItems = UseWorkflowItems,
                        AllowAddOnVerify = AllowAddOnVerify,
+                       AllowDuplicates = AllowDuplicates,
+                       Scannable = Scannable,
+                       IncludePattern = IncludePattern,
+                       ExcludePattern = ExcludePattern,
                        WarnIfEmpty = WarnIfEmpty,
                        ComboBoxData = ComboBoxData,
                        NumRows = NumRows,
