@@ -111,14 +111,23 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Entities
             var elements = form.Elements;
             if (elements.Count > 1)
             {
+	            // Rows are assigned once, in Y order; a gap above 5 units starts a new row.
+	            var byY = elements.OrderBy(e => e.Ypos).ToList();
+	            var rows = new Dictionary<MobileFormElementXml, int>();
+	            var row = 0;
+	            for (int i = 0; i < byY.Count; i++)
+	            {
+		            if (i > 0 && byY[i].Ypos - byY[i - 1].Ypos > 5) row++;
+		            rows[byY[i]] = row;
+	            }
 	            elements.Sort((e1, e2) =>
 	            {
-		            // The comparer never returns 0 for distinct elements, even at equal positions,
-		            // so the order of such ties is not stable.
+		            // Elements in the same row at equal X compare as equal, so the order of such
+		            // ties is not stable.
 		            if (e1 == e2) { return 0; }
-		            return Math.Abs(e1.Ypos - e2.Ypos) > 5
-			            ? e1.Ypos < e2.Ypos ? -1 : 1
-			            : e1.Xpos < e2.Xpos ? -1 : 1;
+		            return rows[e1] != rows[e2]
+			            ? rows[e1].CompareTo(rows[e2])
+			            : e1.Xpos.CompareTo(e2.Xpos);
 	            });
 
                 // First pass links a label to the first input sharing its key or lying in the same
