@@ -35,7 +35,7 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Services
         private List<FieldDataField> _allFieldDataFields;
         /// <summary>
         /// Loaded once on first use and kept until a logout, trip end or device activation clears
-        /// it, so rows written in between are not seen by ProcessMobileForms.
+        /// it, so rows written in between are not seen through it.
         /// </summary>
         private List<FieldDataField> AllFieldDataFields
         {
@@ -43,8 +43,8 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Services
             {
                 if (_allFieldDataFields == null)
                 {
-                    // Only fields with a ParentId are cached, because ProcessMobileForms looks
-                    // fields up by parent form id.
+                    // Only fields with a ParentId are cached, because fields are looked up by
+                    // parent form id.
                     _allFieldDataFields = 
                         DatabaseService.Query<FieldDataField>(
                             "select * from FD_Field where ParentId is not null");
@@ -126,8 +126,8 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Services
             knownEmptyFormsCache.Add(formAction, level, obj);
 
         /// <summary>
-        /// Mobile forms keyed by purpose; fields are taken from the cached field list and
-        /// follow-ups are not loaded.
+        /// Mobile forms keyed by purpose; fields are loaded per form and follow-ups are not
+        /// loaded.
         /// </summary>
         public List<IFieldDataForm> GetFieldDataForms(string formAction, RouteLevel level, string ownerId, string purposeId)
         {
@@ -157,15 +157,14 @@ namespace Ralbebex.Mobile.Persistence.FieldData.Services
         }
 
         /// <summary>
-        /// Follow-up fields are left empty here: SetupFieldDataFields gets false, so each field
+        /// Follow-up fields are left empty here: GetFieldDataFields gets false, so each field
         /// gets EmptyFupList.
         /// </summary>
         private List<IFieldDataForm> ProcessMobileForms(List<FieldDataForm> forms, string ownerId)
         {
             foreach (IFieldDataForm form in forms)
             {
-                var fields = AllFieldDataFields.Where(f => f.ParentId == form.Id);
-                form.Fields = SetupFieldDataFields(fields, ownerId, false);
+                form.Fields = GetFieldDataFields(form.Id, ownerId, false);
             }
 
             return forms.Cast<IFieldDataForm>().ToList();
