@@ -69,7 +69,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                         */
 
                         // First, see if the job already exists at the target stop.
-                        var mergedJob = targetStop.Jobs.Where(j => j.JobId == job.JobId && j.JobKey == job.JobKey).FirstOrDefault();
+                        var mergedJob = targetStop.Jobs?.Where(j => j.JobId == job.JobId && j.JobKey == job.JobKey).FirstOrDefault();
                         // Only unmatched jobs move; a matched job's items are handled by
                         // ProcessItems.
                         if (mergedJob == null)
@@ -142,7 +142,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
             // Throws on duplicate ItemIds within foundJob; null when the job is not being merged.
             var itemMap = foundJob?.Items.ToDictionary(i => i.ItemId);
 
-            foreach (var item in sourceJob.Items)
+            foreach (var item in sourceJob.Items ?? Enumerable.Empty<Item>())
             {
                 bool moved = false;
                 if (foundJob != null && itemMap.TryGetValue(item.ItemId, out var targetItem) && (targetItem.Status == ItemStatus.COMPLETE || targetItem.Status == ItemStatus.COLLECTED_AS_LOOSE))
@@ -154,6 +154,7 @@ namespace Ralbebex.Mobile.Routing.Helpers
                         foundJob.Items.Remove(targetItem);
                         item.SetDependencies(foundJob);
                         foundJob.Items.Add(item);
+                        movedItems.Add(item);
                         moved = true;
                     }
                 }
