@@ -77,11 +77,15 @@ namespace Ralbebex.Mobile.Routing.Helpers
                     // If the lookup came back empty but this is a hyperlink, we can't call this a link.
                     // So we will replace the hyperlink with just the title/description.
                     MatchCollection matchCollection = PropertyRegex.Matches(text);
-                    if (matchCollection.Count > 0)
+                    foreach (Match current in matchCollection)
                     {
-                        // The provided text contained a hyperlink match so just replace
+                        // The provided text contained this hyperlink so just replace
                         // the entire hyperlink with the title/description.
-                        text = text.Replace(matchCollection[0].Value, matchCollection[0].Groups[HyperlinkMarkdownParser.Group2].Value);
+                        if (current.Groups[HyperlinkMarkdownParser.Group4].Value == match.Groups[HyperlinkMarkdownParser.Group4].Value)
+                        {
+                            text = text.Replace(current.Value, current.Groups[HyperlinkMarkdownParser.Group2].Value);
+                            break;
+                        }
                     }
                 }
                 else if (!string.IsNullOrEmpty(propValue))
