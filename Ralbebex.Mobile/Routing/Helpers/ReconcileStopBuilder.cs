@@ -209,16 +209,14 @@ namespace Ralbebex.Mobile.Routing.Helpers
                                         }
                                         else if (pallet != null && itemChecker.CanBeReconciled(pallet))
                                         {
-                                            // Pallet items go onto the job and into a surrogate
-                                            // rather than the local list, so a job with only
-                                            // pallet items is kept only when it also has loose
-                                            // items.
+                                            // Pallet items go into the local list and into a
+                                            // surrogate, so a job with only pallet items is kept.
                                             item.CanBeReconciled = itemChecker.CanBeReconciledIfPalletBroken(item, pallet);
                                             Item reconcileItem = CreateReconcileItem(item, reconcileJob, isArriveReconcile);
                                             if (reconcileItem != null)
                                             {
                                                 palletSurrogateFactory.AddItem(reconcileItem);
-                                                reconcileJob.AddItem(reconcileItem);
+                                                items.Add(reconcileItem);
                                                 reconciled = true;
                                             }
                                         }
@@ -252,10 +250,14 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 }
 
                 var surrogates = palletSurrogateFactory.Surrogates;
-                // The depot is saved even with no jobs when surrogates exist, and then its job
-                // list is replaced rather than merged.
+                // The depot is saved even with no jobs when surrogates exist, and then its
+                // existing jobs are kept ahead of the new ones.
                 if (reconcileJobs.Count > 0 || surrogates != null)
                 {
+                    if (depot.HasJobs)
+                    {
+                        reconcileJobs.InsertRange(0, depot.Jobs);
+                    }
                     depot.Jobs = reconcileJobs;
                     depot.PalletSurrogates = surrogates;
                     Routing.SaveStop(depot);
