@@ -844,11 +844,11 @@ namespace Ralbebex.Mobile.Routing.Helpers
                 map = new PalletSurrogateMap();
                 list.ForEach(s => 
                 {
-                    s.Pallet = route.ServicedTrip.GetPallet(s.ItemId);
+                    s.Pallet = route?.ServicedTrip?.GetPallet(s.ItemId);
                     s.Items = new List<Item>();
                     s.SetDependencies(stop);
                     s.Barcodes = s.Pallet?.Barcodes;
-                    map.Add(s.Pallet.PalletId, s);
+                    map.Add(s.ItemId, s);
                 });
                 // The stop keeps the same surrogate instances that are in the map, so items added
                 // through the map show up on the stop's surrogates.
