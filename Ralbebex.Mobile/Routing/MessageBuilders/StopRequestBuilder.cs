@@ -686,7 +686,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                     {
                         Mid = m.MeasureId,
                         OwnerId = stop.StopId,
-                        Planned = m.PlannedValue.ToString()
+                        Planned = m.PlannedValue.ToString(NumberFormatInfo.InvariantInfo)
                     }));
                 measureList.Add(stopMeasureElement);
             }
@@ -708,7 +708,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                 Mid = m.MeasureId,
                                 OwnerId = j.JobId,
                                 ParentId = j.ParentStop.StopId,
-                                Planned = m.PlannedValue.ToString()
+                                Planned = m.PlannedValue.ToString(NumberFormatInfo.InvariantInfo)
                             }));
                     });
 
@@ -734,7 +734,7 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
                                     Mid = m.MeasureId,
                                     OwnerId = i.ItemId,
                                     ParentId = i.ParentJob.JobId,
-                                    Planned = m.PlannedValue.ToString()
+                                    Planned = m.PlannedValue.ToString(NumberFormatInfo.InvariantInfo)
                                 }));
                     });
 
