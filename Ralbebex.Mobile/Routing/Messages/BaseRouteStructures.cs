@@ -93,8 +93,8 @@ namespace Ralbebex.Mobile.Routing.Messages
                                    string.Equals(Type, "image", StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
-        /// Deep copy: children and repeatable fields are cloned, not shared. Childs and RFields
-        /// must be non-null here or the loops throw.
+        /// Deep copy: children and repeatable fields are cloned, not shared. Null Childs or RFields
+        /// yield empty lists in the clone.
         /// </summary>
         public MessageFieldElement Clone()
         {
@@ -115,10 +115,10 @@ namespace Ralbebex.Mobile.Routing.Messages
                 RFields = new List<MessageRepeatableFieldElement>()
             };
 
-            // Unlike the repeatable clone below, these loops have no null guard.
-            foreach (MessageFieldElement j in Childs)
+            // Like the repeatable clone below, these loops tolerate null lists.
+            foreach (MessageFieldElement j in Childs ?? Enumerable.Empty<MessageFieldElement>())
                 field.Childs.Add(j.Clone());
-            foreach (MessageRepeatableFieldElement t in RFields)
+            foreach (MessageRepeatableFieldElement t in RFields ?? Enumerable.Empty<MessageRepeatableFieldElement>())
                 field.RFields.Add(t.Clone());
 
             return field;
