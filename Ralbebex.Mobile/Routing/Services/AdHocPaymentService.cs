@@ -45,13 +45,14 @@ namespace Ralbebex.Mobile.Routing.Services
         }
 
         /// <summary>
-        /// Payments must have been read once before this call, because _payments stays null until
-        /// the first load.
+        /// Payments are loaded from the database first if they have not been read yet, because
+        /// _payments stays null until the first load.
         /// </summary>
         public void AddAdHocPayment(AdHocPayment payment)
         {
             lock (_paymentsLock)
             {
+                if (_payments == null) LoadPaymentsFromDb();
                 _payments.Add(payment);
                 DbService.InsertOrReplace(payment);
 
