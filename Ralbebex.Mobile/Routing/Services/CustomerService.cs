@@ -52,7 +52,9 @@ namespace Ralbebex.Mobile.Routing.Services
                     return;
 
                 // Goes through the Customers getter, so the list is loaded from the database first
-                // if it was cleared.
+                // if it was cleared. A customer already listed under its number is not added again.
+                if (GetCustomer(customer.Number) != null)
+                    return;
                 Customers.Add(customer);
                 SaveCustomerToDb(customer);
             }
@@ -92,7 +94,7 @@ namespace Ralbebex.Mobile.Routing.Services
             _customers = null;
 
             // Stops are made distinct by name, not number, so two stops sharing a number but not a
-            // name add the customer twice to the list.
+            // name process the customer twice.
             route.ServicedTrip.Stops.Where(s => s.IsCustomerStop).DistinctBy(s => s.StopName).ForEach(s =>
             {
                 var customer = new Customer()
@@ -122,10 +124,9 @@ namespace Ralbebex.Mobile.Routing.Services
             if (storedCustomer == null)
                 return;
 
-            // Only the passed customer is saved; the cached instance in the list is left
-            // unchanged.
-            storedCustomer = customer;
-            SaveCustomerToDb(storedCustomer);
+            // The passed customer replaces the cached instance in the list and is saved.
+            Customers[Customers.IndexOf(storedCustomer)] = customer;
+            SaveCustomerToDb(customer);
         }
     }
 }
