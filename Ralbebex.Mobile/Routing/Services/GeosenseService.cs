@@ -536,6 +536,11 @@ namespace Ralbebex.Mobile.Routing.Services
                     autoStatus = false;
                     PublishAutoStatusEvent(s, toStatus);
                 }
+                else if (s != null)
+                {
+                    autoStatus = false;
+                    PublishAutoStatusEvent(null, toStatus);
+                }
                 Interlocked.Exchange(ref stopsToStatus, null);
             }
             catch (Exception e)
