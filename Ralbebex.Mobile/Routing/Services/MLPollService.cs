@@ -111,12 +111,18 @@ namespace Ralbebex.Mobile.Routing.Services
           comm.ForceCommException = true;
           comm.StartQueueTask();
 
-          while (Comm.MessageQueueCount > 0 && !IsCommExceptionCTS.IsCancellationRequested)
+          try
           {
-            // Once the source is cancelled, Task.Delay throws TaskCanceledException, so the wait
-            // usually ends by exception rather than by the loop test. In that case the cleanup
-            // after the loop does not run.
-            await Task.Delay(TimeSpan.FromSeconds(1), IsCommExceptionCTS.Token);
+            while (Comm.MessageQueueCount > 0 && !IsCommExceptionCTS.IsCancellationRequested)
+            {
+              // Once the source is cancelled, Task.Delay throws TaskCanceledException, so the wait
+              // usually ends by exception rather than by the loop test. In that case the exception
+              // is caught here and the cleanup after the loop still runs.
+              await Task.Delay(TimeSpan.FromSeconds(1), IsCommExceptionCTS.Token);
+            }
+          }
+          catch (OperationCanceledException)
+          {
           }
 
           if (!IsCommExceptionCTS.IsCancellationRequested)
@@ -125,7 +131,7 @@ namespace Ralbebex.Mobile.Routing.Services
           }
           else
           {
-            // Reached only if cancellation happens after the last delay returns. The flag is reset
+            // Reached when the wait is cancelled. The flag is reset
             // only on this path, not after a successful drain.
             comm.ForceCommException = false;
           }
