@@ -150,7 +150,7 @@ namespace Ralbebex.Mobile.Routing.Services
                     {
                         if (Config.GlympseETA == GlympseETAType.Individual && !oldStop.EqualsETA(mirrorStop) && Config.GlympseEnabled)
                         {
-                            Glympse.UpdateTicketEta(oldStop);
+                            Glympse.UpdateTicketEta(mirrorStop);
                         }
                     }
                 }
@@ -449,13 +449,13 @@ namespace Ralbebex.Mobile.Routing.Services
         {
             AssignStopToTrip(stop, route.ServicedTrip);
             // Stops from the previous sequence onward are shifted before inserting at the stop's
-            // own sequence; a sequence greater than the list count makes Insert throw here.
+            // own sequence; a sequence greater than the list count places the stop at the end.
             Stop then = route.ServicedTrip.Stops.FirstOrDefault(s => s.Sequence == stop.Sequence - 1);
             if (then != null)
             {
                 ShiftSequenceFromStop(then, false);
             }
-            route.ServicedTrip.Stops.Insert(stop.Sequence, stop);
+            route.ServicedTrip.Stops.Insert(Math.Min(stop.Sequence, route.ServicedTrip.Stops.Count), stop);
         }
 
         public void AbandonRoute()
