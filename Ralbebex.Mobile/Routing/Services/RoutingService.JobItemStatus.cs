@@ -166,7 +166,7 @@ namespace Ralbebex.Mobile.Routing.Services
 
         public void SetVoidForStop(Stop stop)
         {
-            if (stop == null && !Config.Is2020Mode && !Config.EnableVoidStops)
+            if (stop == null || (!Config.Is2020Mode && !Config.EnableVoidStops))
                 return;
 
             LogInfo($"Void stop: {stop}");
