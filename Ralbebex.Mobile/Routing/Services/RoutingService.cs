@@ -648,11 +648,12 @@ namespace Ralbebex.Mobile.Routing.Services
 			var customerService = Container.Resolve<ICustomerService>();
 			customerService.ProcessRoute(newRoute);
 
-			// A forced event ignores any deferral but publishes no RouteUpdateEvent, it only
-			// completes the scan route.
+			// A forced event ignores any deferral, completes the scan route and publishes
+			// RouteUpdateEvent right away.
 			if (forceEvent)
 			{
 				ScanRouteComplete();
+				PublishRouteUpdateEvent();
 				return;
 			}
 
