@@ -32,7 +32,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
         {
             get
             {
-                return MeasureItems.FirstOrDefault(m => m.Key == key);
+                return MeasureItems?.FirstOrDefault(m => m.Key == key);
             }
         }
 
