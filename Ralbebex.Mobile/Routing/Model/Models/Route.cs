@@ -261,7 +261,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
             {
                 // True until the trip has started and the start depot has a final status. A
                 // missing start depot counts as departed once the trip has started.
-                if (!IsTripStarted || ServicedTrip.StartDepot?.HasFinalStatus == false)
+                if (!IsTripStarted || ServicedTrip?.StartDepot?.HasFinalStatus == false)
                 {
                     return true;
                 }
