@@ -514,10 +514,9 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 
 
 		/// <summary>
-		/// Gets or sets a value indicating whether the Stop Status is Voided. Default is TRUE.
+		/// Gets or sets a value indicating whether the Stop Status is Voided. Default is FALSE.
 		/// </summary>
 		/// <value><c>true</c> if allow miss; otherwise, <c>false</c>.</value>
-		[DefaultValue(true)]
 		[XmlAttribute("StopVoided", DataType = "boolean")]
 		public bool StopVoided { get; set; }
 
