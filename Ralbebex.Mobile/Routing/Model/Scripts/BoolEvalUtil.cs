@@ -164,8 +164,8 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts {
                 {
                     bool negative = false;
 
-                    // Only a single leading '!' is consumed here. A further '!' is handled by the
-                    // recursion through ParseBoolean into Parse.
+                    // Only a single leading '!' is consumed here. A further '!' is handled by
+                    // ParseBoolean.
                     if (_tokens.Current.TokenType == TokenType.NegativeToken)
                     {
                         _tokens.MoveNext();
@@ -211,8 +211,8 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts {
         }
 
         /// <summary>
-        /// Reads one operand: a literal, a parenthesised group, or, for anything else such as '!',
-        /// a nested Parse call.
+        /// Reads one operand: a literal, a parenthesised group, a '!' applied to one operand, or,
+        /// for anything else, a nested Parse call.
         /// </summary>
         private bool ParseBoolean()
         {
@@ -247,6 +247,11 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts {
                 }
                 else if (_tokens.Current.TokenType == TokenType.CloseParenthesisToken)
                     throw new Exception("Unexpected Closing Parenthesis");
+                else if (_tokens.Current.TokenType == TokenType.NegativeToken)
+                {
+                    _tokens.MoveNext();
+                    return !ParseBoolean();
+                }
 
                 return Parse();
             }
