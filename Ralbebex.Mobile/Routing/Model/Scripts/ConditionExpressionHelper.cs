@@ -570,7 +570,7 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
 
             try
             {
-                foreach (Match m in matches)
+                foreach (Match m in matches.Cast<Match>().Reverse())
                 {
                     // Each match gets its own current time. Minutes are added before hours.
                     // Example: "actualtime-2h" becomes now minus 120 minutes, written in the
@@ -581,8 +581,9 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
                     var hour = m.Groups[GROUP_HOURS].Value;
                     cur = cur.AddMinutes(OperationToInt(orientation, minute));
                     cur = cur.AddHours(OperationToInt(orientation, hour));
-                    // Replace swaps every occurrence of the matched text, not only this match.
-                    toParse = toParse.Replace(m.Groups[0].Value, cur.ToString(PropertyExtractor.GetFormatForDateType("default"), CultureInfo.InvariantCulture));
+                    // Only this match is swapped, at its own position. Matches are handled from
+                    // the end so earlier indexes stay valid.
+                    toParse = toParse.Remove(m.Index, m.Length).Insert(m.Index, cur.ToString(PropertyExtractor.GetFormatForDateType("default"), CultureInfo.InvariantCulture));
                 }
             }
             catch { Logger.Debug("Parsing actual time error"); }
