@@ -1426,7 +1426,7 @@ namespace Ralbebex.Mobile.Routing.Model.Scripts
                     case "plannedservicetime":
                         return "PlannedServiceTime";
                     case "deliveryplannedservicetime":
-                        return "DeliveryServiceTime";
+                        return "DeliveryPlannedServiceTime";
                     default:
                         return null;
                 }
