@@ -248,7 +248,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
                 }
                 else
                 {
-                    paymentTotal = this.PaymentProcessor.JobPaymentInfoList.GetTotalForJob(jobDispId);
+                    paymentTotal = this.PaymentProcessor.JobPaymentInfoList.GetDueForJob(jobDispId);
                 }
 
                 decimal paymentAmount = payment.Amount;
