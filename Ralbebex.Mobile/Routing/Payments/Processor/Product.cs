@@ -195,7 +195,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
                 // Catch-weight items add their amount to Price, so Price becomes the summed amount
                 // for all weighed items and CalculatePayment divides it by the summed planned
                 // weight.
-                if (catchWeightActual > 0)
+                if (catchWeightActual > 0 && catchWeightPlanned > 0)
                 {
                     // then this is an actual catch weight item
                     productItem.Price += amount;
@@ -476,7 +476,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
         private decimal GetPartialCredit(ProductItem productItem)
         {
             decimal partialCredit = 0;
-            if (productItem.PartialCreditCount > 0)
+            if (productItem.PartialCreditCount > 0 && productItem.PackageQty != 0)
             {
                 partialCredit = productItem.Price / productItem.PackageQty * productItem.PartialCreditCount;
                 productItem.PartialCredit = Currency.RoundCurrency(partialCredit);
