@@ -36,12 +36,12 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
 
         /// <summary>
         /// Price divided by PackageQty times the number of partial credits, rounded to currency;
-        /// PackageQty stays 0 when the item had no package, and then the division throws.
+        /// PackageQty stays 0 when the item had no package, and then no partial credit is calculated.
         /// </summary>
         public decimal CalculatePartialCredit()
         {
             decimal partialCredit = 0;
-            if (this.PartialCreditCount > 0)
+            if (this.PartialCreditCount > 0 && this.PackageQty != 0)
             {
                 partialCredit = this.Price / this.PackageQty * this.PartialCreditCount;
                 partialCredit = Currency.RoundCurrency(partialCredit);
