@@ -43,7 +43,7 @@ namespace Ralbebex.Mobile.Ui.Converters
             if ( (bool)value )
             {
                 // If parsing fails, size is left at 0, and the return below then turns 0 into 1.
-                Double.TryParse( GetMatchValue( match, SIZE_GROUP ), NumberStyles.Any, CultureInfo.InvariantCulture, out var size );
+                Double.TryParse( GetMatchValue( match, SIZE_GROUP )?.Replace( ',', '.' ), NumberStyles.Any, CultureInfo.InvariantCulture, out var size );
                 var unitType = GetMatchValue( match, STAR_GROUP ) == "*" ? GridUnitType.Star : GridUnitType.Auto;
                 return new GridLength( size != 0 ? size : 1, unitType );
             }
