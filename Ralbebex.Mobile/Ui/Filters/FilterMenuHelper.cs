@@ -129,7 +129,7 @@ namespace Ralbebex.Mobile.Ui.Filters
             public object Key0 { get; set; }
             public object Key1 { get; set; }
             public object Key2 { get; set; }
-            public ICriteria Instance() { return this; }
+            public ICriteria Instance() { return new Criteria { Key0 = Key0, Key1 = Key1, Key2 = Key2 }; }
         }
 
         public class Counter
