@@ -161,11 +161,11 @@ namespace Ralbebex.Mobile.Ui.Filters
                 {
                     // Options and level-2 keys must use the same id kind, whether category or
                     // purpose, or selections won't match counts.
-                    purposeIds.Add(PurposeMap.GetCategoryId(item.PurposeId));
+                    purposeIds.Add(PurposeMap.GetCategoryId(item.PurposeId) ?? ItemFilter.NO_PURPOSE_ID);
                 }
                 else
                 {
-                    purposeIds.Add(item.PurposeId);
+                    purposeIds.Add(item.PurposeId ?? ItemFilter.NO_PURPOSE_ID);
                 }
 
                 Add(wrapper.SetItem(item, PurposeFilterByCategory));
