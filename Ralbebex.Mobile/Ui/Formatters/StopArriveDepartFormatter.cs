@@ -80,8 +80,7 @@ namespace Ralbebex.Mobile.Ui.Formatters
         {
             var result = App.GetDefaultTextColor();
 
-            // When the stop is null, the skip check returns false, so the ProjectedStop branch
-            // reads stop fields directly.
+            // When the stop is null, the skip check returns true, so no stop fields are read.
             if (!SkipEarliestLatestCheck(stop))
             {
                 result = Config.TimeBasedAlert == TimeBaseAlert.ProjectedStop
@@ -180,7 +179,7 @@ namespace Ralbebex.Mobile.Ui.Formatters
         {
             if (stop == null)
             {
-                return false;
+                return true;
             }
 
             var timeBasedAlert = Config.TimeBasedAlert;
