@@ -210,7 +210,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 statuses = statuses.Except(filtered);
             }
             
-            AddRange(statuses);
+            AddRange(statuses ?? Enumerable.Empty<ButtonActionType>());
         }
 
         private void AddMiss()
