@@ -132,7 +132,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 }
             });
             
-            AddRange(statuses);
+            AddRange(statuses ?? Enumerable.Empty<ButtonActionType>());
         }
 
         private void AddArrivedStopOptions(Job job)
