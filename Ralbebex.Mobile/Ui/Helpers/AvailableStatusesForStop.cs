@@ -226,9 +226,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             if (Config.Is2020Mode && Config.EnableVoidStops && Stop.CanVoidStatus)
             {
-                // Voiding is possible only while the final depot is still pending; otherwise the
-                // reason is shown as CannotVoidStops.
-                if (Stop.ParentTrip.FinalDepot.Status.IsPending())
+                // Voiding is possible only while the final depot, if any, is still pending;
+                // otherwise the reason is shown as CannotVoidStops.
+                if (Stop.ParentTrip.FinalDepot == null || Stop.ParentTrip.FinalDepot.Status.IsPending())
                 {
                     return true;
                 }
