@@ -119,8 +119,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// <returns><c>true</c>, if stop has timer, <c>false</c> otherwise.</returns>
         public bool IsOnBreak()
         {
-            // Throws if Start was never called, because the stopwatch is created there.
-            return _breakWatch.IsRunning;
+            // Returns false if Start was never called, because the stopwatch is created there.
+            return _breakWatch != null && _breakWatch.IsRunning;
         }
     }
 }
