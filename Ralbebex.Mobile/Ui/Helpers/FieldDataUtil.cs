@@ -118,13 +118,19 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public async Task ShowStopFD(Stop stop, String actionStr, Action onSubmit, Action onBack = null, bool readOnly = false, string singleFormWithName = null)
         {
             var onSubmitForm = onSubmit;
+            var onBackForm = onBack;
             Type retPgType = null;
 
             if (actionStr == "On_Complete")
             {
-                // Marks the stop busy while the completion forms are open; only the wrapped submit
-                // callback clears the flag, so backing out of the forms leaves it set.
+                // Marks the stop busy while the completion forms are open; the wrapped submit and
+                // back callbacks clear the flag.
                 stop.StatusUpdateInProgress = true;
+                onBackForm = () =>
+                {
+                    stop.StatusUpdateInProgress = false;
+                    onBack?.Invoke();
+                };
                 onSubmitForm = () =>
                 {
                     stop.StatusUpdateInProgress = false;
@@ -153,7 +159,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 // The continuation passed here opens the "Receive-Begin" forms with the caller's
                 // own onSubmit, so completing both steps ends in the original callback.
                 continueWith(() => ShowFoodModeStopFD(stop, "Receive-Begin", onSubmit, onBack, null));
-                await ShowFoodModeStopFD(stop, actionStr, onSubmitForm, onBack, retPgType);
+                await ShowFoodModeStopFD(stop, actionStr, onSubmitForm, onBackForm, retPgType);
             }
             else
             {
@@ -171,9 +177,11 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     // "On_Begin" stop forms, and only when the arrival mapping produced the
                     // combined action.
                     continueWith(() => FieldDataService.ShowFieldDataForms("On_Begin", RouteLevel.Stop, stop.StopType, stop, stop.Id, onSubmit, onBack, ownerInfo, readOnly, singleFormWithName: singleFormWithName));
+                    if (actionStr != "On_Arrive")
+                        actionStr = MobileFormActions.ConvertToFDAction(actionStr, stop);
                 }
 
-                await FieldDataService.ShowFieldDataForms(actionStr, RouteLevel.Stop, stop.StopType, stop, stop.Id, onSubmitForm, onBack, ownerInfo, readOnly, singleFormWithName: singleFormWithName);
+                await FieldDataService.ShowFieldDataForms(actionStr, RouteLevel.Stop, stop.StopType, stop, stop.Id, onSubmitForm, onBackForm, ownerInfo, readOnly, singleFormWithName: singleFormWithName);
             }
         }
 
