@@ -690,14 +690,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
         public bool StatusingNotConfigured(Job job)
         {
             // Statusing counts as not configured only on non-2020 stops where the exception, miss
-            // and skip options are each set to a menu or a button.
+            // and skip options are each set to None, so none of them is shown.
             if (job.ParentStop.CompleteOperation == CompleteOperation.Non2020)
             {
-                if (Config.ShowException == ShowExceptionMenu.ShowButton || Config.ShowException == ShowExceptionMenu.ShowMenu)
+                if (Config.ShowException == ShowExceptionMenu.None)
                 {
-                    if (Config.ShowMiss == MissOption.ShowMenu || Config.ShowMiss == MissOption.ShowButton)
+                    if (Config.ShowMiss == MissOption.None)
                     {
-                        return Config.ShowSkip == SkipOption.ShowMenu || Config.ShowSkip == SkipOption.ShowButton;
+                        return Config.ShowSkip == SkipOption.None;
                     }
                 }
             }
