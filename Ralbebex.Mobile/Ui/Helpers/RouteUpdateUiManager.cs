@@ -98,6 +98,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
 
                 var routeUpdateManager = Resolver.Resolve<IRouteUpdateManager>();
                 routeUpdateManager.AddPostDiscardAction(postDiscardActions);
+
+                // Surface a failure from the update so the returned task is faulted.
+                t.GetAwaiter().GetResult();
             });
         }
 
