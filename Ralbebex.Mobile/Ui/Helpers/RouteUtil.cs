@@ -401,6 +401,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                             // above runs on a background task.
                             Device.BeginInvokeOnMainThread(() =>
                             {
+                                setBusy?.Invoke(false);
+
                                 tripEnded?.Invoke();
                             });
                         });
