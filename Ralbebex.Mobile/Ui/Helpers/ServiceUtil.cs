@@ -155,7 +155,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 		{
 			if (obj == null)
 			{
-				obj = Resolver.Resolve<T>();
+				obj = Container.ResolveOrNull<T>();
 			}
 
 			return obj;
