@@ -42,7 +42,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
 	public class StopCloseItemUtil : ServiceUtil
 	{
 		#region Properties
-		public bool HasItemsToClose { get => ItemsToClose.Count > 0;}
+		public bool HasItemsToClose { get => ItemsToClose?.Count > 0;}
 		protected Stop Stop { get; set; }
 		protected List<Item> ItemsToClose { get; set; }
 		public FieldDataUtil FdUtil { get => Resolver.Resolve<FieldDataUtil>(); }
