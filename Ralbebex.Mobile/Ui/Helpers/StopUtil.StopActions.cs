@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
@@ -26,7 +27,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
             // The stop is read by reflection from a private "_stop" field on the delegate's target
             // object; if the target has no such field or it is not a Stop, the current stop is
             // used.
-            var stop = uiAction?.Target?.GetType().GetField("_stop")?.GetValue(uiAction.Target) as Stop ?? Routing?.CurrentStop;
+            var stop = uiAction?.Target?.GetType().GetField("_stop", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(uiAction.Target) as Stop ?? Routing?.CurrentStop;
 
             if (stop == null)
                 return;
