@@ -74,7 +74,13 @@ namespace Ralbebex.Mobile.Ui
 
             // A Cancel tap calls every subscriber in the order it was added, then this handler
             // sends a back press.
-            CancelButtonTapped += () => SendBackButtonPressed();
+            CancelButtonTapped -= SendBackOnCancel;
+            CancelButtonTapped += SendBackOnCancel;
+        }
+
+        private void SendBackOnCancel()
+        {
+            SendBackButtonPressed();
         }
 
         /// <summary>
