@@ -261,7 +261,7 @@ namespace Ralbebex.Mobile.Ui.Models
 
         /// <summary>
         /// Pallets sort before items, items sort by parent job sequence and then item sequence, and
-        /// anything else sorts after items. Assumes both items have a parent job.
+        /// anything else sorts after items. Items without a parent job sort after those with one.
         /// </summary>
         public override int CompareTo(object obj)
         {
@@ -274,7 +274,9 @@ namespace Ralbebex.Mobile.Ui.Models
             ItemTierModel itemModel = obj as ItemTierModel;
             if (itemModel != null)
             {
-                int comp = Item.ParentJob.Sequence.CompareTo(itemModel.Item.ParentJob.Sequence);
+                int comp = Item.ParentJob == null || itemModel.Item.ParentJob == null
+                    ? (Item.ParentJob == null).CompareTo(itemModel.Item.ParentJob == null)
+                    : Item.ParentJob.Sequence.CompareTo(itemModel.Item.ParentJob.Sequence);
                 if (comp != 0)
                 {
                     return comp;
