@@ -420,7 +420,7 @@ namespace Ralbebex.Mobile.Ui.Models
                 
                 if (string.IsNullOrEmpty(labelConfiguration))
                 {
-                    jobTitle.Append(Decrypter.Decrypt(Job.ParentStop.StopName) + "/" + (string.IsNullOrEmpty(Job.DispId) ? Job.DispId : Decrypter.Decrypt(Job.JobName)));
+                    jobTitle.Append(Decrypter.Decrypt(Job.ParentStop.StopName) + "/" + (!string.IsNullOrEmpty(Job.DispId) ? Job.DispId : Decrypter.Decrypt(Job.JobName)));
                 }
                 else
                 {
