@@ -224,8 +224,8 @@ namespace Ralbebex.Mobile.Ui.Services
         public string FormatAlertTime(string timeStr, string rscName)
         {
             // Expects at least two characters; "0930" becomes "09:30", while a shorter string
-            // throws before the try block.
-            string timeStr2 = timeStr.Insert(2, ":");
+            // is kept as it is.
+            string timeStr2 = timeStr.Length < 2 ? timeStr : timeStr.Insert(2, ":");
             try
             {
                 DateTime dt = DateTime.ParseExact(timeStr2, "HH:mm", CultureInfo.InvariantCulture);
