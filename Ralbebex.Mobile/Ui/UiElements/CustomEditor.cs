@@ -16,7 +16,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
       // A MaxLength of zero or less means no limit.
       if(MaxLength > 0)
       {
-        if(Text.Length > MaxLength)
+        if(Text != null && Text.Length > MaxLength)
         {
           // The handler is detached so that restoring the text does not raise this check again.
           // The whole edit is undone, not cut to fit, so an overlong paste is discarded.
