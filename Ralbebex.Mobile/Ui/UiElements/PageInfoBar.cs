@@ -20,8 +20,9 @@ namespace Ralbebex.Mobile.Ui.UiElements
         public IFormatService Formatter { get; set; }
 
         /// <summary>
-        /// The text and path setters address children by index: 0 is left and 1 is right. After
-        /// AddProgressBar, index 0 is the progress wrapper, and these setters silently do nothing.
+        /// The text and path setters address children by index: 0 is left and the last child is
+        /// right. After AddProgressBar, index 0 is the progress wrapper, and the left setters
+        /// silently do nothing.
         /// </summary>
         public string LeftLabelText
         {
@@ -30,7 +31,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
 
         public string RightLabelText
         {
-            set { SetChild(1, value); }
+            set { SetChild(Children.Count - 1, value); }
         }
 
         public string LeftLabelPath
@@ -40,7 +41,7 @@ namespace Ralbebex.Mobile.Ui.UiElements
 
         public string RightLabelPath
         {
-            set { SetBinding(1, value); }
+            set { SetBinding(Children.Count - 1, value); }
         }
 
         public PageInfoBar()
