@@ -100,8 +100,17 @@ namespace Ralbebex.Mobile.Ui.Util
         {
             var extractAndProcessUpdates = Task.Run(() => RouteUpdateUiManager.ExtractRouteUpdates(sender, isForceUpdate));
             // The details step runs only if extraction finished without a fault or cancel;
-            // otherwise nothing runs and the sender is not set back from busy here.
-            await extractAndProcessUpdates.ContinueWith(t => ProcessRouteUpdateDetails(sender, originalRoute, remainingStops, isForceUpdate), TaskContinuationOptions.OnlyOnRanToCompletion);
+            // otherwise the sender is set back from busy and the error is passed on.
+            try
+            {
+                await extractAndProcessUpdates.ConfigureAwait(false);
+            }
+            catch
+            {
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() => sender.SetBusyEx(false));
+                throw;
+            }
+            ProcessRouteUpdateDetails(sender, originalRoute, remainingStops, isForceUpdate);
         }
     }
 }
