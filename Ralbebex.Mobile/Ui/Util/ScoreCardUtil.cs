@@ -57,12 +57,13 @@ namespace Ralbebex.Mobile.Ui.Util
                         var noConnectionDialog = new AlertDialog
                         {
                             Title = "ScoreCard_Fail",
-                            Message = "ScoreCard_NoConnection"
+                            Message = "ScoreCard_NoConnection",
+                            OnOk = callback
                         };
                         noConnectionDialog.Show();
                     }
-                    // When the page resolves, the callback is not invoked here even if there is no
-                    // connection; it is handed to the page instead.
+                    // When the page resolves and there is a connection, the callback is not invoked
+                    // here; it is handed to the page instead.
                     return;
                 }
             }
