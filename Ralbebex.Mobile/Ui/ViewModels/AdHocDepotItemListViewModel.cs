@@ -145,7 +145,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // Re-select the stop from the db based on the ShadowStopParentId field.  If there
             // is no match, then log it as an error.
             //
-            Stop newStop = Route.ServicedTrip?.Stops?.FirstOrDefault(s => (s.Id == s.ShadowStopParentId));
+            Stop newStop = Route.ServicedTrip?.Stops?.FirstOrDefault(s => (s.Id == Route.SelectedStop?.ShadowStopParentId));
 
             if (newStop != null)
             {
