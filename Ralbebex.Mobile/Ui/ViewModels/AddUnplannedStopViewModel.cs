@@ -221,13 +221,13 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		private void ValueProvided(object sender, EventArgs eventArgs)
 		{
 			var entry = sender as Entry;
-			// Empty text is ignored, so clearing a field does not clear a value that was stored
+			// Empty text is stored too, so clearing a field clears a value that was stored
 			// earlier. Only entries created by CreateEntryFromElement are in UiConfiguration.
-			if (entry == null || string.IsNullOrEmpty(entry.Text) || !UiConfiguration.ContainsKey(entry))
+			if (entry == null || !UiConfiguration.ContainsKey(entry))
 			{
 				return;
 			}
-			UiConfiguration[entry].Value = entry.Text;
+			UiConfiguration[entry].Value = entry.Text ?? string.Empty;
 			OnPropertiesChanged();
 		}
 
