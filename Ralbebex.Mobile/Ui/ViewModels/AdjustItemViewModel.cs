@@ -117,7 +117,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 var autoSubmit = int.Parse(PcsAdjusted) == 0;
                 var reasonPage = AdjustItemReasonPage.Resolve(Container, new List<Routing.Model.Models.Item>() { ItemModel.Item }, autoSubmit);
-                if (Resolver.Resolve<IRoute>().SelectedStop.IsReconcileStop)
+                if (reasonPage != null && Resolver.Resolve<IRoute>().SelectedStop.IsReconcileStop)
                 {
                     reasonPage.AutoSubmit = false;
                 }
