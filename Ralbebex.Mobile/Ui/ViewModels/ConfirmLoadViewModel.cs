@@ -115,7 +115,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             if (barcode == null)
                 UnsuccessfulScan();
-            else if (alreadyScanned.ContainsKey(barcode))
+            else if (alreadyScanned.ContainsKey(barcode) && alreadyScanned[barcode] >= BarcodesOnRoute[barcode])
             {
                 var dlg = new AlertDialog()
                 {
