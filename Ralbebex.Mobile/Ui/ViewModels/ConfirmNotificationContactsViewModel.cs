@@ -118,7 +118,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 char ch = email[i];
                 if (ch == '.')
                     dotIndex = i;
-                else if (! Char.IsLetterOrDigit(ch))
+                else if (! (Char.IsLetterOrDigit(ch) || ch == '-'))
                     return false;
             }
             return atIndex > 0 && dotIndex > 0 && dotIndex - atIndex > 1 && email.Length - dotIndex > 1;
