@@ -123,6 +123,11 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 		public void DiscardSignature()
 		{
 		    SignatureService.ClearCustomerSignature(OwnerId);
+			_signatureBytes = null;
+			IsSigned = false;
+			OnPropertyChanged("SignatureSource");
+			OnPropertyChanged("IsSigned");
+			OnPropertyChanged("NotSigned");
 			
             Logger.Information("Customer signature discarded");
 		}
