@@ -35,7 +35,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             await FieldDataService.ShowFieldDataForms("On_Complete", RouteLevel.Stop, stop.StopType, stop, stop.Id, () =>
             {
-                OnStopCloseFinished();
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Navigation.ReturnToPage<StopListPage>(false);
+                });
             }, null, stop.StopName);
         }
 
