@@ -120,7 +120,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // The begin-job step may finish later through a dialog, so the operation runs from
                 // the done callback rather than straight after this await.
-                await BeginJobIfRequired(DelayedItemOp.Item.ParentJob, () => ProcessItemOperation(DelayedItemOp));
+                var operation = DelayedItemOp;
+                await BeginJobIfRequired(operation.Item.ParentJob, () => ProcessItemOperation(operation));
                 // Cleared so a later call does not replay the same queued operation.
                 DelayedItemOp = null;
             }
