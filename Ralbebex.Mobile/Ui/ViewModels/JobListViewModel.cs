@@ -1135,8 +1135,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         new MeasureEntryDialog
                         {
-                            Measures = Route.SelectedItem.Measures,
-                            OnOk = texts => { ProcessMeasuresUpdate(Route.SelectedItem.Measures, texts); }
+                            Measures = Route.SelectedJob.Measures,
+                            OnOk = texts => { ProcessMeasuresUpdate(Route.SelectedJob.Measures, texts); }
                         }.Show();
                     };
                 frame.GestureRecognizers.Add(tapGestureRecognizer);
