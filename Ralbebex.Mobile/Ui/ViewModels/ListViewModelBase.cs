@@ -215,8 +215,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             set
             {
                 _isFindLayoutVisible = value;
-                // Raises the notification for IsFindButtonVisible rather than this property,
+                // Raises the notification for this property and for IsFindButtonVisible,
                 // because the find button's visibility depends on the find layout's state.
+                OnPropertyChanged("IsFindLayoutVisible");
                 OnPropertyChanged("IsFindButtonVisible");
             }
         }
