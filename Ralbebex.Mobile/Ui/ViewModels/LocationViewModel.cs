@@ -397,9 +397,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             if (stopGPSListener)
             {
-                // stopGPSListener is never reset here, so every later StopTimer call also stops
-                // the listener.
+                // stopGPSListener is cleared here, so a later StopTimer call leaves a listener
+                // started elsewhere running.
                 GpsListener.OnStopListening(this, new StartGpsEventArgs());
+                stopGPSListener = false;
             }
             if (_timerTokenSource != null && !_timerTokenSource.IsCancellationRequested)
             {
