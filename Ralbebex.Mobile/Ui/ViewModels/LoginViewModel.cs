@@ -401,6 +401,10 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     LoginService.ResetPassword();
                 });
             }
+            else
+            {
+                ShowNoNetworkAlert();
+            }
         }
 
         /// <summary>
