@@ -120,7 +120,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // Going over the distance bound returns false but lets the driver save anyway from the
             // dialog; that save runs later, outside Confirm.
             double maxValue = GetMaxValue();
-            if (lCurOdometer > maxValue)
+            if (lCurOdometer > maxValue && lCurOdometer <= ODOMETER_MAX_VALUE)
             {
                 var yesNoDlg = new YesNoDialog();
                 yesNoDlg.Title = "Odometer_Title";
@@ -142,8 +142,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 return false;
             }
 
-            // Reached only when no distance bound applies or the bound is above 999999; Confirm
-            // then passes the value to ResetValue.
+            // Reached when no distance bound applies, the bound is above 999999 or the value is
+            // above 999999; Confirm then passes the value to ResetValue.
             if (lCurOdometer > ODOMETER_MAX_VALUE)
             {
                 return false;
