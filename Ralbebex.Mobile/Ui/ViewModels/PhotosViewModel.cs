@@ -220,7 +220,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 {
                    Logger.Information("Photos - Saving photos");
                     // Deletes run before saves; an exception stops the rest, keeps the pending
-                    // flag and is only logged, and the page still closes.
+                    // flag, is logged and shown, and the page stays open.
                     PhotosToBeRemoved.ForEach(p => p.DeleteFromDb());
                     Photos.ForEach(p => p.SaveToDb());
                     HasPendingChanges = false;
@@ -228,6 +228,12 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 catch (Exception ex)
                 {
                     Logger.Error(ex, "Photos - Exception while saving photos");
+                    var alert = new AlertDialog
+                    {
+                        Message = ex.Message
+                    };
+                    alert.Show();
+                    return;
                 }
             }
 
