@@ -150,6 +150,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             {
                 // When adding, the verified keys are appended to the saved ones; otherwise they
                 // replace them.
+                driverOptions.RouteTemplateKeys = driverOptions.RouteTemplateKeys ?? new List<string>();
                 driverOptions.RouteTemplateKeys.AddRange(PendingRouteTemplateKeys);
             }
             else
