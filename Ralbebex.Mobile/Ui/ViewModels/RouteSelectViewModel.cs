@@ -173,7 +173,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             foreach (var routeTemplate in routeTemplates)
             {
-                driverOptions.RouteTemplateKeys.Add(routeTemplate.Key);
+                driverOptions.RouteTemplateKeys.Add(this.BuildRouteKey(routeTemplate));
             }
 
             // Persists the whole options object, not only the keys.
