@@ -255,7 +255,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
             // The busy state is shown before the callback runs. The page is removed only after the
             // callback finishes, and both UI steps run on the main thread. If the callback throws,
-            // the page stays open with the busy state still shown.
+            // the page stays open and the exception reaches the caller.
             Func<Task> source = async () =>
             {
                 await Device.InvokeOnMainThreadAsync(() => SetBusy(true, message));
@@ -331,21 +331,22 @@ namespace Ralbebex.Mobile.Ui.ViewModels
 
         /// <summary>
         /// The timer is stopped before submitting so the countdown cannot close the page
-        /// mid-action. SubmitAction is not awaited, so its exceptions are not caught here.
+        /// mid-action. SubmitAction is awaited, so its exceptions are caught here.
         /// </summary>
-        protected override void OnSubmit(object parameter)
+        protected override async void OnSubmit(object parameter)
         {
             try
             {
                 if (this.Validate())
                 {
                     this.StopTimer = true;
-                    this.SubmitAction();
+                    await this.SubmitAction();
                 }
             }
             catch (Exception ex)
             {
                 this.Logger.Error("SafeConfirmationPage - An error occurred in 'OnSubmit' method:" + Environment.NewLine + ex.Message);
+                this.SetBusy(false);
                 this.SetError("SafeConfirmation_Error");
             }
             finally
