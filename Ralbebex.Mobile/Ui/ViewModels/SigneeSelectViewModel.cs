@@ -161,7 +161,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             }
             else
             {
-                Logger.Warning("No signee selected for stop " + Route.SelectedStop.StopId);
+                Logger.Warning("No signee selected for stop " + Route.SelectedStop?.StopId);
             }
         }
 
