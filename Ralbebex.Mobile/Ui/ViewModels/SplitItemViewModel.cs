@@ -244,7 +244,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     viewData.CanService = stateTable.CanService(partItem);
 
                     if (partItem.PalletId != null)
-                        viewData.PalletLabel = p.PalletKey;
+                        viewData.PalletLabel = p?.PalletKey;
                     else
                         viewData.PalletLabel = Localization.GetString("SplitItemPage_LooseItemLabel");
 
