@@ -48,9 +48,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
         {
             get
             {
-                // Shown only when telephony is unavailable and the stop has a phone or mobile
+                // Shown only when telephony is available and the stop has a phone or mobile
                 // number.
-                return !Container.Resolve<IPlatformService>().IsTelephonyAvailable &&
+                return Container.Resolve<IPlatformService>().IsTelephonyAvailable &&
                     (!string.IsNullOrEmpty(SelectedStop.PhoneNumber) || !string.IsNullOrEmpty(SelectedStop.MobileNumber));
             }
         }
