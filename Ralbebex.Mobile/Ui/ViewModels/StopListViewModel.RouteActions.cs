@@ -789,7 +789,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                 PeriodicTask.Run(() =>
                 {
                     SetAlertColors(configuredLowerLabel, configuredHigherLabel, stop);
-                }, new TimeSpan(0, 1, 0));
+                }, new TimeSpan(0, 1, 0), TBATokenSource.Token);
             }
         }
 
