@@ -356,6 +356,8 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // attempt is not blocked.
             if (isTripStarting || TripStartTimerFinished || !RouteUtil.OdometerIsReady(Route)) return;
 
+            isTripStarting = true;
+
             await RouteUtil.StartTrip(Route, SetBusy, () =>
             {
                 isTripStarting = false;
