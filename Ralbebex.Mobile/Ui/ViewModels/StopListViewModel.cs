@@ -708,7 +708,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         // The lookup runs when the item is clicked, against the list as it is
                         // then, so a stop that left the list since the event leads to no action.
-                        var listItem = Items.Select(s => s as StopTierModel).FirstOrDefault(m => m.Stop != null && m.Stop.Id == stop.Id);
+                        var listItem = Items.Select(s => s as StopTierModel).FirstOrDefault(m => m != null && m.Stop != null && m.Stop.Id == stop.Id);
 
                         if (listItem != null)
                         {
