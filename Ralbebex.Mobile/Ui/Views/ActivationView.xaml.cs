@@ -56,7 +56,8 @@ namespace Ralbebex.Mobile.Ui.Views
                 // The binding context is set only after LoadData, because
                 // SetBindingContextManually returns true, so the bindings read the loaded values.
                 BindingContext = ViewModel;
-            } catch( Exception ) {
+            } catch( Exception ex ) {
+                Logger.Error(ex, "ActivationView setup failed");
 
             }
 
