@@ -286,6 +286,14 @@ namespace Ralbebex.Mobile.Ui.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // Removing first keeps a single copy of the handlers that BuildButtonBar attached.
+            if (BluetoothScanningService != null && IsScannablePage)
+            {
+              BluetoothScanningService.ConnectionEstablished -= connectionGained;
+              BluetoothScanningService.ConnectionLost -= connectionLost;
+              BluetoothScanningService.ConnectionEstablished += connectionGained;
+              BluetoothScanningService.ConnectionLost += connectionLost;
+            }
             StartTimer();
         }
 
@@ -375,7 +383,7 @@ namespace Ralbebex.Mobile.Ui.Views
             }
             base.OnDisappearing();
             // Unsubscribes the handlers that were attached in BuildButtonBar, so the scanner
-            // service no longer keeps this page alive.
+            // service no longer keeps this page alive; OnAppearing attaches them again.
             if (BluetoothScanningService != null && IsScannablePage)
             {
               BluetoothScanningService.ConnectionEstablished -= connectionGained;
@@ -445,7 +453,9 @@ namespace Ralbebex.Mobile.Ui.Views
 
               // The handlers are kept in fields so that OnDisappearing can detach exactly these
               // instances. The service may raise events off the UI thread, so updates go to the
-              // main thread.
+              // main thread. A rebuilt bar first detaches the handlers of the previous one.
+              BluetoothScanningService.ConnectionEstablished -= connectionGained;
+              BluetoothScanningService.ConnectionLost -= connectionLost;
               connectionGained = (e, s) =>
               {
                 Device.BeginInvokeOnMainThread(() =>
