@@ -13,8 +13,8 @@ namespace Ralbebex.Mobile.Ui.Views.Payments {
 		public event EventHandler Call;
 
 		public AuthenticationCallView(IConfiguration config, ILocalizationService localization) {
-			// Trim fails if PaymentAuthPhoneNum is null.
-			string phoneNum = config.PaymentAuthPhoneNum.Trim();
+			// A null PaymentAuthPhoneNum stays null here.
+			string phoneNum = config.PaymentAuthPhoneNum?.Trim();
 			var label = new Label
 				{ FontAttributes = FontAttributes.Bold, HorizontalOptions = LayoutOptions.Center, AutomationId = "Payment_AuthCallMessage"};
 			label.FontSize = Device.GetNamedSize(NamedSize.Small, label);
