@@ -112,7 +112,17 @@ namespace Ralbebex.Mobile.Ui.Views
             {
                 // The reason is accepted on a worker thread, and the busy state and navigation are
                 // updated back on the main thread.
-                bool allowSubmit = await ViewModel.AcceptReason(LastReason, disp);
+                bool allowSubmit;
+                try
+                {
+                    allowSubmit = await ViewModel.AcceptReason(LastReason, disp);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Warning("Accepting reason failed: " + ex);
+                    Device.BeginInvokeOnMainThread(() => ViewModel.SetBusy(false));
+                    return;
+                }
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     ViewModel.SetBusy(false);
