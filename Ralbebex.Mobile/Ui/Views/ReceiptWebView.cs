@@ -123,12 +123,13 @@ namespace Ralbebex.Mobile.Ui.Views
         }
 
         /// <summary>
-        /// Clears currReceiptFormat after the callback, so a repeated ReceiptDataReady event is
+        /// Clears currReceiptFormat before rendering, so a repeated ReceiptDataReady event is
         /// ignored through the null check here.
         /// </summary>
         protected void ShowReceipt()
         {
-            if (currReceiptFormat == null)
+            var format = System.Threading.Interlocked.Exchange(ref currReceiptFormat, null);
+            if (format == null)
             {
                 Logger.Warning("ShowReceipt currReceiptFormat is null");
                 return;
@@ -138,24 +139,23 @@ namespace Ralbebex.Mobile.Ui.Views
             // thread.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var receiptHtml = await RenderReceipt(currReceiptFormat);
+                var receiptHtml = await RenderReceipt(format);
                 if (receiptHtml != null)
                 {
                     // Blank lines are removed before the meta tag is prepended, so the tag's own
                     // newline stays.
                     receiptHtml = RemoveBlankLines(receiptHtml);
-                    if (currReceiptFormat.IsVueStyle)
+                    if (format.IsVueStyle)
                     {
                         // Add in the meta tag on the receipt so it shows turkiish character properly when we archive it.
                         receiptHtml = Utf8MetaTag + receiptHtml;
                     }
                     Logger.Debug("SaveAndOrPrintReceipt");
-                    await SaveAndOrPrintReceipt(receiptHtml, this.currReceiptFormat);
+                    await SaveAndOrPrintReceipt(receiptHtml, format);
                 }
                 // Runs even when rendering failed or timed out, so the stop flow continues without
                 // a receipt.
                 await InvokePerformAfter();
-                currReceiptFormat = null;
             });           
         }
 
