@@ -215,6 +215,18 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             if (!string.IsNullOrEmpty(RouteNameText)
                 && !string.IsNullOrEmpty(CenterNameText)
+                && CenterNameText.ToLower() == this.Config.DeviceInfo.CenterKey?.ToLower())
+            {
+                AlertDialog dialog = new AlertDialog()
+                {
+                    Message = ResourceStrings.RouteManualEntry_InvalidCenter,
+                    OnOk = () => CenterNameField.Focus(),
+                };
+                dialog.Show();
+                return;
+            }
+            if (!string.IsNullOrEmpty(RouteNameText)
+                && !string.IsNullOrEmpty(CenterNameText)
                 && IsValidRouteName(RouteNameText, CenterNameText))
             {
                 var result = ViewModel.ProcessRouteTransfer(RouteNameText, CenterNameText);
