@@ -98,9 +98,9 @@ namespace Ralbebex.Mobile.Ui.Views
       }
       else
       {
-        // The key is passed straight to Alert rather than through Localization, unlike the other
-        // alerts on this page.
-        Alert("RouteSelect_NoRoutesSelected", null, null, null, true, false);
+        // The key is localized by the dialog; the title is the page's, like the other alerts on
+        // this page.
+        Alert("RouteSelect_NoRoutesSelected", Title, null, null, true, false);
       }
     }
 
