@@ -36,10 +36,11 @@ namespace Ralbebex.Mobile.Ui.Views
                     
                     CheckboxImage = value ? "icon_checkbox.png" : "icon_checkbox_unchecked.png";
                     
-                    // CheckboxImageEnabled changes here but raises no event, so bound views only
-                    // see its new value after a rebind.
+                    // CheckboxImageEnabled changes here too, so it raises its own event for
+                    // bound views.
                     OnPropertyChanged("IsSelected");
                     OnPropertyChanged("CheckboxImage");
+                    OnPropertyChanged("CheckboxImageEnabled");
                 }
             }
         }
