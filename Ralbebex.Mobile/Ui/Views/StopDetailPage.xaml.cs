@@ -242,9 +242,8 @@ namespace Ralbebex.Mobile.Ui.Views
         #region Method OnDisappearing
         protected override void OnDisappearing()
         {
-            // Cancelling marks the sources as cancelled, so the next SetTimeBaseAlerts or
-            // BuildProjectedDistanceGrid call creates a new source and starts another periodic
-            // refresh.
+            // Cancelling stops the periodic refreshes; OnAppearing creates new sources and starts
+            // them again.
             TBATokenSource?.Cancel();
             DistanceTokenSource?.Cancel();
 
@@ -259,6 +258,23 @@ namespace Ralbebex.Mobile.Ui.Views
             }
 
             base.OnDisappearing();
+        }
+        #endregion
+
+        #region Method OnAppearing
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // SetTimeBaseAlerts with no labels only refreshes the colours and restarts the timer.
+            if (TBATokenSource?.IsCancellationRequested == true)
+            {
+                SetTimeBaseAlerts(null, null);
+            }
+            if (DistanceTokenSource?.IsCancellationRequested == true)
+            {
+                DistanceTokenSource = new CancellationTokenSource();
+                PeriodicTask.Run(() => ViewModel.OnPropertyChanged(nameof(ViewModel.ProjectedDistance)), TimeSpan.FromMinutes(1), DistanceTokenSource.Token);
+            }
         }
         #endregion
 
@@ -279,12 +295,12 @@ namespace Ralbebex.Mobile.Ui.Views
                 // periodic tick, one minute later.
                 SetAlertColors();
                 // A new periodic refresh is started only when none is active, so repeated calls do
-                // not stack timers. The token source acts as a marker; PeriodicTask.Run is not
-                // given its token here.
+                // not stack timers. PeriodicTask.Run is given the source's token so the refresh
+                // stops when the page disappears.
                 if (TBATokenSource == null || TBATokenSource.IsCancellationRequested)
                 {
                     TBATokenSource = new CancellationTokenSource();
-                    PeriodicTask.Run(SetAlertColors, TimeSpan.FromMinutes(1));
+                    PeriodicTask.Run(SetAlertColors, TimeSpan.FromMinutes(1), TBATokenSource.Token);
                 }
 
                 if (lowerBoundLabel != null)
@@ -427,7 +443,7 @@ namespace Ralbebex.Mobile.Ui.Views
                     PeriodicTask.Run(() =>
                     {
                         ViewModel.OnPropertyChanged(nameof(ViewModel.ProjectedDistance));
-                    }, TimeSpan.FromMinutes(1));
+                    }, TimeSpan.FromMinutes(1), DistanceTokenSource.Token);
                 }
             }
 
