@@ -27,6 +27,8 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
             get { return (AuthSignerDetailsViewModel)XViewModel; }
         }
 
+        private bool _isLayoutBuilt;
+
         /// <summary>
         /// Constructor for the signer details page.
         /// </summary>
@@ -42,8 +44,12 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            SetTopBlock();
-            SetBottomBlock();
+            if (!_isLayoutBuilt)
+            {
+                SetTopBlock();
+                SetBottomBlock();
+                _isLayoutBuilt = true;
+            }
             // The entry is only visible on the enter-password variant, which is bound to
             // IsEnterPasswordPage, so focus is requested only when there is a password to type.
             if (PasswordEntry.IsVisible)
