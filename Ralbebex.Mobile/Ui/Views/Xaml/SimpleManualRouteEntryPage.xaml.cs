@@ -9,6 +9,8 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
     {
         public SimpleManualRouteEntryViewModel ViewModel => (SimpleManualRouteEntryViewModel)XViewModel;
 
+        private bool _bottomBlockSet;
+
         public SimpleManualRouteEntryPage(SimpleManualRouteEntryViewModel viewModel)
             : base(viewModel)
         {
@@ -19,7 +21,11 @@ namespace Ralbebex.Mobile.Ui.Views.Xaml
         {
             base.OnAppearing();
 
-            SetBottomBlock();
+            if (!_bottomBlockSet)
+            {
+                SetBottomBlock();
+                _bottomBlockSet = true;
+            }
 
             // Focus is requested on appearing rather than in the constructor, so the route field
             // is ready for typing each time the page is shown.
