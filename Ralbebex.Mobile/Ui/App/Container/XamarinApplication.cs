@@ -143,9 +143,9 @@ namespace Ralbebex.Mobile.Ui.App.Container
 
                 if (page != null)
                 {
-                    // More than one entry on either stack means there is a page to go back to; the
-                    // root page alone gives false.
-                    if (page.Navigation.ModalStack.Count > 1)
+                    // Any modal page, or more than one entry on the navigation stack, means there is
+                    // a page to go back to; the root page alone gives false.
+                    if (page.Navigation.ModalStack.Count > 0)
                     {
                         return true;
                     }
