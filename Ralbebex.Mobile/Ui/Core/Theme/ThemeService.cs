@@ -121,12 +121,15 @@ namespace Ralbebex.Mobile.Ui.Core.Theme
         }
 
         /// <summary>
-        /// This only clears the flag. The overriding colours stay visible until the next switch,
-        /// and no event is raised.
+        /// Clears the override and switches back to the user's theme when it differs from the
+        /// overriding one.
         /// </summary>
         public void CancelOverride()
         {
+            var overridden = ExplicitTheme;
             ExplicitTheme = null;
+            if (overridden.HasValue && overridden != Theme)
+                SwitchTheme(Theme);
         }
     }
 }
