@@ -190,12 +190,11 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 		protected override async void OnSubmit(object parameter)
 		{
 			bool showAlert = false;
+			// A guard against running a second submit while the first is still in progress.
+			if (IsBusy)
+				return;
 			try
 			{
-				// A guard against running a second submit while the first is still in progress.
-				if (IsBusy)
-					return;
-
 				SetBusy(true, Localization.GetString("Asset_SubmittingReviewRecord"));
 
 				var reviewableRecord = InspectionService.GetCompleteAssetReviewRecord();
@@ -248,9 +247,21 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 			{
 				// The review record is deleted before the asset is requested. The request is
 				// bounded by TimeOutPeriodMilliSeconds, and TimeOutAction runs if it expires.
-				await InspectionService.DeleteCompleteReviewRecord();
+				try
+				{
+					await InspectionService.DeleteCompleteReviewRecord();
 
-				await TaskUtil.TimeoutAfter(DvirPollService.GetAsset(reviewableRecord.AssetKey, SyncCancelTokenSource.GetToken()), TimeOutPeriodMilliSeconds, TimeOutAction);
+					await TaskUtil.TimeoutAfter(DvirPollService.GetAsset(reviewableRecord.AssetKey, SyncCancelTokenSource.GetToken()), TimeOutPeriodMilliSeconds, TimeOutAction);
+				}
+				catch (Exception ex) when (!(ex is OperationCanceledException))
+				{
+					Logger.Error(ex, "Error getting asset");
+					Device.BeginInvokeOnMainThread(() =>
+					{
+						SetBusy(false);
+						AlertDialog.Alert("Alert_Title", Localization.Format("Alert_UnableToAddAsset", reviewableRecord.AssetKey));
+					});
+				}
 			});
 		}
 
@@ -322,10 +333,18 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 						{
 							Title = "Common_UnsafeAssetTitle",
 							Message = "AssetRepairReview_UnsafeAsset",
-							OnOk = () =>
+							OnOk = async () =>
 							{
-								InspectionService.FinishReviewRecord(reviewableRecord);
-								ClearReviewRecord();
+								try
+								{
+									await InspectionService.FinishReviewRecord(reviewableRecord);
+									ClearReviewRecord();
+								}
+								catch (Exception ex)
+								{
+									Logger.Error(ex, $"Error finishing review record - {nameof(AssetRepairReviewViewModel)}");
+									AlertDialog.Alert("Alert_Title", Localization.Format("Alert_UnableToAddAsset", reviewableRecord.AssetKey));
+								}
 							}
 						}.Show();
 					}
