@@ -35,10 +35,10 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
            (group => group.AssetModels.Any(asset => asset.AssetType == ModelEnums.AssetTypeEnum.Truck));
 
         /// <summary>
-        /// Counts groups that contain a truck, not trucks, so two trucks in one group count as 1.
+        /// Counts the trucks in all groups, so two trucks in one group count as 2.
         /// </summary>
-        private int TruckCount => AssetGroupModels.Count
-            (group => group.AssetModels.Any(asset => asset.AssetType == ModelEnums.AssetTypeEnum.Truck));
+        private int TruckCount => AssetGroupModels.Sum
+            (group => group.AssetModels.Count(asset => asset.AssetType == ModelEnums.AssetTypeEnum.Truck));
 
         /// <summary>
         /// The last group is the one the driver edits; reordering, deleting and validation all act
@@ -176,9 +176,9 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
         /// </summary>
         protected void OnDefaultAssetCanceled(string assetKey)
         {
-            // A cancel from the user is recorded as not safe, because OnDefaultAssetFailed is
-            // called with cancel false.
-            OnDefaultAssetFailed(assetKey);
+            // A cancel from the user is recorded as ignored, because OnDefaultAssetFailed is
+            // called with cancel true.
+            OnDefaultAssetFailed(assetKey, true);
         }
 
         /// <summary>
@@ -476,10 +476,10 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
             try
             {
                 var assets = TransitionAssetModels.ToList();
-                // Target position after the move. Position 0 is refused, so nothing ever moves
-                // into the first slot, which in SafetyServices holds the truck.
+                // Target position after the move. In SafetyServices position 0 is refused, so
+                // nothing moves into the first slot, which there holds the truck.
                 var index = assets.FindIndex(t => t.AssetId == source.AssetId) + change;
-                if (index <= 0)
+                if (index < (InspectionService.VehicleSafetyCheckState == VehicleSafetyCheckState.SafetyServices ? 1 : 0))
                 {
                     source.IsUpEnabled = false;
                     return;
@@ -631,7 +631,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
 
         /// <summary>
         /// Checks run in order and stop at the first failure, so only one message is shown: an
-        /// empty list, then no truck, then more than one truck group.
+        /// empty list, then no truck, then more than one truck.
         /// </summary>
         public override bool Validate()
             => base.Validate(TransitionAssetModels.Count() > 0, "Asset_SelectAsset") &&
