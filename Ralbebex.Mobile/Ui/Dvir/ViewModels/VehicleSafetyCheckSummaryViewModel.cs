@@ -202,7 +202,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
                 safetyCheck.NeedNotice = NeedNotice;
 
                 safetyCheck.ShowInspectionPointDefectRecordCommand = BuildCommand(() => {
-                    ShowInspectionPointDefectRecord(safetyCheck.SelectedItem, safetyCheck.SelectedItem.Siblings.IndexOf(safetyCheck.SelectedItem));
+                    ShowInspectionPointDefectRecord(safetyCheck.SelectedItem, safetyCheck.SelectedItem?.Siblings.IndexOf(safetyCheck.SelectedItem) ?? -1);
                 }, null, 2);
 
                 // Only points whose cumulative state is not Ok are listed, so an asset with no
