@@ -126,7 +126,7 @@ namespace Ralbebex.Mobile.Ui.Dvir.ViewModels
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                if (TierModel.Validate()) {
+                if (TierModel?.Validate() == true) {
                     // The odometer is checked only when the field is shown. The warning dialog
                     // moves on only when the driver confirms with OK.
                     var warnOdometer = TierModel.IsOdometerFieldVisible;
