@@ -96,7 +96,10 @@ namespace Ralbebex.Mobile.Core.Messages
             {
                 var server = CurrentServer;
                 var service = GetService(serviceName);
-                url = ConstructUrl(server.SSL, server.FQDN, service.URL);
+                if (service != null)
+                {
+                    url = ConstructUrl(server.SSL, server.FQDN, service.URL);
+                }
             }
             return url;
         }
@@ -124,7 +127,7 @@ namespace Ralbebex.Mobile.Core.Messages
                 return null;
             }
             var serviceGroup = ServiceGroups.FirstOrDefault(g => g.ServiceName.ToLower() == group.ToLower());
-            var services = serviceGroup.Service;
+            var services = serviceGroup?.Service;
 
             return services?.FirstOrDefault(s => s.Name.ToLower() == service.ToLower());
         }
@@ -134,7 +137,10 @@ namespace Ralbebex.Mobile.Core.Messages
             var url = string.Empty;
             var service = GetService(groupName, serviceName);
             var server = CurrentServer;
-            url = ConstructUrl(server.SSL, server.FQDN, service.URL, groupName);
+            if (service != null && server != null)
+            {
+                url = ConstructUrl(server.SSL, server.FQDN, service.URL, groupName);
+            }
             return url;
         }
     }
