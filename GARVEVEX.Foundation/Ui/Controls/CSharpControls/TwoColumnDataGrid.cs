@@ -75,11 +75,11 @@ namespace GARVEVEX.Foundation.Ui.Controls.CSharpControls
                 ColumnCount = colIndx + 1;
             }
 
-            // RowCount is only advanced by AddDataPair, so rows added with AddChild alone can get
-            // duplicate definitions.
-            if (rowIndx >= RowCount)
+            // RowCount is only advanced by AddDataPair, so missing row definitions are counted from
+            // RowDefinitions.
+            if (rowIndx >= RowDefinitions.Count)
             {
-                for (int numRow = RowCount; numRow <= rowIndx; numRow++)
+                for (int numRow = RowDefinitions.Count; numRow <= rowIndx; numRow++)
                 {
                     RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 }
