@@ -188,7 +188,7 @@ namespace AndroidHost
 			Resources.System.Configuration.Locale = new Java.Util.Locale (Get ("language", "en"), Get ("country", "US"));
 			// As on the phone, the app's .NET culture is the device's locale (numbers, dates, currency).
 			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture =
-				System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo (Get ("language", "en") + "-" + Get ("country", "US"));
+				System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo (Get ("language", "en") + (Get ("country", "US") is { Length: > 0 } country ? "-" + country : ""));
 			if (Get ("night", "no") == "yes")
 				Resources.System.Configuration.UiMode = UiMode.TypeNormal | UiMode.NightYes;
 			Context.BatteryLevel = int.Parse (Get ("battery", "100"));

@@ -59,6 +59,18 @@ namespace Ralbebex.Tests.Start
         }
 
         [Fact]
+        public void StartsOnALocaleWithALanguageAndNoCountry()
+        {
+            var data = Directory.CreateTempSubdirectory("start").FullName;
+            File.WriteAllText(Path.Combine(data, "device.xml"), "<device><language>de</language><country></country></device>");
+
+            var (exitCode, output) = Run(data, "show\nquit\n");
+
+            Assert.True(exitCode == 0, output);
+            Assert.Matches(@"(?m)^\d+\. Activate", output);
+        }
+
+        [Fact]
         public void StartsActivatedAfterADemoActivation()
         {
             var data = Directory.CreateTempSubdirectory("start").FullName;
