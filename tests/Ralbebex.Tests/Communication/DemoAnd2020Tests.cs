@@ -9,6 +9,8 @@ using Ralbebex.Mobile.Communication.Enums;
 using Ralbebex.Mobile.Communication.Helpers;
 using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
+using Ralbebex.Mobile.Communication.Perform.Helpers;
+using Ralbebex.Mobile.Communication.Perform.Records;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Routing.Messages;
@@ -61,6 +63,26 @@ namespace Ralbebex.Tests.Communication
             Assert.True(WGlnCommHelper.IsValidResponse(reply, Commands.Login));
             Assert.Equal(("http://127.0.0.1:8085/sync/performlink", "admin"), server.Posts[0]);
             Assert.Equal("TRUCK1", reply.Assets.Asset.Single().Key);
+        }
+
+        [Fact]
+        public void In2020ModeAnImageIsKeptWhenItIsTheFirstFormDataSinceTheStart()
+        {
+            CommTestContainer.Start(new StandInServer());
+
+            FieldDataMap.Update("12", "1#DRAW", "AQID");
+
+            Assert.Contains("AQID", FieldDataMap.GetMobileFormData("12"));
+        }
+
+        [Fact]
+        public void In2020ModeTheReceiptDataCarriesTheServerAndLocalIdsOfAServiceAndItsReceipt()
+        {
+            var service = new ServiceRecord { serviceId = 5, luid = 7 }.GetJsonDictionaryForReceipt();
+            var receipt = new ServiceReceiptRecord { serviceReceiptId = 8, luid = 9, serviceId = 5, serviceId_LUID = 7 }.GetJsonDictionaryForReceipt();
+
+            Assert.Equal((5, 7), ((int)service["215"], (int)service["216"]));
+            Assert.Equal((8, 9, 5, 7), ((int)receipt["222"], (int)receipt["223"], (int)receipt["215"], (int)receipt["216"]));
         }
     }
 }
