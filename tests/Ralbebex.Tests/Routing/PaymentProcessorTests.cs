@@ -7,6 +7,7 @@ using Ralbebex.Mobile.Core.Messages;
 using Ralbebex.Mobile.Routing.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Enums.Payments;
 using Ralbebex.Mobile.Routing.Model.Interfaces;
+using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Models.Payments;
 using Ralbebex.Mobile.Routing.Payments.Processor;
 using Unity;
@@ -63,6 +64,28 @@ namespace Ralbebex.Tests.Routing
             Assert.Equal(0.95m, receipt.TaxDue);
             Assert.Equal(1.00m, receipt.Allowances);
             Assert.Equal(9.45m, receipt.TotalDue);
+        }
+
+        [Fact]
+        public void AWeighedItemWithNoPlannedWeightIsPricedPerPiece()
+        {
+            var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
+            container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
+            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
+            container.Resolve<IRoutingService>().RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml);
+            var route = Resolver.Resolve<IRoute>();
+            var stop = route.SelectedStop = route.ServicedTrip.Stops.Single();
+            var job = stop.Jobs.Single();
+            var item = job.Items.Single();
+            item.ActualPcs = 4;
+            // The driver weighed the item, though the order planned no weight for it.
+            item.Measures = new Measures { MeasureItems = new List<Measure> { new Measure { Key = "WGT", ActualValue = 3.5m } } };
+
+            PaymentProcessor.Create(container).FillJobsList();
+
+            // 4 x 2.50 = 10.00, plus 10% tax (1.00), less the 10% allowance (1.00).
+            Assert.Equal(10.00m, job.JobInvoice.JobServiceReceipt.TotalDue);
         }
     }
 }

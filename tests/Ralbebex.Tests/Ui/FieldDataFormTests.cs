@@ -54,6 +54,29 @@ namespace Ralbebex.Tests.Ui
             Assert.Equal(1, submitted);
         }
 
+        /// <summary>
+        /// A mobile form fetched for one item still shows that item's value after the same form
+        /// has been fetched for another item.
+        /// </summary>
+        [Fact]
+        public void AMobileFormKeepsItsOwnersValueWhenFetchedForAnotherOwner()
+        {
+            var container = UiTestContainer.Create();
+            var service = container.Resolve<IFieldDataSqlService>();
+            service.SaveFieldDataForm(new FieldDataForm
+            {
+                Id = "temp-form", FormId = "temp-form", Name = "Temperature", Action = FormActions.Leave, Level = RouteLevel.Item, PurposeId = "P1", IsMFForm = true,
+                Fields = new List<IFieldDataField> { new FieldDataField { Id = "temp-field", FieldId = "temp-field", ParentId = "temp-form", Name = "Temperature", Type = "TEXT" } }
+            });
+            service.SaveFieldDataValue(new FieldDataValue { Id = "temp-1", ParentId = "temp-field", OwnerId = "item-1", Value = "4" });
+            service.SaveFieldDataValue(new FieldDataValue { Id = "temp-2", ParentId = "temp-field", OwnerId = "item-2", Value = "7" });
+
+            var first = service.GetFieldDataForms(FormActions.Leave, RouteLevel.Item, "item-1", "P1");
+            service.GetFieldDataForms(FormActions.Leave, RouteLevel.Item, "item-2", "P1");
+
+            Assert.Equal("4", first.Single().Fields.Single().FieldValues.Single().Value);
+        }
+
         static IEnumerable<Element> Descendants(Element element)
             => ((IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
     }
