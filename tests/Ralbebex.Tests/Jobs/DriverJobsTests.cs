@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using Ralbebex.Tests.CoreModel;
 using Xunit;
 
@@ -24,6 +25,18 @@ namespace Ralbebex.Tests.Jobs
             Assert.Contains("The value must be 1200 or more.", output);
             Assert.Matches("<MLW Cmd=\"11\"[^>]* Odometer=\"1200\"", sent);
             Assert.Matches("<MLW Cmd=\"19\"[^>]* EndOdometer=\"1250\"", sent);
+        }
+
+        [Fact]
+        public void AnEndReadingPastTheOdometersMaximumAsksOnceAndIsSavedOnce()
+        {
+            var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" odometer=\"110\" missop=\"3\" odomaxdist=\"500\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter the odometer 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
+                + "tap End trip\nanswer Yes\ntype Enter the odometer 1000500\nanswer Yes\nwait 1\nshow");
+
+            Assert.Contains("The reading is more than the odometer can show.", output);
+            Assert.DoesNotContain("past the last reading", output);
+            Assert.Single(Regex.Matches(sent, "<MLW Cmd=\"19\"[^>]* EndOdometer=\"1000500\""));
         }
     }
 
