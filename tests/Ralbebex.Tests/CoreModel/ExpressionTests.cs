@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Ralbebex.Mobile.Expressions;
 using Xunit;
 
@@ -54,6 +55,23 @@ namespace Ralbebex.Tests.CoreModel
             Assert.Equal(7L, Eval("add(3, 4)"));
             Assert.Equal(2, Eval("int!('2')"));
             Assert.Throws<ExpressionException>(() => Expression.Parse("'unclosed"));
+        }
+
+        [Fact]
+        public void FractionalLiteralsCompareWithDecimalFieldsInACommaCulture()
+        {
+            CoreModelContainer.Start();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(true, Eval("@Jobs[1].Items.Qty > 1.5"));
+                Assert.Equal(false, Eval("@Jobs[1].Items.Qty > 4.5"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

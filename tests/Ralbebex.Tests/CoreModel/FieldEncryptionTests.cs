@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using GARVEVEX.Foundation.Core.Interfaces;
 using GARVEVEX.Foundation.Core.UnityExt;
@@ -108,6 +109,33 @@ namespace Ralbebex.Tests.CoreModel
                 service.ClearInMemoryData();
                 Assert.Equal("***", service.Decrypt(contact.Name));
             }
+        }
+
+        [Fact]
+        public void LogoutEndsADecryptionWaitingAfterAFailedAttempt()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
+            probe.Stop();
+            var certFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pfx");
+            using (var rsa = RSA.Create(2048))
+                File.WriteAllBytes(certFile, new CertificateRequest("CN=driver", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                    .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx, "certpw"));
+            CoreModelContainer.Start($"<wGlnResponseCfg fieldEncryptServiceUrl=\"{url}\" fieldEncryptClientCert=\"{certFile}\" fieldEncryptPassword=\"certpw\" />");
+            Resolver.RegisterSingleton<IAppCenterReporterService>(new Reporter());
+            Resolver.RegisterSingleton<IFieldEncryptKeyStore, FieldEncryptKeyStorePortable>();
+            Resolver.RegisterSingleton<IFieldEncryptionService, FieldEncryptionService>();
+            var service = Resolver.Resolve<IFieldEncryptionService>();
+            var transaction = service.BeginDecryptionTransaction();
+            transaction.CollectEncryptedObjectProperties(new TContact { Name = Encrypt(7, Key7, "Jane Doe") });
+
+            // The key service is down, so the attempt fails and waits for the app to ask for the data.
+            var decrypting = Task.Run(() => transaction.DecryptCollectedProperties(() => true));
+            Thread.Sleep(1000);
+            service.ClearInMemoryData();
+
+            Assert.True(decrypting.Wait(5000));
         }
     }
 }
