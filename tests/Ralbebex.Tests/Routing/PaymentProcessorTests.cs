@@ -42,6 +42,14 @@ namespace Ralbebex.Tests.Routing
         public void Dispose() => RoutingApp.Close();
 
         [Fact]
+        public void AdHocPaymentIsStoredBeforePaymentsAreRead()
+        {
+            var container = RoutingApp.Build(out _);
+            container.Resolve<IAdHocPaymentService>().AddAdHocPayment(new AdHocPayment { CheckNumber = "CHK-1" });
+            Assert.NotNull(container.BuildUp(new Ralbebex.Mobile.Routing.Services.AdHocPaymentService()).GetPaymentForCheck("CHK-1"));
+        }
+
+        [Fact]
         public void OrderTotalHasTaxAllowanceAndPartialCredit()
         {
             var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });

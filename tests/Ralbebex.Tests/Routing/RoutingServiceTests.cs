@@ -174,5 +174,17 @@ namespace Ralbebex.Tests.Routing
             await routing.CommitStopSequence(new[] { s2, s1 });
             Assert.NotNull(Sent<StopResequenceRequest>());
         }
+
+        [Fact]
+        public void RouteWithAPalletSurrogateOfAMissingPalletIsRestored()
+        {
+            var s1 = CustomerStop(ReceiveRoute(), "S1");
+            var surrogate = new PalletSurrogate(new Pallet { PalletId = "P1" });
+            surrogate.Initialize(s1);
+            s1.PalletSurrogates = new System.Collections.Generic.List<PalletSurrogate> { surrogate };
+            routing.SaveStop(s1);
+            var stored = routing.RetrieveRouteFromDb();
+            Assert.Equal("P1", stored.ServicedTrip.Stops.First(s => s.StopId == "S1").PalletSurrogates.Single().ItemId);
+        }
     }
 }
