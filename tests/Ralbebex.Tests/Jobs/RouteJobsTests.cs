@@ -147,6 +147,19 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void AClearedRequiredFieldHoldsBackTheUnplannedStop()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" eaus=\"1\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ngps 40.7128 -74.0060\ntap Add stop\npick 1\ntap Add job\n"
+                + "type Item name Widget\ntype Key W1\ntap Add\nwait 1\ntap Done\nwait 1\ntype Name Bob Shop\ntype Name\nshow");
+
+            // The name typed first and then cleared counts as not given, so the stop offers no Done.
+            var last = DemoDriver.Last(output);
+            Assert.Matches(@"== Unplanned customer ==[^=]*<Name: >[^=]*Jobs: 1", last);
+            Assert.DoesNotContain("[Done]", last);
+        }
+
+        [Fact]
         public void AMissedStopIsRevisitedAsAPendingCopyWithItsJobPendingAgain()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" missop=\"3\" erv=\"1\"",

@@ -69,6 +69,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.DoesNotMatch(@"(?m)^2\. ", last);
             Assert.Contains("of 2 items done", last);
         }
+
+        [Fact]
+        public void OutsideTheDeliveryAndTwentyTwentyModesTheStopsNotesAreTakenOnceAndTheStopsFollow()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"TRACKDRIVER\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrived\nwait 2\npick 1\nwait 2\npick 1\nwait 2\n"
+                + "tap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 3\ntap Submit\nwait 3\nshow");
+
+            Assert.Contains("== Delivery notes ==", output);
+            Assert.Matches(@"(?m)^1\. Corner Market \| Arrived  \[1:Complete\]", DemoDriver.Last(output));
+        }
     }
 
     public class JobDetailTests
@@ -229,14 +239,15 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void TheStartDepotsLoadIsConfirmedByScansAndSentAndARepeatedScanIsRefusedWithTheBadBeep()
         {
-            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 0100\nanswer OK\nscan 9999\nwait 1\nshow\n"
+            var (output, sent) = DemoDriver.Run(PricedStop.Settings + " confirmload=\"1\"", PricedStop.DepotDone + "wait 1\nscan 0100\nwait 1\nscan 0100\nscan 0100\nscan 0100\nscan 0100\nanswer OK\nscan 9999\nwait 1\nshow\n"
                 + "tap Done\nanswer Yes\nwait 2\nshow", PricedStop.Extra, PricedStop.Barcode, "19696919t2020", trace: true);
 
-            Assert.Matches(@"== Confirm load ==[^=]*Scanned\s+1\s+Not recognized\s+1", output);
-            // The alert of the repeated scan plays the bad beep, as the unknown barcode does.
+            // The water's barcode is expected once for each of its 4 packs.
+            Assert.Matches(@"== Confirm load ==[^=]*Scanned\s+4\s+Not recognized\s+1", output);
+            // The alert of the fifth scan plays the bad beep, as the unknown barcode does.
             Assert.Contains("0100 was already scanned.", output);
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "(?m)^TONE: PropNack").Count);
-            Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"1\" Unsuccessfully=\"1\"", sent);
+            Assert.Matches("Cmd=\"304\"[^>]* Successfully=\"4\" Unsuccessfully=\"1\"", sent);
             Assert.Matches(@"(?m)^1\. Central Depot \(Start depot\) \| Complete", DemoDriver.Last(output));
         }
     }
