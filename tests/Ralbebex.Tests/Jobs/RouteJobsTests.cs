@@ -282,6 +282,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches("<MLW Cmd=\"9\"[^>]* StopId=\"S1\" ReasonId=\"R9\"", sent);
             Assert.Matches("<MLW Cmd=\"205\"[^>]* StopId=\"S1\" ReasonId=\"R3\"", sent);
         }
+
+        [Fact]
+        public void OnATripWithoutAFinalDepotAMissedStopCanBeVoided()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"T2020\" routeentryoption=\"1\" missop=\"3\" enablevoidstops=\"1\"",
+                PricedStop.DepotDone + "tap 2:Missed\nanswer Yes\nwait 1\ntap Done\nwait 2\nshow",
+                DemoDriver.Vehicles + "<Reasons><Reason Id=\"R9\" ReasonCategoryId=\"25\" Code=\"CLOSED\" Label=\"Shop closed\" /></Reasons>",
+                PricedStop.Route("<Stop Id=\"S3\" Name=\"Central Depot\" Seq=\"3\" Type=\"1\" Status=\"1\" Latitude=\"40.7128\" Longitude=\"-74.0060\" />", ""), route: "19696919t2020");
+
+            Assert.Matches(@"(?m)^2\. Corner Market \| Missed  \[2:Void\]", DemoDriver.Last(output));
+        }
     }
 
     public class WorkStopTests
