@@ -37,6 +37,20 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches("<InspectionPoint Name=\"Mirrors\" ID=\"2\" CurrentState=\"DEFECT\" DriverNotes=\"Mirror cracked\" Active=\"true\"><DefectImages><DefectImage ImageTid=", sent);
             Assert.Contains("<UserSignatureTid ImageTid=", sent);
         }
+
+        [Fact]
+        public void ASecondTruckIsRefusedByTheOneTruckRule()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Add\ntype Asset TRUCK2\ntap Submit\nwait 4\nshow",
+                demoFiles: demo =>
+                {
+                    Dvir.Assets(demo);
+                    foreach (var file in new[] { "AssetId", "Lifecycle" })
+                        File.WriteAllText(Path.Combine(demo, file + "_TRUCK2.xml"), File.ReadAllText(Path.Combine(demo, file + "_TRUCK1.xml")).Replace("TRUCK1", "TRUCK2"));
+                });
+
+            Assert.Contains("Select exactly one truck.", DemoDriver.Last(output));
+        }
     }
 
     public class DvirRepairReviewTests
