@@ -80,21 +80,27 @@ namespace Ralbebex.Tests.CoreModel
             return listener;
         }
 
+        /// <summary>The app's field encryption service, with a client certificate, on the key service at url.</summary>
+        static IFieldEncryptionService Service(string url)
+        {
+            var certFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pfx");
+            using (var rsa = RSA.Create(2048))
+                File.WriteAllBytes(certFile, new CertificateRequest("CN=driver", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                    .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx, "certpw"));
+            CoreModelContainer.Start($"<wGlnResponseCfg fieldEncryptServiceUrl=\"{url}\" fieldEncryptClientCert=\"{certFile}\" fieldEncryptPassword=\"certpw\" />");
+            Resolver.RegisterSingleton<IAppCenterReporterService>(new Reporter());
+            Resolver.RegisterSingleton<IFieldEncryptKeyStore, FieldEncryptKeyStorePortable>();
+            Resolver.RegisterSingleton<IFieldEncryptionService, FieldEncryptionService>();
+            return Resolver.Resolve<IFieldEncryptionService>();
+        }
+
         [Fact]
         public void CollectedFieldsAreDecryptedWithTheirKeys()
         {
             var requests = new List<string>();
             using (var keyService = KeyService(requests, out var url))
             {
-                var certFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pfx");
-                using (var rsa = RSA.Create(2048))
-                    File.WriteAllBytes(certFile, new CertificateRequest("CN=driver", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
-                        .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx, "certpw"));
-                CoreModelContainer.Start($"<wGlnResponseCfg fieldEncryptServiceUrl=\"{url}\" fieldEncryptClientCert=\"{certFile}\" fieldEncryptPassword=\"certpw\" />");
-                Resolver.RegisterSingleton<IAppCenterReporterService>(new Reporter());
-                Resolver.RegisterSingleton<IFieldEncryptKeyStore, FieldEncryptKeyStorePortable>();
-                Resolver.RegisterSingleton<IFieldEncryptionService, FieldEncryptionService>();
-                var service = Resolver.Resolve<IFieldEncryptionService>();
+                var service = Service(url);
                 var contact = new TContact { Name = Encrypt(7, Key7, "Jane Doe"), Phone = "555-0100", Note = Encrypt(8, Key7, "gate code") };
 
                 var transaction = service.BeginDecryptionTransaction();
@@ -118,15 +124,7 @@ namespace Ralbebex.Tests.CoreModel
             probe.Start();
             var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
             probe.Stop();
-            var certFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pfx");
-            using (var rsa = RSA.Create(2048))
-                File.WriteAllBytes(certFile, new CertificateRequest("CN=driver", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
-                    .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx, "certpw"));
-            CoreModelContainer.Start($"<wGlnResponseCfg fieldEncryptServiceUrl=\"{url}\" fieldEncryptClientCert=\"{certFile}\" fieldEncryptPassword=\"certpw\" />");
-            Resolver.RegisterSingleton<IAppCenterReporterService>(new Reporter());
-            Resolver.RegisterSingleton<IFieldEncryptKeyStore, FieldEncryptKeyStorePortable>();
-            Resolver.RegisterSingleton<IFieldEncryptionService, FieldEncryptionService>();
-            var service = Resolver.Resolve<IFieldEncryptionService>();
+            var service = Service(url);
             var transaction = service.BeginDecryptionTransaction();
             transaction.CollectEncryptedObjectProperties(new TContact { Name = Encrypt(7, Key7, "Jane Doe") });
 

@@ -15,12 +15,15 @@ namespace Ralbebex.Tests.Jobs
     /// </summary>
     public class OdometerTests
     {
+        /// <summary>The trip started at 1200, its two stops missed, and End trip asked for.</summary>
+        const string EndTrip = "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter the odometer 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
+            + "tap End trip\nanswer Yes\n";
+
         [Fact]
         public void TheStartAndEndReadingsGoWithTheTripAndALowerEndReadingIsRefused()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" odometer=\"110\" missop=\"3\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter the odometer 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
-                + "tap End trip\nanswer Yes\ntype Enter the odometer 1100\nanswer OK\ntype Enter the odometer 1250\nwait 1");
+                EndTrip + "type Enter the odometer 1100\nanswer OK\ntype Enter the odometer 1250\nwait 1");
 
             Assert.Contains("The value must be 1200 or more.", output);
             Assert.Matches("<MLW Cmd=\"11\"[^>]* Odometer=\"1200\"", sent);
@@ -31,8 +34,7 @@ namespace Ralbebex.Tests.Jobs
         public void AnEndReadingPastTheOdometersMaximumAsksOnceAndIsSavedOnce()
         {
             var (output, sent) = DemoDriver.Run("appMode=\"DELIVERY\" odometer=\"110\" missop=\"3\" odomaxdist=\"500\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntype Enter the odometer 1200\ntap 1:Missed\nanswer Yes\ntap 2:Missed\nanswer Yes\n"
-                + "tap End trip\nanswer Yes\ntype Enter the odometer 1000500\nanswer Yes\nwait 1\nshow");
+                EndTrip + "type Enter the odometer 1000500\nanswer Yes\nwait 1\nshow");
 
             Assert.Contains("The reading is more than the odometer can show.", output);
             Assert.DoesNotContain("past the last reading", output);

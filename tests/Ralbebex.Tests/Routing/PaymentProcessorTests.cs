@@ -41,6 +41,20 @@ namespace Ralbebex.Tests.Routing
 
         public void Dispose() => RoutingApp.Close();
 
+        /// <summary>The route's one job, received and its stop selected.</summary>
+        static Job PricedJob(out IUnityContainer container)
+        {
+            container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
+            // Master data: the item's purpose is a sale.
+            container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
+            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
+            container.Resolve<IRoutingService>().RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml);
+            var route = Resolver.Resolve<IRoute>();
+            route.SelectedStop = route.ServicedTrip.Stops.Single();
+            return route.SelectedStop.Jobs.Single();
+        }
+
         [Fact]
         public void AdHocPaymentIsStoredBeforePaymentsAreRead()
         {
@@ -52,15 +66,7 @@ namespace Ralbebex.Tests.Routing
         [Fact]
         public void OrderTotalHasTaxAllowanceAndPartialCredit()
         {
-            var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
-            // Master data: the item's purpose is a sale.
-            container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
-            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
-            container.Resolve<IRoutingService>().RequestRoute();
-            comm.Reply(Commands.RequestRoute, RouteXml);
-            var route = Resolver.Resolve<IRoute>();
-            var stop = route.SelectedStop = route.ServicedTrip.Stops.Single();
-            var job = stop.Jobs.Single();
+            var job = PricedJob(out var container);
             var item = job.Items.Single();
             item.ActualPcs = 4;
             item.PartialCredit = new ItemPartialCredit { Count = 2 };
@@ -77,14 +83,7 @@ namespace Ralbebex.Tests.Routing
         [Fact]
         public void AWeighedItemWithNoPlannedWeightIsPricedPerPiece()
         {
-            var container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
-            container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
-            container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
-            container.Resolve<IRoutingService>().RequestRoute();
-            comm.Reply(Commands.RequestRoute, RouteXml);
-            var route = Resolver.Resolve<IRoute>();
-            var stop = route.SelectedStop = route.ServicedTrip.Stops.Single();
-            var job = stop.Jobs.Single();
+            var job = PricedJob(out var container);
             var item = job.Items.Single();
             item.ActualPcs = 4;
             // The driver weighed the item, though the order planned no weight for it.
