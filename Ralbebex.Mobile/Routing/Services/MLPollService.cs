@@ -131,8 +131,8 @@ namespace Ralbebex.Mobile.Routing.Services
           }
           else
           {
-            // Reached when the wait is cancelled. The flag is reset
-            // only on this path, not after a successful drain.
+            // Reached when the wait is cancelled. The flag is reset only on this path, not after
+            // a successful drain.
             comm.ForceCommException = false;
           }
         }

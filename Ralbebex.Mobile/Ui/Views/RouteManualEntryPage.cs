@@ -178,20 +178,31 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             if (!string.IsNullOrEmpty(CenterNameText))
             {
-                // Case-insensitive; the device's own center cannot be the transfer target. A null
-                // center key never matches.
-                if (CenterNameText.ToLower() == this.Config.DeviceInfo.CenterKey?.ToLower())
+                if (RefuseOwnCenter())
                 {
-                    AlertDialog dialog = new AlertDialog()
-                    {
-                        Message = ResourceStrings.RouteManualEntry_InvalidCenter,
-                        OnOk = () => CenterNameField.Focus(),
-                    };
-                    dialog.Show();
                     return;
                 }
                 TransferTextFieldEntered();
             }
+        }
+
+        /// <summary>
+        /// Case-insensitive; the device's own center cannot be the transfer target, so it is
+        /// refused with an alert. A null center key never matches.
+        /// </summary>
+        protected bool RefuseOwnCenter()
+        {
+            if (CenterNameText.ToLower() != this.Config.DeviceInfo.CenterKey?.ToLower())
+            {
+                return false;
+            }
+            AlertDialog dialog = new AlertDialog()
+            {
+                Message = ResourceStrings.RouteManualEntry_InvalidCenter,
+                OnOk = () => CenterNameField.Focus(),
+            };
+            dialog.Show();
+            return true;
         }
 
         /// <summary>
@@ -215,18 +226,7 @@ namespace Ralbebex.Mobile.Ui.Views
         {
             if (!string.IsNullOrEmpty(RouteNameText)
                 && !string.IsNullOrEmpty(CenterNameText)
-                && CenterNameText.ToLower() == this.Config.DeviceInfo.CenterKey?.ToLower())
-            {
-                AlertDialog dialog = new AlertDialog()
-                {
-                    Message = ResourceStrings.RouteManualEntry_InvalidCenter,
-                    OnOk = () => CenterNameField.Focus(),
-                };
-                dialog.Show();
-                return;
-            }
-            if (!string.IsNullOrEmpty(RouteNameText)
-                && !string.IsNullOrEmpty(CenterNameText)
+                && !RefuseOwnCenter()
                 && IsValidRouteName(RouteNameText, CenterNameText))
             {
                 var result = ViewModel.ProcessRouteTransfer(RouteNameText, CenterNameText);

@@ -272,8 +272,7 @@ namespace Ralbebex.Mobile.Ui.Views
             }
             if (DistanceTokenSource?.IsCancellationRequested == true)
             {
-                DistanceTokenSource = new CancellationTokenSource();
-                PeriodicTask.Run(() => ViewModel.OnPropertyChanged(nameof(ViewModel.ProjectedDistance)), TimeSpan.FromMinutes(1), DistanceTokenSource.Token);
+                StartDistanceRefresh();
             }
         }
         #endregion
@@ -436,18 +435,25 @@ namespace Ralbebex.Mobile.Ui.Views
                 // The text is rebound to the view model's ProjectedDistance, and the periodic task
                 // re-raises its change notice every minute so the shown distance is recomputed.
                 projectDistance.SetBinding(Label.TextProperty, nameof(ViewModel.ProjectedDistance));
-
-                if (DistanceTokenSource == null || DistanceTokenSource.IsCancellationRequested)
-                {
-                    DistanceTokenSource = new CancellationTokenSource();
-                    PeriodicTask.Run(() =>
-                    {
-                        ViewModel.OnPropertyChanged(nameof(ViewModel.ProjectedDistance));
-                    }, TimeSpan.FromMinutes(1), DistanceTokenSource.Token);
-                }
+                StartDistanceRefresh();
             }
 
             return detailGrid;
+        }
+
+        /// <summary>
+        /// Starts the periodic refresh of the projected distance when none is active.
+        /// </summary>
+        private void StartDistanceRefresh()
+        {
+            if (DistanceTokenSource == null || DistanceTokenSource.IsCancellationRequested)
+            {
+                DistanceTokenSource = new CancellationTokenSource();
+                PeriodicTask.Run(() =>
+                {
+                    ViewModel.OnPropertyChanged(nameof(ViewModel.ProjectedDistance));
+                }, TimeSpan.FromMinutes(1), DistanceTokenSource.Token);
+            }
         }
         #endregion
 

@@ -113,22 +113,13 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             return recExpToRecActMap?.GetReconcilAct(recExp);
         }
 
-        protected void UpdateAggregateQty(ReconcileExpectedRecord recExp)
+        protected void UpdateAggregateQty(ReconcileExpectedRecord recExp, int actualPcs)
         {
-            var orderItemId = recExp.orderItemId;
-            // An added item has orderItemId 0, so it is never aggregated.
-            if (orderItemId != 0)
-            {
-                var r = itemToRecExpMap?.GetReconcileExp(orderItemId);
-                if (r != null)
-                {
-                    // Quantities are stored as strings, and unparseable values count as 0. For
-                    // example, "3" plus "5" is saved as "8".
-                    var aq = StringUtil.ToInt(recExp.aggregatedQuantity, 0);
-                    aq += StringUtil.ToInt(r.aggregatedQuantity, 0);
-                    recExp.aggregatedQuantity = aq.ToString();
-                }
-            }
+            // Quantities are stored as strings, and an unparseable value counts as 0. For
+            // example, "3" plus 5 is saved as "8".
+            var aq = StringUtil.ToInt(recExp.aggregatedQuantity, 0);
+            aq += actualPcs;
+            recExp.aggregatedQuantity = aq.ToString();
         }
 
         protected ReconcileExpectedRecord AddReconcileExpectedRecord(ReconcileItemElement item)
@@ -138,9 +129,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
             if (recExp != null)
             {
                 //for reconciling the same item at the same stop, just add the quantities
-                var aq = StringUtil.ToInt(recExp.aggregatedQuantity, 0);
-                aq += StringUtil.ToInt(item.ActualPcs.ToString(), 0);
-                recExp.aggregatedQuantity = aq.ToString();
+                UpdateAggregateQty(recExp, item.ActualPcs);
                 // Existing records are written with op 4 and new ones with op 2. The actual
                 // record written below follows the same split.
                 recExpStore.UpsertRecord(recExp, 4);

@@ -104,11 +104,8 @@ namespace Ralbebex.Mobile.Communication.Rest.Services
                 Logger.Debug($"Request URL: {urlToUse}");
                 var requestMethod = LoadBalancer.GetHttpRequestMethod(msg.Command);
 
-                if (cancellationToken.IsCancellationRequested)
-                {
-                    // Throwing here keeps the caller from treating a cancelled send as delivered.
-                    cancellationToken.ThrowIfCancellationRequested();
-                }
+                // Throwing here keeps the caller from treating a cancelled send as delivered.
+                cancellationToken.ThrowIfCancellationRequested();
 
                 var time = new Stopwatch();
                 time.Start();
