@@ -69,7 +69,8 @@ namespace Ralbebex.Mobile.Ui.Dvir.Views
 
         protected override void HandleBarcode(BarcodeResult result)
         {
-            // Assumes a scan image was tapped first; ZoneVisitIdEntry is null until then.
+            // ZoneVisitIdEntry is null until a scan image is tapped.
+            if (ZoneVisitIdEntry == null) return;
             ZoneVisitIdEntry.FieldText = result.Barcode;
         }
     }
