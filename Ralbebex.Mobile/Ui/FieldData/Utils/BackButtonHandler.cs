@@ -66,7 +66,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Utils
                     Message = "FD_CloseMessage",
                         OnOk = async () =>
                         {
-                            if (OnBackCallback != null)
+                            if (OnBackCallback != null && !IsFirstForm)
                             {
                                 // The callback runs on a worker thread and finishes before the
                                 // page is popped.
