@@ -86,7 +86,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Validations
                                 {
                                     var verifyItem = Ralbebex.Mobile.Ui.FieldData.ViewModels.FormFieldViewModel.ValidateOnItem.ToValidateOnItem(fdItem.Value, false);
 
-                                    if (complexListControlFormFieldViewModel.ValidateOnList.GetByBarcodeFromAvailable(verifyItem.Barcode).Pcs != verifyItem.Pcs)
+                                    if (complexListControlFormFieldViewModel.ValidateOnList.GetByBarcodeFromAvailable(verifyItem.Barcode)?.Pcs != verifyItem.Pcs)
                                     {
                                         isError = true;
                                         break;
