@@ -182,7 +182,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Validations
         {
             if (item != null && item.FupFields != null)
             {
-                var item2 = item.FupFields.Where(f => f != null && !string.IsNullOrEmpty(f.OnSelect)).FirstOrDefault(f => f.OnSelect.ToUpper() == value.Value.ToUpper());
+                var item2 = item.FupFields.Where(f => f != null && !string.IsNullOrEmpty(f.OnSelect)).FirstOrDefault(f => value?.Value != null && f.OnSelect.ToUpper() == value.Value.ToUpper());
                 if (item2 == null)
                 {
                     item2 = item.FupFields.FirstOrDefault(f => f != null && string.IsNullOrEmpty(f.OnSelect));
