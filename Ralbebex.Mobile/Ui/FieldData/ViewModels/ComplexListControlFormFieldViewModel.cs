@@ -249,8 +249,8 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
         {
             if (this.Config.Is2020Mode)
             {
-                verifyList = new ObservableCollection<FieldDataValueViewModel>(this.Values);
-                addList = new ObservableCollection<FieldDataValueViewModel>();
+                verifyList = new ObservableCollection<FieldDataValueViewModel>(this.Values.Where(v => this.ValidateOnList.GetByBarcode(ValidateOnItem.ToValidateOnItem(v.Value).Barcode) != null));
+                addList = new ObservableCollection<FieldDataValueViewModel>(this.Values.Where(v => this.ValidateOnList.GetByBarcode(ValidateOnItem.ToValidateOnItem(v.Value).Barcode) == null));
                 // Values is split into verify and add lists by whether the barcode is on the
                 // validate-on list, and both lists are kept in step with Values from then on.
                 // Updates are sent to the main thread because the lists are bound to the UI.
@@ -288,6 +288,11 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
                                         addList.Remove(val);
                                     }
                                 }
+                                break;
+
+                            case NotifyCollectionChangedAction.Reset:
+                                verifyList.Clear();
+                                addList.Clear();
                                 break;
                         }
                         UpdateCountInfo();
@@ -359,7 +364,7 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
 
     public string AddListCountText => addList?.Count().ToString() ?? "0";
 
-    internal void CorrectValues()
+    internal async Task CorrectValues()
     {
         // allow the user to build a final list of items and quantities
         if (this.ValidateOnList.Any())
@@ -380,17 +385,23 @@ public sealed class ComplexListControlFormFieldViewModel : FormFieldViewModel
             this.Values.ForEach(v => this.DatabaseService.DeleteFieldDataValue(v.Data));
             // The old values are deleted from the database before the new set is created, so each
             // barcode is stored only once.
-            this.Values.Clear();
 
             // create new values to represent the new list
             object valuesLock = new object();
             // The values are built in parallel, so the order they are added to Values is not
-            // fixed; the lock is needed because ObservableCollection is not thread-safe.
+            // fixed; the lock is needed because List is not thread-safe. Values is bound to the
+            // UI and this runs on a worker thread, so Values is changed on the main thread.
+            var created = new List<FieldDataValueViewModel>();
             Parallel.ForEach(outstanding, v =>
             {
                 var valueData = CreateFieldDataValue(this.Config.Is2020Mode ? v.ToFDValue() : v.Barcode, true, v.Scanned);
                 var valueViewModel = GetFieldDataValueInstance(base.Container, this.OwnerId, valueData);
-                lock (valuesLock) { this.Values.Add(valueViewModel); }
+                lock (valuesLock) { created.Add(valueViewModel); }
+            });
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                this.Values.Clear();
+                created.ForEach(valueViewModel => this.Values.Add(valueViewModel));
             });
 
             this.SaveFieldDataValues();
