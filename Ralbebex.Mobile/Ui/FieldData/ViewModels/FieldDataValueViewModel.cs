@@ -350,6 +350,11 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                 fup = DatabaseService.GetFollowUpByPid(originalFollowUp.Data.TemplateParentId, OwnerId, originalFollowUp.PId);
             }
 
+            if (fup == null)
+            {
+                return null;
+            }
+
             // The follow-up is cloned so that changes to its fields do not touch the object the
             // database service returned.
             var newFup = fup.Clone();
