@@ -135,10 +135,9 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                     Pcs = vi.Pcs - (valuesMap.ContainsKey(vi.Barcode) ? valuesMap[vi.Barcode].Pcs : 0)
                 }).Where(vi => vi.Pcs > 0).ToList();
 
-                // ToDictionary throws on a repeated barcode. This relies on the expected list
-                // having unique barcodes, which ParseValueQtyList makes sure of by dropping
-                // duplicates.
-                mapAtJobLevel = AvailableJobLevelValues.ToDictionary(k => k.Barcode, v => v);
+                // The expected list may repeat a barcode, for example from workflow verify items;
+                // the first occurrence of each barcode wins in the map.
+                mapAtJobLevel = AvailableJobLevelValues.GroupBy(k => k.Barcode).ToDictionary(g => g.Key, g => g.First());
             }
 
             /// <summary>
@@ -1644,7 +1643,9 @@ namespace Ralbebex.Mobile.Ui.FieldData.ViewModels
                             {
                                 var parts = ci.Split(':');
                                 // Each entry has to be "label:value". An entry with no colon
-                                // throws IndexOutOfRangeException.
+                                // is skipped.
+                                if (parts.Length < 2)
+                                    return;
                                 var d = new FieldDataValue { ParentId = FieldId, Label = parts[0], Value = parts[1], OwnerId = null };
                                 settings.Add(GetFieldDataValueInstance(container, ownerId, d));
                             });
