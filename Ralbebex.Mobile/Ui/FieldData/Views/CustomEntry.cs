@@ -86,7 +86,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
                 ShowKeyboard();
             }
 
-            return true;
+            return base.Focus();
         }
 
         public CustomEntry(IUnityContainer container)
@@ -116,12 +116,13 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
             }
 
             // A text that is too long is rejected whatever its characters, so the valid-character
-            // check below runs only when the length is within the limit.
+            // check below runs only when the length is within the limit. The value the binding
+            // first fills an empty entry with is not checked; typing or scanning into it is.
             if (MaxSize.HasValue && MaxSize > 0 && textLength > MaxSize)
             {
                 RejectTextChange(e);
             }
-            else if (!String.IsNullOrEmpty(ValidChars) && e.OldTextValue != null && textLength > e.OldTextValue.Length)
+            else if (!String.IsNullOrEmpty(ValidChars) && (e.OldTextValue != null || IsFocused) && textLength > (e.OldTextValue?.Length ?? 0))
             {
                 // Scans the whole new text, not only the added characters, so a pasted string with
                 // any invalid character is rejected entirely.
