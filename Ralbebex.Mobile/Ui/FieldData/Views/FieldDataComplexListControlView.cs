@@ -590,16 +590,16 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
 		public override void CreateNewEntry(FormFieldViewModel field)
 		{
-			// ProcessBarcode resumes off the UI thread, so the entry text is cleared through
-			// BeginInvokeOnMainThread; the focus call and clearing PendingValue run on the
-			// continuation thread after processing, whether it succeeded or failed.
-			ProcessBarcode(field, CreateFDValueViewModel(field, true), ValueEntry.Text).ContinueWith(t => {
+			// ProcessBarcode resumes off the UI thread, so the entry text is cleared, the focus
+			// call made and PendingValue cleared through BeginInvokeOnMainThread after
+			// processing, whether it succeeded or failed.
+			ProcessBarcode(field, CreateFDValueViewModel(field, true), ValueEntry.Text).ContinueWith(t => Device.BeginInvokeOnMainThread(() => {
 				// Clear field
-				Device.BeginInvokeOnMainThread(() => ValueEntry.Text = string.Empty);
+				ValueEntry.Text = string.Empty;
 
 				OnFieldFocused(field);
 				(field as ComplexListControlFormFieldViewModel).PendingValue = null;
-			});
+			}));
 		}
 
 		private FieldDataValueViewModel CreateFDValueViewModel(FormFieldViewModel field, bool scanEntry)
