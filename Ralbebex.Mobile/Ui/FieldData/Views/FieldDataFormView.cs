@@ -117,11 +117,11 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
                 SubmitButton.IsEnabled = true;
 
             // This auto-submits once when the page comes back with SubmitToNextForm set. The flag
-            // is cleared before Execute so the submit cannot run again. SubmitButton is
-            // dereferenced here without the null check used above.
+            // is cleared before Execute so the submit cannot run again. Pages without a
+            // SubmitButton skip it.
             if (formViewModel.SubmitToNextForm)
             {
-                if ((SubmitButton.Command?.CanExecute(null)).GetValueOrDefault())
+                if ((SubmitButton?.Command?.CanExecute(null)).GetValueOrDefault())
                 {
                     formViewModel.SubmitToNextForm = false;
                     SubmitButton.Command.Execute(null);
@@ -295,9 +295,8 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
 			if (Config.Is2020Mode)
 			{
-				// In 2020 mode a column is removed again. Combined with the removal above, the
-				// grid can be left with zero columns, and then the submit button's column index
-				// becomes -1.
+				// In 2020 mode the first column is removed here; the removal above runs only in
+				// delivery mode, so the submit button always keeps one column.
 				buttonGrid.ColumnDefinitions.RemoveAt(0);
 			}
 
