@@ -235,6 +235,7 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
             // MaxSize of 15 is rejected, while a MaxSize of 0 accepts it.
             if (field.MaxSize != null && field.MaxSize > 0 && barcode.Length > field.MaxSize)
             {
+                value.Value = string.Empty;
                 Container.Resolve<IPlatformSpecificService>().BadBeep();
                 return false;
             }
