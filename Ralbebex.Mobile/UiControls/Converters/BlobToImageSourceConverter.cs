@@ -12,18 +12,23 @@ namespace Ralbebex.Mobile.UiControls.Converters
            Stream stream=null;
             if (value is byte[])
             {
-                // The stream is created once and returned by the factory on every call, so a
-                // second read gets the same stream, possibly already at its end.
-                stream = new MemoryStream((byte[])value);
+                // A new stream is created on every call of the factory, so each read
+                // starts at the beginning of the data.
+                var bytes = (byte[])value;
+                return ImageSource.FromStream(() => new MemoryStream(bytes));
             }
             else
             {
                 stream = value as Stream;
             }
 
-            // Null or any other type throws instead of returning an empty image.
+            // Null gives no image; any other type throws instead of returning an empty image.
             if (stream == null)
             {
+                if (value == null)
+                {
+                    return null;
+                }
                 throw new ArgumentException("Blob not found");
             }
             return ImageSource.FromStream(() => stream);
