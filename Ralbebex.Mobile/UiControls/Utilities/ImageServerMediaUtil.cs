@@ -85,6 +85,7 @@ namespace Ralbebex.Mobile.UiControls.Utilities
             }
             catch (Exception e)
             {
+                isImageAdding = false;
                 Logger.Error(e, "Camera - Exception when getting image from file");
             }
         }
