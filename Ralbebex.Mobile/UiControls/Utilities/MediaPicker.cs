@@ -37,7 +37,8 @@ namespace Ralbebex.Mobile.UiControls.Utilities
 
             try
             {
-                return new MediaFile(await media.PickPhotoAsync());
+                var file = await media.PickPhotoAsync();
+                return file == null ? null : new MediaFile(file);
             }
             catch(OperationCanceledException)
             {
@@ -53,7 +54,8 @@ namespace Ralbebex.Mobile.UiControls.Utilities
 
             try
             {
-                return new MediaFile(await media.PickVideoAsync());
+                var file = await media.PickVideoAsync();
+                return file == null ? null : new MediaFile(file);
             }
             catch (OperationCanceledException)
             {
@@ -74,7 +76,8 @@ namespace Ralbebex.Mobile.UiControls.Utilities
             {
                 // The options default to the rear camera; other options keep the plugin defaults.
                 options.DefaultCamera = CameraDevice.Rear;
-                return new MediaFile(await media.TakePhotoAsync(options));
+                var file = await media.TakePhotoAsync(options);
+                return file == null ? null : new MediaFile(file);
             }
             catch (OperationCanceledException)
             {
