@@ -125,15 +125,21 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
     static void SetMeasure1LabelRightColumnView (SwipeViewHolder holder, ModelMapper modelMapper)
     {
       // With no label, the label collapses to zero width and the item count stretches to fill its
-      // parent. The parent's Width is zero until that parent has been laid out.
+      // parent. The parent's Width is zero until that parent has been laid out. A row with a label
+      // gives both back the widths SwipeListCellRenderer built: the count a tenth of the screen.
       if (String.IsNullOrEmpty (modelMapper.Measure1Label))
       {
         holder.RightColumnView_Measure1Label.SetWidth (0);
         holder.RightColumnView_ItemCount.LayoutParameters.Width = LinearLayout.LayoutParams.MatchParent;
-        holder.RightColumnView_ItemCount.SetWidth (((LinearLayout) holder.RightColumnView_ItemCount.Parent).Width);
+        if (((LinearLayout) holder.RightColumnView_ItemCount.Parent).Width > 0)
+          holder.RightColumnView_ItemCount.SetWidth (((LinearLayout) holder.RightColumnView_ItemCount.Parent).Width);
       }
       else
       {
+        holder.RightColumnView_Measure1Label.SetMinWidth (0);
+        holder.RightColumnView_Measure1Label.SetMaxWidth (int.MaxValue);
+        holder.RightColumnView_ItemCount.LayoutParameters.Width = LinearLayout.LayoutParams.WrapContent;
+        holder.RightColumnView_ItemCount.SetWidth ((int) (holder.RightColumnView_ItemCount.Resources.DisplayMetrics.WidthPixels * 0.1));
         holder.RightColumnView_Measure1Label.Text = modelMapper.Measure1Label;
       }
     }
@@ -145,10 +151,15 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
       {
         holder.RightColumnView_Measure2Label.SetWidth (0);
         holder.RightColumnView_PurposeInfo.LayoutParameters.Width = LinearLayout.LayoutParams.MatchParent;
-        holder.RightColumnView_PurposeInfo.SetWidth (((LinearLayout) holder.RightColumnView_PurposeInfo.Parent).Width);
+        if (((LinearLayout) holder.RightColumnView_PurposeInfo.Parent).Width > 0)
+          holder.RightColumnView_PurposeInfo.SetWidth (((LinearLayout) holder.RightColumnView_PurposeInfo.Parent).Width);
       }
       else
       {
+        holder.RightColumnView_Measure2Label.SetMinWidth (0);
+        holder.RightColumnView_Measure2Label.SetMaxWidth (int.MaxValue);
+        holder.RightColumnView_PurposeInfo.LayoutParameters.Width = LinearLayout.LayoutParams.WrapContent;
+        holder.RightColumnView_PurposeInfo.SetWidth ((int) (holder.RightColumnView_PurposeInfo.Resources.DisplayMetrics.WidthPixels * 0.1));
         holder.RightColumnView_Measure2Label.Text = modelMapper.Measure2Label;
       }
     }

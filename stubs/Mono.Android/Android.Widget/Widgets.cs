@@ -56,6 +56,8 @@ namespace Android.Widget
 		public void SetSingleLine (bool singleLine) => MaxLines = singleLine ? 1 : int.MaxValue;
 		public void SetMaxLines (int maxLines) => MaxLines = maxLines;
 		public void SetWidth (int pixels) { }
+		public void SetMinWidth (int pixels) { }
+		public void SetMaxWidth (int pixels) { }
 		public void SetFilters (IInputFilter [] filters) { }
 		public void SetCompoundDrawablesWithIntrinsicBounds (Drawable left, Drawable top, Drawable right, Drawable bottom) { }
 
