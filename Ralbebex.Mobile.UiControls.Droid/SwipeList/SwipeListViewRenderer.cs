@@ -125,6 +125,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
                 if (!_itemModels.TryGetValue(itemId, out modelMapper))
                 {
                     modelMapper = new ModelMapper(selectedElement);
+                    modelMapper.PropertyChanged += ModelMapper_PropertyChanged;
                     _itemModels.Add(itemId, modelMapper);
                 }
                 else
@@ -152,21 +153,13 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
                     modelMapper.SwipeButtonCollection, HandleActionButtonClick, _disableSwipeGesture);
 
 
-                // Brings back a pending undo for this item, for example after it scrolled out and
-                // back in.
-                if (modelMapper.IsSwipeUndoVisible && !_disableSwipeGesture)
-                {
-                    SwipeViewVisibility.ShowUndoView(holder);
-                }
-
-                // Only a freshly inflated view gets a holder, layout and PropertyChanged
-                // subscription, so each mapper is subscribed when its first view is built.
+                // Only a freshly inflated view gets a holder and layout; each mapper is subscribed
+                // once, when it is created.
                 if (holder == null)
                 {
                     convertedView = InflateView(parent);
                     holder = new SwipeViewHolder(convertedView, modelMapper.SwipeButtonCollection, _disableSwipeGesture, _disableUndo);
                     modelMapper.Holder = holder;
-                    modelMapper.PropertyChanged += ModelMapper_PropertyChanged;
                     holder.Position = position;
                     holder = render.SetCellLayout(holder, modelMapper);
                     convertedView.Tag = holder;
@@ -177,6 +170,14 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
                     // so it is reset to the main view.
                     SwipeViewVisibility.ShowMainView(holder);
                     SwipeViewHolderPrevious.Holder = null;
+                    AttachHolder(modelMapper, holder);
+                }
+
+                // Brings back a pending undo for this item, for example after it scrolled out and
+                // back in.
+                if (modelMapper.IsSwipeUndoVisible && !_disableSwipeGesture)
+                {
+                    SwipeViewVisibility.ShowUndoView(holder);
                 }
 
                 // Only multi-row layouts take their height from RowHeight. It is converted from dp
@@ -217,6 +218,19 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
         private View InflateView(ViewGroup parent, bool overrideObjectDisposed = false)
         {
             return LayoutInflater.From(overrideObjectDisposed ? parent.Context : this.Context).Inflate(Resource.Layout.swipe_listview_item_layout, parent, false);
+        }
+
+        private void AttachHolder(ModelMapper modelMapper, SwipeViewHolder holder)
+        {
+            foreach (var other in _itemModels.Values)
+            {
+                if (other != modelMapper && other.Holder == holder)
+                {
+                    other.Holder = null;
+                }
+            }
+
+            modelMapper.Holder = holder;
         }
 
         /// <summary>
@@ -480,7 +494,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
 
                     AnimationUtils.AnimateViewDisapear(holder.undoItem, () =>
                     {
-                        SwipeViewVisibility.ShowUndoView(holder);
+                        SwipeViewVisibility.HideUndoView(holder);
                     });
 
                     // Undo has been clicked so we send it to the CSharpControl instead of a button.
