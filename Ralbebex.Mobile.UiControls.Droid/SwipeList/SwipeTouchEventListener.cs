@@ -38,6 +38,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
         private float endY;
         private float startX;
         private float startY;
+        private bool swipeTriggered;
         private readonly bool DisableLeftToRightSwipeGesture;
         private readonly bool DisableSwipeGesture;
 
@@ -86,6 +87,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
                             // events.
                             startX = ev.GetX();
                             startY = ev.GetY();
+                            swipeTriggered = false;
                             return true;
                         }
 
@@ -111,6 +113,10 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
                             }
                             else if (deltaX > MIN_DISTANCE && deltaX > deltaY)
                             {
+                                if (swipeTriggered)
+                                {
+                                    return true;
+                                }
                                 if (endX > startX && deltaX > MIN_DISTANCE)
                                 {
                                     OnLeftToRightSwipe(deltaX, view);
@@ -254,6 +260,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
 
             if(distance > 0 && distance > MIN_DISTANCE)
             {
+                swipeTriggered = true;
                 // The first button decides the behaviour; the null-conditional lets this path work
                 // when no buttons are configured.
                 if (listViewSwipeButtonCollection?[0]?.IsToast == true)
@@ -292,6 +299,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
 
             if (distance > 0 && distance > MIN_DISTANCE)
             {
+                swipeTriggered = true;
                 Action<ListView> RestoreDefaultState = (lw) =>
                 {
                     try
