@@ -20,8 +20,8 @@ namespace GARVEVEX.Foundation.Comms.Communicators
 
         /// <summary>
         /// Setting the same timeout as the current client does nothing; the first different value
-        /// changes the current client in place, and any later change swaps to a pooled or new
-        /// client.
+        /// changes the current client in place if no request has been sent yet, and any later
+        /// change swaps to a pooled or new client.
         /// </summary>
         public int TimeoutMsecs
         {
@@ -39,7 +39,7 @@ namespace GARVEVEX.Foundation.Comms.Communicators
                 }
                 else
                 {
-                    // The first change is allowed to edit the existing client, assuming no request
+                    // The first change is allowed to edit the existing client while no request
                     // has gone out on it yet.
                     if(timeoutHasBeenSet == false)
                     {
@@ -49,7 +49,7 @@ namespace GARVEVEX.Foundation.Comms.Communicators
                     }
                     else
                     {
-                        // Something within this programming has change it before so we must
+                        // It was changed before or a request has already gone out, so we must
                         // store this httpClient instance before replacing it with a different one.
                         ChangeHttpClient(newTimeout);
                     }
@@ -96,7 +96,11 @@ namespace GARVEVEX.Foundation.Comms.Communicators
             }
         }
 
-        public Task<HttpResponseMessage> SendAsync(HttpRequestMessage request) => httpClient.SendAsync(request);
+        public Task<HttpResponseMessage> SendAsync(HttpRequestMessage request)
+        {
+            timeoutHasBeenSet = true;
+            return httpClient.SendAsync(request);
+        }
         public bool AllowAutoRedirect
         {
             get => HttpClientHandler.AllowAutoRedirect;
