@@ -23,6 +23,9 @@ namespace Android.Locations
 		}
 
 		public bool AddGpsStatusListener (GpsStatus.IListener listener) => true;
+		public void RemoveGpsStatusListener (GpsStatus.IListener listener)
+		{
+		}
 
 		public GpsStatus GetGpsStatus (GpsStatus status) => status ?? new GpsStatus ();
 	}

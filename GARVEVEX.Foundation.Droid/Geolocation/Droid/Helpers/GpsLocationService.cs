@@ -220,6 +220,7 @@ namespace GARVEVEX.Foundation.Geolocation.Droid.Helpers
             FusedLocation?.Stop();
 
             LocMgr.RemoveUpdates(this);
+            LocMgr.RemoveGpsStatusListener(this);
         }
 
         /// <summary>
