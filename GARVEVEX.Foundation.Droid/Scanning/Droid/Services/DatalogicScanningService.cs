@@ -120,13 +120,9 @@ namespace GARVEVEX.Foundation.Scanning.Droid.Services
 			if (resumed && enabled)
 			{
 				Logger.Debug("AddListener");
-				// The manager is built lazily on the first attach and then reused; it stays null
-				// until the screen is both resumed and enabled.
-				if (manager == null)
-				{
-					manager = new BarcodeManager();
-					ConfigureBarcodeManager();
-				}
+				// The manager is built lazily on first use, here or on a symbology config call,
+				// and then reused.
+				EnsureManager();
 
 				try
 				{
@@ -165,6 +161,18 @@ namespace GARVEVEX.Foundation.Scanning.Droid.Services
 			ScannerProperties config = ScannerProperties.Edit(manager); // load current manager settings
 			config.Dnotification.GoodReadAudioMode.Set(ToneNotificationMode.None); // stop startup beep
 			config.Store(manager, false); // save & activate manager settings
+		}
+
+		private void EnsureManager()
+		{
+			lock (scannerLock)
+			{
+				if (manager == null)
+				{
+					manager = new BarcodeManager();
+					ConfigureBarcodeManager();
+				}
+			}
 		}
 
 		private void LogSymbologySettings()
@@ -248,11 +256,11 @@ namespace GARVEVEX.Foundation.Scanning.Droid.Services
 		public override SymbologyConfig GetSymbologyConfig()
 		{
 			var symConfig = new SymbologyConfig(SymMap);
+			EnsureManager();
 			SymMap.GetAllSymbologies().ForEach(sym =>
 			{
 				Com.Datalogic.Decode.Symbology code = SymMap.GetCode(sym);
-				// Needs a manager, which exists only after the first resume with the scanner
-				// enabled.
+				// Needs a manager, which EnsureManager creates if it does not exist yet.
 				bool enabled = manager.IsSymbologyEnabled(code);
 				Logger.Debug($"Get symbology -- sym: {sym}  enabled: {enabled}  type: {enabled.GetType().FullName}");
 				symConfig.SetEnabled(sym, enabled);
@@ -266,6 +274,7 @@ namespace GARVEVEX.Foundation.Scanning.Droid.Services
 			try
 			{
 				LogEnabledSymbologies(symConfig);
+				EnsureManager();
 
 				SymMap.GetAllSymbologies().ForEach(sym =>
 				{
