@@ -136,7 +136,7 @@ namespace GARVEVEX.Foundation.Scanning.Evsanix.Services
         {
             if (_barcodeCapture == null) return;
             _barcodeCapture.Enabled = false;
-            _camera.SwitchToDesiredStateAsync(FrameSourceState.Off);
+            _camera?.SwitchToDesiredStateAsync(FrameSourceState.Off);
         }
 
         #endregion
@@ -147,7 +147,7 @@ namespace GARVEVEX.Foundation.Scanning.Evsanix.Services
         {
             if (_barcodeCapture == null) return;
             _barcodeCapture.Enabled = true;
-            _camera.SwitchToDesiredStateAsync(FrameSourceState.On);
+            _camera?.SwitchToDesiredStateAsync(FrameSourceState.On);
         }
 
         #endregion
