@@ -122,9 +122,14 @@ namespace Evsanix.DataCapture.Barcode.Additions
                 case 5:
                     return EnumSet.Of(list[0], list[1], list[2], list[3], list[4]);
                 default:
-                    // With no element to infer the element type from, NoneOf needs the Java class
-                    // of ChecksumInternal to build an empty set.
-                    return EnumSet.NoneOf(Java.Lang.Class.FromType(typeof(ChecksumInternal)));
+                    // NoneOf needs the Java class of ChecksumInternal to build an empty set, to
+                    // which any collected elements are then added.
+                    var set = EnumSet.NoneOf(Java.Lang.Class.FromType(typeof(ChecksumInternal)));
+                    foreach (var item in list)
+                    {
+                        set.Add(item);
+                    }
+                    return set;
             }
         }
     }

@@ -18,6 +18,7 @@ namespace Java.Util
 		public static EnumSet Of (Java.Lang.Object e1, Java.Lang.Object e2, Java.Lang.Object e3, Java.Lang.Object e4) => null;
 		public static EnumSet Of (Java.Lang.Object e1, Java.Lang.Object e2, Java.Lang.Object e3, Java.Lang.Object e4, Java.Lang.Object e5) => null;
 
+		public virtual bool Add (Java.Lang.Object e) => false;
 		public virtual bool Contains (Java.Lang.Object o) => false;
 	}
 
