@@ -51,6 +51,14 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Contains("Select exactly one truck.", DemoDriver.Last(output));
         }
+
+        [Fact]
+        public void AScanBeforeAnyScanImageIsTappedLeavesTheInspectionOpen()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\nscan Z1\nshow", demoFiles: Dvir.Assets);
+
+            Assert.Contains("== Inspection zone ==", DemoDriver.Last(output));
+        }
     }
 
     public class DvirRepairReviewTests
