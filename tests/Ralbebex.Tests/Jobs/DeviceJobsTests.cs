@@ -104,6 +104,15 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void OnADatalogicDeviceAnotherAppLogsTheDriverInBeforeAnyPageScannedAndTheScannerReads()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" scanOrdersToBuildRoute=\"1\" sym_code_128=\"1\"",
+                "intent android.intent.action.MAIN DRIVER_ID=19696919jobs ACTION=LOGIN\nwait 3\npick 1\nscan J1\nshow", device: "<manufacturer>Datalogic</manufacturer>", login: false);
+
+            Assert.Matches(@"(?m)^1\. J1 \| Pending", DemoDriver.Last(output));
+        }
+
+        [Fact]
         public void AnArrivalIsBroadcastToTheAppsThatHoldTheStopStatusPermission()
         {
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" rifsc=\"1\"", DeviceRoute.StartTrip + "tap 1:Enroute\ntap 1:Arrived\nwait 1",

@@ -20,7 +20,7 @@ namespace Ralbebex.Tests.Jobs
             + "<Assets><Asset Id=\"TRK1\" Key=\"TRK1\" Type=\"Truck\" /><Asset Id=\"TRK2\" Key=\"TRK2\" Type=\"Truck\" /></Assets>";
 
         /// <summary>The host's output, and what the app queued for the server (the demo communicator logs each message).</summary>
-        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "", bool trace = false)
+        public static (string Output, string Sent) Run(string settings, string commands, string extra = "", Action<string> demoFiles = null, string route = "19696919demo", string device = "", bool trace = false, bool login = true)
         {
             var data = Directory.CreateTempSubdirectory("jobs").FullName;
             File.WriteAllText(Path.Combine(data, "device.xml"), "<device>" + device + "</device>");
@@ -34,7 +34,7 @@ namespace Ralbebex.Tests.Jobs
                 + "<Cfg Ver=\"1\" TStamp=\"2024-01-02T06:00:00\" " + settings + " />" + extra + "</wGlnResponse>");
             demoFiles?.Invoke(demo);
 
-            var (exitCode, output) = StartTests.Run(data, Login + commands + "\nquit\n", trace);
+            var (exitCode, output) = StartTests.Run(data, (login ? Login : "") + commands + "\nquit\n", trace);
 
             Assert.True(exitCode == 0, output);
             var sent = string.Concat(Directory.GetFiles(Path.Combine(data, "external", "Log"), "*.txt", SearchOption.AllDirectories).Select(File.ReadAllText));
