@@ -1,13 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Ralbebex.Mobile.Core.Interfaces;
+using Ralbebex.Mobile.Core.Interfaces.Models;
 using Ralbebex.Mobile.FieldData.Constants;
 using Ralbebex.Mobile.FieldData.Entities;
 using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Entities;
 using Ralbebex.Mobile.Routing.Model.Enums;
+using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Views;
+using Ralbebex.Tests.Communication;
 using Unity;
 using Xamarin.Forms;
 using Xunit;
@@ -75,6 +79,42 @@ namespace Ralbebex.Tests.Ui
             service.GetFieldDataForms(FormActions.Leave, RouteLevel.Item, "item-2", "P1");
 
             Assert.Equal("4", first.Single().Fields.Single().FieldValues.Single().Value);
+        }
+
+        /// <summary>
+        /// In the 2020 mode an item's scan list opens with its saved values split by the item's
+        /// verify list, the added one under Add; the submit's correction leaves each value once.
+        /// </summary>
+        [Fact]
+        public async Task InTheTwentyTwentyModeAnItemsScanListKeepsAddedValuesApartAndOnceAfterTheSubmit()
+        {
+            var container = UiTestContainer.Create();
+            container.Resolve<IConfiguration>().ApplicationInfo.ApplicationMode = Mobile.Core.Enums.ApplicationMode.T2020;
+            container.Resolve<ISystemInfo>().OSSdkInt = 28;
+            var service = container.Resolve<IFieldDataSqlService>();
+            service.SaveFieldDataForm(new FieldDataForm
+            {
+                Id = "case-form", FormId = "case-form", Name = "Cases", Action = FormActions.Leave, Level = RouteLevel.Item, StopType = StopTypes.NONE, IsMFForm = true, ConditionExpression = "=@Id = 'item-1'",
+                Fields = new List<IFieldDataField> { new FieldDataField { Id = "cases", FieldId = "cases", ParentId = "case-form", Name = "Cases", Type = "SCAN", AllowAddOnVerify = true } }
+            });
+            // A verified off, C added by the driver; B still to verify.
+            service.SaveFieldDataValue(new FieldDataValue { Id = "case-a", ParentId = "cases", OwnerId = "item-1", Value = "A;1" });
+            service.SaveFieldDataValue(new FieldDataValue { Id = "case-c", ParentId = "cases", OwnerId = "item-1", Value = "C;1" });
+            var item = new Item { Id = "item-1", ParentJob = new Job(), Extensions = new Extensions { ExtensionItems = new List<Extension> { new Extension { ExtensionName = "2020.VERIFY.cases", Value = "A;1;B;1" } } } };
+            var submitted = 0;
+
+            await container.Resolve<IFieldDataUiService>().ShowFieldDataForms(
+                FormActions.Leave, RouteLevel.Item, StopTypes.NONE, item, "item-1", () => submitted++, null);
+
+            var page = Assert.IsType<FieldDataFormView>(UiTestContainer.Pages.CurrentPage);
+            var lists = Descendants(page).OfType<ListView>().Select(l => ((IEnumerable<IEnumerable<FieldDataValueViewModel>>)l.ItemsSource).Single()).ToList();
+            Assert.Equal(new[] { "A;1" }, lists[0].Select(v => v.Value));
+            Assert.Equal(new[] { "C;1" }, lists[1].Select(v => v.Value));
+
+            Descendants(page).OfType<Button>().Single(b => b.AutomationId == "FieldDataForm_Submit").Command.Execute(null);
+            Assert.True(await Wait.Until(() => submitted == 1));
+            Assert.Equal(new[] { "B;1" }, lists[0].Select(v => v.Value));
+            Assert.Equal(new[] { "C;1" }, lists[1].Select(v => v.Value));
         }
 
         static IEnumerable<Element> Descendants(Element element)
