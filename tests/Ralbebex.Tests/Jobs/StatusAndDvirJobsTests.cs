@@ -39,6 +39,25 @@ namespace Ralbebex.Tests.Jobs
         }
 
         [Fact]
+        public void APhotoTheCameraLeftEmptyDoesNotStopTheNextPhotoBeingKept()
+        {
+            var dir = Directory.CreateTempSubdirectory("dvir").FullName;
+            var empty = Path.Combine(dir, "empty.jpg");
+            File.WriteAllBytes(empty, new byte[0]);
+            var photo = Path.Combine(dir, "defect.png");
+            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+
+            // The check above, with an empty picture taken before the defect's photo.
+            var (_, sent) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\n"
+                + "type Odometer 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
+                + $"tap 2:note.png\ntap CameraPlus.png\ntype file {empty}\nanswer Use\nwait 1\ntap CameraPlus.png\ntype file {photo}\nanswer Use\nwait 1\ntap Save\nwait 3\n"
+                + "tap ic_action_next_item_white.png\nwait 1\ntap 1:empty.png\nwait 3\ntap ic_action_next_item_white.png\nwait 1\n"
+                + "tap Sign\ntype Demo Driver\nanswer Save\nwait 1\ntap Accept signature\nwait 1\ntap Complete\nwait 4", demoFiles: Dvir.Assets);
+
+            Assert.Contains("<DefectImage ImageTid=", sent);
+        }
+
+        [Fact]
         public void ASecondTruckIsRefusedByTheOneTruckRule()
         {
             var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Add\ntype Asset TRUCK2\ntap Submit\nwait 4\nshow",
