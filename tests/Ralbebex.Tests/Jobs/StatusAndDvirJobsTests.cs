@@ -17,19 +17,26 @@ namespace Ralbebex.Tests.Jobs
 
     public class DvirTests
     {
+        static readonly byte[] OnePixelPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
+        const string StartOnTruck1 = "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\n";
+
+        /// <summary>
+        /// Safety check, pre-trip, TRUCK1; the Mirrors' previous defect; Horn good, Mirrors a
+        /// defect with a note and the photos; the next zone; the summary signed and completed.
+        /// </summary>
+        static string PreTripCheck(params string[] photos) => StartOnTruck1
+            + "type Odometer 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
+            + "tap 2:note.png\ntype Driver notes Mirror cracked\n" + string.Concat(photos.Select(photo => $"tap CameraPlus.png\ntype file {photo}\nanswer Use\nwait 1\n")) + "tap Save\nwait 3\n"
+            + "tap ic_action_next_item_white.png\nwait 1\ntap 1:empty.png\nwait 3\ntap ic_action_next_item_white.png\nwait 1\n"
+            + "tap Sign\ntype Demo Driver\nanswer Save\nwait 1\ntap Accept signature\nwait 1\ntap Complete\nwait 4";
+
         [Fact]
         public void APreTripCheckRecordsADefectWithItsPhotoIsSignedAndSent()
         {
             var photo = Path.Combine(Directory.CreateTempSubdirectory("dvir").FullName, "defect.png");
-            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+            File.WriteAllBytes(photo, OnePixelPng);
 
-            // Safety check, pre-trip, TRUCK1; the Mirrors' previous defect; Horn good, Mirrors a
-            // defect with a note and a photo; the next zone; the summary signed and completed.
-            var (output, sent) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\n"
-                + "type Odometer 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
-                + $"tap 2:note.png\ntype Driver notes Mirror cracked\ntap CameraPlus.png\ntype file {photo}\nanswer Use\nwait 1\ntap Save\nwait 3\n"
-                + "tap ic_action_next_item_white.png\nwait 1\ntap 1:empty.png\nwait 3\ntap ic_action_next_item_white.png\nwait 1\n"
-                + "tap Sign\ntype Demo Driver\nanswer Save\nwait 1\ntap Accept signature\nwait 1\ntap Complete\nwait 4\nshow", demoFiles: Dvir.Assets);
+            var (output, sent) = DemoDriver.Run("appMode=\"DVSC\"", PreTripCheck(photo) + "\nshow", demoFiles: Dvir.Assets);
 
             Assert.Contains("Left mirror scratched", output);
             Assert.Matches(@"(?m)^1\.  \[1:delete.png\]", output);
@@ -45,14 +52,10 @@ namespace Ralbebex.Tests.Jobs
             var empty = Path.Combine(dir, "empty.jpg");
             File.WriteAllBytes(empty, new byte[0]);
             var photo = Path.Combine(dir, "defect.png");
-            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+            File.WriteAllBytes(photo, OnePixelPng);
 
             // The check above, with an empty picture taken before the defect's photo.
-            var (_, sent) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\n"
-                + "type Odometer 121000\ntap 2:warning_last.png\nwait 1\ntap OK\nwait 1\ntap 1:empty.png\ntap 2:empty.png\ntap 2:good.png\nwait 3\n"
-                + $"tap 2:note.png\ntap CameraPlus.png\ntype file {empty}\nanswer Use\nwait 1\ntap CameraPlus.png\ntype file {photo}\nanswer Use\nwait 1\ntap Save\nwait 3\n"
-                + "tap ic_action_next_item_white.png\nwait 1\ntap 1:empty.png\nwait 3\ntap ic_action_next_item_white.png\nwait 1\n"
-                + "tap Sign\ntype Demo Driver\nanswer Save\nwait 1\ntap Accept signature\nwait 1\ntap Complete\nwait 4", demoFiles: Dvir.Assets);
+            var (_, sent) = DemoDriver.Run("appMode=\"DVSC\"", PreTripCheck(empty, photo), demoFiles: Dvir.Assets);
 
             Assert.Contains("<DefectImage ImageTid=", sent);
         }
@@ -74,7 +77,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void AScanBeforeAnyScanImageIsTappedLeavesTheInspectionOpen()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", "pick 1\npick 1\ntap Add\ntype Asset TRUCK1\ntap Submit\nwait 4\ntap Start\nwait 1\nscan Z1\nshow", demoFiles: Dvir.Assets);
+            var (output, _) = DemoDriver.Run("appMode=\"DVSC\"", StartOnTruck1 + "scan Z1\nshow", demoFiles: Dvir.Assets);
 
             Assert.Contains("== Inspection zone ==", DemoDriver.Last(output));
         }
