@@ -53,5 +53,28 @@ namespace Ralbebex.Tests.Ui
             if (!valid)
                 Assert.NotEmpty(fieldViewModel.ValidationMessage);
         }
+
+        /// <summary>
+        /// A stored value without text, beside one with text, on a field whose follow-up opens on
+        /// one answer is checked like any other and passes.
+        /// </summary>
+        [Fact]
+        public void AValueWithoutTextBesideAFollowUpForOneAnswerIsValid()
+        {
+            var container = UiTestContainer.Create();
+            var field = new FieldDataField
+            {
+                Id = "field-1", FieldId = "field-1", Name = "Field", Type = "TEXT", Repeatable = true,
+                FieldValues = new List<IFieldDataValue> { new FieldDataValue { Id = "v-1", ParentId = "field-1", Value = "Yes" }, new FieldDataValue { Id = "v-2", ParentId = "field-1" } },
+                FieldSettings = new List<IFieldDataValue>(), LinkIdValues = new List<string>(),
+                FollowUpFields = new List<IFollowUpField> { new FollowUpField { Id = "fup-1", ParentId = "field-1", OnSelect = "Yes", Fields = new List<IFieldDataField>() } }
+            };
+            var form = new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
+            var formViewModel = container.Resolve<FieldDataFormViewModel>(
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
+                new ParameterOverride("ownerId", "stop-1"), new ParameterOverride("stopType", StopTypes.NONE));
+
+            Assert.True(formViewModel.Fields[0].Validate(true));
+        }
     }
 }
