@@ -13,6 +13,7 @@ using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Views;
 using Ralbebex.Tests.Communication;
 using Unity;
+using Unity.Resolution;
 using Xamarin.Forms;
 using Xunit;
 
@@ -115,6 +116,37 @@ namespace Ralbebex.Tests.Ui
             Assert.True(await Wait.Until(() => submitted == 1));
             Assert.Equal(new[] { "B;1" }, lists[0].Select(v => v.Value));
             Assert.Equal(new[] { "C;1" }, lists[1].Select(v => v.Value));
+        }
+
+        /// <summary>
+        /// A follow-up for every answer, stored without a trigger or PId, is not found again for
+        /// the value; the typed value is kept and the field passes.
+        /// </summary>
+        [Fact]
+        public void AValueIsTypedWhenItsFollowUpIsNotFoundAgain()
+        {
+            var container = UiTestContainer.Create();
+            var field = new FieldDataField
+            {
+                Id = "tote-field", FieldId = "tote-field", ParentId = "tote-form", Name = "Tote", Type = "TEXT",
+                FieldValues = new List<IFieldDataValue>(), FieldSettings = new List<IFieldDataValue>(), LinkIdValues = new List<string>(),
+                FollowUpFields = new List<IFollowUpField> { new FollowUpField { Id = "tote-fup", ParentId = "tote-field", Fields = new List<IFieldDataField>() } }
+            };
+            var form = new FieldDataForm
+            {
+                Id = "tote-form", FormId = "tote-form", Name = "Totes", Action = FormActions.Arrive, Level = RouteLevel.Route,
+                StopType = StopTypes.NONE, Fields = new List<IFieldDataField> { field }
+            };
+            container.Resolve<IFieldDataSqlService>().SaveFieldDataForm(form);
+            var formViewModel = container.Resolve<FieldDataFormViewModel>(
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
+                new ParameterOverride("ownerId", "route-1"), new ParameterOverride("stopType", StopTypes.NONE));
+
+            var tote = formViewModel.Fields[0];
+            tote.Values[0].Value = "T-1";
+
+            Assert.Equal("T-1", tote.Values[0].Value);
+            Assert.True(tote.Validate(true));
         }
 
         static IEnumerable<Element> Descendants(Element element)
