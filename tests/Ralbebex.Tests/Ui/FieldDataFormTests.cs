@@ -149,6 +149,31 @@ namespace Ralbebex.Tests.Ui
             Assert.True(tote.Validate(true));
         }
 
+        /// <summary>
+        /// In 2020 mode a combo takes its choices from the item's popup extension, whose list may
+        /// end with a separator.
+        /// </summary>
+        [Fact]
+        public void AComboTakesItsChoicesFromTheItemsPopupExtension()
+        {
+            var container = UiTestContainer.Create();
+            container.Resolve<IConfiguration>().ApplicationInfo.ApplicationMode = Mobile.Core.Enums.ApplicationMode.T2020;
+            var field = new FieldDataField
+            {
+                Id = "cond-field", FieldId = "cond-field", Name = "Condition", Type = "COMBO",
+                FieldValues = new List<IFieldDataValue>(), FieldSettings = new List<IFieldDataValue>(),
+                FollowUpFields = new List<IFollowUpField>(), LinkIdValues = new List<string>()
+            };
+            var form = new FieldDataForm { Id = "cond-form", Name = "Condition", Fields = new List<IFieldDataField> { field } };
+            var item = new Item { Id = "item-1", Extensions = new Extensions { ExtensionItems = new List<Extension> { new Extension { ExtensionName = "2020.POPUP.cond-field", Value = "Good:G;Damaged:D;" } } } };
+
+            var formViewModel = container.Resolve<FieldDataFormViewModel>(
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", item),
+                new ParameterOverride("ownerId", item.Id), new ParameterOverride("stopType", StopTypes.NONE));
+
+            Assert.Equal(new[] { "Good", "Damaged" }, formViewModel.Fields[0].Settings.Select(s => s.Data.Label).Where(l => l != "<none>"));
+        }
+
         static IEnumerable<Element> Descendants(Element element)
             => ((IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
     }
