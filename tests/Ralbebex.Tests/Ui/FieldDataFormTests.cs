@@ -13,7 +13,6 @@ using Ralbebex.Mobile.Ui.FieldData.ViewModels;
 using Ralbebex.Mobile.Ui.FieldData.Views;
 using Ralbebex.Tests.Communication;
 using Unity;
-using Unity.Resolution;
 using Xamarin.Forms;
 using Xunit;
 
@@ -138,9 +137,7 @@ namespace Ralbebex.Tests.Ui
                 StopType = StopTypes.NONE, Fields = new List<IFieldDataField> { field }
             };
             container.Resolve<IFieldDataSqlService>().SaveFieldDataForm(form);
-            var formViewModel = container.Resolve<FieldDataFormViewModel>(
-                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
-                new ParameterOverride("ownerId", "route-1"), new ParameterOverride("stopType", StopTypes.NONE));
+            var formViewModel = FieldDataValidationTests.FormOf(container, field, form, ownerId: "route-1");
 
             var tote = formViewModel.Fields[0];
             tote.Values[0].Value = "T-1";
@@ -158,18 +155,9 @@ namespace Ralbebex.Tests.Ui
         {
             var container = UiTestContainer.Create();
             container.Resolve<IConfiguration>().ApplicationInfo.ApplicationMode = Mobile.Core.Enums.ApplicationMode.T2020;
-            var field = new FieldDataField
-            {
-                Id = "cond-field", FieldId = "cond-field", Name = "Condition", Type = "COMBO",
-                FieldValues = new List<IFieldDataValue>(), FieldSettings = new List<IFieldDataValue>(),
-                FollowUpFields = new List<IFollowUpField>(), LinkIdValues = new List<string>()
-            };
-            var form = new FieldDataForm { Id = "cond-form", Name = "Condition", Fields = new List<IFieldDataField> { field } };
             var item = new Item { Id = "item-1", Extensions = new Extensions { ExtensionItems = new List<Extension> { new Extension { ExtensionName = "2020.POPUP.cond-field", Value = "Good:G;Damaged:D;" } } } };
 
-            var formViewModel = container.Resolve<FieldDataFormViewModel>(
-                new ParameterOverride("dbForm", form), new ParameterOverride("owner", item),
-                new ParameterOverride("ownerId", item.Id), new ParameterOverride("stopType", StopTypes.NONE));
+            var formViewModel = FieldDataValidationTests.FormOf(container, new FieldDataField { Id = "cond-field", FieldId = "cond-field", Name = "Condition", Type = "COMBO" }, owner: item, ownerId: item.Id);
 
             Assert.Equal(new[] { "Good", "Damaged" }, formViewModel.Fields[0].Settings.Select(s => s.Data.Label).Where(l => l != "<none>"));
         }

@@ -33,17 +33,11 @@ namespace Ralbebex.Tests.Ui
         public void FieldIsCheckedByTheValidatorOfItsType(string type, string value, bool required, int? minSize, int? maxSize, int? maxVal, bool valid)
         {
             var container = UiTestContainer.Create();
-            var field = new FieldDataField
+            var formViewModel = FormOf(container, new FieldDataField
             {
                 Id = "field-1", FieldId = "field-1", Name = "Field", Type = type,
-                RequiredValue = required ? "true" : null, MinSize = minSize, MaxSize = maxSize, MaxVal = maxVal,
-                FieldValues = new List<IFieldDataValue>(), FieldSettings = new List<IFieldDataValue>(),
-                FollowUpFields = new List<IFollowUpField>(), LinkIdValues = new List<string>()
-            };
-            var form = new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
-            var formViewModel = container.Resolve<FieldDataFormViewModel>(
-                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
-                new ParameterOverride("ownerId", "stop-1"), new ParameterOverride("stopType", StopTypes.NONE));
+                RequiredValue = required ? "true" : null, MinSize = minSize, MaxSize = maxSize, MaxVal = maxVal
+            });
 
             var fieldViewModel = formViewModel.Fields[0];
             fieldViewModel.Values[0].Value = value;
@@ -62,19 +56,27 @@ namespace Ralbebex.Tests.Ui
         public void AValueWithoutTextBesideAFollowUpForOneAnswerIsValid()
         {
             var container = UiTestContainer.Create();
-            var field = new FieldDataField
+            var formViewModel = FormOf(container, new FieldDataField
             {
                 Id = "field-1", FieldId = "field-1", Name = "Field", Type = "TEXT", Repeatable = true,
                 FieldValues = new List<IFieldDataValue> { new FieldDataValue { Id = "v-1", ParentId = "field-1", Value = "Yes" }, new FieldDataValue { Id = "v-2", ParentId = "field-1" } },
-                FieldSettings = new List<IFieldDataValue>(), LinkIdValues = new List<string>(),
                 FollowUpFields = new List<IFollowUpField> { new FollowUpField { Id = "fup-1", ParentId = "field-1", OnSelect = "Yes", Fields = new List<IFieldDataField>() } }
-            };
-            var form = new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
-            var formViewModel = container.Resolve<FieldDataFormViewModel>(
-                new ParameterOverride("dbForm", form), new ParameterOverride("owner", null),
-                new ParameterOverride("ownerId", "stop-1"), new ParameterOverride("stopType", StopTypes.NONE));
+            });
 
             Assert.True(formViewModel.Fields[0].Validate(true));
+        }
+
+        /// <summary>The view model of a form of the one field, for its owner; the field's lists not given are empty.</summary>
+        internal static FieldDataFormViewModel FormOf(IUnityContainer container, FieldDataField field, FieldDataForm form = null, object owner = null, string ownerId = "stop-1")
+        {
+            field.FieldValues ??= new List<IFieldDataValue>();
+            field.FieldSettings ??= new List<IFieldDataValue>();
+            field.FollowUpFields ??= new List<IFollowUpField>();
+            field.LinkIdValues ??= new List<string>();
+            form ??= new FieldDataForm { Id = "form-1", Name = "Form", Fields = new List<IFieldDataField> { field } };
+            return container.Resolve<FieldDataFormViewModel>(
+                new ParameterOverride("dbForm", form), new ParameterOverride("owner", owner),
+                new ParameterOverride("ownerId", ownerId), new ParameterOverride("stopType", StopTypes.NONE));
         }
     }
 }
