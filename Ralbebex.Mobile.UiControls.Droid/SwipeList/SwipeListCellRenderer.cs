@@ -412,7 +412,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
             if (holder == null)
                 return holder;
 
-            int colWidth = CalculateColWidth();
+            int colWidth = CalculateColWidth(context);
 
             var statusLayout = BuildStatusLayout(holder);
             holder.RightColumnView.AddView(statusLayout);
@@ -431,7 +431,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
             if (holder == null)
                 return holder;
 
-            int colWidth = CalculateColWidth();
+            int colWidth = CalculateColWidth(context);
 
             var statusLayout = BuildStatusLayout(holder);
             holder.RightColumnView.AddView(statusLayout);
@@ -443,7 +443,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
         /// Value column width is a tenth of the screen width; on a 1080 pixel wide screen that is
         /// 108 pixels.
         /// </summary>
-        private int CalculateColWidth()
+        internal static int CalculateColWidth(Android.Content.Context context)
         {
             return (int)(context.Resources.DisplayMetrics.WidthPixels * 0.1);
         }

@@ -139,7 +139,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
         holder.RightColumnView_Measure1Label.SetMinWidth (0);
         holder.RightColumnView_Measure1Label.SetMaxWidth (int.MaxValue);
         holder.RightColumnView_ItemCount.LayoutParameters.Width = LinearLayout.LayoutParams.WrapContent;
-        holder.RightColumnView_ItemCount.SetWidth ((int) (holder.RightColumnView_ItemCount.Resources.DisplayMetrics.WidthPixels * 0.1));
+        holder.RightColumnView_ItemCount.SetWidth (SwipeListCellRenderer.CalculateColWidth (holder.RightColumnView_ItemCount.Context));
         holder.RightColumnView_Measure1Label.Text = modelMapper.Measure1Label;
       }
     }
@@ -159,7 +159,7 @@ namespace Ralbebex.Mobile.UiControls.Droid.SwipeList
         holder.RightColumnView_Measure2Label.SetMinWidth (0);
         holder.RightColumnView_Measure2Label.SetMaxWidth (int.MaxValue);
         holder.RightColumnView_PurposeInfo.LayoutParameters.Width = LinearLayout.LayoutParams.WrapContent;
-        holder.RightColumnView_PurposeInfo.SetWidth ((int) (holder.RightColumnView_PurposeInfo.Resources.DisplayMetrics.WidthPixels * 0.1));
+        holder.RightColumnView_PurposeInfo.SetWidth (SwipeListCellRenderer.CalculateColWidth (holder.RightColumnView_PurposeInfo.Context));
         holder.RightColumnView_Measure2Label.Text = modelMapper.Measure2Label;
       }
     }
