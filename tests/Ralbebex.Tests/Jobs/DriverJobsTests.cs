@@ -81,7 +81,7 @@ namespace Ralbebex.Tests.Jobs
         public void AFormulaLabelsTheStopsAndConditionsChooseTheForms()
         {
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" stopCellLine1=\"=@StopName + ' / ' + count(@Jobs.Items)\"",
-                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\nshow", demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms));
+                "pick 1\nanswer OK\nwait 2\npick 1\ntap Start trip\ntap 2:Enroute\nwait 2\nshow", demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms));
 
             Assert.Matches(@"(?m)^1\. Corner Market / 2 \|", output);
             Assert.Contains("== Cafe check ==", DemoDriver.Last(output));
