@@ -63,6 +63,8 @@ namespace Ralbebex.Tests.Communication
             Assert.True(WGlnCommHelper.IsValidResponse(reply, Commands.Login));
             Assert.Equal(("http://127.0.0.1:8085/sync/performlink", "admin"), server.Posts[0]);
             Assert.Equal("TRUCK1", reply.Assets.Asset.Single().Key);
+            // The center's server time, in the protocol's form.
+            Assert.Matches(@"^\d{4}-\d\d-\d\dT\d\d:\d\d:\d\d$", reply.TStamp);
         }
 
         [Fact]

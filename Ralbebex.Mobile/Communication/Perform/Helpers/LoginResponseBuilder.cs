@@ -314,7 +314,7 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
 
             if (oCenter != null)
             {
-                resp.TStamp = oCenter.currentServerTime.ToUniversalTime().ToString();
+                resp.TStamp = DateTimeUtil.ToString(oCenter.currentServerTime.ToUniversalTime());
                 resp.UTCOffset = (oCenter.gMTOffsetMinutes / 60).ToString();
                 if (resp is LoginResponse lResp)
                 {
