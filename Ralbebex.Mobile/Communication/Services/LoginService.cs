@@ -273,10 +273,9 @@ namespace Ralbebex.Mobile.Communication.Services
             catch (Exception ex)
             {
                 Logger.Error(ex, "Login error");
-                // Listeners are told of the failure before rethrowing. Because OnMessage is async
-                // void, the rethrown exception is not observed by any caller.
+                // Listeners are told of the failure, and it ends here: OnMessage is async void, so
+                // a rethrown exception would reach no caller and stop the app.
                 PublishLoginUnsuccessful(new LoginUnsuccessfulEventArgs(true));
-                throw;
             }
         }
 

@@ -194,5 +194,15 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^\d+\. Logout Demo Driver \(19696919demo\)", output);
             Assert.Matches(@"(?m)^1\. R100 0 of 2 stops done", LastScreen(output));
         }
+
+        [Fact]
+        public void ADemoLoginWhoseConfigCannotBeReadFailsAndTheAppGoesOn()
+        {
+            // A reason with an empty break time does not read as a number.
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", "show",
+                "<Reasons><Reason Id=\"R1\" ReasonCategoryId=\"14\" Code=\"LUNCH\" Label=\"Lunch\" BreakTimeInMinutes=\"\" /></Reasons>");
+
+            Assert.Contains("An internal error occurred.", DemoDriver.Last(output));
+        }
     }
 }
