@@ -42,14 +42,14 @@ namespace Ralbebex.Tests.Routing
         public void Dispose() => RoutingApp.Close();
 
         /// <summary>The route's one job, received and its stop selected.</summary>
-        static Job PricedJob(out IUnityContainer container)
+        static Job PricedJob(out IUnityContainer container, string groupByProduct = null, string routeXml = RouteXml)
         {
-            container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1" });
+            container = RoutingApp.Build(out var comm, new SyncResponseCfg { paymentadjustmentsenabled = "1", paymentgroupbyproductenabled = groupByProduct });
             // Master data: the item's purpose is a sale.
             container.RegisterInstance(new SyncResponsePurposes { Purpose = new List<SyncResponsePurpose> { new SyncResponsePurpose { PurposeId = "P1", PurposeCategoryId = "C1" } } });
             container.RegisterInstance(new SyncResponsePurposeCategories { PurposeCategory = new List<SyncResponsePurposeCategory> { new SyncResponsePurposeCategory { PurposeCategoryId = "C1", CreditType = (int)PaymentCreditType.Credit } } });
             container.Resolve<IRoutingService>().RequestRoute();
-            comm.Reply(Commands.RequestRoute, RouteXml);
+            comm.Reply(Commands.RequestRoute, routeXml);
             var route = Resolver.Resolve<IRoute>();
             route.SelectedStop = route.ServicedTrip.Stops.Single();
             return route.SelectedStop.Jobs.Single();
@@ -93,6 +93,24 @@ namespace Ralbebex.Tests.Routing
 
             // 4 x 2.50 = 10.00, plus 10% tax (1.00), less the 10% allowance (1.00).
             Assert.Equal(10.00m, job.JobInvoice.JobServiceReceipt.TotalDue);
+        }
+
+        [Fact]
+        public void AProductsDetailWithoutGroupingTakesItsAllowanceOffOnce()
+        {
+            // The water has an allowance of 0.25 a piece, and products are not grouped.
+            var job = PricedJob(out var container, "0", RouteXml.Replace("<PackagingInfo", "<ExpectedPaymentAdjustments><ExpectedPaymentAdjustment Id=\"A2\" Type=\"1\" Amount=\"0.25\" /></ExpectedPaymentAdjustments><PackagingInfo"));
+            job.Items.Single().ActualPcs = 4;
+            var processor = PaymentProcessor.Create(container);
+            processor.FillJobsList();
+
+            var details = container.BuildUp(new ProductPaymentDetailViewList(processor));
+            details.FillItemDetailsList(processor.Products.Single());
+
+            // 4 x 2.50 = 10.00, less the allowance (1.00) = 9.00, plus 10% tax (0.90).
+            Assert.Equal(10.00m, details[0].Amount);
+            Assert.Equal(9.00m, details.SubTotal);
+            Assert.Equal(9.90m, details.Total);
         }
     }
 }

@@ -70,11 +70,6 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
                         orderItem = productItem.OrderItems[0];
                         productDisplayName = product.GetDisplayDescription();
                     }
-
-                    // When not grouping by product, allowances are added twice here, once in each
-                    // block, then taken away once below.
-                    subTotal += product.CombinedProductAllowances;
-                    lastMultiplier = subTotal;
                 }
                 
                 if (!this.Config.PaymentGroupByProductEnabled)
