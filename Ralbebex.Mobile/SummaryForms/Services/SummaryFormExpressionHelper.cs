@@ -3,6 +3,7 @@ using Ralbebex.Mobile.FieldData.Interfaces;
 using Ralbebex.Mobile.Persistence.FieldData.Entities;
 using Unity;
 using Ralbebex.Mobile.Routing.Model.Enums;
+using Ralbebex.Mobile.Routing.Model.Interfaces;
 using Ralbebex.Mobile.Routing.Model.Models;
 using Ralbebex.Mobile.Routing.Model.Scripts;
 using GARVEVEX.Foundation.Core.Extensions;
@@ -244,18 +245,34 @@ namespace Ralbebex.Mobile.SummaryForms.Services
                     break;
                 case RouteLevel.StopLevel:
                     if (parameters[0].ToLower().StartsWith("@route") || parameters[0].ToLower().StartsWith("@stop"))
-                        return GetFDValue((EntityBase)routeEntity, parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
+                        return GetFDValue(GetScopeEntity(routeEntity, parameters[0]), parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
                     break;
                 case RouteLevel.JobLevel:
                     if (parameters[0].ToLower().StartsWith("@route") || parameters[0].ToLower().StartsWith("@stop") || parameters[0].ToLower().StartsWith("@job"))
-                        return GetFDValue((EntityBase)routeEntity, parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
+                        return GetFDValue(GetScopeEntity(routeEntity, parameters[0]), parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
                     break;
                 case RouteLevel.ItemLevel:
                     if (parameters[0].ToLower().StartsWith("@route") || parameters[0].ToLower().StartsWith("@stop") || parameters[0].ToLower().StartsWith("@job") || parameters[0].ToLower().StartsWith("@item"))
-                        return GetFDValue((EntityBase)routeEntity, parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
+                        return GetFDValue(GetScopeEntity(routeEntity, parameters[0]), parameters[1].Substring(0, parameters[1].IndexOf(".Field") - parameters[1].IndexOf("#") - 1), parameters[2], out imageSignature);
                     break;
             }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// The entity that the scope names: the route, or the stop or job that the given entity
+        /// belongs to; the given entity itself for its own level.
+        /// </summary>
+        private EntityBase GetScopeEntity(object routeEntity, string scope)
+        {
+            scope = scope.ToLower();
+            if (scope.StartsWith("@route"))
+                return (EntityBase)Container.Resolve<IRoute>();
+            if (scope.StartsWith("@stop"))
+                return (routeEntity as Job)?.ParentStop ?? (routeEntity as Item)?.ParentStop ?? (EntityBase)routeEntity;
+            if (scope.StartsWith("@job"))
+                return (routeEntity as Item)?.ParentJob ?? (EntityBase)routeEntity;
+            return (EntityBase)routeEntity;
         }
 
         private string GetFDValue(EntityBase entity, string formName, string fieldId, out bool signaturePicture)

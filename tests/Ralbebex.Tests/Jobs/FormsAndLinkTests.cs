@@ -79,6 +79,19 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"== Stop summary ==\s+Stop summary\s+Corner Market\s+hello", output);
             Assert.Matches("<MLW Cmd=\"8\".*FId=\"1\"[^>]* Value=\"hello\"", sent);
         }
+
+        [Fact]
+        public void TheStopsSummaryFormShowsTheAnswerOfTheRoutesForm()
+        {
+            var summary = "<SummaryData><SummaryForm Name=\"Stop summary\" MaxColumns=\"2\" Level=\"1\" StopType=\"3\" Action=\"On_Complete\">"
+                + "<SummaryField FId=\"1\" Type=\"FIELD DATA\" Value=\"@route#Trip check.Field#1\" Line=\"1\" Column=\"1\" /></SummaryForm></SummaryData>";
+            var trip = "<Form Name=\"Trip check\" Level=\"0\" Action=\"On_StartOfTrip\" StopType=\"99\">" + Forms.Field(1, "Seal", "TEXT", "/") + "</Form>";
+
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\"", Forms.WorkStop.Replace("tap Start trip\n", "tap Start trip\ntype Seal S-77\ntap Submit\nwait 2\n") + "type Notes hello\ntap Submit\nwait 1\nshow",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(Forms.Field(1, "Notes", "TEXT", "/"), summary).Replace("<FieldData>", "<FieldData>" + trip)));
+
+            Assert.Matches(@"== Stop summary ==\s+Stop summary\s+S-77", DemoDriver.Last(output));
+        }
     }
 
     public class ServerMessagesTests
