@@ -231,9 +231,9 @@ namespace Ralbebex.Mobile.Ui.Views
 			}
 			else {
 				var popupDialog = new PopupListDialog { Title = "DemoGeofenceOptions_Title" };
-				// Entering the geofence is offered only for an arrived stop; leaving it is always
+				// Entering the geofence is offered only for an en route stop; leaving it is always
 				// offered.
-				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.ARRIVE)
+				if (enrouteStop.Status == Mobile.Routing.Model.Enums.RoutingStatus.ENROUTE)
 				{
 					AddMenuOption(popupDialog, enrouteStop, true, "DemoGeofenceOptions_EnterStopGeofence");
 				}
