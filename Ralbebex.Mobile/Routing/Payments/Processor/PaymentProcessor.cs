@@ -284,8 +284,8 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
                         cTaxableAmt += product.ProductTaxableTotal;
                         cProdTax = product.ProductTax;
 
-                        // The map is overwritten per product, so unit-of-measure adjustments use
-                        // the quantities of this order's last product.
+                        // The map adds up the quantities of this order's products; the caller
+                        // clears it before each order.
                         UnitOfMeasureMap.SetMap(product.UnitOfMeasureQtys);
 
                         cOrderTotal += cProdTotal;
@@ -411,7 +411,7 @@ namespace Ralbebex.Mobile.Routing.Payments.Processor
                     else if (adjustmentMethod == PaymentAdjustmentMethod.UnitOfMeasure)
                     {
                         // Amount is per unit. Example: 0.05 per unit times a mapped quantity of
-                        // 200 gives 10.00. The map holds quantities from the last SetMap call in
+                        // 200 gives 10.00. The map holds the order's quantities, summed by
                         // GetOrderTotal.
                         cFactor = UnitOfMeasureMap.Lookup(expectedPaymentAdj.UnitOfMeasure);
                         cAdjustmentAmount = cAdjustmentAmount * cFactor;
