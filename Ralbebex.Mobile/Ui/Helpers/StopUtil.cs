@@ -223,14 +223,14 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				{
 					return false;
 				}
-				return BlockCompleteUnfinishedPickupStop(stop, config);
+				return BlockCompleteUnfinishedDeliveryStop(stop, config);
 			case StopTypes.PICKUP:
 			case StopTypes.LoadCartMemberPickup:
 				if (config.CustomerStopArriveOperation == ArriveOperation.Auto)
 				{
 					return false;
 				}
-				return BlockCompleteUnfinishedDeliveryStop(stop, config);
+				return BlockCompleteUnfinishedPickupStop(stop, config);
 			case StopTypes.STARTDEPOT:
 				if (config.Is2020Mode)
 				{

@@ -335,6 +335,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"(?m)^1\. R100 1 of 2 stops done", DemoDriver.Last(output));
             Assert.Contains("<MLW Cmd=\"8\"", sent);
         }
+
+        [Fact]
+        public void ADeliveryStopWithPendingItemsIsNotCompletedByHandUntilTheyAreDelivered()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" cmpop=\"6\"",
+                "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 2\ntap 1:Complete\nwait 3\nshow\n"
+                + "pick 1\nwait 2\ntap 1:Complete\nwait 1\ntap 1:Complete\nwait 1\ntap Done\nwait 3\nshow");
+
+            Assert.Matches(@"This stop cannot be completed by hand\.\s+(-- notification.*\s+)*== Stops ==\s+.*\s+1\. Corner Market \| Arrived", output);
+            Assert.Contains("== Delivery notes ==", DemoDriver.Last(output));
+        }
     }
 
     public class MissFormTests
