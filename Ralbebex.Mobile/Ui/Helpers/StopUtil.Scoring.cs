@@ -41,9 +41,6 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             await Task.Factory.StartNew(async () =>
             {
-                // The trip is closed before the delay and the navigation, so the pages are popped
-                // only after it has ended.
-                RouteUtil.EndTrip(Routing, route, false, checkOd);
                 if (ExtDevice.iOS)
                 {
                     //for iOS the undeliverable scoring must take place before the tier is closed
@@ -51,6 +48,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     //so the scoring is reversed too and the breadcrumb for the scoring is not sent to the back office
                     await Task.Delay(1500);
                 }
+                // The trip is closed after the delay and before the navigation, so the pages are
+                // popped only after it has ended.
+                RouteUtil.EndTrip(Routing, route, false, checkOd);
                 // This runs on a background task, so navigation has to be sent back to the main
                 // thread.
                 Device.BeginInvokeOnMainThread(async () =>
