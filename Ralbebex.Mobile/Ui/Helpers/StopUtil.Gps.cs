@@ -616,13 +616,13 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     stopGps = true;
                 }
 
-                var ct = new CancellationTokenSource();
+                var ct = new CancellationTokenSource(TimeSpan.FromSeconds(Config.GpsInterval));
                 // Remembers the fix that was already known, so the loop below waits for a
                 // genuinely new reading rather than accepting the same stale one again.
                 var lastPositionTimestamp = currentPosition.Timestamp;
                 // Polls every 2 seconds until a valid position with a new timestamp arrives.
-                // isCanceled is never set and the token is never cancelled, so the loop only ends
-                // on a fresh valid fix or when the delay throws.
+                // isCanceled is never set, so the loop ends on a fresh valid fix or when the delay
+                // throws, as it does once the token cancels itself after one GPS interval.
                 do
                 {
                     try
