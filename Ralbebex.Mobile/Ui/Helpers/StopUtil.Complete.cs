@@ -241,7 +241,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 OnCancel);
         }
 
-        private void DoStopReconciliation(Stop stop)
+        private async Task DoStopReconciliation(Stop stop)
         {
             // Only reconcile stops that are not backhaul are reconciled.
             if (stop.IsReconcileStop && stop.StopType != StopTypes.Backhaul)
@@ -249,11 +249,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 if (Config.IsDeliveryMode && stop.HasPendingJobs)
                 {
                     var jobStatusUtil = Resolver.Resolve<JobStatusUtil>();
-                    // The async lambdas passed to ForEach are not awaited, so the job
-                    // reconciliations can still be running when the stop reconciliation below
-                    // starts.
-                    stop.Jobs.Where(j => j.Status.IsPending()).ForEach(
-                        async j => await jobStatusUtil.ReconcileJob(RoutingStatus.COMPLETE, j));
+                    // Each job reconciliation is awaited, so they have all finished when the stop
+                    // reconciliation below starts.
+                    foreach (var j in stop.Jobs.Where(j => j.Status.IsPending()))
+                        await jobStatusUtil.ReconcileJob(RoutingStatus.COMPLETE, j);
                 }
 
                 Resolver.Resolve<IReconcileService>().DoStopReconciliation(stop);
