@@ -191,11 +191,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
 				{
 					//We do not need to remove the last item here
 					await FDUtil.ShowStopFD(currentStop, TripPlanConstants.O_COMPLETE_KEY,
-						() => 
+						async () => 
 						{ 
-							// The task returned here is not awaited, so ShowStopFD may return
-							// before the unload cart forms are done.
-							TriggerUnloadCartFD(stop, async () =>
+							// The unload cart forms are awaited here, as in the branch above.
+							await TriggerUnloadCartFD(stop, async () =>
 							{ 
 								ucUtil.CompleteGroup(stop.StopGroup);
 								await SetCompleteSuccess(stop, previousStatus, checkOdC, uiAction, isAutoComplete);}, 
