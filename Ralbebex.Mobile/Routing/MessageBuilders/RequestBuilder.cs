@@ -551,8 +551,8 @@ namespace Ralbebex.Mobile.Routing.MessageBuilders
 
             if (field.IsType("scan"))
             {
-                // A scanned value is reported as Manual and an unscanned one as Automatic.
-                fld.Mode = fdValue.Scanned ? ServiceMode.Manual : ServiceMode.Geosensing;
+                // A scanned value is reported as Scan and an unscanned one as Manual.
+                fld.Mode = fdValue.Scanned ? ServiceMode.Scan : ServiceMode.Manual;
             }
 
             // Follow-up fields are nested under this element: repeatable ones go into RFields and

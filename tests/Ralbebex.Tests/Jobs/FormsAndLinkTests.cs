@@ -62,6 +62,17 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches("FId=\"8\"[^>]* Value=\"[^\"]+\"", complete);
             Assert.Equal(2, Regex.Matches(sent, "<MLW Cmd=\"70\"[^>]*><Image [^>]*FId=\"1[12]\"").Count);
         }
+
+        [Fact]
+        public void AScanFieldsScannedValueIsSentInTheScanModeAndATypedOneInTheManualMode()
+        {
+            var (_, sent) = DemoDriver.Run("appMode=\"DELIVERY\"", Forms.WorkStop + "wait 2\ntype Seal\nscan S123\ntype Tag T9\ntap Submit\nwait 1",
+                demoFiles: demo => File.WriteAllText(Path.Combine(demo, "FD.xml"), Forms.File(Forms.Field(1, "Seal", "SCAN", "/") + Forms.Field(2, "Tag", "SCAN", "/"))));
+
+            var complete = Regex.Match(sent, "<MLW Cmd=\"8\".*").Value;
+            Assert.Matches("FId=\"1\"[^>]* Mode=\"Scan\" Value=\"S123\"", complete);
+            Assert.Matches("FId=\"2\"[^>]* Mode=\"Manual\" Value=\"T9\"", complete);
+        }
     }
 
     public class SummaryFormJobTests

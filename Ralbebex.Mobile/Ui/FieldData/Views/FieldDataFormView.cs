@@ -632,8 +632,8 @@ namespace Ralbebex.Mobile.Ui.FieldData.Views
 
 				if (value != null)
 				{
-					value.Value = result;
 					value.Data.Scanned = success;
+					value.Value = result;
 				}
 
                 // First, attempt to focus to the next field that can accept data. If that fails (end of screen) and this field 
