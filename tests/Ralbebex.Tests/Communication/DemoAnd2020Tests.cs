@@ -11,9 +11,12 @@ using Ralbebex.Mobile.Communication.Interfaces;
 using Ralbebex.Mobile.Communication.Messages;
 using Ralbebex.Mobile.Communication.Perform.Helpers;
 using Ralbebex.Mobile.Communication.Perform.Records;
+using Ralbebex.Mobile.Communication.Perform.Sync;
 using Ralbebex.Mobile.Core.Enums;
 using Ralbebex.Mobile.Core.Messages;
+using Ralbebex.Mobile.Persistence.Routing.Services;
 using Ralbebex.Mobile.Routing.Messages;
+using Unity;
 using Xunit;
 
 namespace Ralbebex.Tests.Communication
@@ -65,6 +68,23 @@ namespace Ralbebex.Tests.Communication
             Assert.Equal("TRUCK1", reply.Assets.Asset.Single().Key);
             // The center's server time, in the protocol's form.
             Assert.Matches(@"^\d{4}-\d\d-\d\dT\d\d:\d\d:\d\d$", reply.TStamp);
+        }
+
+        [Fact]
+        public void In2020ModeAMobileFormWithARepeatedListKeyIsLoggedAsAnError()
+        {
+            CommTestContainer.Start(new StandInServer());
+            T2020DatabaseService.GetService().CreateAdminTables();
+            MemTableStore.getRecordStore<WorkflowRecord>().UpsertRecord(new WorkflowRecord { workflowId = 7, workflowTypeId = 6 });
+            MemTableStore.getRecordStore<PreferenceRecord>().UpsertRecords(new[] { ("ext.7.formList", "F1"), ("ext.7.F1.1", "LIST~L1"), ("ext.7.F1.2", "LIST~L1") }
+                .Select((p, i) => new PreferenceRecord { preferenceId = i + 1, name = p.Item1, value = p.Item2 }).ToList());
+            PreferenceMap.Reset();
+            var errors = 0;
+            Resolver.RegisterSingleton(Stub<ILoggerService>.Create(name => { if (name == "Error") errors++; return null; }));
+
+            new MobileFormsBuilder(Resolver.Resolve<IUnityContainer>()).Build();
+
+            Assert.Equal(1, errors);
         }
 
         [Fact]

@@ -103,8 +103,9 @@ namespace Ralbebex.Mobile.Communication.Perform.Helpers
                     mobileForms.MobileForms.Add(BuildMobileForm(crec as WorkflowRecord));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.Error(ex, "error building mobile forms");
             }
             return mobileForms;
         }
