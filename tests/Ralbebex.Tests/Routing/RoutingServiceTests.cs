@@ -83,6 +83,16 @@ namespace Ralbebex.Tests.Routing
             var stored = routing.RetrieveRouteFromDb();
             Assert.Equal(new[] { "S0", "S1", "S2", "S3" }, stored.ServicedTrip.Stops.Select(s => s.StopId));
         }
+
+        [Fact]
+        public void AJobCompletedOnAnArrivedStopStaysCompleteWhenTheRouteIsReceived()
+        {
+            routing.RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml.Replace("Status=\"1\" CustNo=\"C1001\"", "Status=\"3\" CustNo=\"C1001\"").Replace("Status=\"1\" Pcs=\"6\"", "Status=\"4\" Pcs=\"6\""));
+            var s1 = CustomerStop(Resolver.Resolve<IRoute>(), "S1");
+            Assert.Equal(RoutingStatus.ARRIVE, s1.Status);
+            Assert.Equal(RoutingStatus.COMPLETE, s1.Jobs.Single().Status);
+        }
     
         /// <summary>
         /// The first request of the type sent, waiting up to five seconds for one sent in the background.

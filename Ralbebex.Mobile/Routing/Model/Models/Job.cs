@@ -631,7 +631,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
             {
                 Status = stop.Status;
             }
-            else
+            else if (!HasFinalStatus)
             {
                 Status = RoutingStatus.PENDING;
             }
