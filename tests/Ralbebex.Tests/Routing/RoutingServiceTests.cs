@@ -134,6 +134,17 @@ namespace Ralbebex.Tests.Routing
             Assert.Equal("9", Sent<MissStopRequest>().Cmd);
         }
 
+        [Fact]
+        public async Task TheRestorePointOfAnArrivedStopKeepsItsItemsDangerousGoods()
+        {
+            routing.RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml.Replace("Pcs=\"4\" />", "Pcs=\"4\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems></ADR></Item>"));
+            var s1 = CustomerStop(Resolver.Resolve<IRoute>(), "S1");
+            await routing.SetArriveForStop(s1);
+            var restorePoint = Resolver.Resolve<Ralbebex.Mobile.Routing.Helpers.RestorePointDictionary>().GetRestorePoint(s1.Id);
+            Assert.Equal(150, restorePoint.Jobs.Single().Items.Single().ADR.ADRItems.Single().Points);
+        }
+
         static void WaitUntil(Func<bool> done)
         {
             for (int i = 0; i < 50 && !done(); i++) Thread.Sleep(100);

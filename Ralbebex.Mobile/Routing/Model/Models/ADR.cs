@@ -60,8 +60,8 @@ namespace Ralbebex.Mobile.Routing.Model.Models
                     Declaration = adr.Declaration,
                     TunnelCode = adr.TunnelCode,
                 };
-                newADR.InitializeDbIds(ownerId);
                 newADR.ADRItems = adr.ADRItems?.Select(adrItem => adrItem.Clone()).ToArray();
+                newADR.InitializeDbIds(ownerId);
                 return newADR;
             }
             return null;
