@@ -514,12 +514,7 @@ namespace Ralbebex.Mobile.GlympseServices
                     return;
                 }
 
-                // Stops retrying if a later send has already re-registered this stop; otherwise it
-                // retries with the newer ticket.
-                if (!tickets.ContainsKey(stopKey)) {
-                    return;
-                }
-                ticket = tickets[stopKey];
+                // Retries the same ticket; a later send for this stop holds a ticket of its own.
                 Logger.Information("Glympse service: Unable to expire ticket [stop: {stop}][{i}]", stopKey, retry + 1);
             }
               
