@@ -179,6 +179,16 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches(@"== Route summary ==\s+Route: R100\s+\[ADR\]", output);
             Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
         }
+
+        [Fact]
+        public void OnAGermanDeviceTheAdrWeightIsReadAsTheRouteSendsIt()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+                demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"12.5\" /></ADRItems></ADR></Item>"),
+                device: "<language>de</language><country>DE</country>");
+
+            Assert.Matches(@"Category 2\s+150\s+13\s+Total\s+150\s+12,5\s", DemoDriver.Last(output));
+        }
     }
 
     public class MapTests

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 using GARVEVEX.Foundation.Core.Extensions;
@@ -105,7 +106,7 @@ namespace Ralbebex.Mobile.Routing.Model.Models
 
         private Double ToDouble(string value, string name)
         {
-            if (Double.TryParse(value, out double valInt))
+            if (Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double valInt))
             {
                 return ToPositiveNum(valInt, name);
             }
@@ -145,12 +146,12 @@ namespace Ralbebex.Mobile.Routing.Model.Models
         public Double WeightKg { get; set; }
 
         /// <summary>
-        /// Parsing and formatting use the current culture, so decimal separators follow the device
-        /// setting.
+        /// Parsing and formatting use the invariant culture, as the route's other numbers, whatever
+        /// the device setting.
         /// </summary>
         [SQLite.Ignore]
         [XmlAttribute(nameof(WeightKg))]
-        public string WeightKgStr { get {return WeightKg.ToString();} set { WeightKg = ToDouble(value, nameof(WeightKg)); } }
+        public string WeightKgStr { get {return WeightKg.ToString(CultureInfo.InvariantCulture);} set { WeightKg = ToDouble(value, nameof(WeightKg)); } }
 
         [XmlIgnore]
         public Int32 Points { get; set; }
