@@ -21,8 +21,8 @@ namespace GARVEVEX.Foundation.Ui.Dialogs.XamForms
         // so that BusinessLogic can WAIT for value to return
         public bool SetBusy(bool isBusy, string busyTitle = null, bool cancelable = false, Action onCancel = null)
         {
-            // Completed on the main thread; blocking on Result below deadlocks if SetBusy is
-            // itself called on the main thread.
+            // Completed on the main thread: at once when SetBusy is itself called there, since
+            // ThreadUtil then runs the action inline, so blocking on Result below does not deadlock.
             var setBusyTCS = new TaskCompletionSource<bool>();
 
             ThreadUtil.BeginInvokeOnMainThread(() =>
