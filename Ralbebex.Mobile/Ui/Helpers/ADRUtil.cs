@@ -254,8 +254,8 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 .ToList();
 
         /// <summary>
-        /// Picks the lexicographically greatest non-empty tunnel code among on-truck items as the
-        /// strictest. Falls back to "-" when none exist.
+        /// Picks the lexicographically smallest non-empty tunnel code among on-truck items as the
+        /// strictest (B bars more tunnels than E). Falls back to "-" when none exist.
         /// </summary>
         static string GetTunnelCode(
             IEnumerable<Item> items,
@@ -268,7 +268,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
                 .Select(i => i.ADR.TunnelCode)
                 .Where(tc => !string.IsNullOrEmpty(tc))
                 .Distinct()
-                .OrderByDescending(tc => tc)
+                .OrderBy(tc => tc)
                 .FirstOrDefault() ?? "-";
 
         static int GetTotalPoints(ADRCategoryDict adrInfo)

@@ -189,6 +189,19 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"Category 2\s+150\s+13\s+Total\s+150\s+12,5\s", DemoDriver.Last(output));
         }
+
+        [Fact]
+        public void TheRouteSummaryShowsTheStrictestTunnelCodeOfTheLoad()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+                demoFiles: demo =>
+                {
+                    PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>")(demo);
+                    PricedStop.Route("Pcs=\"2\" />", "Pcs=\"2\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"30\" WeightKg=\"10\" /></ADRItems><TunnelCode>C</TunnelCode></ADR></Item>")(demo);
+                });
+
+            Assert.Matches(@"Tunnel code\s+C\s+Declarations", DemoDriver.Last(output));
+        }
     }
 
     public class MapTests
