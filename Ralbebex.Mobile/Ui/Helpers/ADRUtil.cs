@@ -92,7 +92,7 @@ namespace Ralbebex.Mobile.Ui.Helpers
         /// </summary>
         class ReconcileMap : Lazy<Dictionary<string, Item>>
         {
-            static string GetItemKey(Item itm) => $"{itm.ParentJob.JobId}~{itm.ItemId}";
+            internal static string GetItemKey(Item itm) => $"{itm.ParentJob.JobId}~{itm.ItemId}";
 
             public ReconcileMap() : base(() =>
                 Resolver.Resolve<IRoute>().ServicedTrip.StartDepot.Items
@@ -108,22 +108,22 @@ namespace Ralbebex.Mobile.Ui.Helpers
         abstract class DependencyMap : Lazy<Dictionary<string, List<Item>>>
         {
             /// <summary>
-            /// Keyed by ItemId alone, so two qualifying items with the same id on different jobs
-            /// make ToDictionary throw ArgumentException. Built lazily on first Value access from
-            /// the current route's stops.
+            /// Keyed by "JobId~ItemId" like ReconcileMap, so items with the same id on different
+            /// jobs get an entry each. Built lazily on first Value access from the current route's
+            /// stops.
             /// </summary>
             public DependencyMap(Func<Job, bool> matchJobType) : base(() =>
                 Resolver.Resolve<IRoute>().ServicedTrip.Stops
                 .SelectMany(s => s.Items)
                 // 1) Find all items that have dependent items and that job is the given type of job (delivery/pickup)
                 .Where(i => i.ParentJob.HasDependencies && matchJobType(i.ParentJob))
-                .Select(i => (i.ItemId, i.ParentJob.DependentJobs
+                .Select(i => (ReconcileMap.GetItemKey(i), i.ParentJob.DependentJobs
                     // 2) Find the dependent jobs not matching the given job type
                     .Where(j => !matchJobType(j))
                     // 3) From those jobs find the items that have the same item id as the dependent job.
                     .SelectMany(dp => dp.Items)
                     .Where(itm => itm.ItemId == i.ItemId)))
-                .ToDictionary(t => t.ItemId, t => t.Item2.ToList())
+                .ToDictionary(t => t.Item1, t => t.Item2.ToList())
            )
             { }
         }
@@ -166,9 +166,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
                     ? rMap.GetReconcileItem(i).Status == RoutingStatus.COMPLETE
                     : false;
             // Uses the outer itm rather than the parameter i. Indexing throws KeyNotFoundException
-            // when the item id has no entry in the delivery dependency map.
+            // when the item has no entry in the delivery dependency map.
             bool allDependenciesCompleted(Item i, DependencyMap dMap) =>
-                dMap.Value[itm.ItemId].All(di => di.Status == RoutingStatus.COMPLETE);
+                dMap.Value[ReconcileMap.GetItemKey(itm)].All(di => di.Status == RoutingStatus.COMPLETE);
 
             // && binds tighter than ||, so this is (singleEnded && (reconciled at depot ||
             // undelivered customer item that is reconcile-disabled or reconciled)) || (has
@@ -195,10 +195,10 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             // Helper methods to access different state information
             bool isCompleted(Item i) => i.Status == RoutingStatus.COMPLETE;
-            // Looks up the outer itm, not i. Throws KeyNotFoundException for an item id missing
+            // Looks up the outer itm, not i. Throws KeyNotFoundException for an item missing
             // from the map, i.e. whose pickup job has no dependencies.
             bool isUndelivered(Item i, DependencyMap dMap) =>
-                dMap.Value[itm.ItemId]
+                dMap.Value[ReconcileMap.GetItemKey(itm)]
                 .All(di => di.Status == RoutingStatus.PENDING || di.Status == RoutingStatus.MISSED);
 
             // Pickup item counts only when completed. With dependencies it also needs

@@ -202,6 +202,28 @@ namespace Ralbebex.Tests.Jobs
 
             Assert.Matches(@"Tunnel code\s+C\s+Declarations", DemoDriver.Last(output));
         }
+
+        [Fact]
+        public void TheRouteSummaryCountsTheDangerousGoodsPickedUpForTwoOrdersWithTheSameItemId()
+        {
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 2\n"
+                + "pick 1\nwait 2\npick 1\nwait 2\ntap 1:Complete\nwait 1\ntap Done\nwait 2\nback\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+                demoFiles: demo =>
+                {
+                    PricedStop.Route("Pcs=\"6\">", "Pcs=\"6\"><Dependency SId=\"S5\" JId=\"P1\" />")(demo);
+                    PricedStop.Route("Pcs=\"3\">", "Pcs=\"3\"><Dependency SId=\"S5\" JId=\"P2\" />")(demo);
+                    PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
+                        + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>")(demo);
+                    PricedStop.Route("<Item Id=\"I3\" Key=\"I3\" IKey=\"SKU-300\" Name=\"Coffee beans\" Status=\"1\" Pcs=\"3\" />", "<Item Id=\"I1\" Key=\"I1\" IKey=\"SKU-300\" Name=\"Coffee beans\" Status=\"1\" Pcs=\"3\">"
+                        + "<ADR><ADRItems><ADRItem Category=\"2\" Points=\"30\" WeightKg=\"10\" /></ADRItems><TunnelCode>C</TunnelCode></ADR></Item>")(demo);
+                    PricedStop.Route("<Stop Id=\"S1\"", "<Stop Id=\"S5\" Name=\"Supplier\" Seq=\"1\" Type=\"2\" Status=\"1\">"
+                        + "<Job Id=\"P1\" JKey=\"P1\" Name=\"Pickup 1001\" Type=\"2\" Status=\"1\"><Item Id=\"I1\" Key=\"I1\" IKey=\"SKU-100\" Name=\"Water 24 pack\" Status=\"1\" /></Job>"
+                        + "<Job Id=\"P2\" JKey=\"P2\" Name=\"Pickup 1002\" Type=\"2\" Status=\"1\"><Item Id=\"I1\" Key=\"I1\" IKey=\"SKU-300\" Name=\"Coffee beans\" Status=\"1\" /></Job></Stop><Stop Id=\"S1\"")(demo);
+                });
+
+            // The water's pickup is done, the coffee's is not.
+            Assert.Matches(@"Category 2\s+150\s+50\s+Total\s+150\s+50\s+Tunnel code\s+E\s+Declarations\s+UN1203 Petrol, 3, II\s+\[Details\]", DemoDriver.Last(output));
+        }
     }
 
     public class MapTests
