@@ -301,18 +301,18 @@ namespace Ralbebex.Mobile.Ui.Helpers
         {
             var itemsToRemove = new List<SwipeTierModelBase>();
 
-            // Iterates _items outside itemLock; the removals are collected first so the list is
-            // not changed while it is enumerated.
-            foreach (var item in _items)
-            {
-                if (!CheckFilter(item))
-                {
-                    itemsToRemove.Add(item);
-                }
-            }
-
             lock (itemLock)
             {
+                // Iterates _items under itemLock, as BuildFilteredItems fills it; the removals are
+                // collected first so the list is not changed while it is enumerated.
+                foreach (var item in _items)
+                {
+                    if (!CheckFilter(item))
+                    {
+                        itemsToRemove.Add(item);
+                    }
+                }
+
                 _items.Remove(itemsToRemove);
                 PostFilterAction?.Invoke(_items);
             }
