@@ -12,17 +12,16 @@ namespace Ralbebex.Mobile.Ui.UiElements
         { }
 
         /// <summary>
-        /// Builds a single layout instance and reuses it in every cell the template creates, so all
-        /// cells share that one view.
+        /// Builds a new layout instance for every cell the template creates.
         /// </summary>
         public static DataTemplate BuildIosTemplate()
         {
-            // The template builds an ItemTierLayout, not a PalletTierLayout, so pallets render
-            // like items here.
-            ItemTierLayout layout = new ItemTierLayout();
-            layout.SetDynamicResource(VisualElement.BackgroundColorProperty, "TierContentViewBackgroundColor");
             DataTemplate iosStandardTemplate = new DataTemplate(() =>
             {
+                // The template builds an ItemTierLayout, not a PalletTierLayout, so pallets render
+                // like items here.
+                ItemTierLayout layout = new ItemTierLayout();
+                layout.SetDynamicResource(VisualElement.BackgroundColorProperty, "TierContentViewBackgroundColor");
                 return new ViewCell()
                 {
                     View = layout
