@@ -98,9 +98,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                         foreach (var item in itemsToService)
                         {
                             string parentNo = item.Item.ParentStop?.Sequence + "/" + item.Item.ParentJob.JobName + (!string.IsNullOrEmpty(item.Item.ParentStop?.StopName) ? " @ " + item.Item.ParentStop?.StopName : string.Empty);
-                            // opts is reassigned on every pass, so after the loop it holds only
-                            // the last item's forms, while forms collects the forms of every item.
-                            opts = (await FDUtil.FDFormsForItemAsync(item.Item, FormActions.View)).Select(x => new Option(x.Name, 0, false, parentNo, itemsToService.Count > 1)).ToList();
+                            // opts and forms both collect the forms of every item, in the same
+                            // order.
+                            opts.AddRange((await FDUtil.FDFormsForItemAsync(item.Item, FormActions.View)).Select(x => new Option(x.Name, 0, false, parentNo, itemsToService.Count > 1)));
                             forms.AddRange((await FDUtil.FDFormsForItemAsync(item.Item, FormActions.View)));
                         }
                         if (forms.Count == 0)
