@@ -17,7 +17,7 @@ namespace Ralbebex.Tests.Foundation
     public class DialogTests
     {
         /// <summary>Keeps what the platform dialog service was asked to show.</summary>
-        class ShownDialogs : ExtAbstractUserDialogService
+        internal class ShownDialogs : ExtAbstractUserDialogService
         {
             public ExtAlertConfig Alerted;
             public ExtTriConfirmConfig Confirmed;

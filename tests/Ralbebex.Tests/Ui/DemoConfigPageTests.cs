@@ -25,18 +25,6 @@ namespace Ralbebex.Tests.Ui
             public void Geofence() => ShowDemoModeGeofenceOptions();
         }
 
-        /// <summary>Keeps the action sheet the page shows.</summary>
-        class Sheets : ExtAbstractUserDialogService
-        {
-            public ExtActionSheetConfig Sheet;
-            public override void ActionSheet(ExtActionSheetConfig config) => Sheet = config;
-            public override void TriConfirm(ExtTriConfirmConfig config) { }
-            public override void MultiLinePrompt(ExtMultiLinePromptConfig config) { }
-            public override void Alert(ExtAlertConfig config) { }
-            public override Action AlertWithDismissal(ExtAlertConfig config) => () => { };
-            public override void AlertWithLink(ExtAlertConfig config) { }
-        }
-
         /// <summary>
         /// With auto arrive on and the GPS off (as the test platform has it), the geofence button
         /// offers an en route stop with a geofence both entering and leaving it.
@@ -50,7 +38,7 @@ namespace Ralbebex.Tests.Ui
             route.IsRouteInService = true;
             route.RouteStartedTime = DateTime.Now;
             route.Trip = new List<Trip> { new Trip { Stops = new List<Stop> { new Stop { Sequence = 1, Status = RoutingStatus.ENROUTE, Geofence = 200, Latitude = 40.7306m, Longitude = -73.9866m } } } };
-            var sheets = new Sheets();
+            var sheets = new Foundation.DialogTests.ShownDialogs();
             Resolver.RegisterSingleton<IExtUserDialogService>(sheets);
             XamDialogRegistrar.RegisterXamServices();
 
