@@ -169,10 +169,13 @@ namespace Ralbebex.Tests.Jobs
             Assert.Matches("<MLW Cmd=\"48\".*<Job Action=\"Add\"[^>]* JobId=\"J1\"[^>]* Status=\"1\"><Item [^>]*Status=\"1\"", sent);
         }
 
+        /// <summary>From the main menu with a route, the route summary's ADR section.</summary>
+        const string AdrSummary = "tap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow";
+
         [Fact]
         public void TheRouteSummaryOfARouteWithDangerousGoodsShowsItsAdrSection()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\n" + AdrSummary,
                 demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><Declaration>UN1203 Petrol, 3, II</Declaration>"
                     + "<ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>"));
 
@@ -183,7 +186,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void OnAGermanDeviceTheAdrWeightIsReadAsTheRouteSendsIt()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\n" + AdrSummary,
                 demoFiles: PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"12.5\" /></ADRItems></ADR></Item>"),
                 device: "<language>de</language><country>DE</country>");
 
@@ -193,7 +196,7 @@ namespace Ralbebex.Tests.Jobs
         [Fact]
         public void TheRouteSummaryShowsTheStrictestTunnelCodeOfTheLoad()
         {
-            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+            var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\n" + AdrSummary,
                 demoFiles: demo =>
                 {
                     PricedStop.Route("Pcs=\"4\" />", "Pcs=\"4\"><ADR><ADRItems><ADRItem Category=\"2\" Points=\"150\" WeightKg=\"50\" /></ADRItems><TunnelCode>E</TunnelCode></ADR></Item>")(demo);
@@ -207,7 +210,7 @@ namespace Ralbebex.Tests.Jobs
         public void TheRouteSummaryCountsTheDangerousGoodsPickedUpForTwoOrdersWithTheSameItemId()
         {
             var (output, _) = DemoDriver.Run("appMode=\"DELIVERY\" adr=\"1\"", "pick 1\nanswer OK\nwait 2\npick 1\nwait 2\ntap Start trip\ntap 1:Enroute\ntap 1:Arrived\nwait 2\n"
-                + "pick 1\nwait 2\npick 1\nwait 2\ntap 1:Complete\nwait 1\ntap Done\nwait 2\nback\nwait 2\ntap More\nwait 1\npick 3\nwait 1\ntap ADR\nshow",
+                + "pick 1\nwait 2\npick 1\nwait 2\ntap 1:Complete\nwait 1\ntap Done\nwait 2\nback\nwait 2\n" + AdrSummary,
                 demoFiles: demo =>
                 {
                     PricedStop.Route("Pcs=\"6\">", "Pcs=\"6\"><Dependency SId=\"S5\" JId=\"P1\" />")(demo);
