@@ -141,7 +141,9 @@ namespace Ralbebex.Mobile.Ui.ViewModels
                     {
                         //Ad Hoc
                         contact.OwnerId = _adHocPayment.Customer.Id;
-                        // Assumes the customer and its contact list are non-null here.
+                        // The payment always has its customer here; one with no contact list yet
+                        // gets an empty list first so Add does not hit null.
+                        _adHocPayment.Customer.Contacts = _adHocPayment.Customer.Contacts ?? new List<Contact>();
                         _adHocPayment.Customer.Contacts.Add(contact);
                         Container.Resolve<ICustomerService>().UpdateCustomer(_adHocPayment.Customer);
                     }
