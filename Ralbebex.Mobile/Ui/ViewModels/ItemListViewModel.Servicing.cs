@@ -568,7 +568,7 @@ namespace Ralbebex.Mobile.Ui.ViewModels
             // the current filter. An unknown tierId gives null and fails on the next line.
             var item = UnfilteredItems.GetById(tierId) as ItemTierModel;
             item.Item.ActualScannedValue = scanValue;
-            await OnItemScanned(item, scanValue, manualEntry);
+            await OnItemScanned(item, scanValue, manualEntry, waitTillComplete);
         }
 
         public async Task OnItemScanned(ItemTierModel itemTM, string scanValue, bool manualEntry = false, bool waitTillComplete = false)
