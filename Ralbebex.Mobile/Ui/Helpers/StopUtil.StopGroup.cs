@@ -447,9 +447,9 @@ namespace Ralbebex.Mobile.Ui.Helpers
 			var floatStops = new List<Stop>();
 			new List<StopGroup>(Trip.GetAllAssociatedFloatStops(tripPlanViewModel.Routes)).ForEach(f =>
 				{
-					// Only float groups that are already final or have no status are departed. The
-					// others are left as they are.
-					if (f.HasFinalStatus || f.Status == RoutingStatus.UNKNOWN)
+					// Only float groups that are not final yet are departed. The final ones are left
+					// as they are.
+					if (!f.HasFinalStatus)
 					{
 						f.DepartTime = DateTime.Now;
 						f.Status = RoutingStatus.COMPLETE;
