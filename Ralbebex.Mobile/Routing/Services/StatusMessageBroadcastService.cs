@@ -708,12 +708,12 @@ namespace Ralbebex.Mobile.Routing.Services
             {
                 // hierarchy: Stop -> Job -> Item
 
-                string entityId = fParent.OwnerId ?? req.StopKey;
+                string entityId = fParent.OwnerId ?? GetId(stop);
 
-                // Without an explicit parent, LCode "2" is parented on the stop key and anything
+                // Without an explicit parent, LCode "2" is parented on the stop id and anything
                 // else on the current route id, matching the parents used when the maps were
                 // built.
-                var parentId = fParent.ParentId ?? (fParent.LCode == "2" ? req.StopKey : Container.Resolve<IRoute>().RouteId);
+                var parentId = fParent.ParentId ?? (fParent.LCode == "2" ? GetId(stop) : Container.Resolve<IRoute>().RouteId);
 
                 var entity = ownerIdMap.GetEntity(entityId, parentId);
 

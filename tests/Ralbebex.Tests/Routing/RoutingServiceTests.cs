@@ -196,6 +196,31 @@ namespace Ralbebex.Tests.Routing
             Assert.NotNull(Sent<StopResequenceRequest>());
         }
 
+        /// <summary>
+        /// The stop status message the broadcast service wrote for the stop, waiting up to five
+        /// seconds for one written in the background; the apps beside this one are a stand-in.
+        /// </summary>
+        static string Broadcast(string stopId)
+        {
+            var dir = Resolver.Resolve<Mobile.Core.Interfaces.IMLFileSystemService>().GetSharedMessagesDir();
+            WaitUntil(() => System.IO.Directory.GetFiles(dir, stopId + "_*.xml").Any());
+            return System.IO.File.ReadAllText(System.IO.Directory.GetFiles(dir, stopId + "_*.xml").Single());
+        }
+
+        [Fact]
+        public void StopFieldDataWithoutAnOwnerIsBroadcastWithTheCompletedStop()
+        {
+            Resolver.RegisterSingleton(Communication.Stub<Mobile.Core.Interfaces.IPlatformSpecificService>.Create());
+            var s1 = CustomerStop(ReceiveRoute(), "S1");
+            s1.Status = RoutingStatus.COMPLETE;
+            var field = new MessageFieldElement { FId = "1", Value = "Left at the door" };
+            var request = new CompleteStopRequest(Commands.COMPLETE_STOP) { RouteId = "R100", StopId = "S1",
+                FieldData = new System.Collections.Generic.List<MessageFieldDatasElement> { new MessageFieldDatasElement { LCode = "1", Fields = new System.Collections.Generic.List<MessageFieldElement> { field } } } };
+
+            container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(s1, request);
+            Assert.Contains("Value=\"Left at the door\"", Broadcast("S1"));
+        }
+
         [Fact]
         public void RouteWithAPalletSurrogateOfAMissingPalletIsRestored()
         {
