@@ -296,9 +296,9 @@ namespace Ralbebex.Mobile.Routing.Services
             var body = WGlnCommHelper.SerializeBody(srcReq);
             var serializerOverrides = new XmlAttributeOverrides();
             var ignoreAttrs = new XmlAttributes() { XmlIgnore = true };
-            // Measures, FieldData and Notifications are ignored on the target type by their XML
-            // element names, so the copy leaves them empty and ProcessStop and ProcessFieldData
-            // fill them again.
+            // Measures, FieldData and Notifications are ignored on the target type by their member
+            // names, so the copy leaves them empty and ProcessStop and ProcessFieldData fill them
+            // again.
             GetIgnoredElements(srcReq).ForEach(el => serializerOverrides.Add(typeof(T), el, ignoreAttrs));
             return Serializer.Deserialize<T>(body, serializerOverrides);
         }
@@ -525,8 +525,8 @@ namespace Ralbebex.Mobile.Routing.Services
 
                 if (field != null)
                 {
-                    //The element name goes with the data contract and not the property name
-                    res.Add((field.GetCustomAttribute(typeof(System.Xml.Serialization.XmlElementAttribute), true) as System.Xml.Serialization.XmlElementAttribute)?.ElementName ?? iel);
+                    // XmlAttributeOverrides name the member, not its XML element
+                    res.Add(iel);
                 }
             });
 
