@@ -296,10 +296,11 @@ namespace Ralbebex.Mobile.Routing.Services
             var body = WGlnCommHelper.SerializeBody(srcReq);
             var serializerOverrides = new XmlAttributeOverrides();
             var ignoreAttrs = new XmlAttributes() { XmlIgnore = true };
-            // Measures, FieldData and Notifications are ignored on the target type by their member
-            // names, so the copy leaves them empty and ProcessStop and ProcessFieldData fill them
-            // again.
-            GetIgnoredElements(srcReq).ForEach(el => serializerOverrides.Add(typeof(T), el, ignoreAttrs));
+            // Measures, FieldData and Notifications are ignored by their member names on the type
+            // of T that declares them (the serializer reads a base type's members with that type's
+            // overrides), so the copy leaves them empty and ProcessStop and ProcessFieldData fill
+            // them again.
+            GetIgnoredElements(srcReq).ForEach(el => serializerOverrides.Add(typeof(T).GetProperty(el).DeclaringType, el, ignoreAttrs));
             return Serializer.Deserialize<T>(body, serializerOverrides);
         }
 

@@ -222,6 +222,23 @@ namespace Ralbebex.Tests.Routing
         }
 
         [Fact]
+        public void TheFinalDepotCompletedAtTheForcedEndOfTripIsBroadcastWithoutItsJobsMeasures()
+        {
+            ((Mobile.Core.Models.Configuration)Resolver.Resolve<Mobile.Core.Interfaces.IConfiguration>()).MlConfiguration = new Mobile.Core.Messages.SyncResponseCfg { rifsc = "1" };
+            Resolver.RegisterSingleton(Communication.Stub<Mobile.Core.Interfaces.IPlatformSpecificService>.Create());
+            routing.RequestRoute();
+            comm.Reply(Commands.RequestRoute, RouteXml.Replace("Type=\"1\" Status=\"1\" LocationKey=\"D1\" />",
+                "Type=\"1\" Status=\"1\" LocationKey=\"D1\"><Job Id=\"J3\" JKey=\"J3\" Name=\"Returns\" Type=\"3\" Status=\"1\"><Item Id=\"I9\" Key=\"I9\" IKey=\"SKU-900\" Name=\"Crates\" Status=\"1\" Pcs=\"1\"><Measures><Planned Key=\"WT\" mId=\"M1\" sName=\"Weight\" Value=\"12.5\" /></Measures></Item></Job></Stop>"));
+            var route = Resolver.Resolve<IRoute>();
+            routing.StartTrip(route, DateTime.Now);
+
+            routing.ForceEndOfTrip(route, false);
+            var message = Broadcast("S3");
+            Assert.Contains("<Job Id=\"J3\"", message);
+            Assert.DoesNotContain("<Measures />", message);
+        }
+
+        [Fact]
         public void RouteWithAPalletSurrogateOfAMissingPalletIsRestored()
         {
             var s1 = CustomerStop(ReceiveRoute(), "S1");
