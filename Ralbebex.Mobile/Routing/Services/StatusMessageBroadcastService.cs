@@ -670,8 +670,8 @@ namespace Ralbebex.Mobile.Routing.Services
                 stopEntity.Jobs = stop.Jobs.Select(j => ProcessJob(j)).ToList();
             }
 
-            // do not send command code
-            stopEntity.Status = Enum.GetName(typeof(Commands), int.Parse(stopEntity.Cmd));
+            // do not send command code, but the command's own name, declared before its aliases
+            stopEntity.Status = typeof(Commands).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => (int)f.GetValue(null) == int.Parse(stopEntity.Cmd)).Name;
 
             stopEntity.StartDepot = CreateDepotElement(stop);
             stopEntity.StopName = stop.StopName;

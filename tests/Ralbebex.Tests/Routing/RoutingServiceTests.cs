@@ -218,7 +218,9 @@ namespace Ralbebex.Tests.Routing
                 FieldData = new System.Collections.Generic.List<MessageFieldDatasElement> { new MessageFieldDatasElement { LCode = "1", Fields = new System.Collections.Generic.List<MessageFieldElement> { field } } } };
 
             container.Resolve<IStatusMessageBroadcastService>().BroadcastStopStatusMessage(s1, request);
-            Assert.Contains("Value=\"Left at the door\"", Broadcast("S1"));
+            var message = Broadcast("S1");
+            Assert.Contains("Value=\"Left at the door\"", message);
+            Assert.Contains("Status=\"Complete\"", message);
         }
 
         [Fact]
